@@ -1,0 +1,109 @@
+namespace Game.UI
+{
+    using Data;
+    using Engine;
+    using Engine.UI;
+    using Game.GameLogic;
+    using System;
+    using UnityEngine;
+    using System.Collections.Generic;
+
+    /// <summary>
+    /// List row form of the reward icon grid, built in the same way as GiftIconDialog, with slots
+    /// named assetName 1 to maxCount.
+    /// </summary>
+    public class GiftIconListItem : Engine.UI.UIListItem, IItemGiftIconListener
+    {
+        private List<UIItemSlot> _getItemList;
+        protected int maxCount = 8;
+        protected string assetName = "RewardItem";
+
+        public GiftIconListItem()
+        {
+        }
+
+        protected override void Awake()
+        {
+            base.Awake();
+            this._getItemList = new List<UIItemSlot>();
+            for (int i = 0; i < this.maxCount; i++)
+            {
+                // Slots that are not found are skipped, so list indexes close up over any gaps.
+                UIItemSlot item = this.AddComponentToChild<UIItemSlot>(this.assetName + (i + 1), false);
+                if (item == null)
+                {
+                    continue;
+                }
+                if (item != null)
+                {
+                    EventDelegate.Add(item.onClick, new EventDelegate.Callback(this._OnReward));
+                }
+                this._getItemList.Add(item);
+            }
+        }
+
+        private void _OnReward()
+        {
+            UIItemSlot current = UIItemSlot.current;
+            int index = this._getItemList.IndexOf(current);
+            if (index == -1)
+            {
+                return;
+            }
+            object obj2 = current.GetUserData();
+            if (obj2 == null)
+            {
+                // Only slots given user data by SetItemGiftContent open the item detail.
+                return;
+            }
+            ItemDetailLogic.Instance().ShowItemDetail(Convert.ToUInt32(current.GetUserData()), Convert.ToUInt32(current.GetCommonParam()));
+        }
+
+        public void SetItemGiftContent(int index, UIAtlas atlas, string icon, string id, string count, string quality, string qualityFX, uint itemId, uint param)
+        {
+            UIItemSlot slot = this._GetRewardItem(index);
+            if (slot == null)
+            {
+                return;
+            }
+            slot.SetAtlas(atlas);
+            slot.SetCount(count);
+            slot.SetIcon(icon);
+            slot.SetUserData(itemId);
+            slot.SetCommonParam(param);
+            slot.SetQuality(quality);
+            slot.SetQualityFX(qualityFX);
+            // Item id zero skips the template lookup, leaving the slot's level sprite unchanged.
+            if (itemId > 0)
+            {
+                ItemTemplate itemTemplate = ItemTemplateData.Instance().GetItemTemplate(itemId, true);
+                if (itemTemplate != null)
+                {
+                    slot.SetLevel(itemTemplate.GetLevelSpriteIndex());
+                }
+            }
+        }
+
+        private UIItemSlot _GetRewardItem(int index)
+        {
+            if ((index < 0) || (index >= this._getItemList.Count))
+            {
+                Module.Log.Error("GiftIconDialog.GetRewardItem index out of range:" + index);
+                return null;
+            }
+            return this._getItemList[index];
+        }
+
+        /// <summary>
+        /// Clears the icons but leaves user data set, so a cleared slot can still open the detail
+        /// of its last item.
+        /// </summary>
+        protected void RemoveAllReward()
+        {
+            foreach (UIItemSlot slot in this._getItemList)
+            {
+                slot.DeleteItem();
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using PKit;
+
+namespace TELNERIO.Proto
+{
+    namespace C2SS_Auction
+    {
+        /// <summary>
+        /// The auction module's AutoTransferStart, with ID 21600.
+        /// </summary>
+        public class AutoTransferStart : Message
+        {
+            public const ushort __MSGID__ = 21600;
+            public const uint __VHASH__ = 2589779283;
+
+
+            public AutoTransferStart() {}
+
+            public static readonly object[] __META__ = new object[] {};
+
+            public override ushort messageID()
+            {
+                // Must match __MSGID__ 21600.
+                return 21600;
+            }
+
+            public override uint versionHash()
+            {
+                return __VHASH__;
+            }
+
+            public override object[] metaData()
+            {
+                return __META__;
+            }
+        }
+    }
+}
