@@ -3,10 +3,8 @@ using UnityEngine;
 namespace Ark
 {
     [RequireComponent(typeof(BoxCollider2D))]
-    public class TriggerArea : MonoBehaviour
+    public partial class TriggerArea : MonoBehaviour
     {
-        public string group;
-
         private string _playerTag = "Player";
 
         

@@ -5,7 +5,7 @@ namespace Ark
 	/// <summary>
 	/// 标记了TriggerArea的物体，必须同时挂有一个Area或Trigger的Collider组件。
 	/// </summary>
-	public class TriggerArea : MonoBehaviour
+	public partial class TriggerArea : MonoBehaviour
 	{
 		public string group;
 		public int level;

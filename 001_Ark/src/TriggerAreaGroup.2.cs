@@ -2,11 +2,11 @@ using UnityEngine;
 
 namespace Ark
 {
-    public class TriggerAreaGroup
+    public partial class TriggerAreaGroup
     {
         private TriggerArea _current;
 
-        public void OnTriggerEnter(TriggerArea area)
+        private void SwitchCurrent(TriggerArea area)
         {
             // Previous zone is re-enabled first, so re-entering the same zone still leaves it
             // disabled.
@@ -23,8 +23,5 @@ namespace Ark
             }
         }
 
-        public void OnTriggerExit(TriggerArea area)
-        {
-        }
     }
 }

@@ -7,7 +7,7 @@ namespace Ark
 	/// 表示一个TriggerArea的组合。
 	/// 如果一个Group有回调通知，在全局唯一一个Trigger的状态发生变化时会进行回调。
 	/// </summary>	
-	public class TriggerAreaGroup
+	public partial class TriggerAreaGroup
 	{
 		public delegate void OnChange(TriggerArea area);
 
@@ -18,6 +18,7 @@ namespace Ark
 		public void OnTriggerEnter(TriggerArea area)
 		{
 			if (area == null) { return; }
+			SwitchCurrent(area);
 			// An area already in the list is ignored, so repeated enters count once.
 			if (_areas.IndexOf(area) >= 0) { return; }
 

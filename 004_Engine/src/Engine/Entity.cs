@@ -44,6 +44,7 @@ namespace Engine
 		public const int COMPONENT_STATUS_NONE = 0;
 		public const int COMPONENT_STATUS_COMPLETE = 1;
 		public const int COMPONENT_STATUS_LOADING = -1;
+		public const int PRIORITY_HIGH = 1000;///<拾取等级
 
 		//
 		// data member
@@ -681,26 +682,26 @@ namespace Engine
 			EntityComponent comp	=	null;
 			switch( prop.type )
 			{
-			case ComponentType.COMPONENT_TYPE_SKELETON:
+			case EntityComponentProperty.TYPE_SKELETON:
                 comp = EntityComponentManager.Instance().FromPool<SkeletonComponent>(prop);
 				break;
-            case ComponentType.COMPONENT_TYPE_SKINMESH:
+            case EntityComponentProperty.TYPE_SKINMESH:
 					// Any skin mesh turns on the bone-binding pass in Update.
 					_updateSkinMesh	=	true;	
 					comp = EntityComponentManager.Instance().FromPool<SkinMeshComponent>(prop);
 					break;
-            case ComponentType.COMPONENT_TYPE_MODEL:
+            case EntityComponentProperty.TYPE_MODEL:
                 comp = EntityComponentManager.Instance().FromPool<ModelComponent>(prop);
 				break;
 
-			case ComponentType.COMPONENT_TYPE_TRIGGER:
+			case EntityComponentProperty.TYPE_TRIGGER:
                     // Trigger and sound parts are skipped entirely when paused, but the method
                     // still returns true.
                     if (paused)
                         return true;
 					comp = new TriggerComponent(prop, _triggerListener);
 					break;
-			case ComponentType.COMPONENT_TYPE_SOUND:
+			case EntityComponentProperty.TYPE_SOUND:
 					if (paused)
 						return true;
 
@@ -1033,9 +1034,9 @@ namespace Engine
 							{
 								switch( comp.GetComponentPropType() )
 								{
-								case ComponentType.COMPONENT_TYPE_SKELETON:
-								case ComponentType.COMPONENT_TYPE_SKINMESH:
-								case ComponentType.COMPONENT_TYPE_MODEL:
+								case EntityComponentProperty.TYPE_SKELETON:
+								case EntityComponentProperty.TYPE_SKINMESH:
+								case EntityComponentProperty.TYPE_MODEL:
 									if( (UnityEngine.Object)comp.GetObject() == null )
 									{
 										string tip	=	string.Format( "Entity.PollQueue {0} losing object,name is {1},alias name is {2}",
@@ -1097,7 +1098,7 @@ namespace Engine
 
 		private void EnableUpdateOffScreenImpl( EntityComponent comp, bool value)
 		{
-			if(comp.GetComponentPropType() == ComponentType.COMPONENT_TYPE_SKINMESH)
+			if(comp.GetComponentPropType() == EntityComponentProperty.TYPE_SKINMESH)
 			{
 				SkinMeshComponent skinmeshComp = comp as SkinMeshComponent;
 				if(skinmeshComp == null)
@@ -1173,7 +1174,7 @@ namespace Engine
 			}
 			
 			int propType		= 	comp.GetComponentPropType();
-            if (propType == ComponentType.COMPONENT_TYPE_MODEL)
+            if (propType == EntityComponentProperty.TYPE_MODEL)
             {
                 // Attaching a model asks Update to run post-generation on the next frame.
                 _updateModel = true;
@@ -1807,9 +1808,9 @@ namespace Engine
 				
 				switch( comp.type )
 				{
-				case ComponentType.COMPONENT_TYPE_SKELETON:
-				case ComponentType.COMPONENT_TYPE_SKINMESH:
-				case ComponentType.COMPONENT_TYPE_MODEL:
+				case EntityComponentProperty.TYPE_SKELETON:
+				case EntityComponentProperty.TYPE_SKINMESH:
+				case EntityComponentProperty.TYPE_MODEL:
 					{
                         VFS.AssetLoadManager.Instance().Enqueue(comp.resourceName);
 					}
@@ -1835,7 +1836,7 @@ namespace Engine
 				
 				switch( comp.type )
 				{
-				case ComponentType.COMPONENT_TYPE_SKELETON:
+				case EntityComponentProperty.TYPE_SKELETON:
 					return true;
 				}
 			}
@@ -1860,9 +1861,9 @@ namespace Engine
 				
 				switch( comp.type )
 				{
-				case ComponentType.COMPONENT_TYPE_SKELETON:
-				case ComponentType.COMPONENT_TYPE_SKINMESH:
-				case ComponentType.COMPONENT_TYPE_MODEL:
+				case EntityComponentProperty.TYPE_SKELETON:
+				case EntityComponentProperty.TYPE_SKINMESH:
+				case EntityComponentProperty.TYPE_MODEL:
 					{
 						if( !container.Contains( comp.resourceName ) )
 						{
@@ -1870,7 +1871,7 @@ namespace Engine
 						}
 					}
 					break;
-				case ComponentType.COMPONENT_TYPE_SOUND:
+				case EntityComponentProperty.TYPE_SOUND:
 					{
 						try
 						{
