@@ -1,4 +1,4 @@
-using TELNERIO.PKit;
+using PKit;
 using System.Collections.Generic;
 namespace TELNERIO.Common.AccuratePushDef
 {
@@ -97,7 +97,7 @@ namespace TELNERIO.Common.AccuratePushDef
 	/// One condition of a rule: a condition type, an optional sub-type, an id and a parameter,
 	/// checked against the inclusive-looking range from min_value to max_value.
 	/// </summary>
-	public class AccuratePushCondition : TELNERIO.PKit.Struct
+	public class AccuratePushCondition : PKit.Struct
 	{
 		/// <summary>
 		/// The version hash and the metadata array describe the wire layout together; change both
@@ -123,7 +123,7 @@ namespace TELNERIO.Common.AccuratePushDef
 	/// Full rule record. Conditions is a nested list, so the metadata uses the 111 and 102 markers
 	/// followed by the element type.
 	/// </summary>
-	public class AccuratePushRule : TELNERIO.PKit.Struct
+	public class AccuratePushRule : PKit.Struct
 	{
 		public const uint __VHASH__ = 4037195762u;
 		public uint rule_id;
@@ -155,7 +155,7 @@ namespace TELNERIO.Common.AccuratePushDef
 	/// Same as AccuratePushRule minus is_effect, conditions and client_expire_time; it has its own
 	/// hash and cannot be read as the full rule.
 	/// </summary>
-	public class AccuratePushRuleForClient : TELNERIO.PKit.Struct
+	public class AccuratePushRuleForClient : PKit.Struct
 	{
 		public const uint __VHASH__ = 518648249u;
 		public uint rule_id;
@@ -179,7 +179,7 @@ namespace TELNERIO.Common.AccuratePushDef
 	/// <summary>
 	/// Per-role purchase counters for one rule, kept both per day and for the whole effect window.
 	/// </summary>
-	public class RoleDataForAccuratePush : TELNERIO.PKit.Struct
+	public class RoleDataForAccuratePush : PKit.Struct
 	{
 		public const uint __VHASH__ = 1704676005u;
 		public uint rule_id;
@@ -195,7 +195,7 @@ namespace TELNERIO.Common.AccuratePushDef
 	/// Differs from RoleDataForAccuratePush only by client_gift_type placed before expire_time; the
 	/// field order matters for the wire layout.
 	/// </summary>
-	public class RoleDataForAccuratePushForClient : TELNERIO.PKit.Struct
+	public class RoleDataForAccuratePushForClient : PKit.Struct
 	{
 		public const uint __VHASH__ = 3548036941u;
 		public uint rule_id;

@@ -1,4 +1,4 @@
-using TELNERIO.PKit;
+using PKit;
 using System;
 namespace TELNERIO.Common.AchievementDef
 {
@@ -87,7 +87,7 @@ namespace TELNERIO.Common.AchievementDef
 	/// Each template names up to two item rewards and two typed rewards; the RewardType fields hold
 	/// AchievementRewardType codes.
 	/// </summary>
-	public class AchievementTemplate : TELNERIO.PKit.Struct
+	public class AchievementTemplate : PKit.Struct
 	{
 		public const uint __VHASH__ = 1741495611u;
 		public ushort AchievementID;

@@ -1,4 +1,4 @@
-using TELNERIO.PKit;
+using PKit;
 namespace TELNERIO.Common.AuctionDef
 {
 	public class _
@@ -138,7 +138,7 @@ namespace TELNERIO.Common.AuctionDef
 	/// Pairs an AuctionType code with a 64-bit instance id; 16 is the metadata code for the ulong
 	/// field.
 	/// </summary>
-	public class AuctionID : TELNERIO.PKit.Struct
+	public class AuctionID : PKit.Struct
 	{
 		public const uint __VHASH__ = 511289347u;
 		public ushort auction_type;
@@ -152,7 +152,7 @@ namespace TELNERIO.Common.AuctionDef
 	/// Filter for an auction query; catalog and sub_catalog hold AuctionCatalog and
 	/// AuctionSubCatalog codes, and pay_type an AuctionPayType code.
 	/// </summary>
-	public class AuctionQueryRule : TELNERIO.PKit.Struct
+	public class AuctionQueryRule : PKit.Struct
 	{
 		public const uint __VHASH__ = 3667171759u;
 		public ushort catalog;
@@ -172,7 +172,7 @@ namespace TELNERIO.Common.AuctionDef
 	/// Fields shared by item and pet listings. The auction_id entry is a nested record, so it
 	/// carries its Type after the name.
 	/// </summary>
-	public class AuctionProfile : TELNERIO.PKit.Struct
+	public class AuctionProfile : PKit.Struct
 	{
 		public const uint __VHASH__ = 1202636883u;
 		public ushort pay_type;
@@ -195,7 +195,7 @@ namespace TELNERIO.Common.AuctionDef
 	/// begin_time, has_bid and the order of these three fields must stay the same as in
 	/// AuctionPetDetail for both to read the same way after the instance record.
 	/// </summary>
-	public class AuctionItemDetail : TELNERIO.PKit.Struct
+	public class AuctionItemDetail : PKit.Struct
 	{
 		public const uint __VHASH__ = 256902269u;
 		public TELNERIO.Common.ItemDataDef.ItemInstData item_inst;
@@ -206,7 +206,7 @@ namespace TELNERIO.Common.AuctionDef
 		public override object[] metaData() { return AuctionItemDetail.__META__; }
 	}
 
-	public class AuctionPetDetail : TELNERIO.PKit.Struct
+	public class AuctionPetDetail : PKit.Struct
 	{
 		public const uint __VHASH__ = 1545557575u;
 		public TELNERIO.Common.PetInstDef.PetInst pet_inst;
@@ -221,7 +221,7 @@ namespace TELNERIO.Common.AuctionDef
 	/// Profile plus the item-specific detail; a pet listing uses AuctionPetData with the same
 	/// profile layout instead.
 	/// </summary>
-	public class AuctionItemData : TELNERIO.PKit.Struct
+	public class AuctionItemData : PKit.Struct
 	{
 		public const uint __VHASH__ = 980915845u;
 		public AuctionProfile profile;
@@ -231,7 +231,7 @@ namespace TELNERIO.Common.AuctionDef
 		public override object[] metaData() { return AuctionItemData.__META__; }
 	}
 
-	public class AuctionPetData : TELNERIO.PKit.Struct
+	public class AuctionPetData : PKit.Struct
 	{
 		public const uint __VHASH__ = 1635473888u;
 		public AuctionProfile profile;
@@ -245,7 +245,7 @@ namespace TELNERIO.Common.AuctionDef
 	/// Table row that links an auction type and class to catalog and sub-catalog codes and their
 	/// display names.
 	/// </summary>
-	public class AuctionCatalogTemplate : TELNERIO.PKit.Struct
+	public class AuctionCatalogTemplate : PKit.Struct
 	{
 		public const uint __VHASH__ = 1722331383u;
 		public ushort AuctionType;

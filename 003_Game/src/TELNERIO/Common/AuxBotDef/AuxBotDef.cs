@@ -1,4 +1,4 @@
-using TELNERIO.PKit;
+using PKit;
 using System.Collections.Generic;
 namespace TELNERIO.Common.AuxBotDef
 {
@@ -95,7 +95,7 @@ namespace TELNERIO.Common.AuxBotDef
 	/// value holds ushort entries, 12 being the ushort code after the list marker 111; teammates is
 	/// a string.
 	/// </summary>
-	public class AuxBoxSetting : TELNERIO.PKit.Struct
+	public class AuxBoxSetting : PKit.Struct
 	{
 		public const uint __VHASH__ = 656951496u;
 		public System.Collections.Generic.List<ushort> value;
@@ -105,7 +105,7 @@ namespace TELNERIO.Common.AuxBotDef
 		public override object[] metaData() { return AuxBoxSetting.__META__; }
 	}
 
-	public class AuxBoxValueNode : TELNERIO.PKit.Struct
+	public class AuxBoxValueNode : PKit.Struct
 	{
 		public const uint __VHASH__ = 3246388613u;
 		public ushort flag;

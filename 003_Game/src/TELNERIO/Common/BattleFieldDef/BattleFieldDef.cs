@@ -1,4 +1,4 @@
-using TELNERIO.PKit;
+using PKit;
 namespace TELNERIO.Common.BattleFieldDef
 {
 	public class _
@@ -98,7 +98,7 @@ namespace TELNERIO.Common.BattleFieldDef
 		
 	}
 
-	public class BattleFieldTemplate : TELNERIO.PKit.Struct
+	public class BattleFieldTemplate : PKit.Struct
 	{
 		public const uint __VHASH__ = 4073672230u;
 		public ushort BattlefieldID;
@@ -143,7 +143,7 @@ namespace TELNERIO.Common.BattleFieldDef
 		public override object[] metaData() { return BattleFieldTemplate.__META__; }
 	}
 
-	public class BattleFieldRuleTemplate : TELNERIO.PKit.Struct
+	public class BattleFieldRuleTemplate : PKit.Struct
 	{
 		public const uint __VHASH__ = 504089937u;
 		public ushort RuleID;

@@ -1,6 +1,12 @@
 using System.Collections.Generic;
 using PKit;
 using TELNERIO.Common;
+using DailyGoalDef = TELNERIO.Common.DailyGoalDef;
+using GameLevelDef = TELNERIO.Common.GameLevelDef;
+using PulseDef = TELNERIO.Common.PulseDef;
+using TeamDef = TELNERIO.Common.TeamDef;
+using TitleDef = TELNERIO.Common.TitleDef;
+using WingDef = TELNERIO.Common.WingDef;
 
 // 发送新协议相关的协议
 
