@@ -56,7 +56,7 @@ namespace UnityEngine
         public static string productName = "Game";
         public static string bundleIdentifier = "game";
         public static string dataPath { get { return Path.GetFullPath(Environment.GetEnvironmentVariable("GAME_DATA") ?? "."); } }
-        public static string streamingAssetsPath { get { return Path.Combine(dataPath, "media"); } }
+        public static string streamingAssetsPath { get { return dataPath; } }
         public static string persistentDataPath
         {
             get { string p = Path.Combine(Path.GetTempPath(), "game-persistent"); Directory.CreateDirectory(p); return p; }

@@ -161,14 +161,14 @@ namespace UnityEngine
         public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
     }
 
-    /// <summary>Resources come from the bundles' views under media/Resources, by path, if any.</summary>
+    /// <summary>Resources come from views (.view) and texts (.txt) under media/Resources, by path, if any.</summary>
     public static partial class Resources
     {
         public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
         public static Object Load(string path, Type type)
         {
-            string file = Path.Combine(Application.streamingAssetsPath, "Resources", path);
+            string file = Path.Combine(Application.streamingAssetsPath, "media", "Resources", path);
             if (type == typeof(TextAsset) || File.Exists(file + ".txt"))
                 return File.Exists(file + ".txt") ? new TextAsset(File.ReadAllBytes(file + ".txt")) { name = Path.GetFileName(path) } : null;
             if (File.Exists(file + ".view"))

@@ -276,6 +276,8 @@ namespace Engine.UI
     class GallopLabel : UIComponent, Engine.Pool.IPool
     {
         private UILabel mLabel;
+        public float targetX;
+        public float orginY;
 
         protected override void Awake()
         {

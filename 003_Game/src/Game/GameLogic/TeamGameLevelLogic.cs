@@ -4,11 +4,9 @@ using TELNERIO.Common.GameLevelDef;
 using UnityEngine;
 using PKit;
 using Data;
+using GameLevelTemplate = Data.GameLevelTemplate;
 using World;
 using Game.UI;
-using SS2C_Common = TELNERIO.Proto.SS2C_Common;
-using SS2C_Team = TELNERIO.Proto.SS2C_Team;
-using OS2C_Team = TELNERIO.Proto.OS2C_Team;
 
 // 组队挑战逻辑
 namespace Game.GameLogic

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using PKit;
 using TELNERIO.Common;
 using DailyGoalDef = TELNERIO.Common.DailyGoalDef;
-using GameLevelDef = TELNERIO.Common.GameLevelDef;
 using PulseDef = TELNERIO.Common.PulseDef;
 using TeamDef = TELNERIO.Common.TeamDef;
 using TitleDef = TELNERIO.Common.TitleDef;

@@ -1,0 +1,81 @@
+namespace Engine.UI
+{
+    using UnityEngine;
+
+    /// <summary>
+    /// Chant (casting) bar: shows the skill's name and icon and fills its progress bar over the chant;
+    /// playEnd runs when it is full. Children: Icon (sprite), Name (label), and a UIProgressBar on the
+    /// bar or under it.
+    /// </summary>
+    public class UIChantBar : UIComponent
+    {
+        public Callback<UIChantBar> playEnd;
+
+        private UISprite mIcon;
+        private UILabel mName;
+        private UIProgressBar mBar;
+        private float mFullTime;
+        private float mLeftTime;
+        private bool mPlaying;
+
+        protected override void Awake()
+        {
+            base.Awake();
+            mIcon = GetChild<UISprite>("Icon", false);
+            mName = GetChild<UILabel>("Name", false);
+            mBar = GetComponentInChildren<UIProgressBar>();
+        }
+
+        /// <summary>
+        /// Starts the bar for a chant of fullTime seconds with leftTime still to go; type is the skill's kind.
+        /// </summary>
+        public void SetChantInfo(string icon, int type, float fullTime, float leftTime)
+        {
+            mFullTime = fullTime;
+            mLeftTime = leftTime;
+            if (mIcon != null)
+            {
+                mIcon.spriteName = icon;
+            }
+            if (mName != null)
+            {
+                mName.text = icon;
+            }
+            isVisible = true;
+            mPlaying = true;
+            ShowProgress();
+        }
+
+        public void HideChantBar()
+        {
+            mPlaying = false;
+            isVisible = false;
+        }
+
+        private void Update()
+        {
+            if (!mPlaying)
+            {
+                return;
+            }
+            mLeftTime -= Time.deltaTime;
+            ShowProgress();
+            if (mLeftTime <= 0f)
+            {
+                mPlaying = false;
+                if (playEnd != null)
+                {
+                    playEnd(this);
+                }
+            }
+        }
+
+        private void ShowProgress()
+        {
+            if (mBar != null)
+            {
+                mBar.value = mFullTime > 0f ? 1f - Mathf.Max(mLeftTime, 0f) / mFullTime : 1f;
+            }
+        }
+    }
+}

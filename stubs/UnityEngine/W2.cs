@@ -1,0 +1,73 @@
+// Stand-in for the Unity engine: the navigation mesh queries and the mesh collider the map uses for
+// ground height. As in NavMeshAgent here, there is no baked navigation mesh: the ground is one open,
+// flat square at height 0, and the mesh collider really tests a ray against its mesh's triangles.
+namespace UnityEngine
+{
+    public partial class Mesh
+    {
+        public int[] triangles = new int[0];
+        public void SetTriangles(int[] tris, int submesh) { triangles = tris; }
+    }
+
+    public partial struct RaycastHit { public Vector3 point; public float distance; }
+
+    public partial class MeshCollider : Collider
+    {
+        public Mesh sharedMesh;
+        public bool convex;
+
+        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+        {
+            hitInfo = new RaycastHit();
+            bool got = false;
+            if (sharedMesh == null) return false;
+            Vector3[] v = sharedMesh.vertices;
+            int[] t = sharedMesh.triangles;
+            for (int i = 0; i + 2 < t.Length; i += 3)
+            {
+                Vector3 a = v[t[i]], e1 = v[t[i + 1]] - a, e2 = v[t[i + 2]] - a;
+                Vector3 p = Vector3.Cross(ray.direction, e2);
+                float det = Vector3.Dot(e1, p);
+                if (Mathf.Abs(det) < 1e-7f) continue;
+                Vector3 s = ray.origin - a;
+                float u = Vector3.Dot(s, p) / det;
+                Vector3 q = Vector3.Cross(s, e1);
+                float w = Vector3.Dot(ray.direction, q) / det;
+                float d = Vector3.Dot(e2, q) / det;
+                if (u < 0f || w < 0f || u + w > 1f || d < 0f || d > maxDistance || (got && d >= hitInfo.distance)) continue;
+                got = true;
+                hitInfo.distance = d;
+                hitInfo.point = ray.GetPoint(d);
+            }
+            return got;
+        }
+    }
+
+    public partial struct NavMeshHit { public Vector3 position; }
+    public partial struct NavMeshTriangulation { public Vector3[] vertices; public int[] indices; }
+
+    public static partial class NavMesh
+    {
+        const float HALF = 100000f;
+
+        public static NavMeshTriangulation CalculateTriangulation()
+        {
+            NavMeshTriangulation t = new NavMeshTriangulation();
+            t.vertices = new Vector3[] { new Vector3(-HALF, 0f, -HALF), new Vector3(-HALF, 0f, HALF), new Vector3(HALF, 0f, HALF), new Vector3(HALF, 0f, -HALF) };
+            t.indices = new int[] { 0, 1, 2, 0, 2, 3 };
+            return t;
+        }
+
+        /// <summary>
+        /// True when an edge stops the way before target; the open square has none inside it.
+        /// </summary>
+        public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask)
+        {
+            hit = new NavMeshHit();
+            hit.position = targetPosition;
+            return false;
+        }
+
+        public static int GetNavMeshLayerFromName(string layerName) { return layerName == "Default" ? 0 : -1; }
+    }
+}
