@@ -19,14 +19,14 @@ namespace Engine.UI
         {
             if (this.mEffect != null)
             {
+                this.mEffect.gameObject.SetActive(true);
                 this.mEffect.namePrefix = value;
                 this.mEffect.ResetToBeginning();
             }
         }
 
         /// <summary>
-        /// Hides the sprite when it goes back to the pool; the caller does not reactivate it when
-        /// taking it out.
+        /// Hides the sprite when it goes back to the pool; SetEmotion shows it again.
         /// </summary>
         public IPool Reset()
         {
