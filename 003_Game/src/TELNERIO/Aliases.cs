@@ -49,3 +49,6 @@ global using SS2C_MartialArt = TELNERIO.Proto.SS2C_MartialArt;
 global using C2SS_Common = TELNERIO.Proto.C2SS_Common;
 global using MediumGuildDef = TELNERIO.Common.MediumGuildDef;
 global using S2C_Common = TELNERIO.Proto.S2C_Common;
+global using SS2C_Loot = TELNERIO.Proto.SS2C_Loot;
+global using SS2C_Item = TELNERIO.Proto.SS2C_Item;
+global using DailyGoalDef = TELNERIO.Common.DailyGoalDef;

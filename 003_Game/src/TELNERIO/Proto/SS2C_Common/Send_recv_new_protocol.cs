@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using PKit;
 using TELNERIO.Common;
-using DailyGoalDef = TELNERIO.Common.DailyGoalDef;
 using PulseDef = TELNERIO.Common.PulseDef;
 using TeamDef = TELNERIO.Common.TeamDef;
 using TitleDef = TELNERIO.Common.TitleDef;
