@@ -52,3 +52,4 @@ global using S2C_Common = TELNERIO.Proto.S2C_Common;
 global using SS2C_Loot = TELNERIO.Proto.SS2C_Loot;
 global using SS2C_Item = TELNERIO.Proto.SS2C_Item;
 global using DailyGoalDef = TELNERIO.Common.DailyGoalDef;
+global using C2SS_BattleField = TELNERIO.Proto.C2SS_BattleField;
