@@ -111,7 +111,7 @@ namespace UnityEngine
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
 
-    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, A = 97, D = 100, S = 115, W = 119, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, F1 = 282, Mouse0 = 323, Mouse1 = 324 }
+    public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Pause = 19, Escape = 27, Space = 32, Alpha0 = 48, A = 97, D = 100, H = 104, I = 105, J = 106, O = 111, P = 112, Q = 113, S = 115, U = 117, V = 118, W = 119, UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276, F1 = 282, LeftControl = 306, Mouse0 = 323, Mouse1 = 324, Joystick1Button0 = 350, Joystick1Button1 = 351, Joystick1Button2 = 352, Joystick1Button3 = 353, Joystick1Button4 = 354, Joystick1Button5 = 355, Joystick1Button7 = 357 }
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public partial struct Touch
     {

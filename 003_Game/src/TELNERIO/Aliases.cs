@@ -53,3 +53,4 @@ global using SS2C_Loot = TELNERIO.Proto.SS2C_Loot;
 global using SS2C_Item = TELNERIO.Proto.SS2C_Item;
 global using DailyGoalDef = TELNERIO.Common.DailyGoalDef;
 global using C2SS_BattleField = TELNERIO.Proto.C2SS_BattleField;
+global using C2OS_Team = TELNERIO.Proto.C2OS_Team;
