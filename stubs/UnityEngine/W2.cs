@@ -1,8 +1,38 @@
 // Stand-in for the Unity engine: the navigation mesh queries and the mesh collider the map uses for
 // ground height. As in NavMeshAgent here, there is no baked navigation mesh: the ground is one open,
 // flat square at height 0, and the mesh collider really tests a ray against its mesh's triangles.
+// Also the few scene calls the map loader makes: LoadLevelAsync finishes at once (there is no level
+// content), and global shader vectors are kept.
+using System;
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
+    public partial struct Vector4
+    {
+        public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
+    }
+
+    public partial class Shader
+    {
+        private static readonly Dictionary<string, Vector4> globalVectors = new Dictionary<string, Vector4>();
+        public static void SetGlobalVector(string propertyName, Vector4 vec) { globalVectors[propertyName] = vec; }
+    }
+
+    public static partial class Application
+    {
+        public static AsyncOperation LoadLevelAsync(string levelName)
+        {
+            LoadLevel(levelName);
+            return new AsyncOperation { isDone = true, progress = 1f };
+        }
+    }
+
+    public partial class GameObject
+    {
+        public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
+    }
+
     public partial class Mesh
     {
         public int[] triangles = new int[0];

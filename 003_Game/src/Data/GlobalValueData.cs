@@ -13,6 +13,14 @@ namespace Data
 	{
 		static GlobalValueData instance;
 
+		public const int TIME_DAY_SECOND = 24 * 3600;
+		public const int TIME_WEEK_SECOND = 7 * TIME_DAY_SECOND;
+		/// <summary>
+		/// The world activities of the Wuling (evil) and Mohists (blood) battle fields.
+		/// </summary>
+		public const int ACTIVITY_WULING = TELNERIO.Common.WorldActivityDef.WorldActivityType.EVIL_FIGHT;
+		public const int ACTIVITY_MOHISTS = TELNERIO.Common.WorldActivityDef.WorldActivityType.BLOOD_FIGHT;
+
 		public static float RESOUCE_TIME = 120f;
 		public static int RMB_SMONEY_RATE = 10;
 		public static float PET_MIN_FOLLOW_DISTANCE;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Module;
+using TELNERIO.Common.GameLevelDef;
 
 namespace Data
 {
@@ -74,5 +75,18 @@ namespace Data
         }
 
 
+    }
+}
+
+namespace TELNERIO.Common.GameLevelDef
+{
+    public partial class MaterialLeftAwardTemplate
+    {
+        public ushort key { get { return MaterialID; } }
+
+        /// <summary>
+        /// Item ids parsed from LootInfo by MaterialLeftAwardTemplateData.Init.
+        /// </summary>
+        public System.Collections.Generic.List<ushort> loots = new System.Collections.Generic.List<ushort>();
     }
 }

@@ -17,7 +17,7 @@ using World.AoI;
 using World.Loot;
 using VFS;
 
-namespace Game
+namespace Game.Main
 {
 	public class Game : MonoBehaviour
 	{
@@ -49,7 +49,7 @@ namespace Game
 			}
 
 			ExtSDK.Init();		
-			Module.Log.logLevel = Module.Log.LogLevel.kRelease; 
+			Module.Log.logLevel = Module.Log.LogLevel.Error; 
             ConsoleHelper.Start();
             ReadDebugSetting();
 
@@ -444,4 +444,14 @@ namespace Game
 	class DebugSetting {
 		public int	logLevel;
 	}
+
+	/// <summary>
+	/// The sheath the Game keeps around the engine for its lifetime; it holds nothing of its own.
+	/// </summary>
+	class Sheath
+	{
+	}
+
+	/// <summary>The audio groups of AudioSystem.</summary>
+	enum AudioCategory { kUI = AudioSystem.GROUP_UI, kWorld = AudioSystem.GROUP_FX }
 }

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Module.Log;
+using Module;
 using Engine.Pool;
 
 namespace World

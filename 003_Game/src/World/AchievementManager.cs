@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Module.Log;
+using Module;
 using Data;
 using Engine.Pool;
 

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Data;
-using Module.Log;
+using Module;
 using Engine.Pool;
 
 namespace World

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using TELNERIO.Common.BillboardDef;
 using TELNERIO.Proto;
 using Data;
-using Module.Log;
+using Module;
 using Engine.Pool;
 
 namespace World
@@ -122,7 +122,7 @@ namespace World
             if( _billboardDict.TryGetValue( type, out inst ) == false )
             {
                 inst = SimplePool< BillboardInst>.FromPool();
-                inst._type = type;
+                inst.billboardType = type;
                 inst.SetListener( _billboardListener) ;
                 _billboardDict.Add( type, inst );
             }

@@ -13,6 +13,10 @@ namespace World
         private string image;//名字 或者为 null
         private object listItem;//列表项
         private object selfListItem;//左边单视图
+        public int rank;//名次
+        public string name;//名字
+        public string job;//职业（宠物榜为主人名，帮会榜为阵营）
+        public object value;//数值：数字或已格式化的文本
 
         public BillboardInfo()
         {
@@ -51,6 +55,9 @@ namespace World
             Image = string.Empty;
             ListItem = null;
             SelfListItem=null;
+            rank = 0;
+            name = job = null;
+            value = null;
             return this;
         }
     }

@@ -83,6 +83,14 @@ namespace World
             set { _botRunNum = value; }
         }
         /// <summary>
+        /// 我的分数
+        /// </summary>
+        public uint ownScore;
+        /// <summary>
+        /// 总页数（最近一次分页回复给出）
+        /// </summary>
+        public uint total_page;
+        /// <summary>
         /// 设置排行榜单我的排名
         /// </summary>
         /// <param name="rank"></param>
@@ -129,6 +137,7 @@ namespace World
             billboardKey = 0;
             _myRank = 0;
             botRunNum = 0;
+            ownScore = 0;
             // -1 means never updated.
             _updateTime = -1;
             foreach (var item in _billboardInfoPage)

@@ -239,7 +239,7 @@ namespace World
         /// </summary>
         public bool IsPrivate()
         {
-            return this.channelType == (ushort)ChatDef.ChatType.ChatType_Private;
+            return this.channelType == (ushort)TELNERIO.Common.ChannelDef.ChannelType.CHANNEL_PRIVATE;
         }
         
         /// <summary>

@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using Data;
 using Engine;
+using Module;
 using Engine.Utility;
 using World.Item;
 using UnityEngine;
 using TELNERIO.Common;
+using CombatType = TELNERIO.Common.CombatDataDef.CombatType;
 
 namespace World
 {
@@ -307,7 +309,7 @@ namespace World
                     if (gemTemplate != null)
                     {
                         // The gem's level is taken from its template, not from the socketed item.
-                        combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatDef.CombatProType.CombatProType_Gem, gemTemplate.CombatID, gemTemplate.ItemLevel);
+                        combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatType.ITEM, gemTemplate.CombatID, gemTemplate.ItemLevel);
                         AppendCombatData(combatData);
                     }
                 }
@@ -349,13 +351,13 @@ namespace World
             // template at level 0.
             if (!SystemParamData.Instance().IsItemCombatFormula2())
             {
-                combatBaseData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatDef.CombatProType.CombatProType_StrengthEquip, template.CombatID, level, false);
+                combatBaseData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatType.ITEM, template.CombatID, level, false);
                 combatData = combatBaseData;
             }
             else
             {
-                combatBaseData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatDef.CombatProType.CombatProType_GearBaseProp, (int)template.CommonField1, level, false);
-                combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatDef.CombatProType.CombatProType_StrengthEquip, template.CombatID, 0, false);
+                combatBaseData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatType.EQUIP_STRENGTHEN, (int)template.CommonField1, level, false);
+                combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatType.ITEM, template.CombatID, 0, false);
             }
             // This returns true even when both templates are null, and callers check each one for
             // null separately.
@@ -391,7 +393,7 @@ namespace World
                 ItemImproveTemplate improveTemplate = ItemImproveData.Instance().GetImproveTemplate(template.ItemSubclass, instData.GetImproveLevel());
                 if (improveTemplate != null)
                 {
-                    combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatDef.CombatProType.CombatProType_AdvanceEquip, improveTemplate.CombatID, instData.GetImproveLevel());
+                    combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatType.IMPROVE, improveTemplate.CombatID, instData.GetImproveLevel());
                     if (combatData != null)
                     {
                         // This turns m_props into only the percentage increments. For example, a
@@ -457,7 +459,7 @@ namespace World
                 ItemImproveTemplate improveTemplate = ItemImproveData.Instance().GetImproveTemplate(template.ItemSubclass, itemInst.GetImproveLevel());
                 if (improveTemplate != null)
                 {
-                    combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatDef.CombatProType.CombatProType_AdvanceEquip, improveTemplate.CombatID, itemInst.GetImproveLevel());
+                    combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatType.IMPROVE, improveTemplate.CombatID, itemInst.GetImproveLevel());
                     if (combatData != null)
                     {
                         // The percentage is applied to the strengthened base that is already in
@@ -479,7 +481,7 @@ namespace World
                             ItemTemplate gemTemplate = ItemTemplateData.Instance().GetItemTemplate(gemItemID);
                             if (gemTemplate != null)
                             {
-                                combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatDef.CombatProType.CombatProType_Gem, gemTemplate.CombatID, gemTemplate.ItemLevel);
+                                combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatType.ITEM, gemTemplate.CombatID, gemTemplate.ItemLevel);
                                 AppendCombatData(combatData);
                             }
                         }
@@ -675,7 +677,7 @@ namespace World
                 m_props[i] = 0;
             }          
             //基础数据
-            CombatTemplate combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatDef.CombatProType.CombatProType_Pet, template.CombatID, 0);
+            CombatTemplate combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatType.PET, template.CombatID, 0);
             AppendCombatData(combatData);
             // The level and growth scaling applies only to the base pet template. Soul properties
             // are added afterwards and are not scaled.
@@ -693,7 +695,7 @@ namespace World
                         PetSoulTemplate soulTemplate = PetSoulData.Instance().GetSoulTemplate(inst.PetTemplateID, (ushort)(soulInst.soulIndex + 1), false);
                         if(soulTemplate != null)
                         {
-                            combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatDef.CombatProType.CombatProType_PetSoul, soulTemplate.CombatID, soulInst.level);
+                            combatData = CombatTemplateData.Instance().GetCombatTemplate((int)CombatType.PET_SOUL, soulTemplate.CombatID, soulInst.level);
                             if (combatData != null)
                             {
                                 AppendCombatData(combatData);

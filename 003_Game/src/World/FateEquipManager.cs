@@ -70,7 +70,7 @@ namespace World
         public static ushort GetGlobalIndexByEquipSlot(ushort equipSlot, int offset)
         {
             ushort slot = GetSlotByEquipSlot(equipSlot, offset);
-            return ContainerHelper.MakeGlobalIndex ((ushort)ContainerID.kContainerTypeFateEquip, slot);
+            return ContainerHelper.MakeGlobalIndex ((ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_EQUIP, slot);
         }
         //------------------------------------------------------------------------
 

@@ -82,14 +82,14 @@ namespace World
         public bool IsFateEquip()
         {
             ushort containerType = World.Item.ContainerHelper.GetContainerType (globalIndex);
-            return containerType == (ushort)World.Item.ContainerID.kContainerTypeFateEquip;
+            return containerType == (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_EQUIP;
         }
         //------------------------------------------------------------------------
 
         public bool IsFateBag()
         {
             ushort containerType = World.Item.ContainerHelper.GetContainerType (globalIndex);
-            return containerType == (ushort)World.Item.ContainerID.kContainerTypeFateBag;
+            return containerType == (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_BAG;
         }
         //------------------------------------------------------------------------
         public static FateInst FromPool()

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Data;
 using World.Item;
 using TELNERIO.Common.FateDef;
+using FateTemplate = Data.FateTemplate;
 
 namespace World
 {

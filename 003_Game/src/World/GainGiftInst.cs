@@ -103,9 +103,9 @@ namespace World
         {
             switch (get_gift_type)
             {
-                case SS2C_Common.GiftRewardType.Type_Month: // 钻石月卡
-                case SS2C_Common.GiftRewardType.Type_GoldMonth: //金币月卡               
-                case SS2C_Common.GiftRewardType.Type_TimeMonth: //时间月卡
+                case TELNERIO.Common.ItemGiftDef.GetGiftType.MONTHLY_CARD: // 钻石月卡
+                case TELNERIO.Common.ItemGiftDef.GetGiftType.WEEKLY_CARD: //金币月卡               
+                case TELNERIO.Common.ItemGiftDef.GetGiftType.EVER_CARD: //时间月卡
                     return true;
                 default:
                     return false;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Data;
+using GodWeaponTemplate = Data.GodWeaponTemplate;
 using TELNERIO.Common.GodWeaponDef;
 
 namespace World

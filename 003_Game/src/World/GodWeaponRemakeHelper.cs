@@ -1,4 +1,6 @@
 using Data;
+using GodWeaponTemplate = Data.GodWeaponTemplate;
+using GodWeaponProductTemplate = Data.GodWeaponProductTemplate;
 using TELNERIO.Common.GodWeaponDef;
 using UnityEngine;
 using World.AoI;

@@ -216,18 +216,18 @@ namespace World
 
         public bool IsSystemMail()
         {
-            return mailType == TELNERIO.Common.MailDef.MailDef.EMailType_System || mailType == TELNERIO.Common.MailDef.MailDef.EMailType_SystemTemplate;
+            return mailType == MailType.SYSTEM_NO_TEMPLATE || mailType == MailType.SYSTEM;
         }
 
         public bool IsSystemNoTemplate()
         {
-            return mailType == TELNERIO.Common.MailDef.MailDef.EMailType_System;
+            return mailType == MailType.SYSTEM_NO_TEMPLATE;
         }
 
         // 回退邮件
         public bool IsBack()
         {
-            return mailType == TELNERIO.Common.MailDef.MailDef.EMailType_Back;
+            return mailType == MailType.BACK;
         }
 
         public bool IsPlain()

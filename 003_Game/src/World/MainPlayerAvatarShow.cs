@@ -2,7 +2,7 @@ using UnityEngine;
 using Engine.Utility;
 using Engine;
 using System.Collections.Generic;
-using Module.Log;
+using Module;
 using World.Item;
 using World.AoI;
 using Data;
@@ -46,7 +46,7 @@ namespace World
         {
             SetShowDress(MainPlayer.Instance().IsShowDress());
             //show equip list
-            List<ItemInst> items = EquipManager.Instance().EquipItems;
+            List<ItemInst> items = EquipManager.Instance().Container;
             ItemInst item;
             ushort id = 0;
 			// The equip index is used directly as the avatar slot. Null entries are skipped and

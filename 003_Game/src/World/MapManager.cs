@@ -238,7 +238,7 @@ namespace World
 
         private float GetFakeSyncProgress(float progress)
         {
-            loadProgress = progress;
+            loadPercent = progress;
             return listenerKeeper.GetProgress();
         }
 
@@ -425,7 +425,7 @@ namespace World
                 AoI.MainPlayer.Instance().DisableNavAgent();
             }
 
-            loadProgress = 0.0f;
+            loadPercent = 0.0f;
 
             // This manager registers itself as a progress source, so the raw scene progress takes
             // part in the combined progress.
@@ -768,13 +768,13 @@ namespace World
         #region ILoadPercentListener
 
         float m_fLoadProgress = 0.0f;
-        public float loadProgress
+        public float loadPercent
         {
             get { return m_fLoadProgress; }
             set { m_fLoadProgress = value; }
         }
 
-        public float scale
+        public float loadWeight
         {
             get { return 1.0f; }
         }

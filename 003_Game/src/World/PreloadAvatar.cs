@@ -1,5 +1,5 @@
 using UnityEngine;
-using Module.Log;
+using Module;
 using Engine;
 using Engine.Utility;
 using Data;

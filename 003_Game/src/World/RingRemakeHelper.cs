@@ -17,18 +17,18 @@ namespace World
 
 		public static uint CantCraft(ushort level)
 		{
-			CraftProductTemplate temp = CraftProductData.Instance().GetCraftProductTemplate((ushort)ENT.RingCraftStar, level, true);
+			CraftProductTemplate temp = CraftProductData.Instance().GetCraftProductTemplate((ushort)TELNERIO.Common.CraftProductDef.ProductType.RAISE_RING_QUALITY, level, true);
 			return CantCraft(temp);
 		}
 
 		public static uint CantRemake(ushort level)
 		{
-			CraftProductTemplate temp = CraftProductData.Instance().GetCraftProductTemplate((ushort)ENT.RingRemake, level, true);
+			CraftProductTemplate temp = CraftProductData.Instance().GetCraftProductTemplate((ushort)TELNERIO.Common.CraftProductDef.ProductType.RAISE_RING_LEVEL, level, true);
 			// A missing template at this level means the top remake level has been reached.
 			if(temp == null)
 			{
 				uint cause = 0;
-				BitHelper.SetBit<uint>(ref cause, RingRemakeHelper.CAN_NOT_MAX_REMAKE_LEVEL);
+				BitHelper.SetBit(ref cause, RingRemakeHelper.CAN_NOT_MAX_REMAKE_LEVEL);
 				return cause;
 			}
 			return CantRemake(temp);
@@ -36,11 +36,11 @@ namespace World
 
 		public static uint CantStarLevelUp(ushort level)
 		{
-			CraftProductTemplate temp = CraftProductData.Instance().GetCraftProductTemplate((ushort)ENT.RingStarLevelUp, level, true);
+			CraftProductTemplate temp = CraftProductData.Instance().GetCraftProductTemplate((ushort)TELNERIO.Common.CraftProductDef.ProductType.RAISE_RING_STAR, level, true);
 			if (temp == null)
 			{
 				uint cause = 0;
-				BitHelper.SetBit<uint>(ref cause, RingRemakeHelper.CAN_NOT_MAX_STAR_LEVEL_UP);
+				BitHelper.SetBit(ref cause, RingRemakeHelper.CAN_NOT_MAX_STAR_LEVEL_UP);
 				return cause;
 			}
 			// Star level-up uses the same consume and social-level checks as remake.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Module.Log;
+using Module;
 using System;
 using System.Collections.Generic;
 using Data;

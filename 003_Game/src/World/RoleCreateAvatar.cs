@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using Engine;
 using Engine.Utility;
-using Module.Log;
+using Module;
 using Engine.Render;
 using Data;
-using Engine.Animation;
+using Engine;
 using World.AoI;
 
 namespace World
@@ -327,7 +327,7 @@ namespace World
 
         public virtual void OnTrigger(EntityComponentProperty trigger)
         {
-            if (trigger.type != EntityComponentProperty._AvatarTrigger)
+            if (trigger.type != EntityComponentProperty.TYPE_TRIGGER)
             {
                 return;
             }

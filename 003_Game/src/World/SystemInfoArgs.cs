@@ -8,6 +8,21 @@ namespace World
     /// </summary>
     public class SystemInfoArgs
     {
+        /// <summary>
+        /// One common argument, at index 0.
+        /// </summary>
+        public const ushort ARG_COMMON_SIZE = 1;
+        public const int ARG_COMMON_INDEX0 = 0;
+
+        /// <summary>
+        /// Argument kinds; each value is the count of arguments it takes.
+        /// </summary>
+        public enum TYPE
+        {
+            STRING = 1,
+            INT = 1,
+        }
+
         protected ushort _count;
         protected String[] _args;
 

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Data;
+using GameLevelTemplate = Data.GameLevelTemplate;
 using Module;
 using TELNERIO.Common.GameLevelDef;
 

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using LitJson;
-using World.Data;
+using Data;
 namespace World
 {
     /// <summary>
@@ -37,7 +37,7 @@ namespace World
         /// </summary>
         public string ParseText(int sysId, SystemInfoArgs args)
         {
-            World.Data.SystemInfo info = World.Data.SystemInfoData.Instance().GetSystemInfo(sysId);
+            Data.SystemInfo info = Data.SystemInfoData.Instance().GetSystemInfo(sysId);
             if (info == null)
             {
                 return string.Empty;
@@ -297,7 +297,7 @@ namespace World
             try
             {
                 uint itemId = uint.Parse(param);
-                World.Data.ItemTemplate item = World.Data.ItemTemplateData.Instance().GetItemTemplate(itemId, true);
+                Data.ItemTemplate item = Data.ItemTemplateData.Instance().GetItemTemplate(itemId, true);
                 if (item == null)
                 {
                     return false;
@@ -316,7 +316,7 @@ namespace World
             try
             {
                 ushort spellId = ushort.Parse(param);
-                World.Data.SkillTemplate tempate = World.Data.SkillTemplateData.Instance().GetSkillTemplate(spellId, true);
+                Data.SkillTemplate tempate = Data.SkillTemplateData.Instance().GetSkillTemplate(spellId, true);
                 if (tempate == null)
                 {
                     return false;
@@ -335,7 +335,7 @@ namespace World
             try
             {
                 ushort mapId = ushort.Parse(param);
-                World.Data.MapDisplay tempate = World.Data.MapDisplayData.Instance().GetMapDisplay(mapId);
+                Data.MapDisplay tempate = Data.MapDisplayData.Instance().GetMapDisplay(mapId);
                 if (tempate == null)
                 {
                     return false;
@@ -356,7 +356,7 @@ namespace World
             {
                 // The faction level id is signed, so negative ids parse successfully.
                 Int16 fraction = short.Parse(param);
-                World.Data.FactionLevelTemplate template = World.Data.FactionLevelData.Instance().GetFactionLevelTemplate(fraction, true);
+                Data.FactionLevelTemplate template = Data.FactionLevelData.Instance().GetFactionLevelTemplate(fraction, true);
                 if (template == null)
                 {
                     return false;
@@ -379,15 +379,15 @@ namespace World
                 // evil.
                 if (fraction > 0)
                 {
-                    _builder.Append(World.Data.GlobalStringData.FACTION_JUSTICE);
+                    _builder.Append(Data.GlobalStringData.FACTION_JUSTICE);
                 }
                 else if (fraction == 0)
                 {
-                    _builder.Append(World.Data.GlobalStringData.FACTION_NONE);
+                    _builder.Append(Data.GlobalStringData.FACTION_NONE);
                 }
                 else
                 {
-                    _builder.Append(World.Data.GlobalStringData.FACTION_EVIL);
+                    _builder.Append(Data.GlobalStringData.FACTION_EVIL);
                 }
             }
             catch (Exception e)
@@ -401,7 +401,7 @@ namespace World
             try
             {
                 ushort htid = ushort.Parse(param);
-                World.Data.PetTemplate temp = World.Data.PetTemplateData.Instance().GetPetTemplate(htid,0);
+                Data.PetTemplate temp = Data.PetTemplateData.Instance().GetPetTemplate(htid,0);
                 if (temp == null)
                 {
                     return false;
@@ -437,7 +437,7 @@ namespace World
             try
             {
                 ushort domainId = ushort.Parse(param);
-                World.Data.GuildDomainTemplate tempate = World.Data.GuildDomainData.Instance().GetTemplate(domainId, true);
+                Data.GuildDomainTemplate tempate = Data.GuildDomainData.Instance().GetTemplate(domainId, true);
                 if (tempate == null)
                 {
                     return false;
@@ -461,7 +461,7 @@ namespace World
                 // half, e.g. 0x00030002 gives job 3 and faction 2.
                 ushort job = (ushort)((jobFaction >> 16) & 0xffff);
                 ushort faction = (ushort)(jobFaction & 0xffff);
-                World.Data.JobLevelTemplate temp = World.Data.JobLevelData.Instance().GetJobLevelTemplate(job, faction, true);
+                Data.JobLevelTemplate temp = Data.JobLevelData.Instance().GetJobLevelTemplate(job, faction, true);
                 if (temp == null)
                 {
                     return false;
@@ -629,7 +629,7 @@ namespace World
                 }
                 ushort htid = ushort.Parse(id);
 
-                BillboardTemplate temp = World.Data.BillboardTemplateData.Instance().GetBillboardTemplateByType(htid, (int)((ushort)Data.NpcBillboardType.Role));
+                BillboardTemplate temp = Data.BillboardTemplateData.Instance().GetBillboardTemplateByType(htid, (int)((ushort)Data.NpcBillboardType.Role));
                 if ((object)temp != null)
                 {
                     _builder.Append(temp.LevelName1);
@@ -654,7 +654,7 @@ namespace World
                 }
                 ushort htid = ushort.Parse(id);
 
-               NPCTemplate temp = World.Data.NPCTemplateData.Instance().GetNPCTemplate(htid);
+               NPCTemplate temp = Data.NPCTemplateData.Instance().GetNPCTemplate(htid);
                if ((object)temp != null)
                {
                    _builder.Append(temp.Name);
@@ -753,20 +753,20 @@ namespace World
         /// </summary>
         public static string GetLevelText(ushort level)
         {
-            if (level <= World.Data.GlobalValueData.ROLE_REINCARNATE_LEVEL)
+            if (level <= Data.GlobalValueData.ROLE_REINCARNATE_LEVEL)
             {
-                return string.Format(World.Data.GlobalStringData.NUMBER_LEVEL, level);
+                return string.Format(Data.GlobalStringData.NUMBER_LEVEL, level);
             }
 
             //n转x重
-            int n = level / World.Data.GlobalValueData.ROLE_REINCARNATE_LEVEL;
-            int x = level % World.Data.GlobalValueData.ROLE_REINCARNATE_LEVEL;
+            int n = level / Data.GlobalValueData.ROLE_REINCARNATE_LEVEL;
+            int x = level % Data.GlobalValueData.ROLE_REINCARNATE_LEVEL;
             if (x == 0)
             {
                 n--;
-                x = level - (n * World.Data.GlobalValueData.ROLE_REINCARNATE_LEVEL);
+                x = level - (n * Data.GlobalValueData.ROLE_REINCARNATE_LEVEL);
             }
-            return string.Format(World.Data.GlobalStringData.REINCARNATE_LEVEL_FORMAT, n, x);
+            return string.Format(Data.GlobalStringData.REINCARNATE_LEVEL_FORMAT, n, x);
         }
 
         bool AnalyzeRoleLevel(string param)
@@ -789,7 +789,7 @@ namespace World
             try
             {
                 ushort fateId = ushort.Parse(param);
-                World.Data.FateTemplate temp = World.Data.FateTemplateData.Instance().GetFateTemplate(fateId);
+                Data.FateTemplate temp = Data.FateTemplateData.Instance().GetFateTemplate(fateId);
                 if (temp != null)
                 {
                     _builder.Append(temp.Name);
@@ -807,7 +807,7 @@ namespace World
             try
             {
                 ushort pulseId = ushort.Parse(param);
-                World.Data.PulseTemplate temp = World.Data.PulseTemplateData.Instance().GetPulseTemplate(pulseId, true);
+                Data.PulseTemplate temp = Data.PulseTemplateData.Instance().GetPulseTemplate(pulseId, true);
                 if (temp != null)
                 {
                     _builder.Append(temp.GetPulseName());
@@ -826,7 +826,7 @@ namespace World
             try
             {
                 ushort achievementId = ushort.Parse(param);
-                World.Data.AchievementTemplate temp = World.Data.AchievementTemplateData.Instance().GetAchievementTemplate(achievementId);
+                Data.AchievementTemplate temp = Data.AchievementTemplateData.Instance().GetAchievementTemplate(achievementId);
                 if (temp != null)
                 {
                     _builder.Append(temp.AchievementName);
@@ -845,7 +845,7 @@ namespace World
             try
             {
                 ushort titleId = ushort.Parse(param);
-                World.Data.TitleTemplate temp = World.Data.TitleTemplateData.Instance().GetTitleTemplate(titleId);
+                Data.TitleTemplate temp = Data.TitleTemplateData.Instance().GetTitleTemplate(titleId);
                 if (temp != null)
                 {
                     _builder.Append(temp.TitleName);
@@ -877,19 +877,19 @@ namespace World
         {
             // Values above the threshold are shown in whole ten-thousands, truncated: 123456
             // becomes 12.
-            if (value <= World.Data.GlobalValueData.COMBAT_VALUE_HUGE)
+            if (value <= Data.GlobalValueData.COMBAT_VALUE_HUGE)
             {
                 return value.ToString();
             }
             int n = (int)(value / 10000);
-            return string.Format(World.Data.GlobalStringData.TEN_THOUSAND, n);
+            return string.Format(Data.GlobalStringData.TEN_THOUSAND, n);
         }
 
-        public static string FormatTitle(World.Data.TitleTemplate template)
+        public static string FormatTitle(Data.TitleTemplate template)
         {
             // TitleQuality is used directly as the color index and must be within
             // ITEM_QUALITY_COLOR.
-            return World.Data.GlobalStringData.FormatColorText(template.TitleName, World.Data.GlobalStringData.ITEM_QUALITY_COLOR[template.TitleQuality]);
+            return Data.GlobalStringData.FormatColorText(template.TitleName, Data.GlobalStringData.ITEM_QUALITY_COLOR[template.TitleQuality]);
         }
 
         /// <summary>
@@ -924,7 +924,7 @@ namespace World
             // Negative amounts print unchanged.
             if (num >= 10000)
             {
-                return string.Format(World.Data.GlobalStringData.MONEY_FORMAT, num / 10000);
+                return string.Format(Data.GlobalStringData.MONEY_FORMAT, num / 10000);
             }
             else
             {
@@ -935,7 +935,7 @@ namespace World
         {
             if (num >= 10000)
             {
-                return string.Format(World.Data.GlobalStringData.MONEY_FORMAT, num / 10000);
+                return string.Format(Data.GlobalStringData.MONEY_FORMAT, num / 10000);
             }
             else
             {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Ark;
-using World.Data;
+using Data;
 using Engine.Pool;
 
 

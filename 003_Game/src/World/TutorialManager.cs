@@ -78,7 +78,7 @@ namespace World
 			ulong mask;
             _TriggerFlags.TryGetValue(tree, out mask);
 			
-			return !(Utils.BitHelper.CheckBitIndex(mask, node) == 0);
+			return !(BitHelper.CheckBitIndex(mask, node) == 0);
         }
 
         /// <summary>
@@ -98,11 +98,11 @@ namespace World
 			
 			if (val)
 			{
-				Utils.BitHelper.SetBitIndex(ref mask, node);
+				BitHelper.SetBitIndex(ref mask, node);
 			}
 			else 
 			{
-                Utils.BitHelper.ClearBitIndex(ref mask, node);
+                BitHelper.ClearBitIndex(ref mask, node);
 			}
 			
 			// Writes back because mask is a value copy of the stored ulong.

@@ -1,4 +1,5 @@
 using Engine.Pool;
+using TELNERIO.Common.OperatingActivitiesDef;
 
 namespace World
 {
@@ -31,7 +32,7 @@ namespace World
         /// </summary>
         public bool IsGemCompose()
         {
-            return conditionType == (uint)WebActivityConditonKey.KGEM;
+            return conditionType == (uint)ConditionType.COMPOSE_GEM_TYPE_LEVEL;
         }
 
         public int GetGemType()
@@ -41,12 +42,12 @@ namespace World
 
 
         /// <summary>
-        /// Relies on the enum ordering: every key from KLEVEL through KGUILDRANK is measured
+        /// Relies on the ConditionType ordering: every key from EQUIP_STRENGTHEN_LEVEL through PET_LEVEL is measured
         /// against a target level.
         /// </summary>
         public bool IsCalByTargetLevel()
         {
-            return conditionType >= (uint)WebActivityConditonKey.KLEVEL && conditionType <= (uint)WebActivityConditonKey.KGUILDRANK;
+            return conditionType >= (uint)ConditionType.EQUIP_STRENGTHEN_LEVEL && conditionType <= (uint)ConditionType.PET_LEVEL;
         }
 
         public int GetTargetCount(bool useParam2 = true)

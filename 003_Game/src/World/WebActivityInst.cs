@@ -33,7 +33,7 @@ namespace World
         {
         }
 
-        public List<WebActivityCondition> conditons
+        public List<WebActivityCondition> condition_list
         {
             get
             {
@@ -52,7 +52,7 @@ namespace World
         /// <returns></returns>
         public bool IsSystemActivity()
         {
-            return activity_type == (int)TYActivityType.TYACTIVITYTYPESYSTEM;
+            return activity_type == ActivityType.SYSTEM_ACTIVITY;
         }
         /// <summary>
         /// 是否是充值总额触发类型
@@ -60,12 +60,12 @@ namespace World
         /// <returns></returns>
         public bool IsPayDayCount()
         {
-            return activity_type == (int)TYActivityType.TYACTIVITYTYPEPAYDAYCOUNT;
+            return activity_type == ActivityType.PAY_DAY_COUNT;
         }
 
         public bool IsSinglePay()
         {
-            return activity_type == (int)TYActivityType.TYACTIVITYTYPESINGLEPAY;
+            return activity_type == ActivityType.SINGLE_PAY_VALUE;
         }
 
         /// <summary>

@@ -6,6 +6,19 @@ namespace World
     public class WingRemakeHelper : RemakeHelperBase
     {
         /// <summary>
+        /// The craft product types of the wing (CraftProductDef.ProductType).
+        /// </summary>
+        private enum ProductType
+        {
+            StrengthenWing = TELNERIO.Common.CraftProductDef.ProductType.WING_STRENGTHEN,
+            UpgradeWing = TELNERIO.Common.CraftProductDef.ProductType.WING_LEVEL_UP,
+            StrengthenWingGhost = TELNERIO.Common.CraftProductDef.ProductType.WING_ADD_GHOST,
+            StrengthenWingSoul = TELNERIO.Common.CraftProductDef.ProductType.WING_ADD_SOUL,
+            ProductStone1Num = TELNERIO.Common.CraftProductDef.ProductType.STONE_STRENGTHEN_1,
+            ProductStone2Num, ProductStone3Num, ProductStone4Num, ProductStone5Num, ProductStone6Num,
+        }
+
+        /// <summary>
         /// Checks bits 0, 1, 4 and 5 of the allowed checks, which Cant tests against EnableCraftBit
         /// values.
         /// </summary>

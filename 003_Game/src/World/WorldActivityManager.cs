@@ -11,6 +11,25 @@ namespace World
     public class WorldActivityManager : WorldSingleton<WorldActivityManager>
     {
         /// <summary>
+        /// The guild war activities (WorldActivityType): the manor fight and the domain fight.
+        /// </summary>
+        public enum ActivityType
+        {
+            ACT_MANOR_PVP = WorldActivityType.OPEN_GUILD_FIGHT,
+            ACT_DOMAIN_PVP = WorldActivityType.OPEN_DOMAIN_FIGHT,
+        }
+
+        /// <summary>
+        /// The domain war phases (WorldActivityType): giving up, declaring, fighting.
+        /// </summary>
+        public enum WAR_ACTIVITY_TYPE
+        {
+            GUILD_DOMAIN_GIVE = WorldActivityType.GIVE_UP_DOMAIN,
+            GUILD_DOMAIN_DECLARE = WorldActivityType.DECLARE_DOMAIN_FIGHT,
+            GUILD_DOMAIN_WAR = WorldActivityType.OPEN_DOMAIN_FIGHT,
+        }
+
+        /// <summary>
         /// 进行中的活动
         /// </summary>
         private Dictionary<ushort, WorldActivity> mWorldActivities = new Dictionary<ushort, WorldActivity>();

@@ -1,6 +1,7 @@
 using Engine;
 using Engine.Pool;
 using Data;
+using TELNERIO.Common.WorldActivityDef;
 
 namespace World
 {

@@ -51,6 +51,14 @@ namespace VFS
 		private List<AssetDownloadQueue> _downloadQueue;
 		private List<DeleteHelper> _delHelperContainer;
 
+		/// <summary>
+		/// Queue priorities for AssetLoadManager: lower numbers load first, after the default 500.
+		/// </summary>
+		public static class LoadPriority
+		{
+			public const int Asyn_Download = 1000;
+		}
+
 		public enum AssetType : byte
 		{
 			UNKNOWN = 0,

@@ -4,6 +4,7 @@ using Data;
 using Game.GameLogic;
 using World;
 using Engine;
+using CameraShakeController = World.CameraShakeController;
 
 namespace Game.Control
 {

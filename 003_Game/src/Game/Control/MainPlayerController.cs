@@ -569,7 +569,7 @@ namespace Game.Control
         {
             if(World.AoI.MainPlayer.Instance().IsHunker())
             {
-                World.AoI.MainPlayer.Instance().UpdateLogicStatusBit((uint)TELNERIO.Proto.S2CS_Common.LogicStatusBit.HUNKER, false);                
+                World.AoI.MainPlayer.Instance().UpdateLogicStatusBit((uint)UNIT_LOGIC_STATUS.ULS_HUNKER, false);                
                 return;
             }
         }
@@ -582,7 +582,7 @@ namespace Game.Control
         {
             if (World.AoI.MainPlayer.Instance().IsRide())
             {
-                World.AoI.MainPlayer.Instance().UpdateLogicStatusBit((uint)TELNERIO.Proto.S2CS_Common.LogicStatusBit.RIDE, false);
+                World.AoI.MainPlayer.Instance().UpdateLogicStatusBit((uint)UNIT_LOGIC_STATUS.ULS_RIDE, false);
                 AuxBotLogic.Instance().UpdateRideStatus();
 
                 TELNERIO.Proto.C2SS_Common.RequestCancelRide csmg = new TELNERIO.Proto.C2SS_Common.RequestCancelRide();
@@ -777,7 +777,7 @@ namespace Game.Control
 
             if (showUnreachMsg && (!equalDist))
             {
-                SystemInfoManager.Instance().ShowSystemInfo((int)CommonInfoID.ParkingPlaceUnreached);
+                SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.PATH_CANNOT_FIND);
                 return;
             }
 
@@ -943,7 +943,7 @@ namespace Game.Control
             }
             else if (pathFlag == PathTargetFlagNPCTemplate)
             {
-                Dictionary<ulong, AoIObject> aois = AoIObjectManager.Instance().hcs;
+                Dictionary<ulong, AoIObject> aois = AoIObjectManager.Instance().AoIObjects;
                 foreach (KeyValuePair<ulong, AoIObject> item in aois)
                 {
                     AoIObject obj = item.Value;
@@ -1008,7 +1008,7 @@ namespace Game.Control
                 // ushort here.
                 if (HasCanInteractNPC((ushort)targetObjID, INTERACT_DISTANCE_PATHFIND_TEMPLATE, true, out npcAoiID))
                 {
-                    Dictionary<ushort, QuestDataEx> quests = QuestDataManager.Instance().quests;
+                    Dictionary<ushort, QuestDataEx> quests = QuestDataManager.Instance().allQuestData;
                     QuestDataEx currentQuest = null;
                     ushort targetNpcTmplID = (ushort)targetObjID;
                     // Only the first quest with an unfinished target for this NPC is used.
@@ -1034,11 +1034,11 @@ namespace Game.Control
                                 if (npc.IsHostile())
                                 {
                                     beginAuxbot = true;
-                                    AuxBotLogic.Instance().BeginQuestAuxBot((uint)currentQuest.quest_id, targetNpcTmplID);
+                                    AuxBotLogic.Instance().BeginQuestAuxBot((ushort)currentQuest.quest_id, targetNpcTmplID);
                                 }
                                 else if (currentQuest.questTemplate.IsAutoCollect())
                                 {
-                                    QuestAutoCollect.Instance().BeginAutoCollect((uint)currentQuest.quest_id, targetNpcTmplID);
+                                    QuestAutoCollect.Instance().BeginAutoCollect((ushort)currentQuest.quest_id, targetNpcTmplID);
                                     return;
                                 }
                             }
@@ -1135,7 +1135,7 @@ namespace Game.Control
             }
 
             float dist = 0f;
-            Dictionary<ulong, AoIObject> monsters = AoIObjectManager.Instance().hcs;
+            Dictionary<ulong, AoIObject> monsters = AoIObjectManager.Instance().AoIObjects;
             foreach (KeyValuePair<ulong, AoIObject> item in monsters)
             {
                 AoIObject obj = item.Value;
@@ -1274,6 +1274,18 @@ namespace Game.Control
             {
 
                 Instance().OnUIClickMapLink(mapID, posx, posz, templateId);
+            }
+        }
+
+        /// <summary>
+        /// Walks to the template on the given map, at a random layout of it there.
+        /// </summary>
+        public void GotoNPC(uint templateId, ushort mapID)
+        {
+            Layout layout = LayoutData.Instance().GetRandomLayout(mapID, templateId);
+            if (layout != null)
+            {
+                GotoNPC(templateId, mapID, layout.PosX, layout.PosZ);
             }
         }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Engine;
 using Engine.UI;
-using MathLib;
+using static MathLib;
 using Game.GameLogic;
 using Game.UI;
 using World.AoI;
@@ -254,9 +254,9 @@ namespace Game.Control
             // Maps the 2D stick offset onto the horizontal plane (x to x, y to z), then adds the
             // camera yaw so "up" on the stick means away from the camera.
             m_moveToDirect.Set(m_panDelta.x, 0, m_panDelta.y);
-            float targetYaw = MathLib.MathLib.GetYawFromDirection3D(m_moveToDirect);
+            float targetYaw = MathLib.GetYawFromDirection3D(m_moveToDirect);
             targetYaw += CameraController.Instance().GetCameraYaw();
-            MathLib.MathLib.NormalizeYaw(ref targetYaw);
+            MathLib.NormalizeYaw(ref targetYaw);
 
             // Skip when the heading is unchanged, so holding the stick still does not flood the
             // controller with identical move orders.

@@ -260,7 +260,7 @@ namespace Game.GameLogic
 
                 _needUpdateAllNoticeAndRedPoint = true;
 
-                var tgroupListDic = WorldSingleton<AccuratePushManager>.Instance().mapAccuratePushGroup;
+                var tgroupListDic = WorldSingleton<AccuratePushManager>.Instance().pushGroupDict;
                 if (tgroupListDic.Count == 0)
                 {
                     _pushDialog.Close();
@@ -456,7 +456,7 @@ namespace Game.GameLogic
         List<uint> GetNeedReqDetailList()
         {
             _needReqRuleIDList.Clear();
-            var itemList = WorldSingleton<AccuratePushManager>.Instance().mapAccuratePushInst;
+            var itemList = WorldSingleton<AccuratePushManager>.Instance().pushInstDict;
             foreach(var item in itemList)
             {
                 var inst = item.Value;
@@ -479,7 +479,7 @@ namespace Game.GameLogic
         List<uint> GetNeedShowRuleList()
         {
             _showList.Clear();
-            var itemList = WorldSingleton<AccuratePushManager>.Instance().mapAccuratePushInst;
+            var itemList = WorldSingleton<AccuratePushManager>.Instance().pushInstDict;
             foreach (var item in itemList)
             {
                 var inst = item.Value;
@@ -650,7 +650,7 @@ namespace Game.GameLogic
         /// </summary>
         void SetCurPushIndex(int index)
         {
-            var temGroupList = WorldSingleton<AccuratePushManager>.Instance().mapAccuratePushGroup;
+            var temGroupList = WorldSingleton<AccuratePushManager>.Instance().pushGroupDict;
             if (temGroupList == null || temGroupList.Count == 0)
             {
                 return;
@@ -676,7 +676,7 @@ namespace Game.GameLogic
         /// <returns></returns>
         public bool IsShowButton()
         {
-            var itemList = WorldSingleton<AccuratePushManager>.Instance().mapAccuratePushInst;
+            var itemList = WorldSingleton<AccuratePushManager>.Instance().pushInstDict;
             if (itemList == null || itemList.Count == 0)
             {
                 return false;
@@ -703,7 +703,7 @@ namespace Game.GameLogic
         /// <returns></returns>
         public bool IsShowRedPoint()
         {
-            var itemList = WorldSingleton<AccuratePushManager>.Instance().mapAccuratePushInst;
+            var itemList = WorldSingleton<AccuratePushManager>.Instance().pushInstDict;
             foreach (var item in itemList)
             {
                 AccuratePushInst inst = item.Value;
@@ -725,7 +725,7 @@ namespace Game.GameLogic
                 return;
             }
             _pushDialog.RemoveAllTypeItem();
-            var groupDic = WorldSingleton<AccuratePushManager>.Instance().mapAccuratePushGroup;
+            var groupDic = WorldSingleton<AccuratePushManager>.Instance().pushGroupDict;
             foreach(var item in groupDic)
             {
                 var group = item.Value;
@@ -778,7 +778,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            foreach(var item in group.dicPushInst)
+            foreach(var item in group.pushInstDict)
             {
                 AccuratePushInst onePush = item.Value;
                 UpdateOnePushItem(onePush, true);

@@ -11,12 +11,13 @@ using World.Reward;
 using UnityEngine;
 using World;
 using World.FunctionOpen;
-using Protocol;
+using TELNERIO.Proto;
 using TELNERIO.Proto;
 using Ark;
 using TELNERIO.Proto.C2SS_Common;
 using VFS;
 using World.AoI;
+using AoI = World.AoI;
 
 namespace Game.GameLogic
 {
@@ -262,7 +263,7 @@ namespace Game.GameLogic
 
         public override ushort GetActivityType()
         {
-            return (ushort)ActivityCategory.ACTIVITY_PK_KING;
+            return (ushort)ACTIVITY_TYPE.ACTIVITY_PK_KING;
         }
 
         public override ushort GetWorldActivityType()
@@ -368,7 +369,7 @@ namespace Game.GameLogic
 
                 if (!CheckBagSpace())
                 {
-                    SystemInfoManager.Instance().ShowSystemInfo(CommonTipsDesc.BATTLE_FIELD_BAG_SPACE_NOT_ENOUGH);
+                    SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.ITEM_BAG_FULL);
                     return;
                 }
 
@@ -376,10 +377,10 @@ namespace Game.GameLogic
                 switch (rewardIndex)
                 {
                     case 1:
-                        CommercialLogic.Instance().LogActionEvent(CommercialCategory.CGAT_PK_REWARD_2, actionType, playerLevel);
+                        CommercialLogic.Instance().LogActionEvent(Game.External.SMoneyActionID.PK_REWARD2, actionType, playerLevel);
                         break;
                     case 2:
-                        CommercialLogic.Instance().LogActionEvent(CommercialCategory.CGAT_PK_REWARD_3, actionType, playerLevel);
+                        CommercialLogic.Instance().LogActionEvent(Game.External.SMoneyActionID.PK_REWARD3, actionType, playerLevel);
                         break;
                 }
             }
@@ -442,7 +443,7 @@ namespace Game.GameLogic
 
         public override ushort GetActivityType()
         {
-            return (ushort)ActivityCategory.ACTIVITY_GOLD_BOSS;
+            return (ushort)ACTIVITY_TYPE.ACTIVITY_GOLD_BOSS;
         }
 
         public override ushort GetWorldActivityType()
@@ -487,7 +488,7 @@ namespace Game.GameLogic
 
         public override ushort GetActivityType()
         {
-            return (ushort)ActivityCategory.ACTIVITY_PICKUP_MONEY;
+            return (ushort)ACTIVITY_TYPE.ACTIVITY_PICKUP_MONEY;
         }
 
         public override ushort GetWorldActivityType()
@@ -969,7 +970,7 @@ namespace Game.GameLogic
         {
             GUIDialogManager.Instance().AddDialog(_activityRewardDialog, true);
 
-            if (_activityRewardDialog.gzd)
+            if (_activityRewardDialog.IsFirstOpen)
             {
                 // Every reward logic gets the dialog, so switching type needs no rebinding.
                 foreach (var rewardLogic in _rewardLogic)
@@ -1123,7 +1124,7 @@ namespace Game.GameLogic
             SystemInfoArgs args = new SystemInfoArgs(SystemInfoArgs.ARG_COMMON_SIZE);
             args.SetValue(SystemInfoArgs.ARG_COMMON_INDEX0, onlineHour);
 
-            SystemInfoManager.Instance().ShowSystemInfo(CommonTipsDesc.ANTI_ADDICTION_NOTICE, args, null, null);
+            SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.ANTI_ADDICTION, args, null, null);
         }
 
         public void OpenAntiAddictionTipsDialog1()

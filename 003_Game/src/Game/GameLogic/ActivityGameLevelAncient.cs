@@ -42,7 +42,7 @@ namespace Game.GameLogic
 
         public override ushort GetWorldActivityType()
         {
-            return (ushort)World_ACTIVITY_TYPE.None;
+            return (ushort)TELNERIO.Common.WorldActivityDef.WorldActivityType.NONE;
         }
 
         public override ushort GetUIActivityInfoID()
@@ -170,7 +170,7 @@ namespace Game.GameLogic
         {
             GameLevelTemplate ancientTemplate = i_ancientTemplateArg;
             if (null == ancientTemplate)
-                ancientTemplate = GameLevelTemplateData.Instance().GetGameLevelTemplate((ushort)BATTLE_FIELD_TYPE.ANCIENT, (ushort)GAMELEVEL_CYCLE_TYPE.ACTIVITY, 1);
+                ancientTemplate = GameLevelTemplateData.Instance().GetGameLevelTemplate((ushort)GameLevelDef.GLType.ANCIENT, (ushort)GAMELEVEL_CYCLE_TYPE.ACTIVITY, 1);
             if (null == ancientTemplate)
                 return false;
 
@@ -211,7 +211,7 @@ namespace Game.GameLogic
                 if (!CanEnterAncient(m_AncientTemplate))
                     return;
 
-                if (!MapLogic.Instance().CheckTransferCondition((int)Map.ID.Ancient, true))
+                if (!MapLogic.Instance().CheckTransferCondition(TELNERIO.Common.MapLogicDef.MapType.INST_ANCIENT, true))
                     return;
             }
 
@@ -219,7 +219,7 @@ namespace Game.GameLogic
 
             // Statistics start after the transfer request is sent, even though the server may
             // still refuse it.
-            AoILogic.Instance().GetStatisticsLevelData().StartLevel((uint)TIME_BASED_ACTIVITY_TYPE.TBAT_ANCIENT_BATTLE, m_AncientTemplate.GameLevelID);
+            AoILogic.Instance().GetStatisticsLevelData().StartLevel(Game.External.LevelType.ANCIENT, m_AncientTemplate.GameLevelID);
         }
         #endregion
     }

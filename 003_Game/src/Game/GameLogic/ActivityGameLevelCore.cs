@@ -134,7 +134,7 @@ namespace Game.GameLogic
 			// world type of 0 skips the request.
 			if (worldActivityType > 0)
 			{
-				WorldActivityLogic.Instance().RequestTransferIn(worldActivityType, 0u);
+				WorldActivityLogic.Instance().SendRequestWorldActivity(worldActivityType, 0u);
 			}
 		}
 

@@ -22,7 +22,7 @@ namespace Game.GameLogic
 
         public override ushort GetWorldActivityType()
         {
-            return (ushort)World_ACTIVITY_TYPE.SCIENCE_TEST;
+            return (ushort)TELNERIO.Common.WorldActivityDef.WorldActivityType.EXAM;
         }
 
         public override ushort GetUIActivityInfoID()

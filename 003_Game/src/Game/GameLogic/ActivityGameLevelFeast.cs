@@ -22,7 +22,7 @@ namespace Game.GameLogic
 
         public override ushort GetWorldActivityType()
         {
-            return (ushort)World_ACTIVITY_TYPE.DINNER_PARTY;
+            return (ushort)TELNERIO.Common.WorldActivityDef.WorldActivityType.FEAST;
         }
 
         public override ushort GetUIActivityInfoID()

@@ -583,6 +583,15 @@ namespace Game.GameLogic
         }
 
         /// <summary>
+        /// The activity info ID of the core that claims the world activity type, or 0.
+        /// </summary>
+        public ushort GetUIActivityInfoID(ushort worldActType)
+        {
+            int type = IsActivityGameLevelType(worldActType) ? ActivityTypeExchangeToType(worldActType) : -1;
+            return type < 0 ? (ushort)0 : logicArray[type].GetUIActivityInfoID();
+        }
+
+        /// <summary>
         /// Maps a world activity type to its TYPE_ index by scanning logicArray. Returns -1, and
         /// logs an error, when no core claims the type. Callers must check for -1 before indexing.
         /// </summary>

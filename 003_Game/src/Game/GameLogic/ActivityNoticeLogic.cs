@@ -282,7 +282,7 @@ namespace Game.GameLogic
         public override bool IsShowButton()
         {
             // Also requires the treasure-hunt notice flag to be open.
-            return base.IsShowButton() && TreasureHuntLogic.Instance().isOpennotice;
+            return base.IsShowButton() && TreasureHuntLogic.Instance().IsShowActivityOpen;
         }
 
         public override bool IsShowRedPoint()
@@ -357,7 +357,7 @@ namespace Game.GameLogic
             }
 
             // Hidden while the web-activity manager holds no categories.
-            if (World.WorldSingleton<World.WebActivityManager>.Instance().categorys.Count <= 0)
+            if (World.WorldSingleton<World.WebActivityManager>.Instance().AllWebActivities.Count <= 0)
             {
                 return false;
             }
@@ -545,6 +545,14 @@ namespace Game.GameLogic
         /// IDs at or above it are rejected.
         /// </summary>
         public const int NOTICE_COUNT           = 14;
+
+        /// <summary>
+        /// Buttons that world activities refresh, by the notice they show on.
+        /// </summary>
+        public enum ENoticeIconIndex
+        {
+            MoonZone = NOTICE_ACTIVITY,
+        }
 
 
         private static ActivityNoticeLogic _instance = null;

@@ -22,7 +22,7 @@ using Game.UI;
 using SDK.Lib;
 using Game;
 using Game.AI.BT;
-using Config;
+using TELNERIO.Common;
 using TableTool;
 using Framework;
 
@@ -240,7 +240,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            Dictionary<ulong, AoIObject> t_AoiList = AoIObjectManager.Instance().AoIList;
+            Dictionary<ulong, AoIObject> t_AoiList = AoIObjectManager.Instance().AoIObjects;
             int t_NPCCount = 0;
             foreach (KeyValuePair<ulong, AoIObject> aoi in t_AoiList)
             {
@@ -587,8 +587,8 @@ namespace Game.GameLogic
             m_MainPlayer.SetWingLevel(data.wing_lv);
 
             // guild
-            m_MainPlayer.SetGuildID(World.Guild.GuildDataManager.Instance().ms_MediumGuildBaseData.mg_id);
-            m_MainPlayer.SetGuildName(World.Guild.GuildDataManager.Instance().ms_MediumGuildBaseData.mg_name);
+            m_MainPlayer.SetGuildID(World.Guild.GuildDataManager.Instance().ginfo.mg_id);
+            m_MainPlayer.SetGuildName(World.Guild.GuildDataManager.Instance().ginfo.mg_name);
 
             // cast listener
             m_MainPlayer.SetPetSkillCastListener(SkillLogic.Instance());
@@ -614,7 +614,7 @@ namespace Game.GameLogic
             // 根据服务器发来的数据设置得设定显示avatar的外观
             // Main player show attachment model
             MainPlayerAvatarShow.SetAllAvatarShowDress(data.is_dress_visible);
-            bool Vip = (BitHelper.CheckBit(data.once_status, (uint)Config.ONCE_FLAG.VIP_FIRST_POSSESS_FLAG) != 0);
+            bool Vip = (BitHelper.CheckBit(data.once_status, (uint)RoleDef.OnceFlagMask.FIRST_EXCHANGE_USERMONEY) != 0);
             if (Vip)
             {
                 ExtSDK.User().submitRoleInfo(2);//2--升级角色
@@ -804,7 +804,7 @@ namespace Game.GameLogic
                 // 如果是成长基金完成了，由于两个红点是公用的
                 switch (changedFlag)
                 {
-                    case (uint)BitHelper.ObtaLixBitFlag.ACHIEVE_GROWTH_FUND:                     
+                    case (uint)RoleDef.OnceFlagMask.BUY_GROWTH_FUND:                     
                     {
                         WelfareLogic.Instance().OnPayGrowthFund();
                     }
@@ -836,7 +836,7 @@ namespace Game.GameLogic
         private void OnNetNotifyExp(NotifyExp data)
         {
             //战斗经验改变
-            if (data.log_event_type == (int)ExcTable.LOG_EVENT_TYPE.COMBAT_EXP_QUIT && data.add_exp < 0)
+            if (data.log_event_type == TELNERIO.Common.LogDef.LogEventActiveType.BE_KILLED_BY_PLAYER && data.add_exp < 0)
             {
                 SystemInfoArgs t_args = new SystemInfoArgs(1);
                 t_args.SetValue(0, -data.add_exp);
@@ -892,7 +892,7 @@ namespace Game.GameLogic
             foreach (DispatchBaseData prop in data.pro_value_array)
             {
                 // 主角的速度由NotifySpeed同步
-                bool t_IsSpeed = prop.pro_type == (uint)enum_property_type.ept_RelativeRunSpeed;
+                bool t_IsSpeed = prop.pro_type == (uint)TELNERIO.Common.PropertyDef.UNIT_PROPERTY.UP_MOVE_SPEED;
                 if (t_IsSpeed && t_AoIObject.IsMainPlayer())
                 {
                     continue;
@@ -1096,8 +1096,8 @@ namespace Game.GameLogic
                 RequestOriginalRelive();
                 return;
             }
-            if (t_ConsumeTemplate.ConsumeType1 != (uint)SystemMoneyType.E_USER_MONEY_SMONEY 
-                && t_ConsumeTemplate.ConsumeType1 != (uint)SystemMoneyType.E_USER_MONEY_SMONEY_UNBIND)
+            if (t_ConsumeTemplate.ConsumeType1 != (uint)TELNERIO.Common.PublicConsumeDef.ConsumeType.SMONEY 
+                && t_ConsumeTemplate.ConsumeType1 != (uint)TELNERIO.Common.PublicConsumeDef.ConsumeType.BIND_SMONEY)
             {
                 RequestOriginalRelive();
                 return;
@@ -1127,7 +1127,7 @@ namespace Game.GameLogic
                 return;
             }
             
-            CommercialLogic.Instance().LogConsumeEvent((int)CommercailTracker.ConsumeCommon.RELIVE, t_IngotNumber, 3);
+            CommercialLogic.Instance().LogConsumeEvent(Game.External.SMoneyActionID.ORIGINAL_RELIVE, t_IngotNumber, 3);
 
             // 发送复活请求
             RequestOriginalRelive();
@@ -1175,7 +1175,7 @@ namespace Game.GameLogic
                 {
                     // Game-level maps are not recorded as the last world map, so this value always
                     // points at an ordinary world map.
-                    World.AoI.MainPlayer.Instance().LastWorldMapID = data.map_id;
+                    World.AoI.MainPlayer.Instance().lastNormalMapID = data.map_id;
                 }
                 World.AoI.MainPlayer.Instance().ShowUnitModelByCutScene(true);
             }
@@ -1603,7 +1603,7 @@ namespace Game.GameLogic
             // two speeds never mix within one segment.
             MoveRequestController.Instance().Sync();
             DispatchBaseData t_data = new DispatchBaseData();
-            t_data.pro_type = (uint)enum_property_type.ept_RelativeRunSpeed;
+            t_data.pro_type = (ushort)TELNERIO.Common.PropertyDef.UNIT_PROPERTY.UP_MOVE_SPEED;
             t_data.pro_value = data.speed;
             World.AoI.MainPlayer.Instance().UpdateProperty((int)t_data.pro_type, t_data.pro_value);
             World.AoI.MainPlayer.Instance().SetSpeedIndex(data.index);
@@ -2343,7 +2343,7 @@ namespace Game.GameLogic
                 {
                     // Guild changes are pushed to the team list only for players who are team
                     // members.
-                    t_TeamMember.UpdateData((ushort)enum_role_property.enum_role_property_mgid, data.mg_id, data.mg_name);
+                    t_TeamMember.UpdateData(GameDefine_Globe.TEAM_MEMBER_GUID, data.mg_id, data.mg_name);
                 }
             }
         }

@@ -74,7 +74,7 @@ namespace Game.GameLogic
 			{
 				_consignmentPage.RemoveAllBagItem();
 
-				List<ItemInst> bagItems = BagManager.Instance().bagItems;
+				List<ItemInst> bagItems = BagManager.Instance().Container;
 				foreach(var item in bagItems)
 				{
 					if(item == null)
@@ -171,7 +171,7 @@ namespace Game.GameLogic
 			if(_auctionDialog != null)
 			{
 				int maxCount = ConsignmentManager.Instance().GetMaxConsignmentCount();
-				int count = ConsignmentManager.Instance().auctionDict.Count;
+				int count = ConsignmentManager.Instance().AuctionInstDict.Count;
 				string consignmentCount = string.Format(GlobalStringData.TWO_VALUE_FORMAT, count, maxCount);
 				_consignmentPage.SetConsignmentCount(consignmentCount);
 				// Hitting zero switches the page to the empty background.
@@ -189,7 +189,7 @@ namespace Game.GameLogic
 				_consignmentPage.RemoveAllSaleItem();
 
 				bool hasItem = false;
-				Dictionary<string, AuctionInst> dict = ConsignmentManager.Instance().auctionDict;
+				Dictionary<string, AuctionInst> dict = ConsignmentManager.Instance().AuctionInstDict;
 				foreach(var it in dict)
 				{
 					AuctionInst inst = it.Value;

@@ -119,7 +119,7 @@ namespace Game.GameLogic
                 return false;
             }
             int maxCount = ConsignmentManager.Instance().GetMaxConsignmentCount();
-            Dictionary<string, AuctionInst> consignments = ConsignmentManager.Instance().consignmentDict;
+            Dictionary<string, AuctionInst> consignments = ConsignmentManager.Instance().AuctionInstDict;
             // Uses >= so that reaching the maximum already blocks the listing. For example, with a
             // maximum of 5 and 5 listings active, the check fails.
             if (consignments.Count >= maxCount)
@@ -852,14 +852,14 @@ namespace Game.GameLogic
         private void OnAuctionDialogOpenHandler()
         {
             GUIDialogManager.Instance().AddDialog(this._dialog, true);
-            if (this._dialog.openAtCreate)
+            if (this._dialog.IsFirstOpen)
             {
                 foreach (AuctionCore core in this._arrCore)
                 {
                     core.SetAuction(this._dialog);
                 }
-                this._kSalePage = this._dialog.salePage;
-                this._kConsignmentPage = this._dialog.consignmentPage;
+                this._kSalePage = this._dialog.SalePage;
+                this._kConsignmentPage = this._dialog.ConsignmentPage;
                 this._cAP.SetSalePage(this._kSalePage);
                 this._cCP.SetConsignmentPage(this._kConsignmentPage);
                 foreach (AuctionCore core2 in this._arrCore)
@@ -868,7 +868,7 @@ namespace Game.GameLogic
                 }
                 this.OnInitCatalog();
             }
-            if (this._dialog.openAtCreate || this._dialog.reOpenDialog)
+            if (this._dialog.IsFirstOpen || this._dialog.ServerOpen)
             {
                 this.OnRoleMoneyChange();
                 this.UpdateRoleSMoney();

@@ -124,7 +124,7 @@ namespace Game.GameLogic
 			{
 				return;
 			}
-			Dictionary<string, AuctionInst> dict = AuctionManager.Instance().auctionDict;
+			Dictionary<string, AuctionInst> dict = AuctionManager.Instance().AuctionInstDict;
 			_saleItemList.Clear();
 			foreach(var it in dict)
 			{

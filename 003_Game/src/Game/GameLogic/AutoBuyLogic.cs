@@ -168,7 +168,7 @@ namespace Game.GameLogic
                 msg.datum.Add(data);
             }
             CommManager.Instance().Send(msg);
-            ExtSDK.Analytics().logEvent(((int)LogDataStatType.SpendMoney).ToString(), m_totalPrice);
+            ExtSDK.Analytics().logEvent((Game.External.AnalyticsEventID.AUTOBUY_MALL).ToString(), m_totalPrice);
         }
 
         // 回溯对应道具失败原因
@@ -364,7 +364,7 @@ namespace Game.GameLogic
 
         private void _OnConfirmBuySpellExp()
         {
-            ExtSDK.Analytics().logEvent(((int)LogDataStatType.BuySpellExp).ToString(), m_totalPrice);
+            ExtSDK.Analytics().logEvent((Game.External.AnalyticsEventID.AUTOBUY_SPELLEXP).ToString(), m_totalPrice);
             SpellLogic.Instance().AutoBuySpellExp(m_totalValueToBuy, _OnAutoBuyFinish);
         }
 
@@ -436,7 +436,7 @@ namespace Game.GameLogic
 
         private void _OnConfirmBuyMoney()
         {
-            ExtSDK.Analytics().logEvent(((int)LogDataStatType.BuyMoney).ToString(), m_totalPrice);
+            ExtSDK.Analytics().logEvent((Game.External.AnalyticsEventID.AUTOBUY_MONEY).ToString(), m_totalPrice);
             ExchangeLogic.Instance().AutoBuyMoney(m_totalValueToBuy, _OnAutoBuyFinish);
         }
 

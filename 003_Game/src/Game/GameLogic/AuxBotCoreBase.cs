@@ -127,7 +127,7 @@ namespace Game.GameLogic
         private ulong GetTarget()
         {
             Unit unit;
-            Dictionary<ulong, AoIObject> aoIObject = WorldSingleton<AoIObjectManager>.Instance().aoIObject;
+            Dictionary<ulong, AoIObject> aoIObject = WorldSingleton<AoIObjectManager>.Instance().AoIObjects;
             float num2 = 0f;
             ulong num3 = 0UL;
             foreach (KeyValuePair<ulong, AoIObject> pair in aoIObject)

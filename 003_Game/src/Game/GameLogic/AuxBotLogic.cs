@@ -6,7 +6,7 @@ using World;
 using WorldAoI = World.AoI;
 using Game.UI;
 using Network.Message;
-using VFS.AssetBundleManager;
+using VFS;
 
 namespace Game.GameLogic
 {

@@ -3,7 +3,7 @@ using Data;
 using Engine;
 using Scene;
 using Game.UI;
-using VFS.AssetBundleManager;
+using VFS;
 using World.AoI;
 
 namespace Game.GameLogic

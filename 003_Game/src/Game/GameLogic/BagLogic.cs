@@ -71,7 +71,7 @@ namespace Game.GameLogic {
 				justCreate = true;
 				Game.GameLogic.RoleDataLogic.Instance().SetBagDialog(this.m_pkBagDialog);
 			} else {
-				needChangeSelPage = this.m_pkBagDialog.isClosed;
+				needChangeSelPage = this.m_pkBagDialog.HasClose;
 			}
 			this.m_pkBagDialog.Show();
 			this.m_pkBagDialog.SetCurSelPage(0);
@@ -183,7 +183,7 @@ namespace Game.GameLogic {
 		/// the listener callbacks to keep cells current.
 		/// </summary>
 		private void ResetBagItemInfos() {
-			var items = World.Item.BagManager.Instance().itemInsts;
+			var items = World.Item.BagManager.Instance().Container;
 			var count = items.Count;
 			for (var i = 0; i < count; i++) {
 				this.UpdateBagItem(i, items[i]);

@@ -143,7 +143,7 @@ namespace Game.GameLogic
         //共用
         private void UpdateAoIMemberPosition()
         {
-            Dictionary<ulong, AoIObject> objs = WorldSingleton<AoIObjectManager>.Instance().allObjects;
+            Dictionary<ulong, AoIObject> objs = WorldSingleton<AoIObjectManager>.Instance().AoIObjects;
             foreach(var kv in objs)
             {
                 AoIObject obj = kv.Value;

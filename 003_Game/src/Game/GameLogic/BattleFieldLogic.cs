@@ -5,6 +5,7 @@ using World.BattleField;
 using Data;
 using Game.UI;
 using PKit;
+using AoI = World.AoI;
 
 namespace Game.GameLogic
 {
@@ -170,7 +171,7 @@ namespace Game.GameLogic
 
 		void OnNotifySongJinFightCalc(NotifySongJinFightCalc msg)
 		{
-			int result = BattleFieldResultDialog.RESULT_DRAW;
+			int result = (int)EFactionBattleResult.Draw;
 
 			// A win_side_type of 0 means a draw; 1000 is the Song side and any other non-zero
 			// value counts as Jin.
@@ -182,11 +183,11 @@ namespace Game.GameLogic
 				// the final result arrives.
 				if(winTeam == FactionBattleFieldManager.Instance().GetMyTeam().team)
 				{
-					result = BattleFieldResultDialog.RESULT_WIN;
+					result = (int)EFactionBattleResult.Win;
 				}
 				else
 				{
-					result = BattleFieldResultDialog.RESULT_FAIL;
+					result = (int)EFactionBattleResult.Fail;
 				}
 			}
 
@@ -452,7 +453,7 @@ namespace Game.GameLogic
 			#region 在此设置battleFieldDialogReslut
 			// The cores only get the dialog once it has loaded, so they never draw into half-built
 			// widgets.
-			if (m_battleFieldReslutDialog.IsLoaded())
+			if (m_battleFieldReslutDialog.IsFirstOpen)
 			{
 				foreach (var logic in m_logic)
 				{

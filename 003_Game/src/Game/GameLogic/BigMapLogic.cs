@@ -124,10 +124,10 @@ namespace Game.GameLogic
                     bool bMainPlayerPosChange = RefreshMainPlayerPos(_myMapPoint);
                     // Every container is refreshed with the same position-changed flag, so all
                     // point kinds move together on the frame the player's position changes.
-                    RefreshMapPoint(GetAoIUnitContainer(), mBigMapHelper, mBigMapDialog, bMainPlayerPosChange, (ushort)PointType.AOI);
-                    RefreshMapPoint(GetRoleUnitContainer(), mBigMapHelper, mBigMapDialog, bMainPlayerPosChange, (ushort)PointType.ROLE);
-                    RefreshMapPoint(GetFactionUnitContainer(), mBigMapHelper, mBigMapDialog, bMainPlayerPosChange, (ushort)PointType.JS_QZ);
-                    RefreshMapPoint(GetFactionNpcContainer(), mBigMapHelper, mBigMapDialog, bMainPlayerPosChange, (ushort)PointType.NPC);
+                    RefreshMapPoint(GetAoIUnitContainer(), mBigMapHelper, mBigMapDialog, bMainPlayerPosChange, MapPoint.CONTAINER_AOI);
+                    RefreshMapPoint(GetRoleUnitContainer(), mBigMapHelper, mBigMapDialog, bMainPlayerPosChange, MapPoint.CONTAINER_ROLE);
+                    RefreshMapPoint(GetFactionUnitContainer(), mBigMapHelper, mBigMapDialog, bMainPlayerPosChange, MapPoint.CONTAINER_FACTION);
+                    RefreshMapPoint(GetFactionNpcContainer(), mBigMapHelper, mBigMapDialog, bMainPlayerPosChange, MapPoint.CONTAINER_FACTION_NPC);
                 }
             }
         }
@@ -250,7 +250,7 @@ namespace Game.GameLogic
             // because the first UpdateMapPoint uses the width and height to place points.
             GUIDialogManager.Instance().AddDialog(mBigMapDialog, true);
 
-            if (mBigMapDialog.IsSupportClick)
+            if (mBigMapDialog.IsFirstOpen)
             {
                 RefreshMapInfo();
 
@@ -690,7 +690,7 @@ namespace Game.GameLogic
             {
                 mBigMapHelper.CalUIPosFromScenePos(ref _locationHelper, posX, posZ, 0, 0);
                 // Faction points use a fixed size of 28x28.
-                mBigMapDialog.AddMapPoint(roleID, (ushort)PointType.JS_QZ, iconName, _locationHelper, 28, 28, 0);
+                mBigMapDialog.AddMapPoint(roleID, MapPoint.CONTAINER_FACTION, iconName, _locationHelper, 28, 28, 0);
             }
         }
 
@@ -698,7 +698,7 @@ namespace Game.GameLogic
         {
             if (null != mBigMapDialog)
             {
-                mBigMapDialog.RemoveAllMapPoint((ushort)PointType.JS_QZ);
+                mBigMapDialog.RemoveAllMapPoint(MapPoint.CONTAINER_FACTION);
             }
         }
 
@@ -706,11 +706,11 @@ namespace Game.GameLogic
         {
             // This clears the stored NPC units as well as the drawn points, so HasFactionNpcInfo
             // returns false afterwards.
-            _allMapUnit[(ushort)PointType.NPC].Clear();
+            _allMapUnit[MapPoint.CONTAINER_FACTION_NPC].Clear();
 
             if (null != mBigMapDialog)
             {
-                mBigMapDialog.RemoveAllMapPoint((ushort)PointType.NPC);
+                mBigMapDialog.RemoveAllMapPoint(MapPoint.CONTAINER_FACTION_NPC);
             }
         }
 
@@ -737,7 +737,7 @@ namespace Game.GameLogic
 
         public bool HasFactionNpcInfo()
         {
-            return _allMapUnit[(ushort)PointType.NPC].Count > 0;
+            return _allMapUnit[MapPoint.CONTAINER_FACTION_NPC].Count > 0;
         }
     }
 }

@@ -109,7 +109,7 @@ namespace Game.GameLogic
             {
                 needRefresh = true;
             }
-            else if (billboardInst.refreshHour != WorldSingleton<ServerTime>.Instance().GetDateTime().Hour)
+            else if (billboardInst.updateTime != WorldSingleton<ServerTime>.Instance().GetDateTime().Hour)
             {
                 needRefresh = true;
             }
@@ -174,7 +174,7 @@ namespace Game.GameLogic
 
             string rank;
             // An own index of 0 means the player is not on the board.
-            uint ownRank = billboardInst.ownIndex;
+            uint ownRank = billboardInst.myRank;
             // Rank, score and gift are shown only within the rewarded places. For example, with 50
             // rewarded players, rank 51 shows the no-rank text and gift 0.
             bool fill = ownRank > 0 && ownRank <= activityInst.GetRewardPlayerCount();
@@ -221,7 +221,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            Dictionary<int, BillboardInfo>.Enumerator enumerator = page.page.GetEnumerator();
+            Dictionary<int, BillboardInfo>.Enumerator enumerator = page.billboardInfo.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 BillboardInfo info = enumerator.Current.Value;
@@ -229,8 +229,8 @@ namespace Game.GameLogic
                 BillboardActivityListItemData data = Engine.Pool.SimplePool<BillboardActivityListItemData>.FromPool();
                 // The rank is narrowed to ushort to match GetGiftID.
                 data.rank = (ushort)info.rank;
-                data.roleName = Convert.ToString(info.playerName);
-                data.score = Convert.ToString(info.score);
+                data.roleName = Convert.ToString(info.name);
+                data.score = Convert.ToString(info.value);
                 // Each row's gift is derived from its rank through the activity's reward table.
                 data.dynamicGiftID = activityInst.GetGiftID(data.rank);
                 _activityPage.AddRank(data);

@@ -121,9 +121,9 @@ namespace Game.GameLogic
 
             // Stores the server-time hour of this update on the billboard, along with the player's
             // own rank and value.
-            billboardInst.lastUpdateHour = World.WorldSingleton<World.ServerTime>.Instance().GetDateTime().Hour;
+            billboardInst.updateTime = World.WorldSingleton<World.ServerTime>.Instance().GetDateTime().Hour;
             billboardInst.SetMayRank( _msg.your_rank );
-            billboardInst.mayGetGiftValue = (uint)_msg.your_val;
+            billboardInst.ownScore = (uint)_msg.your_val;
 
             // Only page 1 is filled. Entries go in reply order, so the rank is the index plus one:
             // datum[0] becomes rank 1.
@@ -138,14 +138,14 @@ namespace Game.GameLogic
             {
                 BillboardDef.BillboardActivityRoleData scoreWithName = _msg.datum[i];
                 World.BillboardInfo info = Engine.Pool.SimplePool<World.BillboardInfo>.FromPool();
-                info.rank_ = i + 1;
-                info.score_name_ = scoreWithName.role_name;                
-                info._value = scoreWithName.value;
+                info.rank = i + 1;
+                info.name = scoreWithName.role_name;                
+                info.value = scoreWithName.value;
                 page.AddBillboardInfo( i, info );
             }
 
             // 刷新排行榜(只有选中了这个排行榜才刷 否则觉着空进入的时候去刷去)
-            Dictionary<uint, BillboardActivityInst> activities = World.WorldSingleton<World.BillboardActivityManager>.Instance()._Activities;
+            Dictionary<uint, BillboardActivityInst> activities = World.WorldSingleton<World.BillboardActivityManager>.Instance().activityDict;
             // Content is rebuilt only when the reply's type matches the selected contest. Other
             // contests refresh when the player selects them.
             foreach ( var pair in activities )
@@ -288,11 +288,11 @@ namespace Game.GameLogic
         private void _OnActivityDialogOpenHandler()
         {
             GUIDialogManager.Instance().AddDialog( _activityDialog, true );
-            if ( _activityDialog.initSucceed )
+            if ( _activityDialog.IsFirstOpen )
             {
                 // The page is handed to the core only if the dialog initialised. Without it, the
                 // core has no page to draw into.
-                _core.SetActivityPage( _activityDialog.activityPage );
+                _core.SetActivityPage( _activityDialog.billboardPage );
             }
 
             UpdateActivityList();
@@ -377,7 +377,7 @@ namespace Game.GameLogic
             // The list is rebuilt from scratch so it always mirrors the manager's contests.
             _activityDialog.RemoveAllActivity();
 
-            Dictionary<uint, BillboardActivityInst> activities = World.WorldSingleton<World.BillboardActivityManager>.Instance()._Activities;
+            Dictionary<uint, BillboardActivityInst> activities = World.WorldSingleton<World.BillboardActivityManager>.Instance().activityDict;
             foreach ( var pair in activities )
             {
                 BillboardActivityInst inst = pair.Value;
@@ -446,7 +446,7 @@ namespace Game.GameLogic
         public void OnDynamicGiftDetailChange( uint giftId )
         {
             // 是否需要变更当前选中活动的信息
-            Dictionary<uint, BillboardActivityInst> activities = World.WorldSingleton<World.BillboardActivityManager>.Instance()._Activities;
+            Dictionary<uint, BillboardActivityInst> activities = World.WorldSingleton<World.BillboardActivityManager>.Instance().activityDict;
             foreach ( var pair in activities )
             {
                 // Marks the billboard changed only when the selected contest uses this gift.
@@ -465,9 +465,9 @@ namespace Game.GameLogic
                     World.BillboardInst billBoardInst =  World.WorldSingleton<World.BillboardActivityManager>.Instance().GetBillboardInst( activityInst.billboardType );
 
                     // 有玩家领取
-                    if ( null != billBoardInst && billBoardInst.mayGetGiftRankIndex > 0 )
+                    if ( null != billBoardInst && billBoardInst.myRank > 0 )
                     {
-                        uint mayGift = activityInst.GetGiftID( (ushort)billBoardInst.mayGetGiftRankIndex );
+                        uint mayGift = activityInst.GetGiftID( (ushort)billBoardInst.myRank );
 
                         if ( mayGift == giftId )
                         {

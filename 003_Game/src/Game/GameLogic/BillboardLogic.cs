@@ -7,6 +7,7 @@ using Data;
 using TELNERIO.Proto.C2TS_Billboard;
 using TELNERIO.Proto.TS2C_Billboard;
 using TELNERIO.Common.BillboardDef;
+using BillboardTemplate = Data.BillboardTemplate;
 using World.AoI;
 using Game.UI;
 using PKit;
@@ -126,8 +127,8 @@ namespace Game.GameLogic
         {
             switch(msg.billboard_type)
             {
-                case (ushort)eBillBoardType.BILLBOARD_FACTION_KING_NEGATIVE:
-                case (ushort)eBillBoardType.BILLBOARD_FACTION_KING_POSITIVE:
+                case (ushort)BillboardType.FACTION_EVIL:
+                case (ushort)BillboardType.FACTION_JUSTICE:
                 {
                     // The faction king display has three slots. Slots beyond msg.datum.Count are
                     // skipped rather than cleared, so they keep whatever SetKingData last set.
@@ -172,7 +173,7 @@ namespace Game.GameLogic
                 info.job = GlobalStringData.ROLE_JOB_NAME[(int)datum.job];
                 switch (msg.billboard_type)
                 {
-                    case (ushort)eBillBoardType.BILLBOARD_ROLE_REBIRTH_COUNT:
+                    case (ushort)BillboardType.ROLE_LEVEL_0:
                         {
                             // For this board the value is shown as level text and narrowed to
                             // ushort. Other role boards show the absolute value, so negative
@@ -285,7 +286,7 @@ namespace Game.GameLogic
 
             // Recording the server hour marks the rank as fresh. It is fetched again once the hour
             // changes, as IsNeedUpdateNetData checks.
-            inst.update_hour = WorldSingleton<ServerTime>.Instance().GetDateTime().Hour;
+            inst.updateTime = WorldSingleton<ServerTime>.Instance().GetDateTime().Hour;
             inst.SetMayRank(msg.rank);
         }
 
@@ -325,7 +326,7 @@ namespace Game.GameLogic
 
             // The stamp is the server hour the data arrived. A page counts as stale once the
             // current hour differs, which includes the same hour on a later day.
-            page.update_hour = WorldSingleton<ServerTime>.Instance().GetDateTime().Hour;
+            page.updataTime = WorldSingleton<ServerTime>.Instance().GetDateTime().Hour;
 
             return page;
         }
@@ -378,7 +379,7 @@ namespace Game.GameLogic
             // A faction level of 0 maps to type 0, which makes the method return without opening
             // anything. A positive level selects the positive board and a negative level the
             // negative board.
-            ushort type = World.AoI.MainPlayer.Instance().GetFactionLevel() == 0?(ushort)0:(World.AoI.MainPlayer.Instance().GetFactionLevel()>0? (ushort)eBillBoardType.BILLBOARD_FACTION_CONTRIBUTION_POSITIVE:(ushort)eBillBoardType.BILLBOARD_FACTION_CONTRIBUTION_NEGATIVE);
+            ushort type = World.AoI.MainPlayer.Instance().GetFactionLevel() == 0?(ushort)0:(World.AoI.MainPlayer.Instance().GetFactionLevel()>0? (ushort)BillboardType.FACTION_CONTRIBUTION_JUSTICE:(ushort)BillboardType.FACTION_CONTRIBUTION_EVIL);
             if (type <= 0)
             {
                 return;
@@ -455,7 +456,7 @@ namespace Game.GameLogic
             }
             // Every open starts on page 1 of the hourly period, whatever was shown before.
             m_BillboardPageIndex = 1;
-            m_PeriodType = (ushort)ePeriodType.BillBoardPeriodType_Hour;
+            m_PeriodType = (ushort)BillboardPeriodType.REALTIME;
 
             // The list is empty when no template has the hourly period. The type then stays 0 and
             // IndexOf yields -1 for the selection.
@@ -488,7 +489,7 @@ namespace Game.GameLogic
                 BillboardTemplate d = kvp.Value;
                 // Only hourly templates add tabs. The weekly view reuses the same type with the
                 // other period.
-                if (null == d || d.PeriodType != (ushort)ePeriodType.BillBoardPeriodType_Hour)
+                if (null == d || d.PeriodType != (ushort)BillboardPeriodType.REALTIME)
                     continue;
 
                 BillboardTypeItemData itemD = Engine.Pool.SimplePool<BillboardTypeItemData>.FromPool();
@@ -526,7 +527,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            if (m_PeriodType == (ushort)ePeriodType.BillBoardPeriodType_Hour)
+            if (m_PeriodType == (ushort)BillboardPeriodType.REALTIME)
             {
                 m_BillboardDialog.SetBillboardTimeType(GlobalStringData.BILLBOARD_HOURS);
                 m_BillboardDialog.SetBillboardState(GlobalStringData.LOOK_WEEK_BILLBOARD);
@@ -572,9 +573,9 @@ namespace Game.GameLogic
 
             // Stale or never-fetched pages are requested and nothing is drawn. The reply then goes
             // through ProcessNetMsg, which comes back here to draw the page.
-            if (IsNeedUpdateNetData(page.update_hour))
+            if (IsNeedUpdateNetData(page.updataTime))
             {
-                RequestBillboardDatum(page.period_type, page.billboard_type, (uint)page.data_page);
+                RequestBillboardDatum(page.periodType, page.btID, (uint)page.page);
                 return;
             }
 
@@ -594,7 +595,7 @@ namespace Game.GameLogic
                 }
             }
 
-            int pageIndex = page.data_page;
+            int pageIndex = page.page;
             int totalPage = GetBillboardInstTotalPage(inst);
             // An empty board is shown as 0/0 instead of 1/0.
             if (totalPage == 0)
@@ -636,16 +637,16 @@ namespace Game.GameLogic
                 return;
             }
 
-            if (IsNeedUpdateNetData(inst.update_hour))
+            if (IsNeedUpdateNetData(inst.updateTime))
             {
-                RequestBillboardMyRank(inst.period_type, inst.billboard_type, World.AoI.MainPlayer.Instance().GetRoleID());
+                RequestBillboardMyRank(inst.periodType, inst.billboardType, World.AoI.MainPlayer.Instance().GetRoleID());
             }
             else
             {
                 string total = "";
                 // Ranks past the 100 cutoff, and a rank of 0, are both shown as unranked.
-                if (inst.m_MayRank > 0 && inst.m_MayRank <= this.get_criterion())
-                    total = string.Format(GlobalStringData.BILLBOARD_MY_RANK, inst.m_MayRank);
+                if (inst.myRank > 0 && inst.myRank <= this.get_criterion())
+                    total = string.Format(GlobalStringData.BILLBOARD_MY_RANK, inst.myRank);
                 else
                     total = GlobalStringData.BILLBOARD_NO_RANK;
                 
@@ -661,7 +662,7 @@ namespace Game.GameLogic
                 return true;
             }
 
-            DateTimeEx dt_ex = WorldSingleton<ServerTime>.Instance().GetDateTime();
+            System.DateTime dt_ex = WorldSingleton<ServerTime>.Instance().GetDateTime();
             if (dt_ex.Hour != update_hour)
             {
                 return true;
@@ -727,13 +728,13 @@ namespace Game.GameLogic
         public void OnBillboardRefreshStateChange()
         {
             m_BillboardPageIndex = 1;
-            if (m_PeriodType == (ushort)ePeriodType.BillBoardPeriodType_Hour)
+            if (m_PeriodType == (ushort)BillboardPeriodType.REALTIME)
             {
-                m_PeriodType = (ushort)ePeriodType.BillBoardPeriodType_Week;
+                m_PeriodType = (ushort)BillboardPeriodType.WEEKLY;
             }
             else
             {
-                m_PeriodType = (ushort)ePeriodType.BillBoardPeriodType_Hour;
+                m_PeriodType = (ushort)BillboardPeriodType.REALTIME;
             }
 
             RefreshCurBillboard();
@@ -779,13 +780,13 @@ namespace Game.GameLogic
 
         public void RequestFactionKing()
         {
-            var type = (ushort)eBillBoardType.BILLBOARD_FACTION_KING_POSITIVE;
+            var type = (ushort)BillboardType.FACTION_JUSTICE;
             if (World.AoI.MainPlayer.Instance().GetFactionLevel() < 0)
             {
-                type = (ushort)eBillBoardType.BILLBOARD_FACTION_KING_NEGATIVE;
+                type = (ushort)BillboardType.FACTION_EVIL;
             }
             RequestBillboardRoleRankInfo msg = new RequestBillboardRoleRankInfo();
-            msg.billboard_period_type = (ushort)ePeriodType.BillBoardPeriodType_Hour;
+            msg.billboard_period_type = (ushort)BillboardPeriodType.REALTIME;
             msg.billboard_type = type;
             // The request asks for three entries, matching the three king slots filled in
             // OnNetReplyBillboardRoleRankInfo.

@@ -100,10 +100,10 @@ namespace Game.GameLogic
         void _OnBossDialogOpenHandler()
         {
             GUIDialogManager.Instance().AddDialog(_bossDialog, true);
-            if (_bossDialog.initSucceed)
+            if (_bossDialog.IsFirstOpen)
             {
                 _bossPage = _bossDialog.bossPage;
-                _avatarGameObjectContainer = _bossPage.avatarGameObjectContainer;
+                _avatarGameObjectContainer = _bossPage.getAvatarContainer;
             }
 
             if (_curPage == -1)

@@ -174,7 +174,7 @@ namespace Game.GameLogic
                 return false;
             }
 
-            List<TeamMember> teamMembers = WorldSingleton<TeamDataManager>.Instance().GetTeamMembers();
+            List<TeamMember> teamMembers = WorldSingleton<TeamDataManager>.Instance().TeamMemberList;
             // Every other team member must pass the per-member check. The first failure stops the
             // loop, and its message is left to the base overload.
             foreach (var member in teamMembers)
@@ -313,7 +313,7 @@ namespace Game.GameLogic
             // each time the dialog opens. Afterwards the entry at index 0 is selected.
             m_pkBrotherhoodDetailDlg.RemoveAllMember();
 
-            Dictionary<ulong, SocialInst> insts = BrotherhoodManager.Instance().GetSocialInsts();
+            Dictionary<ulong, SocialInst> insts = BrotherhoodManager.Instance().SocialInstDictionary;
             foreach (var pair in insts)
             {
                 SocialInst inst = pair.Value;
@@ -434,7 +434,7 @@ namespace Game.GameLogic
 
             // The member list holds at most 4 entries. With 4 already present, no more are
             // invited.
-            if (BrotherhoodManager.Instance().GetSocialInsts().Count >= 4)
+            if (BrotherhoodManager.Instance().SocialInstDictionary.Count >= 4)
             {
                 Log.Error("BrotherhoodLogic.CanIntakeMember full");
                 return false;

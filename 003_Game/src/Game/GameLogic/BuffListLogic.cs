@@ -5,7 +5,7 @@ using Engine;
 using Game.UI;
 using VFS;
 using World;
-using World.Data;
+using Data;
 using World.AoI;
 using Data;
 

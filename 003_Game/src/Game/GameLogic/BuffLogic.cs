@@ -8,6 +8,7 @@ using World.AoI;
 using Module;
 using TELNERIO.Proto.SS2C_Buff;
 using TELNERIO.Common.BuffDef;
+using BuffTemplate = Data.BuffTemplate;
 using World.BuffSystem;
 
 namespace Game.GameLogic
@@ -153,7 +154,7 @@ namespace Game.GameLogic
                 {
                     // The buff is added to the unit, which in turn notifies the listeners below.
                     // The tutorial hook fires only for the main player.
-                    case (int)BUFF_OPERATOR.ADD:
+                    case BuffInstDef.BuffOperator.ADD:
                         unit.AddBuffInst(buff.buff);
 
                         if (unit.IsMainPlayer())
@@ -162,10 +163,10 @@ namespace Game.GameLogic
                         }
 
                         break;
-                    case (int)BUFF_OPERATOR.UPDATE:
+                    case BuffInstDef.BuffOperator.UPDATE_BUFF:
                         unit.UpdateBuffInst(buff.buff);
                         break;
-                    case (int)BUFF_OPERATOR.DELETE:
+                    case BuffInstDef.BuffOperator.REMOVE:
                         // Deletion goes by the buff's object id, not its template id, so several
                         // instances of one buff id stay separate.
                         unit.RemoveBuffByObjID(buff.buff.buff_obj_id);
@@ -183,13 +184,13 @@ namespace Game.GameLogic
         {
             switch(msg.result)
             {
-                case (int)ADD_BUFF_RESULT_TYPE.ADD_BUFF_FAILED_IMMUNITY:
+                case BuffOPResult.REPEL:
                     break;
-                case (int)ADD_BUFF_RESULT_TYPE.ADD_BUFF_FAILED_NPC_IMMUNITY:
+                case BuffOPResult.FULL:
                     break;
-                case (int)ADD_BUFF_RESULT_TYPE.ADD_BUFF_FAILED_PLAYER_IMMUNITY:
+                case BuffOPResult.BAD:
                     break;
-                case (int)ADD_BUFF_RESULT_TYPE.ADD_BUFF_SUCCESS:
+                case BuffOPResult.SUCCESS:
                     break;
                 default:
                     Log.Error("BuffLogic.OnNetNotifyBuffAddResult unknown result");

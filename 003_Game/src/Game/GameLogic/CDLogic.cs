@@ -4,6 +4,8 @@ using World;
 using TELNERIO.Common.UnitCDDef;
 
 namespace Game.GameLogic {
+    using S2C_Common = TELNERIO.Proto.S2C_Common;
+    using C2SS_Common = TELNERIO.Proto.C2SS_Common;
     /// <summary>
     /// Bridges the CD manager and game systems: keeps server-reported cooldowns in CDManager and
     /// forwards add, update and remove events to the logic that owns each cooldown type.
@@ -142,22 +144,22 @@ namespace Game.GameLogic {
             bool enough = (mClearCDPrice <= (long)totalSMoney);
 
 
-            ConsumeNoticeLogic.Instance().ShowConsumeNotice(Game.GameLogic.ConsumeNoticeType.CCD, enough, (int)World.SystemInfoIndex.ConsumeForClearLevelCD, args,
+            ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.CONSUME_CLEAR_CD, enough, SystemInfoID.CLEAR_QUEUE_CD, args,
                 () => {
                     // The balance may change while the notice is open, so it is checked again on
                     // confirm, but only when client pre-checks are enabled.
                     if (DebugLogic.Instance().GetClientPreCheck() && mClearCDPrice > (long)World.AoI.MainPlayer.Instance().GetTotalSMoney()) {
-                        SystemInfoManager.Instance().ShowSystemInfo((int)World.SystemInfoIndex.NotEnoughtCoin);
+                        SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.NOT_ENOUGH_SMONEY);
                         return;
                     }
                     // Only secret land and challenge clears are logged as consume events; the
                     // request is sent for every type.
                     switch (mClearCDType) {
                         case CDSecretLand:
-                            CommercialLogic.Instance().LogConsumeEvent((int)Game.GameLogic.ConsumeNoticeType.ClearRaidCD, mClearCDPrice, 3);
+                            CommercialLogic.Instance().LogConsumeEvent(Game.External.SMoneyActionID.SECRETLAND_CLEARCD, mClearCDPrice, 3);
                             break;
                         case CDChallenge:
-                            CommercialLogic.Instance().LogConsumeEvent((int)Game.GameLogic.ConsumeNoticeType.ClearChallengeCD, mClearCDPrice, 3);
+                            CommercialLogic.Instance().LogConsumeEvent(Game.External.SMoneyActionID.CHALLENGE_CLEARCD, mClearCDPrice, 3);
                             break;
                     }
                     C2SS_Common.RequestClearCD msg = new C2SS_Common.RequestClearCD();
@@ -210,7 +212,7 @@ namespace Game.GameLogic {
                     if (min < 1) {
                         min = 1;
                     }
-                    money = CommercialLogic.Instance().GetActionConsumeValue((ushort)ProtoCommercial.ActionCode.ACClearCD, min);
+                    money = CommercialLogic.Instance().GetActionConsumeValue((ushort)TELNERIO.Common.PublicActionDef.PublicActionType.CLEAR_CD, min);
                     break;
                 default:
                     Module.Log.Error("CDLogic.GetClearCDConsume unhandle CD action:" + type);

@@ -1,5 +1,5 @@
 using Game.UI;
-using Game.Data;
+using Data;
 using World.AoI;
 
 namespace Game.GameLogic
@@ -105,7 +105,7 @@ namespace Game.GameLogic
 				return false;
 			if (!cpChantTemplate.IsMoveChant && World.AoI.MainPlayer.Instance().IsMoving())
             {
-                if (cpChantTemplate.ChantType == (int)SkillDef.ChantType.CHANT
+                if (cpChantTemplate.ChantType == TELNERIO.Common.ChantDef.ChantType.NORMAL
                     && cpChantTemplate.IsAllowInstantCast
                     && World.AoI.MainPlayer.Instance().IsInstantCast())
                 {
@@ -223,8 +223,8 @@ namespace Game.GameLogic
 
             switch (cpChantTemplate.ChantType)
             {
-                case (int)SkillDef.ChantType.CHANT:
-                case (int)SkillDef.ChantType.CHANNEL:
+                case TELNERIO.Common.ChantDef.ChantType.NORMAL:
+                case TELNERIO.Common.ChantDef.ChantType.CHANNEL:
                     break;
                 default:
                     Module.Log.Error(" invalide chanttype:" + cpChantTemplate.ChantType);
@@ -233,7 +233,7 @@ namespace Game.GameLogic
 
             // An instant-cast chant keeps no chant state, so CanChant and IsChanting stay false
             // for it.
-            if (cpChantTemplate.ChantType == (int)SkillDef.ChantType.CHANT
+            if (cpChantTemplate.ChantType == TELNERIO.Common.ChantDef.ChantType.NORMAL
                 && cpChantTemplate.IsAllowInstantCast
                 && World.AoI.MainPlayer.Instance().IsInstantCast())
             {
@@ -242,8 +242,8 @@ namespace Game.GameLogic
 
             // The name and display lookups use the template id, while the chant template lookup
             // uses the skill id.
-            Game.Data.SkillTemplate xSkillTemplate = SkillTemplateData.Instance().GetSkillTemplate(wSkillTemplateID);
-            Game.Data.SkillDisplay xSkillDisplay = Game.Data.SkillDisplayData.Instance().GetSkillDisplay(wSkillTemplateID);
+            Data.SkillTemplate xSkillTemplate = SkillTemplateData.Instance().GetSkillTemplate(wSkillTemplateID);
+            Data.SkillDisplay xSkillDisplay = Data.SkillDisplayData.Instance().GetSkillDisplay(wSkillTemplateID);
 
             string strName = string.Empty;
             if (xSkillTemplate != null)

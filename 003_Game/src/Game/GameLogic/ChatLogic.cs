@@ -10,8 +10,9 @@ using UnityEngine;
 using TELNERIO.Common.ItemDataDef;
 using TELNERIO.Common.UnitCDDef;
 using TELNERIO.Common.FateDef;
+using FateTemplate = Data.FateTemplate;
 using Game.UI;
-using Game.Data;
+using Data;
 using World;
 using World.Item;
 using World.Guild;
@@ -194,7 +195,7 @@ namespace Game.GameLogic
                     m_channelCDHelper[i].channelType = i;
                     // Table values are in seconds and are converted to milliseconds here. For
                     // example, a 10 s cooldown becomes 10000.
-                    m_channelSendCDTime[i] = GlobalValueData.CHAT_CHANNEL_CD[i] * 1000;
+                    m_channelSendCDTime[i] = (uint)(GlobalValueData.CHAT_CHANNEL_CD[i] * 1000);
                 }
             }
             SafeLoadFromPlayerConfig();
@@ -308,11 +309,11 @@ namespace Game.GameLogic
             string uiText = content.Replace('\n', ' ');
             // Bits in ext pick the targets. Both, either or neither of banner and info channel can
             // apply.
-            if (BitHelper.CheckBit(ext, (ushort)TipMessageShow.TO_TOP_GALLOP) != 0)
+            if (BitHelper.CheckBit(ext, (ushort)TELNERIO.Common.ChannelDef.ChannelFlag.CF_MARQUEE) != 0)
             {
                 MainUILogic.Instance().AddGallop(uiText, 1, 1);
             }
-            if (BitHelper.CheckBit(ext, (ushort)TipMessageShow.TO_INFO_CHANNEL) != 0)
+            if (BitHelper.CheckBit(ext, (ushort)TELNERIO.Common.ChannelDef.ChannelFlag.CF_INFO) != 0)
             {
                 AddChatText((int)CHANNEL_TYPE.CHANNEL_TYPE_INFO, content);
             }
@@ -360,7 +361,7 @@ namespace Game.GameLogic
             {
                 // A dialog docked on the right has its channel button text refreshed on every
                 // reopen.
-                needRefresh = m_chatDialog.isDockInRight;
+                needRefresh = m_chatDialog.HasClose;
             }
             m_chatDialog.Show();
             GUIDialogManager.Instance().AddDialog(m_chatDialog, true);
@@ -946,7 +947,7 @@ namespace Game.GameLogic
         {
             if (m_channelFilterIndex == UI_CHANNEL_ALL)
             {
-                return WorldSingleton<ChatInstManager>.Instance().hdb;
+                return WorldSingleton<ChatInstManager>.Instance().chatInsts;
             }
             return WorldSingleton<ChatInstManager>.Instance().GetChatInstContainer(GetChannelByUIChannel(m_channelFilterIndex));
         }
@@ -1008,10 +1009,10 @@ namespace Game.GameLogic
         {
             switch (response.result_code)
             {
-                case (int)GlobalConst.ChannelSpeakResult.ZERO_REMAIN:
+                case TELNERIO.Proto.CS2C_Channel.PlayerSpeakResultType.PSRT_FAIL_IN_CD:
                     SystemInfoManager.Instance().ShowSystemInfo((int)SYSTEM_NOTICE_ID.CHAT_CHANNEL_RUNNING_CD_PREFORMAT);
                     break;
-                case (int)GlobalConst.ChannelSpeakResult.BANNED:
+                case TELNERIO.Proto.CS2C_Channel.PlayerSpeakResultType.PSRT_FAIL_GM_BAN:
                     SystemInfoManager.Instance().ShowSystemInfo((int)SYSTEM_NOTICE_ID.CHAT_ACCOUNT_BANNED);
                     break;
                 default:
@@ -1057,7 +1058,7 @@ namespace Game.GameLogic
                 GlobalValueData.CHAT_CHANNEL_COUNT[m_sendChannel],
                 GlobalValueData.CHAT_CHANNEL_BANTIME[m_sendChannel]);
             ProtoUnitCD cdInfo = new ProtoUnitCD();
-            cdInfo.type = (byte)SERVER_CD_TYPE.SPEAK_CHANNEL_TYPE;
+            cdInfo.type = (byte)CDType.CHANNEL;
             cdInfo.id = (ushort)m_sendChannel;
             cdInfo.remain_cd = m_channelSendCDTime[m_sendChannel];
             WorldSingleton<CDManager>.Instance().AddCD(cdInfo);
@@ -1141,7 +1142,7 @@ namespace Game.GameLogic
               WorldSingleton<CDManager>.Instance().IsChannelInCD((uint)m_sendChannel)) //这个时候不合法
             {
                 //取最大的时间
-                float remainCD0 = (float)WorldSingleton<CDManager>.Instance().GetUnitCD((ushort)SERVER_CD_TYPE.SPEAK_CHANNEL_TYPE, (uint)m_sendChannel) / 1000f;
+                float remainCD0 = (float)WorldSingleton<CDManager>.Instance().GetUnitCD((ushort)CDType.CHANNEL, (uint)m_sendChannel) / 1000f;
                 float remainCD1 = m_channelCDHelper[m_sendChannel].GetCDTime();
                 int remainCD = Mathf.CeilToInt(Mathf.Max(remainCD0, remainCD1));
                 SystemInfoArgs args = new SystemInfoArgs(1);
@@ -1760,7 +1761,7 @@ namespace Game.GameLogic
                         // Clicks on our own name or a zero id (local system lines) open no menu.
                         if (roleID != MainPlayer.Instance().GetRoleID() && roleID != 0)
                         {
-                            RightMenuLogic.Instance().OpenRightMenu((int)RightMenuLogic.MenuType.CHAT, roleID);
+                            RightMenuLogic.Instance().OpenRightMenu(RightMenuLogic.MENU_TYPE_CHAT, roleID);
                         }
                     }
                     catch (System.Exception e)
@@ -1801,7 +1802,7 @@ namespace Game.GameLogic
                         ItemInst inst = WorldSingleton<ChatItemManager>.Instance().GetItemInst(itemID);
                         if (inst != null)
                         {
-                            ItemDetailLogic.Instance().ShowItemDetail(inst, (int)ItemDetailLogic.ShowFrom.CHAT_INFO);
+                            ItemDetailLogic.Instance().ShowItemDetail(inst, ItemDetailLogic.ITEM_DETAIL_CHAT);
                         }
                     }
                     break;

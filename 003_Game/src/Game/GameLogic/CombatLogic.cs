@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
 using Game.UI;
-using Game.Data;
+using Data;
 using World;
-using World.EntityComponent;
+using Engine;
 using TELNERIO.Proto;
 using Engine;
 using AoI = World.AoI;
@@ -138,19 +138,19 @@ namespace Game.GameLogic
             {
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_MISS:
                     strFX = GlobalStringData.COMBAT_FX_MISS;
-                    nDigitFXState = (int)AoI.AoIFontState.Other;
+                    nDigitFXState = AoI.HudFXPanel.FXTYPE_DODGE;
                     break;
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_DODGE:
                     strFX = GlobalStringData.COMBAT_FX_DODGE;
-                    nDigitFXState = (int)AoI.AoIFontState.Other;
+                    nDigitFXState = AoI.HudFXPanel.FXTYPE_DODGE;
                     break;
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_PENETRATE:
                     strFX = GlobalStringData.COMBAT_FX_PENETRATE;
-                    nDigitFXState = (int)AoI.AoIFontState.Other;
+                    nDigitFXState = AoI.HudFXPanel.FXTYPE_DODGE;
                     break;
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_IMMUNITY:
                     strFX = GlobalStringData.COMBAT_FX_IMMUNITY;
-                    nDigitFXState = (int)AoI.AoIFontState.Other;
+                    nDigitFXState = AoI.HudFXPanel.FXTYPE_DODGE;
                     break;
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_ABSORB:
                     strFX = GlobalStringData.COMBAT_FX_ABSORB;
@@ -163,27 +163,27 @@ namespace Game.GameLogic
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_CRITICAL:
                     strFX = GlobalStringData.COMBAT_FX_CRITICAL;
                     nNum = cpNode.value;
-                    nDigitFXState = (int)AoI.AoIFontState.Critical;
+                    nDigitFXState = AoI.HudFXPanel.FXTYPE_CRITICAL;
                     strLocalAsset = GlobalStringData.COMBAT_DIGIT_CRITICAL;
                     break;
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_ABSORB_HP:
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_REFLECTION_HP:
                     strFX = GlobalStringData.COMBAT_FX_ADDHP;
                     nNum = cpNode.value;
-                    nDigitFXState = (int)AoI.AoIFontState.Hp;
+                    nDigitFXState = AoI.HudFXPanel.FXTYPE_CURE;
                     strLocalAsset = GlobalStringData.COMBAT_DIGIT_HP;
                     break;
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_ABSORB_MP:
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_REFLECTION_MP:
                     strFX = GlobalStringData.COMBAT_FX_CURE;
                     nNum = cpNode.value;
-                    nDigitFXState = (int)AoI.AoIFontState.Hp;
+                    nDigitFXState = AoI.HudFXPanel.FXTYPE_CURE;
                     strLocalAsset = GlobalStringData.COMBAT_DIGIT_MP;
                     break;
                 case (int)CombatDef.CombatResultType.COMBAT_RESULT_RESTORE_MP:
                     strFX = GlobalStringData.COMBAT_FX_ADDMP;
                     nNum = cpNode.value;
-                    nDigitFXState = (int)AoI.AoIFontState.Hp;
+                    nDigitFXState = AoI.HudFXPanel.FXTYPE_CURE;
                     strLocalAsset = GlobalStringData.COMBAT_DIGIT_MP;
                     break;
                 default:

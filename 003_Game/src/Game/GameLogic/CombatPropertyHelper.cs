@@ -218,7 +218,7 @@ namespace Game.GameLogic
         {
             if (combatTemplate == null)
                 return 0;
-            return World.CombatValueManager.CalculateCombatValue(combatTemplate.data);
+            return World.CombatValueManager.CalPropertyCombatValue(combatTemplate.data);
         }
 
         //------------------------------------------------------------------------

@@ -1,5 +1,6 @@
 using Data;
 using World;
+using AoI = World.AoI;
 namespace Game.GameLogic
 {
     /// <summary>
@@ -53,7 +54,7 @@ namespace Game.GameLogic
             _combatValue = 0;
             ResetAllProperty();
             PrepareCombatProperty();
-            _combatValue = CombatValueManager.GetCombatValueByProperty(_allProperty);
+            _combatValue = CombatValueManager.CalPropertyCombatValue(_allProperty);
         }
         protected void ResetAllProperty()
         {

@@ -4,6 +4,8 @@ namespace Game.GameLogic
 	using PKit;
 	using Data;
 	using TELNERIO.Proto;
+	using C2SS_Common = TELNERIO.Proto.C2SS_Common;
+	using AoI = World.AoI;
 
 	/// <summary>
 	/// 逻辑:商业化

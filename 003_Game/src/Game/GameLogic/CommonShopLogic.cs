@@ -3,7 +3,7 @@ using PKit;
 
 using Game.UI;
 
-using Game.Data;
+using Data;
 using World.AoI;
 using Game.GameLogic;
 
@@ -41,7 +41,7 @@ namespace Game.GameLogic
 			m_cpShopDialog = cpShopDialog;
 		}
 
-        public bool IsExcludeItem(Game.Data.TradeShopTemplate xShopItem)
+        public bool IsExcludeItem(Data.TradeShopTemplate xShopItem)
         {
             return false;
         }

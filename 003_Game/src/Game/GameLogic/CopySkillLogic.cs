@@ -1,7 +1,7 @@
 using UnityEngine;
 using Engine.Utility;
 using Engine.Pool;
-using EngineDebug = Engine.Utility.Debug;
+using EngineDebug = UnityEngine.Debug;
 using Game.UI;
 using Common;
 using System.Collections.Generic;
@@ -62,7 +62,7 @@ namespace Game.GameLogic
 
             SkillInstManager manager = WorldSingleton<SkillInstManager>.Instance();
             // Every learned skill gets a list entry, added in dictionary enumeration order.
-            foreach (KeyValuePair<ushort, World.SkillInstEx> pair in manager.learnSkillInsts)
+            foreach (KeyValuePair<ushort, World.SkillInstEx> pair in manager.GetLearnData())
             {
                 World.SkillInstEx instEx = pair.Value;
                 UpdateOneCopyInst(instEx, true);

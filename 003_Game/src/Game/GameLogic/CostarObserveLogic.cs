@@ -27,7 +27,7 @@ namespace Game.GameLogic {
 			}
 		}
 		private void ResetPlayerItems() {
-			var items = World.Item.CostarObserveManager.Instance().itemInsts;
+			var items = World.Item.CostarObserveManager.Instance().Container;
 			var count = items.Count;
 			for (var i = 0; i < count; i++) {
 				this.UpdatePlayerItem(i, items[i]);
@@ -82,7 +82,7 @@ namespace Game.GameLogic {
 		private void OnOpenDialog() {
 			// The model object is taken from the dialog on first open and reused afterwards.
 			if (this.m_roleObj == null) {
-				this.m_roleObj = this.m_pkDialog.roleModelObj;
+				this.m_roleObj = this.m_pkDialog.AvatarContainer;
 			}
 			this.SetDialogTitle();
 			this.ResetPlayerItems();
@@ -122,7 +122,7 @@ namespace Game.GameLogic {
 			if (role == null) {
 				return;
 			}
-			var items = World.Item.CostarObserveManager.Instance().itemInsts;
+			var items = World.Item.CostarObserveManager.Instance().Container;
 			var count = items.Count;
 			for (var i = 0; i < count; i++) {
 				if (items[i] == null) {

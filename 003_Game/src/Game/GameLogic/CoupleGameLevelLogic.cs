@@ -133,17 +133,17 @@ namespace Game.GameLogic
 
             if (CoupleManager.Instance().HasSocial() == false)
             {
-                SystemInfoManager.Instance().ShowSystemInfo((int)eConstSytemInfoType.COUPLE_NO_COUPLE);
+                SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.SOCIAL_GAMELEVEL_ONLY_COUPLE);
                 return false;
             }
             if (WorldSingleton<TeamDataManager>.Instance().HasTeam() == false)
             {
-                SystemInfoManager.Instance().ShowSystemInfo((int)eConstSytemInfoType.COUPLE_NO_COUPLE);
+                SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.SOCIAL_GAMELEVEL_ONLY_COUPLE);
                 return false;
             }
             if (WorldSingleton<TeamDataManager>.Instance().GetTeamMemberCount() != 2)
             {
-                SystemInfoManager.Instance().ShowSystemInfo((int)eConstSytemInfoType.COUPLE_NO_COUPLE);
+                SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.SOCIAL_GAMELEVEL_ONLY_COUPLE);
                 return false;
             }
             if (this.PreCheckGameLevel(this._gameLevelData, true) == false)
@@ -171,7 +171,7 @@ namespace Game.GameLogic
                 }
                 return false;
             }
-            if (MapLogic.Instance().CheckTransferCondition((int)eMapLogicType.GameLevelMap, showInfo) == false)
+            if (MapLogic.Instance().CheckTransferCondition(TELNERIO.Common.MapLogicDef.MapType.INST_NORMAL, showInfo) == false)
             {
                 return false;
             }

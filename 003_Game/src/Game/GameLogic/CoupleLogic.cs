@@ -236,7 +236,7 @@ namespace Game.GameLogic
                 return null;
             }
 
-            Dictionary<ulong, SocialInst> insts = pkManager.GetSocialInsts();
+            Dictionary<ulong, SocialInst> insts = pkManager.SocialInstDictionary;
             // Returns the first instance whose role is not the local player, which is the partner
             // given the two-member rule. Returns null when no partner is listed.
             foreach (var pair in insts)

@@ -89,21 +89,21 @@ namespace Game.GameLogic
                 if (BitHelper.CheckBit(cause, CANT_NO_ITEM) != 0)
                 {
                     if (showTip)
-                        SystemInfoManager.Instance().ShowSystemInfo((int)(SystemMessageIndex.CHAT_NO_ITEM));
+                        SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.NO_MATERIAL);
                     return false;
                 }
 
                 if (BitHelper.CheckBit(cause, CANT_NO_MONEY) != 0)
                 {
                     if (showTip)
-                        SystemInfoManager.Instance().ShowSystemInfo((int)(SystemMessageIndex.CHAT_NO_MONEY));
+                        SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.NOT_ENOUGH_MONEY);
                     return false;
                 }
 
                 if (BitHelper.CheckBit(cause, CANT_NO_SMONEY) != 0)
                 {
                     if (showTip)
-                        SystemInfoManager.Instance().ShowSystemInfo((int)(SystemMessageIndex.CHAT_NO_SMONEY));
+                        SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.NOT_ENOUGH_SMONEY);
                     return false;
                 }
             }
@@ -167,7 +167,7 @@ namespace Game.GameLogic
             if (l.GetReqLevel() > pet.Level)
             {
                 if (showTip)
-                    SystemInfoManager.Instance().ShowSystemInfo((int)(SystemMessageIndex.CHAT_CHULIAN_PETLOWLEVEL));
+                    SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.PET_REINCARNATE_LOW_LEVEL);
                 return false;
             }
             if (!_IsRemakeConsumeOK(l, showTip))

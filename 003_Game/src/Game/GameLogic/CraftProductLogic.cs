@@ -4,9 +4,11 @@ using TELNERIO;
 using World;
 using TELNERIO.Common;
 using TELNERIO.Proto;
+using PKit;
 
 namespace Game.GameLogic
 {
+    using S2C_Common = TELNERIO.Proto.S2C_Common;
     /// <summary>
     /// Mirrors server-pushed crafting failure counts into CraftProductInfoManager. Handlers are
     /// registered in the constructor, so no messages arrive before Instance() is first called.

@@ -11,6 +11,7 @@ using Data;
 using World;
 using Game.UI;
 using Robot;
+using AoI = World.AoI;
 
 namespace Game.GameLogic
 {
@@ -89,7 +90,7 @@ namespace Game.GameLogic
         {
              if (_thinkingSkillPage !=null)
              {
-                 _thinkingSkillPage.main_page_action_ = isActive;
+                 _thinkingSkillPage.isVisible = isActive;
              }
         }
 
@@ -97,7 +98,7 @@ namespace Game.GameLogic
         {
             if (_researchSkillPage != null)
             {
-                _researchSkillPage.main_page_action_ = isActive;
+                _researchSkillPage.isVisible = isActive;
             }
         }
 
@@ -203,7 +204,7 @@ namespace Game.GameLogic
                count = string.Format("{0}", item.giftValue);
                switch (item.giftType)
                {
-                   case (int)GiftType.WORLD_SP_EXP:
+                   case TELNERIO.Common.ItemGiftDef.GiftType.PUBLIC_SPELL_EXP:
                        break;
 
                    default:
@@ -220,8 +221,8 @@ namespace Game.GameLogic
                        }
                        break;
 
-                   case (int)GiftType.ITEM :  // 道具
-                   case (int)GiftType.EQUIP :  //  装备
+                   case TELNERIO.Common.ItemGiftDef.GiftType.ITEM :  // 道具
+                   case TELNERIO.Common.ItemGiftDef.GiftType.LOOT :  //  装备
                        {
                            ItemTemplate itemTemplate = ItemTemplateData.Instance().GetItemTemplate(item.giftID, true);
                            if (itemTemplate == null)
@@ -462,7 +463,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            int investCount = WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData((ushort)WorldLimitData.SELF_SKILL_COUNT);
+            int investCount = WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData((ushort)RoleDef.LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_LEFT_COUNT);
             string count = string.Format("{0}", investCount);
             _researchSkillPage.SetResearchCount(count);
         }
@@ -474,7 +475,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            int investCount = WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData((ushort)WorldLimitData.SELF_SKILL_COUNT);
+            int investCount = WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData((ushort)RoleDef.LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_LEFT_COUNT);
             if (investCount <= 0)
             {
                 SystemInfoManager.Instance().ShowSystemInfo((int)GlobalErrorCode.SystemInfo.RESEARCH_NO_COUNT);
@@ -513,7 +514,7 @@ namespace Game.GameLogic
 
             if (AoI.MainPlayer.Instance().GetResearchSpellStatus())
             {
-                int investCount = WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData((ushort)WorldLimitData.SELF_SKILL_COUNT);
+                int investCount = WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData((ushort)RoleDef.LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_LEFT_COUNT);
                 if (investCount <= 0)
                 {
                     return false;

@@ -471,7 +471,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            ExtSDK.Analytics().startTutorial(cutsceneId, Data_Pb.TutorialType.TUTORIAL_TYPE_CUTSCENE);
+            ExtSDK.Analytics().startTutorial(cutsceneId, Game.External.AnalyticsTutorialType.CUTSCENE);
 
             m_cutSceneGroup = p;
             // The clock starts just below zero so that templates with Start == 0 satisfy "old <
@@ -695,10 +695,10 @@ namespace Game.GameLogic
                     // HIDE_UI passes true and SHOW_UI passes false to ShowLayer for the scenario
                     // layer. These are the flags the code uses, even though the names suggest the
                     // opposite.
-                    UI.DialogManager.Instance().ShowLayer((int)DialogLayer.LAYER_SCENARIO, true);
+                    UI.DialogManager.Instance().ShowLayer(UI.DialogManager.LAYER_MASK, true);
                     break;
                 case CutSceneOperation.SHOW_UI:
-                    UI.DialogManager.Instance().ShowLayer((int)DialogLayer.LAYER_SCENARIO, false);
+                    UI.DialogManager.Instance().ShowLayer(UI.DialogManager.LAYER_MASK, false);
                     break;
                 case CutSceneOperation.TRIGGER_TUTORIAL:
                     TriggerTutorial(ctt);
@@ -1446,7 +1446,7 @@ namespace Game.GameLogic
         {
             if(m_cutSceneGroup != null)
             {
-                ExtSDK.Analytics().finishTutorial(m_cutSceneGroup.GetID(), Data_Pb.TutorialType.TUTORIAL_TYPE_CUTSCENE);
+                ExtSDK.Analytics().finishTutorial(m_cutSceneGroup.GetID(), Game.External.AnalyticsTutorialType.CUTSCENE);
                 m_cutSceneGroup = null;
             }
 

@@ -36,7 +36,7 @@ namespace Game.GameLogic
                 Log.Error("DailyFirstPayLogic.UpdateRewardContent no activity");
                 return;
             }
-            List<WebActivityCondition> conditionList = inst.listCondition;
+            List<WebActivityCondition> conditionList = inst.condition_list;
             if (conditionList == null || conditionList.Count <= 0)
             {
                 Log.Error("RepetitionPayLogic.UpdateRewardContent no condition");

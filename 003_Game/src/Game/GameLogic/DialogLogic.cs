@@ -258,9 +258,9 @@ namespace Game.GameLogic
             GUIDialogManager.Instance().AddDialog(optionDialog, true);
             if (avatarRoot == null)
             {
-                // The portrait anchors to the dialog's haj object, taken only on the first open
+                // The portrait anchors to the dialog's NpcAvatar object, taken only on the first open
                 // after a dispose.
-                avatarRoot = optionDialog.haj;
+                avatarRoot = optionDialog.NpcAvatar;
                 avatarShow.SetCanDrag(false);
             }
             RefreshDialogContent();
@@ -312,7 +312,7 @@ namespace Game.GameLogic
             NPCDialogTemplate dialogData = NPCDialogData.Instance().GetDialogTemplate(textId);
             if (dialogData != null)
             {
-                string dataInfo = textParser.ParseText(dialogData.Info);
+                string dataInfo = textParser.ParseText(dialogData.Info, null);
                 optionDialog.SetChatContent(dataInfo);
 
                 string soundStr = dialogData.Sound;

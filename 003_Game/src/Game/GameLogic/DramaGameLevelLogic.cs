@@ -3,6 +3,7 @@ using Game.UI;
 using UnityEngine;
 using TELNERIO.Common.GameLevelDef;
 using Data;
+using GameLevelTemplate = Data.GameLevelTemplate;
 using PKit;
 using TELNERIO.Common.SystemParam;
 using TELNERIO.Proto.SS2C_Common;
@@ -518,7 +519,7 @@ namespace Game.GameLogic
 		public void AutoSweep()
 		{
 			// 副本实例
-			Dictionary<uint, DramaGameLevelInst> dicInstances = DramaGameLevelManager.Instance()._instances;
+			Dictionary<uint, DramaGameLevelInst> dicInstances = DramaGameLevelManager.Instance().dramaGameLevelContainer;
 			
 			foreach( KeyValuePair<uint, DramaGameLevelInst> p in dicInstances )
 			{

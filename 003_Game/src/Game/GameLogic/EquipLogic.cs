@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Game.UI;
-using Game.Data;
+using Data;
 using TELNERIO.Proto;
 using World;
 using World.Item;
@@ -12,7 +12,7 @@ namespace Game.GameLogic
   public class EquipLogic : LogicBase, IItemInstListener, IItemRemakeListener, IItemManagerListener
   {
     /// <summary>
-    /// Fixed size of the per-tab arrays below. Each REMAKE_TYPE value used as an index must stay
+    /// Fixed size of the per-tab arrays below. Each ItemRemakeLogic.PAGE_ value used as an index must stay
     /// below it; out-of-range indexes are ignored by the accessors.
     /// </summary>
     private const int TAB_COUNT = 7;
@@ -103,7 +103,7 @@ namespace Game.GameLogic
         InitItemInfo();
         // The first open fills the equip slots and builds the avatar once. Later opens only show
         // the already built player.
-        _AvatarShow.SetAvatarContainer(_mBagDialog.mModelContainer, true);
+        _AvatarShow.SetAvatarContainer(_mBagDialog.ItemAvatarContainer, true);
         _AvatarShow.InitMainPlayer();
       }
       _AvatarShow.ShowMainPlayer();
@@ -148,7 +148,7 @@ namespace Game.GameLogic
 
     private void InitItemInfo()
     {
-      List<ItemInst> listInst = EquipManager.Instance().listEquip;
+      List<ItemInst> listInst = EquipManager.Instance().Container;
       int count = listInst.Count;
       for (int i = 0; i < count; ++i)
       {
@@ -374,37 +374,37 @@ namespace Game.GameLogic
 
     public bool GetCanStrengthen()
     {
-      return GetCanRemakeWithVisible((int)ItemRemakeLogic.REMAKE_TYPE.STRENGTHEN);
+      return GetCanRemakeWithVisible(ItemRemakeLogic.PAGE_STRENGTHEN);
     }
 
     public bool GetCanLevelUp()
     {
-      return GetCanRemakeWithVisible((int)ItemRemakeLogic.REMAKE_TYPE.LEVEL_UP);
+      return GetCanRemakeWithVisible(ItemRemakeLogic.PAGE_LEVELUP);
     }
 
     public bool GetCanGemMount()
     {
-      return GetCanRemakeWithVisible((int)ItemRemakeLogic.REMAKE_TYPE.GEM_MOUNT);
+      return GetCanRemakeWithVisible(ItemRemakeLogic.PAGE_GEM_MOUNT);
     }
 
     public bool GetCanLegencyRemake()
     {
-      return GetCanRemakeWithVisible((int)ItemRemakeLogic.REMAKE_TYPE.LEGENCY_REMAKE);
+      return GetCanRemakeWithVisible(ItemRemakeLogic.PAGE_LEGENCY);
     }
 
     public bool GetCanImprove()
     {
-      return GetCanRemakeWithVisible((int)ItemRemakeLogic.REMAKE_TYPE.IMPROVE);
+      return GetCanRemakeWithVisible(ItemRemakeLogic.PAGE_IMPROVE);
     }
 
     public bool GetCanGemCompose()
     {
-      return GetCanRemakeWithVisible((int)ItemRemakeLogic.REMAKE_TYPE.GEM_COMPOSE);
+      return GetCanRemakeWithVisible(ItemRemakeLogic.PAGE_GEM_COMPOSE);
     }
 
     public bool GetCanOrangeRemake()
     {
-      return GetCanRemakeWithVisible((int)ItemRemakeLogic.REMAKE_TYPE.ORANGE_REMAKE);
+      return GetCanRemakeWithVisible(ItemRemakeLogic.PAGE_ORANGE_REMAKE);
     }
 
     private void TestEquipRemake()
@@ -417,13 +417,13 @@ namespace Game.GameLogic
       // Only a change in the result marks the tab dirty, so repeated triggers with the same
       // outcome cost no red-dot refresh.
       bool can = TestGemCompose();
-      if (can == GetRefreshVisible((int)ItemRemakeLogic.REMAKE_TYPE.GEM_COMPOSE))
+      if (can == GetRefreshVisible(ItemRemakeLogic.PAGE_GEM_COMPOSE))
       {
         return;
       }
 
-      SetRefreshVisible((int)ItemRemakeLogic.REMAKE_TYPE.GEM_COMPOSE, can);
-      SetCanRefreshDirty((int)ItemRemakeLogic.REMAKE_TYPE.GEM_COMPOSE, true);
+      SetRefreshVisible(ItemRemakeLogic.PAGE_GEM_COMPOSE, can);
+      SetCanRefreshDirty(ItemRemakeLogic.PAGE_GEM_COMPOSE, true);
     }
 
     private bool TestGemCompose()
@@ -432,11 +432,11 @@ namespace Game.GameLogic
       {
         return false;
       }
-      if (!ItemRemakeLogic.Instance().IsTabEnable((int)ItemRemakeLogic.REMAKE_TYPE.GEM_COMPOSE))
+      if (!ItemRemakeLogic.Instance().IsTabEnable(ItemRemakeLogic.PAGE_GEM_COMPOSE))
       {
         return false;
       }
-      Dictionary<ushort, ItemCountHelper> mapItem = BagManager.Instance().mapItemCount;
+      Dictionary<ushort, ItemCountHelper> mapItem = BagManager.Instance().ItemCountInfo;
       foreach(KeyValuePair<ushort, ItemCountHelper> kv in mapItem)
       {
         ItemCountHelper helper = kv.Value;
@@ -479,7 +479,7 @@ namespace Game.GameLogic
 
     private void AddEquipCombatValue()
     {
-      List<ItemInst> listInst = EquipManager.Instance().listEquip;
+      List<ItemInst> listInst = EquipManager.Instance().Container;
       int nAllInstCombatValue = 0;
       foreach(ItemInst inst in listInst)
       {
@@ -527,15 +527,15 @@ namespace Game.GameLogic
       bool bAnyDirty = IsAnyDirty();
       if (bAnyDirty)
       {
-        CheckRemakeTab((int)ItemRemakeLogic.REMAKE_TYPE.STRENGTHEN, TestEquipCanStrengthen, GetCanStrengthen);
-        CheckRemakeTab((int)ItemRemakeLogic.REMAKE_TYPE.LEVEL_UP, TestEquipCanLevelUp, GetCanLevelUp);
-        CheckRemakeTab((int)ItemRemakeLogic.REMAKE_TYPE.GEM_MOUNT, TestEquipCanGemMount, GetCanGemMount);
-        CheckRemakeTab((int)ItemRemakeLogic.REMAKE_TYPE.LEGENCY_REMAKE, TestEquipCanLegencyRemake, GetCanLegencyRemake);
-        CheckRemakeTab((int)ItemRemakeLogic.REMAKE_TYPE.IMPROVE, TestEquipCanImprove, GetCanImprove);
-        CheckRemakeTab((int)ItemRemakeLogic.REMAKE_TYPE.ORANGE_REMAKE, TestEquipCanOrangeRemake, GetCanOrangeRemake);
+        CheckRemakeTab(ItemRemakeLogic.PAGE_STRENGTHEN, TestEquipCanStrengthen, GetCanStrengthen);
+        CheckRemakeTab(ItemRemakeLogic.PAGE_LEVELUP, TestEquipCanLevelUp, GetCanLevelUp);
+        CheckRemakeTab(ItemRemakeLogic.PAGE_GEM_MOUNT, TestEquipCanGemMount, GetCanGemMount);
+        CheckRemakeTab(ItemRemakeLogic.PAGE_LEGENCY, TestEquipCanLegencyRemake, GetCanLegencyRemake);
+        CheckRemakeTab(ItemRemakeLogic.PAGE_IMPROVE, TestEquipCanImprove, GetCanImprove);
+        CheckRemakeTab(ItemRemakeLogic.PAGE_ORANGE_REMAKE, TestEquipCanOrangeRemake, GetCanOrangeRemake);
         // Gem compose has no per-item test. CheckGemCompose has already stored its result as the
         // visible state, so here it is re-read and goes on to drive the red dot.
-        CheckRemakeTab((int)ItemRemakeLogic.REMAKE_TYPE.GEM_COMPOSE, () => GetRefreshVisible((int)ItemRemakeLogic.REMAKE_TYPE.GEM_COMPOSE), GetCanGemCompose);
+        CheckRemakeTab(ItemRemakeLogic.PAGE_GEM_COMPOSE, () => GetRefreshVisible(ItemRemakeLogic.PAGE_GEM_COMPOSE), GetCanGemCompose);
         ClearAnyDirty();
       }
       if (bAnyDirty)
@@ -573,7 +573,7 @@ namespace Game.GameLogic
 
     private bool TestEquipCanStrengthen()
     {
-      List<ItemInst> listInst = EquipManager.Instance().listEquip;
+      List<ItemInst> listInst = EquipManager.Instance().Container;
       foreach (ItemInst inst in listInst)
       {
         if (null == inst)
@@ -590,7 +590,7 @@ namespace Game.GameLogic
 
     private bool TestEquipCanGemMount()
     {
-      List<ItemInst> listInst = EquipManager.Instance().listEquip;
+      List<ItemInst> listInst = EquipManager.Instance().Container;
       foreach (ItemInst inst in listInst)
       {
         if (null == inst)
@@ -607,7 +607,7 @@ namespace Game.GameLogic
 
     private bool TestEquipCanLevelUp()
     {
-      List<ItemInst> listInst = EquipManager.Instance().listEquip;
+      List<ItemInst> listInst = EquipManager.Instance().Container;
       foreach (ItemInst inst in listInst)
       {
         if (null == inst)
@@ -624,7 +624,7 @@ namespace Game.GameLogic
 
     private bool TestEquipCanOrangeRemake()
     {
-      List<ItemInst> listInst = EquipManager.Instance().listEquip;
+      List<ItemInst> listInst = EquipManager.Instance().Container;
       foreach (ItemInst inst in listInst)
       {
         if (null == inst)
@@ -641,7 +641,7 @@ namespace Game.GameLogic
 
     private bool TestEquipCanLegencyRemake()
     {
-      List<ItemInst> listInst = EquipManager.Instance().listEquip;
+      List<ItemInst> listInst = EquipManager.Instance().Container;
       foreach (ItemInst inst in listInst)
       {
         if (null == inst)
@@ -658,7 +658,7 @@ namespace Game.GameLogic
 
     private bool TestEquipCanImprove()
     {
-      List<ItemInst> listInst = EquipManager.Instance().listEquip;
+      List<ItemInst> listInst = EquipManager.Instance().Container;
       foreach (ItemInst inst in listInst)
       {
         if (null == inst)
@@ -693,7 +693,7 @@ namespace Game.GameLogic
 
     private void TestFastRemakeForEveryEquip(bool material, bool money, bool level, bool gem)
     {
-      List<ItemInst> listItemInst = EquipManager.Instance().listEquip;
+      List<ItemInst> listItemInst = EquipManager.Instance().Container;
       foreach (ItemInst inst in listItemInst)
       {
         if (null == inst)
@@ -724,7 +724,7 @@ namespace Game.GameLogic
 
     private void TestLevelUpAll()
     {
-      Dictionary<ushort, ItemCountHelper> mapItem = BagManager.Instance().mapItemCount;
+      Dictionary<ushort, ItemCountHelper> mapItem = BagManager.Instance().ItemCountInfo;
       bool bCanImproveByMaterial = false;
       foreach (KeyValuePair<ushort, ItemCountHelper> kv in mapItem)
       {
@@ -815,38 +815,38 @@ namespace Game.GameLogic
     /// </summary>
     public void OnItemCanStrengthen(ItemInst inst, bool can)
     {
-      SetCanRefreshDirty((int)ItemRemakeLogic.REMAKE_TYPE.STRENGTHEN, true);
+      SetCanRefreshDirty(ItemRemakeLogic.PAGE_STRENGTHEN, true);
       ItemRemakeLogic.Instance().OnEquipCanStrengthenChange(inst.global_index, can);
 
     }
 
     public void OnItemCanLevelUp(ItemInst inst, bool can)
     {
-      SetCanRefreshDirty((int)ItemRemakeLogic.REMAKE_TYPE.LEVEL_UP, true);
+      SetCanRefreshDirty(ItemRemakeLogic.PAGE_LEVELUP, true);
       ItemRemakeLogic.Instance().OnEquipCanLevelUpChange(inst.global_index, can);
     }
 
     public void OnItemCanOrangeRemake(ItemInst inst, bool can)
     {
-      SetCanRefreshDirty((int)ItemRemakeLogic.REMAKE_TYPE.ORANGE_REMAKE, true);
+      SetCanRefreshDirty(ItemRemakeLogic.PAGE_ORANGE_REMAKE, true);
       ItemRemakeLogic.Instance().OnEquipCanOrangeRemakeChange(inst.global_index, can);
     }
 
     public void OnItemCanMount(ItemInst inst, bool can)
     {
-      SetCanRefreshDirty((int)ItemRemakeLogic.REMAKE_TYPE.GEM_MOUNT, true);
+      SetCanRefreshDirty(ItemRemakeLogic.PAGE_GEM_MOUNT, true);
       ItemRemakeLogic.Instance().OnEquipCanGemMountChange(inst.global_index, can);
     }
 
     public void OnItemCanLegencyRemake(ItemInst inst, bool can)
     {
-      SetCanRefreshDirty((int)ItemRemakeLogic.REMAKE_TYPE.LEGENCY_REMAKE, true);
+      SetCanRefreshDirty(ItemRemakeLogic.PAGE_LEGENCY, true);
       ItemRemakeLogic.Instance().OnEquipCanLegencyRemakeChange(inst.global_index, can);
     }
 
     public void OnItemCanImprove(ItemInst inst, bool can)
     {
-      SetCanRefreshDirty((int)ItemRemakeLogic.REMAKE_TYPE.IMPROVE, true);
+      SetCanRefreshDirty(ItemRemakeLogic.PAGE_IMPROVE, true);
       ItemRemakeLogic.Instance().OnEquipCanImproveChange(inst.global_index, can);
     }
   }

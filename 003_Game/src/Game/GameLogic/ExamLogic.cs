@@ -245,10 +245,10 @@ namespace Game.GameLogic
         private void OnExamDialogOpen()
         {
             GUIDialogManager.Instance().AddDialog(_examDialog, true);
-            if (_examDialog.isSet)
+            if (_examDialog.IsFirstOpen)
             {
-                ExamCoreLogic.Instance().SetExamPage(_examDialog.examCoreMono);
-                ExamRankLogic.Instance().SetRankPage(_examDialog.examRankMono);
+                ExamCoreLogic.Instance().SetExamPage(_examDialog.ExamPage);
+                ExamRankLogic.Instance().SetRankPage(_examDialog.RankPage);
             }
             // The first open, or an open after a close, lands on the quiz page.
             if (_curPage == -1)

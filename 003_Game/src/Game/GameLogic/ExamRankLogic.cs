@@ -80,7 +80,7 @@ namespace Game.GameLogic
 			}
 			rankPage.SetMyRank(rankText);
 			rankPage.RemoveAllRank();
-			System.Collections.Generic.List<ExamRankInst> data=ExamManager.Instance().hde;
+			System.Collections.Generic.List<ExamRankInst> data=ExamManager.Instance().ExamRankList;
 			for (int index = 0; index < data.Count; index++) 
 			{
 				ExamRankInst rankData   = data[index];

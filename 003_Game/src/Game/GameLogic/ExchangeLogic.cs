@@ -17,9 +17,9 @@ namespace Game.GameLogic
     {
         protected ushort _actionType = (ushort)ActionType.ACTION_EXCHANGE_PLATE;
 
-        protected ushort _limitProperty = (ushort)RoleLimitProperty.PROP_EXCHANGE_PLATE_USE_COUNT;
+        protected ushort _limitProperty = (ushort)RoleDef.LimitPropertyType.EXCHANGE_1_COUNT;
 
-        protected ushort _limitFreeProperty = (ushort)RoleLimitProperty.PROP_FREE_EXCHANGE_PLATE_USE_COUNT;
+        protected ushort _limitFreeProperty = (ushort)RoleDef.LimitPropertyType.EXCHANGE_FREE_COUNT_1;
 
         protected ExchangeDialog _exchangeDialog;
 
@@ -311,10 +311,10 @@ namespace Game.GameLogic
             switch (_actionType)
             {
                 case (int)ActionType.ACTION_EXCHANGE_PLATE:
-                    logCode = (int)BuriedPointType.GOLD_PIG_USE;
+                    logCode = Game.External.SMoneyActionID.EXCHANGE1;
                     break;
                 case (int)ActionType.ACTION_EXCHANGE_FIRECLOTH:
-                    logCode = (int)BuriedPointType.FIRECLOTH_USE;
+                    logCode = Game.External.SMoneyActionID.EXCHANGE2;
                     break;
             }
             // Only the plate and firecloth actions are logged.
@@ -387,9 +387,9 @@ namespace Game.GameLogic
 
         public ExchangeLogic()
         {
-            _consumeCore[EXCHANGE_PLATE] = new ExchangeConsumeCore(EXCHANGE_PLATE,(ushort)ActionType.ACTION_EXCHANGE_PLATE,(int)RoleLimitProperty.PROP_EXCHANGE_PLATE_USE_COUNT,(int)RoleLimitProperty.PROP_FREE_EXCHANGE_PLATE_USE_COUNT);
-            _consumeCore[EXCHANGE_FIRECLOTH] = new ExchangeConsumeCore(EXCHANGE_FIRECLOTH,(ushort)ActionType.ACTION_EXCHANGE_FIRECLOTH,(int)RoleLimitProperty.PROP_EXCHANGE_FIRECLOTH_USE_COUNT,(int)RoleLimitProperty.PROP_FREE_EXCHANGE_FIRECLOTH_USE_COUNT);
-            _consumeCore[EXCHANGE_OATCAKE] = new ExchangeConsumeCore(EXCHANGE_OATCAKE, (ushort)ActionType.ACTION_EXCHANGE_OATCAKE, (int)RoleLimitProperty.PROP_EXCHANGE_OATCAKE_USE_COUNT, (int)RoleLimitProperty.PROP_FREE_EXCHANGE_OATCAKE_USE_COUNT);
+            _consumeCore[EXCHANGE_PLATE] = new ExchangeConsumeCore(EXCHANGE_PLATE,(ushort)ActionType.ACTION_EXCHANGE_PLATE,(int)RoleDef.LimitPropertyType.EXCHANGE_1_COUNT,(int)RoleDef.LimitPropertyType.EXCHANGE_FREE_COUNT_1);
+            _consumeCore[EXCHANGE_FIRECLOTH] = new ExchangeConsumeCore(EXCHANGE_FIRECLOTH,(ushort)ActionType.ACTION_EXCHANGE_FIRECLOTH,(int)RoleDef.LimitPropertyType.EXCHANGE_2_COUNT,(int)RoleDef.LimitPropertyType.EXCHANGE_FREE_COUNT_2);
+            _consumeCore[EXCHANGE_OATCAKE] = new ExchangeConsumeCore(EXCHANGE_OATCAKE, (ushort)ActionType.ACTION_EXCHANGE_OATCAKE, (int)RoleDef.LimitPropertyType.EXCHANGE_3_COUNT, (int)RoleDef.LimitPropertyType.EXCHANGE_FREE_COUNT_3);
         }
 
         public static new ExchangeLogic Instance()
@@ -504,7 +504,7 @@ namespace Game.GameLogic
                 return;
             }
             _isExchangeRedPointValid = ok;
-            ActivityNoticeLogic.Instance().UpdateOneNoticeButton((int)ActivityNoticeType.NOTICE_WELFARE);
+            ActivityNoticeLogic.Instance().UpdateOneNoticeButton(ActivityNoticeLogic.NOTICE_EXCHANGE);
         }
 
         public void UpdateExchangeRedPoint()

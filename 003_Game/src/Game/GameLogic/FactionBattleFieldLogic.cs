@@ -86,7 +86,7 @@ namespace Game.GameLogic
                 return;
 
             _scoreDialog.RemoveAllScore();
-            List<BattleFieldScore> list = team.scoreList;
+            List<BattleFieldScore> list = team.allRank;
             // Shows at most the first five entries. The list is expected to be sorted already, and
             // UpdateCore sorts it before calling this.
             int max = list.Count;
@@ -201,12 +201,12 @@ namespace Game.GameLogic
         {
             // The marker sprite is picked by team ID, so the ID must be a valid index into the
             // small-map sprite table.
-            SmallMapLogic.Instance().AddMapUnit((int)EMapUnitType.TEAM_INFO, member.roleID, GlobalStringData.PVP_SMALLMAP_SPRITE[teamID], (int)EMapEffect.TEAM_MAP_SCALE, 28.0f, 28.0f);
+            SmallMapLogic.Instance().AddMapUnit(MapPoint.CONTAINER_FACTION, member.roleID, GlobalStringData.PVP_SMALLMAP_SPRITE[teamID], MapPoint.TYPE_FACTION, 28.0f, 28.0f);
         }
 
         public void OnMemberRemoveAoI(int teamID, BattleFieldMember member)
         {
-            SmallMapLogic.Instance().RemoveMapUnit((int)EMapUnitType.TEAM_INFO, member.roleID);
+            SmallMapLogic.Instance().RemoveMapUnit(MapPoint.CONTAINER_FACTION, member.roleID);
         }
 
         public void OnMyRankChange(int myRank)
@@ -336,7 +336,7 @@ namespace Game.GameLogic
 
             // The reward tier is chosen by activity, the player's level and the personal score,
             // and the gift by the match result. An unexpected result leaves giftId at 0.
-            BattleFieldRewardTemplate template = BattleFieldRewardData.Instance().GetRewardTemplate((int)EFactionBattleField.ActionId, (ushort)World.AoI.MainPlayer.Instance().GetRoleData().level, member.score);
+            BattleFieldRewardTemplate template = BattleFieldRewardData.Instance().GetRewardTemplate((int)NetworkActivityType.GCT_BATTLEGROUND, (ushort)World.AoI.MainPlayer.Instance().GetRoleData().level, member.score);
             if (template != null)
             {
                 uint giftId = 0;
@@ -407,11 +407,11 @@ namespace Game.GameLogic
             switch(index)
             {
                 case (int)EFactionBattleFieldDoubleReward.CommercialPlus3Enable:
-                    CommercialLogic.Instance().LogActionEvent((int)PelvefenHttp.HttpCommercialEvent.ActionDouble3, campactionid, level);
+                    CommercialLogic.Instance().LogActionEvent(Game.External.SMoneyActionID.BATTLEFIELD_FACTION_REWARD2, campactionid, level);
                     break;
 
                 case (int)EFactionBattleFieldDoubleReward.CommercialPlus5Enable:
-                    CommercialLogic.Instance().LogActionEvent((int)PelvefenHttp.HttpCommercialEvent.ActionDouble5, campactionid, level);
+                    CommercialLogic.Instance().LogActionEvent(Game.External.SMoneyActionID.BATTLEFIELD_FACTION_REWARD3, campactionid, level);
                     break;
             }
 

@@ -152,7 +152,7 @@ namespace Game.GameLogic
 			if (item == null)
 				return;
 
-			GameObject uiObj = item.m_kingParent;
+			GameObject uiObj = item.AvatarContainer;
 			if (uiObj == null)
 				return;
 

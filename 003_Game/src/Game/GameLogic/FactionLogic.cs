@@ -152,7 +152,7 @@ namespace Game.GameLogic
                 RefreshWeakFactionState();
                 RoleDataLogic.Instance().UpdateRoleInfoPageFactionInfo();
 
-                WorldSingleton<AoIObjectManager>.Instance().UpdateHudTextInfo();
+                WorldSingleton<AoIObjectManager>.Instance().UpdateHudTextInfo(0);
                 // Faction level is signed: positive is justice, negative is evil, zero is none. A
                 // product of zero or less means the old and new levels differ in sign or one of
                 // them is zero, so the player joined, left or switched side. For example, 3 to -1
@@ -319,7 +319,7 @@ namespace Game.GameLogic
             if (showFactionRedPoint != showRedPoint)
             {
                 showFactionRedPoint = showRedPoint;
-                SystemButtonLogic.Instance().UpdateOneSystemButton((int)SYSTEM_BUTTON_TYPE.FACTION);
+                SystemButtonLogic.Instance().UpdateOneSystemButton(SystemButtonLogic.FACTION);
             }
         }
 
@@ -827,7 +827,7 @@ namespace Game.GameLogic
         {
             // A nonzero faction-gift role limit means today's gift was already taken, so no
             // request is sent.
-            if (WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData((int)LimitType.LIMIT_TYPE_FACTION_GIFT) > 0)
+            if (WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData(RoleDef.LimitPropertyType.TAKE_FACTION_GIFT_EVERYDAY) > 0)
             {
                 SystemInfoManager.Instance().ShowSystemInfo((int)SYSTEM_INFO.FACTION_GIVE_ALREADY);
                 return;
@@ -894,11 +894,11 @@ namespace Game.GameLogic
         private void OnFactionDialogOpen()
         {
             GUIDialogManager.Instance().AddDialog(factionDialog, true);
-            // The page logics are wired to the dialog's pages only when the faction page is open.
+            // The page logics are wired to the dialog's pages only on its first open.
             // Otherwise factionInfoPage keeps its earlier value, which may be null.
-            if (factionDialog.IsPageFactionOpen)
+            if (factionDialog.IsFirstOpen)
             {
-                factionInfoPage = factionDialog.FactionPage;
+                factionInfoPage = factionDialog.InfoPage;
                 FactionQuestLogic.Instance().SetQuestDialog(factionDialog);
                 WeakFactionQuestLogic.Instance().SetQuestDialog(factionDialog);
                 FactionOccupyLogic.Instance().SetOccupyPage(factionDialog.OccupyPage);
@@ -1008,7 +1008,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            LoopQuestLogic.Instance().SelectCurTab((ushort)4);
+            LoopQuestLogic.Instance().UpdateCanAcceptUI((ushort)4);
         }
 
         /// <summary>
@@ -1039,7 +1039,7 @@ namespace Game.GameLogic
             RefreshFactionInfo();
             UpdateQuestRedPoint();
             UpdateWeakFactionRedPoint();
-            LoopQuestLogic.Instance().SelectCurTab((ushort)1);
+            LoopQuestLogic.Instance().UpdateCanAcceptUI((ushort)1);
         }
 
         private void RefreshFactionInfo()

@@ -71,11 +71,11 @@ namespace Game.GameLogic
 
 		void RefreshAllOccupyMonster()
 		{
-			RefreshAllOccupiedMap(OCCUPY_JUSTICE, FactionOccupyManager.Instance().justiceOccupyMap);
+			RefreshAllOccupiedMap(OCCUPY_JUSTICE, FactionOccupyManager.Instance().justiceOccupyPools);
 			RefreshNotOccupyMap();
-			RefreshAllOccupiedMap(OCCUPY_EVIL, FactionOccupyManager.Instance().evilOccupyMap);
-			RefreshCount(OCCUPY_JUSTICE, FactionOccupyManager.Instance().justiceOccupyMap);
-			RefreshCount(OCCUPY_EVIL, FactionOccupyManager.Instance().evilOccupyMap);
+			RefreshAllOccupiedMap(OCCUPY_EVIL, FactionOccupyManager.Instance().evilOccupyPools);
+			RefreshCount(OCCUPY_JUSTICE, FactionOccupyManager.Instance().justiceOccupyPools);
+			RefreshCount(OCCUPY_EVIL, FactionOccupyManager.Instance().evilOccupyPools);
 		}
 
 		void RefreshNotOccupyMap()

@@ -57,7 +57,7 @@ public void SetFateDialog(FateDialog pDialog)
     m_pFateDialog = pDialog;
     if (m_pFateDialog != null)
     {
-        m_pFatePage = m_pFateDialog.m_pFateHuntPage;
+        m_pFatePage = m_pFateDialog.hunt;
     }
     else
     {
@@ -121,7 +121,7 @@ private void OnInitBagData()
 
 private void OnInitFateData()
 {
-    List<FateInst> lstFate = World.FateBagManager.Instance().m_lstFateInst;
+    List<FateInst> lstFate = World.FateBagManager.Instance().FateInstList;
     int nCount = lstFate.Count;
     for (int i = 0; i < nCount; ++i)
     {
@@ -167,7 +167,7 @@ private void OnFateInstUpdateToUI(int slotIndex, FateInst pFateInst)
 public void RequestAutoSaleFate()
 {
     bool autoSale = false;
-    List<FateInst> lstFateInst = World.FateBagManager.Instance().m_lstFateInst;
+    List<FateInst> lstFateInst = World.FateBagManager.Instance().FateInstList;
     foreach (FateInst pFateInst in lstFateInst)
     {
         if (pFateInst == null)

@@ -92,8 +92,8 @@ private void DoPrepareDialog()
     {
         fateDetailDialog = UIAssets.CreateDialog<FateDetailDialog>("ItemDetailPanel.dat", "FateDetailDialog");
         AddDialog(fateDetailDialog);
-        fateDetailDialog.forceClose = true;
-        // forceClose is set here; the close handler clears the current item so that the sell or
+        fateDetailDialog.NeedTweenAnim = true;
+        // NeedTweenAnim is set here; the close handler clears the current item so that the sell or
         // share actions do nothing once the dialog is closed.
         fateDetailDialog.closeDialogHandle += OnCloseDialog;
     }

@@ -54,7 +54,7 @@ public void SetFateDialog(FateDialog pDialog)
     m_pFateDialog = pDialog;
     if (m_pFateDialog != null)
     {
-        m_pFatePage = m_pFateDialog.m_pFateEquipPage;
+        m_pFatePage = m_pFateDialog.equip;
     }
     else
     {
@@ -152,7 +152,7 @@ public void RequestEquipFate(ushort frGlobalIndex)
             return;
         }
 
-        List<FateInst> lstEquipInst = World.FateEquipManager.Instance().m_lstFateInst;
+        List<FateInst> lstEquipInst = World.FateEquipManager.Instance().FateInstList;
         foreach (FateInst pEquipInst in lstEquipInst)
         {
             if (pEquipInst == null)

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Engine.Utility;
 using Module.DateTimeUtils;
-using Game.Data;
+using Data;
 using Game.UI;
 using World;
 using VFS;
@@ -272,10 +272,10 @@ namespace Game.GameLogic
 
             switch(containerType)
             {
-                case (ushort)FateContainerType.BAG:
+                case (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_BAG:
                     return FateBagManager.Instance().GetFateInstByGlobalIndex(globalIndex);
 
-                case (ushort)FateContainerType.EQUIP:
+                case (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_EQUIP:
                     return FateEquipManager.Instance().GetFateInstByGlobalIndex(globalIndex);
                 default:
                     Module.Log.Error("FateLogic.GetFateInstByGlobalIndex can't find the containerType:" + containerType);
@@ -296,10 +296,10 @@ namespace Game.GameLogic
             // the move with no partial change.
             switch (srcContainerType)
             {
-                case (ushort)FateContainerType.BAG:
+                case (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_BAG:
                     srcManager = FateBagManager.Instance();
                     break;
-                case (ushort)FateContainerType.EQUIP:
+                case (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_EQUIP:
                     srcManager = FateEquipManager.Instance();
                     break;
                 default:
@@ -309,10 +309,10 @@ namespace Game.GameLogic
 
             switch (dstContainerType)
             {
-                case (ushort)FateContainerType.BAG:
+                case (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_BAG:
                     dstManager = FateBagManager.Instance();
                     break;
-                case (ushort)FateContainerType.EQUIP:
+                case (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_EQUIP:
                     dstManager = FateEquipManager.Instance();
                     break;
                 default:
@@ -373,14 +373,14 @@ namespace Game.GameLogic
             for (int i = 0; i < 10; ++i)
             {
                 TELNERIO.Common.FateDef.FateData data = new TELNERIO.Common.FateDef.FateData();
-                data.global_idx = World.Item.ContainerHelper.MakeGlobalIndex((ushort)FateContainerType.EQUIP, (ushort)i);
+                data.global_idx = World.Item.ContainerHelper.MakeGlobalIndex((ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_EQUIP, (ushort)i);
                 data.level = (ushort)(i + 1);
                 data.fate_id = (ushort)(10 - i + 1);
                 data.exp = 100u;
                 FateEquipManager.Instance().AddFateInst(data);
 
                 data = new TELNERIO.Common.FateDef.FateData();
-                data.global_idx = World.Item.ContainerHelper.MakeGlobalIndex((ushort)FateContainerType.BAG, (ushort)i);
+                data.global_idx = World.Item.ContainerHelper.MakeGlobalIndex((ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_BAG, (ushort)i);
                 data.level = (ushort)(i + 1);
                 data.fate_id = (ushort)(i + 1);
                 data.exp = 100u;
@@ -441,7 +441,7 @@ namespace Game.GameLogic
             }
             else
             {
-                isReShow = m_fateDialog.mIsReOpen;
+                isReShow = m_fateDialog.HasClose;
             }
 
             m_fateDialog.Show();
@@ -459,9 +459,9 @@ namespace Game.GameLogic
                 FateBagLogic.Instance().SetFateDialog(m_fateDialog);
                 FateEquipLogic.Instance().SetFateDialog(m_fateDialog);
 
-                m_remakeEquip.SetFateEquipPage(m_fateDialog.fateEquipPage);
-                m_remakeHunt.SetFateHuntPage(m_fateDialog.fateHuntPage);
-                m_remakeCompose.SetFateComposePage(m_fateDialog.fateComposePage);
+                m_remakeEquip.SetFateEquipPage(m_fateDialog.equip);
+                m_remakeHunt.SetFateHuntPage(m_fateDialog.hunt);
+                m_remakeCompose.SetFateComposePage(m_fateDialog.compose);
 
                 foreach (FateRemakeCoreBase logic in m_fateRemakePages)
                 {
@@ -729,7 +729,7 @@ namespace Game.GameLogic
                 }
             }
 
-            CommercialLogic.Instance().LogConsumeEvent((ulong)eExpendDataType.FATE_CALL_NPC, GlobalValueData.FATE_CALL_CONSUME, (uint)2);
+            CommercialLogic.Instance().LogConsumeEvent(Game.External.SMoneyActionID.FATEHUNT_CALL_NPC, GlobalValueData.FATE_CALL_CONSUME, 2);
             TELNERIO.Proto.C2SS_Fate.RequestActivateHuntFateNpc packet = new TELNERIO.Proto.C2SS_Fate.RequestActivateHuntFateNpc();
             World.CommManager.Instance().Send(packet);
         }

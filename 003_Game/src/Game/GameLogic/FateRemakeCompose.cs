@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Engine.Utility;
-using Proto;
+using TELNERIO.Proto;
 
 namespace Game.GameLogic
 {
@@ -68,7 +68,7 @@ namespace Game.GameLogic
         {
             _composePage.RemoveAllFateBag();
 
-            List<World.FateInst> fateMap = World.FateBagManager.Instance().fateMap;
+            List<World.FateInst> fateMap = World.FateBagManager.Instance().FateInstList;
             ushort curJob = World.AoI.MainPlayer.Instance().GetJob();
             foreach (World.FateInst fateInst in fateMap)
             {
@@ -145,7 +145,7 @@ namespace Game.GameLogic
             _basePage.RemoveAllFate();
 
             World.FateInst firstFateInst = null;
-            List<World.FateInst> fateStoreMap = World.FateEquipManager.Instance().fateMap;
+            List<World.FateInst> fateStoreMap = World.FateEquipManager.Instance().FateInstList;
             foreach (World.FateInst fateInst in fateStoreMap)
             {
                 AddItem(fateInst);
@@ -436,7 +436,7 @@ namespace Game.GameLogic
             }
 
             bool hasHighQualityFate = false;
-            List<World.FateInst> fateMap = World.FateBagManager.Instance().fateMap;
+            List<World.FateInst> fateMap = World.FateBagManager.Instance().FateInstList;
             foreach (World.FateInst fateInst in fateMap)
             {
                 if (fateInst == null || fateInst.fateTemplate == null)

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Engine.Utility;
-using Game.Data;
+using Data;
 using Game.UI;
 using World;
 using VFS;
@@ -180,7 +180,7 @@ namespace Game.GameLogic
             // Rebuilds the list from scratch, so calling it more than once gives the same result.
             _basePage.RemoveAllFate();
 
-            List<FateInst> fateList = FateBagManager.Instance().globalInstList;
+            List<FateInst> fateList = FateBagManager.Instance().FateInstList;
 
             FateListItemData itemData = null;
             CombatTemplate template;
@@ -237,7 +237,7 @@ namespace Game.GameLogic
             switch(containerType)
             {
                 //选中背包的机缘
-                case (ushort)FateContainerType.BAG:
+                case (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_BAG:
                     // Clicking a bag fate both selects it and sends the equip request for it
                     // straight away.
                     SetSelectBagGlobalIndex(globalIndex);
@@ -283,7 +283,7 @@ namespace Game.GameLogic
             switch(containerType)
             {
                 //背包移除
-                case (ushort)FateContainerType.BAG:
+                case (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_BAG:
                     // Bag removals update the list in place; removals from any container still
                     // refresh the stat totals.
                     m_fateEquipPage.RemoveFateItem(globalIndex);
@@ -310,7 +310,7 @@ namespace Game.GameLogic
             switch (containerType)
             {
                 //背包命令刷新卡顿
-                case (ushort)FateContainerType.BAG:
+                case (ushort)TELNERIO.Common.ContainerDef.ContainerType.FATE_BAG:
                     // The rebuild is deferred to Update because rebuilding here on each add is
                     // slow.
                     m_refreshFateBag = true;
@@ -333,7 +333,7 @@ namespace Game.GameLogic
                 m_propertyBuffer[i] = 0;
             }
 
-            List<FateInst> fateList = FateEquipManager.Instance().globalInstList;
+            List<FateInst> fateList = FateEquipManager.Instance().FateInstList;
 
             CombatTemplate template;//_模板_ ....
             foreach (FateInst fateInst in fateList)

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Proto;
+using TELNERIO.Proto;
 using Engine.Utility;
 using PKit;
 using Module;

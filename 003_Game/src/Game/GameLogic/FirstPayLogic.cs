@@ -5,6 +5,7 @@ using Engine.Utility;
 
 namespace Game.GameLogic
 {
+    using C2SS_Common = TELNERIO.Proto.C2SS_Common;
     /// <summary>
     /// Drives the first-purchase offer dialog: loads its panel on demand, swaps between the pay and
     /// claim buttons, and shows the gift's pet model.
@@ -43,7 +44,7 @@ namespace Game.GameLogic
         {
             C2SS_Common.RequestOnceFlagAction msg = new C2SS_Common.RequestOnceFlagAction();
             msg.once_flag = 1u;
-            World.CommManager.Instance().Send((Module.Protocol.GameMessage)msg);
+            World.CommManager.Instance().Send((PKit.Message)msg);
         }
 
         /// <summary>
@@ -175,7 +176,7 @@ namespace Game.GameLogic
                 if (petdisplay == null)
                     return;
 
-                m_HitAvatar.SetTransformByUI(mDialog.PetDisplay, 1f);
+                m_HitAvatar.SetTransformByUI(mDialog.AvatarArea, 1f);
                 m_HitAvatar.CreateAvatar(petdisplay.PetModel_male);
                 m_HitAvatar.ShowAvatar();
 

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Proto;
+using TELNERIO.Proto;
 using Module;
 using Game.UI;
 using Engine.Utility;
@@ -60,9 +60,9 @@ namespace Game.GameLogic
             World.FriendDataManager.Instance().SetListener(this);
 
             // Array slots must match the FRIEND_* tag constants, because SetCurTag indexes by tag.
-            _allFriendLogics[FRIEND_CORE] = _friendLogicCore = new FriendLogicCore((int)TELNERIO.Common.FriendDef.RelationType.FRIEND);
-            _allFriendLogics[FRIEND_FOE] = _friendLogicFoe = new FriendLogicFoe((int)TELNERIO.Common.FriendDef.RelationType.FOE);
-            _allFriendLogics[FRIEND_SHIELD] = _friendLogicShield = new FriendLogicShield((int)TELNERIO.Common.FriendDef.RelationType.BLACK);
+            _allFriendLogics[FRIEND_CORE] = _friendLogicCore = new FriendLogicCore((int)TELNERIO.Common.FriendDef.PersonalRelationType.PRT_FRIEND);
+            _allFriendLogics[FRIEND_FOE] = _friendLogicFoe = new FriendLogicFoe((int)TELNERIO.Common.FriendDef.PersonalRelationType.PRT_FOE);
+            _allFriendLogics[FRIEND_SHIELD] = _friendLogicShield = new FriendLogicShield((int)TELNERIO.Common.FriendDef.PersonalRelationType.PRT_SHIELD);
         }
 
         	//------------------------------------------------------------------------------
@@ -170,7 +170,7 @@ namespace Game.GameLogic
             // of AddFriendData.
             foreach (ulong roleId in msg.shield_list)
             {
-                World.FriendDataManager.Instance().AddFriendData((int)TELNERIO.Common.FriendDef.RelationType.BLACK, roleId);
+                World.FriendDataManager.Instance().AddFriendData((int)TELNERIO.Common.FriendDef.PersonalRelationType.PRT_SHIELD, roleId);
             }
         }
 
@@ -206,7 +206,7 @@ namespace Game.GameLogic
         //------------------------------------------------------------------------------
         private void OnNetNotifyAutoAddFoe(TELNERIO.Proto.OS2C_Friend.NotifyAutoAddFoe msg)
         {
-            World.FriendDataManager.Instance().AddFriendData((int)TELNERIO.Common.FriendDef.RelationType.FOE, msg.foe_data);
+            World.FriendDataManager.Instance().AddFriendData((int)TELNERIO.Common.FriendDef.PersonalRelationType.PRT_FOE, msg.foe_data);
         }
 
         //------------------------------------------------------------------------------
@@ -393,7 +393,7 @@ namespace Game.GameLogic
             // no chat.
             if (_selFriendID != 0)
             {
-                World.FriendData friendData = World.FriendDataManager.Instance().GetFriendData((int)TELNERIO.Common.FriendDef.RelationType.FRIEND, _selFriendID);
+                World.FriendData friendData = World.FriendDataManager.Instance().GetFriendData((int)TELNERIO.Common.FriendDef.PersonalRelationType.PRT_FRIEND, _selFriendID);
                 if (friendData != null)
                 {
                     ChatLogic.Instance().PrivateChatTo(friendData.role_name);
@@ -406,15 +406,15 @@ namespace Game.GameLogic
         {
             switch( friendType )
             {
-                case (int)TELNERIO.Common.FriendDef.RelationType.FRIEND:
+                case (int)TELNERIO.Common.FriendDef.PersonalRelationType.PRT_FRIEND:
                     {
                         return _friendLogicCore;
                     }
-                case (int)TELNERIO.Common.FriendDef.RelationType.FOE:
+                case (int)TELNERIO.Common.FriendDef.PersonalRelationType.PRT_FOE:
                     {
                         return _friendLogicFoe;
                     }
-                case (int)TELNERIO.Common.FriendDef.RelationType.BLACK:
+                case (int)TELNERIO.Common.FriendDef.PersonalRelationType.PRT_SHIELD:
                     {
                         return _friendLogicShield;
                     }
@@ -480,18 +480,18 @@ namespace Game.GameLogic
             }
             else
             {
-                // A page that already exists counts as new again when IsAdded is true, so the list
+                // A page that already exists counts as new again once it has been closed, so the list
                 // pages are rebound and reset to the first tab.
-                newCreate = _friendPage.IsAdded;
+                newCreate = _friendPage.HasClose;
             }
             _friendPage.Show();
 
             //new created 
             if (newCreate)
             {
-                _friendLogicCore.SetFriendPage(_friendPage.friendPage);
-                _friendLogicFoe.SetFriendPage(_friendPage.friendFoePage);
-                _friendLogicShield.SetFriendPage(_friendPage.friendShieldPage);
+                _friendLogicCore.SetFriendPage(_friendPage.Friend);
+                _friendLogicFoe.SetFriendPage(_friendPage.Foe);
+                _friendLogicShield.SetFriendPage(_friendPage.Shield);
             }
 
             // Always opens on the first tab. SetCurTag(0) has no effect when the tag is already 0,

@@ -188,7 +188,7 @@ namespace Game.GameLogic
 
         public virtual void OnAddFriend(string name)
         {
-            SystemInfoArgs arg = new SystemInfoArgs((int)SystemInfoArgsType.STRING);
+            SystemInfoArgs arg = new SystemInfoArgs((int)SystemInfoArgs.TYPE.STRING);
             arg.SetValue(0, name);
             SystemInfoManager.Instance().ShowSystemInfo(9005, arg);
         }
@@ -200,7 +200,7 @@ namespace Game.GameLogic
 
         public virtual void FriendOnlineState(string name, bool isOnline)
         {
-            SystemInfoArgs arg = new SystemInfoArgs((int)SystemInfoArgsType.STRING);
+            SystemInfoArgs arg = new SystemInfoArgs((int)SystemInfoArgs.TYPE.STRING);
             arg.SetValue(0, name);
             if (isOnline)
             {

@@ -46,7 +46,7 @@ namespace Game.GameLogic
 
         public override void OnAddFriend(string name)
         {
-            SystemInfoArgs arg = new SystemInfoArgs((int)SystemInfoArgsType.STRING);
+            SystemInfoArgs arg = new SystemInfoArgs((int)SystemInfoArgs.TYPE.STRING);
             arg.SetValue(0, name);
             SystemInfoManager.Instance().ShowSystemInfo(9013, arg);
         }
@@ -61,7 +61,7 @@ namespace Game.GameLogic
 
         public override void FriendOnlineState(string name, bool isOnline)
         {
-            SystemInfoArgs arg = new SystemInfoArgs((int)SystemInfoArgsType.STRING);
+            SystemInfoArgs arg = new SystemInfoArgs((int)SystemInfoArgs.TYPE.STRING);
             arg.SetValue(0, name);
             if (isOnline)
             {

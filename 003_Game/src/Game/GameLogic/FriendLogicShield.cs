@@ -63,7 +63,7 @@ namespace Game.GameLogic
 
         public override void OnAddFriend(string name)
         {
-            SystemInfoArgs arg = new SystemInfoArgs((int)SystemInfoArgsType.STRING);
+            SystemInfoArgs arg = new SystemInfoArgs((int)SystemInfoArgs.TYPE.STRING);
             arg.SetValue(0, name);
             SystemInfoManager.Instance().ShowSystemInfo(9020, arg);
         }

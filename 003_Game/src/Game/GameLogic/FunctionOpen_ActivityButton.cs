@@ -14,10 +14,10 @@ namespace Game.GameLogic
         {
             base.UpdateFunctionButton();
             // The notice bar is forced visible so the fly target exists.
-            ActivityNoticeLogic.Instance().ForceTriggerShowNotice(forceShow: true);
+            ActivityNoticeLogic.Instance().ForceTriggerShowNotice(true);
             // The real notice button stays hidden while the copy flies, and is shown again in
             // OnFlyTargetComplete.
-            ActivityNoticeLogic.Instance().SetSystemButtonHide(_functionID, hide: true);
+            ActivityNoticeLogic.Instance().SetSystemButtonHide(_functionID, true);
             ActivityNoticeTemplate activityNotice = ActivityNoticeData.Instance().GetActivityNotice(_functionID);
             if (activityNotice == null)
             {
@@ -34,7 +34,7 @@ namespace Game.GameLogic
         protected override void HandleButtonFly()
         {
             base.HandleButtonFly();
-            ActivityNoticeLogic.Instance().SetSystemButtonHide(_functionID, hide: true);
+            ActivityNoticeLogic.Instance().SetSystemButtonHide(_functionID, true);
             // The buttons are refreshed after the hide so GetNoticeButton returns the placed
             // object for this ID.
             ActivityNoticeLogic.Instance().UpdateAllNoticeButton();
@@ -45,7 +45,7 @@ namespace Game.GameLogic
         public override void OnFlyTargetComplete()
         {
             base.OnFlyTargetComplete();
-            ActivityNoticeLogic.Instance().SetSystemButtonHide(_functionID, hide: false);
+            ActivityNoticeLogic.Instance().SetSystemButtonHide(_functionID, false);
             TutorialLogic.Instance().OnTriggerNewActivityFlyEnd(_functionID);
         }
     }

@@ -15,7 +15,7 @@ namespace Game.GameLogic
         {
             base.UpdateFunctionButton();
             // The simple role face is forced visible, as the system buttons are placed there.
-            RoleDataLogic.Instance().ForceShowSimpleRoleFace(forceShow: true);
+            RoleDataLogic.Instance().ForceShowSimpleRoleFace(true);
             SystemButtonTemplate systemButton = SystemButtonData.Instance().GetSystemButton(_functionID);
             if (systemButton == null)
             {
@@ -26,7 +26,7 @@ namespace Game.GameLogic
             int belongSystemID = SystemButtonLogic.Instance().GetBelongSystemID(_functionID);
             // The owning group button is hidden until the fly ends; OnFlyTargetComplete shows it
             // and the new button.
-            SystemButtonLogic.Instance().SetSystemButtonHide(belongSystemID, hide: true);
+            SystemButtonLogic.Instance().SetSystemButtonHide(belongSystemID, true);
             UIAtlas systemButtonAtlas = SystemButtonLogic.Instance().GetSystemButtonAtlas();
             if (systemButtonAtlas == null)
             {
@@ -41,7 +41,7 @@ namespace Game.GameLogic
         {
             base.HandleButtonFly();
             int belongSystemID = SystemButtonLogic.Instance().GetBelongSystemID(_functionID);
-            SystemButtonLogic.Instance().SetSystemButtonHide(belongSystemID, hide: true);
+            SystemButtonLogic.Instance().SetSystemButtonHide(belongSystemID, true);
             SystemButtonLogic.Instance().UpdateAllSystemButton();
             GameObject systemButton = SystemButtonLogic.Instance().GetSystemButton(belongSystemID);
             FlyToTarget(systemButton);
@@ -51,8 +51,8 @@ namespace Game.GameLogic
         {
             base.OnFlyTargetComplete();
             int belongSystemID = SystemButtonLogic.Instance().GetBelongSystemID(_functionID);
-            SystemButtonLogic.Instance().SetSystemButtonHide(belongSystemID, hide: false);
-            SystemButtonLogic.Instance().SetSystemButtonHide(_functionID, hide: false);
+            SystemButtonLogic.Instance().SetSystemButtonHide(belongSystemID, false);
+            SystemButtonLogic.Instance().SetSystemButtonHide(_functionID, false);
             TutorialLogic.Instance().OnTriggerNewSystemFlyEnd(_functionID);
         }
     }

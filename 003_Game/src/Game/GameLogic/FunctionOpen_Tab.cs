@@ -42,7 +42,7 @@ namespace Game.GameLogic
         /// </summary>
         public void RefreshAllTab()
         {
-            Dictionary<ushort, TabOpenTemplate> dictionary = TabOpenData.Instance().DictTabOpenTemplate;
+            Dictionary<ushort, TabOpenTemplate> dictionary = TabOpenData.Instance().datasheet;
             bool canOpen = false;
             foreach (KeyValuePair<ushort, TabOpenTemplate> keyValuePair in dictionary)
             {

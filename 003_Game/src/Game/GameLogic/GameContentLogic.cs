@@ -71,7 +71,7 @@ namespace Game.GameLogic
             // The flag is set before the checks below, so a failed check still uses up the one
             // automatic attempt.
             _hasAutoOpen = true;
-            if (!ActivityNoticeLogic.Instance().IsShowButton((ushort)ePanelBindType.NEW_ACTIVITY_CHALLENGE))
+            if (!ActivityNoticeLogic.Instance().IsShowButton(ActivityNoticeLogic.NOTICE_GAME_CONTENT))
             {
                 return;
             }

@@ -695,7 +695,7 @@ namespace Game.GameLogic
                 return;
             }
             var num = WorldSingleton<GameLevelManager>.Instance().GetMaterialLeftCount(id);
-            var priceUnit = isMoney ? tmp.ConsumeMoney : tmp.ConsumeSMoney;
+            var priceUnit = isMoney ? tmp.CostMoney : tmp.CostSMoney;
             var totalPrice = priceUnit*num;
             var str = isMoney ? Data.GlobalStringData.PUBLIC_ACTION_CONSUME_MONEY_FORMAT : Data.GlobalStringData.PUBLIC_ACTION_CONSUME_SMONEY_FORMAT;
             str = string.Format(str, totalPrice);
@@ -749,13 +749,13 @@ namespace Game.GameLogic
             if (isMoney)
             {
                 curPrice = World.AoI.MainPlayer.Instance().GetMoney();
-                price = tmp.ConsumeMoney;
+                price = tmp.CostMoney;
             }
             else
             {
                 // The second currency total is cast to int before it is compared.
                 curPrice = (int) World.AoI.MainPlayer.Instance().GetTotalSMoney();
-                price = tmp.ConsumeSMoney;
+                price = tmp.CostSMoney;
             }
             if (curPrice < price)
             {

@@ -166,8 +166,8 @@ namespace Game.GameLogic
             itemData.icon = tmp.MaterialIcon;
             itemData.name = tmp.MaterialName;
             itemData.remain = remain;
-            itemData.consumeMoney = tmp.ConsumeMoney;
-            itemData.consumeSMoney = tmp.ConsumeSMoney;
+            itemData.consumeMoney = tmp.CostMoney;
+            itemData.consumeSMoney = tmp.CostSMoney;
             // Loot entries are appended to the item's reward list, not assigned in place of it.
             for (int i=0; i<tmp.loots.Count; ++i)
             {

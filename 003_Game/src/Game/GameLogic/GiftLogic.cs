@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using Game.UI;
-using Game.Data;
+using Data;
 
 using World;
 using TELNERIO.Proto;
@@ -515,7 +515,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            List<DynamicGiftDetail> tDetails = giftInst.m_Details;
+            List<DynamicGiftDetail> tDetails = giftInst.refGiftDetail;
 
             int tIndex = 0;
 
@@ -804,7 +804,7 @@ namespace Game.GameLogic
             s_StringBuilder.Remove(0, s_StringBuilder.Length);
             s_StringBuilder.AppendLine(Data.GlobalStringData.GIFT_CONAIN_DESC);
 
-            List<DynamicGiftDetail> tDetails = tInst.m_Details;
+            List<DynamicGiftDetail> tDetails = tInst.refGiftDetail;
 
             string tContent;
 

@@ -135,7 +135,7 @@ namespace Game.GameLogic
             {
                 UInt16 playerJob = World.AoI.MainPlayer.Instance().GetJob();
                 int playerSex = RoleCreateLogic.GetJobSex(playerJob);
-                if (playerSex == (int)TELNERIO.enum_sex_type.male)
+                if (playerSex == RoleDef.SexType.SEX_MALE)
                 {
                     _avatarShow.CreateAvatar(godWeaponDisplay.UiModel);
                 }
@@ -565,7 +565,7 @@ namespace Game.GameLogic
                 return null;
             }
 
-            UInt32 problemResult = World.GodWeaponRemakeHelper.GetSpellUpgradeResult(godWeaponInst);
+            UInt32 problemResult = World.GodWeaponRemakeHelper.CheckSpell(godWeaponInst);
             // The red point needs a spell cost to exist, the consume check to pass, and no problem
             // bits to be set.
             Data.IProductTemplateListener templateData = GetSpellProductTemplate(godWeaponInst.id);
@@ -599,7 +599,7 @@ namespace Game.GameLogic
             else
             {
                 // 激活的时候不判断该武将的属性,会出现激活武将导致红点消失的不正确表现.
-                uint activateTerm = World.GodWeaponRemakeHelper.HasMetActivateTerm(generalInst);
+                uint activateTerm = World.GodWeaponRemakeHelper.CheckActivate(generalInst);
                 itemData.showRedPoint = (0 == activateTerm);
             }
             return itemData;
@@ -631,7 +631,7 @@ namespace Game.GameLogic
                         if (templateData != null)
                         {
                             itemData.showRedPoint = CraftProductHelper.CheckRemakeConsume(templateData, false)
-                                && (0 == World.GodWeaponRemakeHelper.CheckStarRemake(godWeaponInst));
+                                && (0 == World.GodWeaponRemakeHelper.CheckStar(godWeaponInst));
                         }
                         else
                         {

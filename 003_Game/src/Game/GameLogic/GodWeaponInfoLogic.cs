@@ -6,6 +6,7 @@ using World;
 using TELNERIO.Proto;
 using UnityEngine;
 using Game.GameLogic;
+using AoI = World.AoI;
 
 namespace Game.GameLogic
 {
@@ -239,7 +240,7 @@ namespace Game.GameLogic
                     if (temp.ActivateTargetCount2 != 0)
                     {
                         uint vipProblem = World.GodWeaponRemakeHelper.CheckVipLevel(World.WorldSingleton<VIPDataManager>.Instance().GetVIPLevel(), temp.ActivateTargetCount2);
-                        if (Utility.BitHelper.CheckBit(vipProblem, (uint)Data.E_PRODUCE_PROBLEM.NOT_ENOUGH_VIP_LEVEL) == 0u)
+                        if (BitHelper.CheckBit(vipProblem, (uint)Data.E_PRODUCE_PROBLEM.NOT_ENOUGH_VIP_LEVEL) == 0u)
                         {
                             arriveString = Data.GlobalStringData.GOD_WEAPON_ACTIVATE_ARRIVE;
                         }
@@ -372,28 +373,28 @@ namespace Game.GameLogic
         public bool CheckActivateResult(uint activateProblem)
         {    
             //该神兵专属职业与角色不符
-            if (Utility.BitHelper.CheckBit(activateProblem, (uint)Data.E_PRODUCE_PROBLEM.NOT_MATCH_ROLE_JOB) != 0u)
+            if (BitHelper.CheckBit(activateProblem, (uint)Data.E_PRODUCE_PROBLEM.NOT_MATCH_ROLE_JOB) != 0u)
             {
                 SystemInfoManager.Instance().ShowSystemInfo(13301);
                 return false;
             }
 
             //不是符合条件的武将,不能激活
-            if (Utility.BitHelper.CheckBit(activateProblem, (uint)Data.E_PRODUCE_PROBLEM.NOT_FIT_GODWEAPON_ACTIVATE_GENERAL) != 0u)
+            if (BitHelper.CheckBit(activateProblem, (uint)Data.E_PRODUCE_PROBLEM.NOT_FIT_GODWEAPON_ACTIVATE_GENERAL) != 0u)
             {
                 SystemInfoManager.Instance().ShowSystemInfo(13301);
                 return false;
             }
 
             //不是符合条件的神兵,不能激活
-            if (Utility.BitHelper.CheckBit(activateProblem, (uint)Data.E_PRODUCE_PROBLEM.NOT_FIT_GODWEAPON_ACTIVATE_GODWEAPON) != 0u)
+            if (BitHelper.CheckBit(activateProblem, (uint)Data.E_PRODUCE_PROBLEM.NOT_FIT_GODWEAPON_ACTIVATE_GODWEAPON) != 0u)
             {
                 SystemInfoManager.Instance().ShowSystemInfo(13301);
                 return false;
             }
 
             //VIP等级过低
-            if (Utility.BitHelper.CheckBit(activateProblem, (uint)Data.E_PRODUCE_PROBLEM.NOT_ENOUGH_VIP_LEVEL) != 0u)
+            if (BitHelper.CheckBit(activateProblem, (uint)Data.E_PRODUCE_PROBLEM.NOT_ENOUGH_VIP_LEVEL) != 0u)
             {
                 SystemInfoManager.Instance().ShowSystemInfo(13301);
                 return false;
@@ -408,7 +409,7 @@ namespace Game.GameLogic
             UInt16 goldWeaponId = _selectGodWeaponID;
             GodWeaponInst godWeaponInst = WorldSingleton<GodWeaponManager>.Instance().GetGodWeaponByID(goldWeaponId);
             // Activation terms are checked on the client before the request is sent.
-            uint activateProblem = World.GodWeaponRemakeHelper.HasMetActivateTerm(godWeaponInst);
+            uint activateProblem = World.GodWeaponRemakeHelper.CheckActivate(godWeaponInst);
 
             if (CheckActivateResult(activateProblem))
             {

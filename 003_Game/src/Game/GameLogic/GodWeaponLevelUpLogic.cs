@@ -169,7 +169,7 @@ namespace Game.GameLogic
             // level has no template.
             if (null != templateNext)
             {
-                CombatPropertyHelper.AddCombatPropertyPair(World.AoI.MainPlayer.Instance().GetJob(), (UI.IPropertyPageListener)_basePage, templateFirst, templateNext);
+                CombatPropertyHelper.UpdatePropertyList(World.AoI.MainPlayer.Instance().GetJob(), (UI.IPropertyPageListener)_basePage, templateFirst, templateNext);
             }
             else
             {
@@ -245,7 +245,7 @@ namespace Game.GameLogic
             // CheckStarRemakeError returns a bit set of errors. Bits 8 and 32 each have their own
             // message and are checked in this order, so only the first one found is shown. The
             // bTip and autoBuyListener arguments are not used in this method.
-            uint remakeError = World.GodWeaponRemakeHelper.CheckStarRemakeError(godWeaponInst);
+            uint remakeError = World.GodWeaponRemakeHelper.CheckStar(godWeaponInst);
             if (BitHelper.CheckBit(remakeError, 8u) > 0)
             {
                 SystemInfoManager.Instance().ShowSystemInfo(13306);

@@ -133,11 +133,11 @@ namespace Game.GameLogic
 
             // Tab views are bound only after the dialog reports its page info loaded. Until then
             // the tab logics keep their previous view or null.
-            if (_godWeaponDialog.IsPageInfoLoaded)
+            if (_godWeaponDialog.IsFirstOpen)
             {
-                _infoPage.SetInfoPage(_godWeaponDialog.PageInfoLogic);
-                _levelUpPage.SetLevelUpPage(_godWeaponDialog.PageLevelUpLogic);
-                _spellPage.SetSpellPage(_godWeaponDialog.PageSpellLogic);
+                _infoPage.SetInfoPage(_godWeaponDialog.infoPage);
+                _levelUpPage.SetLevelUpPage(_godWeaponDialog.levelUpPage);
+                _spellPage.SetSpellPage(_godWeaponDialog.spellPage);
             }
 
             // With no activated weapon, the upgrade and awakening tabs cannot be selected. Nothing

@@ -4,6 +4,7 @@ namespace Game.GameLogic
 	using Engine.Utility;
 	using System.Runtime.CompilerServices;
 	using UnityEngine;
+	using Pool = Engine.Pool;
 
 	/// <summary>
 	/// Spell tab of the god weapon screen. Uses product type 2 for every product and display
@@ -231,7 +232,7 @@ namespace Game.GameLogic
 			// comparison.
 			if (nextSpellCombatTemplate != null)
 			{
-				CombatPropertyHelper.zd(World.AoI.MainPlayer.Instance().GetJob(), (Game.UI.IPropertyPageListener) this._basePage, spellCombatTemplate, nextSpellCombatTemplate);
+				CombatPropertyHelper.UpdatePropertyList(World.AoI.MainPlayer.Instance().GetJob(), (Game.UI.IPropertyPageListener) this._basePage, spellCombatTemplate, nextSpellCombatTemplate);
 			}
 			else
 			{
@@ -359,7 +360,7 @@ namespace Game.GameLogic
 		public bool CanActivateSpell(World.GodWeaponInst godWeapon, bool showTip, IAutoBuyListener autoBuyListener = null)
 		{
 			Data.IProductTemplateListener spellProductTemplate;
-			uint num = World.GodWeaponRemakeHelper.gmm(godWeapon);
+			uint num = World.GodWeaponRemakeHelper.CheckSpell(godWeapon);
 			if (BitHelper.CheckBit(num, 8) != 0)
 			{
 				SystemInfoManager.Instance().ShowSystemInfo(13315, null, null, null);

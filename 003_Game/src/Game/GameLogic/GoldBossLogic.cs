@@ -1,6 +1,6 @@
 using Engine.Pool;
 using Module;
-using UI;
+using Game.UI;
 using UnityEngine;
 using World;
 using System.Collections.Generic;
@@ -311,7 +311,7 @@ namespace Game.GameLogic
 
             m_goldBossRankPage.RemoveAllRank();
 
-            List<DamageRankInst> rankList = GoldBossDamageManager.Instance().lstRealDamageRank;
+            List<DamageRankInst> rankList = GoldBossDamageManager.Instance().RealTimeRankList;
             for (int i = 0; i < rankList.Count; i++)
             {
                 UpdateOneDamageRank(i, rankList[i], false);
@@ -494,7 +494,7 @@ namespace Game.GameLogic
 
             m_goldBossRankDialog.RemoveAllRank();
 
-            List<DamageRankInst> rankList = GoldBossDamageManager.Instance().lstDamageRank;
+            List<DamageRankInst> rankList = GoldBossDamageManager.Instance().RankList;
             for (int i = 0; i < rankList.Count; i++)
             {
                 UpdateOneRankListItem(i, rankList[i], false);

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using Module.Log;
+using Module;
 using Engine;
 using Engine.Utility;
 
@@ -9,7 +9,7 @@ using VFS;
 using Game.UI;
 
 using TELNERIO.Proto;
-using Game.Data;
+using Data;
 
 namespace Game.GameLogic
 {
@@ -19,6 +19,15 @@ namespace Game.GameLogic
     class GrowthFundLogic : SortGiftLogic
     {
         private static GrowthFundLogic _Instance = null;
+
+        /// <summary>
+        /// Value slots of a fund gift: the region reward in the first, the trigger reward in the second.
+        /// </summary>
+        private static class GiftType
+        {
+            public const uint GIFT_GROUP_INDEX_REGION = 0;
+            public const uint GIFT_GROUP_INDEX_TRIGGER = 1;
+        }
 
         public GrowthFundLogic() : base(15)
         {
@@ -123,7 +132,7 @@ namespace Game.GameLogic
             {
                 if(World.WorldSingleton<World.PayDataManager>.Instance().IsInPayCD(purchaseId))
                 {
-                    SystemInfoManager.Instance().ShowSystemInfo((int)Protocol.CommonErrorCode.ERR_PAY_CD);
+                    SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.PAY_CD);
                     return;
                 }
 
@@ -133,7 +142,7 @@ namespace Game.GameLogic
                     return;
                 }
             }
-            PayLogic.Instance().StartRequestPayGold(purchaseId);
+            PayLogic.Instance().Purchase(purchaseId);
             // A 60-unit pay cooldown is set right after the request so repeated clicks are
             // rejected by the check above.
             World.WorldSingleton<World.PayDataManager>.Instance().AddPayCD(purchaseId, 60);

@@ -13,6 +13,7 @@ namespace Game.GameLogic
 	using UnityEngine;
 	using World;
 	using World.Guild;
+	using Pool = Engine.Pool;
 
 	/// <summary>
 	/// Singleton screen logic for the guild activity tab. It registers for server messages once, in
@@ -122,7 +123,7 @@ namespace Game.GameLogic
 				}
 				GuildActivityTemplate activityTemplate = this._selectActivity.GetActivityTemplate();
 				// A missing template skips the fund check rather than blocking the request.
-				if ((activityTemplate != null) && (activityTemplate.ConsumeMoney > GuildDataManager.Instance().ࡵ.fund))
+				if ((activityTemplate != null) && (activityTemplate.ConsumeMoney > GuildDataManager.Instance().ginfo.fund))
 				{
 					SystemInfoManager.Instance().ShowSystemInfo(0x200f, null, null, null);
 					return;
@@ -391,7 +392,7 @@ namespace Game.GameLogic
 			{
 				return;
 			}
-			MainPlayerController.Instance().GotoLayout(0, (uint) activityTemplate.MapID, (uint) activityTemplate.InstID);
+			MainPlayerController.Instance().GotoLayout(0, (ushort) activityTemplate.MapID, (uint) activityTemplate.InstID);
 		}
 
 		public void OnClickActivityItem(ushort activityID)

@@ -87,7 +87,7 @@ namespace Game.GameLogic
             {
                 needShowRed = false;
             }
-            if (World.Guild.GuildApplyMemberManager.Instance().GetAllApplyMembers().Count <= 0)
+            if (World.Guild.GuildApplyMemberManager.Instance().members.Count <= 0)
             {
                 needShowRed = false;
             }
@@ -99,7 +99,7 @@ namespace Game.GameLogic
             }
             _showApplyMemberRedPoint = needShowRed;
             GuildInfoLogic.Instance().UpdateApplyRedPoint();
-            GuildLogic.Instance().MakeOneRedPointChange(GuildRedPointType.BASE_INFO);
+            GuildLogic.Instance().MakeOneRedPointChange(GuildLogic.PAGE_GUILD_INFO);
         }
 
         // MG_STC_NOTIFY_MG_JOIN_APPLICATION
@@ -268,7 +268,7 @@ namespace Game.GameLogic
             // Clears the dialog before re-adding, so rows are not duplicated. The rows follow the
             // manager's list order.
             _applyMemberDialog.RemoveAllMember();
-            List<World.Guild.GuildApplyMember> applyMemberList = World.Guild.GuildApplyMemberManager.Instance().GetAllApplyMembers();
+            List<World.Guild.GuildApplyMember> applyMemberList = World.Guild.GuildApplyMemberManager.Instance().members;
             foreach (World.Guild.GuildApplyMember member in applyMemberList)
             {
                 RefreshOneApplyMember(member);

@@ -1,9 +1,9 @@
 using System;
-using Game.World;
-using Game.World.AoI;
+using World;
+using World.AoI;
 using PKit;
 using TELNERIO.Proto;
-using Game.World.Guild;
+using World.Guild;
 namespace Game.GameLogic
 {
     /// <summary>

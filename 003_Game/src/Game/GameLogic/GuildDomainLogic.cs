@@ -116,7 +116,7 @@ namespace Game.GameLogic
             // So the add and remove sets are gathered into separate lists first, and the manager
             // is only changed after both loops finish. Changing it while looping over it would
             // break the foreach.
-            List<ushort> currentDomainList = WorldSingleton<GuildDomainManager>.Instance().OwnDomainIDList;
+            List<ushort> currentDomainList = WorldSingleton<GuildDomainManager>.Instance().ownDomainIDs;
             
             foreach (var curDomain in tmp.domain_list)
             {
@@ -174,7 +174,7 @@ namespace Game.GameLogic
         private void OnReplyDomainList(OS2C_MG.ReplyDomainList tmp)
         {
             bool find = false;
-            Dictionary<ushort, GuildDomainTemplate> templateDict = GuildDomainData.Instance().DomainDict;
+            Dictionary<ushort, GuildDomainTemplate> templateDict = GuildDomainData.Instance().domianMap;
             foreach (var keyValue in templateDict)
             {
                 GuildDomainTemplate tmpTemplate = keyValue.Value;
@@ -389,7 +389,7 @@ namespace Game.GameLogic
                     return false;
                 }
 
-                List<ushort> domainList = WorldSingleton<GuildDomainManager>.Instance().OwnDomainIDList;
+                List<ushort> domainList = WorldSingleton<GuildDomainManager>.Instance().ownDomainIDs;
                 if(null == domainList || domainList.Count == 0)
                 {
                     return false;
@@ -520,7 +520,7 @@ namespace Game.GameLogic
             }
             m_domainMapDialog.RemoveAllDomainItem();
             
-            Dictionary<ushort, GuildDomainTemplate> templateDict = GuildDomainData.Instance().DomainDict;
+            Dictionary<ushort, GuildDomainTemplate> templateDict = GuildDomainData.Instance().domianMap;
             foreach (var keyValue in templateDict)
             {
                 GuildDomainTemplate tmpTemplate = keyValue.Value;
@@ -565,7 +565,7 @@ namespace Game.GameLogic
         // 添加节点
         private void SetAllDomainListItemInfo()
         {
-            Dictionary<ushort, GuildDomainInst> domainDict = WorldSingleton<GuildDomainManager>.Instance().OwnDomainDict;
+            Dictionary<ushort, GuildDomainInst> domainDict = WorldSingleton<GuildDomainManager>.Instance().wholeDomainInsts;
             foreach(var keyValue in domainDict)
             {
                 GuildDomainInst inst = keyValue.Value;
@@ -1042,7 +1042,7 @@ namespace Game.GameLogic
                 }
 
                 // 检查工会战力
-                if(GuildDataManager.Instance().GuildInfoData.combat_value < inst.domainTemplate.ReqCombatValue)
+                if(GuildDataManager.Instance().ginfo.combat_value < inst.domainTemplate.ReqCombatValue)
                 {
                     if(sendClient)
                     {
@@ -1138,7 +1138,7 @@ namespace Game.GameLogic
         // 检查是否拥有其它等级的领地
         private bool IsOwnLevelDomain(ushort level)
         {
-            List<ushort> domainIDList = WorldSingleton<GuildDomainManager>.Instance().OwnDomainIDList;
+            List<ushort> domainIDList = WorldSingleton<GuildDomainManager>.Instance().ownDomainIDs;
             foreach(ushort curDomainID in domainIDList)
             {
                 GuildDomainTemplate template = GuildDomainData.Instance().GetTemplate(curDomainID, true);
@@ -1238,7 +1238,7 @@ namespace Game.GameLogic
                         return;
                     }
                     // 资金不足
-                    if(bidPrice > GuildDataManager.Instance().GuildInfoData.fund)
+                    if(bidPrice > GuildDataManager.Instance().ginfo.fund)
                     {
                         SystemInfoManager.Instance().ShowSystemInfo((int)SYSTEM_INFO_ID.GUILD_DOMAIN_MONEY_LOW);
                         return;
@@ -1534,7 +1534,7 @@ namespace Game.GameLogic
             
             if(inst.IsOpenWar())
             {
-                ulong ownGuildID = GuildDataManager.Instance().GuildInfoData.mg_id;
+                ulong ownGuildID = GuildDataManager.Instance().ginfo.mg_id;
                 if(inst.IsFakeOccupy())
                 {
                     // 当前的宣战工会, 或者伪占领工会可以进入
@@ -1773,7 +1773,7 @@ namespace Game.GameLogic
             // This fires only when the phase moves from below WAITING to STARTING or later. A
             // phase change that stays inside the waiting or started range does not start the score
             // update again.
-            if(oldPhase < (int)WorldActivityPhaseTimeInst.DataState.WAITING && timeInst.GetCurPhase() >= (int)WorldActivityPhaseTimeInst.DataState.STARTING)
+            if(oldPhase < WorldActivityTimeInst.PHASE_ENTRANCE && timeInst.GetCurPhase() >= WorldActivityTimeInst.PHASE_ATTACK)
             {
                 // 更新公会分数信息
                 GuildScoreLogic.Instance().OnDomainFightTimeStart();

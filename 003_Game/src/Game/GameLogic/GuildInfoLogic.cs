@@ -5,7 +5,7 @@ using Game.UI;
 using TELNERIO;
 using TELNERIO.Proto;
 using TELNERIO.Common;
-using Game.Utility;
+using Engine.Utility;
 using Data;
 using Effect;
 
@@ -173,7 +173,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            string name = string.Format(GlobalStringData.GUILD_NAME_FORMAT, World.Guild.GuildDataManager.Instance().guildData.mg_name);
+            string name = string.Format(GlobalStringData.GUILD_NAME_FORMAT, World.Guild.GuildDataManager.Instance().ginfo.mg_name);
             _guildInfoPage.SetGuildName(name);
         }
 
@@ -183,7 +183,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            string faction = FactionLogic.GetFactionName(World.Guild.GuildDataManager.Instance().guildData.faction_level);
+            string faction = FactionLogic.GetFactionName(World.Guild.GuildDataManager.Instance().ginfo.faction_level);
             string factionText = string.Format(GlobalStringData.GUILD_FACTION_FORMAT, faction);
             _guildInfoPage.SetGuildFaction(factionText);
         }
@@ -195,7 +195,7 @@ namespace Game.GameLogic
                 return;
             }
             
-            GuildScaleTemplate config = GuildScaleData.Instance().GetScaleTemplate(World.Guild.GuildDataManager.Instance().guildData.scale_level, false);
+            GuildScaleTemplate config = GuildScaleData.Instance().GetScaleTemplate(World.Guild.GuildDataManager.Instance().ginfo.scale_level, false);
             if (config == null)
             {
                 return;
@@ -211,7 +211,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            string leaderName = string.Format(GlobalStringData.GUILD_LEADER_NAME, World.Guild.GuildDataManager.Instance().guildData.leader_name);
+            string leaderName = string.Format(GlobalStringData.GUILD_LEADER_NAME, World.Guild.GuildDataManager.Instance().ginfo.leader_name);
             _guildInfoPage.SetLeaderName(leaderName);
         }
         
@@ -231,7 +231,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            string fund = string.Format(GlobalStringData.GUILD_FUND_FORMAT, World.Guild.GuildDataManager.Instance().guildData.fund);
+            string fund = string.Format(GlobalStringData.GUILD_FUND_FORMAT, World.Guild.GuildDataManager.Instance().ginfo.fund);
             _guildInfoPage.SetGuildFund(fund);
         }
 
@@ -241,7 +241,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            _guildInfoPage.SetGuildBulletin(World.Guild.GuildDataManager.Instance().guildData.bulletin);
+            _guildInfoPage.SetGuildBulletin(World.Guild.GuildDataManager.Instance().ginfo.bulletin);
         }
 
         private void RefreshUpdateBulletinState()
@@ -330,7 +330,7 @@ namespace Game.GameLogic
 
             // Guild data can change whether the player may use the guild chat channel, so that
             // channel's send state is recomputed.
-            ChatLogic.Instance().UpdateOneSendChannelState((int)ChatDef.CHAT_CHANNEL.GUILD);
+            ChatLogic.Instance().UpdateOneSendChannelState(TELNERIO.Common.ChannelDef.ChannelType.CHANNEL_MEDIUM_GUILD);
         }
 
         public void OnGuildTenetchange()
@@ -405,7 +405,7 @@ namespace Game.GameLogic
             }
             // The combat value is cast to uint before formatting, so a negative value would wrap
             // to a large number.
-            string combatValue = World.TextParser.FormatCombatValue((uint)World.Guild.GuildDataManager.Instance().guildData.combat_value);
+            string combatValue = World.TextParser.FormatCombatValue((uint)World.Guild.GuildDataManager.Instance().ginfo.combat_value);
             _guildInfoPage.SetCombatValue(combatValue);
         }
 

@@ -84,7 +84,7 @@ namespace Game.GameLogic
             // The reply is the full set of applications, so the old set is cleared first;
             // otherwise entries the server dropped would stay marked as applied.
             World.Guild.OtherGuildDataManager.Instance().RemoveAllApplyJoinGuild();
-            for (int i = 0; i < rsp.mg_ids.Length; i++)
+            for (int i = 0; i < rsp.mg_ids.Count; i++)
             {
                 World.Guild.OtherGuildDataManager.Instance().AddApplyJoinGuild(rsp.mg_ids[i]);
             }
@@ -99,7 +99,7 @@ namespace Game.GameLogic
             // page labels first.
             World.Guild.OtherGuildDataManager.Instance().SetTotalPage(rsp.page_max);
             World.Guild.OtherGuildDataManager.Instance().SetCurPage(rsp.page_index);
-            TELNERIO.Common.MediumGuildDef.OtherMGInfo[] guild_list = rsp.mg_list;
+            TELNERIO.Common.MediumGuildDef.OtherMGInfo[] guild_list = rsp.mg_list.ToArray();
             for (int i = 0; i < guild_list.Length; i++)
             {
                 TELNERIO.Common.MediumGuildDef.OtherMGInfo data = guild_list[i];
@@ -203,7 +203,7 @@ namespace Game.GameLogic
                     SystemInfoManager.Instance().ShowSystemInfo(8208, null, null, null);
                     return;
                 }
-                if (World.Guild.GuildDataManager.Instance().MGInfoDetail.mg_id == guildID)
+                if (World.Guild.GuildDataManager.Instance().ginfo.mg_id == guildID)
                 {
                     SystemInfoManager.Instance().ShowSystemInfo(8264, null, null, null);
                     return;
@@ -255,7 +255,7 @@ namespace Game.GameLogic
 
         private bool __IsDeclaredFundEnough()
         {
-            return World.Guild.GuildDataManager.Instance().MGInfoDetail.fund >= Data.GlobalValueData.GUILD_MANOR_WAR_CONSUME_FUND;
+            return World.Guild.GuildDataManager.Instance().ginfo.fund >= Data.GlobalValueData.GUILD_MANOR_WAR_CONSUME_FUND;
         }
 
         /// <summary>
@@ -422,7 +422,7 @@ namespace Game.GameLogic
                 return;
             }
             this._guildListDialog.RemoveAllGuild();
-            System.Collections.Generic.List<World.Guild.OtherGuildInfo> allOtherGuildInfo = World.Guild.OtherGuildDataManager.Instance().AllOtherGuildInfo;
+            System.Collections.Generic.List<World.Guild.OtherGuildInfo> allOtherGuildInfo = World.Guild.OtherGuildDataManager.Instance().OtherGuildInfos;
             foreach (World.Guild.OtherGuildInfo info in allOtherGuildInfo)
             {
                 this.__AddGuild(info, false);

@@ -27,6 +27,15 @@ namespace Game.GameLogic
         const int PAGE_GUILD_ACTIVITY = 5;
         public const int PAGE_GUILD_SCALE = 6;
         public const int PAGE_COUNT = 7;
+
+        /// <summary>
+        /// Role limit ids of the guild; the domain harvest counters run one per domain from
+        /// GuildDomainHarvest (domain 1).
+        /// </summary>
+        public enum eRoleLimitFlag
+        {
+            GuildDomainHarvest = TELNERIO.Common.RoleDef.LimitPropertyType.TAKE_REWARD_COUNT_DOMAIN_1,
+        }
 		
 		private static GuildLogic instance_ = null;
         private GuildDialog thisDialog_ = null;
@@ -193,7 +202,7 @@ namespace Game.GameLogic
         void OnNetNotifyMGRename(OS2C_MG.NotifyMGRename data)
         {
             RepeatNameLogic.Instance().CloseInviteDialog();
-            GuildDataManager.Instance().guildData_.mg_name = data.new_mg_name;
+            GuildDataManager.Instance().ginfo.mg_name = data.new_mg_name;
             GuildDataManager.Instance().ResetChangeNameFlag();
             guildInfoPage_.OnGuildRenameSuccess();
         }
@@ -356,7 +365,7 @@ namespace Game.GameLogic
                 else
                 {
                     SystemInfoArgs info = new SystemInfoArgs(1);
-                    info.SetValue(0, GuildDataManager.Instance().guildData_.mg_name);
+                    info.SetValue(0, GuildDataManager.Instance().ginfo.mg_name);
                     SystemInfoManager.Instance().ShowSystemInfo((int)GameSI.MG_LEAVE_SUCC, info);
                 }
 
@@ -560,7 +569,7 @@ namespace Game.GameLogic
 
             // The shop comes from the current scale level's template. With no template for that
             // level, nothing opens.
-            GuildScaleTemplate temp = GuildScaleData.Instance().GetScaleTemplate(GuildDataManager.Instance().guildData_.scale_level);
+            GuildScaleTemplate temp = GuildScaleData.Instance().GetScaleTemplate(GuildDataManager.Instance().ginfo.scale_level);
             if (temp == null)
             {
                 return;
@@ -631,19 +640,19 @@ namespace Game.GameLogic
             }
 
             GUIDialogManager.Instance().AddDialog(thisDialog_);
-            if (thisDialog_.thisInit_)
+            if (thisDialog_.IsFirstOpen)
             {
                 foreach (GuildCoreBase temp in pages_)
                 {
                     temp.SetGuildDialog(thisDialog_);
                 }
-                guildInfoPage_.SetGuildInfoPage(thisDialog_.guildInfoView_);
-                guildMemberPage_.SetGuildMemberPage(thisDialog_.guildMemberPage_);
-                guildPrayPage_.SetGuildPrayPage(thisDialog_.guildPrayPage_);
-                guildScalePage_.SetGuildScalePage(thisDialog_.guildScaleView_);
-                GuildTechLogic.Instance().SetGuildTechPage(thisDialog_.guildTechPage_);
-                GuildManorLogic.Instance().SetManorPage(thisDialog_.guildManorPage_);
-                GuildActivityLogic.Instance().SetActivityPage(thisDialog_.guildActivityPage_);
+                guildInfoPage_.SetGuildInfoPage(thisDialog_.InfoPage);
+                guildMemberPage_.SetGuildMemberPage(thisDialog_.MemberPage);
+                guildPrayPage_.SetGuildPrayPage(thisDialog_.PrayPage);
+                guildScalePage_.SetGuildScalePage(thisDialog_.ScalePage);
+                GuildTechLogic.Instance().SetGuildTechPage(thisDialog_.TechPage);
+                GuildManorLogic.Instance().SetManorPage(thisDialog_.ManorPage);
+                GuildActivityLogic.Instance().SetActivityPage(thisDialog_.ActivityPage);
             }
 
             
@@ -939,7 +948,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            if (newName == GuildDataManager.Instance().guildData_.mg_name)
+            if (newName == GuildDataManager.Instance().ginfo.mg_name)
             {
                 SystemInfoManager.Instance().ShowSystemInfo((int)GameSI.MG_NAME_CANT_REPEAT);
                 return;
@@ -1057,7 +1066,7 @@ namespace Game.GameLogic
             }
 
             C2OS_Common.RequestSubmitRequestByID request = new C2OS_Common.RequestSubmitRequestByID();
-            request.request_type = (ushort)C2OS_Common.ERequestType.RT_MGInvite;
+            request.request_type = (ushort)TELNERIO.Common.RequestDef.RequestType.REQUEST_MG_JOIN;
             request.receiver_id = roleID;
             CommManager.Instance().Send(request);
         }
@@ -1134,7 +1143,7 @@ namespace Game.GameLogic
             }
             else
             {
-                ushort curScale = GuildDataManager.Instance().guildData_.scale_level;
+                ushort curScale = GuildDataManager.Instance().ginfo.scale_level;
                 if (GuildScaleData.Instance().IsFinalScale(curScale))
                 {
                     Log.Error("GuildLogic.RequestScaleUp max level");
@@ -1162,7 +1171,7 @@ namespace Game.GameLogic
         {
             if (DebugLogic.Instance().GetClientPreCheck())
             {
-                ushort curScale = GuildDataManager.Instance().guildData_.scale_level;
+                ushort curScale = GuildDataManager.Instance().ginfo.scale_level;
                 if (GuildScaleData.Instance().IsFinalScale(curScale))
                 {
                     Log.Error("GuildLogic.RequestScaleUp max level");
@@ -1181,7 +1190,7 @@ namespace Game.GameLogic
                     return false;
                 }
 
-                if (costFund && temp.ConsumeFund > GuildDataManager.Instance().guildData_.fund)
+                if (costFund && temp.ConsumeFund > GuildDataManager.Instance().ginfo.fund)
                 {
                     SystemInfoManager.Instance().ShowSystemInfo((int)GameSI.MG_NO_FUND);
                     return false;
@@ -1201,7 +1210,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            ushort curScale = GuildDataManager.Instance().guildData_.scale_level;
+            ushort curScale = GuildDataManager.Instance().ginfo.scale_level;
             if (GuildScaleData.Instance().IsFinalScale(curScale))
             {
                 Log.Error("GuildLogic.RequestScaleUp max level");

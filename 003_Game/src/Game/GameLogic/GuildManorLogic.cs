@@ -12,8 +12,8 @@ namespace Game.GameLogic
     using TELNERIO.Common.MediumGuildDef;
     using Engine.Pool;
     using Game.UI;
-    using Game.World;
-    using Game.World.Guild;
+    using World;
+    using World.Guild;
     using VFS;
     using Module;
 
@@ -182,13 +182,13 @@ namespace Game.GameLogic
             m_manorPage = page;
 
             m_mapHelper = new MapHelper();
-            m_mapHelper.MapID = (ushort) GlobalValueData.GUILD_MANOR_MAP_ID;
-            m_mapHelper.NormalImageSize = 1.0f;
-            m_mapHelper.NormalScale = 1.0f;
+            m_mapHelper.mSceneID = (ushort) GlobalValueData.GUILD_MANOR_MAP_ID;
+            m_mapHelper.mRightClipScale = 1.0f;
+            m_mapHelper.mBottomClipScale = 1.0f;
             if (page != null)
             {
-                m_mapHelper.NormalHeight = m_manorPage.GetManorMapHeight();
-                m_mapHelper.NormalWidth = m_manorPage.GetManorMapWidth();
+                m_mapHelper.mCenterHeight = m_manorPage.GetManorMapHeight();
+                m_mapHelper.mCenterWidth = m_manorPage.GetManorMapWidth();
             }
 
             m_isFirstShow = (page != null);
@@ -562,8 +562,8 @@ namespace Game.GameLogic
                     SystemInfoArgs _args = new SystemInfoArgs(2);
                     _args.SetValue(0, template.ConsumeMoney);
                     _args.SetValue(1, GlobalStringData.GUILD_FUND_TEXT);
-                    bool _enough = (GuildDataManager.Instance().guildInst.fund >= template.ConsumeMoney);
-                    ConsumeNoticeLogic.Instance().ShowConsumeNotice((uint) CurrencyType.GUILD_FUND, _enough, 8261, _args, OnContinueSend);
+                    bool _enough = (GuildDataManager.Instance().ginfo.fund >= template.ConsumeMoney);
+                    ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.CONSUME_GUILD_EMPLOY_GUARD, _enough, 8261, _args, OnContinueSend);
                     return;
                 } 
             }
@@ -583,7 +583,7 @@ namespace Game.GameLogic
                 GuildNpcTemplate template = getManorGuardTempate(m_sendBuyType);
                 // Guild funds are checked again after confirmation because they may have changed
                 // while the notice was open.
-                if (template != null && template.ConsumeMoney > GuildDataManager.Instance().guildInst.fund)
+                if (template != null && template.ConsumeMoney > GuildDataManager.Instance().ginfo.fund)
                 {
                     // 不足
                     SystemInfoManager.Instance().ShowSystemInfo(8207);
@@ -612,7 +612,7 @@ namespace Game.GameLogic
 
             // The listener is kept until OnMapLoadFinish, and a later call replaces it.
             m_enterManorListener = callback;
-            ulong _ownTargetGuildID = GuildDataManager.Instance().guildInst.mg_id;
+            ulong _ownTargetGuildID = GuildDataManager.Instance().ginfo.mg_id;
             RequestEnterGuildInst(_ownTargetGuildID);
             return true;
         }
@@ -642,7 +642,7 @@ namespace Game.GameLogic
                 return false;
             }
 
-            if (template.MapType != (uint) MapType.WILD_MAP)
+            if (template.MapType != (uint) eMapType.MT_City)
             {
                 return false;
             }

@@ -67,7 +67,7 @@ namespace Game.GameLogic
                 return;
             }
             _memberPage.RemoveAllMember();
-            Dictionary<ulong, World.Guild.GuildMember> memberList = World.Guild.GuildMemberManager.Instance().GetAllGuildMember();
+            Dictionary<ulong, World.Guild.GuildMember> memberList = World.Guild.GuildMemberManager.Instance().GuildMembers;
             _tempGuildMemberList.Clear();
             foreach (var pair in memberList)
             {

@@ -164,7 +164,7 @@ namespace Game.GameLogic
                 int remainCount = World.WorldSingleton<World.RoleLimitManager>.Instance().GetRoleLimitRemainCount((ushort)RoleLimitDef.GUILD_PRAY);
                 if ( remainCount <= 0)
                 {
-                    SystemInfoManager.Instance().ShowSystemInfo((int)TELNERIO.RESOURCE_NOTENOUGH.ACTIVED_TIMES);
+                    SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.GUILD_PRAY_NO_COUNT);
                     return;
                 }
                 // 检测货币是否足够消费

@@ -1,5 +1,5 @@
-using Game.World;
-using Game.World.Guild;
+using World;
+using World.Guild;
 using PKit;
 namespace Game.GameLogic
 {
@@ -43,7 +43,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            ushort guildScaleID = GuildDataManager.Instance().mBodyInfo.scale_level;
+            ushort guildScaleID = GuildDataManager.Instance().ginfo.scale_level;
             Data.GuildScaleTemplate scaleTemplate = Data.GuildScaleData.Instance().GetScaleTemplate(guildScaleID, true);
 
             string value = string.Empty;
@@ -87,7 +87,7 @@ namespace Game.GameLogic
         }
         public void UpdateConsume()
         {
-            ushort guildScaleID = GuildDataManager.Instance().mBodyInfo.scale_level;
+            ushort guildScaleID = GuildDataManager.Instance().ginfo.scale_level;
             Data.GuildScaleTemplate scaleTemplate = Data.GuildScaleData.Instance().GetScaleTemplate(guildScaleID, true);
 
             if (scaleTemplate == null)
@@ -106,7 +106,7 @@ namespace Game.GameLogic
                 string curValue = string.Format("{0}", scaleTemplate.ConsumeFund);
                 // GUILD_SCALE_FUND takes two arguments, the guild's current fund and the required
                 // fund, e.g. "1200/5000".
-                curValue = string.Format(Data.GlobalStringData.GUILD_SCALE_FUND, GuildDataManager.Instance().mBodyInfo.fund, curValue);
+                curValue = string.Format(Data.GlobalStringData.GUILD_SCALE_FUND, GuildDataManager.Instance().ginfo.fund, curValue);
                 mScalePage.SetConsumeFund(curValue);
 
                 //升级灵石

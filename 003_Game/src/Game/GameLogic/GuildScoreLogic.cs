@@ -2,9 +2,9 @@ using Data;
 using Engine.Utility;
 using Game.Misc;
 using Game.UI;
-using Game.World;
-using Game.World.AoI;
-using Game.World.Guild;
+using World;
+using World.AoI;
+using World.Guild;
 using Module;
 using PKit;
 using TELNERIO.Common;
@@ -523,7 +523,7 @@ namespace Game.GameLogic
             {
                 if (m_warInst.IsManor())
                 {
-                    WorldActivityTimeInst _manorFightTime = WorldActivityManager.Instance().GetWorldActivityTime((uint)WorldActivityManager.ActivityType.ACT_MANOR_PVP, 0);
+                    WorldActivityTimeInst _manorFightTime = WorldActivityManager.Instance().GetWorldActivityTime((ushort)WorldActivityManager.ActivityType.ACT_MANOR_PVP, 0);
                     if (_manorFightTime != null)
                     {
                         _totalTime = _manorFightTime.GetRemainTime();
@@ -531,7 +531,7 @@ namespace Game.GameLogic
                 }
                 else if (m_warInst.IsDomain())
                 {
-                    WorldActivityTimeInst _domainFightTime = WorldActivityManager.Instance().GetWorldActivityTime((uint)WorldActivityManager.ActivityType.ACT_DOMAIN_PVP, m_warInst.domainID, false);
+                    WorldActivityTimeInst _domainFightTime = WorldActivityManager.Instance().GetWorldActivityTime((ushort)WorldActivityManager.ActivityType.ACT_DOMAIN_PVP, m_warInst.domainID, false);
                     if (_domainFightTime != null)
                     {
                         _totalTime = _domainFightTime.GetRemainTime();
@@ -564,7 +564,7 @@ namespace Game.GameLogic
 
         public void OnClickDefendButton()
         {
-            ulong _ownGuildID = GuildDataManager.Instance().guildInst.mg_id;
+            ulong _ownGuildID = GuildDataManager.Instance().ginfo.mg_id;
             GuildManorLogic.Instance().RequestEnterGuildInst(_ownGuildID);
         }
     }

@@ -162,7 +162,7 @@ namespace Game.GameLogic
             m_selectTechInst = null;
 
             mGuildTechPage.RemoveAllTechItem();
-            var inst = World.WorldSingleton<World.Guild.GuildTechManager>.Instance().TechDict;
+            var inst = World.WorldSingleton<World.Guild.GuildTechManager>.Instance().TechInsts;
             foreach (var pair in inst)
             {
                 World.Guild.GuildTechInst techInst = pair.Value;
@@ -190,7 +190,7 @@ namespace Game.GameLogic
             // The item data comes from a pool. Every field is overwritten here, so values left
             // over from an earlier use never reach the page.
             global::Game.UI.GuildTechItemData gtip = Engine.Pool.SimplePool<global::Game.UI.GuildTechItemData>.FromPool();
-            gtip.techID = techInst.m_TechID;
+            gtip.techID = techInst.TechType;
             gtip.name = techInst.GetTechName();
             gtip.icon = GetTechIcon(techInst);
             gtip.level = GetTechLevel(techInst);
@@ -212,7 +212,7 @@ namespace Game.GameLogic
             }
             string icon;
             // A technology that is not open shows the shared lock icon in place of its own icon.
-            if (techInst.bOpen)
+            if (techInst.IsOpen)
             {
                 icon = techInst.GetTechIcon();
             }
@@ -229,14 +229,14 @@ namespace Game.GameLogic
             {
                 return string.Empty;
             }
-            return string.Format(Data.GlobalStringData.GUILD_TECH_LEVEL, techInst.m_Level, techInst.GetMaxLevel());
+            return string.Format(Data.GlobalStringData.GUILD_TECH_LEVEL, techInst.TechLevel, techInst.GetMaxLevel());
         }
 
         private void UpdateGuildItem()
         {
-            UpdateGuildItem(INDEX_WOOD, World.Guild.GuildDataManager.Instance().GuildInfo.wood);
-            UpdateGuildItem(INDEX_MINE, World.Guild.GuildDataManager.Instance().GuildInfo.mine);
-            UpdateGuildItem(INDEX_JADE, World.Guild.GuildDataManager.Instance().GuildInfo.jade);
+            UpdateGuildItem(INDEX_WOOD, World.Guild.GuildDataManager.Instance().ginfo.wood);
+            UpdateGuildItem(INDEX_MINE, World.Guild.GuildDataManager.Instance().ginfo.mine);
+            UpdateGuildItem(INDEX_JADE, World.Guild.GuildDataManager.Instance().ginfo.jade);
         }
 
         private void UpdateGuildItem(int itemIndex, int itemValue)
@@ -268,7 +268,7 @@ namespace Game.GameLogic
                 return;
             }
             mGuildTechPage.SetTechItem(m_selectTechInst.GetTechIcon(), string.Empty, m_selectTechInst.GetTechName());
-            mGuildTechPage.SetTechLevel(string.Format(Data.GlobalStringData.FEW_LEVEL, m_selectTechInst.m_Level));
+            mGuildTechPage.SetTechLevel(string.Format(Data.GlobalStringData.FEW_LEVEL, m_selectTechInst.TechLevel));
             mGuildTechPage.SetTechInfo(template.Disc);
             // The level up button is shown only while the technology is below its maximum level.
             mGuildTechPage.SetLevelUpButton(!m_selectTechInst.IsMaxLevel());
@@ -334,7 +334,7 @@ namespace Game.GameLogic
             }
             string text = string.Format("{0}", template.LevelUpMoney);
             // The cost turns red when it is above the fund. An equal amount is enough.
-            if (World.Guild.GuildDataManager.Instance().GuildInfo.fund < template.LevelUpMoney)
+            if (World.Guild.GuildDataManager.Instance().ginfo.fund < template.LevelUpMoney)
             {
                 text = Data.GlobalStringData.FormatColorText(text, Data.GlobalStringData.COLOR_RED);
             }
@@ -354,13 +354,13 @@ namespace Game.GameLogic
                 // Consume types are one-based. For example, ConsumeType 2 matches INDEX_MINE + 1
                 // and is checked against mine.
                 case INDEX_WOOD + 1:
-                    isEnough = World.Guild.GuildDataManager.Instance().GuildInfo.wood >= info.ConsumeCount;
+                    isEnough = World.Guild.GuildDataManager.Instance().ginfo.wood >= info.ConsumeCount;
                     break;
                 case INDEX_MINE + 1:
-                    isEnough = World.Guild.GuildDataManager.Instance().GuildInfo.mine >= info.ConsumeCount;
+                    isEnough = World.Guild.GuildDataManager.Instance().ginfo.mine >= info.ConsumeCount;
                     break;
                 case INDEX_JADE + 1:
-                    isEnough = World.Guild.GuildDataManager.Instance().GuildInfo.jade >= info.ConsumeCount;
+                    isEnough = World.Guild.GuildDataManager.Instance().ginfo.jade >= info.ConsumeCount;
                     break;
             }
             if (!isEnough)
@@ -381,7 +381,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            if (m_selectTechInst != null && m_selectTechInst.m_TechID == techId)
+            if (m_selectTechInst != null && m_selectTechInst.TechType == techId)
             {
                 return;
             }
@@ -434,7 +434,7 @@ namespace Game.GameLogic
                     return;
                 }
             }
-            RequestLevelUpTech(m_selectTechInst.m_TechID);
+            RequestLevelUpTech(m_selectTechInst.TechType);
         }
 
         /// <summary>
@@ -447,7 +447,7 @@ namespace Game.GameLogic
             {
                 return false;
             }
-            if (template.LevelUpMoney > World.Guild.GuildDataManager.Instance().GuildInfo.fund)
+            if (template.LevelUpMoney > World.Guild.GuildDataManager.Instance().ginfo.fund)
             {
                 if (showInfo)
                 {
@@ -455,7 +455,7 @@ namespace Game.GameLogic
                 }
                 return false;
             }
-            if (template.LevelUpResource1 > World.Guild.GuildDataManager.Instance().GuildInfo.wood)
+            if (template.LevelUpResource1 > World.Guild.GuildDataManager.Instance().ginfo.wood)
             {
                 if (showInfo)
                 {
@@ -464,7 +464,7 @@ namespace Game.GameLogic
                 }
                 return false;
             }
-            if (template.LevelUpResource2 > World.Guild.GuildDataManager.Instance().GuildInfo.mine)
+            if (template.LevelUpResource2 > World.Guild.GuildDataManager.Instance().ginfo.mine)
             {
                 if (showInfo)
                 {
@@ -473,7 +473,7 @@ namespace Game.GameLogic
                 }
                 return false;
             }
-            if (template.LevelUpResource3 > World.Guild.GuildDataManager.Instance().GuildInfo.jade)
+            if (template.LevelUpResource3 > World.Guild.GuildDataManager.Instance().ginfo.jade)
             {
                 if (showInfo)
                 {
@@ -494,7 +494,7 @@ namespace Game.GameLogic
             World.Guild.GuildTechInst inst =
                 World.WorldSingleton<World.Guild.GuildTechManager>.Instance().GetGuildTech(template.PreTechnologyID);
             // The prerequisite must exist, be open, and be at or above the required level.
-            if (inst == null || !inst.bOpen || inst.m_Level < template.PreTechnologyLevel)
+            if (inst == null || !inst.IsOpen || inst.TechLevel < template.PreTechnologyLevel)
             {
                 return false;
             }
@@ -542,7 +542,7 @@ namespace Game.GameLogic
                 // Two arguments: the technology name at index 0 and its new level at index 1.
                 World.SystemInfoArgs args = new World.SystemInfoArgs(2);
                 args.SetValue(0, techInst.GetTechName());
-                args.SetValue(1, techInst.m_Level);
+                args.SetValue(1, techInst.TechLevel);
                 SystemInfoManager.Instance()
                     .ShowSystemInfo(SystemInfoTemplate.SystemInfo.GuildTechLevelUpToWorld, args);
             }
@@ -601,7 +601,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            UpdateGuildItem(INDEX_WOOD, World.Guild.GuildDataManager.Instance().GuildInfo.wood);
+            UpdateGuildItem(INDEX_WOOD, World.Guild.GuildDataManager.Instance().ginfo.wood);
             // Only the consume rows of the changed resource type are redrawn, so each row's red or
             // normal colour stays correct.
             UpdateSelectConsumeItemByResType(INDEX_WOOD + 1);
@@ -620,7 +620,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            UpdateGuildItem(INDEX_MINE, World.Guild.GuildDataManager.Instance().GuildInfo.mine);
+            UpdateGuildItem(INDEX_MINE, World.Guild.GuildDataManager.Instance().ginfo.mine);
             UpdateSelectConsumeItemByResType(INDEX_MINE + 1);
         }
 
@@ -637,7 +637,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            UpdateGuildItem(INDEX_JADE, World.Guild.GuildDataManager.Instance().GuildInfo.jade);
+            UpdateGuildItem(INDEX_JADE, World.Guild.GuildDataManager.Instance().ginfo.jade);
             UpdateSelectConsumeItemByResType(INDEX_JADE + 1);
         }
 

@@ -1,4 +1,4 @@
-using Module.Log;
+using Module;
 using Engine;
 using Engine.Utility;
 
@@ -7,7 +7,7 @@ using VFS;
 using Game.UI;
 
 using TELNERIO.Proto;
-using Game.Data;
+using Data;
 
 namespace Game.GameLogic
 {
@@ -68,7 +68,7 @@ namespace Game.GameLogic
             // confirm callback.
             World.SystemInfoArgs info = new World.SystemInfoArgs(1);
             info.SetValue(0, GlobalValueData.INVEST_PLAN_CONSUME);
-            SystemInfoManager.Instance().ShowSystemInfo((int)Protocol.CommonErrorCode.ERR_BUY_INVEST_PLAN, info, _DoBuyInvestPlan);
+            SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.WELFARE_INVEST_PLAN_CONSUME, info, _DoBuyInvestPlan);
         }
 
         private void _DoBuyInvestPlan()

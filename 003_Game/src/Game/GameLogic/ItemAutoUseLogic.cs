@@ -1,5 +1,5 @@
 using Engine.Pool;
-using Game.Data;
+using Data;
 using Game.UI;
 using System.Collections.Generic;
 using UnityEngine;

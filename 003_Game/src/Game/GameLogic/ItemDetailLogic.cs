@@ -154,7 +154,7 @@ namespace Game.GameLogic
                     SystemInfoManager.Instance().ShowSystemInfo(7046);
                     return;
                 }
-                ret = ItemLogic.Instance().UnEquipItem(m_itemInst);
+                ItemLogic.Instance().UnEquipItem(m_itemInst);
                 CloseItemDialog();
                 CloseEquipDialog();
                 return;
@@ -163,12 +163,12 @@ namespace Game.GameLogic
             // available. Otherwise a notice is shown and the book falls through to a normal use.
             if (m_itemInst.IsPetBook())
             {
-                if (SystemButtonLogic.Instance().PredictSystemButtonIndex((int)UI.SystemButtonLogic.SYSTEM_BUTTON_TAG.PET_LEARN_SKILL_BUTTON) != -1)
+                if (SystemButtonLogic.Instance().PredictSystemButtonIndex(SystemButtonLogic.PET) != -1)
                 {
                     CloseItemDialog();
                     CloseEquipDialog();
 
-                    PetRemakeLogic.Instance().ࢥ(5);
+                    PetRemakeLogic.Instance().SetCurPage(5);
                     PetRemakeLogic.Instance().OpenPetRemakeDialog();
                     return;
                 }
@@ -214,7 +214,7 @@ namespace Game.GameLogic
                 }
                 if (m_itemInst.GetSalePrice() == 0)
                 {
-                    SystemInfoManager.Instance().ShowSystemInfo((int)UI.SystemInfoManager.SYSTEM_INFO_TAG.NO_SALE_PRICE_FOR_ITEM);
+                    SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.ITEM_CANT_SALE);
                     return;
                 }
             }
@@ -230,7 +230,7 @@ namespace Game.GameLogic
                 CloseItemDialog();
                 CloseEquipDialog();
 
-                SystemInfoManager.Instance().ShowSystemInfo((int)UI.SystemInfoManager.SYSTEM_INFO_TAG.SELL_ITEM_INFO, SaleItem);
+                SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.ITEM_SALE, SaleItem);
             }
         }
 
@@ -291,7 +291,7 @@ namespace Game.GameLogic
                 m_itemDialog = UI.UIAssets.CreateDialog<UI.ItemDetailDialog>("ItemDetailPanel.dat", "ItemDetailDialog");
                 AddDialog(m_itemDialog);
 
-                m_itemDialog.ࠤ = true;
+                m_itemDialog.NeedTweenAnim = true;
                 m_itemDialog.closeDialogHandle += new UI.Dialog.DialogCloseDeleate(OnItemDialogClose);
                 m_itemDialog.disposeHandle += OnItemDialogDispose;
             }
@@ -675,7 +675,7 @@ namespace Game.GameLogic
             // added.
             if (null != property1 && null != improve_property)
             {
-                string basic_property = CombatPropertyHelper.zc(
+                string basic_property = CombatPropertyHelper.GetPropertyString(
                     my_job, 
                     property1, 
                     property2,
@@ -687,7 +687,7 @@ namespace Game.GameLogic
 
                 // Mode 2 asks for the extra (legendary) properties; an empty result means the item
                 // has none, and then neither the header nor the body is added.
-                string plus_property = CombatPropertyHelper.zc(
+                string plus_property = CombatPropertyHelper.GetPropertyString(
                     my_job, 
                     property1, 
                     property2,
@@ -839,7 +839,7 @@ namespace Game.GameLogic
                 AddDialog(m_equipDialog);
                 m_equipDialog.closeDialogHandle += new UI.Dialog.DialogCloseDeleate(OnEquipDialogClose);
                 m_equipDialog.disposeHandle += OnEquipDialogDispose;
-                m_equipDialog.ࠤ = true;
+                m_equipDialog.NeedTweenAnim = true;
             }
             m_equipDialog.Show();
             m_equipDialog.Clear();

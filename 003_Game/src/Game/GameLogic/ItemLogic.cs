@@ -384,7 +384,7 @@ namespace Game.GameLogic
 
 		private void OnNetReplyCostarEquip(TELNERIO.Proto.SS2C_Item.ReplyCostarEquip msg)
 		{
-			if (msg.result == Net.CryNetCode.SUCCESS)
+			if (msg.result == TELNERIO.Proto.SS2C_Item.CostarEquipResult.SUCCESS)
 			{
 				CostarObserveManager.Instance().Clear();
 				CostarObserveManager.Instance().SetAoIID(msg.costar_aoi_id);
@@ -493,7 +493,7 @@ namespace Game.GameLogic
 		/// </summary>
 		public void SaleAllBagItem()
 		{
-			List<World.Item.ItemInst> ItemInstList = World.Item.BagManager.Instance().mBagItemList;
+			List<World.Item.ItemInst> ItemInstList = World.Item.BagManager.Instance().Container;
 			foreach (World.Item.ItemInst item in ItemInstList)
 			{
 				if (item == null) { continue; }
@@ -502,7 +502,7 @@ namespace Game.GameLogic
 		}
 		public void DestroyAllBagItem()
 		{
-			List<World.Item.ItemInst> ItemInstList = World.Item.BagManager.Instance().mBagItemList;
+			List<World.Item.ItemInst> ItemInstList = World.Item.BagManager.Instance().Container;
 			foreach (World.Item.ItemInst item in ItemInstList)
 			{
 				if (item == null) { continue; }
@@ -704,10 +704,10 @@ namespace Game.GameLogic
 		// 获取强化属性
 		public static string GetItemStrengthenPropertyText(Data.ItemTemplate iTemplate, ushort improveLevel, string link = null)
 		{
-			CombatValueManager.Instance().ClearCombatValue();
+			CombatValueManager.Instance().ResetCalculate();
 			CombatValueManager.Instance().PrepareStrengthenProperty(iTemplate, improveLevel);
-			int[] strengthenProperty = CombatValueManager.Instance().mStrengthenProperties;
-			int[] improveProperty = CombatValueManager.Instance().mImprovedProperties;
+			int[] strengthenProperty = CombatValueManager.Instance().Props;
+			int[] improveProperty = CombatValueManager.Instance().TempProps;
 			if (strengthenProperty == null || improveProperty == null) return string.Empty;
 			for (int i = 0; i < (int)BaseProperty.MAX_TYPE; ++i)
 			{

@@ -25,7 +25,7 @@ namespace Game.GameLogic
         protected int _opItemCount = 1;
         protected World.Item.ItemInst _preItemInst;
         private ItemRemakeBasePage _page;
-        protected const ushort INVALID_ITEM_INDEX = 0xFFFF;
+        protected const ushort InvalidGlobalIndex = 0xFFFF;
         protected const int MAX_OPITEM_COUNT = 3;
 
         /// <summary>
@@ -428,7 +428,7 @@ namespace Game.GameLogic
         public virtual void InitItem()
         {
             this._page.RemoveAllItem();
-            List<World.Item.ItemInst> allEquip = EquipManager.Instance().allEquip;
+            List<World.Item.ItemInst> allEquip = EquipManager.Instance().Container;
             int index = -1;
             int newSelItemIndex = -1;
             ushort itemIndex = 0xffff;

@@ -26,7 +26,7 @@ namespace Game.GameLogic
             base.OnItemRemove(itemIndex, bagIndex);
             // Also removes the gem entry, which is keyed by the item's global index in the user
             // data.
-            this._page.RemoveGemByUserData((uint) itemIndex);
+            this._page.RemoveGemByUserData((ushort) itemIndex);
         }
 
         public override void OnTriggerItem(ushort ItemInstIndex)

@@ -79,7 +79,7 @@ namespace Game.GameLogic
         {
             m_page.RemoveAllGem();
 
-            List<ItemInst> gemList = BagManager.Instance().bagItems;
+            List<ItemInst> gemList = BagManager.Instance().Container;
             foreach (ItemInst item in gemList)
             {
                 if (null == item)

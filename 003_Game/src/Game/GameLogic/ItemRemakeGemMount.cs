@@ -45,7 +45,7 @@ namespace Game.GameLogic
         {
             m_page.RemoveAllGem();
 
-            List<ItemInst> gemList = BagManager.Instance().bagItems;
+            List<ItemInst> gemList = BagManager.Instance().Container;
             ItemTemplate equipTemplate = null;
             ItemInst toolInst = null;
             if (GetOpItem(0) != InvalidGlobalIndex)

@@ -52,7 +52,7 @@ public class ItemRemakeImprove : ItemRemakeCoreBase, IRepeatButtonListener, IAut
     private void RefreshMaterials()
     {
         this._improvePage.RemoveAllMaterial();
-        List<ItemInst> list = BagManager.Instance().hdj;
+        List<ItemInst> list = BagManager.Instance().Container;
         using (List<ItemInst>.Enumerator enumerator = list.GetEnumerator())
         {
             while (enumerator.MoveNext())
@@ -153,7 +153,7 @@ public class ItemRemakeImprove : ItemRemakeCoreBase, IRepeatButtonListener, IAut
         {
             CombatTemplate currentTemplate = this.GetCurrentCombatTemplate(item);
             CombatTemplate nextTemplate = this.GetNextCombatTemplate(item);
-            CombatPropertyHelper.zd(MainPlayer.Instance().GetJob(), (IPropertyPageListener) this._improvePage, currentTemplate, nextTemplate);
+            CombatPropertyHelper.UpdatePropertyList(MainPlayer.Instance().GetJob(), (IPropertyPageListener) this._improvePage, currentTemplate, nextTemplate);
         }
     }
 
@@ -341,7 +341,7 @@ public class ItemRemakeImprove : ItemRemakeCoreBase, IRepeatButtonListener, IAut
     protected override void AutoRemake()
     {
         this._autoMoulds.Clear();
-        List<ItemInst> list = BagManager.Instance().hdj;
+        List<ItemInst> list = BagManager.Instance().Container;
         using (List<ItemInst>.Enumerator enumerator = list.GetEnumerator())
         {
             while (enumerator.MoveNext())

@@ -420,21 +420,21 @@ namespace Game.GameLogic
             GUIDialogManager.Instance().AddDialog(_remakeDlg, true);
 
             //等初始化完成再设置容器
-            if (_remakeDlg.isInit)
+            if (_remakeDlg.IsFirstOpen)
             {
                 // Pages are bound only after the dialog has finished initialising. Before that,
                 // the page fields on the dialog are not used.
-                _strengthenCore.SetStrengthenPage(_remakeDlg.strengthenPage);
-                _levelUpCore.SetLevelUpPage(_remakeDlg.levelUpPage);
-                _gemMountCore.SetGemMountPage(_remakeDlg.gemMountPage);
-                _gemComposeCore.SetGemComposePage(_remakeDlg.gemComposePage);
-                _improveCore.SetImprovePage(_remakeDlg.improvePage);
-                _legencyCore.SetLegencyRemakePage(_remakeDlg.legencyPage);
-                _itemOrangeRemake.SetLevelUpPage(_remakeDlg.orangeRemakePage);
+                _strengthenCore.SetStrengthenPage(_remakeDlg.StrengthenPage);
+                _levelUpCore.SetLevelUpPage(_remakeDlg.LevelUpPage);
+                _gemMountCore.SetGemMountPage(_remakeDlg.GemMountPage);
+                _gemComposeCore.SetGemComposePage(_remakeDlg.GemComposePage);
+                _improveCore.SetImprovePage(_remakeDlg.ItemImprovePage);
+                _legencyCore.SetLegencyRemakePage(_remakeDlg.LegencyRemakePage);
+                _itemOrangeRemake.SetLevelUpPage(_remakeDlg.OrangeRemakePage);
             }
             // Tab enabled states are pushed again after init or a role change. EnableTab updates
             // live tabs only while a dialog exists.
-            if (_remakeDlg.isInit || _remakeDlg.isRoleChange)
+            if (_remakeDlg.IsFirstOpen || _remakeDlg.HasClose)
             {
                 for (int i = 0; i < PAGE_COUNT; i++)
                 {
@@ -451,7 +451,7 @@ namespace Game.GameLogic
 
             _remakeDlg.SetCurSelPage(_curSelPage);
 
-            if (_remakeDlg.isInit)
+            if (_remakeDlg.IsFirstOpen)
             {
                 // _curSelPage already equals this value, so the int overload returns at once.
                 // OnEnter below is what enters the current core.

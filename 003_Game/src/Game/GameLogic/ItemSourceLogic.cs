@@ -73,7 +73,7 @@ namespace Game.GameLogic
 			{
 				mDialog = UIAssets.CreateDialog<ItemSourceDialog>("ItemDetailPanel.dat", "ItemSourceDialog");
 				if (mDialog == null) return;
-				mDialog.ShowDepth = true;
+				mDialog.NeedTweenAnim = true;
 				AddDialog(mDialog);
 				// The dispose handler clears mDialog, so the next request creates a new dialog.
 				mDialog.disposeHandle += _OnDisposeDialog;
@@ -191,7 +191,7 @@ namespace Game.GameLogic
 			if (MainUILogic.Instance().IsMallDialog(sourceItem.PanelID))
             {
 				// Mall panel IDs are offset from MallDialog. The difference selects the mall page.
-				MallLogic.Instance().OpenMallDialog(sourceItem.PanelID - (ushort)DialogID.MallDialog, mItemID);
+				MallLogic.Instance().OpenMallDialog(sourceItem.PanelID - MainUILogic.DIALOG_MALL_START, mItemID);
 			}
 			else
             {

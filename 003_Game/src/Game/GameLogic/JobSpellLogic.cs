@@ -1,6 +1,7 @@
 using UnityEngine;
 using World;
 using Data;
+using AoI = World.AoI;
 
 namespace Game.GameLogic
 {
@@ -376,7 +377,7 @@ namespace Game.GameLogic
             {
                 // The shortfall is bought automatically. For example, a cost of 500 with 320 held
                 // buys 180. level_auto_buy_ then retries the action when the purchase finishes.
-                int needMoney = curTemplate.UnderstandMoney - AoI.MainPlayer.Instance().GetMoney();
+                int needMoney = (int)(curTemplate.UnderstandMoney - AoI.MainPlayer.Instance().GetMoney());
                 AutoBuyLogic.Instance().AutoBuyMoney(needMoney, level_auto_buy_);
                 return false;
             }

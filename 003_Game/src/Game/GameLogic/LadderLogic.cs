@@ -215,7 +215,7 @@ namespace Game.GameLogic
         {
             // Only the failure codes listed below have a player message. Any other result code is
             // only logged as an error.
-            switch ( protocol.result )
+            switch ( (uint) protocol.result )
             {
                 case (uint) rld_code_define.rld_LadderChallengeTimesRunOut:
                 //挑战次数已满
@@ -667,9 +667,9 @@ namespace Game.GameLogic
             if ( _isFirstShowLadderDialog )
             {
                 _isFirstShowLadderDialog = false;
-                _ladderTargetLogic.SetLadderPage( _ladderDialog.LadderTargetPage );
-                _ladderReportLogic.SetLadderPage( _ladderDialog.LadderReportPage );
-                _ladderKingsLogic.SetLadderPage( _ladderDialog.LadderKingsPage );
+                _ladderTargetLogic.SetLadderPage( _ladderDialog.RankPage );
+                _ladderReportLogic.SetLadderPage( _ladderDialog.CombatReportPage );
+                _ladderKingsLogic.SetLadderPage( _ladderDialog.TopThreePage );
             }
 
             // Every open starts on the target page, whatever page was showing when the dialog was
@@ -784,7 +784,7 @@ namespace Game.GameLogic
 
             if ( isLog == true )
             {
-                CommercialLogic.Instance().LogActionEvent( (uint) ValidateEvent.dt_s_ladder_count_buy, (int) src_type.s_ladder_challenge_count_buy, playTime );
+                CommercialLogic.Instance().LogActionEvent( External.SMoneyActionID.LADDER_BUY, (int) src_type.s_ladder_challenge_count_buy, playTime );
             }
 
             return true;

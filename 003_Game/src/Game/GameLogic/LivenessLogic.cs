@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-using Module.Log;
+using Module;
 using Engine;
 using Engine.Utility;
 
@@ -10,7 +10,7 @@ using VFS;
 using Game.UI;
 
 using TELNERIO.Proto;
-using Game.Data;
+using Data;
 
 namespace Game.GameLogic
 {
@@ -109,7 +109,7 @@ namespace Game.GameLogic
             // list never keeps stale templates.
             _PutHelperToPool();
 
-            Dictionary<ushort, DailyGoalTemplate> cache = DailyGoalData.Instance().dailyGoalTemplateD;
+            Dictionary<ushort, DailyGoalTemplate> cache = DailyGoalData.Instance().datasheet;
             foreach(KeyValuePair<ushort, DailyGoalTemplate> pair in cache)
             {
                 DailyGoalTemplate template = pair.Value;
@@ -353,7 +353,7 @@ namespace Game.GameLogic
 
         private void _UpdateRoleLivenessValue()
         {      
-            _livenessValue = World.WorldSingleton<World.RoleLimitManager>.Instance().GetRoleLimitData((uint)RoleDataType.ROLE_DATA_LIVENESS_VALUE);
+            _livenessValue = World.WorldSingleton<World.RoleLimitManager>.Instance().GetRoleLimitData((int)RoleDataType.ROLE_DATA_LIVENESS_VALUE);
         }
 
         private void _UpdateLivenessValues()

@@ -8,6 +8,7 @@ using World;
 using Data;
 
 using Game.UI;
+using AoI = World.AoI;
 
 namespace Game.GameLogic
 {

@@ -16,6 +16,7 @@ using VFS;
 using World;
 using World.AoI;
 using Data;
+using SystemInfo = UnityEngine.SystemInfo;
 
 namespace Game.GameLogic
 {
@@ -88,7 +89,7 @@ namespace Game.GameLogic
             if (WorldSingleton<SceneManager>.Instance().GetMapID() != 508)
                 return;
 
-            Game.Instance().HideSplash();
+            Main.Game.Instance().HideSplash();
 
             IntroCG.Instance().Init();
 
@@ -762,7 +763,7 @@ namespace Game.GameLogic
         /// </summary>
         private void LogoutAccount()
         {
-            NetSystem.Instance().Disconnect();
+            CommManager.Instance().Disconnect();
             GameStepManager.Instance().SetNextStep(GameStep.GameStep.GAMESTEP_LOGIN, bShowRoleSelectPage);
             bShowRoleSelectPage = true;
         }

@@ -4,13 +4,13 @@ namespace Game.GameLogic
 
     using Data;
 
-    using Module = Game.Module;
+    using Module = global::Module;
 
     using World;
 
     using UnityEngine;
 
-    using UI;
+    using Game.UI;
 
     using TELNERIO.Proto;
 
@@ -665,7 +665,7 @@ namespace Game.GameLogic
 
         {
 
-            Dictionary<ushort, QuestDataEx> questDict = WorldSingleton<QuestDataManager>.Instance().m_questDic;
+            Dictionary<ushort, QuestDataEx> questDict = WorldSingleton<QuestDataManager>.Instance().allQuestData;
 
             foreach (KeyValuePair<ushort, QuestDataEx> pair in questDict)
 
@@ -787,7 +787,7 @@ namespace Game.GameLogic
 
         {
 
-            Dictionary<ushort, QuestDataEx> questDict = WorldSingleton<QuestDataManager>.Instance().m_questDic;
+            Dictionary<ushort, QuestDataEx> questDict = WorldSingleton<QuestDataManager>.Instance().allQuestData;
 
             foreach (KeyValuePair<ushort, QuestDataEx> pair in questDict)
 
@@ -832,7 +832,7 @@ namespace Game.GameLogic
 
         {
 
-            Dictionary<ushort, QuestDataEx> questDict = WorldSingleton<QuestDataManager>.Instance().m_questDic;
+            Dictionary<ushort, QuestDataEx> questDict = WorldSingleton<QuestDataManager>.Instance().allQuestData;
 
             foreach (KeyValuePair<ushort, QuestDataEx> pair in questDict)
 
@@ -932,7 +932,7 @@ namespace Game.GameLogic
 
 
 
-            ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.FUNCTION_QUEST_SUBMIT, isSubmit, 
+            ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.CONSUME_QUEST_SUBMIT, isSubmit, 
 
                 ErrorCodeData.ERROR_INFO_CONFIRM_SUBMIT_QUEST, infoArgs, OnRequestSubmitQuestDirectly);
 
@@ -954,7 +954,7 @@ namespace Game.GameLogic
 
                 {
 
-                    SystemInfoManager.Instance().ShowSystemInfo(SystemInfoManager.ERROR_INFO_MONEY_NOT_ENOUGH);
+                    SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.NOT_ENOUGH_MONEY);
 
                     return;
 
@@ -982,7 +982,7 @@ namespace Game.GameLogic
 
                 {
 
-                    logType = (int)global::TELNERIO.Proto.USER_OPERATE_TYPE_SS.USER_OPERATE_FUC_SUBMIT_FACTION;
+                    logType = (int)External.SMoneyActionID.QUEST_SUBMIT_FACTION;
 
                 }
 
@@ -990,7 +990,7 @@ namespace Game.GameLogic
 
                 {
 
-                    logType = (int)global::TELNERIO.Proto.USER_OPERATE_TYPE_SS.USER_OPERATE_FUC_SUBMIT_JOB;
+                    logType = (int)External.SMoneyActionID.QUEST_SUBMIT_JOB_DAILY;
 
                 }
 
@@ -1038,7 +1038,7 @@ namespace Game.GameLogic
 
             infoArgs.SetValue(0, consumeValue);
 
-            ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.FUNCTION_QUEST_REFRESH, isSubmit, ErrorCodeData.ERROR_INFO_CONFIRM_REFRESH_QUEST, infoArgs, OnRequestRefreshQuest);
+            ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.CONSUME_QUEST_REFRSH, isSubmit, ErrorCodeData.ERROR_INFO_CONFIRM_REFRESH_QUEST, infoArgs, OnRequestRefreshQuest);
 
         }
 
@@ -1080,7 +1080,7 @@ namespace Game.GameLogic
 
                 {
 
-                    logType = (int)global::TELNERIO.Proto.USER_OPERATE_TYPE_SS.USER_OPERATE_FUC_REFRESH_FACTION;
+                    logType = (int)External.SMoneyActionID.QUEST_REFRESH_FACTION;
 
                 }
 
@@ -1088,7 +1088,7 @@ namespace Game.GameLogic
 
                 {
 
-                    logType = (int)global::TELNERIO.Proto.USER_OPERATE_TYPE_SS.USER_OPERATE_FUC_REFRESH_JOB;
+                    logType = (int)External.SMoneyActionID.QUEST_REFRESH_JOB_DAILY;
 
                 }
 
@@ -1654,7 +1654,7 @@ namespace Game.GameLogic
 
 
 
-            Dictionary<ushort, QuestDataEx> questDict = WorldSingleton<QuestDataManager>.Instance().m_questDic;
+            Dictionary<ushort, QuestDataEx> questDict = WorldSingleton<QuestDataManager>.Instance().allQuestData;
 
             foreach (KeyValuePair<ushort, QuestDataEx> pair in questDict)
 

@@ -67,7 +67,7 @@ namespace Game.GameLogic
                
                 // is_boom is inverted before being passed on; the value on each loot entry is
                 // shared across the whole batch.
-                LootManager.Instance().AppendLootInst(!body.is_boom, body.npc_id, loot.loot_item.serial_number, loot.loot_item.loot_type, loot.loot_item.item_template_id, (int)loot.loot_item.count, loot.loot_item.item_bind_type, loot.role_id);
+                LootManager.Instance().AddLootInst(!body.is_boom, body.npc_id, loot.loot_item.serial_number, loot.loot_item.loot_type, loot.loot_item.item_template_id, (int)loot.loot_item.count, loot.loot_item.item_bind_type, loot.role_id);
             }
         }
 
@@ -112,7 +112,7 @@ namespace Game.GameLogic
 
         void update_world_hero_buff ()
         {
-            var loot_object_set = LootObjectManager.Instance().GetLootObjectSet();
+            var loot_object_set = LootObjectManager.Instance().LootObjects;
             foreach (var kv in loot_object_set)
             {
                 var loot = kv.Value;
@@ -122,7 +122,7 @@ namespace Game.GameLogic
                 {
                     continue;
                 }
-                uint loot_aoiid = loot.GetLootAoIID();
+                ulong loot_aoiid = loot.GetLootAoIID();
                 // 太远
                 if (AoIObjectManager.Instance().CalDistance(MainPlayer.Instance().GetAoIID(), loot_aoiid) >= GlobalValueData.MAX_PICK_DIST)
                 {
@@ -151,7 +151,7 @@ namespace Game.GameLogic
         /// </summary>
         public void AutoPickLoot(bool force = false)
         {
-            var loot_object_set = LootObjectManager.Instance().GetLootObjectSet();
+            var loot_object_set = LootObjectManager.Instance().LootObjects;
 
             bool bagfull = false;
             
@@ -202,7 +202,7 @@ namespace Game.GameLogic
             var pos = loot.GetLocation();
             // Only x and z of the drop location are used for the effect; it flies toward the
             // owner, so nothing is shown if that player is not in view.
-            LootFlyObjectManager.Instance().CreateLootObject(pos.pos.x, pos.pos.z, player.GetAoIID(), null);
+            LootFlyObjectManager.Instance().AddLootFlyObject(pos.pos.x, pos.pos.z, player.GetAoIID(), null);
         }
 
         #region implementation of ILootListener
@@ -291,7 +291,7 @@ namespace Game.GameLogic
                         return;
                     }
             }
-            LootObjectManager.Instance().CreateLootObject(inst.aoiID, inst.serialID, mesh, reenter, GlobalValueData.LOOT_INIT_SPEED, targetX, targetZ, item_name, fx_loot, inst.belongRoleID);
+            LootObjectManager.Instance().AddLootObject(inst.aoiID, inst.serialID, mesh, reenter, GlobalValueData.LOOT_INIT_SPEED, targetX, targetZ, item_name, fx_loot, inst.belongRoleID);
         }
 
         /// <summary>

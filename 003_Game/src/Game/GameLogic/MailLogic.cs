@@ -7,7 +7,7 @@ using Engine.Utility;
 using Data;
 using SeltaTec;
 using World;
-using World.Data;
+using Data;
 using World.Item;
 using World.Quest;
 using World.AoI;
@@ -379,7 +379,7 @@ namespace Game.GameLogic
                         int emptyCount = 0;
                         // Only gift entries with giftType 3 and a nonzero value are counted as
                         // needing a bag slot. All other types are assumed to need no space.
-                        foreach (World.DynamicGiftDetail detail in gift.m_ItemList)
+                        foreach (World.DynamicGiftDetail detail in gift.refGiftDetail)
                         {
                             if (detail.giftValue == 0 || detail.giftType == 0) continue;
                             if (detail.giftType != 3)
@@ -450,7 +450,7 @@ namespace Game.GameLogic
         void OnOpenDialog()
         {
             GUIDialogManager.Instance().AddDialog(m_pMailDialog, true);
-            RequestMailInfo(m_pMailDialog.allShow || m_pMailDialog.recordShow);
+            RequestMailInfo(m_pMailDialog.IsFirstOpen || m_pMailDialog.HasClose);
             // copyMail must run before resetAllMail so the list is built from a freshly sorted
             // snapshot.
             copyMail();
@@ -467,7 +467,7 @@ namespace Game.GameLogic
             if (m_pMailDialog == null || !m_pMailDialog.IsShow()) return;
 
             int totalCount = World.WorldSingleton<World.MailInstManager>.Instance().GetTotalCount();
-            var allMail = World.WorldSingleton<World.MailInstManager>.Instance().m_AIDToMailInst;
+            var allMail = World.WorldSingleton<World.MailInstManager>.Instance().MailInsts;
             // The status text is blank if either the server total or the local cache shows any
             // mail. Otherwise it shows the "no mail" string.
             bool hasMail = totalCount > 0 || allMail.Count > 0;
@@ -862,7 +862,7 @@ namespace Game.GameLogic
             m_tmpSort.Clear();
             m_bAllMailDirty = false;
 
-            Dictionary<ulong, World.MailInst> allMails = World.WorldSingleton<World.MailInstManager>.Instance().m_AIDToMailInst;
+            Dictionary<ulong, World.MailInst> allMails = World.WorldSingleton<World.MailInstManager>.Instance().MailInsts;
             foreach (var v in allMails)
             {
                 World.MailInst m = v.Value;

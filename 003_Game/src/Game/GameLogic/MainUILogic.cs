@@ -10,7 +10,7 @@ using Game.Control;
 using Game.Support;
 using Game.UI;
 using PKit;
-using Proto;
+using TELNERIO.Proto;
 using TELNERIO;
 using TELNERIO.Proto;
 using UnityEngine;
@@ -687,11 +687,11 @@ namespace Game.GameLogic
             int repeatCount = 0;
             if (MainPlayer.Instance().GetFactionLevel() > 0)
             {
-                repeatCount = WorldSingleton<FactionOccupyManager>.Instance().occupiedMapList.Count;
+                repeatCount = WorldSingleton<FactionOccupyManager>.Instance().justiceOccupyPools.Count;
             }
             else if (MainPlayer.Instance().GetFactionLevel() < 0)
             {
-                repeatCount = WorldSingleton<FactionOccupyManager>.Instance().underAttackList.Count;
+                repeatCount = WorldSingleton<FactionOccupyManager>.Instance().evilOccupyPools.Count;
             }
 
             // The base credit is always shown. The credit, exp and money bonuses drop to 0 unless

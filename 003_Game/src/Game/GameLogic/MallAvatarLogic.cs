@@ -148,7 +148,7 @@ namespace Game.GameLogic
                 PetDisplay petDisplay = PetDisplayData.Instance().GetPetDisplay((ushort)petId,0);//0:暂时为公
                 if (petDisplay != null)
                 {
-                    petAvatarShow.SetTransformByUI(avatarDialog.ࠅ, 1f);
+                    petAvatarShow.SetTransformByUI(avatarDialog.AvatarPos, 1f);
                     // Only the male model is shown for now, since the display lookup above always
                     // passes gender 0.
                     petAvatarShow.CreateAvatar(petDisplay.PetModel_male);//先默认显示一种宠物模型
@@ -158,7 +158,7 @@ namespace Game.GameLogic
             {
                 // The player model is reinitialised each refresh before the item is applied to its
                 // equip slot.
-                playerAvatarShow.SetAvatarContainer(avatarDialog.ࠅ, true);
+                playerAvatarShow.SetAvatarContainer(avatarDialog.AvatarPos, true);
                 playerAvatarShow.InitMainPlayer();
                 int equipPos = itemTemplate.GetEquipPos();
                 playerAvatarShow.ChangeAvatar(equipPos, itemId);

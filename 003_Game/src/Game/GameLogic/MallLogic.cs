@@ -17,7 +17,7 @@ using World;
 using TELNERIO.Proto.C2OS_Common;
 using TELNERIO.Proto.OS2C_Common;
 
-using StringUtils = Engine.Utility.StringUtils;
+using StringUtils = System.String;
 using World.Mall;
 
 namespace Game.GameLogic
@@ -571,7 +571,7 @@ namespace Game.GameLogic
         private void OnShowMallDialog()
         {
             GUIDialogManager.Instance().AddDialog(mMallDialog, true);
-            if (mMallDialog.avatarEnabled)
+            if (mMallDialog.IsFirstOpen)
             {
                 MallAvatarLogic.Instance().SetMallDialog(mMallDialog);
             }

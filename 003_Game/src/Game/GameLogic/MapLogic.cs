@@ -1023,7 +1023,7 @@ namespace Game.GameLogic
         {
             // This object is registered as the manager's listener before any NPC is added, so
             // OnNPCAdd receives the markers.
-            FactionBattleFieldManager.Instance().mMapNpcListener = this;
+            FactionBattleFieldManager.Instance().npcListner = this;
             for (int i = 0; i < response.npcs.Count; ++i)
             {
 				TELNERIO.Common.InstFightDef.MapNpcInfo info = response.npcs[i];

@@ -20,6 +20,30 @@ namespace Game.GameLogic
     public abstract class MapPointLogic : LogicBase
     {
         /// <summary>
+        /// Map elements by the MapPoint container they are kept in; the team and its lineup share
+        /// the role container.
+        /// </summary>
+        public enum EnumMapElement
+        {
+            NPC = MapPoint.CONTAINER_AOI,
+            TEAM = MapPoint.CONTAINER_ROLE,
+            LINEUP = MapPoint.CONTAINER_ROLE,
+            FIELD = MapPoint.CONTAINER_FACTION,
+            BATTLE_NPC = MapPoint.CONTAINER_FACTION_NPC,
+        }
+
+        /// <summary>
+        /// MapPoint types of the map elements.
+        /// </summary>
+        public static class MapUnitLayer
+        {
+            public const ushort NPC = MapPoint.TYPE_NPC;
+            public const ushort FIELD = MapPoint.TYPE_FACTION;
+            public const ushort TEAMMEMBER = MapPoint.TYPE_TEAM;
+            public const ushort BATTLE_NPC = MapPoint.TYPE_FACTION_NPC;
+        }
+
+        /// <summary>
         /// 辅助计算
         /// </summary>
         protected UnityEngine.Vector3 _locationHelper = new UnityEngine.Vector3(0, 0, 0);
@@ -362,7 +386,7 @@ namespace Game.GameLogic
         /// </summary>
         protected void RefreshNpcMapPoint()
         {
-            Dictionary<ulong, AoIObject> aoiContainer = WorldSingleton<AoIObjectManager>.Instance().allObjects;
+            Dictionary<ulong, AoIObject> aoiContainer = WorldSingleton<AoIObjectManager>.Instance().AoIObjects;
             if( aoiContainer != null )
             {
                 foreach(var pair in aoiContainer)
@@ -427,7 +451,7 @@ namespace Game.GameLogic
         /// </summary>
         protected void RefreshTeamMapPoint()
         {
-            List<TeamMember> teamMembers = WorldSingleton<TeamDataManager>.Instance().m_teamMember;
+            List<TeamMember> teamMembers = WorldSingleton<TeamDataManager>.Instance().TeamMemberList;
             if (teamMembers != null)
             {
                 foreach (TeamMember member in teamMembers)

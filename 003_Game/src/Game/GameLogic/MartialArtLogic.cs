@@ -5,7 +5,7 @@ using PKit;
 using World;
 using World.AoI;
 using Module;
-using UI;
+using Game.UI;
 using Data;
 using System.Collections.Generic;
 using Res;

@@ -204,7 +204,7 @@ namespace Game.GameLogic
 	                SystemInfoManager.Instance().ShowSystemInfo(9703);
 	                return;
 	            }
-                PayLogic.Instance().PayReq(goodsID);
+                PayLogic.Instance().Purchase(goodsID);
                 PayDataManager.Instance().AddPayCD(goodsID, 60.0f);
             }
         }

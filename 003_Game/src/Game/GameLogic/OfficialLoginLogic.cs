@@ -7,10 +7,11 @@ using VFS;
 using System.Text;
 using System.Security.Cryptography;
 using Game.UI;
-using Game.Data;
+using Data;
 using Game.External;
 using Game.Operation;
 using World;
+using SystemInfo = UnityEngine.SystemInfo;
 
 namespace Game.GameLogic
 {
@@ -131,7 +132,7 @@ namespace Game.GameLogic
         {
             if(_officaierLoginDialog == null)
             {
-                _officaierLoginDialog = UIAssets.CreateDialog<OfficialLoginDialog>(realm: "LoginPanel.dat", name: "OfficialLoginDialog");
+                _officaierLoginDialog = UIAssets.CreateDialog<OfficialLoginDialog>("LoginPanel.dat", "OfficialLoginDialog");
                 if (_officaierLoginDialog == null)
                 {
                     return;
@@ -147,7 +148,7 @@ namespace Game.GameLogic
 
         private void LoadPageSuccess()
         {
-            if (_officaierLoginDialog.loadSuss)
+            if (_officaierLoginDialog.IsFirstOpen)
             {
                 if(_officaierLoginDialog == null)
                 {

@@ -84,7 +84,7 @@ namespace Game.GameLogic
                 }
             }
 
-            PayLogic.Instance().RequestPayItem(payID);
+            PayLogic.Instance().Purchase(payID);
             // A 60-second cooldown is set right after the request so repeated taps do not send
             // duplicate payments.
             WorldSingleton<PayDataManager>.Instance().AddPayCD(payID, 60f); 

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Action;
+using System;
 using World;
 using Game.Control;
 using AoI = World.AoI;
@@ -315,7 +315,7 @@ namespace Game.GameLogic
 			return StartPath(mDestMapIdBackup, mDestMapXBackup, mDestMapZBackup, mPendingStartShowFxBackup, mPendingStartListenerBackup, mPendingStartAffairIDBackup, mPendingStartTaskIDBackup, mPendingStartPathIDBackup);
 		}
 
-		public bool StartPath(uint destMapID, float destMapX, float destMapZ, bool showFx, IPathControllerListener listener, ulong affairID, uint taskID, uint pathID, bool pending = false)
+		public bool StartPath(uint destMapID, float destMapX, float destMapZ, bool showFx = false, IPathControllerListener listener = null, ulong affairID = 0, uint taskID = 0, uint pathID = 0, bool pending = false)
 		{
 			if (!AoI.MainPlayer.isValid)
 			{

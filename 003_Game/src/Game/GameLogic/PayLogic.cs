@@ -70,7 +70,7 @@ namespace Game.GameLogic
         private void RequestRolePayRechargeData()
         {
             C2SS_Common.RequestRolePayRechargeData msg = new C2SS_Common.RequestRolePayRechargeData();
-            World.CommManager.Instance().Send((Module.Protocol.GameMessage)msg);
+            World.CommManager.Instance().Send(msg);
         }
 
         private void NotifyFirstBuyGoodsID(SS2C_Common.NotifyFirstBuyGoodsID msg)

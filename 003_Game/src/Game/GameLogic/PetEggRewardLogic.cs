@@ -268,7 +268,7 @@ namespace Game.GameLogic
 
                 AddDialog(m_petEggRewardDialog);
 
-                m_petEggRewardDialog.isModal = true;
+                m_petEggRewardDialog.NeedTweenAnim = true;
                 m_petEggRewardDialog.closeDialogHandle += OnClosePetEggRewardDialog;
                 m_petEggRewardDialog.openDialogHandle += OnOpenPetEggRewardDialog;
                 // The reference is cleared on dispose so the next open creates a fresh dialog
@@ -335,7 +335,7 @@ namespace Game.GameLogic
             // Action ids for draw consumes start at 40, so draw type 2 reads the cost of action
             // 42.
             ushort actionID = (ushort)(40 + m_CurDrawType);
-            string consumeNumText = CommercialLogic.Instance().GetActionConsumeSimple(actionID);
+            string consumeNumText = CommercialLogic.Instance().GetActionConsumeSimple(actionID, 0);
             m_petEggRewardDialog.SetConsume(consumeIcon, consumeNumText);
         }
 

@@ -9,6 +9,7 @@ using TELNERIO.Proto.SS2C_Pet;
 using UnityEngine;
 using World;
 using World.AoI;
+using PetInst = World.PetInst;
 
 namespace Game.GameLogic
 {
@@ -424,7 +425,7 @@ namespace Game.GameLogic
         {
             // Only the first pet in the list is used: if some pet is already fighting it is told
             // to rest, otherwise it is sent to fight.
-            List<PetInst> pets = PetManager.Instance().PetInstList;
+            List<PetInst> pets = PetManager.Instance().pet_inst_list;
             if (pets.Count > 0)
             {
                 if (PetManager.Instance().GetFightPetID() != 0uL)
@@ -470,10 +471,10 @@ namespace Game.GameLogic
                 case 35:
                     switch (opType)
                     {
-                        case (ushort)PetOptType.POT_STRENGTHEN://请求：宠物强化 
+                        case (ushort)TELNERIO.Common.PetDef.PetOptType.RIDE_STRENGTHEN://请求：宠物强化 
                             SystemInfoManager.Instance().ShowSystemInfo(9308);
                             break;
-                        case (ushort)PetOptType.POT_UPMOR://请求：宠物升阶
+                        case (ushort)TELNERIO.Common.PetDef.PetOptType.RIDE_STAR://请求：宠物升阶
                             SystemInfoManager.Instance().ShowSystemInfo(9311);
                             break;
                         default:
@@ -492,7 +493,7 @@ namespace Game.GameLogic
         {
             // Pets gained through the PAL_DH_ZUOJI source get no "new pet" prompt, but they are
             // still added and still get the ride notice if they can be ridden.
-            if (cmd.src_log_type != (ushort)PetAddLogType.PAL_DH_ZUOJI)
+            if (cmd.src_log_type != (ushort)TELNERIO.Common.LogDef.LogEventActiveType.RIDE_ACTIVATE)
             {
                 PromptAddPet(cmd.pet_inst.PetTemplateID);
             }
@@ -511,7 +512,7 @@ namespace Game.GameLogic
             PetInstManager man = null;
             // Only the main player's own pet house is stored; replies for other owners or house
             // types are dropped.
-            if (cmd.pet_house_type == (ushort)PetHouseType.PHT_MY_PET)
+            if (cmd.pet_house_type == (ushort)TELNERIO.Common.PetDef.PetHouseType.CARRY)
             {
                 if (cmd.owner_aoi_id == MainPlayer.Instance().GetAoIID())
                 {
@@ -526,7 +527,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            foreach (PetInst data in cmd.pet_list)
+            foreach (var data in cmd.pet_list)
             {
                 man.AddPetInst(data);
             }
@@ -539,7 +540,7 @@ namespace Game.GameLogic
             // The top reincarnate level is the one with no craft product template at the next
             // required level; a missing template means "max".
             ushort reincarnateLvl = RoleDataLogic.GetReincarnateRequireLevel(level);
-            CraftProductTemplate craftTem = CraftProductData.Instance().GetCraftProductTemplate((ushort)RoleImproveType.ROLE_DEV_PET, reincarnateLvl);
+            CraftProductTemplate craftTem = CraftProductData.Instance().GetCraftProductTemplate((ushort)TELNERIO.Common.CraftProductDef.ProductType.PET_REINCARNATE, reincarnateLvl);
             return (craftTem == null);
         }
         public static bool IsMaxStar(ushort star)
@@ -793,6 +794,14 @@ namespace Game.GameLogic
             return IsFight(pet.PetTemplateID, pet.GetPetTemplate());
         }
 
+        /// <summary>
+        /// A mount that is out fighting must not be remade, so only rides not in fight pass.
+        /// </summary>
+        public static bool CheckRidePetState(PetInst pet)
+        {
+            return IsRide(pet) && !pet.IsFight();
+        }
+
         private static bool IsFight(ushort petTemplateId, PetTemplate petTem)
         {
             if (petTem == null)
@@ -956,7 +965,7 @@ namespace Game.GameLogic
             ushort strengthenLv = petInst.GetRideStrengthenLevel();
             // Strengthening is at its cap when no ride product template exists for the current
             // level.
-            RideProductTemplate productTemp = RideProductData.Instance().GetProductTemplate((ushort)RoleImproveType.ROLE_DEV_RIDE, petInst.PetTemplateID, strengthenLv);
+            RideProductTemplate productTemp = RideProductData.Instance().GetProductTemplate((ushort)TELNERIO.Common.PetDef.RideProductType.RIDE_STRENGTHEN, petInst.PetTemplateID, strengthenLv);
             return (productTemp == null);
         }
         public static bool IsMaxRideStarLevel(PetInst petInst)
@@ -979,7 +988,7 @@ namespace Game.GameLogic
         {
             // Soul slots map to consecutive improve types starting at ROLE_DEV_SOUL1; slot 2 uses
             // ROLE_DEV_SOUL1 + 2. No template at the current level means the soul is at its cap.
-            CraftProductTemplate productTemp = CraftProductData.Instance().GetCraftProductTemplate((ushort)(RoleImproveType.ROLE_DEV_SOUL1 + soul.soulIndex), soul.level);
+            CraftProductTemplate productTemp = CraftProductData.Instance().GetCraftProductTemplate((ushort)(TELNERIO.Common.CraftProductDef.ProductType.PET_SOUL_1 + soul.soulIndex), soul.level);
             return (productTemp == null);
         }
 		// 收到坐骑洗练失败次数同步

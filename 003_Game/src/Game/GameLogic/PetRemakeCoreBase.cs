@@ -5,6 +5,7 @@ using Data;
 using Game.UI;
 using Games.LogicObj;
 using World;
+using Pool = Engine.Pool;
 using Engine.Utility;
 
 namespace Game.GameLogic
@@ -66,7 +67,7 @@ namespace Game.GameLogic
 				return;
 			}
 			_basePage.RemoveAllPet();
-			List<PetInst> mPetList = PetManager.Instance().PetList;
+			List<PetInst> mPetList = PetManager.Instance().pet_inst_list;
 			foreach (PetInst pi in mPetList)
 			{
 				if(pi == null)
@@ -85,7 +86,7 @@ namespace Game.GameLogic
 
 		protected virtual bool IsNeedShowPet(PetInst petInstIns)
 		{
-			return PetLogic.CommonFilterPetRemake(petInstIns);
+			return PetLogic.IsFight(petInstIns);
 		}
 
 		protected virtual PetInst GetSelectPetInst()
@@ -109,7 +110,7 @@ namespace Game.GameLogic
 			ulong preSelPetID = GetPreSelPetID();
 			int index = -1;
 			ulong newSelPetID = 0;
-			List<PetInst> mPetList = World.PetManager.Instance().PetList;
+			List<PetInst> mPetList = World.PetManager.Instance().pet_inst_list;
 			int curIndex = -1;
 			foreach (PetInst pi in mPetList)
 			{

@@ -310,15 +310,15 @@ namespace Game.GameLogic
 
 			// The views are bound and OnInit runs only on a fresh open or reopen. A plain show
 			// reuses the existing bindings.
-			if (m_kPetRemakeDialog.ImmediateOpenOrReOpen)
+			if (m_kPetRemakeDialog.IsFirstOpen)
 			{
-				m_kInfoLogic.SetPetInfoPage(m_kPetRemakeDialog.PetInfoPage);
-				m_kEggLogic.SetPetEggPage(m_kPetRemakeDialog.PetEggPage);
-				m_kReincarnateLogic.SetReincarnagePage(m_kPetRemakeDialog.ReincarnatePage);
-                m_kStarLogic.SetPetStarPage(m_kPetRemakeDialog.PetStarPage);
-                m_kSkillLogic.SetPetSkillPage(m_kPetRemakeDialog.PetSkillPage);
-                m_kResolveLogic.SetPetResolvePage(m_kPetRemakeDialog.PetResolvePage);
-                m_kSoulLogic.SetPetSoulPage(m_kPetRemakeDialog.PetSoulPage);
+				m_kInfoLogic.SetPetInfoPage(m_kPetRemakeDialog.Page_Info);
+				m_kEggLogic.SetPetEggPage(m_kPetRemakeDialog.Page_Egg);
+				m_kReincarnateLogic.SetReincarnagePage(m_kPetRemakeDialog.Page_Reincarnate);
+                m_kStarLogic.SetPetStarPage(m_kPetRemakeDialog.Page_Star);
+                m_kSkillLogic.SetPetSkillPage(m_kPetRemakeDialog.Page_Skill);
+                m_kResolveLogic.SetPetResolvePage(m_kPetRemakeDialog.Page_Resolve);
+                m_kSoulLogic.SetPetSoulPage(m_kPetRemakeDialog.Page_Soul);
 
 				foreach (PetRemakeCoreBase kPageLogic in m_kPageLogics)
 				{
@@ -333,7 +333,7 @@ namespace Game.GameLogic
 
 			// Tab states are reapplied from the cached array whenever the dialog is new or asks
 			// for a refresh.
-			if (m_kPetRemakeDialog.ImmediateOpenOrReOpen || m_kPetRemakeDialog.IsRefresh)
+			if (m_kPetRemakeDialog.IsFirstOpen || m_kPetRemakeDialog.HasClose)
 			{
 				for (int iPage = 0; iPage < PAGE_COUNT; ++iPage)
 				{
@@ -356,7 +356,7 @@ namespace Game.GameLogic
 
 			// When the index already matches, _SetCurLogic(int) returns early without entering, so
 			// the OnEnter below is what actually activates the page.
-			if (m_kPetRemakeDialog.ImmediateOpenOrReOpen)
+			if (m_kPetRemakeDialog.IsFirstOpen)
 			{
 				_SetCurLogic(m_iCurPage);
 			}

@@ -3,6 +3,7 @@ using Data;
 using Game.UI;
 using Games.LogicObj;
 using World;
+using Pool = Engine.Pool;
 using Engine;
 using Engine.Utility;
 
@@ -119,11 +120,11 @@ namespace Game.GameLogic
 			switch(type)
 			{
 			case TYPE_DRAW_ONE:
-				return WorldSingleton<World.CDManager>.Instance().GetUnitCD((ushort)CDType.PetDraw0 , 0);
+				return WorldSingleton<World.CDManager>.Instance().GetUnitCD((ushort)TELNERIO.Common.UnitCDDef.CDType.DRAW_PET_EGG_1 , 0);
 			case TYPE_DRAW_FIVE:
-				return WorldSingleton<World.CDManager>.Instance().GetUnitCD((ushort)CDType.PetDraw1 , 0);
+				return WorldSingleton<World.CDManager>.Instance().GetUnitCD((ushort)TELNERIO.Common.UnitCDDef.CDType.DRAW_PET_EGG_5 , 0);
 			case TYPE_DRAW_TEN:
-				return WorldSingleton<World.CDManager>.Instance().GetUnitCD((ushort)CDType.PetDraw2 , 0);	
+				return WorldSingleton<World.CDManager>.Instance().GetUnitCD((ushort)TELNERIO.Common.UnitCDDef.CDType.DRAW_PET_EGG_10 , 0);	
 			}
 			// Unknown types report no cooldown.
 			return 0;
@@ -161,11 +162,11 @@ namespace Game.GameLogic
 		{
 			switch(type)
 			{
-				case (ushort)CDType.PetDraw0:
+				case (ushort)TELNERIO.Common.UnitCDDef.CDType.DRAW_PET_EGG_1:
 					return TYPE_DRAW_ONE;
-				case (ushort)CDType.PetDraw1:
+				case (ushort)TELNERIO.Common.UnitCDDef.CDType.DRAW_PET_EGG_5:
 					return TYPE_DRAW_FIVE;
-				case (ushort)CDType.PetDraw2:
+				case (ushort)TELNERIO.Common.UnitCDDef.CDType.DRAW_PET_EGG_10:
 					return TYPE_DRAW_TEN;
 			}
 			// -1 marks a cooldown that is not a pet draw; callers ignore it.
@@ -177,11 +178,11 @@ namespace Game.GameLogic
 			switch(type)
 			{
 				case TYPE_DRAW_ONE:
-					return (int)CommerceType.PetEggDraw0;
+					return TELNERIO.Common.PublicActionDef.PublicActionType.DRAW_PET_EGG_1;
 				case TYPE_DRAW_FIVE:
-					return (int)CommerceType.PetEggDraw1;
+					return TELNERIO.Common.PublicActionDef.PublicActionType.DRAW_PET_EGG_5;
 				case TYPE_DRAW_TEN:
-					return (int)CommerceType.PetEggDraw2;
+					return TELNERIO.Common.PublicActionDef.PublicActionType.DRAW_PET_EGG_10;
 			}
 			// 0 means an invalid type; OnClickExtractionButton returns on it.
 			return 0;

@@ -4,6 +4,7 @@ using Data;
 using Game.UI;
 using Games.LogicObj;
 using World;
+using Pool = Engine.Pool;
 using World.AoI;
 using Engine;
 using Engine.Utility;
@@ -40,7 +41,7 @@ namespace Game.GameLogic
 			SetPage(page);
 			if(page != null)
 			{
-				_petDisplayContainer = _petInfoPage._petModelContainer;
+				_petDisplayContainer = _petInfoPage.JobContainer;
 			}
 			else
 			{
@@ -250,7 +251,7 @@ namespace Game.GameLogic
 				return;
 			}
 			// Toggles the fight state; the button text changes later in OnPetFightChange.
-			PetLogic.Instance().RequestSwitchFightPet(petInst , !petInst.IsFight());
+			PetLogic.Instance().RequestSetPetFight(petInst , !petInst.IsFight());
 		}
 
 		public override void OnPetFightChange(ulong oldFightID , ulong newFightID)
@@ -287,7 +288,7 @@ namespace Game.GameLogic
 			
 			_petInfoPage.RemoveAllPetExpItem();
 			
-			List<World.Item.ItemInst> itemList = World.Item.BagManager.Instance().ItemList;
+			List<World.Item.ItemInst> itemList = World.Item.BagManager.Instance().Container;
 			
 			foreach(World.Item.ItemInst item in itemList)
 			{

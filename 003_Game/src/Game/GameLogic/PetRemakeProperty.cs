@@ -170,7 +170,7 @@ namespace Game.GameLogic
 
             // With the default hooks both templates are null; subclasses override the two getters
             // below to supply real current and next stats.
-            CombatPropertyHelper.UpdatePetDetalProperty(MainPlayer.Instance().GetJob(), _petPropertyPage, curCombat, nextCombat);
+            CombatPropertyHelper.UpdatePropertyList(MainPlayer.Instance().GetJob(), _petPropertyPage, curCombat, nextCombat);
         }
 
         protected virtual CombatTemplate GetCurCombatTemplate()
@@ -287,7 +287,7 @@ namespace Game.GameLogic
                
                 // The same combat template is passed for current, step and next values; only the
                 // levels and the growth rate differ between the three.
-                CombatPropertyHelper.UpdatePetDetalProperty(MainPlayer.Instance().GetJob(), level, nextStepLevel, curNextLevel, petInst.GetGrowthRate(), _reincarnatePage,
+                CombatPropertyHelper.UpdateDeltaProperty(MainPlayer.Instance().GetJob(), level, nextStepLevel, curNextLevel, petInst.GetGrowthRate(), _reincarnatePage,
                     combatTemplate, combatTemplate, combatTemplate);
             }
         }

@@ -11,7 +11,7 @@ using Engine.Pool;
 using Module;
 using Engine;
 using manager;
-using UI;
+using Game.UI;
 using Game.UI;
 
 namespace Game.GameLogic

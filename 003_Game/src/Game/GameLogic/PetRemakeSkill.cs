@@ -350,7 +350,7 @@ namespace Game.GameLogic
             }
             int nSlotNum = selPetInst.GetSkillExtendCount();
             // The price depends on the slots already bought and on how many are being bought now.
-            ItemLogic.Instance().GetExtendContainerConsume((int)EDepotType.EDT_PetSkill, nSlotNum, WaitToExtendNum, out nMoney, out nSMoney);
+            ItemLogic.Instance().GetExtendContainerConsume(TELNERIO.Common.ContainerDef.ContainerType.PET_SKILL, nSlotNum, WaitToExtendNum, out nMoney, out nSMoney);
             return true;
         }
 
@@ -603,7 +603,7 @@ namespace Game.GameLogic
         {
             this.m_Page.RemoveAllBook();
             ushort validSelectBook = NO_SELBOOK;
-            List<ItemInst> list = BagManager.Instance().drugBagList;
+            List<ItemInst> list = BagManager.Instance().Container;
             for (int i = 0; i < list.Count; ++i)
             {
                 ItemInst inst = list[i];

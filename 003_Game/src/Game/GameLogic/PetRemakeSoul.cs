@@ -257,7 +257,7 @@ namespace Game.GameLogic
                 level++;
             }
 
-            return CombatTemplateData.Instance().GetCombatTemplate( ( int ) CombatIDType.PET_SOULSPAR, pst.CombatID, level, true );
+            return CombatTemplateData.Instance().GetCombatTemplate( TELNERIO.Common.CombatDataDef.CombatType.PET_SOUL, pst.CombatID, level, true );
         }
 
         protected override CombatTemplate GetNextCombatTemplate()
@@ -276,7 +276,7 @@ namespace Game.GameLogic
 
             // The local check runs only when client pre-check is switched on; otherwise the
             // request goes to the server unchecked.
-            if( DebugLogic.Instance().GetClientPreCheck() && !PetRemakeLogic.Instance().CheckRaiseSoul( selPetInst, psi, true, null, this ) )
+            if( DebugLogic.Instance().GetClientPreCheck() && !PetRemakeLogic.Instance()._CanLevelUpSoul( selPetInst, psi, true, null, this ) )
             {
                 return;
             }

@@ -351,7 +351,7 @@ namespace Game.GameLogic
             if (GetSystemPulseRedPoint() != redPoint)
             {
                 m_redPoint = redPoint;
-                SystemButtonLogic.Instance().UpdateOneSystemButton(SystemButtonsType.Type_Pulse);
+                SystemButtonLogic.Instance().UpdateOneSystemButton(SystemButtonLogic.PULSE);
             }
         }
 
@@ -449,7 +449,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            if (m_pulseDlg.m_needUpdateInfo)
+            if (m_pulseDlg.IsFirstOpen || m_pulseDlg.HasClose)
             {
                 _UpdatePropertyInfo();
             }

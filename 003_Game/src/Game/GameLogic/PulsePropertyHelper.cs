@@ -92,7 +92,7 @@ namespace Game.GameLogic
                 if (combatTemplate == null)
                     continue;
 
-                CombatTemplate ctemplate = CombatTemplateData.Instance().GetCombatTemplate((int)ECombatID.COMBAT_PULSE, combatTemplate.CombatID);
+                CombatTemplate ctemplate = CombatTemplateData.Instance().GetCombatTemplate(TELNERIO.Common.CombatDataDef.CombatType.PULSE, combatTemplate.CombatID);
                 if (ctemplate == null)
                     continue;
 
@@ -120,7 +120,7 @@ namespace Game.GameLogic
             curTemplate = PulseCombatData.Instance().GetTemplate(pulseID, acupointID, acupointLevel);
             if (curTemplate != null)
             {
-                ctemplate = CombatTemplateData.Instance().GetCombatTemplate((int)ECombatID.COMBAT_PULSE, curTemplate.CombatID);
+                ctemplate = CombatTemplateData.Instance().GetCombatTemplate(TELNERIO.Common.CombatDataDef.CombatType.PULSE, curTemplate.CombatID);
             }
 
             int lastID = acupointLevel - 1;
@@ -131,7 +131,7 @@ namespace Game.GameLogic
                 lastTemplate = PulseCombatData.Instance().GetTemplate(pulseID, acupointID, (ushort)lastID);
                 if (lastTemplate != null)
                 {
-                    lastCtemplate = CombatTemplateData.Instance().GetCombatTemplate((int)ECombatID.COMBAT_PULSE, lastTemplate.CombatID);
+                    lastCtemplate = CombatTemplateData.Instance().GetCombatTemplate(TELNERIO.Common.CombatDataDef.CombatType.PULSE, lastTemplate.CombatID);
                 }
             }
 

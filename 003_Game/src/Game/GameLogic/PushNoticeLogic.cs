@@ -173,7 +173,7 @@ namespace Game.GameLogic
         /// </summary>
         void _OnOpenDialog()
         {
-            if (dialog.isReshow)
+            if (dialog.IsFirstOpen || dialog.HasClose)
             {
                 for (ushort index = PushNoticeLogic.NORMAL_PUSH; 
                     index < PushNoticeLogic.NOTICE_COUNT; 

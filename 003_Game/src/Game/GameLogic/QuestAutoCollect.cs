@@ -6,11 +6,12 @@ using UnityEngine;
 
 
 
-using Module = Game.Module;
+using Module = global::Module;
 
 using World;
 
 using World.AoI;
+using Data;
 
 using Engine.Pool;
 
@@ -258,7 +259,7 @@ namespace Game.GameLogic
 
 
 
-            Dictionary<ulong, AoIObject> aoiDict = WorldSingleton<AoIObjectManager>.Instance().AoIObjs;
+            Dictionary<ulong, AoIObject> aoiDict = WorldSingleton<AoIObjectManager>.Instance().AoIObjects;
 
             float dist = 0;
 
@@ -385,7 +386,7 @@ namespace Game.GameLogic
 
                 questData.GetNextNotFinishCondition(out resultType, out sourceID, out destID, out resultParam);
 
-                if (resultType != (ushort)QuestConditionType.NPC)
+                if (resultType != (ushort)TELNERIO.Common.QuestDef.FinishConditionType.DIALOG_NPC)
 
                 {
 

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using Data;
 
-using Module = Game.Module;
+using Module = global::Module;
 
 
 using World;

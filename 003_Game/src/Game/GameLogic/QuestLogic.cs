@@ -936,7 +936,7 @@ namespace Game.GameLogic
                 }
             }
 
-            foreach (KeyValuePair<ushort, QuestDataEx> pair in WorldSingleton<QuestDataManager>.Instance().m_Data)
+            foreach (KeyValuePair<ushort, QuestDataEx> pair in WorldSingleton<QuestDataManager>.Instance().allQuestData)
             {
                 var tmpValue = pair.Value;
                 if (tmpValue == null)
@@ -1005,7 +1005,7 @@ namespace Game.GameLogic
         {
             // Scans every AoI object. Each NPC whose template ID matches npcID is refreshed, so
             // multiple spawns of the same NPC are all updated.
-            Dictionary<ulong, AoIObject> aoiList = WorldSingleton<AoIObjectManager>.Instance().m_Objects;
+            Dictionary<ulong, AoIObject> aoiList = WorldSingleton<AoIObjectManager>.Instance().AoIObjects;
             NPC npcObj = null;
 
             foreach (var pair in aoiList)
@@ -1050,13 +1050,13 @@ namespace Game.GameLogic
         {
             switch (errorCode)
             {
-                case (int)EQuestRetFlag.QRF_HasAcceptedQuest:
+                case TELNERIO.Common.QuestDef.QuestResult.ACCEPTED_FULL:
                     SystemInfoManager.Instance().ShowSystemInfo(4001);
                     break;
-                case (int)EQuestRetFlag.QRF_LevelLimit:
+                case TELNERIO.Common.QuestDef.QuestResult.BAG_NOT_ENOUGH:
                     SystemInfoManager.Instance().ShowSystemInfo(7003);
                     break;
-                case (int)EQuestRetFlag.QRF_NoFaction:
+                case TELNERIO.Common.QuestDef.QuestResult.FINISH_COUNT_LIMIT:
                     SystemInfoManager.Instance().ShowSystemInfo(4007);
                     break;
                 default:
@@ -1248,7 +1248,7 @@ namespace Game.GameLogic
         /// </summary>
         public void RefreshNPCQuestHudIcon()
         {
-            Dictionary<ulong, AoIObject> allAoIObject = WorldSingleton<AoIObjectManager>.Instance().m_Objects;
+            Dictionary<ulong, AoIObject> allAoIObject = WorldSingleton<AoIObjectManager>.Instance().AoIObjects;
 
             foreach (var pair in allAoIObject)
             {
@@ -1304,7 +1304,7 @@ namespace Game.GameLogic
                 QuestLoopCondition loopCondition = QuestLoopConditionData.Instance().GetQuestLoopCondition(quest.loop_sequence_ids[0]);
                 if (loopCondition != null)
                 {
-                    string conditionDesc = questParser.ParseText(loopCondition.ConditionDesc);
+                    string conditionDesc = questParser.ParseText(loopCondition.ConditionDesc, null);
 
                     return string.Format(GlobalStringData.QUEST_TRACE_TARGET,
                         conditionDesc,
@@ -1317,7 +1317,7 @@ namespace Game.GameLogic
                 QuestCondition condition = temp.GetFirstCondition();
                 if (condition != null)
                 {
-                    string conditionDesc = questParser.ParseText(condition.description);
+                    string conditionDesc = questParser.ParseText(condition.description, null);
 
                     return string.Format(GlobalStringData.QUEST_TRACE_TARGET,
                         conditionDesc,
@@ -1339,7 +1339,7 @@ namespace Game.GameLogic
             QuestCondition condition = quest.GetFirstCondition();
             if (condition != null)
             {
-                string conditionDesc = questParser.ParseText(condition.description);
+                string conditionDesc = questParser.ParseText(condition.description, null);
 
                 if (quest.IsLoop())
                 {
@@ -1429,8 +1429,8 @@ namespace Game.GameLogic
             // first created, never again on later shows.
             if (needInit)
             {
-                questAcceptPage = questDialog.acceptPage;
-                questCanAcceptPage = questDialog.canAcceptPage;
+                questAcceptPage = questDialog.AcceptPage;
+                questCanAcceptPage = questDialog.CanAcceptPage;
                 questAcceptPage.SetTransferDelegate(OnTriggerQuestTransfer);
                 questCanAcceptPage.SetTransferDelegate(OnTriggerQuestTransfer);
 
@@ -1457,7 +1457,7 @@ namespace Game.GameLogic
         /// </summary>
         public void UpdateQuestRedPoint()
         {
-            bool tempFlag = LoopQuestLogic.Instance().IsShowRedPoint((ushort)ELoopType.ELT_BASE);
+            bool tempFlag = LoopQuestLogic.Instance().IsShowRedPoint((ushort)LoopQuestLogic.QUEST_DAILY);
             SetRedPointVisible(tempFlag);
         }
 
@@ -1692,7 +1692,7 @@ namespace Game.GameLogic
 
             // Stops aux-bot and auto-collect just before pathing, so they don't fight over player
             // movement.
-            if (AuxBotLogic.Instance().IsAuxBotEnabled())
+            if (AuxBotLogic.Instance().IsAuxBotRuning())
             {
                 AuxBotLogic.Instance().EndAuxBot();
             }
@@ -1841,7 +1841,7 @@ namespace Game.GameLogic
                     UpdateCanAcceptQuestPage();
                     break;
                 case QUEST_PAGE_DAILY:
-                    LoopQuestLogic.Instance().UpdateLoopQuestList((ushort)ELoopType.ELT_BASE);
+                    LoopQuestLogic.Instance().UpdateCanAcceptUI((ushort)LoopQuestLogic.QUEST_DAILY);
                     break;
                 default:
                     Log.Error("QuestLogic.OnTriggerQuestPage unhandle questPage:" + curQuestPage);
@@ -1926,7 +1926,7 @@ namespace Game.GameLogic
             questDialog.ClearAllPage();
             questDialog.RemoveAllItem();
 
-            Dictionary<ushort, QuestDataEx> questList = WorldSingleton<QuestDataManager>.Instance().m_Data;
+            Dictionary<ushort, QuestDataEx> questList = WorldSingleton<QuestDataManager>.Instance().allQuestData;
             bool gotItem = false;
             foreach (var pair in questList)
             {
@@ -2020,8 +2020,8 @@ namespace Game.GameLogic
                     {
                         switch (npcObj.GetQuestStatus())
                         {
-                            case (ushort)EQuestNPCIconStatus.QuestNPCStatus_Finish:
-                            case (ushort)EQuestNPCIconStatus.QuestNPCStatus_Available:
+                            case (ushort)NPCQuestStatus.FinishedQuest:
+                            case (ushort)NPCQuestStatus.CanAcceptQuest:
                                 MainPlayerController.Instance().RequestClickAoIObject(npcAoIID, false, true);
                                 closeNPCOptDialog = false;
                                 break;
@@ -2124,7 +2124,7 @@ namespace Game.GameLogic
                 LoopQuestLogic.Instance().AutoAcceptLoopQuest(temp.loopQuestType);
             }
 
-            AudioSystem.Instance().PlaySoundByID((int)(EAudioGroup.UI), (int)(EUISound.QuestComplete));
+            AudioSystem.Instance().PlaySoundByID(AudioSystem.GROUP_UI, (int)(EUISound.QuestComplete));
             MarkNeedRefreshAcceptData();
             SetNPCTaskIcon(questID);
             OnShowQuestAcceptEvent(questID);
@@ -2185,7 +2185,7 @@ namespace Game.GameLogic
 
             // data is dereferenced here without the null check used above, so a null data with
             // status QS_Available throws.
-            if (status == (short)EQuestStatus.QS_Available)
+            if (status == TELNERIO.Common.QuestDef.QuestStatus.CAN_ACCEPT)
             {
                 TutorialLogic.Instance().OnTriggerQuestConditionFinish(data.quest_id);
             }
@@ -2305,7 +2305,7 @@ namespace Game.GameLogic
                 SystemInfoArgs args = new SystemInfoArgs(2);
                 args.SetValue(0, GlobalValueData.QUEST_TRANSFER_ITEM);
                 args.SetValue(1, GlobalValueData.QUEST_TRANSFER_SMONEY);
-                ConsumeNoticeLogic.Instance().ShowConsumeNotice((int)EConsumeNoticeBenefit.QUEST_TRANSFER, enough, (ushort)ESystemInfoType.QUEST_TRANSFER_CONSUME, args, OnTransferQuest);
+                ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.QUEST_TRANSFER, enough, (ushort)SystemInfoID.QUEST_TRANSFER_CONSUME, args, OnTransferQuest);
             }
         }
 
@@ -2335,15 +2335,15 @@ namespace Game.GameLogic
             // otherwise.
             if (data == null)
             {
-                transferType = (ushort)EQuestTransferType.QUEST_TRANS_NEW;
+                transferType = (ushort)TELNERIO.Common.QuestDef.QuestTransferType.TO_ACCEPT_NPC;
             }
             else if (data.IsFinish())
             {
-                transferType = (ushort)EQuestTransferType.QUEST_TRANS_FINISHED;
+                transferType = (ushort)TELNERIO.Common.QuestDef.QuestTransferType.TO_SUBMIT_NPC;
             }
             else
             {
-                transferType = (ushort)EQuestTransferType.QUEST_TRANS_GOING;
+                transferType = (ushort)TELNERIO.Common.QuestDef.QuestTransferType.TO_TARGET_NPC;
             }
 
             RequestQuestTransfer msg = new RequestQuestTransfer();
@@ -2493,7 +2493,7 @@ namespace Game.GameLogic
 
             switch (viewInfo.action)
             {
-                case (short)EQuestAction.QUEST_ACTION_ACCEPT:
+                case (ushort)EQuestAction.QUEST_ACTION_ACCEPT:
                     {
                         // A directly following quest offered after a submit does not pop the
                         // accept dialog.
@@ -2507,7 +2507,7 @@ namespace Game.GameLogic
                         }
                     }
                     break;
-                case (short)EQuestAction.QUEST_ACTION_SUMBMIT:
+                case (ushort)EQuestAction.QUEST_ACTION_SUMBMIT:
                     ShowQuestAcceptDialog();
                     break;
                 default:
@@ -2541,7 +2541,7 @@ namespace Game.GameLogic
         private void OnNetReplyAcceptQuest(ReplyAcceptQuest msg)
         {
             // Success here is QRF_Success, while submit and drop compare against the literal 1.
-            if (msg.result == (int)EQuestRetFlag.QRF_Success)
+            if (msg.result == TELNERIO.Common.QuestDef.QuestResult.SUCCEED)
             {
                 WorldSingleton<QuestDataManager>.Instance().AddQuestData(msg.quest);
                 QuestTemplate temp = QuestTemplateData.Instance().GetQuestTemplate(msg.quest.quest_id);
@@ -2557,7 +2557,7 @@ namespace Game.GameLogic
                 SetNPCTaskIcon(msg.quest.quest_id);
                 OnShowQuestAcceptEvent(msg.quest.quest_id);
 
-                AudioSystem.Instance().PlaySoundByID((int)(EAudioGroup.UI), (int)(EUISound.QuestAccept));
+                AudioSystem.Instance().PlaySoundByID(AudioSystem.GROUP_UI, (int)(EUISound.QuestAccept));
 
                 TutorialLogic.Instance().OnTriggerQuestAccept(msg.quest.quest_id);
 
@@ -2659,7 +2659,7 @@ namespace Game.GameLogic
             //创建Quest Accept Avatar
             if (acceptAvatarAddon == null)
             {
-                acceptAvatarAddon = questAcceptDialog.m_AvatarAddon;
+                acceptAvatarAddon = questAcceptDialog.NpcAvatar;
                 if (acceptAvatarAddon != null)
                 {
                     acceptAvatarShow.SetCanDrag(false);
@@ -2680,11 +2680,11 @@ namespace Game.GameLogic
                 {
                     switch (viewInfo.action)
                     {
-                        case (short)EQuestAction.QUEST_ACTION_ACCEPT:
+                        case (ushort)EQuestAction.QUEST_ACTION_ACCEPT:
                             QuestAuxbotLogic.Instance().OnQuestAcceptDialogOpen(viewInfo.questID);
                             AudioSystem.Instance().PlayMutexSound(temp.AcceptSound);
                             break;
-                        case (short)EQuestAction.QUEST_ACTION_SUMBMIT:
+                        case (ushort)EQuestAction.QUEST_ACTION_SUMBMIT:
                             QuestAuxbotLogic.Instance().OnQuestSubmitDialogOpen(viewInfo.questID);
                             AudioSystem.Instance().PlayMutexSound(temp.SubmitSound);
                             break;
@@ -2887,7 +2887,7 @@ namespace Game.GameLogic
         /// </summary>
         public void RequestDropQuest(ushort questLogicType, ushort questDisplayType)
         {
-            Dictionary<ushort, QuestDataEx> tempData = WorldSingleton<QuestDataManager>.Instance().m_Data;
+            Dictionary<ushort, QuestDataEx> tempData = WorldSingleton<QuestDataManager>.Instance().allQuestData;
             foreach (var item in tempData)
             {
                 QuestDataEx questEx = item.Value;
@@ -3265,7 +3265,7 @@ namespace Game.GameLogic
         /// </summary>
         private void UpdateLoopRedPoint()
         {
-            bool tempHasRedPoint = LoopQuestLogic.Instance().IsShowRedPoint((ushort)ELoopType.ELT_BASE);
+            bool tempHasRedPoint = LoopQuestLogic.Instance().IsShowRedPoint((ushort)LoopQuestLogic.QUEST_DAILY);
             // Assumes questTraceDialog exists; it is called only from UpdateQuestTraceDialog.
             questTraceDialog.SetDailyQuestRedPointVisible(tempHasRedPoint);
         }
@@ -3382,7 +3382,7 @@ namespace Game.GameLogic
             questTraceSortHelperList.Clear();
 
             //显示任务
-            Dictionary<ushort, QuestDataEx> AllQuest = WorldSingleton<QuestDataManager>.Instance().m_Data;
+            Dictionary<ushort, QuestDataEx> AllQuest = WorldSingleton<QuestDataManager>.Instance().allQuestData;
             foreach (var pair in AllQuest)
             {
                 QuestDataEx tempData = pair.Value;
@@ -3461,7 +3461,7 @@ namespace Game.GameLogic
 
         private void RefreshDailyGoalTrace()
         {
-            Dictionary<ushort, DailyGoalTemplate> dailyGoalList = DailyGoalData.Instance().m_Data;
+            Dictionary<ushort, DailyGoalTemplate> dailyGoalList = DailyGoalData.Instance().datasheet;
             foreach (var pair in dailyGoalList)
             {
                 DailyGoalTemplate temp = pair.Value;
@@ -3914,7 +3914,7 @@ namespace Game.GameLogic
         {
             TELNERIO.Proto.C2SS_Quest.NotifyUpdateQuestTarce msg = new NotifyUpdateQuestTarce();
             msg.traces = new List<QuestTraceData>();
-            Dictionary<ushort, QuestDataEx> AllQuest = WorldSingleton<QuestDataManager>.Instance().m_Data;
+            Dictionary<ushort, QuestDataEx> AllQuest = WorldSingleton<QuestDataManager>.Instance().allQuestData;
             foreach (var pair in AllQuest)
             {
                 QuestDataEx tempData = pair.Value;

@@ -113,7 +113,7 @@ namespace Game.GameLogic
         /// </summary>
         private void OnNetReplyBuyRandomShopResult(SS2C_Shop.ReplyBuyRandomShopResult ss2c_message)
         {
-            if (ss2c_message.result_type == SS2C_Shop.RESULT_TYPE_SUCCEED)
+            if (ss2c_message.result_type == SS2C_Shop.ResultType.SUCCESS)
             {
                 // Only a successful reply changes local stock; failures are just logged and the UI
                 // keeps its current state.
@@ -479,7 +479,7 @@ namespace Game.GameLogic
                 itemData.discountPercent = GlobalValueData.BLACK_MARKET_DISCOUNT;
                 // A slot counts as bought only when its remaining stock is exactly 0.
                 itemData.hasBuy = (randomShopInst.GetRemainStockCount() == 0);
-                itemData.stackCount = randomShopTemplate.ItemStackCount;
+                itemData.stackCount = (ushort)randomShopTemplate.ItemStackCount;
                 itemData.itemTemplate = itemTemplate;
             }
 
@@ -516,7 +516,7 @@ namespace Game.GameLogic
 
             // Seconds until the server-side reset trigger, measured against server time rather
             // than the local clock.
-            int nextTriggerTime = WorldSingleton<TriggerManager>.Instance().GetNextTriggerTime((ushort)TR_POLICY_TYPE.TPT_RESET_RANDOM_SHOP);
+            int nextTriggerTime = WorldSingleton<TriggerManager>.Instance().GetNextTriggerTime((ushort)TELNERIO.Common.PublicTriggerDef.PropertyType.RANDOM_SHOP_REFRESH);
 
             int curTime = WorldSingleton<ServerTime>.Instance().GetRealTime();
 
@@ -551,13 +551,13 @@ namespace Game.GameLogic
         {
             // Returns the count that OnClickBuyButton uses as remaining purchases; the orange and
             // green values are only displayed.
-            return WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitCount((ushort)RoleLimitManager.LimitTypeDefine.SHOP_COUNT, out orange, out green);
+            return WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitCount((ushort)TELNERIO.Common.RoleDef.LimitPropertyType.RANDOM_SHOP_BUY_COUNT, out orange, out green);
         }
 
         int GetRandomShopLimitData()
         {
             // Number of refreshes used so far; the next refresh is priced at this value plus 1.
-            return WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData((ushort)RoleLimitManager.LimitTypeDefine.SHOP_REFRESH_COUNT);
+            return WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData((ushort)TELNERIO.Common.RoleDef.LimitPropertyType.RANDOM_SHOP_REFRESHED_COUNT);
         }
         #endregion
 
@@ -603,23 +603,23 @@ namespace Game.GameLogic
         {
             switch (consumeType)
             {
-                case Data.ConsumeType.CONSUME_TYPE_ITEM:
+                case ShopDef.ConsumeType.ITEM:
                     {
                         ItemTemplate itemTemplate = ItemTemplateData.Instance().GetItemTemplate(consumeValue);
                         return itemTemplate == null ? string.Empty : itemTemplate.Icon;
                     }
-                case Data.ConsumeType.CONSUME_TYPE_MONEY:
-                case Data.ConsumeType.CONSUME_TYPE_SMONEY:
+                case ShopDef.ConsumeType.MONEY:
+                case ShopDef.ConsumeType.SMONEY:
                 // The bare numbers are consume types without named constants here; each one still
                 // needs an entry in the icon table.
                 case 3:
-                case Data.ConsumeType.CONSUME_TYPE_GUILD_CONTRIBUTION:
+                case ShopDef.ConsumeType.GROUPCONTRIBUTION:
                 case 6:
                 case 7:
                 case 8:
-                case Data.ConsumeType.CONSUME_TYPE_FACTION_CREDIT:
-                case Data.ConsumeType.CONSUME_TYPE_LADDER_CREDIT:
-                case Data.ConsumeType.CONSUME_TYPE_BINDING_SMONEY:
+                case ShopDef.ConsumeType.FACTION_CREDIT_VALUE:
+                case ShopDef.ConsumeType.LADDER_CREDIT:
+                case ShopDef.ConsumeType.BIND_SMONEY:
                     {
                         return GlobalStringData.RANDOM_SHOP_CONSUME_TYPE_ICON[consumeType];
                     }
@@ -659,12 +659,12 @@ namespace Game.GameLogic
             {
                 {
                     // The cost tier is the next refresh, that is the used count plus 1.
-                    int refreshConsume = CommercialLogic.Instance().GetActionConsumeValue((ushort) CommercialLogic.CommercialActionType.REFRESH_SHOP, GetRandomShopLimitData() + 1);
-                    bool canConsume = CommercialLogic.Instance().CheckActionConsume((ushort) CommercialLogic.CommercialActionType.REFRESH_SHOP, GetRandomShopLimitData() + 1, false);
+                    int refreshConsume = CommercialLogic.Instance().GetActionConsumeValue((ushort) TELNERIO.Common.PublicActionDef.PublicActionType.RAND_SHOP_MANUAL_REFRESH, GetRandomShopLimitData() + 1);
+                    bool canConsume = CommercialLogic.Instance().CheckActionConsume((ushort) TELNERIO.Common.PublicActionDef.PublicActionType.RAND_SHOP_MANUAL_REFRESH, GetRandomShopLimitData() + 1, false);
                     SystemInfoArgs systemInfoArgs = new SystemInfoArgs(1);
                     systemInfoArgs.SetValue(0, refreshConsume);
 
-                    ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.ConsumeFeature.ShopRefresh, canConsume, SystemTips.TIPS_COMM_REFRESH_SHOP, systemInfoArgs, OnConfirmRefreshRandomShop);
+                    ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.CONSUME_RANDOM_SHOP_REFRESH, canConsume, SystemTips.TIPS_COMM_REFRESH_SHOP, systemInfoArgs, OnConfirmRefreshRandomShop);
                     return;
                 }
             }
@@ -681,13 +681,13 @@ namespace Game.GameLogic
                 consumeSMoneyValue = GetRandomShopLimitData() + 1;
                 // The final true argument is used here at confirmation time, while the prompt
                 // above passed false.
-                if (!CommercialLogic.Instance().CheckActionConsume((ushort)CommercialLogic.CommercialActionType.REFRESH_SHOP, consumeSMoneyValue, true))
+                if (!CommercialLogic.Instance().CheckActionConsume((ushort)TELNERIO.Common.PublicActionDef.PublicActionType.RAND_SHOP_MANUAL_REFRESH, consumeSMoneyValue, true))
                 {
                     return;
                 }
             }
 
-            CommercialLogic.Instance().LogActionEvent(ClientAction.COMMERCIAL_SHOP_USE_SMONEY, (int)CommercialLogic.CommercialActionType.REFRESH_SHOP, consumeSMoneyValue);
+            CommercialLogic.Instance().LogActionEvent(ClientAction.COMMERCIAL_SHOP_USE_SMONEY, (int)TELNERIO.Common.PublicActionDef.PublicActionType.RAND_SHOP_MANUAL_REFRESH, consumeSMoneyValue);
             // Always a normal refresh; the high-level flag is never set from this path.
             NetRequestRefreshRandomShop(m_showShopID, false);
         }
@@ -776,7 +776,7 @@ namespace Game.GameLogic
                         // no reason the item cannot be bought.
                         bool showBuyNoMore = randomShopTemplate.CantBuyShopItem() == 0;
 
-                        ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.ConsumeFeature.Shop, showBuyNoMore, SystemTips.TIPS_WORD_BUY_CONFIRM, systemInfoArgs, ConfirmBuyShopItem);
+                        ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.CONSUME_RANDOM_SHOP_BUY, showBuyNoMore, SystemTips.TIPS_WORD_BUY_CONFIRM, systemInfoArgs, ConfirmBuyShopItem);
                         return;
                     }
                 }

@@ -146,7 +146,7 @@ namespace Game.GameLogic
 	        // Rows are cleared before refilling so reopening does not duplicate entries.
 	        m_listDialog.RemoveAllRedPackage();
 
-            var redpackets = World.WorldSingleton<World.RedPacketManager>.Instance().RedPackets;
+            var redpackets = World.WorldSingleton<World.RedPacketManager>.Instance().allRedPacket;
             foreach (var pair in redpackets)
             {
                 World.RedPacketInst inst = pair.Value;

@@ -465,7 +465,7 @@ namespace Game.GameLogic
 
 		    m_requestListDialog.RemoveAllRequest();
 
-            var list = World.WorldSingleton<World.RequestDataManager>.Instance().RequestList;
+            var list = World.WorldSingleton<World.RequestDataManager>.Instance().allRequest;
 		    foreach ( World.RequestData data in list )
 		    {
 			    UpdateOneRequestData( data );
@@ -601,7 +601,7 @@ namespace Game.GameLogic
 
 	    private void AutoAcceptRequest(ushort type, ushort subType)
 	    {
-		    var list = World.WorldSingleton<World.RequestDataManager>.Instance().RequestList;
+		    var list = World.WorldSingleton<World.RequestDataManager>.Instance().allRequest;
 		    foreach (World.RequestData data in list)
 		    {
 			    if ( data == null )

@@ -93,7 +93,7 @@ namespace Game.GameLogic
 
             if (_rideAvatarMountPoint == null)
             {
-                _rideAvatarMountPoint = _ridePreviewDialog.hal;
+                _rideAvatarMountPoint = _ridePreviewDialog.container;
             }
 
             // The previous model is destroyed before the stars are rebuilt, so reopening for

@@ -38,7 +38,7 @@ namespace Game.GameLogic
 
             if (rideActivatePage != null)
             {
-                _petAvatarMountPoint = _rideActivatePage.petAvatarMountPoint;
+                _petAvatarMountPoint = _rideActivatePage.container;
             }
             else
             {

@@ -254,7 +254,7 @@ namespace Game.GameLogic
         /// </summary>
         private bool RefreshRideCanActivate()
         {
-            var rideActivateDic = RideActivateManager.Instance().rideActivateDic;
+            var rideActivateDic = RideActivateManager.Instance().rideActivatePools;
             foreach (var kv in rideActivateDic)
             {
                 RideActivateInst rideInst = kv.Value;
@@ -269,7 +269,7 @@ namespace Game.GameLogic
 
         private bool RefreshRideCanStrengthen()
         {
-            var petList = PetManager.Instance().petInstList;
+            var petList = PetManager.Instance().pet_inst_list;
             foreach (PetInst petInst in petList)
             {
                 if (petInst == null)
@@ -291,7 +291,7 @@ namespace Game.GameLogic
 
         private bool RefreshRideCanStar()
         {
-            var petList = PetManager.Instance().petInstList;
+            var petList = PetManager.Instance().pet_inst_list;
             foreach (PetInst petInst in petList)
             {
                 if (petInst == null)
@@ -312,7 +312,7 @@ namespace Game.GameLogic
 
         private bool RefreshRideCanTrain()
         {
-            var petList = PetManager.Instance().petInstList;
+            var petList = PetManager.Instance().pet_inst_list;
             foreach (PetInst petInst in petList)
             {
                 if (petInst == null)
@@ -336,7 +336,7 @@ namespace Game.GameLogic
         /// </summary>
         private bool RefreshRideCanImprove()
         {
-            var petList = PetManager.Instance().petInstList;
+            var petList = PetManager.Instance().pet_inst_list;
             if (petList == null)
             {
                 return false;
@@ -402,7 +402,7 @@ namespace Game.GameLogic
         private void CheckRefreshMaterial()
         {
             bool exist = false;
-            var itemDic = BagManager.Instance().itemCountDict;
+            var itemDic = BagManager.Instance().ItemCountInfo;
             foreach (var kv in itemDic)
             {
                 var itemCountHelper = kv.Value;
@@ -419,7 +419,7 @@ namespace Game.GameLogic
                 break;
             }
 
-            var petList = PetManager.Instance().petInstList;
+            var petList = PetManager.Instance().pet_inst_list;
             foreach (PetInst petInst in petList)
             {
                 if (petInst.CanRide())

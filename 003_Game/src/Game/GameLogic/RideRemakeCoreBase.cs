@@ -54,7 +54,7 @@ namespace Game.GameLogic
 
         protected override bool IsNeedShowPet(PetInst petInst)
         {
-            return PetLogic.IsNeedShowRide(petInst);
+            return PetLogic.IsRide(petInst);
         }
 
         /**
@@ -114,7 +114,7 @@ namespace Game.GameLogic
                 return false;
             }
             PetSortHelper helper = null;
-            List<PetInst> petInstList = PetManager.Instance().petInstList;
+            List<PetInst> petInstList = PetManager.Instance().pet_inst_list;
             foreach (PetInst petInst in petInstList)
             {
                 if (petInst == null)

@@ -16,7 +16,7 @@ namespace Game.GameLogic
     /// <summary>
     /// 界面名称：宝宝改造--宝宝强化。
     /// </summary>
-    public class RideRemakeImprove : RideRemakeProperty, IRepeatButtonListener, IAutoRepeatListener<UInt16>
+    public class RideRemakeImprove : RideRemakeProperty, IRepeatButtonListener, World.IAutoRepeatListener<UInt16>
     {
         # region 私有变量
 
@@ -86,7 +86,7 @@ namespace Game.GameLogic
             this._ridePage.RemoveAllMaterial();
             // The whole list is rebuilt, because an add or remove can change which bag entries
             // exist.
-            List<ItemInst> itemInstList = BagManager.Instance().itemList;
+            List<ItemInst> itemInstList = BagManager.Instance().Container;
             foreach (ItemInst itemInst in itemInstList)
             {
                 if (null == itemInst)
@@ -330,7 +330,7 @@ namespace Game.GameLogic
 
             // The stats for the current improvement level come from the PET_IMPROVE combat
             // template of the pet's combat ID.
-            return CombatTemplateData.Instance().GetCombatTemplate((int)CombatTemplateType.PET_IMPROVE, 
+            return CombatTemplateData.Instance().GetCombatTemplate(TELNERIO.Common.CombatDataDef.CombatType.RIDE_IMPROVE, 
                 petInst.GetPetTemplate().CombatID, petInst.GetRideImproveLevel(), true);
         }
 
@@ -350,7 +350,7 @@ namespace Game.GameLogic
             // The next level is the current level plus one. This is reached only below the maximum
             // level.
             UInt16 nextLevel = (UInt16)(petInst.GetRideImproveLevel() + 1);
-            return CombatTemplateData.Instance().GetCombatTemplate((int)CombatTemplateType.PET_IMPROVE, 
+            return CombatTemplateData.Instance().GetCombatTemplate(TELNERIO.Common.CombatDataDef.CombatType.RIDE_IMPROVE, 
                 petInst.GetPetTemplate().CombatID, nextLevel, true);
         }
 
@@ -398,7 +398,7 @@ namespace Game.GameLogic
             // the request is sent only from its callback. Lower-quality items are sent at once.
             if (itemInst.itemTemplate.Quality >= GlobalValueData.RIDE_IMPROVE_HIGH_QUALITY)
             {
-                ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeType.RIDE_IMPROVE,
+                ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.RIDE_IMPROVE,
                    true, 9128, null, __OnConfirmRideImprove);
             }
             else

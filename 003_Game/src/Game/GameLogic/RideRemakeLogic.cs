@@ -257,14 +257,14 @@ namespace Game.GameLogic
 
             // Page views are handed to the sub-logics before OnInit runs, so OnInit can already
             // use its page.
-            if (_dialog.isInit)
+            if (_dialog.IsFirstOpen)
             {
-                _activate.SetActivagePage(_dialog._activagePage);
-                _strengthen.SetStrengthenPage(_dialog._strengthenPage);
-                _star.SetStarPage(_dialog._starsPage);
-                _train.SetTrainPage(_dialog._trainPage);
-                _improve.SetImprovePage(_dialog._improvePage);
-                _skill.SetPetSkillPage(_dialog._petSkillPage);
+                _activate.SetActivagePage(_dialog.TrideActivatePage);
+                _strengthen.SetStrengthenPage(_dialog.TrideStrengthenPage);
+                _star.SetStarPage(_dialog.TrideStarPage);
+                _train.SetTrainPage(_dialog.TrideTrainPage);
+                _improve.SetImprovePage(_dialog.TrideImprovePage);
+                _skill.SetPetSkillPage(_dialog.TrideSkillPage);
 
                 // 执行OnInit命令
                 foreach (PetRemakeCoreBase logic in _logics)
@@ -280,7 +280,7 @@ namespace Game.GameLogic
 
             // Tab states are reapplied whenever the dialog or its tabs were freshly built, because
             // new widgets start with their default state.
-            if (_dialog.isInit || _dialog.isInitTab)
+            if (_dialog.IsFirstOpen || _dialog.HasClose)
             {
                 for (int i = 0; i < PAGE_COUNT; i++)
                 {
@@ -307,7 +307,7 @@ namespace Game.GameLogic
             // index at this point or the array access throws.
             _curLogic = _logics[_curPage];
 
-            if (_dialog.isInit)
+            if (_dialog.IsFirstOpen)
             {
                 _SetLogic(_curPage);
             }
@@ -895,7 +895,7 @@ namespace Game.GameLogic
             ushort level = petInst.GetRideStrengthenLevel();
             // The cost row is looked up by pet template and the current strengthen level, so each
             // level can have its own price.
-            return RideProductData.Instance().GetProductTemplate(RIDE_REMAKE_TYPE.STRENGTH, petInst.PetTemplateID, level, true);
+            return RideProductData.Instance().GetProductTemplate(TELNERIO.Common.PetDef.RideProductType.RIDE_STRENGTHEN, petInst.PetTemplateID, level, true);
         }
 
         // 这个函数由刷新按钮激活状态的函数来调用，并返回具体的状态
@@ -963,7 +963,7 @@ namespace Game.GameLogic
             }
 
             // Training cost does not depend on level. The lookup always uses level 0.
-            return RideProductData.Instance().GetProductTemplate(RIDE_REMAKE_TYPE.TRAIN, petInst.PetTemplateID, 0, true);
+            return RideProductData.Instance().GetProductTemplate(TELNERIO.Common.PetDef.RideProductType.RIDE_TRAIN, petInst.PetTemplateID, 0, true);
         }
 
         // 这个函数由刷新按钮激活状态的函数来调用，并返回具体的状态
@@ -1043,7 +1043,7 @@ namespace Game.GameLogic
             ushort level = petInst.GetRideStarLevel();
             // Star-up cost is keyed by the current star level. The price shown is for moving from
             // this level to the next.
-            return RideProductData.Instance().GetProductTemplate(RIDE_REMAKE_TYPE.STAR, petInst.PetTemplateID, level, true);
+            return RideProductData.Instance().GetProductTemplate(TELNERIO.Common.PetDef.RideProductType.RIDE_STAR, petInst.PetTemplateID, level, true);
         }
 
         // 子逻辑刷新自己的界面

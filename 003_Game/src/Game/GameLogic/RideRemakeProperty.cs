@@ -199,7 +199,7 @@ namespace Game.GameLogic
             CombatTemplate nextCombatTemplate = GetNextCombatTemplate();
             // The next template is null at the maximum level, so the helper can receive a null
             // there.
-            CombatPropertyHelper.UpdateDeltaCombatProperty(
+            CombatPropertyHelper.UpdatePropertyList(
                 MainPlayer.Instance().GetJob(), _ridePage, curCombatTemplate, nextCombatTemplate);
         }
         # endregion

@@ -36,7 +36,7 @@ namespace Game.GameLogic
             {
                 // The model is placed under the page's root node. With no page, no transform is
                 // applied and the avatar is not shown.
-                _modelNode = _ridePage._rideRoot;
+                _modelNode = _ridePage.rideAvatarContainer;
             }
             else
             {
@@ -155,7 +155,7 @@ namespace Game.GameLogic
                 return null;
             }
 
-            return CombatTemplateData.Instance().GetCombatTemplate((ushort)PetPropertyType.RIDE_STAR, petInst.GetPetTemplate().CombatID, petInst.GetRideStarLevel(), true);
+            return CombatTemplateData.Instance().GetCombatTemplate(TELNERIO.Common.CombatDataDef.CombatType.RIDE_STAR, petInst.GetPetTemplate().CombatID, petInst.GetRideStarLevel(), true);
         }
 
         protected override CombatTemplate GetNextCombatTemplate()
@@ -178,7 +178,7 @@ namespace Game.GameLogic
             }
 
             ushort nPetStarLevel = (ushort)(petInst.GetRideStarLevel() + 1);
-            return CombatTemplateData.Instance().GetCombatTemplate((ushort)PetPropertyType.RIDE_STAR, petInst.GetPetTemplate().CombatID, nPetStarLevel, true);
+            return CombatTemplateData.Instance().GetCombatTemplate(TELNERIO.Common.CombatDataDef.CombatType.RIDE_STAR, petInst.GetPetTemplate().CombatID, nPetStarLevel, true);
         }
 
         protected override IProductTemplateListener GetProductTemplate()
@@ -194,7 +194,7 @@ namespace Game.GameLogic
                 return null;
             }
 
-            return RideProductData.Instance().GetProductTemplate(RIDE_REMAKE_TYPE.STAR, petInst.PetTemplateID, petInst.GetRideStarLevel(), true);
+            return RideProductData.Instance().GetProductTemplate(TELNERIO.Common.PetDef.RideProductType.RIDE_STAR, petInst.PetTemplateID, petInst.GetRideStarLevel(), true);
         }
 
         #region 响应UI

@@ -30,19 +30,19 @@ namespace Game.GameLogic
         {
             if (null != _levelUpPage)
             {
-                RingDisplay tpl = RingBaseCore.GetRingDisplay(RingManager.Instance().display);
+                RingDisplay tpl = RingBaseCore.GetRingDisplay(RingManager.Instance().currentRingIndex);
                 this.UpdateRingDisplay(tpl);
 
 				// With no craft row for the current level, for example at the top star, the
 				// consume area is hidden.
-				CraftProductTemplate craftTpl = GetProductTemplate(RingManager.Instance().level);
+				CraftProductTemplate craftTpl = GetProductTemplate(RingManager.Instance().mallItemNum);
 				if(null != craftTpl)
 				{
 					if(null != _remakePage)
 					{
 						_remakePage.SetConsumeVisible(true);
 					}
-					UpdateConsumeItem(RingManager.Instance().level);
+					UpdateConsumeItem(RingManager.Instance().mallItemNum);
 				}
 				else
 				{
@@ -68,14 +68,14 @@ namespace Game.GameLogic
         {
             if (null != _levelUpPage)
             {
-                _levelUpPage.SetStar(RingManager.Instance().level);
+                _levelUpPage.SetStar(RingManager.Instance().mallItemNum);
             }
         }
 
         protected override void UpdateProperty()
         {
-            this.UpdateProperty(RingManager.Instance().level);
-            SetRemakeLevel(string.Empty + RingManager.Instance().level);
+            this.UpdateProperty(RingManager.Instance().mallItemNum);
+            SetRemakeLevel(string.Empty + RingManager.Instance().mallItemNum);
         }
 
         public override void OnTriggerRemake()
@@ -85,7 +85,7 @@ namespace Game.GameLogic
             if (IsShowRedPoint(true))
             {
                 TELNERIO.Proto.C2SS_Common.RequestHandleRing request = new TELNERIO.Proto.C2SS_Common.RequestHandleRing();
-                request.op_type = (uint)ET.citta_ring_doitem.citta_ring_doitem_pro2star;
+                request.op_type = (ushort)TELNERIO.Common.RingDef.RingOpType.RAISE_STAR;
                 CommManager.Instance().Send(request);
             }
         }
@@ -93,18 +93,18 @@ namespace Game.GameLogic
         {
             // The star check flags go through the remake CantLevelUp, so the same six causes and
             // tips apply.
-            uint flags = RingRemakeHelper.CantStarLevelUp(RingManager.Instance().level);
+            uint flags = RingRemakeHelper.CantStarLevelUp(RingManager.Instance().mallItemNum);
             return CantLevelUp(flags, bHint);
         }
 
         public override void OnBagChange()
         {
-            this.UpdateConsumeItem(RingManager.Instance().level);
+            this.UpdateConsumeItem(RingManager.Instance().mallItemNum);
         }
 
 		public override void ShowConsumeItemDetail (int index)
 		{
-			CraftProductTemplate tpl = GetProductTemplate (RingManager.Instance().level);
+			CraftProductTemplate tpl = GetProductTemplate (RingManager.Instance().mallItemNum);
 			if (tpl == null)
 				return;
 

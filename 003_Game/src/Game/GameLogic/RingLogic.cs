@@ -44,7 +44,7 @@ namespace Game.GameLogic
             _pageLogic[RING_LEVEP_UP] = _levelUpLogic;
 			// The constructor registers this as the ring listener and subscribes to the server
 			// messages, which is why it must run only once through Instance().
-			RingManager.Instance().listener = this;
+			RingManager.Instance().ringListener = this;
             PKit.MessageCenter.Instance().Register<TELNERIO.Proto.SS2C_Common.ReplyHandleRing>(OnReplyHandleRing);
             PKit.MessageCenter.Instance().Register<TELNERIO.Proto.SS2C_Common.NotifyRingData>(OnNotifyRingData);
         }
@@ -143,14 +143,14 @@ namespace Game.GameLogic
 
         private void OnOpenRingDialog()
         {
-            // ShowingRed works as a "pages bound" flag. It is reset on close, so the pages are
+            // bSel works as a "pages bound" flag. It is reset on close, so the pages are
             // bound again on each open.
-            if (!_ringDialog.ShowingRed)
+            if (!_ringDialog.bSel)
             {
-                _strengthenLogic.SetPage(_ringDialog._strengthenPage);
-                _remakeLogic.SetPage(_ringDialog._remakePage);
-                _levelUpLogic.SetPage(_ringDialog._levelupPage);
-                _ringDialog.ShowingRed = true;
+                _strengthenLogic.SetPage(_ringDialog.RingPage);
+                _remakeLogic.SetPage(_ringDialog.RemakePage);
+                _levelUpLogic.SetPage(_ringDialog.LevelUpPage);
+                _ringDialog.bSel = true;
             }
 
             // Every open starts on the strengthen tab, whatever tab was last used.
@@ -180,7 +180,7 @@ namespace Game.GameLogic
 
         private void OnCloseRingDialog()
         {
-            _ringDialog.ShowingRed = false;
+            _ringDialog.bSel = false;
             if (_curPage >= 0 && _curPage < _pageLogic.Length)
             {
                 _pageLogic[_curPage].OnLeave();

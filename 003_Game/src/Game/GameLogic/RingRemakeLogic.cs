@@ -30,17 +30,17 @@ namespace Game.GameLogic
         {
             if (null != _remakePage)
             {
-                RingDisplay tpl = RingBaseCore.GetRingDisplay(RingManager.Instance().display);
+                RingDisplay tpl = RingBaseCore.GetRingDisplay(RingManager.Instance().currentRingIndex);
                 this.UpdateRingDisplay(tpl);
 
-				CraftProductTemplate craftTpl = GetProductTemplate(RingManager.Instance().oldRemake);
+				CraftProductTemplate craftTpl = GetProductTemplate(RingManager.Instance().itemNum);
 				if(null != craftTpl)
 				{
 					if(null != _remakePage)
 					{
 						_remakePage.SetConsumeVisible(true);
 					}
-					UpdateConsumeItem(RingManager.Instance().oldRemake);
+					UpdateConsumeItem(RingManager.Instance().itemNum);
 				}
 				else
 				{
@@ -102,14 +102,14 @@ namespace Game.GameLogic
                 return;
             }
 
-            this.SetRingAvatarPos(_remakePage.ringOwner);
+            this.SetRingAvatarPos(_remakePage.RingIcon);
             this.ShowRingAvatar(tpl.ResourceName);
         }
 
         protected virtual void UpdateProperty()
         {
-            UpdateProperty(RingManager.Instance().oldRemake);
-            SetRemakeLevel(string.Empty + RingManager.Instance().oldRemake);
+            UpdateProperty(RingManager.Instance().itemNum);
+            SetRemakeLevel(string.Empty + RingManager.Instance().itemNum);
         }
 
         protected void SetRemakeLevel(string value)
@@ -146,7 +146,7 @@ namespace Game.GameLogic
             }
             else
             {
-                CombatPropertyHelper.UpdateProperty(World.AoI.MainPlayer.Instance().GetJob(), _remakePage, tplOld, tplNew);
+                CombatPropertyHelper.UpdatePropertyList(World.AoI.MainPlayer.Instance().GetJob(), _remakePage, tplOld, tplNew);
             }
         }
 
@@ -155,7 +155,7 @@ namespace Game.GameLogic
             if (IsShowRedPoint(true))
             {
                 TELNERIO.Proto.C2SS_Common.RequestHandleRing request = new TELNERIO.Proto.C2SS_Common.RequestHandleRing();
-                request.op_type = (uint)ET.citta_ring_doitem.citta_ring_doitem_remaking;
+                request.op_type = (ushort)TELNERIO.Common.RingDef.RingOpType.RAISE_LEVEL;
                 CommManager.Instance().Send(request);
             }
         }
@@ -164,7 +164,7 @@ namespace Game.GameLogic
 
         public override bool IsShowRedPoint(bool bHint = false)
         {
-            uint flags = RingRemakeHelper.CantRemakeLevelUp(RingManager.Instance().oldRemake);
+            uint flags = RingRemakeHelper.CantRemake(RingManager.Instance().itemNum);
             return CantLevelUp(flags, bHint);
         }
 
@@ -172,23 +172,23 @@ namespace Game.GameLogic
         {
             // Checks run in a fixed order and stop at the first blocking cause, so only one tip is
             // shown, for the highest-priority cause.
-            if (!CheckCause(ringFlags, (1 << (int)ET.ring_attr_flag.ring_attr_flag_without), bShow, 1005)) return false;
-            if (!CheckCause(ringFlags, (1 << (int)ET.ring_attr_flag.ring_attr_flag_mat), bShow, 1009)) return false;
-            if (!CheckCause(ringFlags, (1 << (int)ET.ring_attr_flag.ring_attr_flag_material), bShow, 9261)) return false;
-            if (!CheckCause(ringFlags, (1 << (int)ET.ring_attr_flag.ring_attr_flag_points), bShow, 9271)) return false;
-            if (!CheckCause(ringFlags, (1 << (int)ET.ring_attr_flag.ring_attr_flag_behaviour), bShow, 9268)) return false;
-            if (!CheckCause(ringFlags, (1 << (int)ET.ring_attr_flag.ring_attr_flag_intimacy), bShow, 9269)) return false;
+            if (!CheckCause(ringFlags, CraftProductHelper.CANT_NO_MONEY, bShow, 1005)) return false;
+            if (!CheckCause(ringFlags, CraftProductHelper.CANT_NO_ITEM, bShow, 1009)) return false;
+            if (!CheckCause(ringFlags, CraftProductHelper.CANT_LOW_LEVEL, bShow, 9261)) return false;
+            if (!CheckCause(ringFlags, RingRemakeHelper.CAN_NOT_COUPLE_LEVEL, bShow, 9271)) return false;
+            if (!CheckCause(ringFlags, RingRemakeHelper.CAN_NOT_MAX_REMAKE_LEVEL, bShow, 9268)) return false;
+            if (!CheckCause(ringFlags, RingRemakeHelper.CAN_NOT_MAX_STAR_LEVEL_UP, bShow, 9269)) return false;
             return true;
         }
 
         public override void OnBagChange()
         {
-            this.UpdateConsumeItem(RingManager.Instance().oldRemake);
+            this.UpdateConsumeItem(RingManager.Instance().itemNum);
         }
 
 		public override void ShowConsumeItemDetail (int index)
 		{
-			CraftProductTemplate tpl = GetProductTemplate (RingManager.Instance().oldRemake);
+			CraftProductTemplate tpl = GetProductTemplate (RingManager.Instance().itemNum);
 			if (tpl == null)
 				return;
 

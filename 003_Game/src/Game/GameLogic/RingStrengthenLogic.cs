@@ -19,8 +19,8 @@ namespace Game.GameLogic
         {
             // The craft product ID selects the cost table, and the combat ID selects the combat
             // templates read in UpdatePageText.
-            _productID = (ushort)CRAFT_PRODUCT.CRAFT_PRODUCT_RING_STRENGTHEN;
-            _combatID = (ushort)ROLE_IMPROVE_TYPE.IMPROVE_RING_STRENGTHEN;
+            _productID = (ushort)TELNERIO.Common.CraftProductDef.ProductType.RAISE_RING_QUALITY;
+            _combatID = (ushort)TELNERIO.Common.CombatDataDef.CombatType.RAISE_RING_QUALITY;
         }
         public override void SetPage(RingBasePage page)
         {
@@ -35,12 +35,12 @@ namespace Game.GameLogic
  	        if(null != mRingPage)
 	        {
                 //戒指处理
-                RingDisplay template = RingBaseCore.GetRingDisplay(RingManager.Instance().CurRingLevel);
+                RingDisplay template = RingBaseCore.GetRingDisplay(RingManager.Instance().currentRingIndex);
                 SetCurrentRing(template);
 
                 // Level +1 is cast back to ushort, so at ushort.MaxValue it wraps to 0. A null
                 // result means the ring is already at max level.
-                RingDisplay nextTemplate = RingBaseCore.GetRingDisplay((ushort)(RingManager.Instance().CurRingLevel +1));
+                RingDisplay nextTemplate = RingBaseCore.GetRingDisplay((ushort)(RingManager.Instance().currentRingIndex +1));
                 // The current template is passed as well, so at max level the next slot can reuse
                 // the current model.
                 SetNextRing(template,nextTemplate);
@@ -52,7 +52,7 @@ namespace Game.GameLogic
                     {
                         mRingPage.SetConsumeVisible(true);
                     }
-                    UpdateConsumeItem(RingManager.Instance().CurRingLevel);
+                    UpdateConsumeItem(RingManager.Instance().currentRingIndex);
                     UpdatePageText();
                 }
                 else
@@ -99,7 +99,7 @@ namespace Game.GameLogic
             if(IsShowRedPoint(true))
             {
                 TELNERIO.Proto.C2SS_Common.RequestHandleRing packet = new TELNERIO.Proto.C2SS_Common.RequestHandleRing();
-                packet.op_type = (byte)RING_REMAKE_HANDLE_TYPE.RING_REMAKE_HANDLE_TYPE_REMAKE;
+                packet.op_type = (ushort)TELNERIO.Common.RingDef.RingOpType.RAISE_QUALITY;
 
                 CommManager.Instance().Send(packet);
             }
@@ -117,7 +117,7 @@ namespace Game.GameLogic
 
             string strDesc = string.Empty;
 
-            CombatTemplate template = CombatTemplateData.Instance().GetCombatTemplate(_combatID, 1, RingManager.Instance().CurRingLevel, true);
+            CombatTemplate template = CombatTemplateData.Instance().GetCombatTemplate(_combatID, 1, RingManager.Instance().currentRingIndex, true);
             if (template != null)
             {
                 // HP_Max holds a percent-coded value at or above COMBAT_PERCENT_START. Subtracting
@@ -128,7 +128,7 @@ namespace Game.GameLogic
             }
             // Cleared first so that at max level no stale text from an earlier level stays.
             mRingPage.SetNextRingDesc(string.Empty);
-            template = CombatTemplateData.Instance().GetCombatTemplate(_combatID, 1, (ushort)(RingManager.Instance().CurRingLevel + 1), true);
+            template = CombatTemplateData.Instance().GetCombatTemplate(_combatID, 1, (ushort)(RingManager.Instance().currentRingIndex + 1), true);
             if (template != null)
             {
                 int value = template.HP_Max - GlobalValueData.COMBAT_PERCENT_START;
@@ -145,7 +145,7 @@ namespace Game.GameLogic
             }
 
             mRingPage.SetCurrentRingName(template.RingName);
-            SetRingAvatarPos(mRingPage.mCurrentRoot);
+            SetRingAvatarPos(mRingPage.CurrentRingIcon);
             ShowRingAvatar(template.ResourceName);
         }
 
@@ -167,7 +167,7 @@ namespace Game.GameLogic
                 strResName = nexttemplate.ResourceName;
             }
             mRingPage.SetNextRingName(strRingName);
-            SetNextRingAvatarPos(mRingPage.mNextRoot);
+            SetNextRingAvatarPos(mRingPage.NextRingIcon);
 
             //设置3d对象
             ShowNextRingAvatar(strResName);
@@ -206,7 +206,7 @@ namespace Game.GameLogic
         /// </summary>
         public override bool IsShowRedPoint(bool tip = false)
         {
-            uint cause = RingRemakeHelper.GetMaxLevelStrengthenCause(RingManager.Instance().CurRingLevel);
+            uint cause = RingRemakeHelper.CantCraft(RingManager.Instance().currentRingIndex);
             return CantLevelUp(cause, tip);
         }
         /// <summary>
@@ -215,15 +215,15 @@ namespace Game.GameLogic
         /// </summary>
         protected override bool CantLevelUp(uint cause, bool tip)
         {
-            if (!CheckCause(cause, (uint)MAX_STRENGTHEN_RESULT_CAUSE.RING_MAX_LEVEL, tip, 1005))
+            if (!CheckCause(cause, CraftProductHelper.CANT_NO_MONEY, tip, 1005))
             {
                 return false;
             }
-            if (!CheckCause(cause, (uint)MAX_STRENGTHEN_RESULT_CAUSE.RING_NOT_ENOUGH_LEVEL, tip, 1009))
+            if (!CheckCause(cause, CraftProductHelper.CANT_NO_ITEM, tip, 1009))
             {
                 return false;
             }
-            if (!CheckCause(cause, (uint)MAX_STRENGTHEN_RESULT_CAUSE.RING_NOT_ENOUGH_SOUL, tip, 9270))
+            if (!CheckCause(cause, RingRemakeHelper.CAN_NOT_MAX_QUALITY, tip, 9270))
             {
                 return false;
             }
@@ -235,11 +235,11 @@ namespace Game.GameLogic
         /// </summary>
         public override void OnBagChange()
         {
-            UpdateConsumeItem(RingManager.Instance().CurRingLevel);
+            UpdateConsumeItem(RingManager.Instance().currentRingIndex);
         }
         public override void ShowConsumeItemDetail(int index)
         {
-            CraftProductTemplate template = GetProductTemplate(RingManager.Instance().CurRingLevel);
+            CraftProductTemplate template = GetProductTemplate(RingManager.Instance().currentRingIndex);
             if (template == null)
             {
                 return;

@@ -247,7 +247,7 @@ namespace Game.GameLogic
             _percent = progress;
         }
         //加载数量5
-        public float Weight
+        public float loadWeight
         {
             // Each entity counts for a fifth of the progress, with five slots giving 0.2 each.
             // Shielded slots leave the total below 1.
@@ -255,7 +255,7 @@ namespace Game.GameLogic
         }
 
         //加载进度,正常处理了每帧加载资源1个的方式，进度为1.0f
-        public float Percent
+        public float loadPercent
         {
             get { return _percent; }
             set { _percent = value; }

@@ -981,7 +981,7 @@ namespace Game.GameLogic
         {
             if (m_pageRoleInfo == null)
             {
-                m_pageRoleInfo = m_BagDialog.InfoPage;
+                m_pageRoleInfo = m_BagDialog.RoleInfoPage;
             }
 
             // The role page is refreshed only when the fashion or mount view is active.
@@ -1253,7 +1253,7 @@ namespace Game.GameLogic
                 string guildText;
                 if (World.Guild.GuildDataManager.Instance().HasGulid())
                 {
-                    guildText = string.Format(GlobalStringData.GUILD_FORMAT,World.Guild.GuildDataManager.Instance().Guild.mg_name);
+                    guildText = string.Format(GlobalStringData.GUILD_FORMAT,World.Guild.GuildDataManager.Instance().ginfo.mg_name);
                 }
                 else
                 {

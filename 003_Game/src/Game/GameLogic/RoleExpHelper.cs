@@ -5,6 +5,7 @@
 using Sheath;
 using UnityEngine;
 using World;
+using AoI = World.AoI;
 using Data;
 using Game.UI;
 

@@ -8,12 +8,12 @@ using World;
 using Game.UI;
 using Engine.Utility;
 using Engine.Pool;
-using Utils = Engine.Utility.Utils;
+using Utils;
 using Game;
 using Game.GameLogic;
 using Network;
 using Engine.Network;
-using protocols = global::Protocols;
+using protocols = global::TELNERIO.Proto;
 using Engine;
 
 namespace Game.GameLogic
@@ -465,7 +465,7 @@ namespace Game.GameLogic
             {
                 return;
             }
-            List<CombatValueCoreBase> allCvTypeList = pCoreBase.m_oAllCvCoreList;
+            List<CombatValueCoreBase> allCvTypeList = pCoreBase.CombatValueCoreList;
             foreach (CombatValueCoreBase oCombatValue in allCvTypeList)
             {
                 if (null == oCombatValue)

@@ -34,7 +34,7 @@ namespace Game.GameLogic
 
             protected override void PrepareCombatProperty()
             {
-                List<FateInst> list = FateEquipManager.Instance().fateList;
+                List<FateInst> list = FateEquipManager.Instance().FateInstList;
                 foreach(FateInst inst in list)
                 {
                     if(inst == null)
@@ -46,7 +46,7 @@ namespace Game.GameLogic
                     // Each fate item adds the combat row for its template ID and level. A null row
                     // is logged and skipped by AppendProperty.
                     CombatTemplate template = CombatTemplateData.Instance().GetCombatTemplate(
-                                                                    (ushort)(ROLE_IMPROVE_TYPE.IMPROVE_FATE),
+                                                                    (ushort)(TELNERIO.Common.CombatDataDef.CombatType.FATE),
                                                                     inst.fateTemplateID,
                                                                     inst.fateLevel,
                                                                     true);

@@ -49,7 +49,7 @@ namespace Game.GameLogic
 
             protected override void PrepareCombatProperty()
             {
-                List<ItemInst> equipList = EquipManager.Instance().EquipList;
+                List<ItemInst> equipList = EquipManager.Instance().Container;
                 foreach (ItemInst equip in equipList)
                 {
                     if (equip == null)
@@ -60,7 +60,7 @@ namespace Game.GameLogic
                     // The Prepare call fills the shared StrengthenProperty buffer, which is read
                     // right after. The two calls must stay paired, with nothing in between.
                     CombatValueManager.Instance().PrepareStrengthenProperty(equip.itemTemplate, equip);
-                    AppendProperty(CombatValueManager.Instance().StrengthenProperty);
+                    AppendProperty(CombatValueManager.Instance().Props);
                 }
             }
         }
@@ -75,7 +75,7 @@ namespace Game.GameLogic
 
             protected override void PrepareCombatProperty()
             {
-                List<ItemInst> equipList = EquipManager.Instance().EquipList;
+                List<ItemInst> equipList = EquipManager.Instance().Container;
                 foreach (ItemInst equip in equipList)
                 {
                     if (equip == null)
@@ -84,7 +84,7 @@ namespace Game.GameLogic
                     }
 
                     CombatValueManager.Instance().PrepareGemProperty(equip.itemTemplate, equip);
-                    AppendProperty(CombatValueManager.Instance().StrengthenProperty);
+                    AppendProperty(CombatValueManager.Instance().Props);
                 }
             }
         }
@@ -100,7 +100,7 @@ namespace Game.GameLogic
 
             protected override void PrepareCombatProperty()
             {
-                List<ItemInst> equipList = EquipManager.Instance().EquipList;
+                List<ItemInst> equipList = EquipManager.Instance().Container;
                 foreach (ItemInst equip in equipList)
                 {
                     if (equip == null)
@@ -113,7 +113,7 @@ namespace Game.GameLogic
                         continue;
                     }
                     CombatValueManager.Instance().PrepareImproveProperty(equip.itemTemplate, equip);
-                    AppendProperty(CombatValueManager.Instance().StrengthenProperty);
+                    AppendProperty(CombatValueManager.Instance().Props);
                 }
             }
         }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Data;
 using World;
+using AoI = World.AoI;
 namespace Game.GameLogic
 {
     /// <summary>
@@ -102,7 +103,7 @@ namespace Game.GameLogic
                         return;
                     }
                     CombatTemplate template = CombatTemplateData.Instance().GetCombatTemplate(
-                                                                    (ushort)IMPROVE_TYPE.IMPORVE_JOB_SKILL,
+                                                                    (ushort)TELNERIO.Common.CombatDataDef.CombatType.SPECIAL_JOB_SKILL,
                                                                     skillTemplate.ChantID,
                                                                     0,
                                                                     true);
@@ -146,7 +147,7 @@ namespace Game.GameLogic
                     {
                         continue;
                     }
-                    if (skillInst.skillTemplate.spellTemplate.SpellType == (byte)SPELL_TYPE.SPELL_TYPE_CREATE_SKILL)
+                    if (skillInst.skillTemplate.spellTemplate.SpellType == (byte)SpellDef.SpellType.SELF_CREATE)
                     {
                         _combatValue += skillInst.skillTemplate.SkillFighting;
                     }

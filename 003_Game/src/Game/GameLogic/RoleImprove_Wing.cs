@@ -1,5 +1,6 @@
 using Data;
 using World;
+using AoI = World.AoI;
 namespace Game.GameLogic
 {
     /// <summary>
@@ -83,7 +84,7 @@ namespace Game.GameLogic
 
             protected override void PrepareCombatProperty()
             {
-                WingStoneInst[] stone = WingManager.Instance().StoneList;
+                WingStoneInst[] stone = WingManager.Instance().wingStoneInsts;
 
                 CombatTemplate template = null;
                 foreach (WingStoneInst wingstone in stone)
@@ -108,7 +109,7 @@ namespace Game.GameLogic
                     // The combat row comes from the CombatID of the job and position entry, with
                     // the stone's strengthen level as the level.
                     template = CombatTemplateData.Instance().GetCombatTemplate(
-                                                                    (ushort)(ROLE_IMPROVE_TYPE.IMPROVE_WING),
+                                                                    (ushort)(TELNERIO.Common.CombatDataDef.CombatType.WING_STONE),
                                                                     combattemplate.CombatID,
                                                                     wingstone.strengthenLevel,
                                                                     false);

@@ -95,7 +95,7 @@ namespace Game.GameLogic
                     break;
                 case (int)RolePropertyMsgType.PROPERTY_JUSTICE_FINISH_COUNT:
                 case (int)RolePropertyMsgType.PROPERTY_EVIL_FINISH_COUNT:
-                    LoopQuestLogic.Instance().OnQuestCountChange((byte)QuestLoopType.WEAK_FACTION);
+                    LoopQuestLogic.Instance().OnQuestCountChange((byte)LoopQuestLogic.QUEST_WEAK_FACTION);
                     // Old value zero means the counter has just been refilled from zero, so the
                     // accept list is marked stale and quests are auto-accepted again.
                     if (oldValue == 0) //恢复了接取次数，重新刷新接取列表
@@ -107,7 +107,7 @@ namespace Game.GameLogic
                     break;
                 case (int)RolePropertyMsgType.PROPERTY_JUSTICE_FINISH_MEDICINE_COUNT:
                 case (int)RolePropertyMsgType.PROPERTY_EVIL_FINISH_MEDICINE_COUNT:
-                    LoopQuestLogic.Instance().OnQuestCountChange((byte)QuestLoopType.FIND); //仇人任务
+                    LoopQuestLogic.Instance().OnQuestCountChange((byte)LoopQuestLogic.QUEST_FACTION); //仇人任务
                     if (oldValue == 0)
                     {
                         QuestDataManager.Instance().SetNeedRefreshAcceptData(true);
@@ -115,7 +115,7 @@ namespace Game.GameLogic
                     }
                     break;
                 case (int)RolePropertyMsgType.PROPERTY_NORMAL_FINISH_COUNT:
-                    LoopQuestLogic.Instance().OnQuestCountChange((byte)QuestLoopType.DAILY);
+                    LoopQuestLogic.Instance().OnQuestCountChange((byte)LoopQuestLogic.QUEST_DAILY);
                     if (oldValue == 0)
                     {
                         QuestDataManager.Instance().SetNeedRefreshAcceptData(true);
@@ -123,7 +123,7 @@ namespace Game.GameLogic
                     }
                     break;
                 case (int)RolePropertyMsgType.PROPERTY_CAREER_FINISH_COUNT:
-                    LoopQuestLogic.Instance().OnQuestCountChange((byte)QuestLoopType.FACTION_TRIAL);
+                    LoopQuestLogic.Instance().OnQuestCountChange((byte)LoopQuestLogic.QUEST_JOB);
                     if (oldValue == 0)
                     {
                         QuestDataManager.Instance().SetNeedRefreshAcceptData(true);
@@ -131,7 +131,7 @@ namespace Game.GameLogic
                     }
                     break;
                 case (int)RolePropertyMsgType.PROPERTY_SYNDICATE_FINISH_COUNT:
-                    LoopQuestLogic.Instance().OnQuestCountChange((byte)QuestLoopType.GUILD_TASK);
+                    LoopQuestLogic.Instance().OnQuestCountChange((byte)LoopQuestLogic.QUEST_BROTHERHOOD);
                     if (oldValue == 0)
                     {
                         QuestDataManager.Instance().SetNeedRefreshAcceptData(true);

@@ -2,12 +2,14 @@ using UnityEngine;
 using System.Collections.Generic;
 using Data;
 using World;
+using AoI = World.AoI;
 using World.Item;
 using PKit;
 using TELNERIO.Common;
 using TELNERIO.Proto;
 using PMessage;
 using Game.UI;
+using TELNERIO.Common.PublicConsumeDef;
 
 namespace Game.GameLogic
 {
@@ -130,8 +132,8 @@ namespace Game.GameLogic
                 {
                     // Only the star and gold shortages show a message; every other error code is
                     // just logged.
-                    case (int)ErrorCodeEnum.EC_RoleReincarnate_StarNotMatch:
-                    case (int)ErrorCodeEnum.EC_RoleReincarnate_GoldNotEnough:
+                    case RoleDef.ReincarnationResultType.ITEM_LIMIT:
+                    case RoleDef.ReincarnationResultType.MONEY_LIMIT:
                         //弹出数量不足对话界面
                         SystemInfoManager.Instance().ShowSystemInfo(6402);
                         break;
@@ -159,7 +161,7 @@ namespace Game.GameLogic
 
             // The consume template is keyed by the current level, so each rebirth level can have
             // its own cost.
-            ConsumeTemplate consumeTemplate = ConsumeTemplateData.Instance().GetConsumeTemplate((ushort)ConsumeType.ROLE_REINCARNATE, (ushort)level);
+            ConsumeTemplate consumeTemplate = ConsumeTemplateData.Instance().GetConsumeTemplate(_.REINCARNATION_CONSUME, (ushort)level);
             
             if (consumeTemplate == null)
             {
@@ -290,7 +292,7 @@ namespace Game.GameLogic
             }
 
             //获得提升属性值
-            CombatTemplate cmbTemplate = CombatTemplateData.Instance().GetCombatTemplate((int)BuffID.ROLE_REINCARNATE, AoI.MainPlayer.Instance().GetJob(), (ushort)(curStep + 1));
+            CombatTemplate cmbTemplate = CombatTemplateData.Instance().GetCombatTemplate(TELNERIO.Common.CombatDataDef.CombatType.REINCARNATE, AoI.MainPlayer.Instance().GetJob(), (ushort)(curStep + 1));
             if (cmbTemplate != null)
             {
                 string text = cmbTemplate.GetCombatPropertyText(AoI.MainPlayer.Instance().GetJob(), null);
@@ -302,7 +304,7 @@ namespace Game.GameLogic
             }
 
             //转生消耗信息
-            ConsumeTemplate consumeTemplate = ConsumeTemplateData.Instance().GetConsumeTemplate((ushort)ConsumeType.ROLE_REINCARNATE, level);
+            ConsumeTemplate consumeTemplate = ConsumeTemplateData.Instance().GetConsumeTemplate(_.REINCARNATION_CONSUME, level);
             if (consumeTemplate != null)
             {
                 string text = string.Format("{0}%", consumeTemplate.SuccessRate);

@@ -373,7 +373,7 @@ namespace Game.GameLogic
             // "create" slots.
             for (int i = 0; i < SELECT_ROLE_COUNT; ++i )
             {
-                UpdateOneRoleItem(i);
+                UpdateOneRoleItemDeleteState(i);
             }
             _SetRoleInfo();
 

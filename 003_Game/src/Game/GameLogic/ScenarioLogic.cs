@@ -107,10 +107,10 @@ namespace Game.GameLogic
 			_dialog.Show();
 			if (orgCreateDialog)
 			{
-				_avatarLeftUIPores = _dialog._avatarLeftUIPores;
-				_avatarRightUIPores = _dialog._avatarRightUIPores;
-				_avatarLeftShow.SetCanDrag(can: false);
-				_avatarRightShow.SetCanDrag(can: false);
+				_avatarLeftUIPores = _dialog.leftAvatar;
+				_avatarRightUIPores = _dialog.rightAvatar;
+				_avatarLeftShow.SetCanDrag(canDrag: false);
+				_avatarRightShow.SetCanDrag(canDrag: false);
 			}
 			UpdateShowScenario();
 		}
@@ -208,7 +208,7 @@ namespace Game.GameLogic
 				if (_curScenarioTemplate.NextID == 0)
 				{
 					HideScenarioDialog();
-					TutorialLogic.Instance().SetTriggerComplete(_curScenarioTemplate.CompleteTrigger, forceHide: true);
+					TutorialLogic.Instance().SetTriggerComplete(_curScenarioTemplate.CompleteTrigger, isComplete: true);
 				}
 				else
 				{
@@ -241,7 +241,7 @@ namespace Game.GameLogic
 			HideScenarioDialog();
 			// Cleared after HideScenarioDialog, which needs it to report the finish.
 			_curScenarioTemplate = null;
-			TutorialLogic.Instance().SetTriggerComplete(curScenarioTemplate.CompleteTrigger, forceHide: true);
+			TutorialLogic.Instance().SetTriggerComplete(curScenarioTemplate.CompleteTrigger, isComplete: true);
 		}
 
 		private void HideScenarioDialog()

@@ -5,6 +5,8 @@ using World;
 using World.AoI;
 using Data;
 using Module;
+using PKit;
+using ConsumeType = Game.GameLogic.ShopConsumeType;
 
 
 namespace Game.GameLogic
@@ -71,7 +73,7 @@ namespace Game.GameLogic
         private void OnReplyShopBuyResult(TELNERIO.Proto.SS2C_Shop.ReplyShopBuyResult ss2c)
         {
             // Success needs no client action here; only failures are reported to the player.
-            if (ss2c.result_type == TELNERIO.Proto.SS2C_Shop.RESULT_TYPE_SUCCEED)
+            if (ss2c.result_type == TELNERIO.Proto.SS2C_Shop.ResultType.SUCCESS)
             {
                 //购买成功
                 return;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Game.Data;
+using Data;
 using Engine;
 using World.AoI;
 using VFS;
@@ -260,7 +260,7 @@ namespace Game.GameLogic
 
             bool bExist = false;
 
-            List<Game.Data.SkillDisplay> listDisplay = new List<SkillDisplay>();
+            List<SkillDisplay> listDisplay = new List<SkillDisplay>();
             ushort beginSlot = c_wFirstSkillSlot;
             ushort endSlot = c_wLastSkillSlot;
             for (ushort slotIndex = beginSlot; slotIndex <= endSlot; ++slotIndex)
@@ -314,7 +314,7 @@ namespace Game.GameLogic
         {
             bool bExist = false;
 
-            List<Game.Data.SkillDisplay> listDisplay = new List<SkillDisplay>();
+            List<SkillDisplay> listDisplay = new List<SkillDisplay>();
             ushort beginSlot = c_wFirstSkillSlot;
             ushort endSlot = c_wLastSkillSlot;
             for (ushort slotIndex = beginSlot; slotIndex <= endSlot; ++slotIndex)

@@ -9,6 +9,7 @@ using Module;
 using UnityEngine;
 
 using World;
+using AoI = World.AoI;
 
 using Game.UI;
 

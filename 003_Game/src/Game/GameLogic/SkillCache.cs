@@ -1,5 +1,5 @@
 using System;
-using Game.Data;
+using Data;
 using World.AoI;
 using UnityEngine;
 using Game.UI;

@@ -6,6 +6,7 @@ using TELNERIO.Proto.SS2C_Common;
 using TELNERIO.Proto.C2SS_RemakeItem;
 using World;
 using World.AoI;
+using AoI = World.AoI;
 using Data;
 using UnityEngine;
 using Sheath;
@@ -636,7 +637,7 @@ namespace Game.GameLogic
 			}
 
 			// 在保护地图中对非决斗玩家释放攻击技能时，需要二次确认
-			bool needConfirm = skillTemplate.IsNegative && target.IsCostar() && !targetIsDuel && PvPLogic.Instance().IsProectedMap();
+			bool needConfirm = skillTemplate.IsNegative && target.IsCostar() && !targetIsDuel && WorldSingleton<MapManager>.Instance().IsProectedMap();
 
 			// OperateTargetType 1 and the fallback cases may turn the target into the main player.
 			// The lookup after the switch re-reads whatever id was chosen.
@@ -2155,7 +2156,7 @@ namespace Game.GameLogic
 			if (npcs == null)
 				return;
 
-			Dictionary<ulong, AoIObject> objs = AoIObjectManager.Instance().hcs;
+			Dictionary<ulong, AoIObject> objs = AoIObjectManager.Instance().AoIObjects;
 			float dist = MainPlayer.Instance().GetModelDist ();
 			float pickRange = GlobalValueData.SKILL_PICK_DEGREE / 2f;//技能搜寻范围
 			if (skillTemplate.OperateTargetType == (byte)NewSkillTab.OperateTargetType.MainChar)

@@ -353,13 +353,13 @@ namespace Game.GameLogic
         /// </summary>
         public bool CanLevelUp(ushort skillID, bool withInfo = false)
         {
-            uint nCheck = MartialArtRemakeHelper.CheckCanUnderstand(skillID);
+            uint nCheck = MartialArtRemakeHelper.GetMartialArtRemakeResult_Up(skillID);
             return CanRaise(nCheck, withInfo);
         }
 
         public bool CanActivate(ushort skillID, bool withInfo = false)
         {
-            uint nCheck = MartialArtRemakeHelper.CheckCanActivate(skillID);
+            uint nCheck = MartialArtRemakeHelper.GetMartialArtRemakeResult(skillID);
             return CanRaise(nCheck, withInfo);
         }
 
@@ -435,7 +435,7 @@ namespace Game.GameLogic
         {
             // Auto levelling needs the VIP privilege. Without it a message is shown and no request
             // is sent.
-            if (!WorldSingleton<VIPDataManager>.Instance().HasPrivilege((int)VIPPrivilegeType.eVipPrivilege_AutoRemakeSkill))
+            if (!WorldSingleton<VIPDataManager>.Instance().HasPrivilege(TELNERIO.Common.VIPDef.VIPPrivilegeType.AUTO_SKILL_UNDERSTAND))
             {
                 SystemInfoManager.Instance().ShowSystemInfo((int)eSystemInfo.eSysInfo_AutoIdentifyNeedVIP);
                 return;
@@ -843,7 +843,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            CraftProductHelper.ShowConsumeItemDetail(skillTemplate);
+            CraftProductHelper.ShowConsumeItemDetail(skillTemplate, 0);
         }
 
         #endregion

@@ -102,7 +102,7 @@ namespace Game.GameLogic
         {
             base.Init();
 
-            _smallMapHelper.mapID = WorldSingleton<MapManager>.Instance().GetCurrentMap();
+            _smallMapHelper.mSceneID = WorldSingleton<MapManager>.Instance().GetCurrentMap();
 
             // The current map's minimap texture is recorded before the dialog opens.
             _AddUsingTexture(_smallMapHelper.GetMapPath());
@@ -118,7 +118,7 @@ namespace Game.GameLogic
             // OnSceneChange sets a real ID.
             if (_smallMapHelper != null)
             {
-                _smallMapHelper.mapID = 0;
+                _smallMapHelper.mSceneID = 0;
             }
         }
 
@@ -158,7 +158,7 @@ namespace Game.GameLogic
                     RefreshMapPoint(GetFactionNpcContainer(), _smallMapHelper, _smallMapDialog, isForceRefresh, MapPoint.CONTAINER_FACTION);
 
                     //! 光明山不显示自己坐标
-                    bool isNeedMainPlayer = _smallMapHelper.mapID != GlobalValueData.LIGHT_MOUNTAIN_MAP_ID;
+                    bool isNeedMainPlayer = _smallMapHelper.mSceneID != GlobalValueData.LIGHT_MOUNTAIN_MAP_ID;
 
                     // On the map that hides the player's own position, the pointer is hidden and
                     // the coordinate text is blanked every tick, after _UpdateCache may already
@@ -208,7 +208,7 @@ namespace Game.GameLogic
             // 更新地图信息
             if (_smallMapHelper != null)
             {
-                _smallMapHelper.mapID = newMapID;
+                _smallMapHelper.mSceneID = newMapID;
                 _AddUsingTexture(_smallMapHelper.GetMapPath());
             }
         }
@@ -242,7 +242,7 @@ namespace Game.GameLogic
         public override bool IsShowMap(ushort mapID)
         {
             // Only entities on the map the minimap currently shows are drawn.
-            return _smallMapHelper.mapID == mapID;
+            return _smallMapHelper.mSceneID == mapID;
         }
 
         /// <summary>
@@ -317,10 +317,10 @@ namespace Game.GameLogic
 
         private void _UpdateMapHelperParams()
         {
-            _smallMapHelper.uiRenderLength = GlobalValueData.SMALLMAP_UI_SCALE;
-            _smallMapHelper.uiRenderWidth = GlobalValueData.SMALLMAP_UI_SCALE;
-            _smallMapHelper.uiMapWidth = _smallMapDialog.GetMapWidth();
-            _smallMapHelper.uiMapHeight = _smallMapDialog.GetMapHeight();
+            _smallMapHelper.mRightClipScale = GlobalValueData.SMALLMAP_UI_SCALE;
+            _smallMapHelper.mBottomClipScale = GlobalValueData.SMALLMAP_UI_SCALE;
+            _smallMapHelper.mCenterWidth = _smallMapDialog.GetMapWidth();
+            _smallMapHelper.mCenterHeight = _smallMapDialog.GetMapHeight();
         }
 
         private bool _IsDialogValid()
@@ -340,11 +340,11 @@ namespace Game.GameLogic
             _updateCacheTime = 0;
 
             // 刷新地图信息
-            _smallMapHelper.needupdateMapImage = true;
-            _smallMapHelper.needupdateMapImageUV = true;
+            _smallMapHelper.mSceneNeedRefresh = true;
+            _smallMapHelper.mScaleChange = true;
 
             // 刷新人物坐标
-            _smallMapHelper.needupdateLocation = true;
+            _smallMapHelper.mLocationIsChange = true;
 
             // 刷新逻辑
             _updateLogicTime = 0.0f;
@@ -384,12 +384,12 @@ namespace Game.GameLogic
             }
 
             LocationEx locEx = MainPlayer.Instance().GetLocationEx();
-            _smallMapHelper.mainPlayerPosX = locEx.pos.x;
-            _smallMapHelper.mainPlayerPosY = locEx.pos.z;
+            _smallMapHelper.mCenterCurrentX = locEx.pos.x;
+            _smallMapHelper.mCenterCurrentY = locEx.pos.z;
 
-            if (_smallMapHelper.needupdateMapImage)
+            if (_smallMapHelper.mSceneNeedRefresh)
             {
-                _smallMapHelper.needupdateMapImage = false;
+                _smallMapHelper.mSceneNeedRefresh = false;
                 _smallMapDialog.SetMapImage(_smallMapHelper.GetMapPath());
                 int seqID = WorldSingleton<MapManager>.Instance().GetSceneSeqID();
                 // A sequence ID of 0 means no instance number, and only the plain map name is
@@ -407,22 +407,22 @@ namespace Game.GameLogic
                 OnShowMapChange();
             }
 
-            if (_smallMapHelper.needupdateMapImageUV)
+            if (_smallMapHelper.mScaleChange)
             {
-                _smallMapHelper.needupdateMapImageUV = false;
+                _smallMapHelper.mScaleChange = false;
                 _smallMapDialog.SetMapImageUV(_smallMapHelper.GetUIMapUV());
             }
 
-            if (_smallMapHelper.needupdateLocation)
+            if (_smallMapHelper.mLocationIsChange)
             {
-                _smallMapHelper.needupdateLocation = false;
-                _smallMapHelper.CalUIPosFromScenePos(ref _locationHelper, _smallMapHelper.mainPlayerPosX, _smallMapHelper.mainPlayerPosY, 0, 0);
+                _smallMapHelper.mLocationIsChange = false;
+                _smallMapHelper.CalUIPosFromScenePos(ref _locationHelper, _smallMapHelper.mCenterCurrentX, _smallMapHelper.mCenterCurrentY, 0, 0);
                 _smallMapDialog.SetLocationPointer(_locationHelper);
 
                 // The "{0:0.}" format rounds the coordinate to a whole number. For example, 123.6
                 // is shown as "124".
-                string posX = string.Format("{0:0.}", _smallMapHelper.mainPlayerPosX);
-                string posY = string.Format("{0:0.}", _smallMapHelper.mainPlayerPosY);
+                string posX = string.Format("{0:0.}", _smallMapHelper.mCenterCurrentX);
+                string posY = string.Format("{0:0.}", _smallMapHelper.mCenterCurrentY);
                 string position = String.Format("({0},{1})", posX, posY);
                 _smallMapDialog.SetSceneLocation(position);
             }

@@ -12,7 +12,7 @@ using Game.UI;
 using Game.UI.Tutorial;
 using World;
 using World.AoI;
-using World.Module;
+using Module;
 using World.Network;
 using World.Path;
 
@@ -247,7 +247,7 @@ namespace Game.GameLogic
 				BrotherhoodQuestLogic.Instance().SetQuestDialog(questDialog);
 			}
 			GUIDialogManager.Instance().AddDialog(questDialog, false);
-			LoopQuestLogic.Instance().RequestUpdateLoopQuestInfo(3);
+			LoopQuestLogic.Instance().UpdateCanAcceptUI(3);
 		}
 
 		void OnQuestDialogDispose()

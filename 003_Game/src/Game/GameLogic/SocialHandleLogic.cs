@@ -310,7 +310,7 @@ public class SocialHandleLogic : LogicBase {
             socialManager.RemoveSocialInst(ntf.change_member.role_id);
             // A group of one cannot exist, so losing the second-to-last member also dissolves it
             // on this client.
-            if (socialManager.members.Count <= 1) {
+            if (socialManager.SocialInstDictionary.Count <= 1) {
                 socialManager.LeaveSocial();
             }
         }
@@ -503,7 +503,7 @@ public class SocialHandleLogic : LogicBase {
         if (!World.WorldSingleton<World.TeamDataManager>.Instance().HasTeam()) {
             return null;
         }
-        System.Collections.Generic.List<World.TeamMember> members = World.WorldSingleton<World.TeamDataManager>.Instance().teamMembers;
+        System.Collections.Generic.List<World.TeamMember> members = World.WorldSingleton<World.TeamDataManager>.Instance().TeamMemberList;
         foreach (World.TeamMember member in members) {
             if (member.roleID != World.AoI.MainPlayer.Instance().GetRoleID()) {
                 return member;

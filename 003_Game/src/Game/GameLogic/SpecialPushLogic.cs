@@ -106,7 +106,7 @@ namespace Game.GameLogic
             }
             // Rule details are requested only on reshow or after a purchase ends, and only if the
             // details are not already cached.
-            if (dialog.isReshow || dialog.isPurchaseEnd)
+            if (dialog.IsFirstOpen || dialog.HasClose || dialog.isPurchaseEnd)
             {
                 _UpdateConditionData();
             }
@@ -234,7 +234,7 @@ namespace Game.GameLogic
         /// </summary>
         AccuratePushInst GetSpecialPush()
         {
-            AccuratePushInst inst = World.WorldSingleton<AccuratePushManager>.Instance()._SpecialInst;
+            AccuratePushInst inst = World.WorldSingleton<AccuratePushManager>.Instance().specialPushInst;
             if (null == inst || false == inst.IsValid())
                 return null;
 

@@ -34,6 +34,12 @@ namespace Game.GameLogic
         public const int TYPE_COUNT         = 7;  // 类型数
         public const int TAB_COUNT          = 6;  // 标签数
 
+        // 红点变化的页
+        public enum SpellChangeType
+        {
+            Change_Practice = TYPE_CREATE_SKILL, // 研究
+        }
+
         public const int SKILL_SLOT_1 = 0;
         public const int SKILL_SLOT_2 = 1;
         public const int SKILL_SLOT_3 = 2;
@@ -304,7 +310,7 @@ namespace Game.GameLogic
                 m_skillTreeLogic.SetCurPage(m_spellDialog.GetSkillTreePage());
             }
 
-            if (m_spellDialog.isInOpenDialogProgress || m_spellDialog.isFow)
+            if (m_spellDialog.IsFirstOpen || m_spellDialog.HasClose)
             {
                 for (int i = 0; i < TAB_COUNT; ++i)
                 {
@@ -640,7 +646,7 @@ namespace Game.GameLogic
                 }
 
                 // 刷新领悟数据
-                if (m_detailPage.isVisiable && m_spellTemplate != null)
+                if (m_detailPage.isVisible && m_spellTemplate != null)
                 {
                     for (int i = 0; i < m_allSkills.Count; ++i)
                     {
@@ -810,7 +816,7 @@ namespace Game.GameLogic
         // 关闭心法详情页面
         public void CloseSpellDetailPage()
         {
-            if (_isSpellDialogOpened() && m_detailPage.isVisiable)
+            if (_isSpellDialogOpened() && m_detailPage.isVisible)
             {
                 m_spellTemplate = null;
                 m_curType = TYPE_SPELL;
@@ -1319,7 +1325,7 @@ namespace Game.GameLogic
         // 更新技能配置技能列表
         private void _updateSkillConfigList()
         {
-            if (!_isSpellDialogOpened() || !m_skillPage.isVisiable) return;
+            if (!_isSpellDialogOpened() || !m_skillPage.isVisible) return;
 
             m_skillPage.RemoveAllSkill();
 
@@ -1393,7 +1399,7 @@ namespace Game.GameLogic
         // 更新技能配置槽信息
         private void _updateSkillConfigSlots()
         {
-            if (!_isSpellDialogOpened() || !m_skillPage.isVisiable) return;
+            if (!_isSpellDialogOpened() || !m_skillPage.isVisible) return;
 
             // 5个槽位
             for (int i = 0; i < SKILL_SLOT_COUNT; i++)
@@ -1460,7 +1466,7 @@ namespace Game.GameLogic
         // 技能槽位更新
         public void OnSkillSlotInfoChange(ushort lockSlotIndex, SkillInstEx instEx)
         {
-            if (!_isSpellDialogOpened() || !m_skillPage.isVisiable) return;
+            if (!_isSpellDialogOpened() || !m_skillPage.isVisible) return;
 
             // 先判断是不是陷入的武技技能
             ushort slotIDBase = m_bMartialStatus ? MARTIAL_SLOT_BASE : AID_SLOT_BASE;
@@ -1498,7 +1504,7 @@ namespace Game.GameLogic
                 return false;
             }
 
-            return m_skillPage.isVisiable;
+            return m_skillPage.isVisible;
         }
 
         // 刷新时设置技能状态
@@ -1567,7 +1573,7 @@ namespace Game.GameLogic
         // 更新技能详情数据
         private void _updateSpellDetailPage()
         {
-            if (!_isSpellDialogOpened() || !m_detailPage.isVisiable)
+            if (!_isSpellDialogOpened() || !m_detailPage.isVisible)
                 return;
 
             m_detailPage.Clear();
@@ -1909,7 +1915,7 @@ namespace Game.GameLogic
                 return false;
             }
 
-            return m_detailPage.isVisiable;
+            return m_detailPage.isVisible;
         }
 
         private void _onLearnSkillLevelUpdate(SkillInstEx skillInstEx)
@@ -2197,7 +2203,7 @@ namespace Game.GameLogic
         // 判断当前VIP等级是否有足够的特权
         private bool _isVipStudyPrivilegeOpen()
         {
-            return VIPDataManager.Instance().HasPrivilege(PrivilegeType.INCREMENTAL_LEARNING);
+            return VIPDataManager.Instance().HasPrivilege(TELNERIO.Common.VIPDef.VIPPrivilegeType.AUTO_SKILL_UNDERSTAND);
         }
 
         // 发送升级请求
@@ -2232,7 +2238,7 @@ namespace Game.GameLogic
                 SystemInfoArgs args = new SystemInfoArgs(2);
                 args.SetValue(0, addExp);
                 args.SetValue(1, consumeValue);
-                ConsumeNoticeLogic.Instance().ShowConsumeNotice((int)ConsumeType.SPELL_EXP, wealthEnough, 20, args, _buySpellExpCallback);
+                ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.CONSUME_SPELL_EXP, wealthEnough, 20, args, _buySpellExpCallback);
                 return;
             }
 
@@ -2264,7 +2270,7 @@ namespace Game.GameLogic
                 }
             }
             // The event is logged with the same purchase ordinal that was checked above.
-            CommercialLogic.Instance().LogActionEvent((int)TalkingDataTDGAEvent.BUY_SPELL_EXP, (ushort)ActionType.BUY_SPELL_EXP, actionCount + 1);
+            CommercialLogic.Instance().LogActionEvent(Game.External.SMoneyActionID.BUY_SPELL_PUBLIC_EXP, (ushort)ActionType.BUY_SPELL_EXP, actionCount + 1);
             CommercialLogic.Instance().RequestBuyAction((ushort)ActionType.BUY_SPELL_EXP);
             return true;
         }
@@ -2490,7 +2496,7 @@ namespace Game.GameLogic
                 return false;
             }
 
-            return m_profilePage.isVisiable;
+            return m_profilePage.isVisible;
         }
 
         // 更新心法界面数据
@@ -2583,7 +2589,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            if (!m_profilePage.isVisiable)
+            if (!m_profilePage.isVisible)
             {
                 return;
             }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Data;
 using World;
+using AoI = World.AoI;
 using Game.UI;
 
 namespace Game.GameLogic

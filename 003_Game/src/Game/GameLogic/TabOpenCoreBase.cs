@@ -106,7 +106,7 @@ namespace Game.GameLogic
 
 		private void TabUpdateButton_SystemButton()
 		{
-			RoleDataLogic.Instance().ForceShowSimpleRoleFace(forceShow: true);
+			RoleDataLogic.Instance().ForceShowSimpleRoleFace(bForceSimple: true);
 			SystemButtonTemplate systemButton = SystemButtonData.Instance().GetSystemButton(_tabTemplate.ButtonID);
 			if (systemButton == null)
 			{
@@ -123,7 +123,7 @@ namespace Game.GameLogic
 
 		private void TabUpdateButton_Activity()
 		{
-			ActivityNoticeLogic.Instance().ForceTriggerShowNotice(forceShow: true);
+			ActivityNoticeLogic.Instance().ForceTriggerShowNotice(show: true);
 			ActivityNoticeTemplate activityNotice = ActivityNoticeData.Instance().GetActivityNotice(_tabTemplate.ButtonID);
 			if (activityNotice == null)
 			{

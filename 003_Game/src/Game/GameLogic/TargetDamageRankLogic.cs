@@ -198,7 +198,7 @@ namespace Game.GameLogic
             if (null == mDamageRankDialog)
                 return;
 
-            List<DamageRankInst> dataList = FieldBossDamageManager.Instance().m_DamageRankList;
+            List<DamageRankInst> dataList = FieldBossDamageManager.Instance().RankList;
             // The whole list is redrawn on each reply, not updated row by row.
             mDamageRankDialog.RemoveAllRank();
             DamageRankInst data = null;

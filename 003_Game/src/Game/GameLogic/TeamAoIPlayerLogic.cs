@@ -29,7 +29,7 @@ namespace Game.GameLogic
 
             // Entries that are null, not costars, or fail the Costar cast are skipped, so only
             // castable costars reach UpdateOnePlayer.
-            Dictionary<ulong, AoIObject> objects = WorldSingleton<AoIObjectManager>.Instance().SameAreaCostars;
+            Dictionary<ulong, AoIObject> objects = WorldSingleton<AoIObjectManager>.Instance().AoIObjects;
             foreach (var obj in objects)
             {
                 AoIObject costars = obj.Value;
@@ -92,7 +92,7 @@ namespace Game.GameLogic
 
         protected override void ShowRightMenu(ulong roleID)
         {
-            RightMenuLogic.Instance().OpenRightMenu(RightMenuContextType.RTCT_COSTAR, roleID);
+            RightMenuLogic.Instance().OpenRightMenu(RightMenuLogic.MENU_TYPE_TEAM_AOI_PLAYER, roleID);
         }
 
         /// <summary>

@@ -3,7 +3,7 @@ using Engine.Utility;
 using Engine;
 using Engine.Event;
 using Engine.Network;
-using Engine.Input;
+using UnityEngine;
 using System.Collections.Generic;
 using Data;
 using Utils;
@@ -68,7 +68,7 @@ namespace Game.GameLogic
             // Clears first so a rebuild never leaves entries for members who have since left; each
             // member is then added, never updated.
             _teamDialog.RemoveAllRole();
-            List<TeamMember> memberList = WorldSingleton<TeamDataManager>.Instance().Members;
+            List<TeamMember> memberList = WorldSingleton<TeamDataManager>.Instance().TeamMemberList;
             foreach(TeamMember teamMember in memberList)
             {
                 UpdateOneTeamMember(teamMember, false);
@@ -173,7 +173,7 @@ namespace Game.GameLogic
         /// </summary>
         protected override void ShowRightMenu(ulong roleID)
         {
-            RightMenuLogic.Instance().OpenRightMenu(RightMenuContextType.RTCT_TEAM_MEMBER, roleID);
+            RightMenuLogic.Instance().OpenRightMenu(RightMenuLogic.MENU_TYPE_TEAM, roleID);
         }
     }
 

@@ -107,7 +107,7 @@ public class TeamLogic : LogicBase, ITeamDataListener
             // Costar is skipped.
             if (TeamDataManager.Instance().HasTeam())
             {
-                Dictionary<ulong, AoI.AoIObject> objects = AoIObjectManager.Instance().GetAllObject();
+                Dictionary<ulong, AoI.AoIObject> objects = AoIObjectManager.Instance().AoIObjects;
                 foreach (KeyValuePair<ulong, AoI.AoIObject> kvp in objects)
                 {
                     AoI.AoIObject obj = kvp.Value;
@@ -657,7 +657,7 @@ public class TeamLogic : LogicBase, ITeamDataListener
         // The widget is rebuilt from scratch, so removed members disappear and the order follows
         // GetAllTeamMember.
         memberWidget.RemoveAllTeamMember();
-        List<TeamMember> members = TeamDataManager.Instance().GetAllTeamMember();
+        List<TeamMember> members = TeamDataManager.Instance().TeamMemberList;
         foreach (TeamMember member in members)
         {
             UpdateOneMemberWidget(member, false);
@@ -671,7 +671,7 @@ public class TeamLogic : LogicBase, ITeamDataListener
 
         // The item comes from a shared pool. A null member still adds or updates a widget row with
         // whatever fields the pooled item holds.
-        TeamMemberItemData itemData = Pool.SimplePool<TeamMemberItemData>.FromPool();
+        TeamMemberItemData itemData = Engine.Pool.SimplePool<TeamMemberItemData>.FromPool();
 
         if (member!=null)
         {

@@ -18,7 +18,7 @@ namespace Game.GameLogic
 
         protected override void ShowRightMenu(ulong roleID)
         {
-            RightMenuLogic.Instance().OpenRightMenu(RightMenuContextType.RTCT_NEARBY_TEAM, roleID);
+            RightMenuLogic.Instance().OpenRightMenu(RightMenuLogic.MENU_TYPE_TEAM_NEARBY_TEAM, roleID);
         }
 
         public override void OnEnter()
@@ -36,7 +36,7 @@ namespace Game.GameLogic
             }
             _teamDialog.RemoveAllRole();
 
-            Dictionary<uint, NearbyTeam> Teams = WorldSingleton<NearbyTeamManager>.Instance().NearbyTeamDictionary;
+            Dictionary<uint, NearbyTeam> Teams = WorldSingleton<NearbyTeamManager>.Instance().TeamList;
             foreach (var kvp in Teams)
             {
                 NearbyTeam nearbyTeam = kvp.Value;

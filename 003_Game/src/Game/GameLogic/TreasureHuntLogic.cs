@@ -214,7 +214,7 @@ namespace Game.GameLogic
             }
             else
             {
-                bReset = m_TreasureHuntPanel.bDialogReset;
+                bReset = m_TreasureHuntPanel.HasClose;
             }
             m_TreasureHuntPanel.Show();
             GUIDialogManager.Instance().AddDialog(m_TreasureHuntPanel, true);
@@ -377,11 +377,11 @@ namespace Game.GameLogic
             // 1024-wide map gives 0.5, so world X 300 maps to UI X 150.
             float fScaleX = m_TreasureHuntPanel.GetMapWidth() / map.BigMapWidth;
             float fScaleY = m_TreasureHuntPanel.GetMapHeight() / map.BigMapHeight;
-            m_MapHelper.mapId = TreasureHuntManager.Instance().GetTreasureMapID();
-            m_MapHelper.mapUIWidth = m_TreasureHuntPanel.GetMapWidth();
-            m_MapHelper.mapUIHeight = m_TreasureHuntPanel.GetMapHeight();
-            m_MapHelper.mapScaleX = fScaleX;
-            m_MapHelper.mapScaleY = fScaleY;
+            m_MapHelper.mSceneID = TreasureHuntManager.Instance().GetTreasureMapID();
+            m_MapHelper.mCenterWidth = m_TreasureHuntPanel.GetMapWidth();
+            m_MapHelper.mCenterHeight = m_TreasureHuntPanel.GetMapHeight();
+            m_MapHelper.mRightClipScale = fScaleX;
+            m_MapHelper.mBottomClipScale = fScaleY;
             TreasureHuntManager.Instance().SetScaleX(fScaleX);
             TreasureHuntManager.Instance().SetScaleY(fScaleY);
 
@@ -408,7 +408,7 @@ namespace Game.GameLogic
             // 需要显示的宝藏
             TreasureHuntManager.Instance().RefreshTreasurePos();
 
-            List<Data.Layout> treasureList = TreasureHuntManager.Instance().mTreasureLayoutList;
+            List<Data.Layout> treasureList = TreasureHuntManager.Instance().NormalTreasurePos;
             int nCount = treasureList.Count;
             for (int i = 0; i < nCount; ++i)
             {
@@ -548,7 +548,7 @@ namespace Game.GameLogic
                 return;
             }
             m_TreasureHuntPanel.RemoveAllReward();
-            List<TreasureHuntInst> rewardList = TreasureHuntManager.Instance().mRewardList;
+            List<TreasureHuntInst> rewardList = TreasureHuntManager.Instance().TreasureList;
             int nCount = rewardList.Count;
             for (int i = 0; i < nCount; ++i)
             {
@@ -899,7 +899,7 @@ namespace Game.GameLogic
         /// </summary>
         private void RefreshAllTreasureImage()
         {
-            List<TreasureHuntInst> remainList = TreasureHuntManager.Instance().mRemainList;
+            List<TreasureHuntInst> remainList = TreasureHuntManager.Instance().RemainRewardList;
             TreasureHuntInst treasure;
             string strIcon = string.Empty;
             string strCount = string.Empty;

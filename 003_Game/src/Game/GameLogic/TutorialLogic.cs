@@ -926,9 +926,9 @@ namespace Game.GameLogic
 				// the completion handler.
 				otherContainer = parent.transform.parent.gameObject;
 				Dialog foundDialog = NGUITools.FindInParents<Dialog>(otherContainer);
-				if (foundDialog != null && foundDialog.Area != null)
+				if (foundDialog != null && foundDialog.tutoContainer != null)
 				{
-					otherContainer = foundDialog.Area.gameObject;
+					otherContainer = foundDialog.tutoContainer.gameObject;
 				}
 				cThis = parent;
 			}

@@ -106,7 +106,7 @@ namespace Game.GameLogic
             C2SS_Common.RequestGetVIPGift msg = new C2SS_Common.RequestGetVIPGift();
             msg.vip_gift_type = VIP_GIFT_TYPE_GIFT_ITEM;
             msg.vip_level = mSelectVipLevel;
-            World.CommManager.Instance().Send((Module.Protocol.GameMessage)msg);
+            World.CommManager.Instance().Send(msg);
         }
 
         public void OnGiftGetFlagChange(uint flag)
@@ -200,7 +200,7 @@ namespace Game.GameLogic
         /// </summary>
         private void SetMaxVipLevel()
         {
-            List<VIPLevelTemplate> templateList = VIPLevelData.Instance().templateList;
+            List<VIPLevelTemplate> templateList = VIPLevelData.Instance().vipLevels;
             int count = templateList.Count;
             int level = 0;
             for (int i = 0; i < count; ++i)
@@ -475,7 +475,7 @@ namespace Game.GameLogic
             mBuilderText.AppendLine(string.Format(GlobalStringData.TOP_UP_SMONEY, value));
             // Assumes a privilege group exists for the level; a null group throws here. A text of
             // "null" is the table's marker for an empty line.
-            foreach (VIPPrivilegeTemplate aTemplate in group.templateList)
+            foreach (VIPPrivilegeTemplate aTemplate in group.datas)
             {
                 if (aTemplate.PrivilegeText != null)
                 {

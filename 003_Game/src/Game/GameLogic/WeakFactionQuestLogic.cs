@@ -40,7 +40,7 @@ namespace Game.GameLogic
             m_dialog = dialog;
             if (m_dialog != null)
             {
-                m_page = m_dialog.basePage;
+                m_page = m_dialog.WeakFactionQuestPage;
                 // The page is shared with other quest kinds, so it is tagged with this loop's type
                 // before use.
                 m_page.SetQuestType(4);

@@ -5,6 +5,7 @@ using Engine;
 using Engine.Unity;
 using Game.UI;
 using World;
+using Module;
 using Data;
 using World.Item;
 
@@ -123,7 +124,7 @@ namespace Game.GameLogic
             string giftName = string.Empty;
             // Item data comes from a shared pool, and the page receives it through AddGiftItem or
             // UpdateGiftItem.
-            itemData = Pool.SimplePool<WebActivityInfoItemData>.FromPool();
+            itemData = Engine.Pool.SimplePool<WebActivityInfoItemData>.FromPool();
             itemData.conditionIndex = condition.conditionIndex;
             itemData.condition = GetCondition(inst, condition);
             itemData.progress = GetProgressText(inst, condition);
@@ -392,7 +393,7 @@ namespace Game.GameLogic
         }
         void UpdateGiftIcon(DynamicGiftInst gift, WebActivityInfoItemData info)
         {
-            List<DynamicGiftDetail> rewardItemList = gift.item_list;
+            List<DynamicGiftDetail> rewardItemList = gift.refGiftDetail;
             int index = 0;
             foreach (DynamicGiftDetail giftDetail in rewardItemList) 
             {

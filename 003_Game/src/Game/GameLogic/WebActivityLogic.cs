@@ -410,11 +410,11 @@ namespace Game.GameLogic
         {
             // Pages are bound to their logics only on the first open, so logic refreshes before
             // then are no-ops.
-            if (_webActivityDialog.isFirstOpen)
+            if (_webActivityDialog.IsFirstOpen)
             {
-                _webActivityInfoLogic.SetWebActivityInfoPage(_webActivityDialog._webActivityInfoPage);
-                _dailyFirstPayLogic.SetCurPage(_webActivityDialog._dailyFirstPayPage);
-                _repeatPayLogic.SetCurPage(_webActivityDialog._repitionPayPage);
+                _webActivityInfoLogic.SetWebActivityInfoPage(_webActivityDialog.InfoPage);
+                _dailyFirstPayLogic.SetCurPage(_webActivityDialog.FirstPayPage);
+                _repeatPayLogic.SetCurPage(_webActivityDialog.RepetitionPage);
                 flag_first_info = false;
                 ActivityNoticeLogic.Instance().UpdateOneNoticeButton(9);
             }
@@ -553,7 +553,7 @@ namespace Game.GameLogic
         /// <returns></returns>
         uint FindFirstWebActivity()
         {
-            Dictionary<uint, WebActivityInst> allWebActivity = WorldSingleton<WebActivityManager>.Instance().m_allWebActivities;
+            Dictionary<uint, WebActivityInst> allWebActivity = WorldSingleton<WebActivityManager>.Instance().AllWebActivities;
             // Dictionary order is not guaranteed, so "first" means the first open one in
             // enumeration order.
             foreach (KeyValuePair<uint, WebActivityInst> pair in allWebActivity)
@@ -577,7 +577,7 @@ namespace Game.GameLogic
             // Clearing first avoids duplicate entries, because AddWebActivityItem with add=true
             // appends.
             _webActivityDialog.RemoveAllWebActivity();  // 清除列表重新添加
-            Dictionary<uint, WebActivityInst> allWebActivity = WorldSingleton<WebActivityManager>.Instance().m_allWebActivities;
+            Dictionary<uint, WebActivityInst> allWebActivity = WorldSingleton<WebActivityManager>.Instance().AllWebActivities;
             foreach (KeyValuePair<uint, WebActivityInst> pair in allWebActivity)
             {
                 WebActivityInst inst = pair.Value;
@@ -600,7 +600,7 @@ namespace Game.GameLogic
         {
             // Only this path sets the red-point flag; the update helpers below leave it as the
             // pool gave it.
-            WebActivityItemData itemData = Pool.SimplePool<WebActivityItemData>.FromPool();
+            WebActivityItemData itemData = Engine.Pool.SimplePool<WebActivityItemData>.FromPool();
             itemData.webActivityName = inst.name;
             itemData.webActivityID = inst.sequence_id;
             itemData.redPoint = inst.IsShowRedPoint();
@@ -619,7 +619,7 @@ namespace Game.GameLogic
         {
             if (GetWebActivityDialogActive())
             {
-                WebActivityItemData itemData = Pool.SimplePool<WebActivityItemData>.FromPool();
+                WebActivityItemData itemData = Engine.Pool.SimplePool<WebActivityItemData>.FromPool();
                 itemData.webActivityName = inst.name;
                 itemData.webActivityID = inst.sequence_id;
                 _webActivityDialog.UpdateWebActivity(itemData);
@@ -629,7 +629,7 @@ namespace Game.GameLogic
         {
             if (GetWebActivityDialogActive())
             {
-                WebActivityItemData itemData = Pool.SimplePool<WebActivityItemData>.FromPool();
+                WebActivityItemData itemData = Engine.Pool.SimplePool<WebActivityItemData>.FromPool();
                 itemData.webActivityName = inst.name;
                 itemData.webActivityID = inst.sequence_id;
                 _webActivityDialog.UpdateWebActivity(itemData);
@@ -658,7 +658,7 @@ namespace Game.GameLogic
             {
                 return true;
             }
-            Dictionary<uint, WebActivityInst> allWebActivity = WorldSingleton<WebActivityManager>.Instance().m_allWebActivities;
+            Dictionary<uint, WebActivityInst> allWebActivity = WorldSingleton<WebActivityManager>.Instance().AllWebActivities;
             foreach (KeyValuePair<uint, WebActivityInst> pair in allWebActivity)
             {
                 WebActivityInst inst = pair.Value;

@@ -40,7 +40,7 @@ namespace Game.GameLogic
         {
             int countLevel = 0;
             // Sums over the displayed equipment list; null and expired items add nothing.
-            List<ItemInst> _equipmentListForCurPageType = EquipManager.Instance().willDisplayListInst;
+            List<ItemInst> _equipmentListForCurPageType = EquipManager.Instance().Container;
             foreach (ItemInst item in _equipmentListForCurPageType)
             {
                 if (item == null)
@@ -68,7 +68,7 @@ namespace Game.GameLogic
         {
             int countLevel = 0;
             // Same filtering as the strengthen total, but sums gem levels.
-            List<ItemInst> _equipmentListForCurPageType = EquipManager.Instance().willDisplayListInst;
+            List<ItemInst> _equipmentListForCurPageType = EquipManager.Instance().Container;
             foreach (ItemInst item in _equipmentListForCurPageType)
             {
                 if (item == null)
@@ -95,7 +95,7 @@ namespace Game.GameLogic
         {
             int countLevel = 0;
             // Same filtering as the strengthen total, but sums improve levels.
-            List<ItemInst> _equipmentListForCurPageType = EquipManager.Instance().willDisplayListInst;
+            List<ItemInst> _equipmentListForCurPageType = EquipManager.Instance().Container;
             foreach (ItemInst item in _equipmentListForCurPageType)
             {
                 if (item == null)
@@ -120,7 +120,7 @@ namespace Game.GameLogic
         protected override int CalTotalLevel()
         {
             int countLevel = 0;
-            WingStoneInst[] winStoneInfo = WorldSingleton<WingManager>.Instance().wingStoneInfo;
+            WingStoneInst[] winStoneInfo = WorldSingleton<WingManager>.Instance().wingStoneInsts;
             // A null wing stone array counts as level 0.
             if (winStoneInfo != null)
             {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-using Module.Log;
+using Module;
 using Engine;
 using Engine.Utility;
 
@@ -9,7 +9,7 @@ using VFS;
 using Game.UI;
 
 using TELNERIO.Proto;
-using Game.Data;
+using Data;
 
 namespace Game.GameLogic
 {
@@ -96,7 +96,7 @@ namespace Game.GameLogic
         {
             World.WorldSingleton<World.WebActivityManager>.Instance().SetConditionGroupChange(true);
 
-            Dictionary<ushort, World.WebActivityConditionGroup> allCondition = World.WorldSingleton<World.WebActivityManager>.Instance().GetAllCondition();
+            Dictionary<ushort, World.WebActivityConditionGroup> allCondition = World.WorldSingleton<World.WebActivityManager>.Instance().WatchConditionTypeGroups;
             
             foreach(KeyValuePair<ushort, World.WebActivityConditionGroup> pair in allCondition)
             {
@@ -123,7 +123,7 @@ namespace Game.GameLogic
             //通知web活动模块有条件改变可能进行数据刷新
             World.WorldSingleton<World.WebActivityManager>.Instance().SetConditionGroupChange(false);
 
-            Dictionary<ushort, World.WebActivityConditionGroup> allCondition = World.WorldSingleton<World.WebActivityManager>.Instance().GetAllCondition();
+            Dictionary<ushort, World.WebActivityConditionGroup> allCondition = World.WorldSingleton<World.WebActivityManager>.Instance().WatchConditionTypeGroups;
 
             foreach (KeyValuePair<ushort, World.WebActivityConditionGroup> pair in allCondition)
             {

@@ -4,7 +4,7 @@ using Engine;
 using Game.UI;
 
 using TELNERIO.Proto;
-using Game.Data;
+using Data;
 
 namespace Game.GameLogic
 {
@@ -21,7 +21,7 @@ namespace Game.GameLogic
         protected override int CalTotalLevel()
         {
             int level = 0;
-            System.Collections.Generic.List<World.PetInst> petList = World.PetManager.Instance().GetPetList();
+            System.Collections.Generic.List<World.PetInst> petList = World.PetManager.Instance().pet_inst_list;
             foreach(World.PetInst petInfo in petList)
             {
                 if(petInfo.Level > level)

@@ -1,6 +1,6 @@
 using Engine.Pool;
 using UnityEngine;
-using UI;
+using Game.UI;
 using Game.UI;
 using Data;
 using System.Collections.Generic;

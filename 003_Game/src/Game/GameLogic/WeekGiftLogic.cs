@@ -8,8 +8,8 @@ using Game.UI;
 using TELNERIO.Proto;
 
 using VFS;
-using Module.Log;
-using Game.Data;
+using Module;
+using Data;
 
 namespace Game.GameLogic
 {
@@ -293,7 +293,7 @@ namespace Game.GameLogic
         private void _InitWeekDialog()
         {
             // Day cards are rebuilt only when the dialog reports a graph change.
-            if(_dialog.changedGraph)
+            if(_dialog.IsFirstOpen)
             {
                 _UpdateDayCardItems();
             }
@@ -361,7 +361,7 @@ namespace Game.GameLogic
             // the server validates it.
             if(DebugLogic.Instance().GetClientPreCheck() && IsSignOfWeek(day) == false)
             {
-                SystemInfoManager.Instance().ShowSystemInfo((int)Protocol.CommonErrorCode.ERR_CANT_GET_WEEKLOGIN_GIFT);
+                SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.NOT_GAIN_GIFT);
                 return;
             }
             WelfareLogic.Instance().RequestLoginGift((uint)day);

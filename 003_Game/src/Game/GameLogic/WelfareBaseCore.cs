@@ -7,7 +7,7 @@ using Game.UI;
 
 using TELNERIO.Proto;
 
-using Game.Data;
+using Data;
 
 namespace Game.GameLogic
 {

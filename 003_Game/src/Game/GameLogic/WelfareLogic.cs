@@ -7,7 +7,7 @@ using Engine.Pool;
 using Math = System.Math;
 using Object = UnityEngine.Object;
 using Game.UI;
-using Utils_Macro = Utils.Macro;
+using Utils_Macro = Utils;
 using Utils;
 using LitJson;
 using Module;
@@ -25,7 +25,7 @@ using WDB;
 using World;
 using World.AoI;
 
-using Game.Data;
+using Data;
 using Game.External;
 using Game.GameLogic;
 using System.Text.RegularExpressions;
@@ -686,18 +686,18 @@ namespace Game.GameLogic
         private void OnOpenDialogHandle()
         {
             GUIDialogManager.Instance().AddDialog(_dialog, true);
-            if (_dialog.m_bNowPageFlag)
+            if (_dialog.IsFirstOpen)
             {
-                _signGiftLogic.SetWelfarePage(_dialog.m_pPageSign);
-                _levelGiftLogic.SetWelfarePage(_dialog.m_pPageLuxuryGift);
-				_loginGiftLogic.SetWelfarePage(_dialog.m_pPageLuxuryGift);
-				_onlineGiftLogic.SetWelfarePage (_dialog.m_pPageLuxuryGift);
-				_exchangeCodeLogic.SetWelfarePage(_dialog.m_pPageExchange);
-				_gameNotice.SetWelfarePage(_dialog.m_pPageNotice);
-                _oneYuanGiftLogic.SetWelfarePage(_dialog.m_pPageSpecialGift);
-                MonthCardLogic.Instance().SetCurPage(_dialog.m_pPageMonth);
-                GrowthFundLogic.Instance().SetGiftPage(_dialog.m_pPageGrowthFund);
-                InvestPlanLogic.Instance().SetGiftPage(_dialog.m_pPageInvestPlan);
+                _signGiftLogic.SetWelfarePage(_dialog.signPage);
+                _levelGiftLogic.SetWelfarePage(_dialog.gift);
+				_loginGiftLogic.SetWelfarePage(_dialog.gift);
+				_onlineGiftLogic.SetWelfarePage (_dialog.gift);
+				_exchangeCodeLogic.SetWelfarePage(_dialog.exchange);
+				_gameNotice.SetWelfarePage(_dialog.notice);
+                _oneYuanGiftLogic.SetWelfarePage(_dialog.oneYuan);
+                MonthCardLogic.Instance().SetCurPage(_dialog.monthCard);
+                GrowthFundLogic.Instance().SetGiftPage(_dialog.growthFund);
+                InvestPlanLogic.Instance().SetGiftPage(_dialog.investPlane);
             }
             UpdateAllWelfareTypeData();
             if (_cachedWelfareTab >= 0)
@@ -730,13 +730,13 @@ namespace Game.GameLogic
         private void OnDisposeDialogHandle()
         {
             _cachedWelfareTab = -1;
-            _allWelfareLogic[WELFARE_SIGN_GIFT].SetWelfarePage(null);
-						_allWelfareLogic[WELFARE_LEVEL_GIFT].SetWelfarePage(null);
-						_allWelfareLogic[WELFARE_SEVEN_DAY_GIFT].SetWelfarePage (null);
-						_allWelfareLogic[WELFARE_ONLINE_GIFT].SetWelfarePage (null);
-						_allWelfareLogic[WELFARE_EXCHANGE_CODE].SetWelfarePage(null);
-						_allWelfareLogic[WELFARE_GAME_NOTICE].SetWelfarePage(null);
-            _allWelfareLogic[WELFARE_ONE_YUAN].SetWelfarePage(null);
+            _signGiftLogic.SetWelfarePage(null);
+						_levelGiftLogic.SetWelfarePage(null);
+						_loginGiftLogic.SetWelfarePage (null);
+						_onlineGiftLogic.SetWelfarePage (null);
+						_exchangeCodeLogic.SetWelfarePage(null);
+						_gameNotice.SetWelfarePage(null);
+            _oneYuanGiftLogic.SetWelfarePage(null);
             MonthCardLogic.Instance().SetCurPage(null);
             GrowthFundLogic.Instance().SetGiftPage(null);
             InvestPlanLogic.Instance().SetGiftPage(null);

@@ -19,7 +19,7 @@ namespace Game.GameLogic
 
         public WingRemakeGhost()
         {
-            _wingRemakeType = (int)WingManager.remake_type.remake_type_ghost;
+            _wingRemakeType = (int)AddWingLevelType.Type_GhostLevel;
             _opType = (int)RemakeType.cost_wing_ghost;
         }
 

@@ -1,4 +1,4 @@
-using Game.Data;
+using Data;
 using Game.UI;
 using Engine;
 using Engine.Utility;
@@ -370,11 +370,11 @@ namespace Game.GameLogic
                 {
                     page.SetRemakeDialog(mDialog);
                 }
-                mWingInfoPage.SetInfoPage(mDialog.hWingInfo);
-                mStrengthenInfoPage.SetStrengthenPage(mDialog.hStrengthen);
-                mStoneStrengthenPage.SetStoneStrengthenPage(mDialog.hStoneStrengthen);
-                mWingSoulPage.SetSoulPage(mDialog.hWingSoul);
-                mWingGhostPage.SetGhostPage(mDialog.hWingGhost);
+                mWingInfoPage.SetInfoPage(mDialog.wingInfoPage);
+                mStrengthenInfoPage.SetStrengthenPage(mDialog.wingStrengthenPage);
+                mStoneStrengthenPage.SetStoneStrengthenPage(mDialog.wingStoneStrengthenPage);
+                mWingSoulPage.SetSoulPage(mDialog.wingSoulPage);
+                mWingGhostPage.SetGhostPage(mDialog.wingGhostPage);
             }
             // No red point is set for PAGE_WING_INFO; only the four upgrade tabs show one.
             mDialog.ShowRedPoint(PAGE_STRENGTHEN, WingRemakeCheckLogic.Instance().GetCanStrengthen());

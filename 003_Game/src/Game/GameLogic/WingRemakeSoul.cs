@@ -20,7 +20,7 @@ namespace Game.GameLogic
 
         public WingRemakeSoul()
         {
-            _wingRemakeType = (int)WingManager.remake_type.remake_type_soul;
+            _wingRemakeType = (int)AddWingLevelType.Type_SoulLevel;
             _opType = (int)RemakeType.cost_wing_soul;
         }
 

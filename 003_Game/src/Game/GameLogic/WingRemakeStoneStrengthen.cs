@@ -1,5 +1,5 @@
 using Game.UI;
-using Game.UI.Dialog;
+using Game.UI;
 using Utils;
 
 namespace Game.GameLogic
@@ -30,7 +30,7 @@ namespace Game.GameLogic
 
         public WingRemakeStoneStrengthen()
         {
-            _wingRemakeType = (int)WingManager.remake_type.remake_type_star_stone1;
+            _wingRemakeType = (int)AddWingLevelType.Type_Stamina1;
             _opType = (int)RemakeType.cost_star_stone_strengthen1;
         }
 
@@ -89,7 +89,7 @@ namespace Game.GameLogic
         void UpdateAllStone()
         {
             stoneStrengthenPage.RemoveAllStone();
-            WingStoneInst[] sones = WingManager.Instance().mWingStone;
+            WingStoneInst[] sones = WingManager.Instance().wingStoneInsts;
             for (int i = 0, num = sones.Length; i < num; ++i)
             {
                 UpdateOneStone(sones[i], false);
@@ -240,7 +240,7 @@ namespace Game.GameLogic
                 return;
             }
 
-            _wingRemakeType = (int)WingManager.remake_type.remake_type_star_stone1 + mnStoneIndex;
+            _wingRemakeType = (int)AddWingLevelType.Type_Stamina1 + mnStoneIndex;
 
             base.SendRemakeRequest(boMax);
         }
@@ -338,7 +338,7 @@ namespace Game.GameLogic
 
         protected override bool HasAutoRemakePrivilege()
         {
-            return VIPDataManager.Instance().HasPrivilege(PrivilegeId.Feet_Auto_Swiftness_Pill);
+            return VIPDataManager.Instance().HasPrivilege(TELNERIO.Common.VIPDef.VIPPrivilegeType.AUTO_RAISE_WING_STONE);
         }        
     }
 }

@@ -1,6 +1,6 @@
 using Game;
 using Game.UI;
-using Game.UI.Dialog;
+using Game.UI;
 using UnityEngine;
 using Utils;
 
@@ -27,7 +27,7 @@ namespace Game.GameLogic
 
         public WingRemakeStrengthen()
         {
-            _wingRemakeType = (int)WingManager.remake_type.remake_type_strengthen;
+            _wingRemakeType = (int)AddWingLevelType.Type_StrengthenLevel;
             _opType = (int)RemakeType.cost_wing_strengthen;
 
             // The preview wing is fixed in place; it cannot be dragged.
@@ -47,7 +47,7 @@ namespace Game.GameLogic
             SetRemakeBasePage(page);
             if (page != null)
             {
-                mContainerAvatar = page.mContainerAvatar;
+                mContainerAvatar = page.wingContainer;
             }
             else
             {
@@ -108,10 +108,10 @@ namespace Game.GameLogic
         protected override void SendRemakeRequest(bool boMax)
         {
             bool strengthenLevelUp = IsStrengthenLevelUp();
-            int wingRemakeType = (int)WingManager.remake_type.remake_type_level_up;
+            int wingRemakeType = (int)AddWingLevelType.Type_WingLevel;
             if (!strengthenLevelUp)
             {
-                wingRemakeType = (int)WingManager.remake_type.remake_type_strengthen;
+                wingRemakeType = (int)AddWingLevelType.Type_StrengthenLevel;
             }
             _wingRemakeType = wingRemakeType;
 

@@ -1,6 +1,6 @@
 using Game;
 using Game.UI;
-using Game.UI.Dialog;
+using Game.UI;
 using Utils;
 using UnityEngine;
 using Ark4;
@@ -47,7 +47,7 @@ namespace Game.GameLogic
                 // A new page gets a new avatar container, so the avatar must be initialised again.
                 mbAvatarMgrInited = false;
 
-                mAvatarMgr.SetAvatarContainer(page.mContainerAvatar, true);
+                mAvatarMgr.SetAvatarContainer(page.avatarContainer, true);
             }
             else
             {

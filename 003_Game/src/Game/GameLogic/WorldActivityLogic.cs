@@ -8,7 +8,7 @@ using PKit;
 using Data;
 using TELNERIO.Common;
 using Game.UI;
-using UI;
+using Game.UI;
 
 namespace Game.GameLogic
 {
@@ -289,7 +289,7 @@ namespace Game.GameLogic
 
         public void RequestDomainTime()
         {
-            var domains= GuildDomainData.Instance().Domains;
+            var domains= GuildDomainData.Instance().domianMap;
             // Three entries go out per domain, all in one request.
             m_reqWorldActivityList.Clear();
             foreach (var data in domains)

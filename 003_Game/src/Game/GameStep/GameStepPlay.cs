@@ -12,6 +12,8 @@ using Module;
 using Game.Logic;
 using Ark;
 using Game.Control;
+using AoI = World.AoI;
+using CameraController = Game.Control.CameraController;
 
 namespace Game.GameStep
 {

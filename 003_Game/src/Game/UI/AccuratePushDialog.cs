@@ -10,6 +10,7 @@ using System;
 using EData;
 using EGame;
 using UnityEngine;
+using Engine.Pool;
 
 namespace Game.UI
 {
@@ -323,7 +324,7 @@ namespace Game.UI
         {
             if (null != this._payCD)
             {
-                this._payCD.bShow = show;
+                this._payCD.isVisible = show;
             }
         }
 

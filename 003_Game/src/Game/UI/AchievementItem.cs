@@ -2,7 +2,7 @@ using Engine.UI;
 using System;
 using UnityEngine;
 using System.Collections.Generic;
-using L = Engine.Utility.Log;
+using L = Module.Log;
 using Game.GameLogic;
 
 namespace Game.UI

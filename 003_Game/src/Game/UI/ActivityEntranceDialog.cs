@@ -9,7 +9,7 @@ namespace Game.UI
     /// Entry dialog shared by activity, boss and battlefield entries; SetShowBoss picks which info
     /// panel is shown and whether the VIP button appears.
     /// </summary>
-    public class ActivityEntranceDialog : Engine.UI.Dialog
+    public class ActivityEntranceDialog : Dialog
     {
         private UILabel m_ActivityNameLabel;
         private Engine.UI.UIImage m_ActivityPicImage;

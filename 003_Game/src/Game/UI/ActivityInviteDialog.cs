@@ -10,7 +10,7 @@ namespace Game.UI
     /// <summary>
     /// Invite confirm dialog with four reward slots that open item details when clicked.
     /// </summary>
-    public class ActivityInviteDialog : Engine.UI.OKCancelConfirmDialog
+    public class ActivityInviteDialog : OKCancelConfirmDialog
     {
         private List<Engine.UI.UIItemSlot> m_RewardList;
 

@@ -7,7 +7,7 @@ namespace Game.UI
     /// <summary>
     /// 活动公告面板
     /// </summary>
-    public class ActivityNoticeDialog : Engine.UI.Dialog
+    public class ActivityNoticeDialog : Dialog
     {
         /// <summary>
         /// Notice bar: a toggle expands or collapses a list of notice buttons keyed by noticeID.

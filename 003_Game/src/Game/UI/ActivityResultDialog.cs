@@ -263,6 +263,14 @@ namespace Game.UI
             }
         }
 
+        /// <summary>
+        /// A PVP result: the PK block is shown.
+        /// </summary>
+        public bool isPVP
+        {
+            get { return _widgetPK != null && _widgetPK.isVisible; }
+        }
+
         public void SetPkRank(string rank)
         {
             if(_textPKRank != null)

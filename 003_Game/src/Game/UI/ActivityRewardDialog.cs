@@ -8,7 +8,7 @@ namespace Game.UI
     /// <summary>
     /// Reward claim dialog: a list of rewards and one claim button for the whole list.
     /// </summary>
-    public class ActivityRewardDialog : Engine.UI.Dialog
+    public class ActivityRewardDialog : Dialog
     {
         private UIListCtrl m_ActivityRewardList;
         private UIButton m_GetButton;

@@ -159,7 +159,7 @@ namespace Game.UI
 		public void ShowSubCatalog(bool bShow)
 		{
             if (m_subCatalogList != null)
-                m_subCatalogList.Enable = bShow;
+                m_subCatalogList.isVisible = bShow;
 		}
 
 	    /// <summary>

@@ -8,8 +8,8 @@ using Game.UI;
 using DG.Tweening;
 using Data;
 using Engine.Transfer;
-using EventType = Engine.Events.EventDispatcher.EventType;
-using Engine.Input;
+using EventType = Engine.Events;
+using UnityEngine;
 using Engine.UI;
 using Engine.Events;
 //行为自动关闭类基类

@@ -273,6 +273,16 @@ namespace Game.UI
             }       
         }
 
+        /// <summary>
+        /// Whether the fashion display toggle is on.
+        /// </summary>
+        public bool FashionOn { get { return mIsShowDress != null && mIsShowDress.value; } }
+
+        /// <summary>
+        /// Whether the main player is on a mount.
+        /// </summary>
+        public bool RoleMountOn { get { return World.AoI.MainPlayer.Instance().IsRide(); } }
+
         public RoleInfoPage RoleInfoPage
         {
             get
@@ -467,7 +477,7 @@ namespace Game.UI
                     }
                 }
 
-                var items = mItemListCtrl.VisibleItems;
+                var items = mItemListCtrl.items;
                 foreach (var item in items)
                 {
                     if (item == null)

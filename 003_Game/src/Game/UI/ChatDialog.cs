@@ -376,7 +376,7 @@ namespace Game.UI
                 // different messages.
                 m_chatContent.hasPlayVoiceCallback = ChatVoiceLogic.Instance().HasPlayVoice;
                 m_chatContent.SetPlayVoiceCallback(ChatVoiceLogic.Instance().PlayVoice);
-                m_chatContent.chatContent = data.chatContent;
+                m_chatContent.content = data.chatContent;
             }
         }
 
@@ -395,7 +395,7 @@ namespace Game.UI
         {
             if (m_chatContent != null)
             {
-                m_chatContent.chatContent = string.Empty;
+                m_chatContent.content = string.Empty;
             }
             return base.Reset();
         }

@@ -1,6 +1,6 @@
 using Engine.UI;
 using Game.GameLogic;
-using Protocol;
+using TELNERIO.Proto;
 using UnityEngine;
 
 namespace Game.UI

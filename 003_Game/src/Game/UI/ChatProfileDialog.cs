@@ -30,7 +30,7 @@ namespace Game.UI
         {
             if (m_chatContent != null)
             {
-                m_chatContent.chatContent = txt;
+                m_chatContent.content = txt;
             }
         }
 

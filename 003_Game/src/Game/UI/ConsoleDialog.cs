@@ -10,6 +10,22 @@ namespace Game.UI
     {
         private UITextList m_logText;
         private UISlider m_slideBar;
+
+        /// <summary>
+        /// Transparency of the console layer: the alpha of the dialog's widget.
+        /// </summary>
+        private float m_fLayerAlpha
+        {
+            set
+            {
+                UIWidget widget = GetComponent<UIWidget>();
+                if (widget != null)
+                {
+                    widget.color.a = value;
+                }
+            }
+        }
+
         protected override void Awake()
         {
             base.Awake();

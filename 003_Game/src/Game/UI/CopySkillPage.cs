@@ -1,5 +1,5 @@
 using Engine.UI;
-using Game.Data;
+using Data;
 using Game.GameLogic;
 using System.Collections.Generic;
 using UnityEngine;
@@ -118,7 +118,7 @@ namespace Game.UI
             // throws.
             if (index >= _consumeItems.Count)
             {
-                Game.Module.Log.Error("CopySkillPage.GetConsumeItem index out of range:" + index);
+                Module.Log.Error("CopySkillPage.GetConsumeItem index out of range:" + index);
                 return null;
             }
             return _consumeItems[index];

@@ -6,7 +6,7 @@ using Engine.Utility;
 using Engine;
 using Engine.Utility;
 using Engine.UI;
-using Game.Input;
+using UnityEngine;
 using Engine.Events;
 
 using Game;
@@ -74,6 +74,23 @@ namespace Game.UI
         /// 教程节点
         /// </summary>
         private UIWidget tutorialContainer;
+
+        /// <summary>
+        /// True until the open handlers of the dialog's first show have run, so they can bind
+        /// pages once.
+        /// </summary>
+        public bool IsFirstOpen { get; private set; } = true;
+
+        /// <summary>
+        /// Set by whoever opens the dialog at the server's request; cleared once the open
+        /// handlers have run.
+        /// </summary>
+        public bool ServerOpen { get; set; }
+
+        /// <summary>
+        /// 是否粘焊: set when a confirm or status dialog is opened sticky.
+        /// </summary>
+        public bool isSticky;
 
         protected override void Awake()
         {
@@ -259,6 +276,8 @@ namespace Game.UI
             {
                 Module.Log.Error("Dialog.TriggerOpen fatal error " + ex.Message);
             }
+            IsFirstOpen = false;
+            ServerOpen = false;
 
             current = old;
         }

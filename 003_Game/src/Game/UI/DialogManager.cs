@@ -6,7 +6,7 @@ using Engine.Utility;
 using Engine;
 using Engine.Pool;
 using Engine.Utility;
-using Game.Input;
+using UnityEngine;
 using Data;
 
 using Game;

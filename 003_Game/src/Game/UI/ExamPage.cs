@@ -124,7 +124,7 @@ namespace Game.UI
         {
             if (count_down_dct != null)
             {
-                count_down_dct.Show = bShow;
+                count_down_dct.isVisible = bShow;
                 count_down_dct.SetRemainTime(remainTime);
             }
         }

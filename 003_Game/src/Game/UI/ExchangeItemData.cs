@@ -42,7 +42,7 @@ namespace Game.UI
 
         public void ToPool()
         {
-            base.ToPool(this);
+            ToPool(this);
         }
     }
 }

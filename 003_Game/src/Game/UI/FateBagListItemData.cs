@@ -34,7 +34,7 @@ namespace Game.UI
 
         public void ToPool()
         {
-            base.ToPool(this);
+            ToPool(this);
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Game.UI
 
         public void ToPool()
         {
-            base.ToPool(this);
+            ToPool(this);
         }
     }
 }

@@ -28,7 +28,7 @@ namespace Game.UI
 		{
 			_arrows = GetChildObject("Arrows");
 
-			SetPageCount((int)GameLogic.GameLevelLogic.DlgPage.CountMax);
+			SetPageCount(GameLogic.GameLevelLogic.PAGE_COUNT);
 
 			base.Awake();
 
@@ -40,7 +40,7 @@ namespace Game.UI
 			_coupleGameLevelPage = AddComponentToChild<GameLevelBasePage>("CoupleGameLevelPage");
 			_dailyGameLevelPage = AddComponentToChild<GameLevelBasePage>("DailyGameLevelPage");
 
-			// The order of AddPage must match the DlgPage enum values, because ShowPage and
+			// The order of AddPage must match the GameLevelLogic.PAGE_* values, because ShowPage and
 			// ShowTabButton address pages by that index.
 			AddPage(_dramaGameLevelPage);
 			AddPage(_teamGameLevelPage);
@@ -50,17 +50,17 @@ namespace Game.UI
 			AddPage(_coupleGameLevelPage);
 			AddPage(_dailyGameLevelPage);
 
-			ShowPage((int)GameLogic.GameLevelLogic.DlgPage.Darma);
+			ShowPage(GameLogic.GameLevelLogic.PAGE_DRAMA);
 
 			// The tabs are hidden only after every page has been added, so the indices already
 			// exist. The drama, team, couple and daily tabs are never hidden here.
-			ShowTabButton((int)GameLogic.GameLevelLogic.DlgPage.Ancient, GameLogic.SystemParamLogic.Instance().IsAncientGameLevelOpen());
+			ShowTabButton(GameLogic.GameLevelLogic.PAGE_ANCIENT, GameLogic.SystemParamLogic.Instance().IsAncientGameLevelOpen());
 
 			// The VIP tab stays hidden whenever GameConfig.REVIEW is set, whatever the system
 			// parameter says.
 			bool showVIPLevel = !GameConfig.REVIEW && GameLogic.SystemParamLogic.Instance().IsVIPGameLevelOpen();
-			ShowTabButton((int)GameLogic.GameLevelLogic.DlgPage.VIP, showVIPLevel);
-			ShowTabButton((int)GameLogic.GameLevelLogic.DlgPage.Material, GameLogic.SystemParamLogic.Instance().IsGameLevelMaterialOpen());
+			ShowTabButton(GameLogic.GameLevelLogic.PAGE_VIP, showVIPLevel);
+			ShowTabButton(GameLogic.GameLevelLogic.PAGE_MATERIAL, GameLogic.SystemParamLogic.Instance().IsGameLevelMaterialOpen());
 		}
 
 		/// <summary>

@@ -5,7 +5,7 @@ using Engine;
 using Engine.Pool;
 using Engine.Utility;
 using Engine.UI;
-using Protocol;
+using TELNERIO.Proto;
 
 namespace Game.UI
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Engine;
 using Engine.Pool;
 using Engine.UI;
-using Protocol;
+using TELNERIO.Proto;
 
 namespace Game.UI
 {

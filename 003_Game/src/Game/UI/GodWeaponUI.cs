@@ -448,10 +448,9 @@ namespace Game.UI
         public void Assign(SpellStarItemData data)
         {
             mStarID = data.starID;
-            // posX and posY are inherited from UIListItem and place the star freely in the tree,
+            // data.posX and data.posY place the star freely in the tree,
             // not in a grid row.
-            posX = data.posX;
-            posY = data.posY;
+            transform.localPosition = new Vector3(data.posX, data.posY, 0f);
         }
 
         public void SetIcon(string icon)

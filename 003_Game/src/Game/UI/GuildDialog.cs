@@ -38,7 +38,7 @@ namespace Game.UI
             AddPage(m_pGuildMemberPage);
             AddPage(m_pGuildPrayPage);
             // Tab indices come from the AddPage order, not the creation order above. Scale is
-            // added last, so it is tab 6, not 3. GUILD_PAGE values must follow this order: Info,
+            // added last, so it is tab 6, not 3. GuildLogic.PAGE_GUILD_* values must follow this order: Info,
             // Member, Pray, Tech, Manor, Activity, Scale.
             AddPage(m_pGuildTechPage);			
             AddPage(m_pGuildManorPage);
@@ -47,9 +47,9 @@ namespace Game.UI
 
             // The Scale tab is shown or hidden by a server-side system switch, so the page is
             // still built and added even when its tab stays hidden.
-            ShowTabButton((int)GUILD_PAGE.GUILD_SCALE, Game.GameLogic.SystemParamLogic.Instance().IsGuildScalePageOpen());
+            ShowTabButton(Game.GameLogic.GuildLogic.PAGE_GUILD_SCALE, Game.GameLogic.SystemParamLogic.Instance().IsGuildScalePageOpen());
 
-            ShowPage((int)GUILD_PAGE.GUILD_INFO);
+            ShowPage(Game.GameLogic.GuildLogic.PAGE_GUILD_INFO);
         }
 
         public GuildInfoPage InfoPage { get { return m_pGuildInfoPage; } }
@@ -734,8 +734,7 @@ namespace Game.UI
             SetWarFlag(listItemData.warStatus);
             SetCD(listItemData.cd);
 
-            posX = listItemData.posX;
-            posY = listItemData.posY;
+            transform.localPosition = new Vector3(listItemData.posX, listItemData.posY, 0f);
         }
     }
 

@@ -310,7 +310,7 @@ namespace Game.UI
         void SetCD(int cd) {
             if (m_cdTime != null) {
                 // The countdown is shown only while time remains; for example, cd 0 hides it.
-                m_cdTime.hcg = cd > 0;
+                m_cdTime.isVisible = cd > 0;
                 m_cdTime.SetRemainTime(cd);
             }
         }

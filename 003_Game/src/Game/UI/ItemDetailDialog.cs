@@ -42,8 +42,8 @@ namespace Game.UI
             }
             if (this._itemCount != null)
             {
-                // The spinner is shown or hidden through its hcg member, next to the buttons.
-                this._itemCount.hcg = visible;
+                // The spinner is shown or hidden through isVisible, next to the buttons.
+                this._itemCount.isVisible = visible;
             }
             if (this._maxButton != null)
             {

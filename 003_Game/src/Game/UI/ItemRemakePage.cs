@@ -1,7 +1,7 @@
 using Engine.Utility;
 using System.Collections.Generic;
 using Game.GameLogic;
-using Game.Data;
+using Data;
 using Engine.UI;
 using UnityEngine;
 using World.Item;

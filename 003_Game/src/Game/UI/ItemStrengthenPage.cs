@@ -1,7 +1,7 @@
 using Engine.Utility;
 using Game.GameLogic;
 using Engine.UI;
-using Game.Data;
+using Data;
 using UnityEngine;
 using World.Item;
 

@@ -1,5 +1,5 @@
 using Engine.UI;
-using Game.Data;
+using Data;
 using Game.GameLogic;
 using System.Collections.Generic;
 using UnityEngine;

@@ -506,7 +506,7 @@ namespace Game.UI
 
 			if (m_Limittime != null)
             {
-				m_Limittime.isShowTime = itemData.showLimitTime;
+				m_Limittime.isVisible = itemData.showLimitTime;
 				// Both the flag and the remaining time are set every assign, since pooled rows are
 				// reused and would otherwise show the previous item's countdown.
 				m_Limittime.SetRemainTime(itemData.limitRemainTime);
@@ -545,7 +545,7 @@ namespace Game.UI
 			}
 			else
 			{
-				MallLogic.Instance().OnClickedMallItemIcon((ushort)GetUserData());
+				MallLogic.Instance().OnClickedMallItemTemplateIcon((ushort)GetUserData());
 			}
 		}
 		

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Engine.UI;
+using Game.GameLogic;
 
 namespace Game.UI
 {

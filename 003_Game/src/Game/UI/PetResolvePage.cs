@@ -76,7 +76,7 @@ namespace Game.UI
             {
                 if (iter != null)
                 {
-                    iter.EnableControl = false;
+                    iter.isVisible = false;
                 }
             }
         }
@@ -91,7 +91,7 @@ namespace Game.UI
             }
             // Turns the entry on before filling it so an entry that was hidden earlier shows
             // again.
-            money.EnableControl = true;
+            money.isVisible = true;
             money.SetAnyConsume(count, iconName);
         }
         private UIMoneyCtrl GetConsume(int index)

@@ -3,6 +3,7 @@ using Engine.Utility;
 using Engine.UI;
 using Engine.Pool;
 using UnityEngine;
+using Game.GameLogic;
 namespace Game.UI
 {
     //经脉item

@@ -29,5 +29,17 @@ namespace Game.UI
         {
             return mAvatarAreaGO;
         }
+
+        /// <summary>
+        /// The large layout shows a background or an info panel.
+        /// </summary>
+        public bool isShowBg { get { return IsChildShown("Bg"); } }
+        public bool isShowInfo { get { return IsChildShown("Info"); } }
+
+        private bool IsChildShown(string path)
+        {
+            GameObject go = GetChildObject(path, false);
+            return go != null && go.activeSelf;
+        }
     }
 }

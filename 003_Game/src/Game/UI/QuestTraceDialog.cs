@@ -105,7 +105,7 @@ namespace Game.UI
         {
             if(goldBossPage != null)
             {
-                goldBossPage.mVisible = b;
+                goldBossPage.isVisible = b;
             }
 
             foreach (var toggle in m_TabToggleList)
@@ -120,12 +120,12 @@ namespace Game.UI
             {
                 if (teamMemberPage != null)
                 {
-                    teamMemberPage.mVisible = false;
+                    teamMemberPage.isVisible = false;
                 }
 
                 if (questTracePage != null)
                 {
-                    questTracePage.mVisible = false;
+                    questTracePage.isVisible = false;
                 }
             }
             else
@@ -136,7 +136,7 @@ namespace Game.UI
 
                 if (questTracePage != null)
                 {
-                    questTracePage.mVisible = true;
+                    questTracePage.isVisible = true;
                 }
             }
         }
@@ -182,7 +182,7 @@ namespace Game.UI
 
         private void AddPageToList(Engine.UI.UIComponent page)
         {
-            page.mVisible = true;
+            page.isVisible = true;
             m_PageList.Add(page);
         }
 
@@ -240,7 +240,7 @@ namespace Game.UI
         {
             for (int i = 0, cnt = m_PageList.Count; i < cnt; i++)
             {
-                m_PageList[i].mVisible = (i == index);
+                m_PageList[i].isVisible = (i == index);
             }
         }
 		

@@ -152,7 +152,7 @@ namespace Game.UI
                 // the next call.
                 mHasBeforequality = false;
                 // Only storage rows are restarted, even though bag changes also set the flag.
-                List<UIListItem> itemList = _repositoryList._itemList;
+                List<UIListItem> itemList = _repositoryList.items;
                 IEnumerator<UIListItem> enumerator = itemList.GetEnumerator();
                 while (enumerator.MoveNext())
                 {

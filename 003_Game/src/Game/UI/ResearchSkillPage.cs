@@ -4,6 +4,8 @@ using Engine.UI;
 using Game.GameLogic;
 using World;
 using World.AoI;
+using LimitPropertyType = TELNERIO.Common.RoleDef.LimitPropertyType;
+using PublicActionType = TELNERIO.Common.PublicActionDef.PublicActionType;
 
 namespace Game.UI
 {
@@ -145,11 +147,11 @@ namespace Game.UI
 
             // The price is for the next purchase: with 2 already bought, the cost is looked up for
             // purchase number 3.
-            int alreadyPlusCount = RoleLimitManager.Instance().GetRoleLimitData((int)eRoleLimitSaveType.ResearchSelfCreateSkillCount);
+            int alreadyPlusCount = RoleLimitManager.Instance().GetRoleLimitData((int)LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_PAYED_COUNT);
             int nextPlusCount = alreadyPlusCount + 1;
-            int plusMoneyCount = CommercialLogic.Instance().GetActionConsumeValue((ushort)COM_ACTION_TYPE.TYPE_RESERACH_SKILL_COUNT, nextPlusCount);
+            int plusMoneyCount = CommercialLogic.Instance().GetActionConsumeValue((ushort)PublicActionType.BUY_SELF_CREATE_SKILL_COUNT, nextPlusCount);
 
-            SystemInfoArgs args = new SystemInfoArgs((int)eInfoArgsType.AIT_ValueValue);
+            SystemInfoArgs args = new SystemInfoArgs(2);
             args.SetValue(1, plusMoneyCount);
             args.SetValue(0, 1);
 
@@ -157,7 +159,7 @@ namespace Game.UI
             // for the notice.
             var huobi = plusMoneyCount < MainPlayer.Instance().GetTotalMoney();
 
-            ConsumeNoticeLogic.Instance().ShowConsumeNotice((int)SYSTEM_INFO.SI_INFO_BUY_RESEARCH_COUNT, huobi, (int)CONSUME_CURRENCY_MODE.CURRENCY_MODE_MONEY, args, _BuyResearchCount);
+            ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.CONSUME_BUY_RESEARCH, huobi, SystemInfoID.BUY_RESEARCH, args, _BuyResearchCount);
         }
 
         /// <summary>
@@ -166,8 +168,8 @@ namespace Game.UI
         /// </summary>
         private bool CheckPlusResearchCountConsume()
         {
-            int alreadyPlusCount = RoleLimitManager.Instance().GetRoleLimitData((int)eRoleLimitSaveType.ResearchSelfCreateSkillCount);
-            return (Data.RoleLimitData.Instance().GetRoleLimitProperty((int)eRoleLimitSaveType.ResearchSelfCreateSkillCount)?.GetUpperLimitValue() ?? 0) > alreadyPlusCount;
+            int alreadyPlusCount = RoleLimitManager.Instance().GetRoleLimitData((int)LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_PAYED_COUNT);
+            return (Data.RoleLimitData.Instance().GetRoleLimitProperty((int)LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_PAYED_COUNT)?.GetUpperLimitValue() ?? 0) > alreadyPlusCount;
         }
 
         /// <summary>
@@ -180,17 +182,17 @@ namespace Game.UI
             // 和SkillLogic 中的发送购买次数请求 中的log-action 一样，以防Logic中代码变动，在这里特意复制一份 
             if (DebugLogic.Instance().GetClientPreCheck())
             {
-                int alreadyPlusCount = RoleLimitManager.Instance().GetRoleLimitData((int)eRoleLimitSaveType.ResearchSelfCreateSkillCount);
+                int alreadyPlusCount = RoleLimitManager.Instance().GetRoleLimitData((int)LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_PAYED_COUNT);
                 int nextPlusCount = alreadyPlusCount + 1;
 
                 //check 金币够不够
-                if (CommercialLogic.Instance().CheckActionConsume((int)COM_ACTION_TYPE.TYPE_RESERACH_SKILL_COUNT, nextPlusCount) == false)
+                if (CommercialLogic.Instance().CheckActionConsume((int)PublicActionType.BUY_SELF_CREATE_SKILL_COUNT, nextPlusCount) == false)
                 {
                     // Stops before the request when the money check fails, so nothing is logged
                     // and nothing is sent.
                     return;
                 }
-                CommercialLogic.Instance().LogActionEvent((int)COM_EVENT_TYPE.PURCHASE_RESEARCH_SKILL_NUM_2, (int)COM_ACTION_TYPE.TYPE_RESERACH_SKILL_COUNT, nextPlusCount);
+                CommercialLogic.Instance().LogActionEvent(Game.External.SMoneyActionID.ADD_RESEARCH_SKILL, (int)PublicActionType.BUY_SELF_CREATE_SKILL_COUNT, nextPlusCount);
             }
 
             // Reached whenever pre-check is off, with no local money check or logging beforehand.
@@ -205,7 +207,7 @@ namespace Game.UI
         private void _OnReturnThinkingPage()
         {
             // Leaving asks first; the research is aborted only when the player confirms.
-            SystemInfoManager.Instance().ShowSystemInfo((int)SYSTEM_INFO.SI_INFO_ABORT_RESEARCH, _AbortReseachSkill);
+            SystemInfoManager.Instance().ShowSystemInfo(SystemInfoID.GIVE_UP_THINKING, _AbortReseachSkill);
         }
 
         private void _AbortReseachSkill()

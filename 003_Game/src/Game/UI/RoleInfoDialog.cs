@@ -8,7 +8,7 @@ using Engine;
 namespace Game.UI
 {
     // 主界面上角角色信息界面
-    public class RoleInfoDialog : Engine.UI.Dialog, IBuffListHelper
+    public class RoleInfoDialog : Dialog, IBuffListHelper
 	{
         private UILabel mLabName = null;
         private UILabel mLabLevel = null;
@@ -356,7 +356,7 @@ namespace Game.UI
             {
                 // Counts the items the list control currently holds; 0 when the buff list was not
                 // built in Awake.
-                return mBuffCtrl.listItems.Count;
+                return mBuffCtrl.items.Count;
             }
             return 0;
         }

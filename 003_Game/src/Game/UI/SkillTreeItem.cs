@@ -27,8 +27,7 @@ namespace Game.UI
             base.userData = this._baseSkillTemplateID;
             this._baseSkillTemplateID = data.basetSkillTemplateID;
             this._skillID = data.skillID;
-            base.posX = data.posX;
-            base.posY = data.posY;
+            transform.localPosition = new Vector3(data.posX, data.posY, 0f);
             this.SetIcon(data.icon);
             this.SetSkillName(data.name);
             this.SetSkillLevel(data.level);

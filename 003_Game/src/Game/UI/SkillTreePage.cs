@@ -71,7 +71,7 @@ namespace Game.UI
             // to build.
             if ((this._m_SkillTreeDictionaryCtrl != null) && (childObject != null))
             {
-                this._m_SkillTreeDictionaryCtrl.SetListener<SkillTreeItem, SkillTreeItemData>(new ListCtrlListener<SkillTreeItem, SkillTreeItemData>(childObject, this._m_SkillTreeDictionaryCtrl.gameObject));
+                this._m_SkillTreeDictionaryCtrl.SetListener(new ListCtrlListener<SkillTreeItem, SkillTreeItemData>(childObject, this._m_SkillTreeDictionaryCtrl.gameObject));
             }
             this._userSkillTypeLabel = base.GetChild<UILabel>("SkillMainInfo/CurrentSkillInfo/SkillType", true);
             this._userSkillLevelLabel = base.GetChild<UILabel>("SkillMainInfo/CurrentSkillInfo/SkillLevel", true);

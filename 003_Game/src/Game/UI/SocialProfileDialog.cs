@@ -104,7 +104,7 @@ namespace Game.UI
         public void ShowQuitImmediate(bool show)
         {
             if (_quitCD != null)
-                _quitCD.IsActive = show;
+                _quitCD.isVisible = show;
             if(_quitImmediate != null)
                 _quitImmediate.isVisible = show;
         }

@@ -1,6 +1,6 @@
 using Engine.UI;
 using UnityEngine;
-using Game.Data;
+using Data;
 
 namespace Game.UI
 {
@@ -16,6 +16,14 @@ namespace Game.UI
             base.Awake();
 
             _dailyQuestPage = AddComponentToChild<QuestDailyPage>("QuestPage");
+        }
+
+        /// <summary>
+        /// True for the dialog of the brotherhood panel; the couple panel holds one too.
+        /// </summary>
+        public bool showBrotherhood
+        {
+            get { return transform.parent != null && transform.parent.name == "BrotherhoodPanel"; }
         }
 
         /// <summary>

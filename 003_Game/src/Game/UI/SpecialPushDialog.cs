@@ -37,8 +37,21 @@ namespace Game.UI
             mCountDown = AddComponentToChild<UIDigitCountDown>("CD");
         }
 
+        /// <summary>
+        /// Set by a pay click, so the next show asks for the offer's rule details again; cleared
+        /// once that show has run.
+        /// </summary>
+        public bool isPurchaseEnd;
+
+        public override void Show()
+        {
+            base.Show();
+            isPurchaseEnd = false;
+        }
+
         private void OnClickPayButton()
         {
+            isPurchaseEnd = true;
             SpecialPushLogic.Instance().OnTriggerSpecialPayButton();
         }
 

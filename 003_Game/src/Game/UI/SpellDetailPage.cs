@@ -43,7 +43,7 @@ namespace Game.UI
             {
                 // The listener is set even when the template is null. Only the list control's
                 // presence is checked.
-                this._skillInfoListCtrl.SetListener<SkillInfoItem, SkillItemData>(new ListCtrlListener<SkillInfoItem, SkillItemData>(childObject, this._skillInfoListCtrl.gameObject));
+                this._skillInfoListCtrl.SetListener(new ListCtrlListener<SkillInfoItem, SkillItemData>(childObject, this._skillInfoListCtrl.gameObject));
                 EventDelegate.Add(this._skillInfoListCtrl.onChange, new EventDelegate.Callback(this.OnSkillIndexChange));
             }
             if (this._detailSpellButton != null)

@@ -1,6 +1,7 @@
 using UnityEngine;
 using Engine;
 using Engine.UI;
+using Game.GameLogic;
 
 namespace Game.UI
 {

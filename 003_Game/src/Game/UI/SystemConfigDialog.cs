@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Engine.UI;
-using Game.Data;
+using Data;
 using Game.GameLogic;
 using UnityEngine;
 

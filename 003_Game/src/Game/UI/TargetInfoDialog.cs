@@ -299,7 +299,7 @@ namespace Game.UI
 
         public int GetBuffItemCount()
         {
-            return (null != m_buffList ? m_buffList.itemList.Count : 0);
+            return (null != m_buffList ? m_buffList.items.Count : 0);
         }
     }
 }

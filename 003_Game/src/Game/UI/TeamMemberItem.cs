@@ -2,7 +2,7 @@ using UnityEngine;
 using Engine.Utility;
 using Engine.UI;
 using Engine.Pool;
-using Game.Data;
+using Data;
 using Game.GameLogic;
 
 namespace Game.UI

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 using Engine.UI;
 
-using Table;
+using Table = Game.UI;
 
 
 

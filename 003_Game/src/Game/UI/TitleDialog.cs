@@ -2,7 +2,7 @@ using UnityEngine;
 using Engine.UI;
 
 using Game.GameLogic;
-using Game.Data;
+using Data;
 
 namespace Game.UI
 {
@@ -272,7 +272,7 @@ namespace Game.UI
             }
             if(null != m_limitCountDown)
             {
-                m_limitCountDown.hcg = show;
+                m_limitCountDown.isVisible = show;
             }
         }
 

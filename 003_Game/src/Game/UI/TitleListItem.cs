@@ -4,7 +4,7 @@ using Engine.Pool;
 using Engine.UI;
 using Game.GameLogic;
 
-using Game.Data;
+using Data;
 
 namespace Game.UI
 {

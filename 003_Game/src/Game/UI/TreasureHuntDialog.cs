@@ -119,7 +119,7 @@ namespace Game.UI
                 }
 
                 //Update Map
-                List<UIListItem> allShowedItems = _treasureContainer.allShowedItems;
+                List<UIListItem> allShowedItems = _treasureContainer.items;
                 // Only items currently shown by the list are restarted.
                 foreach (UIListItem item in allShowedItems)
                 {

@@ -59,8 +59,7 @@ namespace Game.UI
         public void Assign(TreasureHuntItemData item)
         {
             // Position comes from the data, so each spot is placed by its map coordinates.
-            posX = item.posX;
-            posY = item.posY;
+            transform.localPosition = new Vector3(item.posX, item.posY, 0f);
 
             if (null != _animation)
             {

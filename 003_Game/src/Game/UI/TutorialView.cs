@@ -15,6 +15,11 @@ namespace Game.UI
         UIButton _attachButton;
         UIToggle _attachToggle;
 
+        /// <summary>
+        /// Set when the hint is placed on a control.
+        /// </summary>
+        public bool mouseCapture;
+
 		protected override void Awake() 
 		{
 			base.Awake();

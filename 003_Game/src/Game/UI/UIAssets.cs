@@ -234,7 +234,7 @@ public class UIAssets
     /// </summary>
     public static bool IsPreload2Complete()
     {
-        if (!Game.Instance().IsDelayLoad())
+        if (!Main.Game.Instance().IsDelayLoad())
         {
             return true;
         }
@@ -253,12 +253,12 @@ public class UIAssets
             return;
         }
 
-        if (!Game.Instance().IsDelayLoad())
+        if (!Main.Game.Instance().IsDelayLoad())
         {
             s_bPreload2 = true;
             return;
         }
-        var dependList = Game.Instance().m_vDelayResList;
+        var dependList = Main.Game.Instance().delayLoadList;
 
         if (dependList.Count == 0)
         {
@@ -276,7 +276,7 @@ public class UIAssets
         if (percent >= 1.0f)
         {
             s_bPreload2 = true;
-            Game.Instance().InitOthers();
+            Main.Game.Instance().InitOthers();
             World.WorldSingleton<World.AoI.AoIObjectManager>.Instance().RefreshAllHud();
         }
     }
@@ -469,6 +469,9 @@ namespace Game.UI
             // Percent always returns 0.5, whatever Progress holds.
             get { return 0.5f; }
         }
+
+        float ILoadPercentListener.loadWeight { get { return Percent; } }
+        float ILoadPercentListener.loadPercent { get { return Progress; } set { Progress = value; } }
 
         #endregion
     }

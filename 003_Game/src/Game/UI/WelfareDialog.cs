@@ -9,7 +9,7 @@ using Engine.UI;
 
 using UnityEngine;
 
-using Table;
+using Table = Game.UI;
 
 using Data;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Game.GameLogic;
 
 namespace Game.UI
 {

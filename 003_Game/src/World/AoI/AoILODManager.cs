@@ -63,7 +63,7 @@ namespace World.AoI
             short x;
             short z;
             Dictionary<ulong, AoIObject> dict =
-                WorldSingleton<AoIObjectManager>.Instance().aoiObjectDict;
+                WorldSingleton<AoIObjectManager>.Instance().AoIObjects;
             foreach (var kv in dict)
             {
                 var entity = kv.Value;

@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using Engine;
 using TELNERIO.Common.Define;
+using TELNERIO.Common.ObjectDef;
 
 namespace World.AoI
 {	
@@ -117,7 +118,7 @@ namespace World.AoI
 				
 		public virtual void OnTrigger(EntityComponentProperty prop)
 		{
-			if ( prop.type != (int)EntityComponentType.comp_trigger)
+			if ( prop.type != EntityComponentProperty.TYPE_TRIGGER)
 				return;
 			
 			UInt32 sourceResID = 0;
@@ -237,14 +238,14 @@ namespace World.AoI
 		}
 		
 	
-		public bool IsNPC()					{ return _aoiObjectType == (int)ObjType.OBJ_TYPE_NPC; }
-		public bool IsLadderCostar()		{ return _aoiObjectType == (int)ObjType.OBJ_TYPE_COSTAROBJECT; }
-		public bool IsMainPlayer()			{ return _aoiObjectType == (int)ObjType.OBJ_TYPE_MAINPLAYER; }
-		public bool IsCostar()				{ return _aoiObjectType == (int)ObjType.OBJ_TYPE_PLAYER; }
+		public bool IsNPC()					{ return _aoiObjectType == ObjectType.NPC; }
+		public bool IsLadderCostar()		{ return _aoiObjectType == ObjectType.LADDER_COSTAR; }
+		public bool IsMainPlayer()			{ return _aoiObjectType == ObjectType.MAIN_PLAYER; }
+		public bool IsCostar()				{ return _aoiObjectType == ObjectType.COSTAR; }
 		public bool IsUnit()				{ return IsPlayer() || IsNPC() || IsLadderCostar(); }
 		public bool IsPlayer()				{ return IsMainPlayer() || IsCostar();	 }
-		public bool IsPet()					{ return _aoiObjectType == (int)ObjType.OBJ_TYPE_PET; }
-		public bool IsCollectObject()		{ return _aoiObjectType == (int)ObjType.OBJ_TYPE_COLLECTOBJECT; }
+		public bool IsPet()					{ return _aoiObjectType == ObjectType.PET; }
+		public bool IsCollectObject()		{ return _aoiObjectType == ObjectType.COLLECTOBJ; }
 		public virtual bool IsPetNPC()		{ return false; }
 		public bool IsScenario() 			{ return _aoiObjectType == OBJECT_TYPE_SCENARIO; }
 		
@@ -350,8 +351,8 @@ namespace World.AoI
 		public bool IsMoving() 
 		{
 			// Only moves by target or by direction count as moving. Stop and any other op do not.
-			return _moveData.moveOp == (int)MoveOp.MO_BY_TARGET 
-				|| _moveData.moveOp == (int)MoveOp.MO_BY_DIR;
+			return _moveData.moveOp == (int)MoveOp.MOVE_TO 
+				|| _moveData.moveOp == (int)MoveOp.MOVE;
 		}
 
 	    public void SetLocation(Location location)
@@ -376,7 +377,7 @@ namespace World.AoI
 		{
 			int opOld = _moveData.moveOp;
 			
-			_moveData.moveOp = (int)MoveOp.MO_BY_TARGET;
+			_moveData.moveOp = (int)MoveOp.MOVE_TO;
 			_moveData.targetPos.Set(x, 0.0f, y);
 
 			_offset = _moveData.targetPos - _moveData.location.pos;
@@ -397,7 +398,7 @@ namespace World.AoI
 			
 			_moveData.Assign(kmoveData);
 			
-			if(_moveData.moveOp == (int)MoveOp.MO_BY_TARGET)
+			if(_moveData.moveOp == (int)MoveOp.MOVE_TO)
 			{
 				Vector3 offset = _moveData.targetPos - _moveData.location.pos;
 				offset.y = 0;			
@@ -419,7 +420,7 @@ namespace World.AoI
 		{
 			int opOld = _moveData.moveOp;
 			
-			_moveData.moveOp = (int)MoveOp.MO_BY_DIR;
+			_moveData.moveOp = (int)MoveOp.MOVE;
 			
 			_moveData.location.dir = fDir;
 			
@@ -435,7 +436,7 @@ namespace World.AoI
 		public virtual void SetMoveByStop()
 		{
 			int opOld       = _moveData.moveOp;
-			_moveData.moveOp = (int)MoveOp.MO_BY_STOP;
+			_moveData.moveOp = (int)MoveOp.STOP;
 			
 			OnMoveOpChange(opOld, _moveData.moveOp);
 		}
@@ -449,13 +450,13 @@ namespace World.AoI
 		{
 			switch (_moveData.moveOp)
 			{
-			case (int)MoveOp.MO_BY_STOP:
+			case (int)MoveOp.STOP:
 				UpdateMoveByStop(fTimeSlot);
 				break;
-			case (int)MoveOp.MO_BY_TARGET:
+			case (int)MoveOp.MOVE_TO:
 				UpdateMoveByTarget(fTimeSlot);
 				break;
-			case (int)MoveOp.MO_BY_DIR:
+			case (int)MoveOp.MOVE:
 				UpdateMoveByDir(fTimeSlot);
 				break;
 			}

@@ -51,6 +51,11 @@ namespace World.AoI
         /// Bit mask of HUD categories, built from the HUD_* constants. It starts with all bits set,
         /// so every category is visible by default.
         /// </summary>
+        /// <summary>
+        /// Bits of m_unitHudFlag, the HUD switches: players 1, NPC names 2, pets 4, HP bars 8.
+        /// </summary>
+        public const uint HUD_FLAG_BIT_NAME = 2;
+        public const uint HUD_FLAG_BIT_HP = 8;
         private uint m_unitHudFlag = 0xffffffff;
         public const uint HUD_PLAYER = 1;
         public const uint HUD_NPC = 2;
@@ -85,7 +90,7 @@ namespace World.AoI
             }
             // The instance name is the numeric AoI ID. It is renamed below only for costars and
             // NPCs.
-            GameObject go = ResourceManager.Instance().InstantiateLoad("Model/PlayerRoot", aoiID.ToString(), null, true);
+            GameObject go = ResourceManager.Instance().InstantiateLoad("Model/PlayerRoot", aoiID.ToString(), null);
             if (go == null)
             {
                 return null;
@@ -171,7 +176,7 @@ namespace World.AoI
             {
                 return MainPlayer.Instance();
             }
-            GameObject obj2 = ResourceManager.Instance().InstantiateLoad("Model/PlayerRoot", "MainPlayer", null, true);
+            GameObject obj2 = ResourceManager.Instance().InstantiateLoad("Model/PlayerRoot", "MainPlayer", null);
             if (obj2 == null)
             {
                 return null;
@@ -990,7 +995,7 @@ namespace World.AoI
         /// <summary>
         /// A type of 0 refreshes every unit.
         /// </summary>
-        public void UpdateHudTextInfo(int aoiObjectType)
+        public void UpdateHudTextInfo(int aoiObjectType = 0)
         {
             foreach (KeyValuePair<ulong, AoIObject> pair in this.m_dictAoIObjects)
             {

@@ -35,7 +35,7 @@ public class Costar : Player
     protected override void Awake()
     {
         base.Awake();
-        SetAoIObjectType((int)World.AoI.AoIObjectType.CO_STAR);
+        SetAoIObjectType(TELNERIO.Common.ObjectDef.ObjectType.COSTAR);
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ public class Costar : Player
 
         // The show-dress flag must be set before SetEquipInfo, because that method reads
         // IsDressVisible to decide which parts to swap.
-        SetShowDress(BitHelper.CheckBit(flag_, (int)ROLE_FLAG.DRESS_CONCEALED) != 0);
+        SetShowDress(BitHelper.CheckBit(flag_, TELNERIO.Proto.SS2C_Common.PlayerAoIEnterFlagMask.DRESS_VISIBLE) != 0);
         SetEquipInfo(ntf.equip_disp_info.disp_item_ids);
 
         // 装备符灵
@@ -155,7 +155,7 @@ public class Costar : Player
             if (_avatarList[i] != item_id)
             {
                 _avatarList[i] = item_id;
-                if (i == (int)AvatarPart.AVATAR_DRESS)
+                if (i == TELNERIO.Common.ItemDef.EquipSlotType.SLOT_DRESS)
                 {
                     ChangeDress();
                 }
@@ -200,38 +200,38 @@ public class Costar : Player
         Int32 updaType = 0;
         switch (type)
         {
-            case (int)TELNERIO.AttrType.HP:
+            case (int)RolePropID.RPID_HP:
                 UpdatePropertyImpl(value, ref hp_, out updaType);
                 UpdateHudHP();
                 break;
-            case (int)TELNERIO.AttrType.HP_MAX:
+            case (int)RolePropID.RPID_HP_MAX:
                 UpdatePropertyImpl(value, ref hp_max_, out updaType);
                 UpdateHudHP();
                 break;
-            case (int)TELNERIO.AttrType.MP:
+            case (int)RolePropID.RPID_MP:
                 UpdatePropertyImpl(value, ref mp_, out updaType);
                 break;
-            case (int)TELNERIO.AttrType.MP_MAX:
+            case (int)RolePropID.RPID_MP_MAX:
                 UpdatePropertyImpl(value, ref mp_max_, out updaType);
                 break;
-            case (int)TELNERIO.AttrType.THEW:
+            case (int)RolePropID.THEW:
                 UpdatePropertyImpl(value, ref thew_, out updaType);
                 break;
-            case (int)TELNERIO.AttrType.THEW_MAX:
+            case (int)RolePropID.RPID_THEW_MAX:
                 UpdatePropertyImpl(value, ref thew_max_, out updaType);
                 break;
-            case (int)TELNERIO.AttrType.POWER:
+            case (int)RolePropID.RPID_POWER:
                 UpdatePropertyImpl(value, ref power_, out updaType);
                 UpdateHudPower();
                 break;
-            case (int)TELNERIO.AttrType.POWER_MAX:
+            case (int)RolePropID.RPID_POWER_MAX:
                 UpdatePropertyImpl(value, ref power_max_, out updaType);
                 UpdateHudPower();
                 break;
-            case (int)TELNERIO.AttrType.LEVEL:
+            case (int)RolePropID.RPID_LEVEL:
                 UpdatePropertyImpl(value, ref level_, out updaType);
                 break;
-            case (int)TELNERIO.AttrType.SPEED:
+            case (int)RolePropID.RPID_MOVE_SPEED:
                 // Speed is kept as a float, so it is turned into the integer form the update uses
                 // (×100) and converted back. For example, a speed of 1.5 gives 150.
                 Int32 speed = (Int32)(GetSpeed() * 100);
@@ -346,12 +346,12 @@ public class Costar : Player
         } 
 
         var pvpMode = MainPlayer.Instance().GetPvPMode();
-        if (BitHelper.CheckBit(pvpMode, (int)World.MainPlayer.PVPMode.ALL) != 0)
+        if (BitHelper.CheckBit(pvpMode, TELNERIO.Common.PVP.PVPModeModule.ALL_PLAYER) != 0)
         {
             return true;
         }
 
-        if (BitHelper.CheckBit(pvpMode, (int)World.MainPlayer.PVPMode.FACTION) != 0 )
+        if (BitHelper.CheckBit(pvpMode, TELNERIO.Common.PVP.PVPModeModule.NOT_CAMP) != 0 )
         {
             // Faction levels carry the side in their sign. The product is negative only when the
             // signs differ, so 3 × -2 = -6 is attackable. A zero on either side means not
@@ -361,22 +361,22 @@ public class Costar : Player
             return my * other < 0;
         }
 
-        if (BitHelper.CheckBit(pvpMode, (int)World.MainPlayer.PVPMode.FIRST_ATK) != 0 && IsFirstAttack())
+        if (BitHelper.CheckBit(pvpMode, TELNERIO.Common.PVP.PVPModeModule.FIRST_ATTACK) != 0 && IsFirstAttack())
         {
             return true;
         }
 
-        if (BitHelper.CheckBit(pvpMode, (int)World.MainPlayer.PVPMode.TEAM) != 0 )
+        if (BitHelper.CheckBit(pvpMode, TELNERIO.Common.PVP.PVPModeModule.NOT_TEAM) != 0 )
         {
             return !TeamDataManager.Instance().IsTeamMember(GetRoleID());
         }
 
         // Guild mode applies only when the local player has a guild. Without one, it falls through
         // to false.
-        if (BitHelper.CheckBit(pvpMode, (int)World.MainPlayer.PVPMode.GUILD) != 0 
+        if (BitHelper.CheckBit(pvpMode, TELNERIO.Common.PVP.PVPModeModule.NOT_MEDIUMGUILD) != 0 
             && World.Guild.GuildDataManager.Instance().HasGulid())
         {
-            return World.Guild.GuildDataManager.Instance().myGuildInfo.mg_id != GetGuildID();
+            return World.Guild.GuildDataManager.Instance().ginfo.mg_id != GetGuildID();
         }
 
         return false;
@@ -424,23 +424,23 @@ public class Costar : Player
     /// </summary>
     public override Int32 GetHudNameColorIndex()
     {
-        Int32 ret = (Int32)HUD_TEXT_TYPE.CIVILLIAN;
+        Int32 ret = HUD_COLOR_FRIENDLY_PLAYER;
         if (IsDuelTarget())
         {
-            ret = (Int32)HUD_TEXT_TYPE.BANDIT;
+            ret = HUD_COLOR_ENEMY;
         }
         else if (IsFirstAttack() && 
-            BitHelper.CheckBit(MainPlayer.Instance().GetPvPMode(), (int)World.MainPlayer.PVPMode.FIRST_ATK) != 0)
+            BitHelper.CheckBit(MainPlayer.Instance().GetPvPMode(), TELNERIO.Common.PVP.PVPModeModule.FIRST_ATTACK) != 0)
         {
-            ret = (Int32)HUD_TEXT_TYPE.FRIEND_ENEMY;
+            ret = HUD_COLOR_FIRS_ATTACK;
         }
         else if (CanAttack())
         {
-            ret = (Int32)HUD_TEXT_TYPE.BANDIT;
+            ret = HUD_COLOR_ENEMY;
         }
         else if (TeamDataManager.Instance().IsTeamMember(GetRoleID()))
         {
-            ret = (Int32)HUD_TEXT_TYPE.TEAM;
+            ret = HUD_COLOR_TEAM;
         }
         return ret;
     }

@@ -86,7 +86,7 @@ public class HudPanel : UIComponent {
         if (_chatContent != null)
         {
             _chatContent.Visible = true;
-            _chatContent.Text = content;
+            _chatContent.content = content;
         }
 
         // A non-empty chat message restarts the 3-second timer. An empty message hides the bubble

@@ -27,7 +27,7 @@ public class LadderCostar : Player
     protected override void Awake()
     {
         base.Awake();
-        SetAoIObjectType((int)World.AoI.AoIObjectType.LADDER_COSTAR);
+        SetAoIObjectType(TELNERIO.Common.ObjectDef.ObjectType.LADDER_COSTAR);
     }    
 
     public override int GetCurMP()
@@ -169,7 +169,7 @@ public class LadderCostar : Player
 
     public override Int32 GetHudNameColorIndex()
     {
-        return (Int32)HUD_TEXT_TYPE.BANDIT;
+        return HUD_COLOR_ENEMY;
     }
 
     /// <summary>
@@ -189,23 +189,23 @@ public class LadderCostar : Player
         Int32 updaType = 0;
         switch (type)
         {
-            case (int)TELNERIO.AttrType.HP:
+            case (int)RolePropID.RPID_HP:
                 UpdatePropertyImpl(value, ref hp_, out updaType);
                 UpdateHudHP();
                 break;
-            case (int)TELNERIO.AttrType.HP_MAX:
+            case (int)RolePropID.RPID_HP_MAX:
                 UpdatePropertyImpl(value, ref hp_max_, out updaType);
                 UpdateHudHP();
                 break;
-            case (int)TELNERIO.AttrType.POWER:
+            case (int)RolePropID.RPID_POWER:
                 UpdatePropertyImpl(value, ref power_, out updaType);
                 UpdateHudPower();
                 break;
-            case (int)TELNERIO.AttrType.POWER_MAX:
+            case (int)RolePropID.RPID_POWER_MAX:
                 UpdatePropertyImpl(value, ref power_max_, out updaType);
                 UpdateHudPower();
                 break;
-            case (int)TELNERIO.AttrType.SPEED:
+            case (int)RolePropID.RPID_MOVE_SPEED:
                 Int32 speed = (Int32)(GetSpeed() * 100);
                 UpdatePropertyImpl(value, ref speed, out updaType);
                 SetSpeed(speed * HUD_ORIGINAL_SCALE);
@@ -246,7 +246,7 @@ public class LadderCostar : Player
             if (_avatarList[i] != item_id)
             {
                 _avatarList[i] = item_id;
-                if (i == (int)AvatarPart.AVATAR_DRESS)
+                if (i == TELNERIO.Common.ItemDef.EquipSlotType.SLOT_DRESS)
                 {
                     ChangeDress();
                 }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using MathLib = TELNERIO.Common.ConstDefine.MathLib;
+using static MathLib;
 
 namespace World.AoI
 {

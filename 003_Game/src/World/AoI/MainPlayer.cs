@@ -52,7 +52,7 @@ namespace World.AoI
         protected override void Awake()
         {
             base.Awake();
-            SetAoIObjectType(AoIObjectManager.ObjectType.PLAYER);
+            SetAoIObjectType(TELNERIO.Common.ObjectDef.ObjectType.MAIN_PLAYER);
             // The static instance and isValid point to the most recent MainPlayer. Dispose clears
             // isValid but leaves _instance set.
             _instance = this;
@@ -107,7 +107,7 @@ namespace World.AoI
         {
             _roleData = roleData;
 
-            _pvpModel = (int)PvpModel.TEAM;
+            _pvpModel = TELNERIO.Common.PVP.PVPModeModule.NOT_TEAM;
             // Server speed is scaled by 0.001. For example, 5000 becomes 5.0 units per second.
             SetSpeed(_roleData.move_speed * 0.001f);
             SetRoleID(_roleData.id);
@@ -249,7 +249,7 @@ namespace World.AoI
             // Rounds elapsed seconds up to whole days, so any part of a day counts as a full day:
             // 1 second after creation gives 1, 86400 gives 1, 86401 gives 2, assuming
             // SECONDS_IN_DAY is 86400. A creation time equal to now gives 0.
-            return (dayCount + GameConstants.SECONDS_IN_DAY - 1) / GameConstants.SECONDS_IN_DAY;
+            return (dayCount + GlobalValue.SECOND_PER_DAY - 1) / GlobalValue.SECOND_PER_DAY;
         }
 
         public bool GetResearchSpellStatus()
@@ -692,7 +692,7 @@ namespace World.AoI
             }
         }
 
-        public ushort hct
+        public ushort lastNormalMapID
         {
             set
             {
@@ -877,7 +877,7 @@ namespace World.AoI
                     _moveData.location.pos.Set(x, 0.1f, z);
 
 
-                    float toDir = _moveData.location.dir + GameConstants.DEG2RAD * degree;
+                    float toDir = _moveData.location.dir + Mathf.Deg2Rad * degree;
                     float old = _moveData.location.dir;
                     SetMoveByDir(toDir, true);
                     // Update counts this delay down. When it expires, CheckSetDirBack tries to
@@ -1165,8 +1165,8 @@ namespace World.AoI
 
         override protected void UpdateHudHPFlag()
         {
-            bool flag = WorldSingleton<AoIObjectManager>.Instance().IsHudVisible((uint)HudControllerType.HUD_PLAYER_HP);
-            SetHudComponentFlag((uint)HudComponentFlags.SHOW_HP_BAR, flag);
+            bool flag = WorldSingleton<AoIObjectManager>.Instance().IsHudVisible(AoIObjectManager.HUD_FLAG_BIT_HP);
+            SetHudComponentFlag(HUDCOMPONENT_HP, flag);
         }
 
         override protected void OnFXVisibleChange(bool visible)
@@ -1185,14 +1185,14 @@ namespace World.AoI
 
             _dressVisible = IsShowDress() && HasDress();
             uint avatarId = 0;
-            for (int i = 0; i < (int)AvatarInfo.MAX_COUNT; i++)
+            for (int i = 0; i < TELNERIO.Common.ItemDef.EquipSlotType.SLOT_COUNT; i++)
             {
                 avatarId = _avatarList[i];
                 if (AvatarHelper.IsDressPart(i))
                 {
                     // Parts that belong to the dress use the dress avatar id while the dress is
                     // shown. Ids of 0 or uint.MaxValue mean empty and are skipped.
-                    avatarId = (_dressVisible ? _avatarList[(int)AvatarInfo.DRESS] : _avatarList[i]);
+                    avatarId = (_dressVisible ? _avatarList[TELNERIO.Common.ItemDef.EquipSlotType.SLOT_DRESS] : _avatarList[i]);
                 }
                 if (avatarId == 0||avatarId == uint.MaxValue)
                 {

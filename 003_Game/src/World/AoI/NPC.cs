@@ -68,7 +68,7 @@ namespace World.AoI
 		{
 			base.Awake();
 
-			SetAoIObjectType((int)AoIObjectType.AOT_NPC);
+			SetAoIObjectType(TELNERIO.Common.ObjectDef.ObjectType.NPC);
 		}
 
 		public void SetNPCObjectListener(INPCObjectListener listener)
@@ -285,13 +285,13 @@ namespace World.AoI
 
 			// Trigger means the status bit turned on in this change; CheckStatusReset below checks
 			// that the bit turned off.
-			if (CheckStatusTrigger(oldStatus, newStatus, (ushort)AoIStatus.AOI_CANBEPICK))
+			if (CheckStatusTrigger(oldStatus, newStatus, (ushort)UNIT_LOGIC_STATUS.ULS_COMBAT))
 			{
 				//被选中
 				_entity.AddAttachment(FX_ENTERCOMBAT_NAME, GlobalStringData.FX_PICKEDTARGET_FRIENDLY, 1, 1f);
 			}
 
-			if (CheckStatusTrigger(oldStatus, newStatus, (ushort)AoIStatus.AOI_RESETENTER))
+			if (CheckStatusTrigger(oldStatus, newStatus, (ushort)UNIT_LOGIC_STATUS.ULS_RETREAT))
 			{
 				SetTargetID(0);
 				SetPlayerHasLootBelong(false);
@@ -300,14 +300,14 @@ namespace World.AoI
 
 			// On death the target is dropped and the loot effect shows only if the player already
 			// has loot ownership.
-			if (CheckStatusTrigger(oldStatus, newStatus, (ushort)AoIStatus.AOI_DEAD))
+			if (CheckStatusTrigger(oldStatus, newStatus, (ushort)UNIT_LOGIC_STATUS.ULS_DEAD))
 			{
 				SetTargetID(0);
 
 				ShowLootFX();
 			}
 
-			if (CheckStatusReset(oldStatus, newStatus, (ushort)AoIStatus.AOI_ONBORN))
+			if (CheckStatusReset(oldStatus, newStatus, (ushort)UNIT_LOGIC_STATUS.ULS_BORN))
 			{
 				//停止出生动作
 				DeactiveOverlayAnimation(ActionDefine.ACT_BORN);
@@ -519,11 +519,11 @@ namespace World.AoI
 		public override int GetCombatRelation()
 		{
 			if (_npcTemplate == null)
-				return (int)STANDPOINT.STAND_DEFAULT;
+				return CombatRelation.UNMARK;
 
 			if (IsNoCombatNPC())
 			{
-				return (int)STANDPOINT.STAND_FRIENDLY;
+				return CombatRelation.FRIEND;
 			}
 
 			//NPC所属
@@ -531,10 +531,10 @@ namespace World.AoI
 			{
 				if (_guildId == World.Guild.GuildDataManager.Instance().GetGuildID())
 				{
-					return (int)STANDPOINT.STAND_FRIENDLY;
+					return CombatRelation.FRIEND;
 				}
 
-				return (int)STANDPOINT.STAND_HOSTILITY;
+				return CombatRelation.ENEMY;
 			}
 
 			//势力
@@ -547,7 +547,7 @@ namespace World.AoI
 					//有敌友关系时
 					if (playerFaction == 0 || playerFaction * npcFaction > 0)
 					{
-						return (int)STANDPOINT.STAND_FRIENDLY;
+						return CombatRelation.FRIEND;
 					}
 				}
 			}
@@ -582,7 +582,7 @@ namespace World.AoI
 			if (!IsHudVisible())
 				return;
 
-			if (IsHudComponentVisible(HUD_FLAG_BIT_GUILD) 
+			if (IsHudComponentVisible(HUDCOMPONENT_GUILD) 
 				&& _npcTemplate != null)
 			{
 				string name = GetHudGuildString();
@@ -600,7 +600,7 @@ namespace World.AoI
 			if (!IsHudVisible())
 				return;
 
-			if (IsHudComponentVisible(HUD_FLAG_BIT_FACTION)
+			if (IsHudComponentVisible(HUDCOMPONENT_FACTION)
 				&& _npcTemplate != null)
 			{
 				//阵营
@@ -634,25 +634,25 @@ namespace World.AoI
 			int realValue = 0;
 			switch (propType)
 			{
-				case (int)TELNERIO.Common.EntityProp.PROP_HP:
+				case (int)RolePropID.RPID_HP:
 					// UpdatePropertyImpl applies the change to the field and returns the resulting
 					// value in realValue, which listeners receive below.
 					UpdatePropertyImpl(propValue, ref _hp, out realValue);
 					UpdateHudHP();
 					break;
-				case (int)TELNERIO.Common.EntityProp.PROP_HP_MAX:
+				case (int)RolePropID.RPID_HP_MAX:
 					UpdatePropertyImpl(propValue, ref _hpMax, out realValue);
 					UpdateHudHP();
 					break;
-				case (int)TELNERIO.Common.EntityProp.PROP_POWER:
+				case (int)RolePropID.RPID_POWER:
 					UpdatePropertyImpl(propValue, ref _power, out realValue);
 					UpdateHudPower();
 					break;
-				case (int)TELNERIO.Common.EntityProp.PROP_POWER_MAX:
+				case (int)RolePropID.RPID_POWER_MAX:
 					UpdatePropertyImpl(propValue, ref _powerMax, out realValue);
 					UpdateHudPower();
 					break;
-				case (int)TELNERIO.Common.EntityProp.PROP_SPEED:
+				case (int)RolePropID.RPID_MOVE_SPEED:
 					// Speed is kept as a float but the server works in integers, so it is rounded
 					// to hundredths before applying the change.
 					int speed = (int)(GetSpeed() * 100);	//保怕误差，这里取整
@@ -721,7 +721,7 @@ namespace World.AoI
 				if (qde == null)
 					continue;
 
-				if (qde.status == (int)QuestState.kFinishing)
+				if (qde.status == TELNERIO.Common.QuestDef.QuestStatus.CAN_SUBMIT)
 				{
 					newStatus = (int)NPCQuestStatus.FinishedQuest;
 					UpdateStatus(newStatus);
@@ -822,7 +822,7 @@ namespace World.AoI
 				flag = false;
 			}
 
-			SetHudComponentFlag(HUD_FLAG_BIT_NAME, flag);
+			SetHudComponentFlag(HUDCOMPONENT_NAME, flag);
 		}
 
 		protected override void UpdateHudHPFlag()
@@ -839,7 +839,7 @@ namespace World.AoI
 				flag = false;
 			}
 
-			SetHudComponentFlag(HUD_FLAG_BIT_HP, flag);
+			SetHudComponentFlag(HUDCOMPONENT_HP, flag);
 		}
 
 		protected override void UpdateHudGuildFlag()
@@ -867,7 +867,7 @@ namespace World.AoI
 				flag = false;
 			}
 
-			SetHudComponentFlag(HUD_FLAG_BIT_GUILD, flag);
+			SetHudComponentFlag(HUDCOMPONENT_GUILD, flag);
 		}
 		
 	
@@ -890,7 +890,7 @@ namespace World.AoI
 		{
 			if( IsPetNPC())
 			{
-				PetTemplate petTemplate = PetTemplateData.Instance().GetPetTemplate(_petNPCTemplateID, (int)TELNERIO.Common.PetRecordType.PET_RECORD_SAVED);
+				PetTemplate petTemplate = PetTemplateData.Instance().GetPetTemplate(_petNPCTemplateID, 0);
 				if (petTemplate != null)
 				{
 					return petTemplate.PetName;
@@ -910,7 +910,7 @@ namespace World.AoI
 
 			if (_npcTemplate != null)
 			{
-				flag = (_npcTemplate.NPCFaction != (int)FACTION_TYPE.LEVEL_DEFAULT);
+				flag = (_npcTemplate.NPCFaction != TELNERIO.Common.PVP.Faction.COMMON);
 			}
 
 			//全局开关
@@ -919,7 +919,7 @@ namespace World.AoI
 				flag = false;
 			}
 
-			SetHudComponentFlag(HUD_FLAG_BIT_FACTION, flag);
+			SetHudComponentFlag(HUDCOMPONENT_FACTION, flag);
 		}
 
 		/// <summary>

@@ -346,6 +346,14 @@ namespace World.AoI {
             UpdateHudHeightValue(32u);
         }
 
+        /// <summary>
+        /// Puts a component's new visibility on the panel at once, so its stacked rows close up or
+        /// open.
+        /// </summary>
+        protected void UpdateHudHeightValue(uint flag) {
+            ShowHudComponent(flag);
+        }
+
         protected void UpdateHudTitleByIndex(int index, ushort title_id) {
             // Title id 0 clears a slot; UpdateHudTitle passes 0 for slots past the end of the
             // list.

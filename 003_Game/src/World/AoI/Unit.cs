@@ -4,8 +4,8 @@ using UnityEngine;
 using Module;
 using Engine;
 using Engine.Utility;
-using World.Data;
-using ActionDefine = TY_ACTSTATE;
+using Data;
+using ActionDefine = World.ActionDefine;
 
 namespace World.AoI
 {
@@ -742,7 +742,7 @@ namespace World.AoI
 			return _targetID;
 		}
 
-		public void AddAttachmentFX(bool checkLoadComplete, string compName, string fxName, bool playOnlyOnce, float speed)
+		public void AddAttachmentFX(bool checkLoadComplete, string compName, string fxName, bool playOnlyOnce = false, float speed = 1.0f)
 		{
 			// When checkLoadComplete is set, effects asked for before the model finishes loading
 			// are dropped instead of queued.
@@ -750,7 +750,7 @@ namespace World.AoI
 				return;
 			int flags = 0;
 			if (playOnlyOnce)
-				BitHelper.SetBit(ref flags, (uint)Engine.AttachmentFlag.AF_AUTODELETE);
+				BitHelper.SetBit(ref flags, (uint)Entity.LoadFlag.FLAG_AUTORELEASE);
 			_entity.AddAttachment(compName, fxName, flags, speed);
 		}
 
@@ -860,8 +860,8 @@ namespace World.AoI
 
 			switch (chantTemplate.ChantType)
 			{
-				case (int)CHANT_TYPE.CHANT_TYPE_CONTINUE:
-				case (int)CHANT_TYPE.CHANT_TYPE_ONCE:
+				case TELNERIO.Common.ChantDef.ChantType.CHANNEL:
+				case TELNERIO.Common.ChantDef.ChantType.NORMAL:
 					break;
 				default:
 					Log.Error(string.Format("Unit.BeginChant invalid chantID:{0}, chantType:{1}", skilllTID, chantTemplate.ChantType));
@@ -870,7 +870,7 @@ namespace World.AoI
 
 			// A continuous chant that allows instant cast is skipped entirely while the unit has
 			// the instant-cast status.
-			if (chantTemplate.ChantType == (int)CHANT_TYPE.CHANT_TYPE_CONTINUE && chantTemplate.IsAllowInstantCast && IsInstantCast())
+			if (chantTemplate.ChantType == TELNERIO.Common.ChantDef.ChantType.CHANNEL && chantTemplate.IsAllowInstantCast && IsInstantCast())
 				return;
 
 			// 设置参数
@@ -902,7 +902,7 @@ namespace World.AoI
 			if (chantAct >= 0)
 			{
 				bool moving = (IsMoving() || IsRide());
-				int temp = chantAct + (int)SkillActionExtend.ACT_MOVING;
+				int temp = chantAct + (int)ActionDefine.ACT_BLEND_U_BEGIN;
 				// 移动中，且骨骼有 移动 文件中定义的动作
 				moving = false;
 				if (moving && HasSequence(temp))
@@ -910,7 +910,7 @@ namespace World.AoI
 
 				// A continuous chant loops its action until EndChant; a one-shot chant plays it
 				// once.
-				if (chantTemplate.ChantType == (int)CHANT_TYPE.CHANT_TYPE_CONTINUE)
+				if (chantTemplate.ChantType == TELNERIO.Common.ChantDef.ChantType.CHANNEL)
 					ActiveLoopOverlayAction(chantAct);
 				else
 					ActiveOnceOverlayAction(chantAct);
@@ -1025,7 +1025,7 @@ namespace World.AoI
 			if (skillDisplay.CastAct >= 0)
 			{
 				bool moving = (IsMoving() || IsRide());
-				int temp = skillDisplay.CastAct + (int)SkillActionExtend.ACT_MOVING;
+				int temp = skillDisplay.CastAct + (int)ActionDefine.ACT_BLEND_U_BEGIN;
 				// 移动中，且骨骼有 移动 文件中定义的动作
 				moving = false;
 				if (moving && HasSequence(temp))
@@ -1261,7 +1261,7 @@ namespace World.AoI
 			{
 				// Polymorph buffs only log an error and show no effect, although their action
 				// still plays.
-				if (buffTemplate.BUFFType == (int)BUFFTYPE.TYPE_POLYMORPH)
+				if (buffTemplate.BUFFType == TELNERIO.Common.BuffDef.BuffType.POLYMORPH)
 				{
 					Log.Error("Unit.AddBuffInst polymorph not implement");
 				}
@@ -1298,7 +1298,7 @@ namespace World.AoI
 		{
 			// Displays are removed before the manager clears its list, because removal needs each
 			// instance's template and object ID.
-			List<BuffInstEx> buffInstList = _buffManager._buffInstList;
+			List<BuffInstEx> buffInstList = _buffManager.buffs;
 			foreach (BuffInstEx item in buffInstList)
 				RemoveBuffDisplay(item);
 			_buffManager.RemoveAllBuffInst();
@@ -1306,12 +1306,12 @@ namespace World.AoI
 
 		public List<BuffInstEx> GetAllBuffInst()
 		{
-			return _buffManager._buffInstList;
+			return _buffManager.buffs;
 		}
 
 		protected void AddAllBuffDisplay()
 		{
-			List<BuffInstEx> buffInstList = _buffManager._buffInstList;
+			List<BuffInstEx> buffInstList = _buffManager.buffs;
 			for (int i = 0; i < buffInstList.Count; ++i)
 			{
 				BuffInstEx buffInst = buffInstList[i];

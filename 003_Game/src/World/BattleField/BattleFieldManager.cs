@@ -1,5 +1,5 @@
 using Engine;
-using Module.Log;
+using Module;
 using World.AoI;
 
 namespace World.BattleField

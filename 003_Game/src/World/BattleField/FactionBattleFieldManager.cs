@@ -13,6 +13,13 @@ namespace World.BattleField
     public class FactionBattleFieldManager : BattleFieldManager
     {
         /// <summary>
+        /// The two sides, the index of their portrait position lists.
+        /// </summary>
+        public enum TeamType { SONG, JIN, COUNT }
+        public const int TEAM_SONG = (int)TeamType.SONG;
+        public const int TEAM_JIN = (int)TeamType.JIN;
+
+        /// <summary>
         /// Created lazily on first Instance() call.
         /// </summary>
         static FactionBattleFieldManager _instance;

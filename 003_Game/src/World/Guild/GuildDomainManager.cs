@@ -30,7 +30,7 @@ namespace World.Guild
 
             GuildDomainInst domainInst;
 
-            Dictionary<ushort, GuildDomainTemplate> domainTemplates = GuildDomainData.Instance().templates;
+            Dictionary<ushort, GuildDomainTemplate> domainTemplates = GuildDomainData.Instance().domianMap;
             foreach ( KeyValuePair<ushort, GuildDomainTemplate> pair in domainTemplates )
             {
                 GuildDomainTemplate domainTemplate = pair.Value;

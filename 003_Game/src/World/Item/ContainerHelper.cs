@@ -8,13 +8,13 @@ namespace World.Item
         /// Global index = container type * 1000 + slot. Example: type 2, slot 5 gives 2005;
         /// GetContainerType returns 2 and GetSlotIndex 5.
         /// </summary>
-        public static ushort EQUIP_START_POS = MakeGlobalIndex((ushort)TELNERIO.Common.ItemDataDef.BaseContainerType.CONTAINER_TYPE_EQUIPMENT, 0);
+        public static ushort EQUIP_START_POS = MakeGlobalIndex((ushort)TELNERIO.Common.ContainerDef.ContainerType.EQUIP, 0);
         public static ushort EQUIP_END_POS = (ushort)(EQUIP_START_POS + 12);
 
-        public static ushort BAG_START_POS = MakeGlobalIndex((ushort)TELNERIO.Common.ItemDataDef.BaseContainerType.CONTAINER_TYPE_BAG, 0);
+        public static ushort BAG_START_POS = MakeGlobalIndex((ushort)TELNERIO.Common.ContainerDef.ContainerType.BAG, 0);
         public static ushort BAG_END_POS = (ushort)(BAG_START_POS + 150);
 
-        public static ushort REPOSITORY_START_POS = MakeGlobalIndex((ushort)TELNERIO.Common.ItemDataDef.BaseContainerType.CONTAINER_TYPE_REPOSITORY, 0);
+        public static ushort REPOSITORY_START_POS = MakeGlobalIndex((ushort)TELNERIO.Common.ContainerDef.ContainerType.REPOSITORY, 0);
         public static ushort REPOSITORY_END_POS = (ushort)(REPOSITORY_START_POS + 150);
                 
         const ushort MAX_SLOT_INDEX_PER_CONTAINER = 1000;

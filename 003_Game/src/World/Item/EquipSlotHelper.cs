@@ -12,8 +12,8 @@ namespace World.Item
         /// </summary>
         public static int GetEquipSlot(ushort subclass) 
         {
-            const int ENUM_EQUIP_SUBCLASS_START = (int)EItemSubClassID.ITEM_SUBCLASSID_EQUIP_AVATAR_HEAD;
-            const int ENUM_EQUIP_SUBCLASS_END = (int)EItemSubClassID.ITEM_SUBCLASSID_EQUIP_LINGCHONG;
+            const int ENUM_EQUIP_SUBCLASS_START = TELNERIO.Common.ItemDef.ItemSubClass.WEAPON;
+            const int ENUM_EQUIP_SUBCLASS_END = TELNERIO.Common.ItemDef.ItemSubClass.DRESS;
 
             if (subclass >= ENUM_EQUIP_SUBCLASS_START && subclass <= ENUM_EQUIP_SUBCLASS_END)
                 return subclass - ENUM_EQUIP_SUBCLASS_START;
@@ -32,10 +32,10 @@ namespace World.Item
         /// </summary>
         public static bool IsAvatarSlot(int slot)
         {
-            if(slot == (int)EEquipSlotPos.EQUIP_POS_WEAPON || slot == (int)EEquipSlotPos.EQUIP_POS_LINGCHONG)
+            if(slot == TELNERIO.Common.ItemDef.EquipSlotType.SLOT_WEAPON || slot == TELNERIO.Common.ItemDef.EquipSlotType.SLOT_PENDANT)
                 return true;
             
-            if(slot >=0 && slot <= (int)EEquipSlotPos.EQUIP_POS_WING)
+            if(slot >=0 && slot <= TELNERIO.Common.ItemDef.EquipSlotType.SLOT_SHOES)
                 return true;
 
             return false;

@@ -478,21 +478,21 @@ namespace World.Item
         // 是否绑定
         public bool IsBinding()
         {
-            return (BitHelper.CheckBit(status_flag, (int)ItemConstDefine.ITEM_FLAGS_BOUND) != 0);
+            return (BitHelper.CheckBit(status_flag, ItemStatusFlag.BIND) != 0);
         }
 
         // 是否绑定使用绑定
         public bool IsUseBind()
         {
-            int checkACTION = BitHelper.CheckBit(status_flag, (int)ItemConstDefine.ITEM_FLAGS_ACTION_MASK);
-            return (checkACTION == (int)ItemConstDefine.ITEM_FLAG_ACTION_SET_BIND_USE);
+            int checkACTION = BitHelper.CheckBit(status_flag, ItemStatusFlag.BIND_MASK);
+            return (checkACTION == ItemStatusFlag.EQUIP_BIND);
         }
 
         // 是否绑定拿取绑定
         public bool IsLootBind()
         {
-            int checkACTION = BitHelper.CheckBit(status_flag, (int)ItemConstDefine.ITEM_FLAGS_ACTION_MASK);
-            return (checkACTION == (int)ItemConstDefine.ITEM_FLAG_ACTION_SET_BIND_GET);
+            int checkACTION = BitHelper.CheckBit(status_flag, ItemStatusFlag.BIND_MASK);
+            return (checkACTION == ItemStatusFlag.LOOT_BIND);
         }
 
         // 判断是否已经鉴定过
@@ -500,7 +500,7 @@ namespace World.Item
         {
             // An item counts as identified when any property from SUIT_ID to CUSTOM_2, inclusive,
             // is identified.
-            for (int i = (int)ItemAdvanceProDefine.EqItemPro.SUIT_ID; i <= (int)ItemAdvanceProDefine.EqItemPro.CUSTOM_2; ++i)
+            for (int i = 0; i < ItemAdvanceProHelper.MAX_IDENTIFY_PROPERTY_COUNT; ++i)
             {
                 if (ItemAdvanceProHelper.IsProIdentify(advance_pro, i))
                 {
@@ -623,7 +623,7 @@ namespace World.Item
                 ItemInst tempItem = null;
                 // Loop indices are 1-based and the slot lookup is 0-based, so slot NUM-1 is never
                 // checked.
-                for (int i = 1; i < (int)World.EquipManager.EquipSlotType.NUM; i++)
+                for (int i = 1; i < TELNERIO.Common.ItemDef.EquipSlotType.SLOT_COUNT; i++)
                 {
                     // 根据出处，这个逻辑的影响点是不一样的
                     if (fromServer)

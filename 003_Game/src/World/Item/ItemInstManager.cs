@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Engine.Pool;
 using Data;
+using TELNERIO.Common.ItemDataDef;
 
 namespace World.Item
 {

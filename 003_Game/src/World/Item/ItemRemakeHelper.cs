@@ -82,6 +82,28 @@ namespace World.Item
                                                 CANT_REMAKE_ROLE_LEVEL |
                                                 CANT_REMAKE_NO_DATA;
 
+        /// <summary>
+        /// Cause bits by name, the same bits as the CANT_REMAKE_ constants; the improve bits come
+        /// above them. All covers every bit.
+        /// </summary>
+        public enum RemakeCause : uint
+        {
+            None = 0,
+            Money = CANT_REMAKE_MONEY,
+            Material = CANT_REMAKE_MATERIAL,
+            StarLvl = CANT_REMAKE_STRENGTHEN_LEVEL,
+            ItemLvl = CANT_REMAKE_ITEM_LEVEL,
+            Lvl = CANT_REMAKE_ROLE_LEVEL,
+            Other = CANT_REMAKE_NO_DATA,
+            CanMount = CANT_REMAKE_FULL_HOLE,
+            Gem = CANT_REMAKE_NO_GEM,
+            ImproveStatus = 256,
+            PositionLimit = 512,
+            ImproveInventoryCount = 1024,
+            ImproveSuitMaterial = 2048,
+            All = uint.MaxValue,
+        }
+
         #region remake
         /// <summary>
         /// Strengthen checks use the recipe keyed by the item's current strengthen level, not by
@@ -137,7 +159,7 @@ namespace World.Item
                 // Scans the whole bag and stops at the first gem that fits both the equip position
                 // and a free hole. Entries that are not ItemCountHelper, or have no template, are
                 // skipped.
-                var belongBag = BagManager.Instance().hdk;
+                var belongBag = BagManager.Instance().ItemCountInfo;
                 foreach(var iter in belongBag)
                 {
                     // 如果装备可镶嵌且孔可镶嵌该宝石

@@ -1,4 +1,4 @@
-using ItemEventType = Logic.ItemEvent.ItemEventType;
+using ItemEventType = World.Item;
 
 namespace World.Item
 {

@@ -1013,7 +1013,7 @@ namespace TELNERIO.Common.GameLevelDef
 
 namespace TELNERIO.Common.GameLevelDef
 {
-	public class MaterialLeftAwardTemplate: Struct
+	public partial class MaterialLeftAwardTemplate: Struct
 	{
 		public const uint __VHASH__ = 2703027435;
 		public ushort MaterialID;

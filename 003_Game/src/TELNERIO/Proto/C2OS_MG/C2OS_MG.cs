@@ -563,7 +563,7 @@ public class RequestModAuthority : Message {
 
 }
 
-public class RequestLevelUpScale : Message {
+public partial class RequestLevelUpScale : Message {
   public const ushort __MSGID__ = 19517;
   public const uint __VHASH__ = 283666948;
 

@@ -1,6 +1,6 @@
 using System;
 namespace TELNERIO.Proto.OS2C_MG {
-public class ReplyMGOp : PKit.Message {
+public partial class ReplyMGOp : PKit.Message {
   public const ushort __MSGID__ = 32051;
   public const uint __VHASH__ = 1590994534;
 

@@ -264,7 +264,7 @@ namespace TELNERIO.Proto.S2C_Common {
     /// <summary>
     /// Result of answering a summon. host_role_id is a 64-bit id, type code 16.
     /// </summary>
-    public class ReplyAnswerCallTeamMember : PKit.Message {
+    public partial class ReplyAnswerCallTeamMember : PKit.Message {
         #region Members
         public const ushort __MSGID__ = 30113;
         public const uint __VHASH__ = 4127607994U;

@@ -5,7 +5,7 @@ namespace TELNERIO.Proto.SS2C_Common
 	/*
 	 * 通知客户端使用礼包结果
 	 */
-	public class NotifyUseGift : Message
+	public partial class NotifyUseGift : Message
 	{
 	
 		/// <summary>

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Game.Control
+{
+    static class MathConst
+    {
+        public const float PI = Mathf.PI;
+    }
+}

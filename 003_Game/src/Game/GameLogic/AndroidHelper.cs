@@ -1,0 +1,23 @@
+using UnityEngine;
+
+namespace Game.GameLogic
+{
+    /// <summary>
+    /// Bridge to the Android activity the game runs in: the activity object and its UI thread.
+    /// </summary>
+    public static class AndroidHelper
+    {
+        public static AndroidJavaObject CurrentActivity()
+        {
+            using (AndroidJavaClass player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            {
+                return player.GetStatic<AndroidJavaObject>("currentActivity");
+            }
+        }
+
+        public static void RunOnUIThread(AndroidJavaRunnable runnable)
+        {
+            CurrentActivity().Call("runOnUiThread", runnable);
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Game.GameLogic
+{
+    /// <summary>
+    /// Messages of the faction logic, by their SystemInfoID codes.
+    /// </summary>
+    public enum SYSTEM_INFO
+    {
+        FACTION_DELETE = SystemInfoID.FACTION_NEUTRAL,
+        FACTION_INCREASE = SystemInfoID.FACTION_PROMOTE,
+        FACTION_RANDOM = SystemInfoID.GUILD_APPLYJOIN_INVALID_FACTION,
+        FACTION_LOCK = SystemInfoID.CANT_JOIN_WEAK_FACTION,
+        FACTION_JOIN_LEVEL = SystemInfoID.FACTION_LOW_LEVEL,
+        FACTION_CANNOT_LEAVE = SystemInfoID.FACTION_IN_BATTLEFIELD,
+        FACTION_LEAVE_CD = SystemInfoID.CANT_LEAVE_FACTION,
+        FACTION_LEAVE_CONFIRM = SystemInfoID.FACTION_EXIT_TIPS,
+        FACTION_GIVE_ALREADY = SystemInfoID.FACTION_GIFT_HAS_GOT,
+        FACTION_BATTLE_FIELD_NOT_OPEN = SystemInfoID.FACTION_BATTLEFIELD_NOTOPEN,
+        MONEY_NOT_ENOUGH = SystemInfoID.NOT_ENOUGH_MONEY,
+        SMONEY_NOT_ENOUGH = SystemInfoID.NOT_ENOUGH_SMONEY,
+    }
+}
