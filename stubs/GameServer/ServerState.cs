@@ -1,0 +1,136 @@
+// Stands in for the game's server state: accounts and their roles, kept in memory for the run, and
+// the world a role enters (read from world.txt).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using TELNERIO.Common.RoleDef;
+
+namespace GameServer
+{
+    public sealed class WorldConfig
+    {
+        public ushort map;
+        public float x;
+        public float y;
+        public float dir;
+        public int speed;
+        public short level;
+        public int hp;
+        public int mp;
+
+        /// <summary>
+        /// "key value" lines; # starts a comment. Every key must be there.
+        /// </summary>
+        public static WorldConfig Load(string path)
+        {
+            var values = new Dictionary<string, string>();
+            foreach (string raw in File.ReadAllLines(path)) {
+                string line = raw.Split('#')[0].Trim();
+                if (line.Length == 0) {
+                    continue;
+                }
+                string[] kv = line.Split((char[])null, 2, StringSplitOptions.RemoveEmptyEntries);
+                if (kv.Length != 2) {
+                    throw new FormatException(path + ": expected \"key value\": " + raw);
+                }
+                values[kv[0]] = kv[1].Trim();
+            }
+            Func<string, string> get = key => values.TryGetValue(key, out string v) ? v : throw new FormatException(path + ": no " + key);
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            return new WorldConfig {
+                map = ushort.Parse(get("map"), inv),
+                x = float.Parse(get("x"), inv),
+                y = float.Parse(get("y"), inv),
+                dir = float.Parse(get("dir"), inv),
+                speed = int.Parse(get("speed"), inv),
+                level = short.Parse(get("level"), inv),
+                hp = int.Parse(get("hp"), inv),
+                mp = int.Parse(get("mp"), inv),
+            };
+        }
+    }
+
+    public sealed class Account
+    {
+        public uint id;
+        public string name;
+        public string portal;
+        public int lastLoginTime;
+        public readonly List<RoleDataWS> roles = new List<RoleDataWS>();
+        public readonly Dictionary<ulong, uint> createTimes = new Dictionary<ulong, uint>();
+    }
+
+    public sealed class ServerState
+    {
+        public readonly WorldConfig world;
+        /// <summary>
+        /// Milliseconds between NotifyRoleData and NotifyEnterScene, the time the client takes to
+        /// go into its play step before it loads the map.
+        /// </summary>
+        public readonly int enterDelay;
+        public readonly object sync = new object();
+
+        private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
+        private uint _nextAccountId = 1;
+        private ulong _nextRoleId = 10001;
+
+        public ServerState(WorldConfig world, int enterDelay)
+        {
+            this.world = world;
+            this.enterDelay = enterDelay;
+        }
+
+        public static int Now()
+        {
+            return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        }
+
+        /// <summary>
+        /// The account user@platform, made on its first login. With sync held.
+        /// </summary>
+        public Account Login(string user, string platform, string portal)
+        {
+            string key = user + "@" + platform;
+            Account account;
+            if (!_accounts.TryGetValue(key, out account)) {
+                account = new Account { id = _nextAccountId++, name = user };
+                _accounts.Add(key, account);
+            }
+            account.portal = portal;
+            return account;
+        }
+
+        /// <summary>
+        /// With sync held: 0 and the new role, or 2 (empty name) / 1 (name taken) and null.
+        /// </summary>
+        public int CreateRole(Account account, string name, int job, int sex, out RoleDataWS role)
+        {
+            role = null;
+            if (string.IsNullOrEmpty(name)) {
+                return 2;
+            }
+            foreach (Account a in _accounts.Values) {
+                if (a.roles.Exists(r => r.name == name)) {
+                    return 1;
+                }
+            }
+            role = new RoleDataWS {
+                id = _nextRoleId++, account_id = account.id, name = name, portal_flag = account.portal,
+                job = (ushort)job, sex = (ushort)sex, level = (ushort)world.level, map_id = world.map,
+            };
+            account.roles.Add(role);
+            account.createTimes[role.id] = (uint)Now();
+            return 0;
+        }
+
+        public static List<RoleSelectData> SelectList(Account account)
+        {
+            var list = new List<RoleSelectData>();
+            foreach (RoleDataWS role in account.roles) {
+                list.Add(new RoleSelectData { role_ws = role });
+            }
+            return list;
+        }
+    }
+}
