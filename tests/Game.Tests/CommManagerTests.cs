@@ -39,6 +39,7 @@ namespace Game.Tests
         [Fact]
         public void ConnectsSendsAndDispatchesRepliesOnTheGameThread()
         {
+            CommManager comm = NewComm();
             using (TestSupport.IsolatedMessages())
             {
                 var events = new List<string>();
@@ -48,7 +49,6 @@ namespace Game.Tests
                 MessageCenter.Instance().Register<ReplyAccountLogin>(m => reply = m);
                 var listener = new TcpListener(IPAddress.Loopback, 0);
                 listener.Start();
-                CommManager comm = NewComm();
                 comm.Connect("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port);
                 using (TcpClient peer = listener.AcceptTcpClient())
                 {
@@ -77,6 +77,7 @@ namespace Game.Tests
         [Fact]
         public void RefusedConnectionGivesNetConnectFailed()
         {
+            CommManager comm = NewComm();
             using (TestSupport.IsolatedMessages())
             {
                 bool failed = false;
@@ -85,7 +86,7 @@ namespace Game.Tests
                 listener.Start();
                 int port = ((IPEndPoint)listener.LocalEndpoint).Port;
                 listener.Stop();
-                NewComm().Connect("127.0.0.1", port);
+                comm.Connect("127.0.0.1", port);
                 Assert.True(TestSupport.FramesUntil(() => failed));
             }
         }
