@@ -77,7 +77,7 @@ namespace UnityEngine
         public static event Action onQuit;
         public static void Quit() { isPlaying = false; if (onQuit != null) onQuit(); }
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
-        public static void LoadLevel(string name) { Debug.Log("LoadLevel " + name); }
+        public static void LoadLevel(string name) { Debug.Log("LoadLevel " + name); AssetBundle.LoadLevel(name); }
     }
 
     public enum SystemLanguage { Chinese = 6, English = 10, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }

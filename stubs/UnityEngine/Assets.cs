@@ -1,6 +1,9 @@
 // Stand-in for the Unity engine: asset bundles, WWW, Resources and the asset types. A bundle here is a
 // plain-text view: one line per object, "path Component Component ...", the first path segment naming a
 // prefab. Loading a bundle builds those objects (inactive prefabs); textures and sounds are blank.
+// A one-name line "name Texture2D" (or AudioClip, TextAsset) holds a blank asset of that type instead.
+// A scene bundle's prefab named after the level holds the level: Application.LoadLevel puts a copy
+// of each of its children into the scene as a root, in place of the previous level's.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +19,22 @@ namespace UnityEngine
     public partial class AssetBundle : Object
     {
         private readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+        private static readonly List<AssetBundle> loaded = new List<AssetBundle>();
+        private static readonly List<GameObject> level = new List<GameObject>();
         public Object mainAsset { get; private set; }
+
+        internal static void LoadLevel(string name)
+        {
+            foreach (GameObject go in level) Destroy(go);
+            level.Clear();
+            foreach (AssetBundle bundle in loaded)
+            {
+                GameObject root = bundle.Load(name) as GameObject;
+                if (root == null) continue;
+                foreach (Transform child in root.transform) level.Add(child.gameObject.Clone(null));
+                return;
+            }
+        }
 
         public static AssetBundleCreateRequest CreateFromMemory(byte[] binary)
         {
@@ -25,6 +43,7 @@ namespace UnityEngine
         public static AssetBundle CreateFromMemoryImmediate(byte[] binary)
         {
             var bundle = new AssetBundle();
+            loaded.Add(bundle);
             foreach (string raw in Encoding.UTF8.GetString(binary).Split('\n'))
             {
                 string line = raw.Trim();
@@ -39,6 +58,14 @@ namespace UnityEngine
         private void AddView(string path, IEnumerable<string> componentTypes)
         {
             string[] names = path.Split('/');
+            Object blank = names.Length == 1 ? BlankAsset(componentTypes.FirstOrDefault()) : null;
+            if (blank != null)
+            {
+                blank.name = path;
+                assets[path] = blank;
+                if (mainAsset == null) mainAsset = blank;
+                return;
+            }
             Object rootAsset;
             GameObject root;
             if (!assets.TryGetValue(names[0], out rootAsset))
@@ -60,6 +87,17 @@ namespace UnityEngine
                 Type type = FindType(typeName);
                 if (type == null) { Debug.LogWarning("AssetBundle: unknown component " + typeName + " at " + path); continue; }
                 if (t.gameObject.GetComponent(type) == null) t.gameObject.AddComponent(type);
+            }
+        }
+
+        private static Object BlankAsset(string typeName)
+        {
+            switch (typeName)
+            {
+                case "Texture2D": return new Texture2D(2, 2);
+                case "AudioClip": return new AudioClip();
+                case "TextAsset": return new TextAsset();
+                default: return null;
             }
         }
 
@@ -87,6 +125,7 @@ namespace UnityEngine
         {
             if (unloadAllLoadedObjects) foreach (Object o in assets.Values) Destroy(o);
             assets.Clear();
+            loaded.Remove(this);
             destroyed = true;
         }
     }

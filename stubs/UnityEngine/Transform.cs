@@ -20,7 +20,8 @@ namespace UnityEngine
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            if (p == _parent) return;
+            // As in Unity, a transform can't go under itself or its own descendant: nothing changes.
+            if (p == _parent || (p != null && p.IsChildOf(this))) return;
             bool wasActive = gameObject.activeInHierarchy;
             Vector3 pos = position; Quaternion rot = rotation;
             if (_parent != null) _parent.children.Remove(this); else GameObject.roots.Remove(gameObject);

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine: the navigation mesh queries and the mesh collider the map uses for
 // ground height. As in NavMeshAgent here, there is no baked navigation mesh: the ground is one open,
 // flat square at height 0, and the mesh collider really tests a ray against its mesh's triangles.
-// Also the few scene calls the map loader makes: LoadLevelAsync finishes at once (there is no level
-// content), and global shader vectors are kept.
+// Also the few scene calls the map loader makes: LoadLevelAsync finishes at once (the level comes
+// from a loaded scene bundle, see AssetBundle), and global shader vectors are kept.
 using System;
 using System.Collections.Generic;
 
