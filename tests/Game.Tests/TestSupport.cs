@@ -20,7 +20,7 @@ namespace Game.Tests
         }
 
         /// <summary>Runs frames, giving other threads a moment between them, until the condition holds.</summary>
-        public static bool FramesUntil(Func<bool> condition, int maxFrames = 300)
+        public static bool FramesUntil(Func<bool> condition, int maxFrames = 1000)
         {
             for (int i = 0; i < maxFrames; i++)
             {

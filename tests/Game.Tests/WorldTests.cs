@@ -56,12 +56,10 @@ namespace Game.Tests
             table.Init();
         }
 
-        private static bool _globals;
         /// <summary>The interface texts and game values the logics read, loaded once.</summary>
         public static void Globals()
         {
-            if (_globals) return;
-            _globals = true;
+            // Loaded again each time: a test that loads every table through DataManager resets them.
             byte I = BinarySheet.COLUMN_TYPE_INT;
             Table(GlobalStringData.Instance(), new[] { "ID", "Text" }, new[] { I, BinarySheet.COLUMN_TYPE_STRING },
                 new object[] { 39, "{0}/{1}" }, new object[] { 95, "fff" }, new object[] { 321, "{0}{1}:{2}" },
