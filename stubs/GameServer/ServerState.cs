@@ -1,5 +1,6 @@
-// Stands in for the game's server state: accounts and their roles, kept in memory for the run, and
-// the world a role enters (read from world.txt).
+// Stands in for the game's server state: accounts and their roles, kept in memory for the run, the
+// online sessions by role, each role's state (RoleState, one partial file a job area), and the world
+// a role enters (read from world.txt).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,13 +19,22 @@ namespace GameServer
         public short level;
         public int hp;
         public int mp;
+        /// <summary>Every line by its key, in file order: a key may stand on many lines ("item 1001 5").</summary>
+        public readonly Dictionary<string, List<string[]>> lines = new Dictionary<string, List<string[]>>();
+
+        /// <summary>The values of each line of this key, split at white space; none when it is absent.</summary>
+        public List<string[]> All(string key)
+        {
+            return lines.TryGetValue(key, out List<string[]> list) ? list : new List<string[]>();
+        }
 
         /// <summary>
-        /// "key value" lines; # starts a comment. Every key must be there.
+        /// "key value" lines; # starts a comment. Every key of the start must be there.
         /// </summary>
         public static WorldConfig Load(string path)
         {
             var values = new Dictionary<string, string>();
+            var lines = new Dictionary<string, List<string[]>>();
             foreach (string raw in File.ReadAllLines(path)) {
                 string line = raw.Split('#')[0].Trim();
                 if (line.Length == 0) {
@@ -35,10 +45,14 @@ namespace GameServer
                     throw new FormatException(path + ": expected \"key value\": " + raw);
                 }
                 values[kv[0]] = kv[1].Trim();
+                if (!lines.ContainsKey(kv[0])) {
+                    lines[kv[0]] = new List<string[]>();
+                }
+                lines[kv[0]].Add(kv[1].Split((char[])null, StringSplitOptions.RemoveEmptyEntries));
             }
             Func<string, string> get = key => values.TryGetValue(key, out string v) ? v : throw new FormatException(path + ": no " + key);
             CultureInfo inv = CultureInfo.InvariantCulture;
-            return new WorldConfig {
+            var world = new WorldConfig {
                 map = ushort.Parse(get("map"), inv),
                 x = float.Parse(get("x"), inv),
                 y = float.Parse(get("y"), inv),
@@ -48,6 +62,10 @@ namespace GameServer
                 hp = int.Parse(get("hp"), inv),
                 mp = int.Parse(get("mp"), inv),
             };
+            foreach (var kv in lines) {
+                world.lines[kv.Key] = kv.Value;
+            }
+            return world;
         }
     }
 
@@ -72,6 +90,9 @@ namespace GameServer
         public readonly object sync = new object();
 
         private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>();
+        private readonly Dictionary<ulong, RoleState> _roles = new Dictionary<ulong, RoleState>();
+        /// <summary>The sessions in the world, by role id.</summary>
+        public readonly Dictionary<ulong, Session> online = new Dictionary<ulong, Session>();
         private uint _nextAccountId = 1;
         private ulong _nextRoleId = 10001;
 
@@ -124,6 +145,38 @@ namespace GameServer
             return 0;
         }
 
+        /// <summary>The role's state for the run, seeded from world.txt on its first use. With sync held.</summary>
+        public RoleState Role(RoleDataWS role)
+        {
+            RoleState state;
+            if (!_roles.TryGetValue(role.id, out state)) {
+                state = new RoleState(role, world);
+                _roles.Add(role.id, state);
+            }
+            return state;
+        }
+
+        /// <summary>Every role made in this run, online or not. With sync held.</summary>
+        public IEnumerable<RoleState> Roles()
+        {
+            foreach (Account a in _accounts.Values) {
+                foreach (RoleDataWS r in a.roles) {
+                    yield return Role(r);
+                }
+            }
+        }
+
+        /// <summary>The role of that name, or null. With sync held.</summary>
+        public RoleState FindRole(string name)
+        {
+            foreach (RoleState r in Roles()) {
+                if (r.ws.name == name) {
+                    return r;
+                }
+            }
+            return null;
+        }
+
         public static List<RoleSelectData> SelectList(Account account)
         {
             var list = new List<RoleSelectData>();
@@ -132,5 +185,41 @@ namespace GameServer
             }
             return list;
         }
+    }
+}
+
+namespace GameServer
+{
+    /// <summary>
+    /// A role's state for the run. Each job area adds its part in its own file (partial) and seeds
+    /// it from world.txt in a method named Seed... taking the WorldConfig, which the constructor
+    /// calls.
+    /// </summary>
+    public sealed partial class RoleState
+    {
+        public readonly RoleDataWS ws;
+        public ushort map;
+        public float x;
+        public float y;
+        public float dir;
+        /// <summary>The role's session while it is in the world, else null.</summary>
+        public Session session;
+
+        public RoleState(RoleDataWS ws, WorldConfig world)
+        {
+            this.ws = ws;
+            map = world.map;
+            x = world.x;
+            y = world.y;
+            dir = world.dir;
+            foreach (System.Reflection.MethodInfo seed in GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public)) {
+                if (seed.Name.StartsWith("Seed", StringComparison.Ordinal) && seed.GetParameters().Length == 1) {
+                    seed.Invoke(this, new object[] { world });
+                }
+            }
+        }
+
+        public ulong id => ws.id;
+        public string name => ws.name;
     }
 }

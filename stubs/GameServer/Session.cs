@@ -1,5 +1,11 @@
 // Stands in for the game's server side of one client connection: reads CommFrame-framed PKit
 // requests and answers account login, role logout and list, role create, enter scene and ping.
+// Each job area answers its requests in its own file (partial class Session, e.g. Items.cs): a
+// method taking one request type answers that request (found by its parameter's type), and a method
+// named Enter... with no parameters runs when the role enters the world (after NotifyEnterScene),
+// Leave... when it leaves (logout or disconnect); Arrive... after each NotifyEnterScene (entering the
+// world and each map change, see ChangeMap), Depart... before leaving a map (map change, leaving);
+// Fill...(RoleState, RoleData) adds the area's part of the role to NotifyRoleData before it is sent.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -18,7 +24,7 @@ using World;
 
 namespace GameServer
 {
-    public sealed class Session
+    public sealed partial class Session
     {
         private static int _count;
 
@@ -29,6 +35,37 @@ namespace GameServer
         private readonly object _sendLock = new object();
         private readonly string _name;
         private Account _account;
+        /// <summary>The role in the world on this session, or null.</summary>
+        public RoleState role;
+
+        private static readonly Dictionary<Type, System.Reflection.MethodInfo> _answers = new Dictionary<Type, System.Reflection.MethodInfo>();
+        private static readonly List<System.Reflection.MethodInfo> _enters = new List<System.Reflection.MethodInfo>();
+        private static readonly List<System.Reflection.MethodInfo> _leaves = new List<System.Reflection.MethodInfo>();
+        private static readonly List<System.Reflection.MethodInfo> _arrives = new List<System.Reflection.MethodInfo>();
+        private static readonly List<System.Reflection.MethodInfo> _departs = new List<System.Reflection.MethodInfo>();
+        private static readonly List<System.Reflection.MethodInfo> _fills = new List<System.Reflection.MethodInfo>();
+
+        static Session()
+        {
+            foreach (System.Reflection.MethodInfo m in typeof(Session).GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly)) {
+                System.Reflection.ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length == 1 && ps[0].ParameterType.IsSubclassOf(typeof(Message)) && m.Name != "Send") {
+                    _answers.Add(ps[0].ParameterType, m);
+                } else if (ps.Length == 0 && m.Name.StartsWith("Enter", StringComparison.Ordinal)) {
+                    _enters.Add(m);
+                } else if (ps.Length == 0 && m.Name.StartsWith("Leave", StringComparison.Ordinal)) {
+                    _leaves.Add(m);
+                } else if (ps.Length == 0 && m.Name.StartsWith("Arrive", StringComparison.Ordinal)) {
+                    _arrives.Add(m);
+                } else if (ps.Length == 0 && m.Name.StartsWith("Depart", StringComparison.Ordinal)) {
+                    _departs.Add(m);
+                } else if (ps.Length == 2 && m.Name.StartsWith("Fill", StringComparison.Ordinal)) {
+                    _fills.Add(m);
+                }
+            }
+        }
+
+        public ServerState State => _state;
 
         public Session(Socket socket, ServerState state, MessageTable table)
         {
@@ -67,6 +104,9 @@ namespace GameServer
                 Log("connection error: " + e.Message);
             }
             Log("disconnected");
+            lock (_state.sync) {
+                Leave();
+            }
             _socket.Close();
         }
 
@@ -92,6 +132,7 @@ namespace GameServer
                 } else if (msg is RequestAccountLogin login) {
                     OnAccountLogin(login);
                 } else if (msg is RequestPlayerLogout) {
+                    Leave();
                     Send(new ReplyPlayerLogout { result = 1 });
                 } else if (msg is RequestRoleList) {
                     var reply = new ReplyRoleList { result = _account == null ? 1 : 0 };
@@ -101,6 +142,12 @@ namespace GameServer
                     OnCreateRole(create);
                 } else if (msg is RequestEnterScene enter) {
                     OnEnterScene(enter);
+                } else if (_answers.TryGetValue(msg.GetType(), out System.Reflection.MethodInfo answer)) {
+                    try {
+                        answer.Invoke(this, new object[] { msg });
+                    } catch (System.Reflection.TargetInvocationException e) {
+                        Log("error answering " + msg.GetType().Name + ": " + e.InnerException);
+                    }
                 } else {
                     Log("no answer for " + msg.GetType().Name);
                 }
@@ -137,37 +184,90 @@ namespace GameServer
                 Send(new ReplyEnterScene { err_code = 1, role_id = msg.role_id });
                 return;
             }
+            Leave();
+            RoleState state = _state.Role(role);
             WorldConfig w = _state.world;
             int zone = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalSeconds;
             uint created = _account.createTimes[role.id];
             var data = new RoleData {
                 id = role.id, account_id = role.account_id, name = role.name, job = role.job, sex = role.sex,
                 level = (short)role.level, hp = w.hp, hp_max = w.hp, mp = w.mp, mp_max = w.mp,
-                move_speed = w.speed * 10, map_id = w.map, pos = new Vector2D { x = w.x, y = w.y }, dir = w.dir,
+                move_speed = w.speed * 10, map_id = state.map, pos = new Vector2D { x = state.x, y = state.y }, dir = state.dir,
                 role_create_time = created,
             };
+            foreach (System.Reflection.MethodInfo fill in _fills) {
+                fill.Invoke(this, new object[] { state, data });
+            }
             Send(new NotifyRoleData {
                 role_data = data, server_time = ServerState.Now(), server_time_zone = zone,
                 role_create_time = created,
             });
 
-            var scene = new NotifyEnterScene {
-                role_id = role.id, aoi_id = role.id, map_id = w.map, scene_obj_id = 1, speed = w.speed,
-                spawn_location = new Location { pos = new Vector2D { x = w.x, y = w.y }, dir = w.dir },
-                server_time_zone = zone,
-            };
             Task.Delay(_state.enterDelay).ContinueWith(_ => {
                 lock (_state.sync) {
-                    scene.server_time = ServerState.Now();
-                    Send(scene);
+                    this.role = state;
+                    state.session = this;
+                    _state.online[state.id] = this;
+                    SendEnterScene();
+                    Run(_enters);
+                    Run(_arrives);
                 }
             });
         }
 
         /// <summary>
+        /// The role goes to another map (or another place on this one) the way it enters the world:
+        /// NotifyEnterScene, on which the client loads the map. With sync held.
+        /// </summary>
+        public void ChangeMap(ushort map, float x, float y)
+        {
+            Run(_departs);
+            role.map = map;
+            role.x = x;
+            role.y = y;
+            role.ws.map_id = map;
+            SendEnterScene();
+            Run(_arrives);
+        }
+
+        private void SendEnterScene()
+        {
+            int zone = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalSeconds;
+            Send(new NotifyEnterScene {
+                role_id = role.id, aoi_id = role.id, map_id = role.map, scene_obj_id = 1, speed = _state.world.speed,
+                spawn_location = new Location { pos = new Vector2D { x = role.x, y = role.y }, dir = role.dir },
+                server_time_zone = zone, server_time = ServerState.Now(),
+            });
+        }
+
+        private void Run(List<System.Reflection.MethodInfo> hooks)
+        {
+            foreach (System.Reflection.MethodInfo hook in hooks) {
+                try {
+                    hook.Invoke(this, null);
+                } catch (System.Reflection.TargetInvocationException e) {
+                    Log("error in " + hook.Name + ": " + e.InnerException);
+                }
+            }
+        }
+
+        /// <summary>The role leaves the world (logout, disconnect, entering again). With sync held.</summary>
+        private void Leave()
+        {
+            if (role == null) {
+                return;
+            }
+            Run(_departs);
+            Run(_leaves);
+            _state.online.Remove(role.id);
+            role.session = null;
+            role = null;
+        }
+
+        /// <summary>
         /// With _state.sync held, since replies share the state's role objects.
         /// </summary>
-        private void Send(Message msg)
+        public void Send(Message msg)
         {
             Wire.Fill(msg);
             byte[] data = CommFrame.Frame(msg);
@@ -182,7 +282,7 @@ namespace GameServer
             Log("-> " + Wire.Describe(msg));
         }
 
-        private void Log(string line)
+        public void Log(string line)
         {
             Program.Log(_name + " " + line);
         }

@@ -4,7 +4,7 @@
 // the columns as "name:type" (type int, long, float or string), each further line is a row, an
 // empty cell is 0 or "", "\n" in a string is a line break; lines starting with # are comments.
 // Empty.txt names, one a line, the tables that have no rows: each becomes an empty sheet (one int
-// column "ID", no rows). A <Name>.csv in the source (Localization.csv) is copied as it is.
+// column "ID", no rows), unless a <Name>.txt gives it rows. A <Name>.csv in the source (Localization.csv) is copied as it is.
 // Compose.txt, the entity compositions, becomes <out>/../Compose.bin, the format
 // Engine.EntityDataCache reads: a line "NAME lifeTime" starts an entity, each indented line under
 // it is one part: "type alias resource parentComponent parentNode lifeTime delayTime x y z rx ry
@@ -48,7 +48,7 @@ namespace TableTool
                 foreach (string line in File.ReadAllLines(empty))
                 {
                     string name = line.Trim();
-                    if (name.Length == 0 || name.StartsWith("#")) continue;
+                    if (name.Length == 0 || name.StartsWith("#") || File.Exists(Path.Combine(args[0], name + ".txt"))) continue;
                     File.WriteAllBytes(Path.Combine(args[1], name + ".csv"), Convert(new[] { "ID:int" }));
                     count++;
                 }
