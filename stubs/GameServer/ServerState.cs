@@ -79,7 +79,7 @@ namespace GameServer
         public readonly Dictionary<ulong, uint> createTimes = new Dictionary<ulong, uint>();
     }
 
-    public sealed class ServerState
+    public sealed partial class ServerState
     {
         public readonly WorldConfig world;
         /// <summary>
