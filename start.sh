@@ -2,9 +2,11 @@
 # The start: builds, makes the data tables (stubs/TableTool), starts the game server stand-in
 # (stubs/GameServer) on 127.0.0.1 and the player (stubs/Player) against it, and stops both at the
 # end. Options: --port N (game protocol, 7000), --http N (server list, 7001), --account NAME,
-# --role NAME; anything else goes to the player (e.g. --until-world 60: stop 60 frames after
+# --role NAME, --script FILE (the user's script, run once the main interface is open; see the
+# README); anything else goes to the player (e.g. --until-world 60: stop 60 frames after
 # entering the world, --frames 3000, --log info). Without a stop option it runs until Ctrl-C.
 set -euo pipefail
+here=$PWD
 cd "$(dirname "$0")"
 
 port=7000 http=7001 account=player
@@ -14,6 +16,7 @@ while [ $# -gt 0 ]; do
         --port) port=$2; shift 2 ;;
         --http) http=$2; shift 2 ;;
         --account) account=$2; shift 2 ;;
+        --script) player_args+=("$1" "$(cd "$here" && realpath "$2")"); shift 2 ;;
         *) player_args+=("$1"); shift ;;
     esac
 done

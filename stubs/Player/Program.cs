@@ -22,7 +22,8 @@ namespace Player
     public static class Program
     {
         private const string USAGE = "usage: Player [--settings player.txt] [--data DIR] [--server-list URL] [--account NAME] [--role NAME]"
-            + " [--log info|error] [--fps 30] [--fast] [--frames N] [--until-play N] [--until-world N]";
+            + " [--log info|error] [--fps 30] [--fast] [--frames N] [--until-play N] [--until-world N]"
+            + " [--script FILE]";
 
         private static readonly Dictionary<string, string> settings = new Dictionary<string, string>();
 
@@ -47,6 +48,8 @@ namespace Player
             if (level != null) Module.Log.logLevel = level == "info" ? Module.Log.LogLevel.Info : level == "warning" ? Module.Log.LogLevel.Warning : Module.Log.LogLevel.Error;
 
             var user = new User(Get("account", "player"), Get("role", null));
+            Script script = Get("script", null) == null ? null : new Script(Get("script", null));
+            bool scriptOn = false;
             int frame = 0, playFrame = -1, worldFrame = -1;
             var clock = System.Diagnostics.Stopwatch.StartNew();
             while (!stop && Application.isPlaying)
@@ -56,6 +59,13 @@ namespace Player
                 user.Watch();
                 if (playFrame < 0 && user.step == GameStep.GAMESTEP_PLAY) playFrame = frame;
                 if (worldFrame < 0 && user.inWorld) worldFrame = frame;
+                if (script != null)
+                {
+                    // The script begins once the main interface is open in the world.
+                    if (!scriptOn && user.inWorld && Script.Shown("MainUIPanel") != null) scriptOn = true;
+                    if (scriptOn) script.Frame();
+                    if (script.exit >= 0) { Say("script " + (script.exit == 0 ? "done" : "stopped")); break; }
+                }
                 if (afterPlay >= 0 && playFrame >= 0 && frame - playFrame >= afterPlay) { Say(afterPlay + " frames in the play step: stopping"); break; }
                 if (afterWorld >= 0 && worldFrame >= 0 && frame - worldFrame >= afterWorld) { Say(afterWorld + " frames in the world: stopping"); break; }
                 if (budget > 0 && frame >= budget) { Say("frame budget " + budget + " spent at step " + user.step); break; }
@@ -67,6 +77,7 @@ namespace Player
             }
             Say("quit after " + frame + " frames");
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>()) go.SendMessage("OnApplicationQuit");
+            if (script != null) return script.exit == 0 ? 0 : 1;
             return (afterPlay >= 0 && playFrame < 0) || (afterWorld >= 0 && worldFrame < 0) ? 1 : 0;
         }
 
@@ -129,7 +140,7 @@ namespace Player
             return null;
         }
 
-        private static readonly string[] KEYS = { "settings", "data", "server-list", "account", "role", "log", "fps", "fast", "frames", "until-play", "until-world" };
+        private static readonly string[] KEYS = { "settings", "data", "server-list", "account", "role", "log", "fps", "fast", "frames", "until-play", "until-world", "script" };
 
         /// <summary>Settings: the file given by --settings (or player.txt in the current folder), "key value" a line; the command line wins.</summary>
         private static void ReadArgs(string[] args)
@@ -146,6 +157,7 @@ namespace Player
             }
             string file;
             if (!given.TryGetValue("settings", out file)) file = "player.txt";
+            if (given.ContainsKey("script") && !File.Exists(given["script"])) throw new FormatException("no script file " + given["script"]);
             if (File.Exists(file))
                 foreach (string raw in File.ReadAllLines(file))
                 {
