@@ -1,12 +1,32 @@
 // Stands in for the game server's world units and combat: the NPCs and monsters of each map
 // (seeded from world.txt, shared by every role on the map), their entering the view of a role on
-// its map, NPC talk (RequestClickNpc, NotifyDialogAction -> NotifyDialog).
+// its map, NPC talk (RequestClickNpc, NotifyDialogAction -> NotifyDialog); the role's skills and
+// skill bar, casting (chant, hit, damage, cool-down, buff), a monster hitting back, death, loot and
+// its pick-up, revival, and the PvP mode.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Threading.Tasks;
+using TELNERIO.Common.BuffInstDef;
 using TELNERIO.Common.Define;
+using TELNERIO.Common.LootDef;
+using TELNERIO.Common.ShortcutDef;
+using TELNERIO.Common.SkillInstDef;
+using TELNERIO.Common.UnitCDDef;
+using TELNERIO.Common.UnitStatusDef;
 using TELNERIO.Proto.C2SS_Common;
+using TELNERIO.Proto.C2SS_Loot;
+using TELNERIO.Proto.C2SS_PVP;
+using TELNERIO.Proto.C2SS_SkillCast;
+using TELNERIO.Proto.PropertyDispatch;
+using TELNERIO.Proto.S2C_Common;
+using TELNERIO.Proto.SS2C_Buff;
 using TELNERIO.Proto.SS2C_Common;
+using TELNERIO.Proto.SS2C_Loot;
+using TELNERIO.Proto.SS2C_MartialArt;
+using TELNERIO.Proto.SS2C_PVP;
+using TELNERIO.Proto.SS2C_Shortcut;
+using TELNERIO.Proto.SS2C_SkillCast;
 
 namespace GameServer
 {
@@ -127,6 +147,333 @@ namespace GameServer
                 datas.Add(new DialogData { type = 1, id = ushort.Parse(talk[i].Split(':')[0], CultureInfo.InvariantCulture), option = (ushort)i });
             }
             Send(new NotifyDialog { target_type = 1, target_id = npc.aoi, menu_level = _talkLevel, text_id = text, datas = datas });
+        }
+    }
+}
+
+namespace GameServer
+{
+    /// <summary>A skill the role knows, from world.txt's skill lines.</summary>
+    public sealed class RoleSkill
+    {
+        public ushort id;
+        public ushort slot;
+        public int damage;
+        public int cd;
+        public int chant;
+        public ushort buff;
+        public int buffTime;
+    }
+
+    /// <summary>A drop of a dead monster waiting for its role to pick it up.</summary>
+    public sealed class Drop
+    {
+        public MapNpc npc;
+        public ulong role;
+        public LootItem item;
+    }
+
+    public sealed partial class RoleState
+    {
+        public int hp;
+        public int hpMax;
+        public readonly List<RoleSkill> skills = new List<RoleSkill>();
+        /// <summary>When each skill is ready again, by skill id.</summary>
+        public readonly Dictionary<ushort, DateTime> ready = new Dictionary<ushort, DateTime>();
+        /// <summary>The PvP mode (1 &lt;&lt; PVPModeIndex); peace at first.</summary>
+        public ushort pvpMode = 1;
+        /// <summary>The chant under way (its skill's act waits for it), or null.</summary>
+        public object chant;
+        public uint nextBuff = 1;
+
+        /// <summary>
+        /// "skill id slot damage cd chant buff buffTime": a skill the role knows, its skill bar slot
+        /// (0-2 normal attacks, 3-6 actives), its damage, cool-down and chant in ms, and the buff it
+        /// puts on the caster (0: none) for buffTime ms.
+        /// </summary>
+        private void SeedCombat(WorldConfig world)
+        {
+            hp = hpMax = world.hp;
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            foreach (string[] v in world.All("skill")) {
+                skills.Add(new RoleSkill {
+                    id = ushort.Parse(v[0], inv), slot = ushort.Parse(v[1], inv), damage = int.Parse(v[2], inv), cd = int.Parse(v[3], inv),
+                    chant = int.Parse(v[4], inv), buff = ushort.Parse(v[5], inv), buffTime = int.Parse(v[6], inv),
+                });
+            }
+        }
+
+        public bool dead => hp <= 0;
+    }
+
+    public sealed partial class ServerState
+    {
+        /// <summary>The drops of dead monsters not yet picked up, by monster then serial number.</summary>
+        public readonly List<Drop> drops = new List<Drop>();
+        private ushort _serial;
+
+        public ushort NextSerial()
+        {
+            return ++_serial;
+        }
+    }
+
+    public sealed partial class Session
+    {
+        /// <summary>Every session in the world on this map (this one too).</summary>
+        private List<Session> OnMap(ushort map)
+        {
+            var list = new List<Session>();
+            foreach (Session s in State.online.Values) {
+                if (s.role != null && s.role.map == map) {
+                    list.Add(s);
+                }
+            }
+            return list;
+        }
+
+        private void SendMap(ushort map, PKit.Message msg)
+        {
+            foreach (Session s in OnMap(map)) {
+                s.Send(msg);
+            }
+        }
+
+        /// <summary>The skills, the skill bar and the PvP mode; the hp kept from the last time.</summary>
+        private void EnterCombat()
+        {
+            var skills = new List<SkillInst>();
+            var slots = new List<SlotInfo>();
+            foreach (RoleSkill s in role.skills) {
+                skills.Add(new SkillInst { id = s.id, is_learned = true });
+                slots.Add(new SlotInfo { slot_idx = s.slot, slot_type = SlotType.SKILL, obj_id = s.id });
+            }
+            Send(new NotifyMartialArtInit { skills = skills });
+            Send(new NotifyShortcutInit { slots = slots });
+            Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { Hp(role.hp) } });
+            SendMap(role.map, new NotifyChangePVPMode { aoi_id = role.id, new_mode = role.pvpMode });
+        }
+
+        private static DispatchBaseData Hp(int hp)
+        {
+            return new DispatchBaseData { pro_type = DispatchPropertyType.DPT_HP, pro_value = hp };
+        }
+
+        private void OnRequestCastSkill(RequestCastSkill msg)
+        {
+            RoleSkill skill = role.skills.Find(s => s.id == msg.skill_id);
+            MapNpc npc = State.Npc(msg.op_aoi_id);
+            int result = SkillCastResult.SUCCESS;
+            DateTime ready;
+            if (skill == null) {
+                result = SkillCastResult.UNLEARN;
+            } else if (role.dead) {
+                result = SkillCastResult.FORBIDDEN;
+            } else if (role.chant != null) {
+                result = SkillCastResult.CHANTING;
+            } else if (role.ready.TryGetValue(skill.id, out ready) && ready > DateTime.UtcNow) {
+                result = SkillCastResult.CD;
+            } else if (skill.damage > 0 && (npc == null || npc.map != role.map || npc.dead)) {
+                result = SkillCastResult.TARGET_NOT_EXIST;
+            }
+            Send(new ReplyCastSkill { skill_id = msg.skill_id, skill_result = (ushort)result });
+            if (result != SkillCastResult.SUCCESS) {
+                return;
+            }
+            ulong target = skill.damage > 0 ? npc.aoi : role.id;
+            role.ready[skill.id] = DateTime.UtcNow.AddMilliseconds(skill.cd);
+            Send(new NotifyRoleCDs { cds = new List<ProtoUnitCD> { new ProtoUnitCD { type = 3, id = skill.id, remain_cd = (uint)skill.cd, max_cd = (uint)skill.cd } } });
+            SendMap(role.map, new NotifySkillCast { caster_aoi_id = role.id, op_aoi_id = target, pos = msg.pos, skill_id = skill.id });
+            if (skill.chant <= 0) {
+                Act(skill, npc, msg.pos);
+                return;
+            }
+            object chant = new object();
+            role.chant = chant;
+            Task.Delay(skill.chant).ContinueWith(_ => {
+                lock (State.sync) {
+                    if (role != null && role.chant == chant) {
+                        role.chant = null;
+                        Act(skill, npc, msg.pos);
+                    }
+                }
+            });
+        }
+
+        /// <summary>A move breaks the chant: the skill doesn't act.</summary>
+        private void OnRequestBreakChant(RequestBreakChant msg)
+        {
+            if (role.chant != null) {
+                role.chant = null;
+                SendMap(role.map, new NotifyBreakChant { chant_aoi_id = role.id });
+            }
+        }
+
+        /// <summary>The skill acts: its buff on the caster, its damage on the monster, which hits back or dies.</summary>
+        private void Act(RoleSkill skill, MapNpc npc, Vector2D pos)
+        {
+            ulong target = skill.damage > 0 ? npc.aoi : role.id;
+            SendMap(role.map, new NotifySkillAct { caster_aoi_id = role.id, op_aoi_id = target, pos = pos, skill_id = skill.id });
+            if (skill.buff != 0) {
+                AddBuff(skill);
+            }
+            if (skill.damage <= 0 || npc.dead) {
+                return;
+            }
+            int damage = Math.Min(skill.damage, npc.hp);
+            npc.hp -= damage;
+            SendMap(role.map, new NotifyCombatResult {
+                caster_aoi_id = role.id, result_type = CombatResultType.COMMON, id = skill.id,
+                results = new List<CombatResultNode> { new CombatResultNode { target_aoi_id = npc.aoi, value_type = CombatResultValueType.NORMAL, value = damage } },
+            });
+            SendMap(role.map, new BroadcastClientUpdataProperty { aoi_id = npc.aoi, pro_value_array = new List<DispatchBaseData> { Hp(npc.hp) } });
+            if (npc.dead) {
+                Kill(npc);
+            } else if (npc.attack > 0) {
+                HitBack(npc);
+            }
+        }
+
+        private void AddBuff(RoleSkill skill)
+        {
+            var buff = new BuffInst { buff_obj_id = role.nextBuff++, buff_id = skill.buff, buff_overlie_count = 1, buff_last_time = (uint)skill.buffTime };
+            ushort map = role.map;
+            SendMap(map, new NotifyBuffModifier { aoi_id = role.id, buff_array = new List<BuffModifier> { new BuffModifier { op = BuffOperator.ADD, buff = buff } } });
+            RoleState r = role;
+            Task.Delay(skill.buffTime).ContinueWith(_ => {
+                lock (State.sync) {
+                    if (r.session != null && r.map == map) {
+                        r.session.SendMap(map, new NotifyBuffModifier { aoi_id = r.id, buff_array = new List<BuffModifier> { new BuffModifier { op = BuffOperator.REMOVE, buff = buff } } });
+                    }
+                }
+            });
+        }
+
+        /// <summary>The monster hits the role that attacked it by its attack; at hp 0 the role dies.</summary>
+        private void HitBack(MapNpc npc)
+        {
+            int damage = Math.Min(npc.attack, role.hp);
+            role.hp -= damage;
+            SendMap(role.map, new NotifyCombatResult {
+                caster_aoi_id = npc.aoi, result_type = CombatResultType.NPC,
+                results = new List<CombatResultNode> { new CombatResultNode { target_aoi_id = role.id, value_type = CombatResultValueType.NORMAL, value = damage } },
+            });
+            Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { Hp(role.hp) } });
+            foreach (Session s in OnMap(role.map)) {
+                if (s != this) {
+                    s.Send(new BroadcastClientUpdataProperty { aoi_id = role.id, pro_value_array = new List<DispatchBaseData> { Hp(role.hp) } });
+                }
+            }
+            if (role.dead) {
+                role.chant = null;
+                SendMap(role.map, new NotifyUnitStatus { aoi_id = role.id, logic_status = UnitLogicStatus.DEAD });
+                Send(new NotifyPlayerBeKilledInfo { killer_npc_id = npc.template });
+            }
+        }
+
+        /// <summary>
+        /// Called when a monster dies by this role's hit, after its death is sent and before its
+        /// loot: other areas (quests) hook the kill here.
+        /// </summary>
+        partial void Killed(MapNpc npc);
+
+        /// <summary>
+        /// The monster dies; its loot ("loot template money item count" lines) drops for the killer;
+        /// it leaves the view 30 s later (or once its loot is picked up) and comes back with full hp 10 s after.
+        /// </summary>
+        private void Kill(MapNpc npc)
+        {
+            SendMap(npc.map, new NotifyUnitStatus { aoi_id = npc.aoi, logic_status = UnitLogicStatus.DEAD });
+            Killed(npc);
+            var items = new List<LootItemWithWinner>();
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            foreach (string[] v in State.world.All("loot")) {
+                if (ushort.Parse(v[0], inv) != npc.template) {
+                    continue;
+                }
+                var loot = new List<LootItem>();
+                if (int.Parse(v[1], inv) > 0) {
+                    loot.Add(new LootItem { loot_type = LootType.LOOT_TYPE_MONEY, count = ushort.Parse(v[1], inv) });
+                }
+                if (uint.Parse(v[2], inv) != 0) {
+                    loot.Add(new LootItem { loot_type = LootType.LOOT_TYPE_ITEM, item_template_id = uint.Parse(v[2], inv), count = ushort.Parse(v[3], inv) });
+                }
+                foreach (LootItem item in loot) {
+                    item.serial_number = State.NextSerial();
+                    State.drops.Add(new Drop { npc = npc, role = role.id, item = item });
+                    items.Add(new LootItemWithWinner { role_id = role.id, loot_item = item });
+                }
+            }
+            if (items.Count > 0) {
+                Send(new NotifyAllLootItems { npc_id = npc.aoi, loot_items = items });
+            }
+            Task.Delay(30000).ContinueWith(_ => {
+                lock (State.sync) {
+                    Vanish(npc);
+                }
+            });
+        }
+
+        /// <summary>The dead monster leaves the view, its loot with it, and comes back 10 s later.</summary>
+        private void Vanish(MapNpc npc)
+        {
+            if (npc.hp != 0) {
+                return;
+            }
+            State.drops.RemoveAll(d => d.npc == npc);
+            SendMap(npc.map, new NotifyAoILeave { aoi_id = npc.aoi });
+            npc.hp = -1;
+            Task.Delay(10000).ContinueWith(_ => {
+                lock (State.sync) {
+                    if (npc.hp == -1) {
+                        npc.hp = npc.hpMax;
+                        SendMap(npc.map, NpcEnter(npc));
+                    }
+                }
+            });
+        }
+    }
+}
+
+namespace GameServer
+{
+    public sealed partial class Session
+    {
+        /// <summary>The role picks up a drop of its own; the monster goes once its last drop is gone.</summary>
+        private void OnRequestPickUp(RequestPickUp msg)
+        {
+            Drop drop = State.drops.Find(d => d.npc.aoi == msg.npc_id && d.item.serial_number == msg.serial_number && d.role == role.id);
+            if (drop == null) {
+                return;
+            }
+            State.drops.Remove(drop);
+            Send(new NotifyItemPickedUp { npc_id = msg.npc_id, serial_number = msg.serial_number });
+            if (!State.drops.Exists(d => d.npc == drop.npc)) {
+                Vanish(drop.npc);
+            }
+        }
+
+        /// <summary>A dead role revives with full hp: in place (2) or at the world's start (1).</summary>
+        private void OnRequestRelive(RequestRelive msg)
+        {
+            if (!role.dead) {
+                Send(new ReplyReliveFailed());
+                return;
+            }
+            if (msg.relive_type == 1) {
+                role.x = State.world.x;
+                role.y = State.world.y;
+            }
+            role.hp = role.hpMax;
+            SendMap(role.map, new NotifyRelive { aoi_id = role.id, relive_loc = new Location { pos = new Vector2D { x = role.x, y = role.y }, dir = role.dir } });
+            SendMap(role.map, new NotifyUnitStatus { aoi_id = role.id, logic_status = 0 });
+            Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { Hp(role.hp) } });
+        }
+
+        private void OnRequestChangePVPMode(RequestChangePVPMode msg)
+        {
+            role.pvpMode = msg.new_mode;
+            SendMap(role.map, new NotifyChangePVPMode { aoi_id = role.id, new_mode = role.pvpMode });
         }
     }
 }
