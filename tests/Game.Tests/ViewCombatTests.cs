@@ -1,0 +1,151 @@
+using System.Collections.Generic;
+using DataSheet;
+using Game.GameLogic;
+using TELNERIO.Common.Define;
+using TELNERIO.Common.ShortcutDef;
+using TELNERIO.Common.SkillInstDef;
+using World;
+using World.AoI;
+using Xunit;
+using C2SS_Common = TELNERIO.Proto.C2SS_Common;
+using C2SS_PVP = TELNERIO.Proto.C2SS_PVP;
+using C2SS_SkillCast = TELNERIO.Proto.C2SS_SkillCast;
+using PropertyDispatch = TELNERIO.Proto.PropertyDispatch;
+using S2C_Common = TELNERIO.Proto.S2C_Common;
+using SS2C_Common = TELNERIO.Proto.SS2C_Common;
+using SS2C_MartialArt = TELNERIO.Proto.SS2C_MartialArt;
+using SS2C_Shortcut = TELNERIO.Proto.SS2C_Shortcut;
+
+namespace Game.Tests
+{
+    /// <summary>Others in view, NPC talk, combat and the PvP mode, through the logics as the play step joins them.</summary>
+    public class ViewCombatTests
+    {
+        private static readonly byte I = BinarySheet.COLUMN_TYPE_INT, S = BinarySheet.COLUMN_TYPE_STRING, F = BinarySheet.COLUMN_TYPE_FLOAT;
+
+        /// <summary>A talking NPC (101) and a monster (102): sort 1 no combat / 2 combat, standpoint 1 friendly / 3 hostile.</summary>
+        private static void Npcs()
+        {
+            Server.Table(Data.NPCTemplateData.Instance(), new[] { "NPCTemplateID", "Name", "Sort", "Standpoint", "IsNPCSelect", "ModelScale" },
+                new[] { I, S, I, I, I, F }, new object[] { 101, "Elder", 1, 1, 1, 1f }, new object[] { 102, "Boar", 2, 3, 1, 1f });
+        }
+
+        /// <summary>
+        /// The play scene with the units' root (Scene), their view (media/Resources) and the asset
+        /// loader the skill bar preloads through.
+        /// </summary>
+        private static Play World()
+        {
+            string root = System.IO.Directory.GetCurrentDirectory();
+            while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
+            System.Environment.SetEnvironmentVariable("GAME_DATA", root);
+            var play = new Play();
+            // The units go under the scene's "Scene" root, which the manager finds when it is made.
+            new UnityEngine.GameObject("Scene");
+            typeof(WorldSingleton<AoIObjectManager>).GetField("_instance", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+                .SetValue(null, new AoIObjectManager());
+            var loader = new UnityEngine.GameObject("AssetLoader");
+            loader.AddComponent<VFS.AssetBundleManager>();
+            loader.AddComponent<VFS.AssetLoadManager>();
+            new UnityEngine.GameObject("PanelManager").AddComponent<Game.UI.PanelManager>();
+            GameConfig.DATA_URL = "file://" + root + "/";
+            Server.Table(Data.UIAssetData.Instance(), new[] { "AssetName", "Dependency" }, new[] { S, S },
+                new object[] { "MainUIPanel.dat", "media/UI/CommonPrefab.dat" }, new object[] { "QuestPanel.dat", "media/UI/CommonPrefab.dat" });
+            Server.Table(Data.UIPanelData.Instance(), new[] { "Name", "Layer" }, new[] { S, I }, new object[] { "MainUIPanel", 3 }, new object[] { "QuestPanel", 1 });
+            return play;
+        }
+
+        /// <summary>The next request of type T, past the others sent before it (the skill bar's slot updates, the stop).</summary>
+        private static T Next<T>(Play play) where T : PKit.Message, new()
+        {
+            for (int i = 0; i < 20; i++)
+            {
+                try { return play.Read<T>(); }
+                catch (Xunit.Sdk.EqualException) { }
+            }
+            return play.Read<T>();
+        }
+
+        private static void Enter(ulong aoi, ushort template, float x, float y, int hp)
+        {
+            Server.Send(new SS2C_Common.NotifyNpcAoIEnter
+            {
+                aoi_id = aoi, template_id = template, level = 1, hp = hp, hp_max = hp,
+                move_data = new MoveData { location = new Location { pos = new Vector2D { x = x, y = y } } },
+            });
+        }
+
+        [Fact]
+        public void OthersInViewAndNpcTalk()
+        {
+            Npcs();
+            using (var play = World())
+            {
+                Enter(100, 101, 1, 1, 500);
+                var npc = AoIObjectManager.Instance().GetAoIObject(100) as NPC;
+                Assert.NotNull(npc);
+                Assert.Equal("Elder", npc.GetNPCTemplate().Name);
+                Assert.True(npc.IsFriendly());
+
+                // The hp the server broadcasts reaches the unit in view.
+                Server.Send(new PropertyDispatch.BroadcastClientUpdataProperty
+                {
+                    aoi_id = 100, pro_value_array = new List<PropertyDispatch.DispatchBaseData> { new PropertyDispatch.DispatchBaseData { pro_type = (ushort)RolePropID.RPID_HP, pro_value = 320 } },
+                });
+                Assert.Equal(320, npc.GetCurHP());
+
+                // A talk option goes back with the talk's menu level in its high byte.
+                Server.Send(new SS2C_Common.NotifyDialog { target_type = 1, target_id = 100, menu_level = 1, text_id = 1 });
+                DialogLogic.Instance().OnTriggerOption(2);
+                var action = play.Read<C2SS_Common.NotifyDialogAction>();
+                Assert.Equal(100ul, action.target_id);
+                Assert.Equal(0x102, action.option);
+
+                Server.Send(new SS2C_Common.NotifyAoILeave { aoi_id = 100 });
+                Assert.Null(AoIObjectManager.Instance().GetAoIObject(100));
+            }
+        }
+
+        [Fact]
+        public void NormalAttackTargetsTheNearestMonsterAndWaitsForItsCoolDown()
+        {
+            Npcs();
+            Server.Table(Data.SkillTemplateData.Instance(), new[] { "SkillTemplateID", "Name", "SkillType", "Distance", "CD", "OperateTargetType", "IsNegative", "SkillTemplateBase" },
+                new[] { I, S, I, F, I, I, I, I }, new object[] { 1, "Slash", 1, 3f, 1000, 10, 1, 1 });
+            using (var play = World())
+            {
+                Server.Send(new SS2C_MartialArt.NotifyMartialArtInit { skills = new List<SkillInst> { new SkillInst { id = 1, is_learned = true } } });
+                Server.Send(new SS2C_Shortcut.NotifyShortcutInit { slots = new List<SlotInfo> { new SlotInfo { slot_idx = 0, slot_type = SlotType.SKILL, obj_id = 1 } } });
+                Enter(100, 101, 0.5f, 0.5f, 500);
+                Enter(101, 102, 2, 0, 60);
+                Enter(102, 102, 2.5f, 0, 60);
+
+                var control = new UnityEngine.GameObject("Control");
+                control.AddComponent<Game.Control.MainPlayerController>();
+                control.AddComponent<Game.Control.MoveRequestController>();
+                new UnityEngine.GameObject("Main Camera", typeof(UnityEngine.Camera)).AddComponent<Game.Control.CameraController>();
+                Assert.True(SkillLogic.Instance().UseSkill(1, 0));
+                var cast = Next<C2SS_SkillCast.RequestCastSkill>(play);
+                Assert.Equal(1, cast.skill_id);
+                Assert.Equal(101ul, cast.op_aoi_id);
+
+                // While the server's cool-down runs the client refuses the skill itself.
+                Server.Send(new TELNERIO.Proto.SS2C_SkillCast.ReplyCastSkill { skill_id = 1, skill_result = 1 });
+                Server.Send(new S2C_Common.NotifyRoleCDs { cds = new List<TELNERIO.Common.UnitCDDef.ProtoUnitCD> { new TELNERIO.Common.UnitCDDef.ProtoUnitCD { type = 3, id = 1, remain_cd = 1000, max_cd = 1000 } } });
+                Assert.False(SkillLogic.Instance().UseSkill(1, 0));
+            }
+        }
+
+        [Fact]
+        public void PvPModeNeedsATeamForTheTeamMode()
+        {
+            using (var play = new Play())
+            {
+                TeamLogic.Instance().Clear();
+                PvPLogic.Instance().OnTriggerPvPMode(TELNERIO.Common.PVP.PVPModeIndex.TEAM_MODE);
+                PvPLogic.Instance().OnTriggerPvPMode(TELNERIO.Common.PVP.PVPModeIndex.JOB_MODE);
+                Assert.Equal(1 << TELNERIO.Common.PVP.PVPModeIndex.JOB_MODE, play.Read<C2SS_PVP.RequestChangePVPMode>().new_mode);
+            }
+        }
+    }
+}
