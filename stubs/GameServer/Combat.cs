@@ -147,6 +147,7 @@ namespace GameServer
                 datas.Add(new DialogData { type = 1, id = ushort.Parse(talk[i].Split(':')[0], CultureInfo.InvariantCulture), option = (ushort)i });
             }
             Send(new NotifyDialog { target_type = 1, target_id = npc.aoi, menu_level = _talkLevel, text_id = text, datas = datas });
+            CutSceneOnTalk(text);
         }
     }
 }
