@@ -9,6 +9,7 @@ using System.IO;
 using System.Text;
 using Game.GameStep;
 using UnityEngine;
+using World.AoI;
 
 namespace Player
 {
@@ -23,6 +24,9 @@ namespace Player
         private int next;
         private string[] current;
         private float started, resume;
+        /// <summary>How far the current line is: a tap or a key is down one frame and up the next.</summary>
+        private int phase;
+        private Vector2 at;
         /// <summary>The run's end: -1 while lines remain, else the exit code.</summary>
         public int exit = -1;
 
@@ -40,12 +44,13 @@ namespace Player
                 Program.Say("> " + line);
                 current = line.Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
                 started = Time.time;
+                phase = 0;
             }
             bool done;
             try { done = Do(current); }
             catch (FormatException e) { Program.Say(e.Message); exit = 1; return; }
             if (done) { current = null; resume = Time.time + MOMENT; }
-            else if (Time.time - started > PATIENCE) { Program.Say("no " + (current.Length > 1 ? current[1] : current[0])); exit = 1; }
+            else if (Time.time - started > PATIENCE) { Program.Say("no " + (current.Length < 2 ? current[0] : current[0] == "tap" ? current[1] + " " + current[2] : current[1])); exit = 1; }
         }
 
         /// <summary>Does one line; false while it still waits for what it needs.</summary>
@@ -55,12 +60,43 @@ namespace Player
             switch (a[0])
             {
                 case "click":
+                case "press":
+                case "release":
+                case "drag":
                     {
                         GameObject go = Shown(Need(arg));
                         if (go == null) return false;
-                        go.SendMessage("OnClick");
+                        if (a[0] == "click") UICamera.Notify(go, "OnClick", null);
+                        else if (a[0] == "drag") UICamera.Notify(go, "OnDrag", Pair(a.Length > 2 ? a[2] : null));
+                        else UICamera.Notify(go, "OnPress", a[0] == "press");
                         return true;
                     }
+                case "tap":
+                case "tapunit":
+                    if (phase == 0)
+                    {
+                        Vector3? point = a[0] == "tap" ? Ground(Pair(Need(arg) + " " + (a.Length > 2 ? a[2] : ""))) : UnitPlace(Need(arg));
+                        Camera camera = Camera.main;
+                        if (point == null || camera == null) return false;
+                        Vector3 screen = camera.WorldToScreenPoint(point.Value);
+                        if (screen.z <= 0f || screen.x < 0f || screen.y < 0f || screen.x > Screen.width || screen.y > Screen.height) return false;
+                        at = new Vector2(screen.x, screen.y);
+                        Input.Feed(0, at, TouchPhase.Began);
+                        phase = 1;
+                        return false;
+                    }
+                    Input.Feed(0, at, TouchPhase.Ended);
+                    return true;
+                case "key":
+                    {
+                        KeyCode key;
+                        if (!Enum.TryParse(Need(arg), out key)) throw new FormatException("no key " + arg);
+                        Input.Feed(key, phase == 0);
+                        return phase++ > 0;
+                    }
+                case "units":
+                    Units();
+                    return true;
                 case "type":
                     {
                         GameObject go = Shown(Need(arg));
@@ -95,6 +131,45 @@ namespace Player
         {
             if (string.IsNullOrEmpty(arg)) throw new FormatException("a path is missing");
             return arg;
+        }
+
+        /// <summary>"X Y" as two numbers.</summary>
+        private static Vector2 Pair(string args)
+        {
+            string[] xy = (args ?? "").Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+            if (xy.Length != 2) throw new FormatException("two numbers needed: " + args);
+            return new Vector2(Number(xy[0]), Number(xy[1]));
+        }
+
+        private static Vector3? Ground(Vector2 xz) { return new Vector3(xz.x, 0f, xz.y); }
+
+        /// <summary>Where the unit of that name in view stands, if one is.</summary>
+        private static Vector3? UnitPlace(string name)
+        {
+            foreach (AoIObject unit in AoIObjectManager.Instance().AoIObjects.Values)
+                if (unit != null && NameOf(unit) == name) return unit.transform.position;
+            return null;
+        }
+
+        private static string NameOf(AoIObject unit)
+        {
+            return unit is World.AoI.Player ? ((World.AoI.Player)unit).GetName() : unit is NPC ? ((NPC)unit).GetName() : unit.name;
+        }
+
+        /// <summary>The main player and the units in view: kind, name, template, hp/hp max, place.</summary>
+        private static void Units()
+        {
+            var all = new List<AoIObject>();
+            if (MainPlayer.isValid) all.Add(MainPlayer.Instance());
+            foreach (AoIObject o in AoIObjectManager.Instance().AoIObjects.Values) if (o != null && !all.Contains(o)) all.Add(o);
+            Program.Say("units: " + all.Count);
+            foreach (AoIObject o in all)
+            {
+                Unit unit = o as Unit;
+                Vector3 p = o.transform.position;
+                Program.Say(string.Format(CultureInfo.InvariantCulture, "  {0} {1} \"{2}\" template {3} hp {4} at ({5:0.##}, {6:0.##})", o.GetType().Name, o.GetAoIID(), NameOf(o),
+                    o is NPC ? ((NPC)o).GetTemplateID().ToString() : "-", unit == null ? "-" : unit.GetCurHP() + "/" + unit.GetMaxHP(), p.x, p.z));
+            }
         }
 
         private static float Number(string arg)

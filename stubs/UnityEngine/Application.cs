@@ -121,23 +121,64 @@ namespace UnityEngine
         public int tapCount;
     }
 
-    /// <summary>No devices: no key, button or touch is ever down; the pointer rests at the origin unless set.</summary>
+    /// <summary>
+    /// The devices as the host (the player) works them: keys, mouse buttons (KeyCode.Mouse0 ...)
+    /// and touches it feeds; a key goes down or up for the one frame after it is fed, a touch that
+    /// began or moved stays still after that frame and one that ended is gone. Touching with the
+    /// first finger moves the pointer and holds the left button, as Unity does with touches.
+    /// </summary>
     public static partial class Input
     {
         public static Vector3 mousePosition;
         public static bool multiTouchEnabled = true;
-        public static int touchCount { get { return 0; } }
-        public static Touch[] touches { get { return new Touch[0]; } }
-        public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index"); }
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static bool GetKey(KeyCode key) { return false; }
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetKeyDown(string key) { return false; }
-        public static float GetAxis(string axis) { return 0f; }
-        public static bool anyKeyDown { get { return false; } }
+        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        private static readonly List<Touch> fingers = new List<Touch>();
+
+        public static int touchCount { get { return fingers.Count; } }
+        public static Touch[] touches { get { return fingers.ToArray(); } }
+        public static Touch GetTouch(int index) { return fingers[index]; }
+        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
+        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
+        public static bool GetKey(KeyCode key) { return held.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
+        public static bool GetKeyDown(string key) { KeyCode k; return Enum.TryParse(key, true, out k) && GetKeyDown(k); }
+        /// <summary>The keyboard axes, without smoothing: -1, 0 or 1.</summary>
+        public static float GetAxis(string axis)
+        {
+            if (axis == "Horizontal") return (GetKey(KeyCode.D) || GetKey(KeyCode.RightArrow) ? 1f : 0f) - (GetKey(KeyCode.A) || GetKey(KeyCode.LeftArrow) ? 1f : 0f);
+            if (axis == "Vertical") return (GetKey(KeyCode.W) || GetKey(KeyCode.UpArrow) ? 1f : 0f) - (GetKey(KeyCode.S) || GetKey(KeyCode.DownArrow) ? 1f : 0f);
+            return 0f;
+        }
+        public static bool anyKeyDown { get { return down.Count > 0; } }
+
+        /// <summary>The host presses (or releases) a key or mouse button.</summary>
+        public static void Feed(KeyCode key, bool pressed)
+        {
+            if (pressed ? held.Add(key) : held.Remove(key)) (pressed ? down : up).Add(key);
+        }
+
+        /// <summary>The host puts a finger down, moves or lifts it (by its phase) at a screen position.</summary>
+        public static void Feed(int fingerId, Vector2 position, TouchPhase phase)
+        {
+            int i = fingers.FindIndex(t => t.fingerId == fingerId);
+            Touch touch = new Touch { fingerId = fingerId, position = position, phase = phase, tapCount = 1 };
+            if (i >= 0) { touch.deltaPosition = position - fingers[i].position; fingers[i] = touch; }
+            else fingers.Add(touch);
+            if (fingerId != 0) return;
+            mousePosition = position;
+            Feed(KeyCode.Mouse0, phase != TouchPhase.Ended && phase != TouchPhase.Canceled);
+        }
+
+        /// <summary>After each frame: what went down or up is past, a fed touch rests or is gone.</summary>
+        internal static void EndFrame()
+        {
+            down.Clear();
+            up.Clear();
+            fingers.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+            for (int i = 0; i < fingers.Count; i++) { Touch t = fingers[i]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; fingers[i] = t; }
+        }
     }
 
     public partial struct LayerMask

@@ -200,6 +200,7 @@ namespace UnityEngine
                 if (b is MonoBehaviour && b.isEnabledNow)
                     foreach (Coroutine c in ((MonoBehaviour)b).coroutines.ToArray()) c.Step();
             foreach (Behaviour b in live) if (b is MonoBehaviour) ((MonoBehaviour)b).FrameUpdate("LateUpdate");
+            Input.EndFrame();
         }
 
         /// <summary>Runs frames of the given length until the condition holds or maxFrames pass; true if it held.</summary>

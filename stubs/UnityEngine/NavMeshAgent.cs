@@ -1,28 +1,7 @@
 // Stand-in for the Unity engine: the navigation agent and its path. There is no baked navigation mesh,
 // so the ground counts as open and flat: a path goes straight from the agent to the target.
-// Physics.RaycastAll meets the mesh colliders, the only colliders here that test a ray.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
-    public partial struct RaycastHit { public Transform transform; }
-
-    public static partial class Physics
-    {
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
-        {
-            List<RaycastHit> hits = new List<RaycastHit>();
-            foreach (MeshCollider c in Object.FindObjectsOfType<MeshCollider>())
-            {
-                RaycastHit hit;
-                if (!c.Raycast(ray, out hit, maxDistance)) continue;
-                hit.transform = c.transform;
-                hits.Add(hit);
-            }
-            return hits.ToArray();
-        }
-    }
-
     public partial class NavMeshPath
     {
         public Vector3[] corners = new Vector3[0];

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the navigation mesh queries and the mesh collider the map uses for
 // ground height. As in NavMeshAgent here, there is no baked navigation mesh: the ground is one open,
-// flat square at height 0, and the mesh collider really tests a ray against its mesh's triangles.
+// flat square at height 0; the mesh collider tests a ray against its mesh's triangles (Physics.cs).
 // Also the few scene calls the map loader makes: LoadLevelAsync finishes at once (the level comes
 // from a loaded scene bundle, see AssetBundle), and global shader vectors are kept.
 using System;
@@ -39,38 +39,10 @@ namespace UnityEngine
         public void SetTriangles(int[] tris, int submesh) { triangles = tris; }
     }
 
-    public partial struct RaycastHit { public Vector3 point; public float distance; }
-
     public partial class MeshCollider : Collider
     {
         public Mesh sharedMesh;
         public bool convex;
-
-        public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = new RaycastHit();
-            bool got = false;
-            if (sharedMesh == null) return false;
-            Vector3[] v = sharedMesh.vertices;
-            int[] t = sharedMesh.triangles;
-            for (int i = 0; i + 2 < t.Length; i += 3)
-            {
-                Vector3 a = v[t[i]], e1 = v[t[i + 1]] - a, e2 = v[t[i + 2]] - a;
-                Vector3 p = Vector3.Cross(ray.direction, e2);
-                float det = Vector3.Dot(e1, p);
-                if (Mathf.Abs(det) < 1e-7f) continue;
-                Vector3 s = ray.origin - a;
-                float u = Vector3.Dot(s, p) / det;
-                Vector3 q = Vector3.Cross(s, e1);
-                float w = Vector3.Dot(ray.direction, q) / det;
-                float d = Vector3.Dot(e2, q) / det;
-                if (u < 0f || w < 0f || u + w > 1f || d < 0f || d > maxDistance || (got && d >= hitInfo.distance)) continue;
-                got = true;
-                hitInfo.distance = d;
-                hitInfo.point = ray.GetPoint(d);
-            }
-            return got;
-        }
     }
 
     public partial struct NavMeshHit { public Vector3 position; }
