@@ -3,20 +3,25 @@
 # (stubs/GameServer) on 127.0.0.1 and the player (stubs/Player) against it, and stops both at the
 # end. Options: --port N (game protocol, 7000), --http N (server list, 7001), --account NAME,
 # --role NAME, --script FILE (the user's script, run once the main interface is open; see the
-# README); anything else goes to the player (e.g. --until-world 60: stop 60 frames after
+# README), --also ACCOUNT FILE (repeatable: another player on the same server, logging in as
+# ACCOUNT, its role named ACCOUNT, running FILE; its lines start "[Player ACCOUNT]"); --fast,
+# --fps N and --log LEVEL go to every player; anything else goes to the player (e.g. --until-world 60: stop 60 frames after
 # entering the world, --frames 3000, --log info). Without a stop option it runs until Ctrl-C.
 set -euo pipefail
 here=$PWD
 cd "$(dirname "$0")"
 
 port=7000 http=7001 account=player
-player_args=()
+player_args=() common=() also=()
 while [ $# -gt 0 ]; do
     case "$1" in
         --port) port=$2; shift 2 ;;
         --http) http=$2; shift 2 ;;
         --account) account=$2; shift 2 ;;
         --script) player_args+=("$1" "$(cd "$here" && realpath "$2")"); shift 2 ;;
+        --also) also+=("$2" "$(cd "$here" && realpath "$3")"); shift 3 ;;
+        --fast) common+=("$1"); shift ;;
+        --fps|--log) common+=("$1" "$2"); shift 2 ;;
         *) player_args+=("$1"); shift ;;
     esac
 done
@@ -33,7 +38,13 @@ echo "== game server stand-in on 127.0.0.1:$port (server list on :$http)"
 log=$(mktemp)
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --port "$port" --http "$http" > >(tee "$log") 2>&1 &
 server=$!
-trap 'kill "$server" 2>/dev/null; wait "$server" 2>/dev/null || true; rm -f "$log"' EXIT INT TERM
+others=()
+stop_all() {
+    for pid in "${others[@]}" "$server"; do kill "$pid" 2>/dev/null || true; done
+    for pid in "${others[@]}" "$server"; do wait "$pid" 2>/dev/null || true; done
+    rm -f "$log"
+}
+trap stop_all EXIT INT TERM
 # The server says when it listens; the player starts then.
 for _ in $(seq 300); do
     grep -q "server list on" "$log" && break
@@ -42,8 +53,20 @@ for _ in $(seq 300); do
 done
 grep -q "server list on" "$log" || { echo "the game server stand-in is not listening"; exit 1; }
 
+player=(dotnet stubs/Player/bin/Debug/net10.0/Player.dll --data . --server-list "http://127.0.0.1:$http/" "${common[@]}")
+for ((i = 0; i < ${#also[@]}; i += 2)); do
+    name=${also[i]}
+    echo "== player $name"
+    "${player[@]}" --account "$name" --role "$name" --script "${also[i+1]}" > >(sed -u "s/^\[Player\] /[Player $name] /; t; s/^/[Player $name] /") 2>&1 &
+    others+=($!)
+done
+
 echo "== player"
 status=0
-dotnet stubs/Player/bin/Debug/net10.0/Player.dll --data . --server-list "http://127.0.0.1:$http/" --account "$account" "${player_args[@]}" || status=$?
+"${player[@]}" --account "$account" "${player_args[@]}" || status=$?
 echo "== player exited with $status"
+# The other players: one whose script already stopped with an error fails the run; the rest are stopped.
+for pid in "${others[@]}"; do
+    case "$(ps -o stat= -p "$pid")" in ""|Z*) wait "$pid" || status=1 ;; esac
+done
 exit $status
