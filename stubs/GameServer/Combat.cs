@@ -252,7 +252,7 @@ namespace GameServer
             Send(new NotifyMartialArtInit { skills = skills });
             Send(new NotifyShortcutInit { slots = slots });
             Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { Hp(role.hp) } });
-            SendMap(role.map, new NotifyChangePVPMode { aoi_id = role.id, new_mode = role.pvpMode });
+            Send(new NotifyChangePVPMode { aoi_id = role.id, new_mode = role.pvpMode });
         }
 
         private static DispatchBaseData Hp(int hp)
