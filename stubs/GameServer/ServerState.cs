@@ -181,6 +181,7 @@ namespace GameServer
         {
             var list = new List<RoleSelectData>();
             foreach (RoleDataWS role in account.roles) {
+                Session.Countdown(role);
                 list.Add(new RoleSelectData { role_ws = role });
             }
             return list;
