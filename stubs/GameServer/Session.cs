@@ -53,7 +53,7 @@ namespace GameServer
                     _answers.Add(ps[0].ParameterType, m);
                 } else if (ps.Length == 0 && m.Name.StartsWith("Enter", StringComparison.Ordinal)) {
                     _enters.Add(m);
-                } else if (ps.Length == 0 && m.Name.StartsWith("Leave", StringComparison.Ordinal)) {
+                } else if (ps.Length == 0 && m.Name.StartsWith("Leave", StringComparison.Ordinal) && m.Name != "Leave") {
                     _leaves.Add(m);
                 } else if (ps.Length == 0 && m.Name.StartsWith("Arrive", StringComparison.Ordinal)) {
                     _arrives.Add(m);
