@@ -1,12 +1,110 @@
-// Stands in for the game's social server: the role's money as mails and red packets change it.
+// Stands in for the game's social server: the name lookup over every role of the run; each
+// role's friends, foes and blocked roles (adding, removing, viewing, with their online state from
+// the sessions, and NotifyOnOffLine to the roles that list it when it enters or leaves); the
+// role's money as mails and red packets change it.
 using System.Collections.Generic;
+using TELNERIO.Common.FriendDef;
 using TELNERIO.Common.RoleDef;
 using TELNERIO.Proto.PropertyDispatch;
+using C2OS_Common = TELNERIO.Proto.C2OS_Common;
+using C2OS_Friend = TELNERIO.Proto.C2OS_Friend;
+using OS2C_Common = TELNERIO.Proto.OS2C_Common;
+using OS2C_Friend = TELNERIO.Proto.OS2C_Friend;
 
 namespace GameServer
 {
     public sealed partial class Session
     {
+        private void OnRequestRoleList(C2OS_Common.RequestRoleList msg)
+        {
+            var list = new List<RoleIDAndName>();
+            foreach (RoleState r in State.Roles()) {
+                if (r.name == msg.target_name) {
+                    list.Add(new RoleIDAndName { role_id = r.id, name = r.name, platform_flag = msg.target_platform_flag, portal_flag = r.ws.portal_flag });
+                }
+            }
+            Send(new OS2C_Common.ReplyRoleList { role_list = list });
+        }
+
+        private static PersonalRelationData Relation(RoleState r)
+        {
+            return new PersonalRelationData {
+                role_id = r.id, role_name = r.name, sex = r.ws.sex, level = r.ws.level, job = r.ws.job, map_id = r.map, online = r.session != null,
+            };
+        }
+
+        private List<ulong> Relations(int type)
+        {
+            List<ulong> list;
+            if (!role.relations.TryGetValue(type, out list)) {
+                list = role.relations[type] = new List<ulong>();
+            }
+            return list;
+        }
+
+        private void OnRequestHandlePersonalRelation(C2OS_Friend.RequestHandlePersonalRelation msg)
+        {
+            RoleState target = null;
+            foreach (RoleState r in State.Roles()) {
+                if (r.id == msg.target_id) {
+                    target = r;
+                }
+            }
+            if (target == null || target == role) {
+                return;
+            }
+            List<ulong> list = Relations(msg.personal_relation_type);
+            list.Remove(target.id);
+            if (msg.is_add) {
+                list.Add(target.id);
+            }
+            Send(new OS2C_Friend.ReplyHandlePersonalRelation { result_code = 1, personal_relation_type = msg.personal_relation_type, is_add = msg.is_add, pr_data = Relation(target) });
+        }
+
+        private void OnRequestViewPersonalRelation(C2OS_Friend.RequestViewPersonalRelation msg)
+        {
+            var players = new List<PersonalRelationData>();
+            foreach (RoleState r in State.Roles()) {
+                if (Relations(msg.personal_relation_type).Contains(r.id)) {
+                    players.Add(Relation(r));
+                }
+            }
+            Send(new OS2C_Friend.ReplyViewPersonalRelation { personal_relation_type = msg.personal_relation_type, players = players });
+        }
+
+        private void OnRequestViewPersonalRelationChange(C2OS_Friend.RequestViewPersonalRelationChange msg)
+        {
+            var changes = new List<OS2C_Friend.PersonalRelationChange>();
+            foreach (RoleState r in State.Roles()) {
+                if (msg.roles.Contains(r.id)) {
+                    changes.Add(new OS2C_Friend.PersonalRelationChange { role_id = r.id, level = r.ws.level, map_id = r.map });
+                }
+            }
+            Send(new OS2C_Friend.ReplyViewPersonalRelationChange { personal_relation_type = msg.personal_relation_type, role_changes = changes });
+        }
+
+        private void EnterSocial()
+        {
+            TellOnOffLine(true);
+        }
+
+        private void LeaveSocial()
+        {
+            TellOnOffLine(false);
+        }
+
+        /// <summary>Tells the online roles that list this one that it came online or went offline.</summary>
+        private void TellOnOffLine(bool online)
+        {
+            foreach (Session s in State.online.Values) {
+                foreach (var kv in s.role.relations) {
+                    if (s != this && kv.Value.Contains(role.id)) {
+                        s.Send(new OS2C_Friend.NotifyOnOffLine { personal_relation_type = (ushort)kv.Key, role_id = role.id, role_name = role.name, sex = role.ws.sex, job = role.ws.job, online = online });
+                    }
+                }
+            }
+        }
+
         private void FillSocial(RoleState state, RoleData data)
         {
             data.money = state.money;
@@ -31,6 +129,8 @@ namespace GameServer
 
     public sealed partial class RoleState
     {
+        /// <summary>The roles this one lists, by relation (1 friend, 2 blocked, 3 foe).</summary>
+        public readonly Dictionary<int, List<ulong>> relations = new Dictionary<int, List<ulong>>();
         /// <summary>The role's money and bound gold (world.txt money, bind_smoney).</summary>
         public int money, bindSMoney;
 
