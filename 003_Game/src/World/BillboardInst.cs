@@ -103,7 +103,7 @@ namespace World
             }
             _myRank = rank;
             if (_listener != null)
-                _listener.OnChangeMyRank(_billboardType, _periodType, myRank);
+                _listener.OnChangeMyRank(_periodType, _billboardType, myRank);
         }
         /// <summary>
         /// 获取某一页数据

@@ -278,7 +278,7 @@ namespace Game.GameLogic
 
         private void OnNetReplyBillboardRank(ReplyBillboardRank msg)
         {
-            BillboardInst inst = WorldSingleton<BillboardInstManager>.Instance().GetBillboardInst(msg.billboard_period_type, msg.billboard_type);
+            BillboardInst inst = WorldSingleton<BillboardInstManager>.Instance().GetBillboardInst(msg.billboard_type, msg.billboard_period_type);
             if (null == inst)
             {
                 return;
@@ -309,7 +309,7 @@ namespace Game.GameLogic
 
         private BillboardInfoPage GetOrCreatePageData(ushort period_type, ushort billboard_type, int pageIndex, uint totalPage)
         {
-            BillboardInst inst = WorldSingleton<BillboardInstManager>.Instance().GetBillboardInst(period_type, billboard_type);
+            BillboardInst inst = WorldSingleton<BillboardInstManager>.Instance().GetBillboardInst(billboard_type, period_type);
             if (null == inst)
             {
                 return null;
@@ -684,7 +684,7 @@ namespace Game.GameLogic
 
         private BillboardInst GetCurrentBillboardInst()
         {
-            return WorldSingleton<BillboardInstManager>.Instance().GetBillboardInst(m_PeriodType, m_BillboardType);
+            return WorldSingleton<BillboardInstManager>.Instance().GetBillboardInst(m_BillboardType, m_PeriodType);
         }
 
         private int GetBillboardInstTotalPage(BillboardInst inst)
