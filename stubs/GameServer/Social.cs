@@ -105,25 +105,10 @@ namespace GameServer
             }
         }
 
-        private void FillSocial(RoleState state, RoleData data)
-        {
-            data.money = state.money;
-            data.bind_smoney = state.bindSMoney;
-        }
-
-        /// <summary>Adds to the role's money and bound gold (negative takes) and tells its client.</summary>
+        /// <summary>Adds to the role's money and bound diamonds (negative takes) and tells its client.</summary>
         private void GiveMoney(int money, int bindSMoney)
         {
-            role.money += money;
-            role.bindSMoney += bindSMoney;
-            var data = new List<DispatchBaseData>();
-            if (money != 0) {
-                data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_MONEY, pro_value = role.money });
-            }
-            if (bindSMoney != 0) {
-                data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_BIND_SMONEY, pro_value = role.bindSMoney });
-            }
-            Send(new NotifyClientUpdataProperty { obj_pro_data = data });
+            role.AddMoney(money, 0, bindSMoney);
         }
     }
 
@@ -131,17 +116,5 @@ namespace GameServer
     {
         /// <summary>The roles this one lists, by relation (1 friend, 2 blocked, 3 foe).</summary>
         public readonly Dictionary<int, List<ulong>> relations = new Dictionary<int, List<ulong>>();
-        /// <summary>The role's money and bound gold (world.txt money, bind_smoney).</summary>
-        public int money, bindSMoney;
-
-        private void SeedSocial(WorldConfig world)
-        {
-            foreach (string[] v in world.All("money")) {
-                money = int.Parse(v[0]);
-            }
-            foreach (string[] v in world.All("bind_smoney")) {
-                bindSMoney = int.Parse(v[0]);
-            }
-        }
     }
 }
