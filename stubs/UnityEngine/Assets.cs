@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine: asset bundles, WWW, Resources and the asset types. A bundle here is a
 // plain-text view: one line per object, "path Component Component ...", the first path segment naming a
 // prefab. Loading a bundle builds those objects (inactive prefabs); textures and sounds are blank.
+// "field=value" after a component sets that public field of it (e.g. "UIToggle group=1").
 // A one-name line "name Texture2D" (or AudioClip, TextAsset) holds a blank asset of that type instead.
 // A scene bundle's prefab named after the level holds the level: Application.LoadLevel puts a copy
 // of each of its children into the scene as a root, in place of the previous level's.
@@ -82,11 +83,15 @@ namespace UnityEngine
                 if (next == null) { next = new GameObject(names[i]).transform; next.SetParent(t, false); }
                 t = next;
             }
+            Component last = null;
             foreach (string typeName in componentTypes)
             {
+                int eq = typeName.IndexOf('=');
+                System.Reflection.FieldInfo field = eq > 0 && last != null ? last.GetType().GetField(typeName.Substring(0, eq)) : null;
+                if (field != null) { field.SetValue(last, Convert.ChangeType(typeName.Substring(eq + 1), field.FieldType, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                 Type type = FindType(typeName);
                 if (type == null) { Debug.LogWarning("AssetBundle: unknown component " + typeName + " at " + path); continue; }
-                if (t.gameObject.GetComponent(type) == null) t.gameObject.AddComponent(type);
+                last = t.gameObject.GetComponent(type) ?? t.gameObject.AddComponent(type);
             }
         }
 
