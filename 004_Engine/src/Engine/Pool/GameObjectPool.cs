@@ -5,7 +5,7 @@ namespace Engine.Pool
 {
 	/// <summary>
 	/// Pooled components on game objects kept under one parent: FromPool clones the prefab (or makes a
-	/// bare object when there is none), ToPool resets the item and keeps it for reuse.
+	/// bare object when there is none), ToPool resets the item and keeps it, hidden, for reuse.
 	/// </summary>
 	public class GameObjectPool<T> where T : Component, IPool
 	{
@@ -25,6 +25,7 @@ namespace Engine.Pool
 			{
 				T ret = _pool[_pool.Count - 1];
 				_pool.RemoveAt(_pool.Count - 1);
+				ret.gameObject.SetActive(true);
 				return ret;
 			}
 			GameObject go = _prefab != null ? (GameObject)Object.Instantiate(_prefab) : new GameObject(typeof(T).Name);
@@ -43,6 +44,7 @@ namespace Engine.Pool
 				return;
 			}
 			item.Reset();
+			item.gameObject.SetActive(false);
 			_pool.Add(item);
 		}
 	}
