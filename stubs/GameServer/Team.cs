@@ -1,21 +1,225 @@
-// Stands in for the game's team server: a role builds a team and leads it, invites another role
-// (the request goes to it; its answer joins it), appoints a leader, kicks and quits; every member
-// hears each change (NotifyTeamInfo, NotifyTeamMate, NotifyTeamQuit, NotifyTeamTransferLeader).
+// Stands in for the game's team server: a role builds a team and leads it; a team request (invite
+// or apply) goes to the role asked, or to the leader of its team, and an accepted one joins the
+// team (built for the inviter when it has none); the leader appoints another leader and kicks;
+// a member quits (also by leaving the world). Every member hears each change (NotifyTeamInfo,
+// NotifyTeamMate, NotifyTeamQuit, NotifyTeamTransferLeader). The nearby lists hold the roles and
+// teams on the asker's map.
 using System.Collections.Generic;
+using TELNERIO.Common.Define;
+using TELNERIO.Common.TeamDef;
+using C2OS_Common = TELNERIO.Proto.C2OS_Common;
+using C2OS_Team = TELNERIO.Proto.C2OS_Team;
+using C2SS_Team = TELNERIO.Proto.C2SS_Team;
+using OS2C_Team = TELNERIO.Proto.OS2C_Team;
+using S2C_Common = TELNERIO.Proto.S2C_Common;
+using SS2C_Team = TELNERIO.Proto.SS2C_Team;
 
 namespace GameServer
 {
     /// <summary>A team for the run: its id, leader and members in joining order.</summary>
     public sealed class TeamState
     {
-        public uint id;
+        private static uint _next = 1;
+        public readonly uint id = _next++;
         public ulong leader;
         public readonly List<RoleState> members = new List<RoleState>();
+    }
+
+    public sealed partial class Session
+    {
+        /// <summary>Request type of a team request; its sub types: 1 apply to join, 2 invite.</summary>
+        private const ushort TEAM_REQUEST = 1, TEAM_JOIN = 1, TEAM_INVITE = 2;
+        /// <summary>A team holds at most this many roles (the client's GlobalParameter 311).</summary>
+        private const int TEAM_MAX = 5;
+
+        private void OnRequestBuildTeam(C2OS_Team.RequestBuildTeam msg)
+        {
+            if (role.team != null) {
+                Send(new OS2C_Team.ReplyTeamOperationFailure { err_code = OS2C_Team.TeamOperationFailureType.TOFT_HAS_TEAM });
+                return;
+            }
+            BuildTeam(role);
+        }
+
+        private void BuildTeam(RoleState leader)
+        {
+            leader.team = new TeamState { leader = leader.id };
+            leader.team.members.Add(leader);
+            leader.session.SendTeamInfo(4);
+        }
+
+        private void SendTeamInfo(ushort status)
+        {
+            var info = new OS2C_Team.NotifyTeamInfo { team_id = role.team.id, member_status = status, leader_role_id = role.team.leader, team_members = new List<TeamMemberProfile>() };
+            foreach (RoleState r in role.team.members) {
+                if (r != role) {
+                    info.team_members.Add(new TeamMemberProfile { team_id = role.team.id, role_id = r.id, name = r.name, job = r.ws.job, level = r.ws.level, is_online = r.session != null });
+                }
+            }
+            Send(info);
+        }
+
+        private TeamMemberData Mate(RoleState r)
+        {
+            WorldConfig w = State.world;
+            return new TeamMemberData {
+                team_id = r.team.id, role_id = r.id, name = r.name, job = r.ws.job, level = r.ws.level, hp = w.hp, hp_max = w.hp,
+                is_online = r.session != null, map_id = r.map, pos = new Vector2D { x = r.x, y = r.y },
+            };
+        }
+
+        private void OnRequestSubmitRequestByID(C2OS_Common.RequestSubmitRequestByID msg)
+        {
+            State.online.TryGetValue(msg.receiver_id, out Session to);
+            var reply = new S2C_Common.ReplySubmitRequest { result_code = 1, request_type = msg.request_type, receiver_id = msg.receiver_id };
+            ushort sub = TEAM_INVITE;
+            if (to == null || to == this) {
+                reply.result_code = 16;
+            } else if (role.team != null && to.role.team != null) {
+                reply.result_code = 12;
+            } else if (role.team == null && to.role.team != null) {
+                sub = TEAM_JOIN;
+                to = State.online.TryGetValue(to.role.team.leader, out Session leader) ? leader : null;
+                reply.result_code = to == null ? (ushort)16 : to.role.team.members.Count >= TEAM_MAX ? (ushort)13 : (ushort)1;
+            } else if (role.team != null && role.team.members.Count >= TEAM_MAX) {
+                reply.result_code = 12;
+            }
+            reply.receiver_name = to == null ? "" : to.role.name;
+            Send(reply);
+            if (reply.result_code != 1) {
+                return;
+            }
+            to.role.requests.Add(new[] { sub, role.id });
+            to.Send(new S2C_Common.NotifyDeliverRequest {
+                request_type = msg.request_type, request_sub_type = sub, sender_id = role.id, sender_name = role.name, sender_job = role.ws.job, sender_level = role.ws.level,
+            });
+        }
+
+        private void OnRequestAnswerRequest(C2OS_Common.RequestAnswerRequest msg)
+        {
+            ulong[] asked = role.requests.Find(r => r[0] == msg.request_sub_type && r[1] == msg.sender_id);
+            State.online.TryGetValue(msg.sender_id, out Session from);
+            if (asked == null || from == null) {
+                Send(new S2C_Common.ReplyAnswerRequest { error_code = 16, request_type = msg.request_type, sender_id = msg.sender_id });
+                return;
+            }
+            role.requests.Remove(asked);
+            Send(new S2C_Common.ReplyAnswerRequest { error_code = 1, request_type = msg.request_type, sender_id = from.role.id, sender_name = from.role.name });
+            if (!msg.is_agree) {
+                return;
+            }
+            Session leader = msg.request_sub_type == TEAM_JOIN ? this : from;
+            Session joiner = msg.request_sub_type == TEAM_JOIN ? from : this;
+            if (joiner.role.team != null || (leader.role.team != null && leader.role.team.members.Count >= TEAM_MAX)) {
+                Send(new S2C_Common.ReplyAnswerRequest { error_code = 13, request_type = msg.request_type, sender_id = from.role.id, sender_name = from.role.name });
+                return;
+            }
+            if (leader.role.team == null) {
+                BuildTeam(leader.role);
+            }
+            TeamState team = leader.role.team;
+            foreach (RoleState r in team.members) {
+                r.session?.Send(new SS2C_Team.NotifyTeamMate { member_status = 4, team_mate = Mate(joiner.role) });
+            }
+            team.members.Add(joiner.role);
+            joiner.role.team = team;
+            joiner.SendTeamInfo(4);
+            foreach (RoleState r in team.members) {
+                if (r != joiner.role) {
+                    joiner.Send(new SS2C_Team.NotifyTeamMate { member_status = 6, team_mate = Mate(r) });
+                }
+            }
+        }
+
+        private void OnRequestQuitTeam(C2OS_Team.RequestQuitTeam msg)
+        {
+            if (role.team != null) {
+                QuitTeam(role, 1);
+            }
+        }
+
+        private void LeaveTeam()
+        {
+            if (role.team != null) {
+                QuitTeam(role, 1);
+            }
+        }
+
+        /// <summary>The role leaves its team (reason 1 quit, 2 kicked); every member hears it, the first left leads.</summary>
+        private static void QuitTeam(RoleState gone, ushort reason)
+        {
+            TeamState team = gone.team;
+            foreach (RoleState r in team.members) {
+                r.session?.Send(new OS2C_Team.NotifyTeamQuit { role_id = gone.id, reason = reason });
+            }
+            team.members.Remove(gone);
+            gone.team = null;
+            if (team.leader == gone.id && team.members.Count > 0) {
+                team.leader = team.members[0].id;
+                foreach (RoleState r in team.members) {
+                    r.session?.Send(new OS2C_Team.NotifyTeamTransferLeader { role_id = team.leader });
+                }
+            }
+        }
+
+        private RoleState LedMember(ulong id)
+        {
+            if (role.team == null || role.team.leader != role.id) {
+                Send(new OS2C_Team.ReplyTeamOperationFailure { err_code = OS2C_Team.TeamOperationFailureType.TOFT_No_Authority });
+                return null;
+            }
+            return role.team.members.Find(r => r.id == id && r != role);
+        }
+
+        private void OnRequestKickOffTeam(C2OS_Team.RequestKickOffTeam msg)
+        {
+            RoleState member = LedMember(msg.role_id);
+            if (member != null) {
+                QuitTeam(member, 2);
+            }
+        }
+
+        private void OnRequestAppointTeamLeader(C2OS_Team.RequestAppointTeamLeader msg)
+        {
+            RoleState member = LedMember(msg.role_id);
+            if (member == null) {
+                return;
+            }
+            role.team.leader = member.id;
+            foreach (RoleState r in role.team.members) {
+                r.session?.Send(new OS2C_Team.NotifyTeamTransferLeader { role_id = member.id });
+            }
+        }
+
+        private void OnRequestAOITeamList(C2SS_Team.RequestAOITeamList msg)
+        {
+            var teams = new List<AOITeamData>();
+            foreach (Session s in State.online.Values) {
+                TeamState t = s.role.team;
+                if (s.role.map == role.map && t != null && t.leader == s.role.id && t != role.team) {
+                    teams.Add(new AOITeamData { leader_id = s.role.id, leader_name = s.role.name, leader_level = s.role.ws.level, leader_job = s.role.ws.job, team_id = t.id, team_member_count = (ushort)t.members.Count });
+                }
+            }
+            Send(new SS2C_Team.ReplyAOITeamList { aoi_team_list = teams, first_pack = true, last_pack = true });
+        }
+
+        private void OnRequestAOIPlayerDataList(C2SS_Team.RequestAOIPlayerDataList msg)
+        {
+            var players = new List<AOIPlayerData>();
+            foreach (Session s in State.online.Values) {
+                if (s != this && s.role.map == role.map && s.role.team == null) {
+                    players.Add(new AOIPlayerData { aoi_id = s.role.id });
+                }
+            }
+            Send(new SS2C_Team.ReplyAOIPlayerDataList { players = players });
+        }
     }
 
     public sealed partial class RoleState
     {
         /// <summary>The role's team, or null.</summary>
         public TeamState team;
+        /// <summary>The team requests waiting for this role's answer: sub type and sender id.</summary>
+        public readonly List<ulong[]> requests = new List<ulong[]>();
     }
 }
