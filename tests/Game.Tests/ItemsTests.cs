@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using Data;
+using DataSheet;
+using Game.GameLogic;
+using TELNERIO.Common.ItemDataDef;
+using World.Item;
+using Xunit;
+using C2SS_Item = TELNERIO.Proto.C2SS_Item;
+using SS2C_Item = TELNERIO.Proto.SS2C_Item;
+
+namespace Game.Tests
+{
+    /// <summary>The bag, remake, auction, mall, pay and welfare jobs through the game's logics.</summary>
+    public class ItemsTests
+    {
+        private static readonly byte I = BinarySheet.COLUMN_TYPE_INT, S = BinarySheet.COLUMN_TYPE_STRING;
+
+        /// <summary>A sword (equipment, weapon subclass) and a potion for level 40.</summary>
+        private static void Items()
+        {
+            Server.Table(ItemTemplateData.Instance(), new[] { "ItemTypeID", "Name", "ItemClass", "ItemSubclass", "RequiredLevel", "Price" }, new[] { I, S, I, I, I, I },
+                new object[] { 2001, "剑", 1, 1, 1, 100 }, new object[] { 1002, "药", 2, 1, 40, 50 });
+        }
+
+        [Fact]
+        public void BagEquipsIntoTheSlotAndRefusesATooHighLevel()
+        {
+            Items();
+            using (var play = new Play())
+            {
+                BagLogic.Instance().Clear();
+                EquipManager.Instance().Clear();
+                Server.Send(new SS2C_Item.NotifyInitContainerInfo
+                {
+                    container_type = ItemDefine.CONTAINER_TYPE_PACK, slot_count = 10,
+                    item_list = new List<ItemInstData> { new ItemInstData { inst_id = 1, template_id = 2001, global_index = 5000, stack_count = 1 }, new ItemInstData { inst_id = 2, template_id = 1002, global_index = 5001, stack_count = 1 } }
+                });
+                Server.Send(new SS2C_Item.NotifyInitContainerInfo { container_type = ItemDefine.CONTAINER_TYPE_EQUIP, slot_count = 12 });
+                Assert.True(ItemLogic.Instance().UseItem(BagManager.Instance().GetItemInstBySlot(0), 1));
+                var drag = play.Read<C2SS_Item.RequestAutoDragItem>();
+                Assert.Equal(5000, drag.src_global_index);
+                Assert.Equal(ItemDefine.CONTAINER_TYPE_EQUIP, drag.dst_container_type);
+                Server.Send(new SS2C_Item.NotifyUpdateItemInfo
+                {
+                    op_type = 3, update_items = new List<ItemInstData> { new ItemInstData { inst_id = 1, template_id = 2001, global_index = 10000, stack_count = 1 } }, global_indexs = new List<ushort> { 5000 }
+                });
+                Assert.Equal(2001, EquipManager.Instance().GetItemInstBySlot(0).template_id);
+                Assert.Null(BagManager.Instance().GetItemInstBySlot(0));
+                // The role is level 30: the client's check refuses the level-40 potion.
+                Assert.False(ItemLogic.Instance().CanUseItem(BagManager.Instance().GetItemInstBySlot(1)));
+            }
+        }
+    }
+}
