@@ -97,7 +97,7 @@ namespace GameServer
         private void OnRequestClickNpc(RequestClickNpc msg)
         {
             MapNpc npc = State.Npc(msg.npc_aoi_id);
-            if (npc == null || npc.map != role.map || npc.dead || npc.talk == 0) {
+            if (npc == null || npc.map != role.map || npc.dead || QuestClickNpc(npc.aoi, npc.template) || npc.talk == 0) {
                 return;
             }
             _talkLevel = 0;

@@ -1,0 +1,187 @@
+// Stands in for the game server's quests: the quests it hands out (world.txt quest lines), each
+// role's accepted quests with their kill or talk counts and its finished quests, sent on entering
+// (NotifyInitQuest); an NPC's click offers its quests to accept or submit (NotifyQuestAction),
+// accept, submit (the exp and money reward) and drop; kills and talks count (NotifyQuestLog).
+using System.Collections.Generic;
+using System.Globalization;
+using TELNERIO.Common.QuestDataDef;
+using TELNERIO.Common.QuestDef;
+using TELNERIO.Proto.C2SS_Quest;
+using TELNERIO.Proto.PropertyDispatch;
+using TELNERIO.Proto.SS2C_Quest;
+
+namespace GameServer
+{
+    /// <summary>A quest as world.txt gives it: "quest id level npc kill|talk target count exp money next".</summary>
+    public sealed class QuestDef
+    {
+        public ushort id;
+        public int level;
+        /// <summary>The NPC_Template id it is accepted and submitted at.</summary>
+        public ushort npc;
+        /// <summary>"kill": kills of the target NPC template; "talk": clicks on the target NPC template.</summary>
+        public string kind;
+        public ushort target;
+        public ushort count;
+        public int exp;
+        public int money;
+        /// <summary>The quest that follows it in its chain, offered once this one is finished; 0: none.</summary>
+        public ushort next;
+
+        public static List<QuestDef> All(WorldConfig world)
+        {
+            var list = new List<QuestDef>();
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            foreach (string[] v in world.All("quest")) {
+                list.Add(new QuestDef {
+                    id = ushort.Parse(v[0], inv), level = int.Parse(v[1], inv), npc = ushort.Parse(v[2], inv), kind = v[3],
+                    target = ushort.Parse(v[4], inv), count = ushort.Parse(v[5], inv), exp = int.Parse(v[6], inv),
+                    money = int.Parse(v[7], inv), next = ushort.Parse(v[8], inv),
+                });
+            }
+            return list;
+        }
+    }
+
+    public sealed partial class RoleState
+    {
+        /// <summary>The accepted quests and their condition count.</summary>
+        public readonly Dictionary<ushort, ushort> quests = new Dictionary<ushort, ushort>();
+        /// <summary>The finished quests and how often.</summary>
+        public readonly Dictionary<ushort, ushort> finishedQuests = new Dictionary<ushort, ushort>();
+        /// <summary>The exp and money the role's quests gave it.</summary>
+        public long exp;
+        public int questMoney;
+    }
+
+    public sealed partial class Session
+    {
+        private List<QuestDef> _questDefs;
+
+        private List<QuestDef> QuestDefs => _questDefs ?? (_questDefs = QuestDef.All(State.world));
+
+        private QuestDef Quest(ushort id)
+        {
+            return QuestDefs.Find(q => q.id == id);
+        }
+
+        private static QuestData QuestData(ushort id, ushort count)
+        {
+            return new QuestData { quest_id = id, fc_logs = new List<ushort> { count }, loop_sequence_ids = new List<ushort>() };
+        }
+
+        private void EnterQuests()
+        {
+            var msg = new NotifyInitQuest { accepteds = new List<QuestData>(), finisheds = new List<FinishQuest>() };
+            foreach (KeyValuePair<ushort, ushort> q in role.quests) {
+                msg.accepteds.Add(QuestData(q.Key, q.Value));
+            }
+            foreach (KeyValuePair<ushort, ushort> q in role.finishedQuests) {
+                msg.finisheds.Add(new FinishQuest { quest_id = q.Key, finish_count = q.Value });
+            }
+            Send(msg);
+        }
+
+        /// <summary>0 when the role may accept the quest now, else the QuestResult that refuses it.</summary>
+        private int QuestRefusal(QuestDef q)
+        {
+            if (role.quests.ContainsKey(q.id)) {
+                return QuestResult.REPEAT_ACCEPT;
+            }
+            if (role.finishedQuests.ContainsKey(q.id)) {
+                return QuestResult.FINISHED;
+            }
+            if (role.ws.level < q.level) {
+                return QuestResult.PLAYER_MIN_LEVEL_LIMIT;
+            }
+            QuestDef before = QuestDefs.Find(p => p.next == q.id);
+            return before != null && !role.finishedQuests.ContainsKey(before.id) ? QuestResult.PRE_QUEST : 0;
+        }
+
+        /// <summary>
+        /// A click on an NPC: a talk condition on it counts, then the quests it offers (to submit
+        /// when done, to accept when the role may) go to the client. False when it offers none.
+        /// </summary>
+        public bool QuestClickNpc(ulong aoi, ushort template)
+        {
+            QuestCount("talk", template);
+            var action = new NotifyQuestAction { quest_list = new List<QuestActionData>() };
+            foreach (QuestDef q in QuestDefs) {
+                if (q.npc != template) {
+                    continue;
+                }
+                if (role.quests.TryGetValue(q.id, out ushort count) ? count >= q.count : QuestRefusal(q) == 0) {
+                    action.quest_list.Add(new QuestActionData {
+                        quest_id = q.id, action = (ushort)(role.quests.ContainsKey(q.id) ? 2 : 1), npc_aoi_id = aoi,
+                        loop_sequence_ids = new List<ushort>(),
+                    });
+                }
+            }
+            if (action.quest_list.Count == 0) {
+                return false;
+            }
+            Send(action);
+            return true;
+        }
+
+        /// <summary>A kill of an NPC template (or a talk to one) counts for the role's quests of it.</summary>
+        public void QuestCount(string kind, ushort template)
+        {
+            foreach (QuestDef q in QuestDefs) {
+                if (q.kind == kind && q.target == template && role.quests.TryGetValue(q.id, out ushort count) && count < q.count) {
+                    role.quests[q.id] = ++count;
+                    Send(new NotifyQuestLog { quest_id = q.id, fc_logs = new List<FCLogNode> { new FCLogNode { fc_idx = 0, fc = count } } });
+                }
+            }
+        }
+
+        private void OnRequestAcceptQuest(RequestAcceptQuest msg)
+        {
+            QuestDef q = Quest(msg.quest_id);
+            int refusal = q == null ? QuestResult.UNACCEPT : QuestRefusal(q);
+            if (refusal != 0) {
+                Send(new ReplyAcceptQuest { result = (ushort)refusal, quest = QuestData(msg.quest_id, 0) });
+                return;
+            }
+            role.quests[q.id] = 0;
+            Send(new ReplyAcceptQuest { result = QuestResult.SUCCEED, quest = QuestData(q.id, 0) });
+        }
+
+        private void OnRequestSubmitQuest(RequestSubmitQuest msg)
+        {
+            QuestDef q = Quest(msg.quest_id);
+            if (q == null || !role.quests.TryGetValue(q.id, out ushort count)) {
+                Send(new ReplySubmitQuest { quest_id = msg.quest_id, result = QuestResult.UNACCEPT });
+                return;
+            }
+            if (count < q.count) {
+                Send(new ReplySubmitQuest { quest_id = q.id, result = QuestResult.UNFINISH });
+                return;
+            }
+            role.quests.Remove(q.id);
+            role.finishedQuests.TryGetValue(q.id, out ushort finished);
+            role.finishedQuests[q.id] = ++finished;
+            Send(new ReplySubmitQuest { quest_id = q.id, result = QuestResult.SUCCEED, finish_count = finished });
+            QuestReward(q.exp, q.money);
+        }
+
+        /// <summary>The reward reaches the role: its exp and money, and the client's values of them.</summary>
+        private void QuestReward(int exp, int money)
+        {
+            role.exp += exp;
+            role.questMoney += money;
+            Send(new NotifyClientUpdataProperty {
+                obj_pro_data = new List<DispatchBaseData> {
+                    new DispatchBaseData { pro_type = (ushort)DispatchPropertyType.DPT_EXP, pro_value = (int)role.exp },
+                    new DispatchBaseData { pro_type = (ushort)DispatchPropertyType.DPT_MONEY, pro_value = role.questMoney },
+                },
+            });
+        }
+
+        private void OnRequestDropQuest(RequestDropQuest msg)
+        {
+            bool held = role.quests.Remove(msg.quest_id);
+            Send(new ReplyDropQuest { quest_id = msg.quest_id, result = (ushort)(held ? QuestResult.SUCCEED : QuestResult.UNACCEPT) });
+        }
+    }
+}
