@@ -1,8 +1,13 @@
 using System.Collections.Generic;
 using Game.GameLogic;
+using DataSheet;
 using TELNERIO.Common.BillboardDef;
+using TELNERIO.Common.LadderInst;
+using TELNERIO.Common.QuestDataDef;
 using World;
 using Xunit;
+using S2C_Ladder = TELNERIO.Proto.S2C_Ladder;
+using SS2C_Quest = TELNERIO.Proto.SS2C_Quest;
 using TS2C_Billboard = TELNERIO.Proto.TS2C_Billboard;
 
 namespace Game.Tests
@@ -10,6 +15,61 @@ namespace Game.Tests
     /// <summary>Quests, game levels and activities, rankings: through the logics as the play step joins them.</summary>
     public class QuestsLevelsTests
     {
+        private static readonly byte I = BinarySheet.COLUMN_TYPE_INT, S = BinarySheet.COLUMN_TYPE_STRING;
+
+        [Fact]
+        public void QuestChainAcceptCountSubmit()
+        {
+            Server.Table(Data.QuestTemplateData.Instance(),
+                new[] { "QuestTemplateID", "QuestName", "QuestLogicType", "ReqLevelMin", "PrevQuest", "NextQuest", "ConditionType1", "ConditionTargetCount1" },
+                new[] { I, S, I, I, S, S, I, I },
+                new object[] { 1, "野猪", 1, 1, "", "2", 1, 2 }, new object[] { 2, "回话", 1, 1, "1", "", 4, 1 }, new object[] { 3, "古迹", 1, 40, "", "", 1, 5 });
+            using (new Play())
+            {
+                QuestLogic.Instance().Clear();
+                // The play scene has the sound system the accept plays its sound through.
+                new UnityEngine.GameObject("Audio").AddComponent<Engine.Audio.AudioSystem>();
+                Server.Send(new SS2C_Quest.ReplyAcceptQuest { result = 1, quest = new QuestData { quest_id = 1, fc_logs = new List<ushort> { 0 } } });
+                QuestDataEx quest = QuestDataManager.Instance().GetQuestData(1);
+                Assert.False(quest.IsFinish());
+                Server.Send(new SS2C_Quest.NotifyQuestLog { quest_id = 1, fc_logs = new List<SS2C_Quest.FCLogNode> { new SS2C_Quest.FCLogNode { fc_idx = 0, fc = 2 } } });
+                Assert.True(quest.IsFinish());
+
+                // Finished (the submit's finish dialog needs the panels), the chain goes on.
+                QuestDataManager.Instance().RemoveQuestData(1);
+                QuestDataManager.Instance().AddFinishQuestID(1, 1);
+                // The chain's next quest is offered; one above the role's level (30) is not.
+                QuestDataManager.Instance().SetNeedRefreshAcceptData(true);
+                QuestDataManager.Instance().RefreshCanAcceptQuest();
+                List<Data.QuestTemplate> offered = QuestDataManager.Instance().GetCanAcceptData();
+                Assert.Equal(new ushort[] { 2 }, offered.ConvertAll(q => q.QuestTemplateID).ToArray());
+            }
+        }
+
+        [Fact]
+        public void LadderTargetsAndRank()
+        {
+            Server.Table(Data.LadderTemplateData.Instance(), new[] { "QualifyingID", "NPCCombatValue" }, new[] { I, I },
+                new object[] { 3, 7000 }, new object[] { 4, 6000 }, new object[] { 5, 5000 });
+            using (new Play())
+            {
+                LadderLogic.Instance().Clear();
+                Server.Send(new S2C_Ladder.ReplyMatchLadderTarget
+                {
+                    array_idx = 4, npc_array_idxs = new List<ushort> { 3 },
+                    insts = new List<LadderInstForClient> { new LadderInstForClient { role_name = "乙", job = 1, array_idx = 2, combat_value = 900 } }
+                });
+                Assert.Equal(5, LadderInstManager.Instance().GetMyRank());
+                List<LadderInst> targets = LadderInstManager.Instance().GetTargetData();
+                Assert.Equal(new[] { 4, 3 }, targets.ConvertAll(t => (int)t.GetRank()).ToArray());
+                Assert.Equal(6000, targets[0].GetCombatValue());
+                Assert.Equal("乙", targets[1].GetName());
+
+                Server.Send(new S2C_Ladder.NotifyLadderLevel { array_idx = 2 });
+                Assert.Equal(3, LadderInstManager.Instance().GetMyRank());
+            }
+        }
+
         [Fact]
         public void BillboardPageLandsWhereTheBoardReadsIt()
         {

@@ -1,0 +1,160 @@
+// Stands in for the game server's game levels and activities: the ladder (its ranks held by roles
+// or, when none holds one, by the rank's guard of the client's Ladder_Template; targets, challenges,
+// kings and reports).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using TELNERIO.Common.LadderInst;
+using TELNERIO.Common.RoleDef;
+using TELNERIO.Proto.C2S_Ladder;
+using TELNERIO.Proto.C2SS_Shop;
+using TELNERIO.Proto.S2C_Ladder;
+using TELNERIO.Proto.SS2C_Common;
+
+namespace GameServer
+{
+    public sealed partial class ServerState
+    {
+        private ulong[] _ladder;
+
+        /// <summary>
+        /// The ladder's ranks (world.txt "ladder_ranks"), index 0 the first: the role id holding
+        /// each, 0 for its guard. With sync held.
+        /// </summary>
+        public ulong[] Ladder()
+        {
+            if (_ladder == null) {
+                _ladder = new ulong[int.Parse(world.All("ladder_ranks")[0][0], CultureInfo.InvariantCulture)];
+            }
+            return _ladder;
+        }
+    }
+
+    public sealed partial class RoleState
+    {
+        /// <summary>The ladder challenges left and the role's ladder battle reports.</summary>
+        public int ladderChallenges;
+        public readonly List<LadderReport> ladderReports = new List<LadderReport>();
+
+        private void SeedLadder(WorldConfig world)
+        {
+            ladderChallenges = int.Parse(world.All("ladder_challenges")[0][0], CultureInfo.InvariantCulture);
+        }
+    }
+
+    public sealed partial class Session
+    {
+        /// <summary>The role limit the client reads its challenges left from.</summary>
+        private const ushort LADDER_CHALLENGES_LIMIT = 122;
+        /// <summary>How many ranks above its own a role may challenge.</summary>
+        private const int LADDER_TARGETS = 3;
+
+        private void EnterLadder()
+        {
+            SendLadderChallenges();
+        }
+
+        private void SendLadderChallenges()
+        {
+            Send(new NotifyUpdateRoleLimitProperty {
+                pros = new List<LimitProperty> { new LimitProperty { pro_type = LADDER_CHALLENGES_LIMIT, pro_value = (uint)role.ladderChallenges } },
+            });
+        }
+
+        /// <summary>The role's rank index; a role new to the ladder takes the last rank a guard holds.</summary>
+        private int LadderIndex()
+        {
+            ulong[] ladder = State.Ladder();
+            int index = Array.IndexOf(ladder, role.id);
+            if (index < 0) {
+                index = Array.LastIndexOf(ladder, 0ul);
+                if (index >= 0) {
+                    ladder[index] = role.id;
+                }
+            }
+            return index;
+        }
+
+        /// <summary>The role holding that rank, or null for its guard.</summary>
+        private RoleState LadderRole(int index)
+        {
+            foreach (RoleState r in State.Roles()) {
+                if (r.id == State.Ladder()[index]) {
+                    return r;
+                }
+            }
+            return null;
+        }
+
+        private LadderInstForClient LadderInst(int index)
+        {
+            RoleState r = LadderRole(index);
+            return new LadderInstForClient { role_name = r.name, level = r.ws.level, job = r.ws.job, array_idx = (ushort)index };
+        }
+
+        /// <summary>The ranks just above the role's: the guards' by index, the roles' in full.</summary>
+        private void OnRequestMatchLadderTarget(RequestMatchLadderTarget msg)
+        {
+            int index = LadderIndex();
+            var reply = new ReplyMatchLadderTarget { array_idx = (short)index, npc_array_idxs = new List<ushort>(), insts = new List<LadderInstForClient>() };
+            for (int i = Math.Max(0, index - LADDER_TARGETS); i < index; i++) {
+                if (State.Ladder()[i] == 0) {
+                    reply.npc_array_idxs.Add((ushort)i);
+                } else {
+                    reply.insts.Add(LadderInst(i));
+                }
+            }
+            Send(reply);
+        }
+
+        private void OnRequestLadderKings(RequestLadderKings msg)
+        {
+            var reply = new ReplyLadderKings { version_code = msg.version_code + 1, insts = new List<LadderInstForClient>() };
+            for (int i = 0; i < 3 && i < State.Ladder().Length; i++) {
+                if (State.Ladder()[i] != 0) {
+                    reply.insts.Add(LadderInst(i));
+                }
+            }
+            Send(reply);
+        }
+
+        private void OnRequestLadderReport(RequestLadderReport msg)
+        {
+            Send(new ReplyLadderReport { reports = role.ladderReports.FindAll(r => r.time > msg.start_time) });
+        }
+
+        /// <summary>
+        /// A challenge of a rank above the role's: a guard always falls; of two roles the one of
+        /// higher level wins, the defender on a tie. The winner takes the higher rank, both get a report.
+        /// </summary>
+        private void OnRequestLadderBattle(RequestLadderBattle msg)
+        {
+            int index = LadderIndex();
+            int target = msg.array_idx;
+            if (role.ladderChallenges <= 0 || target >= index || index - target > LADDER_TARGETS) {
+                Send(new ReplyLadderBattle { result = (ushort)Game.GameLogic.rld_code_define.rld_LadderChallengeTimesRunOut });
+                return;
+            }
+            role.ladderChallenges--;
+            SendLadderChallenges();
+            ulong[] ladder = State.Ladder();
+            RoleState defender = LadderRole(target);
+            bool win = defender == null || role.ws.level > defender.ws.level;
+            uint now = (uint)ServerState.Now();
+            string targetName = defender == null ? "" : defender.name;
+            role.ladderReports.Add(new LadderReport { is_challenge = true, array_idx = (ushort)target, target_name = targetName, new_array_idx = (short)(win ? target : -1), time = now });
+            if (win) {
+                ladder[target] = role.id;
+                ladder[index] = defender == null ? 0 : defender.id;
+                if (defender != null) {
+                    defender.ladderReports.Add(new LadderReport { is_challenge = false, array_idx = (ushort)target, target_name = role.name, new_array_idx = (short)index, time = now });
+                    defender.session?.Send(new NotifyLadderLevel { array_idx = (short)index });
+                }
+                Send(new NotifyLadderLevel { array_idx = (short)target });
+            } else {
+                defender.ladderReports.Add(new LadderReport { is_challenge = false, array_idx = (ushort)target, target_name = role.name, new_array_idx = -1, time = now });
+            }
+            Send(new NotifyLadderResult { is_success = win, leave_scene_time = now });
+        }
+    }
+}
