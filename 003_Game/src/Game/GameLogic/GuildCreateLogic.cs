@@ -46,8 +46,8 @@ namespace Game.GameLogic
         {
             GuildDataManager.Instance().SetGuildData(obj.mg_id,obj.mg_name,MainPlayer.Instance().GetRoleID());
             CloseGuildCreate();
-            GuildLogic.Instance().OpenGuildDialog();
             GuildLogic.Instance().OnJoinGuild();
+            GuildLogic.Instance().OpenGuildDialog();
             SystemInfoArgs arg = new SystemInfoArgs(1);
             arg.SetValue(0, obj.mg_name);
             SystemInfoManager.Instance().ShowSystemInfo(8206, arg);
