@@ -1,4 +1,4 @@
-// Stand-in for NGUI (members the game's UI calls, helper ui1): plain state, nothing drawn.
+// Stand-in for NGUI: the grid's reverse order and the sprite's fill amount (a cooldown mask), kept as state; nothing is drawn.
 public partial class UIGrid
 {
     /// <summary>Lay the children out in reverse order (right-aligned rows); kept as state.</summary>

@@ -83,7 +83,8 @@ namespace Player
 
         /// <summary>
         /// The start scene: the game's root "Sword" holding the managers and Game (and its "World"
-        /// child), the cameras, the interface root with the splash, and the scene roots.
+        /// child), the cameras, the interface root with the splash and the stats overlay, and the
+        /// scene roots.
         /// </summary>
         private static void BuildScene()
         {
@@ -103,12 +104,15 @@ namespace Player
             Node("GUIRoot/Splash/LogoDialog", GameType("Game.UI.LogoDialog"));
             Node("GUIRoot/Splash", typeof(TweenAlpha));
             Node("GUIRoot/2DUICamera/Loading/Background", typeof(UITexture));
+            // The frame and network overlay that the ShowFPS command opens: it registers itself, then hides until then.
+            Node("GUIRoot/StatsPanel/Text", typeof(UILabel), typeof(UIButton));
+            Node("GUIRoot/StatsPanel", GameType("Game.UI.StatsPanel")).SetActive(false);
             Node("Sword/World");
             Node("Main Camera", typeof(CameraController));
             Node("Sword", typeof(AssetBundleManager), typeof(AssetLoadManager), typeof(ResourceManager), typeof(EntityComponentManager),
                 typeof(EntityManager), typeof(AudioSystem), typeof(UIManager), typeof(GameStepManager),
                 typeof(TouchController), typeof(MainPlayerController), typeof(MoveRequestController), typeof(PathController),
-                typeof(DebugLogic), typeof(LoadingLogic), typeof(Game.Main.Game));
+                typeof(DebugLogic), typeof(LoadingLogic), typeof(LocalNotificationLogic), typeof(Game.Main.Game));
         }
 
         /// <summary>A scene component the game keeps internal, by its full name.</summary>

@@ -15,8 +15,11 @@ namespace Game.GameLogic
             }
         }
 
+        /// <summary>Off Android there is no activity whose UI thread could run it: nothing is posted.</summary>
         public static void RunOnUIThread(AndroidJavaRunnable runnable)
         {
+            if (Application.platform != RuntimePlatform.Android)
+                return;
             CurrentActivity().Call("runOnUiThread", runnable);
         }
     }
