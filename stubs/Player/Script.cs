@@ -89,10 +89,16 @@ namespace Player
                     return true;
                 case "key":
                     {
-                        KeyCode key;
-                        if (!Enum.TryParse(Need(arg), out key)) throw new FormatException("no key " + arg);
-                        Input.Feed(key, phase == 0);
-                        return phase++ > 0;
+                        // Keys held together ("LeftControl+Alpha0") go down at once; the last one comes up
+                        // first, the ones held with it a frame later.
+                        string[] names = Need(arg).Split('+');
+                        for (int i = 0; i < names.Length; i++)
+                        {
+                            KeyCode key;
+                            if (!Enum.TryParse(names[i], out key)) throw new FormatException("no key " + names[i]);
+                            if (phase == 0 || (phase == 1) == (i == names.Length - 1)) Input.Feed(key, phase == 0);
+                        }
+                        return phase++ >= (names.Length > 1 ? 2 : 1);
                     }
                 case "units":
                     Units();
