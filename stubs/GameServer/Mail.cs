@@ -66,7 +66,7 @@ namespace GameServer
             }
             var reply = new OS2C_MAIL.ReplyTakeAllExt { mail_id = m.id, is_success_money_and_smoney = m.money > 0, items_rlt = new List<TakeExtResult>(), pets_rlt = new List<TakeExtResult>() };
             if (m.money > 0) {
-                GiveMoney(m.money, 0);
+                GiveMoney(m.money, 0, 0);
                 m.money = 0;
             }
             for (int i = 0; i < m.items.Count; i++) {

@@ -1,9 +1,12 @@
 // Stands in for the game's social server: the name lookup over every role of the run; each
 // role's friends, foes and blocked roles (adding, removing, viewing, with their online state from
-// the sessions, and NotifyOnOffLine to the roles that list it when it enters or leaves); the
-// role's money as mails and red packets change it.
+// the sessions, and NotifyOnOffLine to the roles that list it when it enters or leaves); red
+// packets (the sender pays count shares of gold, the other roles in the world are told, each
+// takes one share once, as bound gold, while shares remain); the role's money as mails and red
+// packets change it.
 using System.Collections.Generic;
 using TELNERIO.Common.FriendDef;
+using TELNERIO.Common.RedPacketDef;
 using TELNERIO.Common.RoleDef;
 using TELNERIO.Proto.PropertyDispatch;
 using C2OS_Common = TELNERIO.Proto.C2OS_Common;
@@ -105,20 +108,62 @@ namespace GameServer
             }
         }
 
+        /// <summary>The red packets of the run with shares left, and who took one of each.</summary>
+        private static readonly List<RedPacketData> _redPackets = new List<RedPacketData>();
+        private static readonly Dictionary<uint, List<ulong>> _redPacketTakers = new Dictionary<uint, List<ulong>>();
+        private static uint _nextRedPacket = 1;
+
+        private void OnRequestGiveRedPacket(C2OS_Common.RequestGiveRedPacket msg)
+        {
+            long cost = (long)msg.bind_smoney * msg.count;
+            if (msg.bind_smoney <= 0 || msg.count == 0 || cost > role.smoney) {
+                return;
+            }
+            GiveMoney(0, -(int)cost, 0);
+            var packet = new RedPacketData { ser_id = _nextRedPacket++, type = 1, sender_name = role.name, bind_smoney = msg.bind_smoney, count = (int)msg.count, names = new List<string> { role.name } };
+            _redPackets.Add(packet);
+            _redPacketTakers[packet.ser_id] = new List<ulong> { role.id };
+            foreach (Session s in State.online.Values) {
+                if (s != this) {
+                    s.Send(new OS2C_Common.NotifyRedPacket { data = packet });
+                }
+            }
+        }
+
+        private void OnRequestTakeRedPacket(C2OS_Common.RequestTakeRedPacket msg)
+        {
+            RedPacketData packet = _redPackets.Find(p => p.ser_id == msg.ser_id);
+            if (packet == null || _redPacketTakers[packet.ser_id].Contains(role.id)) {
+                Send(new OS2C_Common.ReplyTakeRedPacket { ser_id = msg.ser_id, result_code = 2 });
+                return;
+            }
+            _redPacketTakers[packet.ser_id].Add(role.id);
+            if (--packet.count == 0) {
+                _redPackets.Remove(packet);
+            }
+            GiveMoney(0, 0, packet.bind_smoney);
+            Send(new OS2C_Common.ReplyTakeRedPacket { ser_id = msg.ser_id, result_code = 1 });
+        }
+
         private void FillSocial(RoleState state, RoleData data)
         {
             data.money = state.money;
+            data.smoney = state.smoney;
             data.bind_smoney = state.bindSMoney;
         }
 
-        /// <summary>Adds to the role's money and bound gold (negative takes) and tells its client.</summary>
-        private void GiveMoney(int money, int bindSMoney)
+        /// <summary>Adds to the role's money, gold and bound gold (negative takes) and tells its client.</summary>
+        private void GiveMoney(int money, int smoney, int bindSMoney)
         {
             role.money += money;
+            role.smoney += smoney;
             role.bindSMoney += bindSMoney;
             var data = new List<DispatchBaseData>();
             if (money != 0) {
                 data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_MONEY, pro_value = role.money });
+            }
+            if (smoney != 0) {
+                data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_SMONEY, pro_value = role.smoney });
             }
             if (bindSMoney != 0) {
                 data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_BIND_SMONEY, pro_value = role.bindSMoney });
@@ -131,13 +176,16 @@ namespace GameServer
     {
         /// <summary>The roles this one lists, by relation (1 friend, 2 blocked, 3 foe).</summary>
         public readonly Dictionary<int, List<ulong>> relations = new Dictionary<int, List<ulong>>();
-        /// <summary>The role's money and bound gold (world.txt money, bind_smoney).</summary>
-        public int money, bindSMoney;
+        /// <summary>The role's money, gold and bound gold (world.txt money, smoney, bind_smoney).</summary>
+        public int money, smoney, bindSMoney;
 
         private void SeedSocial(WorldConfig world)
         {
             foreach (string[] v in world.All("money")) {
                 money = int.Parse(v[0]);
+            }
+            foreach (string[] v in world.All("smoney")) {
+                smoney = int.Parse(v[0]);
             }
             foreach (string[] v in world.All("bind_smoney")) {
                 bindSMoney = int.Parse(v[0]);
