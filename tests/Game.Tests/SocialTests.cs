@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using Game.GameLogic;
+using TELNERIO.Common.FriendDef;
+using TELNERIO.Common.MailDef;
+using TELNERIO.Common.RedPacketDef;
+using World;
+using Xunit;
+using C2OS_Common = TELNERIO.Proto.C2OS_Common;
+using C2OS_MAIL = TELNERIO.Proto.C2OS_MAIL;
+using C2OS_Team = TELNERIO.Proto.C2OS_Team;
+using OS2C_Common = TELNERIO.Proto.OS2C_Common;
+using OS2C_Friend = TELNERIO.Proto.OS2C_Friend;
+using OS2C_MAIL = TELNERIO.Proto.OS2C_MAIL;
+using S2C_Common = TELNERIO.Proto.S2C_Common;
+
+namespace Game.Tests
+{
+    public class SocialTests
+    {
+        [Fact]
+        public void ChatRefusesTheTeamChannelWithoutATeam()
+        {
+            using (var play = new Play())
+            {
+                TeamLogic.Instance().Clear();
+                ChatLogic.Instance().OnTriggerSendChannel((int)CHANNEL_TYPE.CHANNEL_TYPE_TEAM);
+                Assert.False(ChatLogic.Instance().OnTriggerSendChat("hello team"));
+                // Had the line gone out, it would be read here instead of the team request.
+                TeamLogic.Instance().RequestCreateTeam();
+                play.Read<C2OS_Team.RequestBuildTeam>();
+            }
+        }
+
+        [Fact]
+        public void MailWithMoneyIsKeptUntilTakenThenDeleted()
+        {
+            using (var play = new Play())
+            {
+                MailLogic.Instance().Clear();
+                Server.Send(new OS2C_MAIL.ReplyReadMail { mail_data = new MailDetailData { mail_id = 9, has_read = true, ext_data = new MailExtData { money = 200 } } });
+                // A mail still holding money is not deleted: the next request is the take.
+                MailLogic.Instance().OnTriggerDelMail(9);
+                MailLogic.Instance().OnTriggerGetAttachment(9);
+                Assert.Equal(9ul, play.Read<C2OS_MAIL.RequestTakeAllExt>().mail_id);
+                Server.Send(new OS2C_MAIL.ReplyTakeAllExt { mail_id = 9, is_success_money_and_smoney = true });
+                Assert.Equal(0, MailInstManager.Instance().GetMailInst(9).money);
+                MailLogic.Instance().OnTriggerDelMail(9);
+                Assert.Equal(new ulong[] { 9 }, play.Read<C2OS_MAIL.RequestDelMail>().del_mail_list.ToArray());
+            }
+        }
+
+        [Fact]
+        public void FriendAddedByTheServerGoesOfflineWithItsNotice()
+        {
+            using (var play = new Play())
+            {
+                FriendLogic.Instance().Clear();
+                Server.Send(new OS2C_Friend.ReplyHandlePersonalRelation
+                {
+                    result_code = 1, personal_relation_type = PersonalRelationType.PRT_FRIEND, is_add = true,
+                    pr_data = new PersonalRelationData { role_id = 77, role_name = "Bob", level = 3, online = true }
+                });
+                FriendData bob = FriendDataManager.Instance().GetFriendData(PersonalRelationType.PRT_FRIEND, "Bob");
+                Assert.True(bob.online);
+                Server.Send(new OS2C_Friend.NotifyOnOffLine { personal_relation_type = PersonalRelationType.PRT_FRIEND, role_id = 77, role_name = "Bob", online = false });
+                Assert.False(FriendDataManager.Instance().GetFriendData(PersonalRelationType.PRT_FRIEND, 77).online);
+            }
+        }
+
+        [Fact]
+        public void TeamInviteIsListedAndAcceptedBackToItsSender()
+        {
+            using (var play = new Play())
+            {
+                RequestLogic.Instance().Clear();
+                Server.Send(new S2C_Common.NotifyDeliverRequest { request_type = 1, request_sub_type = 2, sender_id = 55, sender_name = "Ann", sender_level = 4 });
+                RequestData invite = RequestDataManager.Instance().allRequest.Find(r => r.senderID == 55);
+                Assert.Equal("Ann", invite.senderName);
+                RequestLogic.Instance().OnTriggerAcceptRequest(invite.requestType, invite.requestSubType, invite.senderID);
+                var answer = play.Read<C2OS_Common.RequestAnswerRequest>();
+                Assert.Equal(55ul, answer.sender_id);
+                Assert.Equal((ushort)2, answer.request_sub_type);
+                Assert.True(answer.is_agree);
+                Assert.False(RequestDataManager.Instance().HasRequestData());
+            }
+        }
+
+        [Fact]
+        public void RedPacketIsTakenByItsIdAndGoneOnTheReply()
+        {
+            using (var play = new Play())
+            {
+                Server.Send(new OS2C_Common.NotifyRedPacket { data = new RedPacketData { ser_id = 3, type = 1, sender_name = "Ann", bind_smoney = 50, count = 2, names = new List<string> { "Ann" } } });
+                Assert.NotNull(RedPacketManager.Instance().GetRedPacket(3));
+                RedPacketLogic.Instance().OnTriggerGetRedPacket(3);
+                Assert.Equal(3u, play.Read<C2OS_Common.RequestTakeRedPacket>().ser_id);
+                Server.Send(new OS2C_Common.ReplyTakeRedPacket { ser_id = 3, result_code = 1 });
+                Assert.Null(RedPacketManager.Instance().GetRedPacket(3));
+            }
+        }
+
+        [Fact]
+        public void CoupleApplyWithoutATeamSendsNothing()
+        {
+            using (var play = new Play())
+            {
+                TeamLogic.Instance().Clear();
+                CoupleLogic.Instance().OnTriggerApply();
+                // Had the apply gone out, it would be read here instead of the team request.
+                TeamLogic.Instance().RequestCreateTeam();
+                play.Read<C2OS_Team.RequestBuildTeam>();
+            }
+        }
+    }
+}
