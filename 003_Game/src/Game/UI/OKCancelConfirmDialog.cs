@@ -27,19 +27,20 @@ namespace Game.UI
         }
 
         /// <summary>
-        /// The callback runs before the dialog closes. A modal dialog also closes the shared mask,
-        /// which would otherwise keep blocking input.
+        /// The dialog closes (a modal one also closes the shared mask, which would otherwise keep
+        /// blocking input) before the callback runs, so the callback may open the next notice.
         /// </summary>
         protected virtual void OnCancelBtnClick()
         {
-            if (_cancelCallback != null)
-            {
-                _cancelCallback();
-            }
+            Callback callback = _cancelCallback;
             Close();
             if (_modal)
             {
                 ConfirmDialogManager.Instance().CloseMaskDialog();
+            }
+            if (callback != null)
+            {
+                callback();
             }
         }
 

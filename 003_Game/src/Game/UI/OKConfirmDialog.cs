@@ -30,18 +30,20 @@ namespace Game.UI
         }
 
         /// <summary>
-        /// The callback runs before the dialog closes; a modal dialog also closes the shared mask.
+        /// The dialog closes (a modal one also closes the shared mask) before the callback runs, so
+        /// the callback may open the next notice in the same dialog.
         /// </summary>
         protected virtual void OnOkBtnClick()
         {
-            if (_okCallback != null)
-            {
-                _okCallback();
-            }
+            Callback callback = _okCallback;
             Close();
             if (_modal)
             {
                 ConfirmDialogManager.Instance().CloseMaskDialog();
+            }
+            if (callback != null)
+            {
+                callback();
             }
         }
 

@@ -28,12 +28,18 @@ namespace Engine.Pool
 				return ret;
 			}
 			GameObject go = _prefab != null ? (GameObject)Object.Instantiate(_prefab) : new GameObject(typeof(T).Name);
+			// The clone stands at the root, active, until it is parented: its item wakes (Awake)
+			// there, even under a page that is hidden.
+			T item = go.GetComponent<T>();
+			if (item == null)
+			{
+				item = go.AddComponent<T>();
+			}
 			if (_parent != null)
 			{
 				go.transform.parent = _parent.transform;
 			}
-			T item = go.GetComponent<T>();
-			return item != null ? item : go.AddComponent<T>();
+			return item;
 		}
 
 		public void ToPool(T item)
