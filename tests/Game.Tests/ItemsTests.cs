@@ -5,8 +5,11 @@ using Game.GameLogic;
 using TELNERIO.Common.ItemDataDef;
 using World.Item;
 using Xunit;
+using TELNERIO.Common.AuctionDef;
+using World;
 using C2SS_Item = TELNERIO.Proto.C2SS_Item;
 using SS2C_Item = TELNERIO.Proto.SS2C_Item;
+using OS2C_Auction = TELNERIO.Proto.OS2C_Auction;
 
 namespace Game.Tests
 {
@@ -48,6 +51,28 @@ namespace Game.Tests
                 Assert.Null(BagManager.Instance().GetItemInstBySlot(0));
                 // The role is level 30: the client's check refuses the level-40 potion.
                 Assert.False(ItemLogic.Instance().CanUseItem(BagManager.Instance().GetItemInstBySlot(1)));
+            }
+        }
+    
+
+        [Fact]
+        public void AuctionListingIsKeyedByItsItemAndLeavesOnCancel()
+        {
+            Items();
+            using (var play = new Play())
+            {
+                AuctionLogic.Instance().Clear();
+                var data = new AuctionItemData
+                {
+                    profile = new AuctionProfile { pay_type = 1, auction_id = new AuctionID { auction_type = 1, inst_id = 7 }, template_id = 1002, stack = 2, fixed_price = 25 },
+                    item_detail = new AuctionItemDetail { item_inst = new ItemInstData { inst_id = 7, template_id = 1002, stack_count = 2 } },
+                };
+                Server.Send(new OS2C_Auction.NotifyAuctionItemChange { auction_event = 1, auction_item_data = data });
+                AuctionInst listed = ConsignmentManager.Instance().GetAuctionInst(1, 7);
+                Assert.Equal(25, listed.profile.fixed_price);
+                Assert.True(listed.hasDetail);
+                Server.Send(new OS2C_Auction.NotifyAuctionItemChange { auction_event = 9, auction_item_data = data });
+                Assert.Null(ConsignmentManager.Instance().GetAuctionInst(1, 7));
             }
         }
     }
