@@ -147,7 +147,7 @@ namespace GameServer
                 datas.Add(new DialogData { type = 1, id = ushort.Parse(talk[i].Split(':')[0], CultureInfo.InvariantCulture), option = (ushort)i });
             }
             Send(new NotifyDialog { target_type = 1, target_id = npc.aoi, menu_level = _talkLevel, text_id = text, datas = datas });
-            CutSceneOnTalk(text);
+            OnTalkShown(text);
         }
     }
 }
@@ -373,19 +373,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Called when a monster dies by this role's hit, after its death is sent and before its
-        /// loot: other areas (quests) hook the kill here.
-        /// </summary>
-        partial void Killed(MapNpc npc);
-
-        /// <summary>
         /// The monster dies; its loot ("loot template money item count" lines) drops for the killer;
         /// it leaves the view 30 s later (or once its loot is picked up) and comes back with full hp 10 s after.
         /// </summary>
         private void Kill(MapNpc npc)
         {
             SendMap(npc.map, new NotifyUnitStatus { aoi_id = npc.aoi, logic_status = UnitLogicStatus.DEAD });
-            Killed(npc);
+            QuestCount("kill", npc.template);
             var items = new List<LootItemWithWinner>();
             CultureInfo inv = CultureInfo.InvariantCulture;
             foreach (string[] v in State.world.All("loot")) {
@@ -440,7 +434,10 @@ namespace GameServer
 {
     public sealed partial class Session
     {
-        /// <summary>The role picks up a drop of its own; the monster goes once its last drop is gone.</summary>
+        /// <summary>
+        /// The role picks up a drop of its own: the money or item reaches it (an item only while
+        /// the bag has room); the monster goes once its last drop is gone.
+        /// </summary>
         private void OnRequestPickUp(RequestPickUp msg)
         {
             Drop drop = State.drops.Find(d => d.npc.aoi == msg.npc_id && d.item.serial_number == msg.serial_number && d.role == role.id);
@@ -448,6 +445,12 @@ namespace GameServer
                 return;
             }
             State.drops.Remove(drop);
+            if (drop.item.loot_type == LootType.LOOT_TYPE_MONEY) {
+                role.AddMoney(drop.item.count);
+            } else if (!role.AddItem((ushort)drop.item.item_template_id, drop.item.count)) {
+                State.drops.Add(drop);
+                return;
+            }
             Send(new NotifyItemPickedUp { npc_id = msg.npc_id, serial_number = msg.serial_number });
             if (!State.drops.Exists(d => d.npc == drop.npc)) {
                 Vanish(drop.npc);

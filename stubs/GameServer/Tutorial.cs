@@ -1,6 +1,6 @@
 // Stands in for the game server's part of the tutorials: each role's guide flags (the triggers it
 // completed, RequestSetNewGuideFlag), kept for the run and sent back in NotifyRoleData, and the cut
-// scenes world.txt ties to NPC talk texts.
+// scenes and interfaces (the auto-bot's map list) world.txt ties to NPC talk texts.
 using System.Collections.Generic;
 using System.Globalization;
 using TELNERIO.Common.RoleDef;
@@ -33,12 +33,21 @@ namespace GameServer
             return new NewGuideData { data = new List<ulong>(state.guide) };
         }
 
-        /// <summary>"cutscene text id": showing the NPC_Dialog text plays the cut scene.</summary>
-        private void CutSceneOnTalk(ushort text)
+        /// <summary>
+        /// Showing an NPC_Dialog text plays the cut scene ("cutscene text id") or opens the
+        /// interface ("openui text ui_id") world.txt ties to it.
+        /// </summary>
+        private void OnTalkShown(ushort text)
         {
+            string key = text.ToString(CultureInfo.InvariantCulture);
             foreach (string[] v in State.world.All("cutscene")) {
-                if (v[0] == text.ToString(CultureInfo.InvariantCulture)) {
+                if (v[0] == key) {
                     Send(new NotifyCutScene { cutscene_id = int.Parse(v[1], CultureInfo.InvariantCulture) });
+                }
+            }
+            foreach (string[] v in State.world.All("openui")) {
+                if (v[0] == key) {
+                    Send(new NotifyClientOpenUI { ui_id = ushort.Parse(v[1], CultureInfo.InvariantCulture) });
                 }
             }
         }

@@ -147,5 +147,30 @@ namespace Game.Tests
                 Assert.Equal(1 << TELNERIO.Common.PVP.PVPModeIndex.JOB_MODE, play.Read<C2SS_PVP.RequestChangePVPMode>().new_mode);
             }
         }
+    
+
+        [Fact]
+        public void CompletedTutorialTriggerIsToldToTheServerOnceAndCompletesTheTriggersItConditions()
+        {
+            // Trigger 6 completes trigger 7 when 5 completes (Condition 99, Action 5).
+            Server.Table(Data.TutorialTriggerData.Instance(), new[] { "ID", "Condition", "ConditionParam1", "Action", "ActionParam1" },
+                new[] { I, I, I, I, I }, new object[] { 6, 99, 5, 5, 7 });
+            using (var play = new Play())
+            {
+                World.TutorialManager.Instance().AddTrigger(0, 0);
+                TutorialLogic.Instance().SetTriggerComplete(5, true);
+                var flag = play.Read<C2SS_Common.RequestSetNewGuideFlag>();
+                Assert.Equal(5, flag.bit_number);
+                Assert.True(flag.is_open);
+                Assert.Equal(7, play.Read<C2SS_Common.RequestSetNewGuideFlag>().bit_number);
+                Assert.True(World.TutorialManager.Instance().HasTrigger(7));
+
+                // Done already: nothing more goes to the server.
+                TutorialLogic.Instance().SetTriggerComplete(5, true);
+                TutorialLogic.Instance().SetTriggerComplete(0, true);
+                PvPLogic.Instance().RequestUpdatePKMode(1);
+                Assert.Equal(1, play.Read<C2SS_PVP.RequestChangePVPMode>().new_mode);
+            }
+        }
     }
 }
