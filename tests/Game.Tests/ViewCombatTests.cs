@@ -34,7 +34,7 @@ namespace Game.Tests
         /// The play scene with the units' root (Scene), their view (media/Resources) and the asset
         /// loader the skill bar preloads through.
         /// </summary>
-        private static Play World()
+        private static Play InWorld()
         {
             string root = System.IO.Directory.GetCurrentDirectory();
             while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
@@ -79,7 +79,7 @@ namespace Game.Tests
         public void OthersInViewAndNpcTalk()
         {
             Npcs();
-            using (var play = World())
+            using (var play = InWorld())
             {
                 Enter(100, 101, 1, 1, 500);
                 var npc = AoIObjectManager.Instance().GetAoIObject(100) as NPC;
@@ -112,7 +112,7 @@ namespace Game.Tests
             Npcs();
             Server.Table(Data.SkillTemplateData.Instance(), new[] { "SkillTemplateID", "Name", "SkillType", "Distance", "CD", "OperateTargetType", "IsNegative", "SkillTemplateBase" },
                 new[] { I, S, I, F, I, I, I, I }, new object[] { 1, "Slash", 1, 3f, 1000, 10, 1, 1 });
-            using (var play = World())
+            using (var play = InWorld())
             {
                 Server.Send(new SS2C_MartialArt.NotifyMartialArtInit { skills = new List<SkillInst> { new SkillInst { id = 1, is_learned = true } } });
                 Server.Send(new SS2C_Shortcut.NotifyShortcutInit { slots = new List<SlotInfo> { new SlotInfo { slot_idx = 0, slot_type = SlotType.SKILL, obj_id = 1 } } });
