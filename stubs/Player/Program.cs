@@ -50,6 +50,7 @@ namespace Player
             var user = new User(Get("account", "player"), Get("role", null));
             Script script = Get("script", null) == null ? null : new Script(Get("script", null));
             bool scriptOn = false;
+            float scriptAt = -1f;
             int frame = 0, playFrame = -1, worldFrame = -1;
             var clock = System.Diagnostics.Stopwatch.StartNew();
             while (!stop && Application.isPlaying)
@@ -61,8 +62,9 @@ namespace Player
                 if (worldFrame < 0 && user.inWorld) worldFrame = frame;
                 if (script != null)
                 {
-                    // The script begins once the main interface is open in the world.
-                    if (!scriptOn && user.inWorld && Script.Shown("MainUIPanel") != null) scriptOn = true;
+                    // The script begins a moment (a second) after the main interface is open in the world.
+                    if (scriptAt < 0f && user.inWorld && Script.Shown("MainUIPanel") != null) scriptAt = Time.time + 1f;
+                    if (!scriptOn && scriptAt >= 0f && Time.time >= scriptAt) scriptOn = true;
                     if (scriptOn) script.Frame();
                     if (script.exit >= 0) { Say("script " + (script.exit == 0 ? "done" : "stopped")); break; }
                 }
