@@ -227,7 +227,15 @@ public partial class UIProgressBar : UIWidgetContainer
     }
 }
 
-public partial class UISlider : UIProgressBar { }
+public partial class UISlider : UIProgressBar
+{
+    /// <summary>Dragging the thumb moves the value by the part of the bar's width dragged across.</summary>
+    protected virtual void OnDrag(Vector2 delta)
+    {
+        UIWidget bar = GetComponent<UIWidget>();
+        value += delta.x / (bar != null && bar.width > 0 ? bar.width : 100f);
+    }
+}
 
 public partial class UIInput : MonoBehaviour
 {
