@@ -59,11 +59,11 @@ namespace GameServer
             Send(info);
         }
 
-        private TeamMemberData Mate(RoleState r)
+        private TeamMemberData Mate(RoleState r, TeamState team)
         {
             WorldConfig w = State.world;
             return new TeamMemberData {
-                team_id = r.team.id, role_id = r.id, name = r.name, job = r.ws.job, level = r.ws.level, hp = w.hp, hp_max = w.hp,
+                team_id = team.id, role_id = r.id, name = r.name, job = r.ws.job, level = r.ws.level, hp = w.hp, hp_max = w.hp,
                 is_online = r.session != null, map_id = r.map, pos = new Vector2D { x = r.x, y = r.y },
             };
         }
@@ -119,14 +119,14 @@ namespace GameServer
             }
             TeamState team = leader.role.team;
             foreach (RoleState r in team.members) {
-                r.session?.Send(new SS2C_Team.NotifyTeamMate { member_status = 4, team_mate = Mate(joiner.role) });
+                r.session?.Send(new SS2C_Team.NotifyTeamMate { member_status = 4, team_mate = Mate(joiner.role, team) });
             }
             team.members.Add(joiner.role);
             joiner.role.team = team;
             joiner.SendTeamInfo(4);
             foreach (RoleState r in team.members) {
                 if (r != joiner.role) {
-                    joiner.Send(new SS2C_Team.NotifyTeamMate { member_status = 6, team_mate = Mate(r) });
+                    joiner.Send(new SS2C_Team.NotifyTeamMate { member_status = 6, team_mate = Mate(r, team) });
                 }
             }
         }

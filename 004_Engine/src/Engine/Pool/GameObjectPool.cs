@@ -29,12 +29,18 @@ namespace Engine.Pool
 				return ret;
 			}
 			GameObject go = _prefab != null ? (GameObject)Object.Instantiate(_prefab) : new GameObject(typeof(T).Name);
+			// The component wakes while the clone is still a root, so a list under a hidden page
+			// gets items with their children looked up.
+			T item = go.GetComponent<T>();
+			if (item == null)
+			{
+				item = go.AddComponent<T>();
+			}
 			if (_parent != null)
 			{
 				go.transform.parent = _parent.transform;
 			}
-			T item = go.GetComponent<T>();
-			return item != null ? item : go.AddComponent<T>();
+			return item;
 		}
 
 		public void ToPool(T item)
