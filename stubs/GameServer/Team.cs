@@ -207,7 +207,7 @@ namespace GameServer
         {
             var players = new List<AOIPlayerData>();
             foreach (Session s in State.online.Values) {
-                if (s != this && s.role.map == role.map && s.role.team == null) {
+                if (s != this && s.role.map == role.map) {
                     players.Add(new AOIPlayerData { aoi_id = s.role.id });
                 }
             }
