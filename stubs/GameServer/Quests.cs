@@ -1,26 +1,28 @@
 // Stands in for the game server's quests: the quests it hands out (world.txt quest lines), each
-// role's accepted quests with their kill or talk counts and its finished quests, sent on entering
+// role's accepted quests with their kill counts and its finished quests, sent on entering
 // (NotifyInitQuest); an NPC's click offers its quests to accept or submit (NotifyQuestAction),
-// accept, submit (the exp and money reward) and drop; kills and talks count (NotifyQuestLog).
+// accept, submit (the exp and money reward; the chain's next quest accepted) and drop; kills
+// count (NotifyQuestLog).
 using System.Collections.Generic;
 using System.Globalization;
 using TELNERIO.Common.QuestDataDef;
 using TELNERIO.Common.QuestDef;
+using TELNERIO.Common.RoleDef;
 using TELNERIO.Proto.C2SS_Quest;
 using TELNERIO.Proto.PropertyDispatch;
+using TELNERIO.Proto.SS2C_Common;
 using TELNERIO.Proto.SS2C_Quest;
 
 namespace GameServer
 {
-    /// <summary>A quest as world.txt gives it: "quest id level npc kill|talk target count exp money next".</summary>
+    /// <summary>A quest as world.txt gives it: "quest id level npc target count exp money next".</summary>
     public sealed class QuestDef
     {
         public ushort id;
         public int level;
         /// <summary>The NPC_Template id it is accepted and submitted at.</summary>
         public ushort npc;
-        /// <summary>"kill": kills of the target NPC template; "talk": clicks on the target NPC template.</summary>
-        public string kind;
+        /// <summary>The NPC template whose kills it counts.</summary>
         public ushort target;
         public ushort count;
         public int exp;
@@ -34,9 +36,9 @@ namespace GameServer
             CultureInfo inv = CultureInfo.InvariantCulture;
             foreach (string[] v in world.All("quest")) {
                 list.Add(new QuestDef {
-                    id = ushort.Parse(v[0], inv), level = int.Parse(v[1], inv), npc = ushort.Parse(v[2], inv), kind = v[3],
-                    target = ushort.Parse(v[4], inv), count = ushort.Parse(v[5], inv), exp = int.Parse(v[6], inv),
-                    money = int.Parse(v[7], inv), next = ushort.Parse(v[8], inv),
+                    id = ushort.Parse(v[0], inv), level = int.Parse(v[1], inv), npc = ushort.Parse(v[2], inv),
+                    target = ushort.Parse(v[3], inv), count = ushort.Parse(v[4], inv), exp = int.Parse(v[5], inv),
+                    money = int.Parse(v[6], inv), next = ushort.Parse(v[7], inv),
                 });
             }
             return list;
@@ -99,12 +101,11 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A click on an NPC: a talk condition on it counts, then the quests it offers (to submit
-        /// when done, to accept when the role may) go to the client. False when it offers none.
+        /// A click on an NPC: the quests it offers (to submit when done, to accept when the role
+        /// may) go to the client. False when it offers none.
         /// </summary>
         public bool QuestClickNpc(ulong aoi, ushort template)
         {
-            QuestCount("talk", template);
             var action = new NotifyQuestAction { quest_list = new List<QuestActionData>() };
             foreach (QuestDef q in QuestDefs) {
                 if (q.npc != template) {
@@ -124,11 +125,11 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>A kill of an NPC template (or a talk to one) counts for the role's quests of it.</summary>
-        public void QuestCount(string kind, ushort template)
+        /// <summary>A monster killed by the role counts for its kill quests.</summary>
+        partial void Killed(MapNpc npc)
         {
             foreach (QuestDef q in QuestDefs) {
-                if (q.kind == kind && q.target == template && role.quests.TryGetValue(q.id, out ushort count) && count < q.count) {
+                if (q.target == npc.template && role.quests.TryGetValue(q.id, out ushort count) && count < q.count) {
                     role.quests[q.id] = ++count;
                     Send(new NotifyQuestLog { quest_id = q.id, fc_logs = new List<FCLogNode> { new FCLogNode { fc_idx = 0, fc = count } } });
                 }
@@ -163,6 +164,13 @@ namespace GameServer
             role.finishedQuests[q.id] = ++finished;
             Send(new ReplySubmitQuest { quest_id = q.id, result = QuestResult.SUCCEED, finish_count = finished });
             QuestReward(q.exp, q.money);
+            // The chain goes on: its next quest is accepted at once (the client shows no accept
+            // dialog for a quest that follows the one just submitted).
+            QuestDef next = Quest(q.next);
+            if (next != null && QuestRefusal(next) == 0) {
+                role.quests[next.id] = 0;
+                Send(new ReplyAcceptQuest { result = QuestResult.SUCCEED, quest = QuestData(next.id, 0) });
+            }
         }
 
         /// <summary>The reward reaches the role: its exp and money, and the client's values of them.</summary>
@@ -170,12 +178,15 @@ namespace GameServer
         {
             role.exp += exp;
             role.questMoney += money;
+            Send(new NotifyExp { cur_exp = role.exp, add_exp = exp });
             Send(new NotifyClientUpdataProperty {
-                obj_pro_data = new List<DispatchBaseData> {
-                    new DispatchBaseData { pro_type = (ushort)DispatchPropertyType.DPT_EXP, pro_value = (int)role.exp },
-                    new DispatchBaseData { pro_type = (ushort)DispatchPropertyType.DPT_MONEY, pro_value = role.questMoney },
-                },
+                obj_pro_data = new List<DispatchBaseData> { new DispatchBaseData { pro_type = (ushort)DispatchPropertyType.DPT_MONEY, pro_value = role.questMoney } },
             });
+        }
+
+        private void FillQuests(RoleState state, RoleData data)
+        {
+            data.exp = state.exp;
         }
 
         private void OnRequestDropQuest(RequestDropQuest msg)
