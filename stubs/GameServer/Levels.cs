@@ -1,12 +1,16 @@
-// Stands in for the game server's game levels and activities: the ladder (its ranks held by roles
-// or, when none holds one, by the rank's guard of the client's Ladder_Template; targets, challenges,
-// kings and reports).
+// Stands in for the game server's game levels and activities: the drama levels (world.txt
+// drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
+// brings the role back; a cleared level sweeps), the ladder (its ranks held by roles or, when none
+// holds one, by the rank's guard of the client's Ladder_Template; targets, challenges, kings and
+// reports).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using TELNERIO.Common.GameLevelDef;
 using TELNERIO.Common.LadderInst;
 using TELNERIO.Common.RoleDef;
 using TELNERIO.Proto.C2S_Ladder;
+using TELNERIO.Proto.C2SS_Common;
 using TELNERIO.Proto.C2SS_Shop;
 using TELNERIO.Proto.S2C_Ladder;
 using TELNERIO.Proto.SS2C_Common;
@@ -36,6 +40,13 @@ namespace GameServer
         public int ladderChallenges;
         public readonly List<LadderReport> ladderReports = new List<LadderReport>();
 
+        /// <summary>The role's use of each drama level (by id and mode), the level it is in and since when, where it came from.</summary>
+        public readonly Dictionary<uint, DramaGLData> dramaLevels = new Dictionary<uint, DramaGLData>();
+        public string[] inDrama;
+        public int dramaStart;
+        public ushort dramaReturnMap;
+        public float dramaReturnX, dramaReturnY;
+
         private void SeedLadder(WorldConfig world)
         {
             ladderChallenges = int.Parse(world.All("ladder_challenges")[0][0], CultureInfo.InvariantCulture);
@@ -49,9 +60,73 @@ namespace GameServer
         /// <summary>How many ranks above its own a role may challenge.</summary>
         private const int LADDER_TARGETS = 3;
 
-        private void EnterLadder()
+        private void EnterLevels()
         {
             SendLadderChallenges();
+            Send(new NotifyDramaGLDataList { datum = new List<DramaGLData>(role.dramaLevels.Values) });
+        }
+
+        /// <summary>Enters a drama level the role has uses of left, or sweeps one it cleared fast enough.</summary>
+        private void OnRequestUseDramaGL(RequestUseDramaGL msg)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] level = State.world.All("drama_level").Find(v => v[0] == msg.gl_id.ToString(inv) && v[1] == msg.gl_mode.ToString(inv));
+            uint key = ((uint)msg.gl_id << 8) | msg.gl_mode;
+            if (!role.dramaLevels.TryGetValue(key, out DramaGLData data)) {
+                data = new DramaGLData { id = msg.gl_id, mode = msg.gl_mode };
+            }
+            if (level == null || data.use_count >= int.Parse(level[5], inv) || role.inDrama != null) {
+                Send(new NotifySweepDramaGLFail { gl_id = msg.gl_id, gl_mode = msg.gl_mode, err_code = 23 });
+                return;
+            }
+            if (msg.is_sweep) {
+                if (data.best_pass_time == 0 || data.best_pass_time >= int.Parse(level[6], inv)) {
+                    Send(new NotifySweepDramaGLFail { gl_id = msg.gl_id, gl_mode = msg.gl_mode, err_code = 22 });
+                    return;
+                }
+                data.use_count++;
+                role.dramaLevels[key] = data;
+                Send(new NotifyDramaGLDataChange { data = data, reason = 4 });
+                return;
+            }
+            role.inDrama = level;
+            role.dramaStart = ServerState.Now();
+            role.dramaReturnMap = role.map;
+            role.dramaReturnX = role.x;
+            role.dramaReturnY = role.y;
+            ChangeMap(ushort.Parse(level[2], inv), float.Parse(level[3], inv), float.Parse(level[4], inv));
+        }
+
+        /// <summary>
+        /// A monster of the drama level the role is in dies: once none is left the level is cleared
+        /// (a use, the best time) and the role goes back where it came from 3 s later.
+        /// </summary>
+        private void DramaKilled(MapNpc npc)
+        {
+            string[] level = role.inDrama;
+            if (level == null || npc.map != role.map || State.Npcs().Exists(n => n.map == role.map && !n.dead)) {
+                return;
+            }
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            ushort id = ushort.Parse(level[0], inv), mode = ushort.Parse(level[1], inv);
+            uint key = ((uint)id << 8) | mode;
+            if (!role.dramaLevels.TryGetValue(key, out DramaGLData data)) {
+                data = new DramaGLData { id = id, mode = mode };
+            }
+            ushort time = (ushort)Math.Max(1, ServerState.Now() - role.dramaStart);
+            data.use_count++;
+            data.best_pass_time = data.best_pass_time == 0 ? time : Math.Min(data.best_pass_time, time);
+            role.dramaLevels[key] = data;
+            role.inDrama = null;
+            Send(new NotifyDramaGLDataChange { data = data, reason = 1 });
+            RoleState back = role;
+            System.Threading.Tasks.Task.Delay(3000).ContinueWith(_ => {
+                lock (State.sync) {
+                    if (back.session == this) {
+                        ChangeMap(back.dramaReturnMap, back.dramaReturnX, back.dramaReturnY);
+                    }
+                }
+            });
         }
 
         private void SendLadderChallenges()

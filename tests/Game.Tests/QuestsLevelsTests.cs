@@ -7,6 +7,7 @@ using TELNERIO.Common.QuestDataDef;
 using World;
 using Xunit;
 using S2C_Ladder = TELNERIO.Proto.S2C_Ladder;
+using SS2C_Common = TELNERIO.Proto.SS2C_Common;
 using SS2C_Quest = TELNERIO.Proto.SS2C_Quest;
 using TS2C_Billboard = TELNERIO.Proto.TS2C_Billboard;
 
@@ -43,6 +44,23 @@ namespace Game.Tests
                 QuestDataManager.Instance().RefreshCanAcceptQuest();
                 List<Data.QuestTemplate> offered = QuestDataManager.Instance().GetCanAcceptData();
                 Assert.Equal(new ushort[] { 2 }, offered.ConvertAll(q => q.QuestTemplateID).ToArray());
+            }
+        }
+
+        [Fact]
+        public void DramaLevelUsesCountDown()
+        {
+            Server.Table(Data.GameLevelTemplateData.Instance(), new[] { "GameLevelType", "GameLevelID", "GameLevelMode", "GameLevelCount", "SweepReqTime" },
+                new[] { I, I, I, I, I }, new object[] { 1, 1, 1, 3, 600 });
+            using (new Play())
+            {
+                DramaGameLevelLogic.Instance().Clear();
+                Data.GameLevelTemplate level = Data.GameLevelTemplateData.Instance().GetGameLevelTemplate(1, 1, 1);
+                Assert.Equal(3, DramaGameLevelLogic.Instance().GetDramaRemainCount(level));
+                // Cleared in 40 s twice: one use left, and fast enough to sweep.
+                Server.Send(new SS2C_Common.NotifyDramaGLDataChange { data = new TELNERIO.Common.GameLevelDef.DramaGLData { id = 1, mode = 1, use_count = 2, best_pass_time = 40 } });
+                Assert.Equal(1, DramaGameLevelLogic.Instance().GetDramaRemainCount(level));
+                Assert.True(DramaGameLevelManager.Instance().GetDramaGameLevelInst(1, 1, false).CanSweepGameLevel());
             }
         }
 
