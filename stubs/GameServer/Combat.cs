@@ -147,6 +147,7 @@ namespace GameServer
                 datas.Add(new DialogData { type = 1, id = ushort.Parse(talk[i].Split(':')[0], CultureInfo.InvariantCulture), option = (ushort)i });
             }
             Send(new NotifyDialog { target_type = 1, target_id = npc.aoi, menu_level = _talkLevel, text_id = text, datas = datas });
+            CutSceneOnTalk(text);
         }
     }
 }
@@ -251,7 +252,7 @@ namespace GameServer
             Send(new NotifyMartialArtInit { skills = skills });
             Send(new NotifyShortcutInit { slots = slots });
             Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { Hp(role.hp) } });
-            SendMap(role.map, new NotifyChangePVPMode { aoi_id = role.id, new_mode = role.pvpMode });
+            Send(new NotifyChangePVPMode { aoi_id = role.id, new_mode = role.pvpMode });
         }
 
         private static DispatchBaseData Hp(int hp)

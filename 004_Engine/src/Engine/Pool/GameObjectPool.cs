@@ -5,7 +5,7 @@ namespace Engine.Pool
 {
 	/// <summary>
 	/// Pooled components on game objects kept under one parent: FromPool clones the prefab (or makes a
-	/// bare object when there is none), ToPool resets the item and keeps it for reuse.
+	/// bare object when there is none), ToPool resets the item and keeps it, hidden, for reuse.
 	/// </summary>
 	public class GameObjectPool<T> where T : Component, IPool
 	{
@@ -25,15 +25,22 @@ namespace Engine.Pool
 			{
 				T ret = _pool[_pool.Count - 1];
 				_pool.RemoveAt(_pool.Count - 1);
+				ret.gameObject.SetActive(true);
 				return ret;
 			}
 			GameObject go = _prefab != null ? (GameObject)Object.Instantiate(_prefab) : new GameObject(typeof(T).Name);
+			// The clone stands at the root, active, until it is parented: its item wakes (Awake)
+			// there, even under a page that is hidden.
+			T item = go.GetComponent<T>();
+			if (item == null)
+			{
+				item = go.AddComponent<T>();
+			}
 			if (_parent != null)
 			{
 				go.transform.parent = _parent.transform;
 			}
-			T item = go.GetComponent<T>();
-			return item != null ? item : go.AddComponent<T>();
+			return item;
 		}
 
 		public void ToPool(T item)
@@ -43,6 +50,7 @@ namespace Engine.Pool
 				return;
 			}
 			item.Reset();
+			item.gameObject.SetActive(false);
 			_pool.Add(item);
 		}
 	}
