@@ -79,7 +79,8 @@ namespace Player
             }
             Say("quit after " + frame + " frames");
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>()) go.SendMessage("OnApplicationQuit");
-            if (script != null) return script.exit == 0 ? 0 : 1;
+            if (script != null && script.exit < 0) Say(script.AllDone() ? "script done" : "the game quit before the script's end");
+            if (script != null) return script.AllDone() ? 0 : 1;
             return (afterPlay >= 0 && playFrame < 0) || (afterWorld >= 0 && worldFrame < 0) ? 1 : 0;
         }
 

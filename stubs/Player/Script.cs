@@ -53,6 +53,16 @@ namespace Player
             else if (Time.time - started > PATIENCE) { Program.Say("no " + (current.Length < 2 ? current[0] : current[0] == "tap" ? current[1] + " " + current[2] : current[1])); exit = 1; }
         }
 
+        /// <summary>True when every line has been done (e.g. the last one quit the game).</summary>
+        public bool AllDone()
+        {
+            if (exit >= 0) return exit == 0;
+            if (current != null) return false;
+            for (int i = next; i < lines.Length; i++)
+                if (lines[i].Trim().Length > 0 && lines[i].Trim()[0] != '#') return false;
+            return true;
+        }
+
         /// <summary>Does one line; false while it still waits for what it needs.</summary>
         private bool Do(string[] a)
         {
