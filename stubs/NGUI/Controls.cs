@@ -266,6 +266,9 @@ public partial class UIInput : MonoBehaviour
     /// <summary>Submits the typed text: runs onSubmit (the Enter key).</summary>
     public void Submit() { Run(onSubmit); }
 
+    /// <summary>The Enter key submits the input that has the focus.</summary>
+    protected virtual void Update() { if (isSelected && Input.GetKeyDown(KeyCode.Return)) Submit(); }
+
     private void Run(List<EventDelegate> handlers)
     {
         if (running) return;

@@ -99,10 +99,14 @@ namespace Player
                     return true;
                 case "key":
                     {
-                        KeyCode key;
-                        if (!Enum.TryParse(Need(arg), out key)) throw new FormatException("no key " + arg);
-                        Input.Feed(key, phase == 0);
-                        return phase++ > 0;
+                        // A+B: the keys go down together, then up one a frame, the last first (Ctrl+0 is LeftControl+Alpha0).
+                        string[] names = Need(arg).Split('+');
+                        var keys = new KeyCode[names.Length];
+                        for (int i = 0; i < names.Length; i++)
+                            if (!Enum.TryParse(names[i], out keys[i])) throw new FormatException("no key " + names[i]);
+                        if (phase == 0) foreach (KeyCode k in keys) Input.Feed(k, true);
+                        else Input.Feed(keys[keys.Length - phase], false);
+                        return phase++ == keys.Length;
                     }
                 case "units":
                     Units();
@@ -113,6 +117,7 @@ namespace Player
                         if (go == null) return false;
                         UIInput input = go.GetComponent<UIInput>();
                         if (input == null) throw new FormatException("no UIInput at " + arg);
+                        input.isSelected = true;
                         input.value = a.Length > 2 ? a[2] : "";
                         return true;
                     }
