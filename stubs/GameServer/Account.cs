@@ -1,7 +1,9 @@
 // Stands in for the game's server side of the account and the world: deleting and recovering a
 // role on the select screen (the deleted role waits out a countdown before it is gone), the GM
-// commands (RequestCommand: "kick" drops the session, "systemtip,<id>" sends that notice, any
-// other is answered as unknown), and world transfers to the maps world.txt gives a spawn point.
+// commands (RequestCommand: "npc_call,<template>,<n>" brings n more of world.txt's NPCs of that
+// template to the role's side, "beat_out,<aoi>,..." kills that unit, "kick" drops the session,
+// "systemtip,<id>" sends that notice, any other is answered as unknown), and world transfers to the
+// maps world.txt gives a spawn point.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -9,6 +11,7 @@ using System.Net.Sockets;
 using TELNERIO.Common.RoleDef;
 using TELNERIO.Proto.C2WS_Login;
 using TELNERIO.Proto.DebugCommand;
+using TELNERIO.Proto.PropertyDispatch;
 using TELNERIO.Proto.WS2C_Login;
 using C2SS_Common = TELNERIO.Proto.C2SS_Common;
 using SS2C_Common = TELNERIO.Proto.SS2C_Common;
@@ -77,12 +80,46 @@ namespace GameServer
             if (args[0] == "kick") {
                 Send(new ReplyCommand { result = "kick: the session is closed" });
                 _socket.Shutdown(SocketShutdown.Both);
+            } else if (args[0] == "npc_call" && args.Length > 2 && role != null && ushort.TryParse(args[1], out id)) {
+                Send(new ReplyCommand { result = CallNpcs(id, int.Parse(args[2], CultureInfo.InvariantCulture)) });
+            } else if (args[0] == "beat_out" && args.Length > 1 && role != null) {
+                MapNpc npc = State.Npc(ulong.Parse(args[1], CultureInfo.InvariantCulture));
+                if (npc == null || npc.map != role.map || npc.dead) {
+                    Send(new ReplyCommand { result = "beat_out: no such unit here" });
+                    return;
+                }
+                Send(new ReplyCommand { result = "beat_out " + npc.aoi });
+                npc.hp = 0;
+                SendMap(role.map, new BroadcastClientUpdataProperty { aoi_id = npc.aoi, pro_value_array = new List<DispatchBaseData> { Hp(0) } });
+                Kill(npc);
             } else if (args[0] == "systemtip" && args.Length > 1 && ushort.TryParse(args[1], out id)) {
                 Send(new ReplyCommand { result = "systemtip " + id });
                 Send(new SS2C_Common.NotifySystemTip { system_id = id });
             } else {
                 Send(new ReplyCommand { result = "unknown command: " + msg.command });
             }
+        }
+
+        /// <summary>
+        /// Count more NPCs of the template world.txt places (the first npc line of it gives their
+        /// level, hp, attack and talk) come to the role's side, in view of the roles on its map.
+        /// </summary>
+        private string CallNpcs(ushort template, int count)
+        {
+            List<MapNpc> npcs = State.Npcs();
+            MapNpc like = npcs.Find(n => n.template == template);
+            if (like == null) {
+                return "npc_call: no npc of template " + template;
+            }
+            for (int i = 0; i < count; i++) {
+                var npc = new MapNpc {
+                    aoi = 100 + (ulong)npcs.Count, map = role.map, template = template, x = role.x + 1 + i, y = role.y + 1,
+                    level = like.level, hp = like.hpMax, hpMax = like.hpMax, attack = like.attack, talk = like.talk,
+                };
+                npcs.Add(npc);
+                SendMap(role.map, NpcEnter(npc));
+            }
+            return "npc_call: " + count + " of template " + template;
         }
 
         /// <summary>

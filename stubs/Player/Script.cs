@@ -75,7 +75,7 @@ namespace Player
                 case "tapunit":
                     if (phase == 0)
                     {
-                        Vector3? point = a[0] == "tap" ? Ground(Pair(Need(arg) + " " + (a.Length > 2 ? a[2] : ""))) : UnitPlace(Need(arg));
+                        Vector3? point = a[0] == "tap" ? Ground(Pair(Need(arg) + " " + (a.Length > 2 ? a[2] : ""))) : UnitPlace(Need(arg) + (a.Length > 2 ? " " + a[2] : ""));
                         Camera camera = Camera.main;
                         if (point == null || camera == null) return false;
                         Vector3 screen = camera.WorldToScreenPoint(point.Value);
