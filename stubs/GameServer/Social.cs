@@ -116,7 +116,7 @@ namespace GameServer
         private void OnRequestGiveRedPacket(C2OS_Common.RequestGiveRedPacket msg)
         {
             long cost = (long)msg.bind_smoney * msg.count;
-            if (msg.bind_smoney <= 0 || msg.count == 0 || cost > role.smoney) {
+            if (msg.bind_smoney <= 0 || msg.count == 0 || cost > role.socialSMoney) {
                 return;
             }
             GiveMoney(0, -(int)cost, 0);
@@ -147,26 +147,26 @@ namespace GameServer
 
         private void FillSocial(RoleState state, RoleData data)
         {
-            data.money = state.money;
-            data.smoney = state.smoney;
-            data.bind_smoney = state.bindSMoney;
+            data.money = state.socialMoney;
+            data.smoney = state.socialSMoney;
+            data.bind_smoney = state.socialBindSMoney;
         }
 
         /// <summary>Adds to the role's money, gold and bound gold (negative takes) and tells its client.</summary>
         private void GiveMoney(int money, int smoney, int bindSMoney)
         {
-            role.money += money;
-            role.smoney += smoney;
-            role.bindSMoney += bindSMoney;
+            role.socialMoney += money;
+            role.socialSMoney += smoney;
+            role.socialBindSMoney += bindSMoney;
             var data = new List<DispatchBaseData>();
             if (money != 0) {
-                data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_MONEY, pro_value = role.money });
+                data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_MONEY, pro_value = role.socialMoney });
             }
             if (smoney != 0) {
-                data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_SMONEY, pro_value = role.smoney });
+                data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_SMONEY, pro_value = role.socialSMoney });
             }
             if (bindSMoney != 0) {
-                data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_BIND_SMONEY, pro_value = role.bindSMoney });
+                data.Add(new DispatchBaseData { pro_type = DispatchPropertyType.DPT_BIND_SMONEY, pro_value = role.socialBindSMoney });
             }
             Send(new NotifyClientUpdataProperty { obj_pro_data = data });
         }
@@ -176,19 +176,18 @@ namespace GameServer
     {
         /// <summary>The roles this one lists, by relation (1 friend, 2 blocked, 3 foe).</summary>
         public readonly Dictionary<int, List<ulong>> relations = new Dictionary<int, List<ulong>>();
-        /// <summary>The role's money, gold and bound gold (world.txt money, smoney, bind_smoney).</summary>
-        public int money, smoney, bindSMoney;
+        /// <summary>
+        /// The role's money, gold and bound gold as mails and red packets change them (world.txt
+        /// money: money, gold, bound gold); the items area keeps the same, to be joined.
+        /// </summary>
+        public int socialMoney, socialSMoney, socialBindSMoney;
 
         private void SeedSocial(WorldConfig world)
         {
             foreach (string[] v in world.All("money")) {
-                money = int.Parse(v[0]);
-            }
-            foreach (string[] v in world.All("smoney")) {
-                smoney = int.Parse(v[0]);
-            }
-            foreach (string[] v in world.All("bind_smoney")) {
-                bindSMoney = int.Parse(v[0]);
+                socialMoney = int.Parse(v[0]);
+                socialSMoney = int.Parse(v[1]);
+                socialBindSMoney = int.Parse(v[2]);
             }
         }
     }
