@@ -2,8 +2,9 @@
 // role's friends, foes and blocked roles (adding, removing, viewing, with their online state from
 // the sessions, and NotifyOnOffLine to the roles that list it when it enters or leaves); red
 // packets (the sender pays count shares of gold, the other roles in the world are told, each
-// takes one share once, as bound gold, while shares remain); the role's money as mails and red
-// packets change it.
+// takes one share once, as bound gold, while shares remain); couples and brotherhoods (the
+// leader of a team asks, every other member is asked and, once all agree, the bond holds them
+// all: a couple is two roles of opposite sex); the role's money as mails and red packets change it.
 using System.Collections.Generic;
 using TELNERIO.Common.FriendDef;
 using TELNERIO.Common.RedPacketDef;
@@ -11,6 +12,9 @@ using TELNERIO.Common.RoleDef;
 using TELNERIO.Proto.PropertyDispatch;
 using C2OS_Common = TELNERIO.Proto.C2OS_Common;
 using C2OS_Friend = TELNERIO.Proto.C2OS_Friend;
+using C2SS_Common = TELNERIO.Proto.C2SS_Common;
+using TELNERIO.Common.FamilyDef;
+using SS2C_Common = TELNERIO.Proto.SS2C_Common;
 using OS2C_Common = TELNERIO.Proto.OS2C_Common;
 using OS2C_Friend = TELNERIO.Proto.OS2C_Friend;
 
@@ -145,6 +149,59 @@ namespace GameServer
             Send(new OS2C_Common.ReplyTakeRedPacket { ser_id = msg.ser_id, result_code = 1 });
         }
 
+        private void OnRequestBuildFamily(C2SS_Common.RequestBuildFamily msg)
+        {
+            TeamState team = role.team;
+            var partners = team == null || team.leader != role.id ? null : team.members.FindAll(r => r != role && r.session != null);
+            if (partners == null || partners.Count == 0 || (msg.family_member_type == 1 && (partners.Count != 1 || partners[0].ws.sex == role.ws.sex))) {
+                Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = 8, result_names = new List<string>() });
+                return;
+            }
+            var bonded = team.members.FindAll(r => r.families.ContainsKey(msg.family_member_type));
+            if (bonded.Count > 0) {
+                Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = 5, result_names = bonded.ConvertAll(r => r.name) });
+                return;
+            }
+            role.familyAsked = new List<RoleState>(partners);
+            foreach (RoleState r in partners) {
+                r.session.Send(new SS2C_Common.NotifyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, host_role_id = role.id });
+            }
+        }
+
+        private void OnNotifyAnswerBuildFamily(C2SS_Common.NotifyAnswerBuildFamily msg)
+        {
+            if (!State.online.TryGetValue(msg.host_role_id, out Session host) || host.role.familyAsked == null || !host.role.familyAsked.Contains(role)) {
+                return;
+            }
+            if (!msg.is_agree) {
+                host.role.familyAsked = null;
+                host.Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = 12, result_names = new List<string> { role.name } });
+                return;
+            }
+            host.role.familyAsked.Remove(role);
+            role.familyAgreed = true;
+            if (host.role.familyAsked.Count > 0) {
+                return;
+            }
+            host.role.familyAsked = null;
+            var members = host.role.team.members.FindAll(r => r == host.role || r.familyAgreed);
+            foreach (RoleState r in members) {
+                r.familyAgreed = false;
+                r.families[msg.family_member_type] = members;
+            }
+            host.Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = 1, result_names = new List<string>() });
+            uint built = (uint)ServerState.Now();
+            foreach (RoleState r in members) {
+                var data = new FamilyDataClient { family_member_type = msg.family_member_type, family_level = 1, build_time = built, member_list = new List<FamilyMemberData>() };
+                foreach (RoleState m in members) {
+                    if (m != r) {
+                        data.member_list.Add(new FamilyMemberData { role_id = m.id, name = m.name, job = m.ws.job, level = m.ws.level });
+                    }
+                }
+                r.session?.Send(new SS2C_Common.NotifyFamilyMemberList { family_data = data, family_event = 2 });
+            }
+        }
+
         private void FillSocial(RoleState state, RoleData data)
         {
             data.money = state.socialMoney;
@@ -176,6 +233,11 @@ namespace GameServer
     {
         /// <summary>The roles this one lists, by relation (1 friend, 2 blocked, 3 foe).</summary>
         public readonly Dictionary<int, List<ulong>> relations = new Dictionary<int, List<ulong>>();
+        /// <summary>The role's bonds (the roles bound) by kind: 1 couple, 2 brotherhood.</summary>
+        public readonly Dictionary<ushort, List<RoleState>> families = new Dictionary<ushort, List<RoleState>>();
+        /// <summary>The roles asked to bond with this one that have not answered yet; whether this one agreed.</summary>
+        public List<RoleState> familyAsked;
+        public bool familyAgreed;
         /// <summary>
         /// The role's money, gold and bound gold as mails and red packets change them (world.txt
         /// money: money, gold, bound gold); the items area keeps the same, to be joined.
