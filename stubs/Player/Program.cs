@@ -50,6 +50,7 @@ namespace Player
             var user = new User(Get("account", "player"), Get("role", null));
             Script script = Get("script", null) == null ? null : new Script(Get("script", null));
             bool scriptOn = false;
+            float scriptAt = -1f;
             int frame = 0, playFrame = -1, worldFrame = -1;
             var clock = System.Diagnostics.Stopwatch.StartNew();
             while (!stop && Application.isPlaying)
@@ -61,8 +62,9 @@ namespace Player
                 if (worldFrame < 0 && user.inWorld) worldFrame = frame;
                 if (script != null)
                 {
-                    // The script begins once the main interface is open in the world.
-                    if (!scriptOn && user.inWorld && Script.Shown("MainUIPanel") != null) scriptOn = true;
+                    // The script begins a moment (a second) after the main interface is open in the world.
+                    if (scriptAt < 0f && user.inWorld && Script.Shown("MainUIPanel") != null) scriptAt = Time.time + 1f;
+                    if (!scriptOn && scriptAt >= 0f && Time.time >= scriptAt) scriptOn = true;
                     if (scriptOn) script.Frame();
                     if (script.exit >= 0) { Say("script " + (script.exit == 0 ? "done" : "stopped")); break; }
                 }
@@ -77,13 +79,15 @@ namespace Player
             }
             Say("quit after " + frame + " frames");
             foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>()) go.SendMessage("OnApplicationQuit");
-            if (script != null) return script.exit == 0 ? 0 : 1;
+            if (script != null && script.exit < 0) Say(script.AllDone() ? "script done" : "the game quit before the script's end");
+            if (script != null) return script.AllDone() ? 0 : 1;
             return (afterPlay >= 0 && playFrame < 0) || (afterWorld >= 0 && worldFrame < 0) ? 1 : 0;
         }
 
         /// <summary>
         /// The start scene: the game's root "Sword" holding the managers and Game (and its "World"
-        /// child), the cameras, the interface root with the splash, and the scene roots.
+        /// child), the cameras, the interface root with the splash and the stats overlay, and the
+        /// scene roots.
         /// </summary>
         private static void BuildScene()
         {
@@ -103,12 +107,15 @@ namespace Player
             Node("GUIRoot/Splash/LogoDialog", GameType("Game.UI.LogoDialog"));
             Node("GUIRoot/Splash", typeof(TweenAlpha));
             Node("GUIRoot/2DUICamera/Loading/Background", typeof(UITexture));
+            // The frame and network overlay that the ShowFPS command opens: it registers itself, then hides until then.
+            Node("GUIRoot/StatsPanel/Text", typeof(UILabel), typeof(UIButton));
+            Node("GUIRoot/StatsPanel", GameType("Game.UI.StatsPanel")).SetActive(false);
             Node("Sword/World");
             Node("Main Camera", typeof(CameraController));
             Node("Sword", typeof(AssetBundleManager), typeof(AssetLoadManager), typeof(ResourceManager), typeof(EntityComponentManager),
                 typeof(EntityManager), typeof(AudioSystem), typeof(UIManager), typeof(GameStepManager),
                 typeof(TouchController), typeof(MainPlayerController), typeof(MoveRequestController), typeof(PathController),
-                typeof(DebugLogic), typeof(LoadingLogic), typeof(Game.Main.Game));
+                typeof(DebugLogic), typeof(LoadingLogic), typeof(LocalNotificationLogic), typeof(Game.Main.Game));
         }
 
         /// <summary>A scene component the game keeps internal, by its full name.</summary>
