@@ -1,25 +1,53 @@
 // Stands in for the game server's game levels and activities: the drama levels (world.txt
 // drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
-// brings the role back; a cleared level sweeps), the ladder (its ranks held by roles or, when none
+// brings the role back; a cleared level sweeps), the world activities' times (world_activity lines),
+// the exam while its activity is open (exam_question lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges, kings and
 // reports).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using TELNERIO.Common.ExamDef;
 using TELNERIO.Common.GameLevelDef;
 using TELNERIO.Common.LadderInst;
 using TELNERIO.Common.RoleDef;
+using TELNERIO.Common.WorldActivityDef;
 using TELNERIO.Proto.C2S_Ladder;
 using TELNERIO.Proto.C2SS_Common;
+using TELNERIO.Proto.C2OS_Common;
 using TELNERIO.Proto.C2SS_Shop;
+using TELNERIO.Proto.OS2C_Common;
 using TELNERIO.Proto.S2C_Ladder;
 using TELNERIO.Proto.SS2C_Common;
+using C2S_Exam = TELNERIO.Proto.C2S_Exam;
+using S2C_Exam = TELNERIO.Proto.S2C_Exam;
 
 namespace GameServer
 {
     public sealed partial class ServerState
     {
         private ulong[] _ladder;
+        /// <summary>When the server started: world activity times count from it.</summary>
+        public readonly int started = Now();
+
+        /// <summary>
+        /// The world activity of that type as world.txt times it ("world_activity type begin end",
+        /// seconds from the server's start), or null.
+        /// </summary>
+        public WorldActivityTime WorldActivity(ushort type)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] v = world.All("world_activity").Find(a => a[0] == type.ToString(inv));
+            return v == null ? null : new WorldActivityTime {
+                world_activity_type = type, begin_time = (uint)(started + int.Parse(v[1], inv)), end_time = (uint)(started + int.Parse(v[2], inv)),
+            };
+        }
+
+        public bool WorldActivityOpen(ushort type)
+        {
+            WorldActivityTime t = WorldActivity(type);
+            return t != null && t.begin_time <= Now() && Now() < t.end_time;
+        }
 
         /// <summary>
         /// The ladder's ranks (world.txt "ladder_ranks"), index 0 the first: the role id holding
@@ -43,6 +71,10 @@ namespace GameServer
         /// <summary>The role's use of each drama level (by id and mode), the level it is in and since when, where it came from.</summary>
         public readonly Dictionary<uint, DramaGLData> dramaLevels = new Dictionary<uint, DramaGLData>();
         public string[] inDrama;
+        /// <summary>The exam: started, the questions answered, right, the exp and money won.</summary>
+        public bool examStarted;
+        public int examAnswered, examRight;
+        public uint examExp, examMoney;
         public int dramaStart;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
@@ -64,6 +96,72 @@ namespace GameServer
         {
             SendLadderChallenges();
             Send(new NotifyDramaGLDataList { datum = new List<DramaGLData>(role.dramaLevels.Values) });
+            var open = new NotifyWorldActivityList { world_activity_list = new List<WorldActivityDataForC>() };
+            foreach (string[] v in State.world.All("world_activity")) {
+                ushort type = ushort.Parse(v[0], CultureInfo.InvariantCulture);
+                if (State.WorldActivityOpen(type)) {
+                    open.world_activity_list.Add(new WorldActivityDataForC { EffectType = type });
+                }
+            }
+            Send(open);
+        }
+
+        private void OnRequestWorldActivityTime(RequestWorldActivityTime msg)
+        {
+            var reply = new ReplyWorldActivityTime { world_activity_time_list = new List<WorldActivityTime>() };
+            foreach (RequestWorldActivity a in msg.world_activity_type_list) {
+                WorldActivityTime t = State.WorldActivity(a.effect_type);
+                if (t != null) {
+                    reply.world_activity_time_list.Add(t);
+                }
+            }
+            Send(reply);
+        }
+
+        /// <summary>The exam's questions: "exam_question id answer exp money" (the exp and money a right answer wins).</summary>
+        private List<string[]> ExamQuestions => State.world.All("exam_question");
+
+        private ushort ExamQuestionId(int index)
+        {
+            return index < ExamQuestions.Count ? ushort.Parse(ExamQuestions[index][0], CultureInfo.InvariantCulture) : (ushort)0;
+        }
+
+        /// <summary>The exam starts once for a role, while its world activity (32) is open.</summary>
+        private void OnRequestStartExam(C2S_Exam.RequestStartExam msg)
+        {
+            bool ok = State.WorldActivityOpen(32) && !role.examStarted && ExamQuestions.Count > 0;
+            role.examStarted |= ok;
+            Send(new S2C_Exam.ReplyStartExam { result = (ushort)(ok ? 1 : 0), next_question_id = ok ? ExamQuestionId(0) : (ushort)0 });
+        }
+
+        private void OnRequestCommitAnswer(C2S_Exam.RequestCommitAnswer msg)
+        {
+            if (!role.examStarted || role.examAnswered >= ExamQuestions.Count) {
+                return;
+            }
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] q = ExamQuestions[role.examAnswered++];
+            bool right = msg.select_id == ushort.Parse(q[1], inv);
+            if (right) {
+                role.examRight++;
+                role.examExp += uint.Parse(q[2], inv);
+                role.examMoney += uint.Parse(q[3], inv);
+            }
+            Send(new S2C_Exam.ReplyCommitAnswer {
+                is_success = right, next_question_id = ExamQuestionId(role.examAnswered), total_exp = role.examExp, total_money = role.examMoney,
+            });
+        }
+
+        /// <summary>The roles of this run that took the exam, most right answers first, and the asker's place.</summary>
+        private void OnRequestLastExamData(C2S_Exam.RequestLastExamData msg)
+        {
+            var ranked = new List<RoleState>(State.Roles()).FindAll(r => r.examStarted);
+            ranked.Sort((a, b) => b.examRight.CompareTo(a.examRight));
+            var reply = new S2C_Exam.ReplyLastExamData { roles = new List<ExamRankRoleInfo>(), my_rank = (ushort)(ranked.IndexOf(role) + 1), last_exam_time = (uint)State.started };
+            foreach (RoleState r in ranked) {
+                reply.roles.Add(new ExamRankRoleInfo { role_name = r.name, anser_right_count = (ushort)r.examRight });
+            }
+            Send(reply);
         }
 
         /// <summary>Enters a drama level the role has uses of left, or sweeps one it cleared fast enough.</summary>

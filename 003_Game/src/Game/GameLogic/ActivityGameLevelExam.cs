@@ -41,6 +41,14 @@ namespace Game.GameLogic
             base.ShowActivityCountDown(false);
         }
 
+        /// <summary>
+        /// The exam is taken in its own dialog rather than entered through the activity entrance.
+        /// </summary>
+        protected override void DoOpenActivityEnterDialog()
+        {
+            ExamLogic.Instance().OpenExamDialog();
+        }
+
         #endregion
     }
 }
