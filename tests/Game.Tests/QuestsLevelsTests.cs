@@ -6,6 +6,7 @@ using TELNERIO.Common.LadderInst;
 using TELNERIO.Common.QuestDataDef;
 using World;
 using Xunit;
+using S2C_Exam = TELNERIO.Proto.S2C_Exam;
 using S2C_Ladder = TELNERIO.Proto.S2C_Ladder;
 using SS2C_Common = TELNERIO.Proto.SS2C_Common;
 using SS2C_Quest = TELNERIO.Proto.SS2C_Quest;
@@ -61,6 +62,24 @@ namespace Game.Tests
                 Server.Send(new SS2C_Common.NotifyDramaGLDataChange { data = new TELNERIO.Common.GameLevelDef.DramaGLData { id = 1, mode = 1, use_count = 2, best_pass_time = 40 } });
                 Assert.Equal(1, DramaGameLevelLogic.Instance().GetDramaRemainCount(level));
                 Assert.True(DramaGameLevelManager.Instance().GetDramaGameLevelInst(1, 1, false).CanSweepGameLevel());
+            }
+        }
+
+        [Fact]
+        public void ExamAnswersCountRightAndWrong()
+        {
+            using (new Play())
+            {
+                ExamLogic.Instance().Clear();
+                // Three questions an exam.
+                Server.Table(Data.GlobalValueData.Instance(), new[] { "ID", "Parameter" }, new[] { I, I }, new object[] { 9614, 3 });
+                Server.Send(new S2C_Exam.ReplyStartExam { result = 1, next_question_id = 1 });
+                Assert.Equal(1, ExamManager.Instance().GetQuestionID());
+                Server.Send(new S2C_Exam.ReplyCommitAnswer { is_success = true, next_question_id = 2, total_exp = 20, total_money = 10 });
+                Server.Send(new S2C_Exam.ReplyCommitAnswer { is_success = false, next_question_id = 3, total_exp = 20, total_money = 10 });
+                Assert.Equal(2, ExamManager.Instance().GetAnswerCount());
+                Assert.Equal(1, ExamManager.Instance().GetRightCount());
+                Assert.Equal(3, ExamManager.Instance().GetQuestionID());
             }
         }
 
