@@ -372,6 +372,9 @@ namespace GameServer
             }
         }
 
+        /// <summary>What else a kill by this role counts for (its quests, a level's clearing): Quests.cs.</summary>
+        partial void Killed(MapNpc npc);
+
         /// <summary>
         /// The monster dies; its loot ("loot template money item count" lines) drops for the killer;
         /// it leaves the view 30 s later (or once its loot is picked up) and comes back with full hp 10 s after.
@@ -379,7 +382,7 @@ namespace GameServer
         private void Kill(MapNpc npc)
         {
             SendMap(npc.map, new NotifyUnitStatus { aoi_id = npc.aoi, logic_status = UnitLogicStatus.DEAD });
-            QuestCount("kill", npc.template);
+            Killed(npc);
             var items = new List<LootItemWithWinner>();
             CultureInfo inv = CultureInfo.InvariantCulture;
             foreach (string[] v in State.world.All("loot")) {

@@ -120,7 +120,7 @@ namespace GameServer
         private void OnRequestGiveRedPacket(C2OS_Common.RequestGiveRedPacket msg)
         {
             long cost = (long)msg.bind_smoney * msg.count;
-            if (msg.bind_smoney <= 0 || msg.count == 0 || cost > role.socialSMoney) {
+            if (msg.bind_smoney <= 0 || msg.count == 0 || cost > role.smoney) {
                 return;
             }
             GiveMoney(0, -(int)cost, 0);
