@@ -1,21 +1,53 @@
-// Stands in for the game server's game levels and activities: the ladder (its ranks held by roles
-// or, when none holds one, by the rank's guard of the client's Ladder_Template; targets, challenges,
-// kings and reports).
+// Stands in for the game server's game levels and activities: the drama levels (world.txt
+// drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
+// brings the role back; a cleared level sweeps), the world activities' times (world_activity lines),
+// the exam while its activity is open (exam_question lines), the ladder (its ranks held by roles or, when none
+// holds one, by the rank's guard of the client's Ladder_Template; targets, challenges, kings and
+// reports).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using TELNERIO.Common.ExamDef;
+using TELNERIO.Common.GameLevelDef;
 using TELNERIO.Common.LadderInst;
 using TELNERIO.Common.RoleDef;
+using TELNERIO.Common.WorldActivityDef;
 using TELNERIO.Proto.C2S_Ladder;
+using TELNERIO.Proto.C2SS_Common;
+using TELNERIO.Proto.C2OS_Common;
 using TELNERIO.Proto.C2SS_Shop;
+using TELNERIO.Proto.OS2C_Common;
 using TELNERIO.Proto.S2C_Ladder;
 using TELNERIO.Proto.SS2C_Common;
+using C2S_Exam = TELNERIO.Proto.C2S_Exam;
+using S2C_Exam = TELNERIO.Proto.S2C_Exam;
 
 namespace GameServer
 {
     public sealed partial class ServerState
     {
         private ulong[] _ladder;
+        /// <summary>When the server started: world activity times count from it.</summary>
+        public readonly int started = Now();
+
+        /// <summary>
+        /// The world activity of that type as world.txt times it ("world_activity type begin end",
+        /// seconds from the server's start), or null.
+        /// </summary>
+        public WorldActivityTime WorldActivity(ushort type)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] v = world.All("world_activity").Find(a => a[0] == type.ToString(inv));
+            return v == null ? null : new WorldActivityTime {
+                world_activity_type = type, begin_time = (uint)(started + int.Parse(v[1], inv)), end_time = (uint)(started + int.Parse(v[2], inv)),
+            };
+        }
+
+        public bool WorldActivityOpen(ushort type)
+        {
+            WorldActivityTime t = WorldActivity(type);
+            return t != null && t.begin_time <= Now() && Now() < t.end_time;
+        }
 
         /// <summary>
         /// The ladder's ranks (world.txt "ladder_ranks"), index 0 the first: the role id holding
@@ -36,6 +68,17 @@ namespace GameServer
         public int ladderChallenges;
         public readonly List<LadderReport> ladderReports = new List<LadderReport>();
 
+        /// <summary>The role's use of each drama level (by id and mode), the level it is in and since when, where it came from.</summary>
+        public readonly Dictionary<uint, DramaGLData> dramaLevels = new Dictionary<uint, DramaGLData>();
+        public string[] inDrama;
+        /// <summary>The exam: started, the questions answered, right, the exp and money won.</summary>
+        public bool examStarted;
+        public int examAnswered, examRight;
+        public uint examExp, examMoney;
+        public int dramaStart;
+        public ushort dramaReturnMap;
+        public float dramaReturnX, dramaReturnY;
+
         private void SeedLadder(WorldConfig world)
         {
             ladderChallenges = int.Parse(world.All("ladder_challenges")[0][0], CultureInfo.InvariantCulture);
@@ -49,9 +92,139 @@ namespace GameServer
         /// <summary>How many ranks above its own a role may challenge.</summary>
         private const int LADDER_TARGETS = 3;
 
-        private void EnterLadder()
+        private void EnterLevels()
         {
             SendLadderChallenges();
+            Send(new NotifyDramaGLDataList { datum = new List<DramaGLData>(role.dramaLevels.Values) });
+            var open = new NotifyWorldActivityList { world_activity_list = new List<WorldActivityDataForC>() };
+            foreach (string[] v in State.world.All("world_activity")) {
+                ushort type = ushort.Parse(v[0], CultureInfo.InvariantCulture);
+                if (State.WorldActivityOpen(type)) {
+                    open.world_activity_list.Add(new WorldActivityDataForC { EffectType = type });
+                }
+            }
+            Send(open);
+        }
+
+        private void OnRequestWorldActivityTime(RequestWorldActivityTime msg)
+        {
+            var reply = new ReplyWorldActivityTime { world_activity_time_list = new List<WorldActivityTime>() };
+            foreach (RequestWorldActivity a in msg.world_activity_type_list) {
+                WorldActivityTime t = State.WorldActivity(a.effect_type);
+                if (t != null) {
+                    reply.world_activity_time_list.Add(t);
+                }
+            }
+            Send(reply);
+        }
+
+        /// <summary>The exam's questions: "exam_question id answer exp money" (the exp and money a right answer wins).</summary>
+        private List<string[]> ExamQuestions => State.world.All("exam_question");
+
+        private ushort ExamQuestionId(int index)
+        {
+            return index < ExamQuestions.Count ? ushort.Parse(ExamQuestions[index][0], CultureInfo.InvariantCulture) : (ushort)0;
+        }
+
+        /// <summary>The exam starts once for a role, while its world activity (32) is open.</summary>
+        private void OnRequestStartExam(C2S_Exam.RequestStartExam msg)
+        {
+            bool ok = State.WorldActivityOpen(32) && !role.examStarted && ExamQuestions.Count > 0;
+            role.examStarted |= ok;
+            Send(new S2C_Exam.ReplyStartExam { result = (ushort)(ok ? 1 : 0), next_question_id = ok ? ExamQuestionId(0) : (ushort)0 });
+        }
+
+        private void OnRequestCommitAnswer(C2S_Exam.RequestCommitAnswer msg)
+        {
+            if (!role.examStarted || role.examAnswered >= ExamQuestions.Count) {
+                return;
+            }
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] q = ExamQuestions[role.examAnswered++];
+            bool right = msg.select_id == ushort.Parse(q[1], inv);
+            if (right) {
+                role.examRight++;
+                role.examExp += uint.Parse(q[2], inv);
+                role.examMoney += uint.Parse(q[3], inv);
+            }
+            Send(new S2C_Exam.ReplyCommitAnswer {
+                is_success = right, next_question_id = ExamQuestionId(role.examAnswered), total_exp = role.examExp, total_money = role.examMoney,
+            });
+        }
+
+        /// <summary>The roles of this run that took the exam, most right answers first, and the asker's place.</summary>
+        private void OnRequestLastExamData(C2S_Exam.RequestLastExamData msg)
+        {
+            var ranked = new List<RoleState>(State.Roles()).FindAll(r => r.examStarted);
+            ranked.Sort((a, b) => b.examRight.CompareTo(a.examRight));
+            var reply = new S2C_Exam.ReplyLastExamData { roles = new List<ExamRankRoleInfo>(), my_rank = (ushort)(ranked.IndexOf(role) + 1), last_exam_time = (uint)State.started };
+            foreach (RoleState r in ranked) {
+                reply.roles.Add(new ExamRankRoleInfo { role_name = r.name, anser_right_count = (ushort)r.examRight });
+            }
+            Send(reply);
+        }
+
+        /// <summary>Enters a drama level the role has uses of left, or sweeps one it cleared fast enough.</summary>
+        private void OnRequestUseDramaGL(RequestUseDramaGL msg)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] level = State.world.All("drama_level").Find(v => v[0] == msg.gl_id.ToString(inv) && v[1] == msg.gl_mode.ToString(inv));
+            uint key = ((uint)msg.gl_id << 8) | msg.gl_mode;
+            if (!role.dramaLevels.TryGetValue(key, out DramaGLData data)) {
+                data = new DramaGLData { id = msg.gl_id, mode = msg.gl_mode };
+            }
+            if (level == null || data.use_count >= int.Parse(level[5], inv) || role.inDrama != null) {
+                Send(new NotifySweepDramaGLFail { gl_id = msg.gl_id, gl_mode = msg.gl_mode, err_code = 23 });
+                return;
+            }
+            if (msg.is_sweep) {
+                if (data.best_pass_time == 0 || data.best_pass_time >= int.Parse(level[6], inv)) {
+                    Send(new NotifySweepDramaGLFail { gl_id = msg.gl_id, gl_mode = msg.gl_mode, err_code = 22 });
+                    return;
+                }
+                data.use_count++;
+                role.dramaLevels[key] = data;
+                Send(new NotifyDramaGLDataChange { data = data, reason = 4 });
+                return;
+            }
+            role.inDrama = level;
+            role.dramaStart = ServerState.Now();
+            role.dramaReturnMap = role.map;
+            role.dramaReturnX = role.x;
+            role.dramaReturnY = role.y;
+            ChangeMap(ushort.Parse(level[2], inv), float.Parse(level[3], inv), float.Parse(level[4], inv));
+        }
+
+        /// <summary>
+        /// A monster of the drama level the role is in dies: once none is left the level is cleared
+        /// (a use, the best time) and the role goes back where it came from 3 s later.
+        /// </summary>
+        private void DramaKilled(MapNpc npc)
+        {
+            string[] level = role.inDrama;
+            if (level == null || npc.map != role.map || State.Npcs().Exists(n => n.map == role.map && !n.dead)) {
+                return;
+            }
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            ushort id = ushort.Parse(level[0], inv), mode = ushort.Parse(level[1], inv);
+            uint key = ((uint)id << 8) | mode;
+            if (!role.dramaLevels.TryGetValue(key, out DramaGLData data)) {
+                data = new DramaGLData { id = id, mode = mode };
+            }
+            ushort time = (ushort)Math.Max(1, ServerState.Now() - role.dramaStart);
+            data.use_count++;
+            data.best_pass_time = data.best_pass_time == 0 ? time : Math.Min(data.best_pass_time, time);
+            role.dramaLevels[key] = data;
+            role.inDrama = null;
+            Send(new NotifyDramaGLDataChange { data = data, reason = 1 });
+            RoleState back = role;
+            System.Threading.Tasks.Task.Delay(3000).ContinueWith(_ => {
+                lock (State.sync) {
+                    if (back.session == this) {
+                        ChangeMap(back.dramaReturnMap, back.dramaReturnX, back.dramaReturnY);
+                    }
+                }
+            });
         }
 
         private void SendLadderChallenges()

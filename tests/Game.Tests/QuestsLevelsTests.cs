@@ -6,7 +6,9 @@ using TELNERIO.Common.LadderInst;
 using TELNERIO.Common.QuestDataDef;
 using World;
 using Xunit;
+using S2C_Exam = TELNERIO.Proto.S2C_Exam;
 using S2C_Ladder = TELNERIO.Proto.S2C_Ladder;
+using SS2C_Common = TELNERIO.Proto.SS2C_Common;
 using SS2C_Quest = TELNERIO.Proto.SS2C_Quest;
 using TS2C_Billboard = TELNERIO.Proto.TS2C_Billboard;
 
@@ -43,6 +45,41 @@ namespace Game.Tests
                 QuestDataManager.Instance().RefreshCanAcceptQuest();
                 List<Data.QuestTemplate> offered = QuestDataManager.Instance().GetCanAcceptData();
                 Assert.Equal(new ushort[] { 2 }, offered.ConvertAll(q => q.QuestTemplateID).ToArray());
+            }
+        }
+
+        [Fact]
+        public void DramaLevelUsesCountDown()
+        {
+            Server.Table(Data.GameLevelTemplateData.Instance(), new[] { "GameLevelType", "GameLevelID", "GameLevelMode", "GameLevelCount", "SweepReqTime" },
+                new[] { I, I, I, I, I }, new object[] { 1, 1, 1, 3, 600 });
+            using (new Play())
+            {
+                DramaGameLevelLogic.Instance().Clear();
+                Data.GameLevelTemplate level = Data.GameLevelTemplateData.Instance().GetGameLevelTemplate(1, 1, 1);
+                Assert.Equal(3, DramaGameLevelLogic.Instance().GetDramaRemainCount(level));
+                // Cleared in 40 s twice: one use left, and fast enough to sweep.
+                Server.Send(new SS2C_Common.NotifyDramaGLDataChange { data = new TELNERIO.Common.GameLevelDef.DramaGLData { id = 1, mode = 1, use_count = 2, best_pass_time = 40 } });
+                Assert.Equal(1, DramaGameLevelLogic.Instance().GetDramaRemainCount(level));
+                Assert.True(DramaGameLevelManager.Instance().GetDramaGameLevelInst(1, 1, false).CanSweepGameLevel());
+            }
+        }
+
+        [Fact]
+        public void ExamAnswersCountRightAndWrong()
+        {
+            using (new Play())
+            {
+                ExamLogic.Instance().Clear();
+                // Three questions an exam.
+                Server.Table(Data.GlobalValueData.Instance(), new[] { "ID", "Parameter" }, new[] { I, I }, new object[] { 9614, 3 });
+                Server.Send(new S2C_Exam.ReplyStartExam { result = 1, next_question_id = 1 });
+                Assert.Equal(1, ExamManager.Instance().GetQuestionID());
+                Server.Send(new S2C_Exam.ReplyCommitAnswer { is_success = true, next_question_id = 2, total_exp = 20, total_money = 10 });
+                Server.Send(new S2C_Exam.ReplyCommitAnswer { is_success = false, next_question_id = 3, total_exp = 20, total_money = 10 });
+                Assert.Equal(2, ExamManager.Instance().GetAnswerCount());
+                Assert.Equal(1, ExamManager.Instance().GetRightCount());
+                Assert.Equal(3, ExamManager.Instance().GetQuestionID());
             }
         }
 
