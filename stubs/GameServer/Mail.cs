@@ -1,6 +1,6 @@
 // Stands in for the game's mail server: the mails world.txt gives each role (system mails with
 // a title, a text, money and items); the unread count on entering, the list, reading a mail
-// (it becomes read), taking its attachments (the money reaches the role) and deleting it.
+// (it becomes read), taking its attachments (the money and the items reach the role) and deleting it.
 using System.Collections.Generic;
 using TELNERIO.Common.ItemDataDef;
 using TELNERIO.Common.MailDef;
@@ -70,10 +70,13 @@ namespace GameServer
                 m.money = 0;
             }
             for (int i = 0; i < m.items.Count; i++) {
-                reply.items_rlt.Add(new TakeExtResult { idx = (ushort)i, is_success = true });
-                role.mailItems.Add(m.items[i]);
+                bool taken = role.AddItem((ushort)m.items[i][0], (ushort)m.items[i][1]);
+                reply.items_rlt.Add(new TakeExtResult { idx = (ushort)i, is_success = taken });
+                if (taken) {
+                    m.items[i] = null;
+                }
             }
-            m.items.Clear();
+            m.items.RemoveAll(i => i == null);
             Send(reply);
         }
 
@@ -93,8 +96,6 @@ namespace GameServer
     public sealed partial class RoleState
     {
         public readonly List<MailState> mails = new List<MailState>();
-        /// <summary>Items taken from mails (template id, count), for the bag to join.</summary>
-        public readonly List<int[]> mailItems = new List<int[]>();
 
         private void SeedMail(WorldConfig world)
         {
