@@ -1,7 +1,8 @@
 // Stands in for the game server's game levels and activities: the drama levels (world.txt
 // drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
 // brings the role back; a cleared level sweeps), the world activities' times (world_activity lines),
-// the exam while its activity is open (exam_question lines), the ladder (its ranks held by roles or, when none
+// the exam while its activity is open (exam_question lines), the activity list's transfers
+// (ui_activity lines), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges, kings and
 // reports).
 using System;
@@ -15,10 +16,12 @@ using TELNERIO.Common.WorldActivityDef;
 using TELNERIO.Proto.C2S_Ladder;
 using TELNERIO.Proto.C2SS_Common;
 using TELNERIO.Proto.C2OS_Common;
+using TELNERIO.Proto.C2WS_WorldTech;
 using TELNERIO.Proto.C2SS_Shop;
 using TELNERIO.Proto.OS2C_Common;
 using TELNERIO.Proto.S2C_Ladder;
 using TELNERIO.Proto.SS2C_Common;
+using TELNERIO.Proto.WS2C_WorldTech;
 using C2S_Exam = TELNERIO.Proto.C2S_Exam;
 using S2C_Exam = TELNERIO.Proto.S2C_Exam;
 
@@ -104,6 +107,29 @@ namespace GameServer
                 }
             }
             Send(open);
+        }
+
+        /// <summary>A world tech branch's techs as world.txt gives them ("wtech branch tech exp").</summary>
+        private void OnRequestWTechBranch(RequestWTechBranch msg)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            var reply = new ReplyWTechBranch { branch = msg.branch, insts = new List<TELNERIO.Common.WorldTechDef.WTechInst>() };
+            foreach (string[] v in State.world.All("wtech")) {
+                if (v[0] == msg.branch.ToString(inv)) {
+                    reply.insts.Add(new TELNERIO.Common.WorldTechDef.WTechInst { tech_id = ushort.Parse(v[1], inv), exp = uint.Parse(v[2], inv) });
+                }
+            }
+            Send(reply);
+        }
+
+        /// <summary>Join in the activity list: the role goes to the activity's place ("ui_activity id map x y").</summary>
+        private void OnRequestUIActivityTransfer(RequestUIActivityTransfer msg)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] v = State.world.All("ui_activity").Find(a => a[0] == msg.id.ToString(inv));
+            if (v != null) {
+                ChangeMap(ushort.Parse(v[1], inv), float.Parse(v[2], inv), float.Parse(v[3], inv));
+            }
         }
 
         private void OnRequestWorldActivityTime(RequestWorldActivityTime msg)

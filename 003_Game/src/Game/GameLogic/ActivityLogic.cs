@@ -69,6 +69,11 @@ namespace Game.GameLogic
         public void OpenActivityDialog(int tab)
         {
             m_openTab = tab;
+            UIAssets.LoadUIPanel(UIAssets.ACTIVITY, progress => { if (progress >= 1.0f) ShowActivityDialog(); });
+        }
+
+        private void ShowActivityDialog()
+        {
             if (m_dialog == null)
             {
                 m_dialog = UIAssets.CreateDialog<ActivityDialog>(UIAssets.ACTIVITY, "ActivityDialog");
@@ -307,6 +312,11 @@ namespace Game.GameLogic
             {
                 m_vipMapType = 0;
             }
+            UIAssets.LoadUIPanel(UIAssets.ACTIVITY, progress => { if (progress >= 1.0f) ShowActivityEntranceDialog(); });
+        }
+
+        private void ShowActivityEntranceDialog()
+        {
             if (m_entranceDialog == null)
             {
                 m_entranceDialog = UIAssets.CreateDialog<ActivityEntranceDialog>(UIAssets.ACTIVITY, "ActivityEntranceDialog");
