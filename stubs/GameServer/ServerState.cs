@@ -79,7 +79,7 @@ namespace GameServer
         public readonly Dictionary<ulong, uint> createTimes = new Dictionary<ulong, uint>();
     }
 
-    public sealed class ServerState
+    public sealed partial class ServerState
     {
         public readonly WorldConfig world;
         /// <summary>
@@ -181,6 +181,7 @@ namespace GameServer
         {
             var list = new List<RoleSelectData>();
             foreach (RoleDataWS role in account.roles) {
+                Session.Countdown(role);
                 list.Add(new RoleSelectData { role_ws = role });
             }
             return list;

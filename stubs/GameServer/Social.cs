@@ -1,0 +1,222 @@
+// Stands in for the game's social server: the name lookup over every role of the run; each
+// role's friends, foes and blocked roles (adding, removing, viewing, with their online state from
+// the sessions, and NotifyOnOffLine to the roles that list it when it enters or leaves); red
+// packets (the sender pays count shares of gold, the other roles in the world are told, each
+// takes one share once, as bound gold, while shares remain); couples and brotherhoods (the
+// leader of a team asks, every other member is asked and, once all agree, the bond holds them
+// all: a couple is two roles of opposite sex); the role's money as mails and red packets change it.
+using System.Collections.Generic;
+using TELNERIO.Common.FriendDef;
+using TELNERIO.Common.RedPacketDef;
+using TELNERIO.Common.RoleDef;
+using TELNERIO.Proto.PropertyDispatch;
+using C2OS_Common = TELNERIO.Proto.C2OS_Common;
+using C2OS_Friend = TELNERIO.Proto.C2OS_Friend;
+using C2SS_Common = TELNERIO.Proto.C2SS_Common;
+using TELNERIO.Common.FamilyDef;
+using SS2C_Common = TELNERIO.Proto.SS2C_Common;
+using OS2C_Common = TELNERIO.Proto.OS2C_Common;
+using OS2C_Friend = TELNERIO.Proto.OS2C_Friend;
+
+namespace GameServer
+{
+    public sealed partial class Session
+    {
+        private void OnRequestRoleList(C2OS_Common.RequestRoleList msg)
+        {
+            var list = new List<RoleIDAndName>();
+            foreach (RoleState r in State.Roles()) {
+                if (r.name == msg.target_name) {
+                    list.Add(new RoleIDAndName { role_id = r.id, name = r.name, platform_flag = msg.target_platform_flag, portal_flag = r.ws.portal_flag });
+                }
+            }
+            Send(new OS2C_Common.ReplyRoleList { role_list = list });
+        }
+
+        private static PersonalRelationData Relation(RoleState r)
+        {
+            return new PersonalRelationData {
+                role_id = r.id, role_name = r.name, sex = r.ws.sex, level = r.ws.level, job = r.ws.job, map_id = r.map, online = r.session != null,
+            };
+        }
+
+        private List<ulong> Relations(int type)
+        {
+            List<ulong> list;
+            if (!role.relations.TryGetValue(type, out list)) {
+                list = role.relations[type] = new List<ulong>();
+            }
+            return list;
+        }
+
+        private void OnRequestHandlePersonalRelation(C2OS_Friend.RequestHandlePersonalRelation msg)
+        {
+            RoleState target = null;
+            foreach (RoleState r in State.Roles()) {
+                if (r.id == msg.target_id) {
+                    target = r;
+                }
+            }
+            if (target == null || target == role) {
+                return;
+            }
+            List<ulong> list = Relations(msg.personal_relation_type);
+            list.Remove(target.id);
+            if (msg.is_add) {
+                list.Add(target.id);
+            }
+            Send(new OS2C_Friend.ReplyHandlePersonalRelation { result_code = 1, personal_relation_type = msg.personal_relation_type, is_add = msg.is_add, pr_data = Relation(target) });
+        }
+
+        private void OnRequestViewPersonalRelation(C2OS_Friend.RequestViewPersonalRelation msg)
+        {
+            var players = new List<PersonalRelationData>();
+            foreach (RoleState r in State.Roles()) {
+                if (Relations(msg.personal_relation_type).Contains(r.id)) {
+                    players.Add(Relation(r));
+                }
+            }
+            Send(new OS2C_Friend.ReplyViewPersonalRelation { personal_relation_type = msg.personal_relation_type, players = players });
+        }
+
+        private void OnRequestViewPersonalRelationChange(C2OS_Friend.RequestViewPersonalRelationChange msg)
+        {
+            var changes = new List<OS2C_Friend.PersonalRelationChange>();
+            foreach (RoleState r in State.Roles()) {
+                if (msg.roles.Contains(r.id)) {
+                    changes.Add(new OS2C_Friend.PersonalRelationChange { role_id = r.id, level = r.ws.level, map_id = r.map });
+                }
+            }
+            Send(new OS2C_Friend.ReplyViewPersonalRelationChange { personal_relation_type = msg.personal_relation_type, role_changes = changes });
+        }
+
+        private void EnterSocial()
+        {
+            TellOnOffLine(true);
+        }
+
+        private void LeaveSocial()
+        {
+            TellOnOffLine(false);
+        }
+
+        /// <summary>Tells the online roles that list this one that it came online or went offline.</summary>
+        private void TellOnOffLine(bool online)
+        {
+            foreach (Session s in State.online.Values) {
+                foreach (var kv in s.role.relations) {
+                    if (s != this && kv.Value.Contains(role.id)) {
+                        s.Send(new OS2C_Friend.NotifyOnOffLine { personal_relation_type = (ushort)kv.Key, role_id = role.id, role_name = role.name, sex = role.ws.sex, job = role.ws.job, online = online });
+                    }
+                }
+            }
+        }
+
+        /// <summary>The red packets of the run with shares left, and who took one of each.</summary>
+        private static readonly List<RedPacketData> _redPackets = new List<RedPacketData>();
+        private static readonly Dictionary<uint, List<ulong>> _redPacketTakers = new Dictionary<uint, List<ulong>>();
+        private static uint _nextRedPacket = 1;
+
+        private void OnRequestGiveRedPacket(C2OS_Common.RequestGiveRedPacket msg)
+        {
+            long cost = (long)msg.bind_smoney * msg.count;
+            if (msg.bind_smoney <= 0 || msg.count == 0 || cost > role.smoney) {
+                return;
+            }
+            GiveMoney(0, -(int)cost, 0);
+            var packet = new RedPacketData { ser_id = _nextRedPacket++, type = 1, sender_name = role.name, bind_smoney = msg.bind_smoney, count = (int)msg.count, names = new List<string> { role.name } };
+            _redPackets.Add(packet);
+            _redPacketTakers[packet.ser_id] = new List<ulong> { role.id };
+            foreach (Session s in State.online.Values) {
+                if (s != this) {
+                    s.Send(new OS2C_Common.NotifyRedPacket { data = packet });
+                }
+            }
+        }
+
+        private void OnRequestTakeRedPacket(C2OS_Common.RequestTakeRedPacket msg)
+        {
+            RedPacketData packet = _redPackets.Find(p => p.ser_id == msg.ser_id);
+            if (packet == null || _redPacketTakers[packet.ser_id].Contains(role.id)) {
+                Send(new OS2C_Common.ReplyTakeRedPacket { ser_id = msg.ser_id, result_code = 2 });
+                return;
+            }
+            _redPacketTakers[packet.ser_id].Add(role.id);
+            if (--packet.count == 0) {
+                _redPackets.Remove(packet);
+            }
+            GiveMoney(0, 0, packet.bind_smoney);
+            Send(new OS2C_Common.ReplyTakeRedPacket { ser_id = msg.ser_id, result_code = 1 });
+        }
+
+        private void OnRequestBuildFamily(C2SS_Common.RequestBuildFamily msg)
+        {
+            TeamState team = role.team;
+            var partners = team == null || team.leader != role.id ? null : team.members.FindAll(r => r != role && r.session != null);
+            if (partners == null || partners.Count == 0 || (msg.family_member_type == 1 && (partners.Count != 1 || partners[0].ws.sex == role.ws.sex))) {
+                Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = 8, result_names = new List<string>() });
+                return;
+            }
+            var bonded = team.members.FindAll(r => r.families.ContainsKey(msg.family_member_type));
+            if (bonded.Count > 0) {
+                Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = 5, result_names = bonded.ConvertAll(r => r.name) });
+                return;
+            }
+            role.familyAsked = new List<RoleState>(partners);
+            foreach (RoleState r in partners) {
+                r.session.Send(new SS2C_Common.NotifyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, host_role_id = role.id });
+            }
+        }
+
+        private void OnNotifyAnswerBuildFamily(C2SS_Common.NotifyAnswerBuildFamily msg)
+        {
+            if (!State.online.TryGetValue(msg.host_role_id, out Session host) || host.role.familyAsked == null || !host.role.familyAsked.Contains(role)) {
+                return;
+            }
+            if (!msg.is_agree) {
+                host.role.familyAsked = null;
+                host.Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = 12, result_names = new List<string> { role.name } });
+                return;
+            }
+            host.role.familyAsked.Remove(role);
+            role.familyAgreed = true;
+            if (host.role.familyAsked.Count > 0) {
+                return;
+            }
+            host.role.familyAsked = null;
+            var members = host.role.team.members.FindAll(r => r == host.role || r.familyAgreed);
+            foreach (RoleState r in members) {
+                r.familyAgreed = false;
+                r.families[msg.family_member_type] = members;
+            }
+            host.Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = 1, result_names = new List<string>() });
+            uint built = (uint)ServerState.Now();
+            foreach (RoleState r in members) {
+                var data = new FamilyDataClient { family_member_type = msg.family_member_type, family_level = 1, build_time = built, member_list = new List<FamilyMemberData>() };
+                foreach (RoleState m in members) {
+                    if (m != r) {
+                        data.member_list.Add(new FamilyMemberData { role_id = m.id, name = m.name, job = m.ws.job, level = m.ws.level });
+                    }
+                }
+                r.session?.Send(new SS2C_Common.NotifyFamilyMemberList { family_data = data, family_event = 2 });
+            }
+        }
+
+        /// <summary>Adds to the role's gold, diamonds and bound diamonds (negative takes) and tells its client.</summary>
+        private void GiveMoney(int money, int smoney, int bindSMoney)
+        {
+            role.AddMoney(money, smoney, bindSMoney);
+        }
+    }
+
+    public sealed partial class RoleState
+    {
+        /// <summary>The roles this one lists, by relation (1 friend, 2 blocked, 3 foe).</summary>
+        public readonly Dictionary<int, List<ulong>> relations = new Dictionary<int, List<ulong>>();
+        /// <summary>The role's bonds (the roles bound) by kind: 1 couple, 2 brotherhood.</summary>
+        public readonly Dictionary<ushort, List<RoleState>> families = new Dictionary<ushort, List<RoleState>>();
+        /// <summary>The roles asked to bond with this one that have not answered yet; whether this one agreed.</summary>
+        public List<RoleState> familyAsked;
+        public bool familyAgreed;
+    }
+}
