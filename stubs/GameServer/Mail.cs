@@ -17,10 +17,10 @@ namespace GameServer
         public uint time;
         public string title = "", content = "";
         public int money;
-        /// <summary>Item template id and count a slot, slot by slot.</summary>
+        /// <summary>Item template id and count a slot, slot by slot (null once taken).</summary>
         public readonly List<int[]> items = new List<int[]>();
 
-        public bool Plain => money <= 0 && items.Count == 0;
+        public bool Plain => money <= 0 && !items.Exists(i => i != null);
     }
 
     public sealed partial class Session
@@ -53,7 +53,9 @@ namespace GameServer
             m.read = true;
             var ext = new MailExtData { money = m.money, items = new List<MailItemInstData>(), pets = new List<MailPetInstData>() };
             for (int i = 0; i < m.items.Count; i++) {
-                ext.items.Add(new MailItemInstData { mail_item_slot_id = (ushort)i, item_inst_data = new ItemInstData { inst_id = m.id * 10 + (ulong)i, template_id = (ushort)m.items[i][0], stack_count = (ushort)m.items[i][1] } });
+                if (m.items[i] != null) {
+                    ext.items.Add(new MailItemInstData { mail_item_slot_id = (ushort)i, item_inst_data = new ItemInstData { inst_id = m.id * 10 + (ulong)i, template_id = (ushort)m.items[i][0], stack_count = (ushort)m.items[i][1] } });
+                }
             }
             Send(new OS2C_MAIL.ReplyReadMail { mail_data = new MailDetailData { mail_id = m.id, mail_type = MailType.SYSTEM_NO_TEMPLATE, has_read = true, mail_time = m.time, title = m.title, content = m.content, ext_data = ext } });
         }
@@ -70,13 +72,11 @@ namespace GameServer
                 m.money = 0;
             }
             for (int i = 0; i < m.items.Count; i++) {
-                bool taken = role.AddItem((ushort)m.items[i][0], (ushort)m.items[i][1]);
-                reply.items_rlt.Add(new TakeExtResult { idx = (ushort)i, is_success = taken });
-                if (taken) {
+                if (m.items[i] != null && role.AddItem((ushort)m.items[i][0], (ushort)m.items[i][1])) {
+                    reply.items_rlt.Add(new TakeExtResult { idx = (ushort)i, is_success = true });
                     m.items[i] = null;
                 }
             }
-            m.items.RemoveAll(i => i == null);
             Send(reply);
         }
 

@@ -190,16 +190,30 @@ namespace GameServer
                 r.families[msg.family_member_type] = members;
             }
             host.Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = 1, result_names = new List<string>() });
-            uint built = (uint)ServerState.Now();
+            members[0].familyBuilt = (uint)ServerState.Now();
             foreach (RoleState r in members) {
-                var data = new FamilyDataClient { family_member_type = msg.family_member_type, family_level = 1, build_time = built, member_list = new List<FamilyMemberData>() };
-                foreach (RoleState m in members) {
-                    if (m != r) {
-                        data.member_list.Add(new FamilyMemberData { role_id = m.id, name = m.name, job = m.ws.job, level = m.ws.level });
-                    }
-                }
-                r.session?.Send(new SS2C_Common.NotifyFamilyMemberList { family_data = data, family_event = 2 });
+                r.session?.Send(new SS2C_Common.NotifyFamilyMemberList { family_data = FamilyData(r, msg.family_member_type), family_event = 2 });
             }
+        }
+
+        private void OnRequestFamilyMemberList(C2SS_Common.RequestFamilyMemberList msg)
+        {
+            if (role.families.ContainsKey(msg.family_member_type)) {
+                Send(new SS2C_Common.NotifyFamilyMemberList { family_data = FamilyData(role, msg.family_member_type) });
+            }
+        }
+
+        /// <summary>The bond of a kind as the role sees it: its other members.</summary>
+        private static FamilyDataClient FamilyData(RoleState r, ushort type)
+        {
+            List<RoleState> members = r.families[type];
+            var data = new FamilyDataClient { family_member_type = type, family_level = 1, build_time = members[0].familyBuilt, member_list = new List<FamilyMemberData>() };
+            foreach (RoleState m in members) {
+                if (m != r) {
+                    data.member_list.Add(new FamilyMemberData { role_id = m.id, name = m.name, job = m.ws.job, level = m.ws.level });
+                }
+            }
+            return data;
         }
 
         /// <summary>Adds to the role's gold, diamonds and bound diamonds (negative takes) and tells its client.</summary>
@@ -218,5 +232,7 @@ namespace GameServer
         /// <summary>The roles asked to bond with this one that have not answered yet; whether this one agreed.</summary>
         public List<RoleState> familyAsked;
         public bool familyAgreed;
+        /// <summary>When the bond this role was first of was built (server seconds).</summary>
+        public uint familyBuilt;
     }
 }

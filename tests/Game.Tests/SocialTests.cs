@@ -50,6 +50,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void MailItemLeavesItsSlotWhenTakenThenTheMailIsDeleted()
+        {
+            using (var play = new Play())
+            {
+                MailLogic.Instance().Clear();
+                var item = new MailItemInstData { mail_item_slot_id = 0, item_inst_data = new TELNERIO.Common.ItemDataDef.ItemInstData { inst_id = 1, template_id = 1001, stack_count = 1 } };
+                Server.Send(new OS2C_MAIL.ReplyReadMail { mail_data = new MailDetailData { mail_id = 8, has_read = true, ext_data = new MailExtData { items = new List<MailItemInstData> { item } } } });
+                MailLogic.Instance().OnTriggerDelMail(8);
+                MailLogic.Instance().OnTriggerGetAttachment(8);
+                Assert.Equal(8ul, play.Read<C2OS_MAIL.RequestTakeAllExt>().mail_id);
+                Server.Send(new OS2C_MAIL.ReplyTakeAllExt { mail_id = 8, items_rlt = new List<TakeExtResult> { new TakeExtResult { idx = 0, is_success = true } } });
+                MailLogic.Instance().OnTriggerDelMail(8);
+                Assert.Equal(new ulong[] { 8 }, play.Read<C2OS_MAIL.RequestDelMail>().del_mail_list.ToArray());
+            }
+        }
+
+        [Fact]
         public void FriendAddedByTheServerGoesOfflineWithItsNotice()
         {
             using (var play = new Play())
