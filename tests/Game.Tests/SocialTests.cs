@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Game.GameLogic;
 using TELNERIO.Common.FriendDef;
+using TELNERIO.Common.ItemDataDef;
 using TELNERIO.Common.MailDef;
 using TELNERIO.Common.RedPacketDef;
 using World;
@@ -52,10 +53,13 @@ namespace Game.Tests
         [Fact]
         public void MailItemLeavesItsSlotWhenTakenThenTheMailIsDeleted()
         {
+            Server.Items(new object[] { 1001, "Potion" });
             using (var play = new Play())
             {
                 MailLogic.Instance().Clear();
-                var item = new MailItemInstData { mail_item_slot_id = 0, item_inst_data = new TELNERIO.Common.ItemDataDef.ItemInstData { inst_id = 1, template_id = 1001, stack_count = 1 } };
+                BagLogic.Instance().Clear();
+                Server.Send(new TELNERIO.Proto.SS2C_Item.NotifyInitContainerInfo { container_type = Data.ItemDefine.CONTAINER_TYPE_PACK, slot_count = 10, item_list = new List<ItemInstData>() });
+                var item = new MailItemInstData { mail_item_slot_id = 0, item_inst_data = new ItemInstData { inst_id = 1, template_id = 1001, stack_count = 1 } };
                 Server.Send(new OS2C_MAIL.ReplyReadMail { mail_data = new MailDetailData { mail_id = 8, has_read = true, ext_data = new MailExtData { items = new List<MailItemInstData> { item } } } });
                 MailLogic.Instance().OnTriggerDelMail(8);
                 MailLogic.Instance().OnTriggerGetAttachment(8);
