@@ -1,6 +1,6 @@
 // Stands in for the game's chat server: each line a role speaks goes to the sessions of its channel
-// (world: every role in the world; map and nearby: the roles on the speaker's map; team: the
-// team's members; private: the role of that name, else NotifyPlayerSpeakResult 1), the speaker
+// (world: every role in the world; map and nearby: the roles on the speaker's map; team, guild: the
+// team's or the guild's members; private: the role of that name, else NotifyPlayerSpeakResult 1), the speaker
 // included; speaking again within the channel's cool-down (world.txt chat_cd) is refused with
 // NotifyPlayerSpeakResult 4.
 using System;
@@ -51,6 +51,17 @@ namespace GameServer
                     foreach (RoleState r in role.team.members) {
                         if (r.session != null && r.session != this) {
                             to.Add(r.session);
+                        }
+                    }
+                }
+                break;
+            case ChannelType.CHANNEL_MEDIUM_GUILD:
+                GuildState guild;
+                if (_guilds.TryGetValue(role.guild, out guild)) {
+                    foreach (ulong id in guild.titles.Keys) {
+                        Session s;
+                        if (id != role.id && State.online.TryGetValue(id, out s)) {
+                            to.Add(s);
                         }
                     }
                 }
