@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Game.GameLogic;
 using TELNERIO.Common.FriendDef;
+using TELNERIO.Common.ItemDataDef;
 using TELNERIO.Common.MailDef;
 using TELNERIO.Common.RedPacketDef;
 using World;
@@ -46,6 +47,26 @@ namespace Game.Tests
                 Assert.Equal(0, MailInstManager.Instance().GetMailInst(9).money);
                 MailLogic.Instance().OnTriggerDelMail(9);
                 Assert.Equal(new ulong[] { 9 }, play.Read<C2OS_MAIL.RequestDelMail>().del_mail_list.ToArray());
+            }
+        }
+
+        [Fact]
+        public void MailItemLeavesItsSlotWhenTakenThenTheMailIsDeleted()
+        {
+            Server.Items(new object[] { 1001, "Potion" });
+            using (var play = new Play())
+            {
+                MailLogic.Instance().Clear();
+                BagLogic.Instance().Clear();
+                Server.Send(new TELNERIO.Proto.SS2C_Item.NotifyInitContainerInfo { container_type = Data.ItemDefine.CONTAINER_TYPE_PACK, slot_count = 10, item_list = new List<ItemInstData>() });
+                var item = new MailItemInstData { mail_item_slot_id = 0, item_inst_data = new ItemInstData { inst_id = 1, template_id = 1001, stack_count = 1 } };
+                Server.Send(new OS2C_MAIL.ReplyReadMail { mail_data = new MailDetailData { mail_id = 8, has_read = true, ext_data = new MailExtData { items = new List<MailItemInstData> { item } } } });
+                MailLogic.Instance().OnTriggerDelMail(8);
+                MailLogic.Instance().OnTriggerGetAttachment(8);
+                Assert.Equal(8ul, play.Read<C2OS_MAIL.RequestTakeAllExt>().mail_id);
+                Server.Send(new OS2C_MAIL.ReplyTakeAllExt { mail_id = 8, items_rlt = new List<TakeExtResult> { new TakeExtResult { idx = 0, is_success = true } } });
+                MailLogic.Instance().OnTriggerDelMail(8);
+                Assert.Equal(new ulong[] { 8 }, play.Read<C2OS_MAIL.RequestDelMail>().del_mail_list.ToArray());
             }
         }
 
