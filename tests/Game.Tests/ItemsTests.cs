@@ -10,6 +10,7 @@ using World;
 using C2SS_Item = TELNERIO.Proto.C2SS_Item;
 using SS2C_Item = TELNERIO.Proto.SS2C_Item;
 using OS2C_Auction = TELNERIO.Proto.OS2C_Auction;
+using SS2C_Common = TELNERIO.Proto.SS2C_Common;
 
 namespace Game.Tests
 {
@@ -73,6 +74,20 @@ namespace Game.Tests
                 Assert.True(listed.hasDetail);
                 Server.Send(new OS2C_Auction.NotifyAuctionItemChange { auction_event = 9, auction_item_data = data });
                 Assert.Null(ConsignmentManager.Instance().GetAuctionInst(1, 7));
+            }
+        }
+    
+
+        [Fact]
+        public void SignInMarksTheDayOnlyWhenTheServerSaysSo()
+        {
+            using (var play = new Play())
+            {
+                Server.Send(new SS2C_Common.ReplySignIn { result_code = 1, month_sign = 1 << 12, last_sign_time = 100 });
+                Assert.Equal(1u << 12, World.AoI.MainPlayer.Instance().GetMonthSign());
+                // A refused sign-in leaves the month as it was.
+                Server.Send(new SS2C_Common.ReplySignIn { result_code = 2, month_sign = 0 });
+                Assert.Equal(1u << 12, World.AoI.MainPlayer.Instance().GetMonthSign());
             }
         }
     }
