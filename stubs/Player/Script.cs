@@ -53,6 +53,16 @@ namespace Player
             else if (Time.time - started > PATIENCE) { Program.Say("no " + (current.Length < 2 ? current[0] : current[0] == "tap" ? current[1] + " " + current[2] : current[1])); exit = 1; }
         }
 
+        /// <summary>True when every line has been done (e.g. the last one quit the game).</summary>
+        public bool AllDone()
+        {
+            if (exit >= 0) return exit == 0;
+            if (current != null) return false;
+            for (int i = next; i < lines.Length; i++)
+                if (lines[i].Trim().Length > 0 && lines[i].Trim()[0] != '#') return false;
+            return true;
+        }
+
         /// <summary>Does one line; false while it still waits for what it needs.</summary>
         private bool Do(string[] a)
         {
@@ -75,7 +85,7 @@ namespace Player
                 case "tapunit":
                     if (phase == 0)
                     {
-                        Vector3? point = a[0] == "tap" ? Ground(Pair(Need(arg) + " " + (a.Length > 2 ? a[2] : ""))) : UnitPlace(Need(arg));
+                        Vector3? point = a[0] == "tap" ? Ground(Pair(Need(arg) + " " + (a.Length > 2 ? a[2] : ""))) : UnitPlace(Need(arg) + (a.Length > 2 ? " " + a[2] : ""));
                         Camera camera = Camera.main;
                         if (point == null || camera == null) return false;
                         Vector3 screen = camera.WorldToScreenPoint(point.Value);
@@ -89,10 +99,14 @@ namespace Player
                     return true;
                 case "key":
                     {
-                        KeyCode key;
-                        if (!Enum.TryParse(Need(arg), out key)) throw new FormatException("no key " + arg);
-                        Input.Feed(key, phase == 0);
-                        return phase++ > 0;
+                        // A+B: the keys go down together, then up one a frame, the last first (Ctrl+0 is LeftControl+Alpha0).
+                        string[] names = Need(arg).Split('+');
+                        var keys = new KeyCode[names.Length];
+                        for (int i = 0; i < names.Length; i++)
+                            if (!Enum.TryParse(names[i], out keys[i])) throw new FormatException("no key " + names[i]);
+                        if (phase == 0) foreach (KeyCode k in keys) Input.Feed(k, true);
+                        else Input.Feed(keys[keys.Length - phase], false);
+                        return phase++ == keys.Length;
                     }
                 case "units":
                     Units();
@@ -103,6 +117,7 @@ namespace Player
                         if (go == null) return false;
                         UIInput input = go.GetComponent<UIInput>();
                         if (input == null) throw new FormatException("no UIInput at " + arg);
+                        input.isSelected = true;
                         input.value = a.Length > 2 ? a[2] : "";
                         return true;
                     }
