@@ -51,9 +51,8 @@ namespace GameServer
         public readonly Dictionary<ushort, ushort> quests = new Dictionary<ushort, ushort>();
         /// <summary>The finished quests and how often.</summary>
         public readonly Dictionary<ushort, ushort> finishedQuests = new Dictionary<ushort, ushort>();
-        /// <summary>The exp and money the role's quests gave it.</summary>
+        /// <summary>The exp the role's quests gave it.</summary>
         public long exp;
-        public int questMoney;
     }
 
     public sealed partial class Session
@@ -178,11 +177,8 @@ namespace GameServer
         private void QuestReward(int exp, int money)
         {
             role.exp += exp;
-            role.questMoney += money;
             Send(new NotifyExp { cur_exp = role.exp, add_exp = exp });
-            Send(new NotifyClientUpdataProperty {
-                obj_pro_data = new List<DispatchBaseData> { new DispatchBaseData { pro_type = (ushort)DispatchPropertyType.DPT_MONEY, pro_value = role.questMoney } },
-            });
+            role.AddMoney(money);
         }
 
         private void FillQuests(RoleState state, RoleData data)
