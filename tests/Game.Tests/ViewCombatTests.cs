@@ -157,13 +157,13 @@ namespace Game.Tests
                 new[] { I, I, I, I, I }, new object[] { 6, 99, 5, 5, 7 });
             using (var play = new Play())
             {
-                World.TutorialManager.Instance().AddTrigger(0, 0);
+                global::World.TutorialManager.Instance().AddTrigger(0, 0);
                 TutorialLogic.Instance().SetTriggerComplete(5, true);
                 var flag = play.Read<C2SS_Common.RequestSetNewGuideFlag>();
                 Assert.Equal(5, flag.bit_number);
                 Assert.True(flag.is_open);
                 Assert.Equal(7, play.Read<C2SS_Common.RequestSetNewGuideFlag>().bit_number);
-                Assert.True(World.TutorialManager.Instance().HasTrigger(7));
+                Assert.True(global::World.TutorialManager.Instance().HasTrigger(7));
 
                 // Done already: nothing more goes to the server.
                 TutorialLogic.Instance().SetTriggerComplete(5, true);
