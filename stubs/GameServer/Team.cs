@@ -61,9 +61,8 @@ namespace GameServer
 
         private TeamMemberData Mate(RoleState r, TeamState team)
         {
-            WorldConfig w = State.world;
             return new TeamMemberData {
-                team_id = team.id, role_id = r.id, name = r.name, job = r.ws.job, level = r.ws.level, hp = w.hp, hp_max = w.hp,
+                team_id = team.id, role_id = r.id, name = r.name, job = r.ws.job, level = r.ws.level, hp = r.hp, hp_max = r.hpMax,
                 is_online = r.session != null, map_id = r.map, pos = new Vector2D { x = r.x, y = r.y },
             };
         }
