@@ -76,11 +76,7 @@ namespace GameServer
                 break;
             case ChannelType.CHANNEL_MAP:
             case ChannelType.CHANNEL_AOI:
-                foreach (Session s in State.online.Values) {
-                    if (s != this && s.role.map == role.map) {
-                        to.Add(s);
-                    }
-                }
+                to.AddRange(Viewers());
                 break;
             }
             role.lastSpeak[msg.channel_type] = now;

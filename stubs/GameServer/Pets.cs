@@ -55,12 +55,7 @@ namespace GameServer
 
         private void OnRequestPetList(RequestPetList msg)
         {
-            Session owner = null;
-            foreach (Session s in State.online.Values) {
-                if (s.role.id == msg.owner_aoi_id) {
-                    owner = s;
-                }
-            }
+            State.online.TryGetValue(msg.owner_aoi_id, out Session owner);
             RoleState r = owner == null ? role : owner.role;
             Send(new ReplyPetList {
                 owner_aoi_id = r.id, pet_house_type = PET_HOUSE_CARRY, pet_list = r.pets, fight_pet_id = r.fightPet, ready_ride_pet_id = r.ridePet,

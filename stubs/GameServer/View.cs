@@ -77,12 +77,8 @@ namespace GameServer
         /// <summary>The other roles' sessions on this role's map.</summary>
         private List<Session> Viewers()
         {
-            var list = new List<Session>();
-            foreach (Session s in State.online.Values) {
-                if (s != this && s.role != null && s.role.map == role.map) {
-                    list.Add(s);
-                }
-            }
+            List<Session> list = OnMap(role.map);
+            list.Remove(this);
             return list;
         }
 
