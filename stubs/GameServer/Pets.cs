@@ -101,7 +101,7 @@ namespace GameServer
     public sealed partial class Session
     {
         private const ushort PET_HOUSE_CARRY = 1;
-        private static readonly Random _eggLuck = new Random();
+        private static readonly Random _luck = new Random();
 
         private void ToWorld(PKit.Message msg)
         {
@@ -379,31 +379,107 @@ namespace GameServer
             ToWorld(new NotifyPetSetRide { owner_aoi_id = role.id, pet_template_id = msg.is_cancel ? (ushort)0 : ride.PetTemplateID, pet_star_lv = ride.StarLevel });
         }
 
+        /// <summary>A ride's recipe (Ride_Product by type, ride template and level) is paid; its ResultLevel is the new level.</summary>
+        private int PayRide(PetInst ride, int type, int level)
+        {
+            Dictionary<string, string> row = ride == null ? null : RoleState.Recipe("Ride_Product", type, ride.PetTemplateID, level);
+            return row != null && Tables.Int(row, "ReqLevel") <= role.ws.level && role.PayRecipe(row) ? Tables.Int(row, "ResultLevel") : -1;
+        }
+
         private void OnRequestRideStar(RequestRideStar msg)
         {
             PetInst ride = role.Pet(msg.ride_id);
-            if (ride != null) {
-                ride.StarLevel++;
-                Send(new NotifyRideStarData { ride_id = ride.PetInstID, star_lv = ride.StarLevel });
+            int level = PayRide(ride, RideProductType.RIDE_STAR, ride == null ? 0 : ride.StarLevel);
+            if (level < 0) {
+                RefusePet(msg.ride_id, PetOptType.RIDE_STAR, PetOptResultCode.FAIL_LIMIT_ITEM);
+                return;
             }
+            ride.StarLevel = (ushort)level;
+            Send(new NotifyRideStarData { ride_id = ride.PetInstID, star_lv = ride.StarLevel });
         }
 
         private void OnRequestRideStrengthen(RequestRideStrengthen msg)
         {
             PetInst ride = role.Pet(msg.ride_id);
-            if (ride != null) {
-                ride.SocialLevel++;
-                Send(new NotifyRideStrengthenData { ride_id = ride.PetInstID, strengthen_lv = ride.SocialLevel });
+            int level = PayRide(ride, RideProductType.RIDE_STRENGTHEN, ride == null ? 0 : ride.SocialLevel);
+            if (level < 0) {
+                RefusePet(msg.ride_id, PetOptType.RIDE_STRENGTHEN, PetOptResultCode.FAIL_LIMIT_ITEM);
+                return;
             }
+            ride.SocialLevel = (ushort)level;
+            Send(new NotifyRideStrengthenData { ride_id = ride.PetInstID, strengthen_lv = ride.SocialLevel });
         }
 
+        /// <summary>
+        /// Feeding: each item's RideImproveExp (Item_Template) adds to the ride's exp; a full level
+        /// (Ride_Improve UpperExp of the ride and its level) rolls over to the next.
+        /// </summary>
         private void OnRequestImproveRide(RequestImproveRide msg)
         {
             PetInst ride = role.Pet(msg.ride_id);
-            if (ride != null) {
-                ride.Level++;
-                Send(new NotifyImproveRideData { ride_id = ride.PetInstID, improve_lv = ride.Level, improve_exp = 0 });
+            ItemInstData feed;
+            if (ride == null || msg.count == 0 || !role.items.TryGetValue(msg.bag_global_idx, out feed) || feed.stack_count < msg.count
+                || Tables.Int("Item_Template", feed.template_id, "RideImproveExp") <= 0) {
+                RefusePet(msg.ride_id, PetOptType.RIDE_IMPROVE, PetOptResultCode.FAIL_NOT_FOUND_ITEM);
+                return;
             }
+            ride.Exp += Tables.Int("Item_Template", feed.template_id, "RideImproveExp") * msg.count;
+            role.TakeItem(msg.bag_global_idx, msg.count);
+            Dictionary<string, string> row;
+            while ((row = Tables.Rows("Ride_Improve").Find(r => Tables.Int(r, "ID") == ride.PetTemplateID && Tables.Int(r, "Level") == ride.Level)) != null
+                && ride.Exp >= Tables.Int(row, "UpperExp") && Tables.Rows("Ride_Improve").Exists(r => Tables.Int(r, "ID") == ride.PetTemplateID && Tables.Int(r, "Level") == ride.Level + 1)) {
+                ride.Exp -= Tables.Int(row, "UpperExp");
+                ride.Level++;
+            }
+            Send(new NotifyImproveRideData { ride_id = ride.PetInstID, improve_lv = ride.Level, improve_exp = (ushort)ride.Exp });
+        }
+
+        /// <summary>
+        /// A train pays Ride_Product 4 and rolls each stat's change within its Ride_Train row
+        /// (MinValue..MaxValue, kept within 0..LimitValue); agreeing keeps the changes, refusing drops them.
+        /// </summary>
+        private void OnRequestTrainRide(RequestTrainRide msg)
+        {
+            PetInst ride = role.Pet(msg.ride_id);
+            if (ride == null || PayRide(ride, RideProductType.RIDE_TRAIN, 0) < 0) {
+                RefusePet(msg.ride_id, PetOptType.TRAIN, PetOptResultCode.FAIL_LIMIT_ITEM);
+                return;
+            }
+            RideTrainData t = ride.ride_train_data ?? (ride.ride_train_data = new RideTrainData());
+            t.hp_max_delta = TrainDelta(ride, t.pre_hp_max, 7);
+            t.power_max_delta = TrainDelta(ride, t.pre_power_max, 13);
+            t.attack_delta = TrainDelta(ride, t.pre_attack, 18, 19);
+            t.magic_armor_delta = TrainDelta(ride, t.pre_magic_armor, 23);
+            t.melee_armor_delta = TrainDelta(ride, t.pre_melee_armor, 22);
+            Send(new NotifyRideTrainResult { pet_id = ride.PetInstID, train_data = t, pet_opt_type = PetOptType.TRAIN });
+        }
+
+        private int TrainDelta(PetInst ride, int had, params int[] properties)
+        {
+            Dictionary<string, string> row = Tables.Rows("Ride_Train").Find(r => Tables.Int(r, "ID") == ride.PetTemplateID && Array.IndexOf(properties, Tables.Int(r, "PropertyType")) >= 0);
+            if (row == null) {
+                return 0;
+            }
+            int to = had + _luck.Next(Tables.Int(row, "MinValue"), Tables.Int(row, "MaxValue") + 1);
+            return Math.Max(0, Math.Min(Tables.Int(row, "LimitValue"), to)) - had;
+        }
+
+        private void OnRequestRideTrainResult(RequestRideTrainResult msg)
+        {
+            PetInst ride = role.Pet(msg.pet_id);
+            RideTrainData t = ride == null ? null : ride.ride_train_data;
+            if (t == null) {
+                return;
+            }
+            if (msg.is_agree) {
+                t.pre_hp_max += t.hp_max_delta;
+                t.pre_power_max += t.power_max_delta;
+                t.pre_attack += t.attack_delta;
+                t.pre_magic_armor += t.magic_armor_delta;
+                t.pre_melee_armor += t.melee_armor_delta;
+            }
+            t.hp_max_delta = t.power_max_delta = t.attack_delta = t.magic_armor_delta = t.melee_armor_delta = 0;
+            Send(new NotifyRideTrainResult { pet_id = ride.PetInstID, train_data = t, pet_opt_type = PetOptType.TRAIN });
         }
 
         /// <summary>The price of a public action (Public_ActionConsume at the role's level, its Public_ActionFormula for count) and its consume type.</summary>
@@ -441,7 +517,7 @@ namespace GameServer
             }
             var result = new NotifyDrawPetEggResult { pets = new List<ushort>(), items = new List<DrawPetEggResultItem>() };
             for (int i = 0; i < draws; i++) {
-                string[] v = egg[_eggLuck.Next(egg.Count)];
+                string[] v = egg[_luck.Next(egg.Count)];
                 ushort template = ushort.Parse(v[1], CultureInfo.InvariantCulture);
                 if (v[0] == "pet") {
                     result.pets.Add(template);
