@@ -1,0 +1,89 @@
+using DataSheet;
+using Game.GameLogic;
+using System.Collections.Generic;
+using PetInst = TELNERIO.Common.PetInstDef.PetInst;
+using World;
+using Xunit;
+using C2SS_Common = TELNERIO.Proto.C2SS_Common;
+using SS2C_Pet = TELNERIO.Proto.SS2C_Pet;
+
+namespace Game.Tests
+{
+    /// <summary>The pets' remakes and egg draw and the rides' remakes, through their logics.</summary>
+    public class PetsGrowthTests
+    {
+        private static readonly byte I = BinarySheet.COLUMN_TYPE_INT, S = BinarySheet.COLUMN_TYPE_STRING;
+
+        private static void Pets(params PetInst[] pets)
+        {
+            Server.Table(Data.PetTemplateData.Instance(), new[] { "PetTemplateID", "PetStarLevel", "PetFunctionType" }, new[] { I, I, I },
+                new object[] { 30, 0, 0 }, new object[] { 40, 0, 1 });
+            Server.Table(Data.PetDisplayData.Instance(), new[] { "PetTemplateID", "Level" }, new[] { I, I }, new object[] { 30, 0 }, new object[] { 40, 0 });
+            PetManager.Instance().Clear();
+            Server.Send(new SS2C_Pet.ReplyPetList { owner_aoi_id = Play.AOI, pet_house_type = 1, pet_list = new List<PetInst>(pets) });
+        }
+
+        [Fact]
+        public void PetSoulAndSkill()
+        {
+            Server.Table(Data.CraftProductData.Instance(), new[] { "ProductType", "ID", "ReqItemID1", "ReqItemCount1" }, new[] { I, I, I, I }, new object[] { 33, 0, 2005, 1 });
+            Server.Table(Data.SkillTemplateData.Instance(), new[] { "SkillTemplateID", "Name", "SkillTemplateBase" }, new[] { I, S, I }, new object[] { 601, "Bite", 601 });
+            using (var play = new Play())
+            {
+                Pets(new PetInst { PetInstID = 7, PetTemplateID = 30, Level = 1, Skills = new List<ushort>(), EmptySkillSlotsCount = 2,
+                    pet_soul_data = new TELNERIO.Common.PetInstDef.PetSoulData { pet_soul_list = new List<ushort> { 0 } } });
+                World.PetInst inst = PetManager.Instance().GetPetInst(7);
+                // No soul stone in the bag: the first soul's raise is refused by the client.
+                Assert.False(PetRemakeLogic.Instance()._CanLevelUpSoul(inst, inst.GetSoulInst(0), false));
+                Server.Send(new SS2C_Pet.NotifyPetSoulChange { pet_id = 7, pet_soul_type = 1, soul_level = 1 });
+                Assert.Equal(1, inst.GetSoulInst(0).level);
+                // A learned skill fills an empty slot, the slots bought open more.
+                Server.Send(new SS2C_Pet.ReplyLearnSkill { pet_id = 7, place_skill_idx = -1, new_skill_id = 601, is_learn_successful = true, empty_skill_slots_count = 1 });
+                Assert.Equal(new List<ushort> { 601 }, inst.Skills);
+                Server.Send(new SS2C_Pet.NotifyPetSkillSlotsExpand { pet_id = 7, expand_count = 2, empty_slots_count = 3 });
+                Assert.Equal(4, inst.GetOpenSkillCount());
+            }
+        }
+
+        [Fact]
+        public void PetEggNeedsRoom()
+        {
+            Server.Table(Data.ActionConsumeData.Instance(), new[] { "ActionType", "Level", "ConsumeType", "FormulaID" }, new[] { I, I, I, I }, new object[] { 40, 1, 1, 4001 });
+            Server.Table(Data.ActionFormulaData.Instance(), new[] { "ID", "p0" }, new[] { I, I }, new object[] { 4001, 20 });
+            using (var play = new Play())
+            {
+                // The single draw has a free cool-down (PET_EGG_CD), so no consume notice comes first.
+                Server.Table(Data.GlobalValueData.Instance(), new[] { "ID", "Parameter" }, new[] { I, I }, new object[] { 236, 10 }, new object[] { 479, 5 }, new object[] { 9094, 60 });
+                Pets(new PetInst { PetInstID = 7, PetTemplateID = 30, Level = 1 });
+                play.Read<TELNERIO.Proto.C2SS_Pet.RequestPetFight>();
+                var egg = new PetRemakePetEgg();
+                // No room told yet: a free draw is refused; once the role carries five, it is sent.
+                Server.Send(new SS2C_Pet.NotifyRolePetInfo { carry_pet_max = 1, role_pet_profile = new TELNERIO.Common.PetDef.RolePetProfile() });
+                egg.OnClickExtractionButton(PetRemakePetEgg.TYPE_DRAW_ONE);
+                Server.Send(new SS2C_Pet.NotifyRolePetInfo { carry_pet_max = 5, role_pet_profile = new TELNERIO.Common.PetDef.RolePetProfile() });
+                egg.OnClickExtractionButton(PetRemakePetEgg.TYPE_DRAW_ONE);
+                var draw = play.Read<C2SS_Common.RequestPublicAction>();
+                Assert.Equal(TELNERIO.Common.PublicActionDef.PublicActionType.DRAW_PET_EGG_1, draw.public_action_type);
+                Assert.Equal(1, draw.public_consume_type);
+            }
+        }
+
+        [Fact]
+        public void RideTrainAndImprove()
+        {
+            using (var play = new Play())
+            {
+                Pets(new PetInst { PetInstID = 9, PetTemplateID = 40, Level = 1 });
+                World.PetInst ride = PetManager.Instance().GetPetInst(9);
+                // A train's roll is pending until kept: then the stats carry it and nothing is pending.
+                Server.Send(new SS2C_Pet.NotifyRideTrainResult { pet_id = 9, train_data = new TELNERIO.Common.PetInstDef.RideTrainData { hp_max_delta = 5 } });
+                Assert.True(ride.IsTraining());
+                Server.Send(new SS2C_Pet.NotifyRideTrainResult { pet_id = 9, train_data = new TELNERIO.Common.PetInstDef.RideTrainData { pre_hp_max = 5 } });
+                Assert.False(ride.IsTraining());
+                Server.Send(new SS2C_Pet.NotifyImproveRideData { ride_id = 9, improve_lv = 2, improve_exp = 10 });
+                Assert.Equal(2, ride.GetRideImproveLevel());
+                Assert.Equal(10, ride.GetRideImproveExp());
+            }
+        }
+    }
+}
