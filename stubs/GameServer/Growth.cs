@@ -47,7 +47,7 @@ namespace GameServer
 
     public sealed partial class Session
     {
-        private const ushort WING_OK = 1, PULSE_OK = 1, PULSE_PASS = 255, USE_TITLE_MAX = 1;
+        private const ushort WING_OK = 1, PULSE_OK = 1, PULSE_NO_MONEY = 2, PULSE_PASS = 255, USE_TITLE_MAX = 1;
 
         /// <summary>What the client asks for between the role's data and its entering, answered on entering.</summary>
         private readonly List<PKit.Message> _askedEarly = new List<PKit.Message>();
@@ -87,11 +87,27 @@ namespace GameServer
                 Send(new ReplyAddWingLevel { wing_level_type = msg.wing_level_type, result_code = 0 });
                 return;
             }
+            if (!PayWingLevel(kind)) {
+                Send(new ReplyAddWingLevel { wing_level_type = msg.wing_level_type, level_val = role.wingLevels[kind], result_code = 0 });
+                return;
+            }
             role.wingLevels[kind]++;
             Send(new ReplyAddWingLevel { wing_level_type = msg.wing_level_type, level_val = role.wingLevels[kind], result_code = WING_OK });
             if (kind == WingLevelType.WING_LEVEL_UP) {
                 ToWorld(new NotifyWingLvChange { role_aoi_id = role.id, wing_lv = role.wingWorn ? role.wingLevels[kind] : (ushort)0 });
             }
+        }
+
+        /// <summary>
+        /// Pays a wing level's recipe (Craft_Product): a level up by the wing level (type 15), a
+        /// strengthen (14) and the stones, soul and ghost (16 to 23) by their own level.
+        /// </summary>
+        private bool PayWingLevel(int kind)
+        {
+            int type = kind == WingLevelType.WING_LEVEL_UP ? TELNERIO.Common.CraftProductDef.ProductType.WING_LEVEL_UP
+                : kind == WingLevelType.WING_STRENGTHEN ? TELNERIO.Common.CraftProductDef.ProductType.WING_STRENGTHEN
+                : TELNERIO.Common.CraftProductDef.ProductType.STONE_STRENGTHEN_1 + kind - WingLevelType.STONE_STRENGTHEN_1;
+            return role.PayRecipe(RoleState.Recipe("Craft_Product", type, role.wingLevels[kind]));
         }
 
         private void OnRequestWareWing(RequestWareWing msg)
@@ -114,6 +130,12 @@ namespace GameServer
             PulseData pulse = role.pulses.Find(p => p.pulse_id == msg.pulse_id);
             if (pulse == null || pulse.cur_acupoint_id == PULSE_PASS) {
                 Send(new ReplyPulseAction { pulse_id = msg.pulse_id, rlt_code = 6 });
+                return;
+            }
+            Dictionary<string, string> cost = Tables.Rows("Pulse_CombatID").Find(r => Tables.Int(r, "PulseID") == pulse.pulse_id
+                && Tables.Int(r, "AcupointID") == pulse.cur_acupoint_id && Tables.Int(r, "Level") == pulse.cur_level);
+            if (!role.AddMoney(-Tables.Int(cost, "ConsumeMoney"))) {
+                Send(new ReplyPulseAction { pulse_id = msg.pulse_id, rlt_code = PULSE_NO_MONEY });
                 return;
             }
             string[] last = State.world.All("pulse").Find(v => v[0] == msg.pulse_id.ToString(CultureInfo.InvariantCulture));
