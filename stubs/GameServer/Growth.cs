@@ -1,8 +1,9 @@
 // Stands in for the game server's growth systems: each role's wing levels (the ten kinds of
 // WingLevelType), pulses and their acupoints, achievement conditions and finished achievements,
-// titles and the seal, seeded from world.txt, sent on entering or on request, raised by the
-// role's requests one step at a time.
+// titles, the seal and the god weapons, seeded from world.txt, sent on entering or on request,
+// raised by the role's requests one step at a time, paid by the recipes the client shows.
 using System.Collections.Generic;
+using System.Linq;
 using System.Globalization;
 using TELNERIO.Common.PulseDef;
 using TELNERIO.Common.SealDef;
@@ -201,6 +202,68 @@ namespace GameServer
             }
             Send(new ReplyHandleSeal { op_type = msg.op_type, result_code = SealResultCode.SUCCESS });
             Send(new NotifySealData { data = role.seal });
+        }
+    }
+
+    /// <summary>
+    /// The god weapons (the client's GodWeapon_Template): those a role has activated, their star
+    /// and spell levels, the one enabled and whether it shows; activation by the template's
+    /// conditions, stars paid by GodWeapon_Product.
+    /// </summary>
+    public sealed partial class RoleState
+    {
+        public readonly List<TELNERIO.Common.GodWeaponDef.GodWeaponInst> godWeapons = new List<TELNERIO.Common.GodWeaponDef.GodWeaponInst>();
+        public ushort enabledGodWeapon;
+        public bool godWeaponVisible = true;
+    }
+
+    public sealed partial class Session
+    {
+        private const int GOD_WEAPON_STAR = 1, ACTIVATE_BY_LEVEL = 4;
+
+        private void EnterGodWeapons()
+        {
+            Send(new TELNERIO.Proto.SS2C_GodWeapon.NotifyInitGodWeapon { role_god_weapon_data = new TELNERIO.Common.GodWeaponDef.RoleGodWeaponData {
+                enable_god_weapon_id = role.enabledGodWeapon, is_visible = role.godWeaponVisible, insts = role.godWeapons } });
+        }
+
+        /// <summary>A weapon is activated when either of its conditions the stand-in can tell (4: the role's level) holds.</summary>
+        private void OnRequestActiveGodWeapon(TELNERIO.Proto.C2SS_GodWeapon.RequestActiveGodWeapon msg)
+        {
+            Dictionary<string, string> t = Tables.Row("GodWeapon_Template", msg.god_weapon_id);
+            bool ok = t != null && !role.godWeapons.Exists(g => g.id == msg.god_weapon_id) && new[] { "1", "2" }.Any(i =>
+                Tables.Int(t, "ActivateType" + i) == ACTIVATE_BY_LEVEL && role.ws.level >= Tables.Int(t, "ActivateTargetCount" + i));
+            if (ok) {
+                role.godWeapons.Add(new TELNERIO.Common.GodWeaponDef.GodWeaponInst { id = msg.god_weapon_id });
+            }
+            Send(new TELNERIO.Proto.SS2C_GodWeapon.ReplyActiveGodWeapon { god_weapon_id = msg.god_weapon_id, is_success = ok });
+        }
+
+        private void OnRequestUpgradeGodWeaponStar(TELNERIO.Proto.C2SS_GodWeapon.RequestUpgradeGodWeaponStar msg)
+        {
+            TELNERIO.Common.GodWeaponDef.GodWeaponInst w = role.godWeapons.Find(g => g.id == msg.god_weapon_id);
+            Dictionary<string, string> row = w == null ? null : Tables.Rows("GodWeapon_Product").Find(r => Tables.Int(r, "Type") == GOD_WEAPON_STAR
+                && Tables.Int(r, "ID") == w.id && Tables.Int(r, "Level") == w.star_level);
+            bool ok = row != null && Tables.Int(row, "ReqRoleLevel") <= role.ws.level && role.PayRecipe(row);
+            if (ok) {
+                w.star_level = (ushort)Tables.Int(row, "ResultLevel");
+            }
+            Send(new TELNERIO.Proto.SS2C_GodWeapon.ReplyUpgradeGodWeaponStar { god_weapon_id = msg.god_weapon_id, star_level = w == null ? (ushort)0 : w.star_level, is_success = ok });
+        }
+
+        private void OnRequestEnableGodWeapon(TELNERIO.Proto.C2SS_GodWeapon.RequestEnableGodWeapon msg)
+        {
+            bool ok = role.godWeapons.Exists(g => g.id == msg.god_weapon_id);
+            if (ok) {
+                role.enabledGodWeapon = msg.god_weapon_id;
+            }
+            Send(new TELNERIO.Proto.SS2C_GodWeapon.ReplyEnableGodWeapon { god_weapon_id = msg.god_weapon_id, is_success = ok });
+        }
+
+        private void OnRequestSetGodWeaponVisible(TELNERIO.Proto.C2SS_GodWeapon.RequestSetGodWeaponVisible msg)
+        {
+            role.godWeaponVisible = msg.is_visible;
+            Send(new TELNERIO.Proto.SS2C_GodWeapon.ReplySetGodWeaponVisible { is_visible = msg.is_visible });
         }
     }
 }
