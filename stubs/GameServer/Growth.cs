@@ -266,4 +266,92 @@ namespace GameServer
             Send(new TELNERIO.Proto.SS2C_GodWeapon.ReplySetGodWeaponVisible { is_visible = msg.is_visible });
         }
     }
+
+    /// <summary>
+    /// The fates: a role's fate bag and its equipped fates (five rows of two, container 14, the
+    /// bag 15: global index container * 1000 + slot), hunted from the Fate_Hunt NPCs (each paid
+    /// its HuntConsumeMoney, dropping its LootID fate, passing on to the next NPC at its Rate in
+    /// ten-thousandths, else back to the first), equipped, taken off and sold (Fate_LevelExp Price).
+    /// </summary>
+    public sealed partial class RoleState
+    {
+        public const ushort FATE_EQUIP = 14, FATE_BAG = 15;
+        public readonly List<TELNERIO.Common.FateDef.FateData> fates = new List<TELNERIO.Common.FateDef.FateData>();
+        public int huntNpc;
+
+        public TELNERIO.Common.FateDef.FateData Fate(ushort globalIdx)
+        {
+            return fates.Find(f => f.global_idx == globalIdx);
+        }
+
+        /// <summary>The first free slot of a fate container as a global index, or 0.</summary>
+        public ushort FreeFateSlot(ushort container, int slots)
+        {
+            for (int i = 0; i < slots; i++) {
+                if (Fate((ushort)(container * 1000 + i)) == null) {
+                    return (ushort)(container * 1000 + i);
+                }
+            }
+            return 0;
+        }
+    }
+
+    public sealed partial class Session
+    {
+        private const ushort FATE_OK = 1, FATE_NO_FATE = 2, FATE_NO_SLOT = 4, FATE_NO_MONEY = 10, FATE_ALL_OPEN = 0x3FF, HUNT_NPCS = 5, EQUIP_FATES = 10;
+
+        private int FateBagSlots()
+        {
+            return Tables.Int("Public_GlobalParameter", 328, "Parameter");
+        }
+
+        private void EnterFates()
+        {
+            Send(new TELNERIO.Proto.SS2C_Fate.NotifyFateBag { fates = role.fates.FindAll(f => f.global_idx / 1000 == RoleState.FATE_BAG), bag_unlock_slot_count = (ushort)FateBagSlots() });
+            Send(new TELNERIO.Proto.SS2C_Fate.NotifyFateEquip { fates = role.fates.FindAll(f => f.global_idx / 1000 == RoleState.FATE_EQUIP), fate_equip_lock_bits = FATE_ALL_OPEN });
+            Send(new TELNERIO.Proto.SS2C_Fate.NotifyHuntFateNpc { hunt_fate_npc_bits = (ushort)(1 << role.huntNpc) });
+        }
+
+        private void OnRequestVisitHuntFateNpc(TELNERIO.Proto.C2SS_Fate.RequestVisitHuntFateNpc msg)
+        {
+            Dictionary<string, string> npc = Tables.Rows("Fate_Hunt").Find(r => Tables.Int(r, "ID") == msg.hunt_fate_npc_idx);
+            ushort slot = role.FreeFateSlot(RoleState.FATE_BAG, FateBagSlots());
+            ushort code = npc == null || msg.hunt_fate_npc_idx != role.huntNpc ? FATE_NO_FATE : slot == 0 ? FATE_NO_SLOT
+                : !role.AddMoney(-Tables.Int(npc, "HuntConsumeMoney")) ? FATE_NO_MONEY : FATE_OK;
+            var reply = new TELNERIO.Proto.SS2C_Fate.ReplyVisitHuntFateNpc { result_code = code, new_fates = new List<TELNERIO.Common.FateDef.FateData>() };
+            if (code == FATE_OK) {
+                var fate = new TELNERIO.Common.FateDef.FateData { global_idx = slot, fate_id = (ushort)Tables.Int(npc, "LootID"), level = 1 };
+                role.fates.Add(fate);
+                reply.new_fates.Add(fate);
+                role.huntNpc = role.huntNpc + 1 < HUNT_NPCS && _luck.Next(10000) < Tables.Int(npc, "Rate") ? role.huntNpc + 1 : 0;
+            }
+            reply.hunt_fate_npc_bits = (ushort)(1 << role.huntNpc);
+            Send(reply);
+        }
+
+        /// <summary>Putting in moves a bag fate to the first free equip slot; taking off moves it back to the bag.</summary>
+        private void OnRequestEquipFate(TELNERIO.Proto.C2SS_Fate.RequestEquipFate msg)
+        {
+            TELNERIO.Common.FateDef.FateData fate = role.Fate(msg.src_global_idx);
+            ushort dst = msg.is_put_in ? role.FreeFateSlot(RoleState.FATE_EQUIP, EQUIP_FATES) : role.FreeFateSlot(RoleState.FATE_BAG, FateBagSlots());
+            ushort code = fate == null ? FATE_NO_FATE : dst == 0 ? FATE_NO_SLOT : FATE_OK;
+            if (code == FATE_OK) {
+                fate.global_idx = dst;
+            }
+            Send(new TELNERIO.Proto.SS2C_Fate.ReplyEquipFate { result_code = code, src_global_idx = msg.src_global_idx, dst_global_idx = dst });
+        }
+
+        private void OnRequestSellFate(TELNERIO.Proto.C2SS_Fate.RequestSellFate msg)
+        {
+            TELNERIO.Common.FateDef.FateData fate = role.Fate(msg.global_idx);
+            if (fate == null) {
+                Send(new TELNERIO.Proto.SS2C_Fate.ReplySellFate { result_code = FATE_NO_FATE, global_idx_list = new List<ushort>() });
+                return;
+            }
+            int quality = Tables.Int("Fate_Template", fate.fate_id, "Quality");
+            role.fates.Remove(fate);
+            role.AddMoney(Tables.Int(Tables.Rows("Fate_LevelExp").Find(r => Tables.Int(r, "Quality") == quality && Tables.Int(r, "Level") == fate.level), "Price"));
+            Send(new TELNERIO.Proto.SS2C_Fate.ReplySellFate { result_code = FATE_OK, global_idx_list = new List<ushort> { msg.global_idx } });
+        }
+    }
 }
