@@ -353,5 +353,46 @@ namespace GameServer
             role.AddMoney(Tables.Int(Tables.Rows("Fate_LevelExp").Find(r => Tables.Int(r, "Quality") == quality && Tables.Int(r, "Level") == fate.level), "Price"));
             Send(new TELNERIO.Proto.SS2C_Fate.ReplySellFate { result_code = FATE_OK, global_idx_list = new List<ushort> { msg.global_idx } });
         }
+
+        /// <summary>
+        /// An equipped fate eats bag fates: each adds its FateExp (Fate_LevelExp of its quality and
+        /// level); a full level (UpperExp) rolls over while the next level has a row.
+        /// </summary>
+        private void ComposeFate(ushort target, List<ushort> costs)
+        {
+            TELNERIO.Common.FateDef.FateData tar = role.Fate(target);
+            costs.RemoveAll(c => role.Fate(c) == null || c / 1000 != RoleState.FATE_BAG);
+            if (tar == null || costs.Count == 0) {
+                Send(new TELNERIO.Proto.SS2C_Fate.NotifyComposeFateResult { result_code = FATE_NO_FATE, result_fate = new TELNERIO.Common.FateDef.FateData(), cost_global_idx_list = new List<ushort>() });
+                return;
+            }
+            foreach (ushort c in costs) {
+                TELNERIO.Common.FateDef.FateData eaten = role.Fate(c);
+                tar.exp += (uint)Tables.Int(FateLevel(eaten.fate_id, eaten.level), "FateExp");
+                role.fates.Remove(eaten);
+            }
+            Dictionary<string, string> level;
+            while ((level = FateLevel(tar.fate_id, tar.level)) != null && tar.exp >= Tables.Int(level, "UpperExp") && FateLevel(tar.fate_id, tar.level + 1) != null) {
+                tar.exp -= (uint)Tables.Int(level, "UpperExp");
+                tar.level++;
+            }
+            Send(new TELNERIO.Proto.SS2C_Fate.NotifyComposeFateResult { result_code = FATE_OK, result_fate = tar, cost_global_idx_list = costs });
+        }
+
+        private static Dictionary<string, string> FateLevel(ushort fate, int level)
+        {
+            int quality = Tables.Int("Fate_Template", fate, "Quality");
+            return Tables.Rows("Fate_LevelExp").Find(r => Tables.Int(r, "Quality") == quality && Tables.Int(r, "Level") == level);
+        }
+
+        private void OnRequestComposeFate(TELNERIO.Proto.C2SS_Fate.RequestComposeFate msg)
+        {
+            ComposeFate(msg.tar_global_idx, new List<ushort> { msg.cost_global_idx });
+        }
+
+        private void OnRequestAutoComposeFate(TELNERIO.Proto.C2SS_Fate.RequestAutoComposeFate msg)
+        {
+            ComposeFate(msg.tar_global_idx, role.fates.FindAll(f => f.global_idx / 1000 == RoleState.FATE_BAG).ConvertAll(f => f.global_idx));
+        }
     }
 }
