@@ -85,5 +85,44 @@ namespace Game.Tests
                 Assert.Equal(10, ride.GetRideImproveExp());
             }
         }
+        [Fact]
+        public void GodWeaponStar()
+        {
+            Server.Table(Data.GodWeaponTemplateData.Instance(), new[] { "ID", "Name", "ActivateType1", "ActivateTargetCount1" }, new[] { I, S, I, I }, new object[] { 1, "Blade", 4, 1 });
+            Server.Table(Data.GodWeaponProductData.Instance(), new[] { "Type", "ID", "Level", "ReqItemID1", "ReqItemCount1", "ResultLevel" }, new[] { I, I, I, I, I, I },
+                new object[] { 1, 1, 0, 2009, 1, 1 });
+            using (var play = new Play())
+            {
+                Server.Table(Data.GlobalValueData.Instance(), new[] { "ID", "Parameter" }, new[] { I, I }, new object[] { 236, 10 }, new object[] { 479, 5 }, new object[] { 1021, 2 });
+                Server.Send(new TELNERIO.Proto.SS2C_GodWeapon.NotifyInitGodWeapon { role_god_weapon_data = new TELNERIO.Common.GodWeaponDef.RoleGodWeaponData {
+                    insts = new List<TELNERIO.Common.GodWeaponDef.GodWeaponInst> { new TELNERIO.Common.GodWeaponDef.GodWeaponInst { id = 1 } } } });
+                GodWeaponInst blade = WorldSingleton<GodWeaponManager>.Instance().GetGodWeaponByID(1);
+                Assert.True(blade.isActivate);
+                // No steel in the bag: the star is refused by the client; the server's star is shown.
+                Assert.False(CraftProductHelper.CheckRemakeConsume(Data.GodWeaponProductData.Instance().GetProductTemplate(1, 1, blade.starLevel), false));
+                Server.Send(new TELNERIO.Proto.SS2C_GodWeapon.ReplyUpgradeGodWeaponStar { god_weapon_id = 1, star_level = 1, is_success = true });
+                Assert.Equal(1, blade.starLevel);
+            }
+        }
+
+        [Fact]
+        public void FateHuntAndEquip()
+        {
+            Server.Table(Data.FateTemplateData.Instance(), new[] { "FateID", "Quality", "Name" }, new[] { I, I, S }, new object[] { 1, 1, "Wind" });
+            using (var play = new Play())
+            {
+                Server.Table(Data.GlobalValueData.Instance(), new[] { "ID", "Parameter" }, new[] { I, I }, new object[] { 236, 10 }, new object[] { 479, 5 }, new object[] { 328, 20 });
+                Server.Send(new TELNERIO.Proto.SS2C_Fate.NotifyFateBag { bag_unlock_slot_count = 20 });
+                Server.Send(new TELNERIO.Proto.SS2C_Fate.NotifyFateEquip { fate_equip_lock_bits = 0x3FF });
+                // A hunt's fate goes into the bag and the next NPC comes; equipping moves it.
+                Server.Send(new TELNERIO.Proto.SS2C_Fate.ReplyVisitHuntFateNpc { result_code = 1, hunt_fate_npc_bits = 2,
+                    new_fates = new List<TELNERIO.Common.FateDef.FateData> { new TELNERIO.Common.FateDef.FateData { global_idx = 15000, fate_id = 1, level = 1 } } });
+                Assert.NotNull(FateBagManager.Instance().GetFateInstByGlobalIndex(15000));
+                Assert.Equal(1, FateBagManager.Instance().GetHuntActiveNPCIndex());
+                Server.Send(new TELNERIO.Proto.SS2C_Fate.ReplyEquipFate { result_code = 1, src_global_idx = 15000, dst_global_idx = 14000 });
+                Assert.Null(FateBagManager.Instance().GetFateInstByGlobalIndex(15000));
+                Assert.NotNull(FateEquipManager.Instance().GetFateInstByGlobalIndex(14000));
+            }
+        }
     }
 }
