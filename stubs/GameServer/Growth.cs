@@ -395,4 +395,38 @@ namespace GameServer
             ComposeFate(msg.tar_global_idx, role.fates.FindAll(f => f.global_idx / 1000 == RoleState.FATE_BAG).ConvertAll(f => f.global_idx));
         }
     }
+
+    /// <summary>The couple ring's quality, level and star, raised one step by the recipes Craft_Product 38, 39 and 40 at that step.</summary>
+    public sealed partial class RoleState
+    {
+        public TELNERIO.Common.RingDef.RingData ring = new TELNERIO.Common.RingDef.RingData();
+    }
+
+    public sealed partial class Session
+    {
+        private const ushort RING_FAIL = 1;
+
+        private void EnterRing()
+        {
+            Send(new NotifyRingData { data = role.ring });
+        }
+
+        /// <summary>A raise that is paid is shown by the ring's new data; one that is not gets the reply's failure.</summary>
+        private void OnRequestHandleRing(RequestHandleRing msg)
+        {
+            TELNERIO.Common.RingDef.RingData r = role.ring;
+            int step = msg.op_type == TELNERIO.Common.RingDef.RingOpType.RAISE_QUALITY ? r.quality : msg.op_type == TELNERIO.Common.RingDef.RingOpType.RAISE_LEVEL ? r.level : r.star;
+            if (msg.op_type < TELNERIO.Common.RingDef.RingOpType.RAISE_QUALITY || msg.op_type > TELNERIO.Common.RingDef.RingOpType.RAISE_STAR
+                || !role.PayRecipe(RoleState.Recipe("Craft_Product", TELNERIO.Common.CraftProductDef.ProductType.RAISE_RING_QUALITY + msg.op_type - 1, step))) {
+                Send(new ReplyHandleRing { op_type = msg.op_type, result_code = RING_FAIL });
+                return;
+            }
+            switch (msg.op_type) {
+                case TELNERIO.Common.RingDef.RingOpType.RAISE_QUALITY: r.quality++; break;
+                case TELNERIO.Common.RingDef.RingOpType.RAISE_LEVEL: r.level++; break;
+                default: r.star++; break;
+            }
+            Send(new NotifyRingData { data = r });
+        }
+    }
 }

@@ -36,7 +36,7 @@ namespace Game.GameLogic
 
         public override void OnTriggerRank()
         {
-
+            RingLogic.Instance().OpenRingDialog();
         }
 
         public override void OnTriggerGameLevel()
