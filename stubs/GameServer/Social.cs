@@ -4,7 +4,9 @@
 // packets (the sender pays count shares of gold, the other roles in the world are told, each
 // takes one share once, as bound gold, while shares remain); couples and brotherhoods (the
 // leader of a team asks, every other member is asked and, once all agree, the bond holds them
-// all: a couple is two roles of opposite sex); the role's money as mails and red packets change it.
+// all: a couple is two roles, of opposite sex while Public_SystemParameter 27 says so; the one who
+// asks pays the ceremony, Social_Party, and one couple ring or brotherhood wine, once the bond holds);
+// the role's money as mails and red packets change it.
 using System.Collections.Generic;
 using TELNERIO.Common.FriendDef;
 using TELNERIO.Common.RedPacketDef;
@@ -153,8 +155,13 @@ namespace GameServer
         {
             TeamState team = role.team;
             var partners = team == null || team.leader != role.id ? null : team.members.FindAll(r => r != role && r.session != null);
-            if (partners == null || partners.Count == 0 || (msg.family_member_type == 1 && (partners.Count != 1 || partners[0].ws.sex == role.ws.sex))) {
+            if (partners == null || partners.Count == 0 || (msg.family_member_type == 1 && (partners.Count != 1 || (partners[0].ws.sex == role.ws.sex && SameSexCouplesBarred())))) {
                 Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = 8, result_names = new List<string>() });
+                return;
+            }
+            ushort cost = PayCeremony(msg.family_member_type, msg.party_id, partners, false);
+            if (cost != 1) {
+                Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = cost, result_names = new List<string> { role.name } });
                 return;
             }
             var bonded = team.members.FindAll(r => r.families.ContainsKey(msg.family_member_type));
@@ -185,6 +192,12 @@ namespace GameServer
             }
             host.role.familyAsked = null;
             var members = host.role.team.members.FindAll(r => r == host.role || r.familyAgreed);
+            ushort paid = host.PayCeremony(msg.family_member_type, msg.party_id, members.FindAll(r => r != host.role), true);
+            if (paid != 1) {
+                members.ForEach(r => r.familyAgreed = false);
+                host.Send(new SS2C_Common.ReplyBuildFamily { family_member_type = msg.family_member_type, party_id = msg.party_id, result_code = paid, result_names = new List<string> { host.role.name } });
+                return;
+            }
             foreach (RoleState r in members) {
                 r.familyAgreed = false;
                 r.families[msg.family_member_type] = members;
@@ -194,6 +207,38 @@ namespace GameServer
             foreach (RoleState r in members) {
                 r.session?.Send(new SS2C_Common.NotifyFamilyMemberList { family_data = FamilyData(r, msg.family_member_type), family_event = 2 });
             }
+        }
+
+        /// <summary>Whether the server's switch (Public_SystemParameter 27) bars a couple of one sex.</summary>
+        private static bool SameSexCouplesBarred()
+        {
+            return Tables.Int("Public_SystemParameter", 27, "zhCN") != 0;
+        }
+
+        /// <summary>
+        /// The ceremony's cost for the role asking (Social_Party: its gold or diamonds, times
+        /// Public_GlobalParameter 8212 for a couple of one sex when that is above 1) and the item the
+        /// bond needs (8202 the couple ring, 8208 the brotherhood wine): 1 when the role has them, and
+        /// then, when take, they are taken; else 2 (gold), 3 (diamonds) or 9 (the item), nothing taken.
+        /// </summary>
+        private ushort PayCeremony(ushort type, ushort party, List<RoleState> partners, bool take)
+        {
+            Dictionary<string, string> row = Tables.Rows("Social_Party").Find(r => Tables.Int(r, "SocialType") == type && Tables.Int(r, "PartyID") == party);
+            if (row == null) {
+                return 8;
+            }
+            int times = Tables.Int("Public_GlobalParameter", 8212, "Parameter");
+            if (type != 1 || partners[0].ws.sex != role.ws.sex || times <= 1) {
+                times = 1;
+            }
+            int gold = Tables.Int(row, "ConsumeMoney") * times, diamonds = Tables.Int(row, "ConsumeSMoney") * times;
+            ushort item = (ushort)Tables.Int("Public_GlobalParameter", type == 1 ? 8202 : 8208, "Parameter");
+            ushort code = role.money < gold ? (ushort)2 : role.smoney < diamonds ? (ushort)3 : role.CountItem(item) < 1 ? (ushort)9 : (ushort)1;
+            if (code == 1 && take) {
+                role.AddMoney(-gold, -diamonds);
+                role.TakeItems(item, 1);
+            }
+            return code;
         }
 
         private void OnRequestFamilyMemberList(C2SS_Common.RequestFamilyMemberList msg)

@@ -21,7 +21,7 @@ namespace Player
 {
     public static class Program
     {
-        private const string USAGE = "usage: Player [--settings player.txt] [--data DIR] [--server-list URL] [--account NAME] [--role NAME]"
+        private const string USAGE = "usage: Player [--settings player.txt] [--data DIR] [--server-list URL] [--account NAME] [--role NAME] [--class N]"
             + " [--log info|error] [--fps 30] [--fast] [--frames N] [--until-play N] [--until-world N]"
             + " [--script FILE]";
 
@@ -47,7 +47,7 @@ namespace Player
             string level = Get("log", null);
             if (level != null) Module.Log.logLevel = level == "info" ? Module.Log.LogLevel.Info : level == "warning" ? Module.Log.LogLevel.Warning : Module.Log.LogLevel.Error;
 
-            var user = new User(Get("account", "player"), Get("role", null));
+            var user = new User(Get("account", "player"), Get("role", null), Int("class", 1));
             Script script = Get("script", null) == null ? null : new Script(Get("script", null));
             bool scriptOn = false;
             float scriptAt = -1f;
@@ -147,7 +147,7 @@ namespace Player
             return null;
         }
 
-        private static readonly string[] KEYS = { "settings", "data", "server-list", "account", "role", "log", "fps", "fast", "frames", "until-play", "until-world", "script" };
+        private static readonly string[] KEYS = { "settings", "data", "server-list", "account", "role", "class", "log", "fps", "fast", "frames", "until-play", "until-world", "script" };
 
         /// <summary>Settings: the file given by --settings (or player.txt in the current folder), "key value" a line; the command line wins.</summary>
         private static void ReadArgs(string[] args)

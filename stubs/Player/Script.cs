@@ -27,6 +27,9 @@ namespace Player
         /// <summary>How far the current line is: a tap or a key is down one frame and up the next.</summary>
         private int phase;
         private Vector2 at;
+        /// <summary>The object a press went down on, and how far the touch has moved from its centre since.</summary>
+        private GameObject pressed;
+        private Vector2 moved;
         /// <summary>The run's end: -1 while lines remain, else the exit code.</summary>
         public int exit = -1;
 
@@ -77,8 +80,19 @@ namespace Player
                         GameObject go = Shown(Need(arg));
                         if (go == null) return false;
                         if (a[0] == "click") UICamera.Notify(go, "OnClick", null);
-                        else if (a[0] == "drag") UICamera.Notify(go, "OnDrag", Pair(a.Length > 2 ? a[2] : null));
-                        else UICamera.Notify(go, "OnPress", a[0] == "press");
+                        else if (a[0] == "drag")
+                        {
+                            Vector2 delta = Pair(a.Length > 2 ? a[2] : null);
+                            UICamera.Notify(go, "OnDrag", delta);
+                            // As NGUI's UICamera does: a touch dragged off the pressed object tells it OnDragOut.
+                            if (go == pressed && Over(go, moved) && !Over(go, moved += delta)) UICamera.Notify(go, "OnDragOut", go);
+                        }
+                        else
+                        {
+                            UICamera.Notify(go, "OnPress", a[0] == "press");
+                            pressed = a[0] == "press" ? go : null;
+                            moved = Vector2.zero;
+                        }
                         return true;
                     }
                 case "tap":
@@ -154,6 +168,13 @@ namespace Player
             string[] xy = (args ?? "").Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
             if (xy.Length != 2) throw new FormatException("two numbers needed: " + args);
             return new Vector2(Number(xy[0]), Number(xy[1]));
+        }
+
+        /// <summary>Whether a touch that far from the object's centre is still on its widget (one without a widget has no edge).</summary>
+        private static bool Over(GameObject go, Vector2 offset)
+        {
+            UIWidget w = go.GetComponent<UIWidget>();
+            return w == null || (Mathf.Abs(offset.x) <= w.width / 2f && Mathf.Abs(offset.y) <= w.height / 2f);
         }
 
         private static Vector3? Ground(Vector2 xz) { return new Vector3(xz.x, 0f, xz.y); }

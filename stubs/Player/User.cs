@@ -1,6 +1,7 @@
 // Stands in for the person at the Unity player: it reads the screen (the game step, the panels that
 // open) onto the console and works the interface as a user would: types the account into the
-// login dialog and clicks login, picks the first class on the create screen, names the role
+// login dialog and clicks login, picks a class on the create screen (the first, or the one --class N
+// names), names the role
 // (when a name is given; else the game's random name stays) and clicks enter.
 using System.Collections.Generic;
 using Engine.UI;
@@ -18,12 +19,14 @@ namespace Player
         /// <summary>In the play step with its map loaded.</summary>
         public bool inWorld;
         private readonly string account, role;
+        /// <summary>The class picked on the create screen: its place there, from 1.</summary>
+        private readonly int pick;
         private readonly HashSet<Panel> panels = new HashSet<Panel>();
         private bool loggedIn, picked, created, splashSeen;
         /// <summary>A user takes a moment between two clicks: a second of game time.</summary>
         private float nextAction;
 
-        public User(string account, string role) { this.account = account; this.role = role; }
+        public User(string account, string role, int pick) { this.account = account; this.role = role; this.pick = pick; }
 
         public void Watch()
         {
@@ -64,8 +67,8 @@ namespace Player
                 CreateRoleListDialog list = Shown<CreateRoleListDialog>();
                 if (list == null) return;
                 picked = true;
-                Program.Say("role create: clicking the first class");
-                Click(list, "Role1/normalRole");
+                Program.Say("role create: clicking class " + pick);
+                Click(list, "Role" + pick + "/normalRole");
                 return;
             }
             if (!created)
