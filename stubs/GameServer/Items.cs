@@ -107,7 +107,7 @@ namespace GameServer
             }
             foreach (string[] v in world.All("equip")) {
                 ushort template = (ushort)Num(v[0]);
-                var inst = new ItemInstData { inst_id = NewItemId(), template_id = template, global_index = (ushort)(EQUIP * 1000 + EquipPos(template)), stack_count = 1 };
+                var inst = new ItemInstData { inst_id = NewItemId(), template_id = template, global_index = (ushort)(EQUIP * 1000 + EquipPos(template)), stack_count = 1, advance_pro = NewAdvancePro(template) };
                 items[inst.global_index] = inst;
             }
         }
@@ -164,7 +164,7 @@ namespace GameServer
             if (g == 0xFFFF) {
                 return null;
             }
-            var inst = new ItemInstData { inst_id = NewItemId(), template_id = template, global_index = g, stack_count = count };
+            var inst = new ItemInstData { inst_id = NewItemId(), template_id = template, global_index = g, stack_count = count, advance_pro = NewAdvancePro(template) };
             items[g] = inst;
             return inst;
         }

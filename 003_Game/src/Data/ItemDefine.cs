@@ -61,7 +61,7 @@ namespace Data
         public const int REMAKE_TYPE_LEVEL = ProductType.IDENTIFY;
         public const int REMAKE_TYPE_LEGENCY_PRODUCT = ProductType.REFORM;
         public const int REMAKE_TYPE_ORANGE_PRODUCT = ProductType.ITEM_ORANGE_REMAKE;
-        public const int REMAKE_TYPE_PRODUCT = ProductType.OTHER_COMPOSE;
+        public const int REMAKE_TYPE_PRODUCT = REMAKE_TYPE_LEVEL;
 
         public const int SHOP_OP_TYPE_SALE = TELNERIO.Common.ShopDef.OpType.SELL;
     }

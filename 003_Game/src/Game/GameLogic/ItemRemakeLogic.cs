@@ -50,11 +50,12 @@ namespace Game.GameLogic
         /// </summary>
         public const int PAGE_LEGENCY = 5;
         public const int PAGE_ORANGE_REMAKE = 6;
+        public const int PAGE_ATTACH_STAR = 7;
 
         /// <summary>
         /// 页数
         /// </summary>
-        public const int PAGE_COUNT = 7;
+        public const int PAGE_COUNT = 8;
         #endregion
 
 
@@ -104,6 +105,8 @@ namespace Game.GameLogic
         /// 橙装改造页
         /// </summary>
         private ItemOrangeRemake _itemOrangeRemake;
+
+        private ItemRemakeAttachStar _attachStarCore;
         
         /// <summary>
         /// 右边板切换页
@@ -140,6 +143,7 @@ namespace Game.GameLogic
 			_pageCoreList[(int)PAGE_IMPROVE] = _improveCore = new ItemRemakeImprove();
             _pageCoreList[(int)PAGE_LEGENCY] = _legencyCore = new ItemRemakeLegencyRemake();
             _pageCoreList[(int)PAGE_ORANGE_REMAKE] = _itemOrangeRemake = new ItemOrangeRemake();
+            _pageCoreList[(int)PAGE_ATTACH_STAR] = _attachStarCore = new ItemRemakeAttachStar();
 
 
 
@@ -338,6 +342,8 @@ namespace Game.GameLogic
         /// </summary>
         public void OpenAttachStarDialog()
         {
+            SetCurRemakePage(PAGE_ATTACH_STAR);
+            OpenItemRemakeDialog();
         }
 
         /// <summary>
@@ -396,6 +402,7 @@ namespace Game.GameLogic
 			_improveCore.SetImprovePage(null);
             _legencyCore.SetLegencyRemakePage(null);
             _itemOrangeRemake.SetLevelUpPage(null);
+            _attachStarCore.SetAttachStarPage(null);
             // Once this is null, later opens reload the panel, and the event forwarders treat the
             // window as closed.
             _remakeDlg = null;
@@ -431,6 +438,7 @@ namespace Game.GameLogic
                 _improveCore.SetImprovePage(_remakeDlg.ItemImprovePage);
                 _legencyCore.SetLegencyRemakePage(_remakeDlg.LegencyRemakePage);
                 _itemOrangeRemake.SetLevelUpPage(_remakeDlg.OrangeRemakePage);
+                _attachStarCore.SetAttachStarPage(_remakeDlg.AttachStarPage);
             }
             // Tab enabled states are pushed again after init or a role change. EnableTab updates
             // live tabs only while a dialog exists.

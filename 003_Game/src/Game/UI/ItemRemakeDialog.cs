@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Game.UI
 {
     /// <summary>
-    /// Tabbed upgrade window with seven pages; tab indices follow the order pages are added in
+    /// Tabbed upgrade window with eight pages; tab indices follow the order pages are added in
     /// Awake, and the orange remake tab is index 6.
     /// </summary>
     public class ItemRemakeDialog : PageDialog
@@ -15,6 +15,7 @@ namespace Game.UI
         private ItemImprovePage mImprovePage;
         private LegencyRemakePage mLegencyRemakePage;
         private ItemLevelUpPage mOrangeRemakePage;
+        private AttachStarPage mAttachStarPage;
 
 
         public ItemRemakeDialog()
@@ -24,9 +25,9 @@ namespace Game.UI
 
         protected override void Awake()
         {
-            // The page count is set before base.Awake so the base dialog is sized for seven pages
+            // The page count is set before base.Awake so the base dialog is sized for eight pages
             // when it initialises.
-            SetPageCount(7);
+            SetPageCount(8);
             base.Awake();
 
             mStrengthenPage = this.AddComponentToChild<ItemStrengthenPage>("ItemStrengthPage", true);
@@ -36,6 +37,7 @@ namespace Game.UI
             mImprovePage = this.AddComponentToChild<ItemImprovePage>("ItemImprovePage", true);
             mLegencyRemakePage = this.AddComponentToChild<LegencyRemakePage>("LegencyRemakePage", true);
             mOrangeRemakePage = this.AddComponentToChild<ItemLevelUpPage>("OrangeRemakePage", true);
+            mAttachStarPage = this.AddComponentToChild<AttachStarPage>("AttachStarPage", true);
 
             // AddPage order fixes each page's tab index, which is what OnTabBarChange forwards, so
             // reordering these changes what each index means.
@@ -46,6 +48,7 @@ namespace Game.UI
             AddPage(mImprovePage);
             AddPage(mLegencyRemakePage);
             AddPage(mOrangeRemakePage);
+            AddPage(mAttachStarPage);
 
             ShowPage(0);
 
@@ -107,6 +110,14 @@ namespace Game.UI
             get
             {
                 return mOrangeRemakePage;
+            }
+        }
+
+        public AttachStarPage AttachStarPage
+        {
+            get
+            {
+                return mAttachStarPage;
             }
         }
 
