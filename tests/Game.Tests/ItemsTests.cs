@@ -90,5 +90,46 @@ namespace Game.Tests
                 Assert.Equal(1u << 12, World.AoI.MainPlayer.Instance().GetMonthSign());
             }
         }
+
+        /// <summary>Takes what ShopLogic shows, as the shop dialog does.</summary>
+        private sealed class ShopRows : IShopLogicListener
+        {
+            public readonly List<Game.UI.ShopItemData> rows = new List<Game.UI.ShopItemData>();
+            public void Clear() { }
+            public bool IsExcludeItem(TradeShopTemplate shopTemplate) { return false; }
+            public bool IsShopShow() { return true; }
+            public int GetCountPerPage() { return 6; }
+            public void SetTotalPage(int totalPage) { }
+            public void SetCurPage(int curPage) { }
+            public void SetTitle(string value) { }
+            public void SetIntroduce(string value) { }
+            public void SetMainConsumeName(string value) { }
+            public void SetOwnConsume(string value) { }
+            public void AddShopItem(Game.UI.ShopItemData itemData) { rows.Add(itemData); }
+            public void RemoveAllShopItem() { rows.Clear(); }
+            public void UpdateShopItem(Game.UI.ShopItemData itemData) { }
+        }
+
+        [Fact]
+        public void ShopBuysARowTheRoleCanPayAndRefusesOneItCant()
+        {
+            Items();
+            Server.Table(ShopTemplateData.Instance(), new[] { "ShopID", "ItemTemplateID", "ItemStackCount", "ConsumeType1", "ConsumeValue1", "Slot" }, new[] { I, I, I, I, I, I },
+                new object[] { 1, 1002, 5, 1, 20, 0 }, new object[] { 1, 2001, 1, 1, 9000, 1 });
+            using (var play = new Play())
+            {
+                World.AoI.MainPlayer.Instance().GetRoleData().money = 100;
+                var shop = new ShopRows();
+                ShopLogic.Instance().UpdateShop(1, shop);
+                Assert.Equal(2, shop.rows.Count);
+                // 9000 gold is more than the role has: the client's check sends nothing.
+                ShopLogic.Instance().OnClickBuyShopItemButton(1);
+                ShopLogic.Instance().OnClickBuyShopItemButton(0);
+                var buy = play.Read<TELNERIO.Proto.C2SS_Shop.RequestShopBuy>();
+                Assert.Equal(0, buy.slot);
+                Assert.Equal(1002u, buy.item_template_id);
+                Assert.Equal(5, buy.count);
+            }
+        }
     }
 }
