@@ -1,14 +1,95 @@
 // Stands in for the game server's shops: buying a row of an NPC's shop (the client's Shop_Template),
-// its payments (gold, diamonds, bound diamonds or items) taken and the goods put into the bag.
+// its payments (gold, diamonds, bound diamonds or items) taken and the goods put into the bag; the
+// black market (random shop 1, open while world activity 18 is): one row of each Shop_Random group
+// drawn by its Rate for each role, bought while its stock lasts, so many buys a day
+// (Role_LimitProperty 126).
+using System;
 using System.Collections.Generic;
+using TELNERIO.Common.RoleDef;
+using TELNERIO.Common.ShopDef;
+using TELNERIO.Proto.SS2C_Common;
 using TELNERIO.Proto.C2SS_Shop;
 using TELNERIO.Proto.SS2C_Shop;
 using ShopConsume = TELNERIO.Common.ShopDef.ConsumeType;
 
 namespace GameServer
 {
+    public sealed partial class RoleState
+    {
+        /// <summary>The random shops' goods drawn for the role (Shop_Random sequence id, stock left), by shop; its buys today.</summary>
+        public readonly Dictionary<ushort, List<RandomShopBinData>> randomShops = new Dictionary<ushort, List<RandomShopBinData>>();
+        public int randomShopBuys;
+    }
+
     public sealed partial class Session
     {
+        private static readonly Random _draw = new Random();
+        /// <summary>The world activity that opens random shop 1, the black market.</summary>
+        private const ushort BLACK_MARKET_ACTIVITY = 18;
+
+        private bool RandomShopOpen(ushort shop)
+        {
+            return State.WorldActivityOpen(shop == 1 ? BLACK_MARKET_ACTIVITY : (ushort)0);
+        }
+
+        /// <summary>The role's goods of the random shop, drawn on first asking: of each group's rows one, by Rate.</summary>
+        private List<RandomShopBinData> RandomShop(ushort shop)
+        {
+            List<RandomShopBinData> goods;
+            if (role.randomShops.TryGetValue(shop, out goods)) {
+                return goods;
+            }
+            goods = new List<RandomShopBinData>();
+            var groups = new SortedDictionary<int, List<Dictionary<string, string>>>();
+            foreach (Dictionary<string, string> row in Tables.Rows("Shop_Random")) {
+                if (Tables.Int(row, "ShopID") == shop) {
+                    int group = Tables.Int(row, "GroupID");
+                    if (!groups.ContainsKey(group)) groups[group] = new List<Dictionary<string, string>>();
+                    groups[group].Add(row);
+                }
+            }
+            foreach (List<Dictionary<string, string>> rows in groups.Values) {
+                int total = 0;
+                foreach (Dictionary<string, string> row in rows) total += Tables.Int(row, "Rate");
+                int pick = _draw.Next(Math.Max(total, 1));
+                foreach (Dictionary<string, string> row in rows) {
+                    pick -= Tables.Int(row, "Rate");
+                    if (pick < 0 || row == rows[rows.Count - 1]) {
+                        goods.Add(new RandomShopBinData { template_id = (ushort)Tables.Int(row, "SequenceID"), left_count = Tables.Int(row, "ItemStockCount") });
+                        break;
+                    }
+                }
+            }
+            role.randomShops[shop] = goods;
+            return goods;
+        }
+
+        /// <summary>The goods while the shop is open; none while it is closed.</summary>
+        private void OnRequestOpenRandomShop(RequestOpenRandomShop msg)
+        {
+            Send(new ReplyOpenRanodmShop { shop_id = msg.shop_id, data_vec = RandomShopOpen(msg.shop_id) ? RandomShop(msg.shop_id) : new List<RandomShopBinData>() });
+        }
+
+        /// <summary>One of the goods at that slot, while the shop is open, it has stock and the role buys left today.</summary>
+        private void OnRequestRandomShopBuy(RequestRandomShopBuy msg)
+        {
+            List<RandomShopBinData> goods = RandomShop(msg.shop_id);
+            RandomShopBinData bin = msg.slot < goods.Count ? goods[msg.slot] : null;
+            Dictionary<string, string> row = bin == null ? null : Tables.Row("Shop_Random", bin.template_id);
+            int result = row == null || !RandomShopOpen(msg.shop_id) || role.randomShopBuys >= Tables.Int("Role_LimitProperty", LimitPropertyType.RANDOM_SHOP_BUY_COUNT, "UpperLimitValue") ? ResultType.NOTHING
+                : bin.left_count <= 0 ? ResultType.STOCK_LIMIT
+                : PayShopRow(row);
+            if (result == ResultType.SUCCESS) {
+                bin.left_count--;
+                role.randomShopBuys++;
+            }
+            Send(new ReplyBuyRandomShopResult { result_type = (ushort)result, shop_id = msg.shop_id, slot = msg.slot, count = (ushort)(bin == null ? 0 : bin.left_count) });
+            if (result == ResultType.SUCCESS) {
+                role.AddItem((ushort)Tables.Int(row, "ItemTemplateID"), (ushort)Tables.Int(row, "ItemStackCount"));
+                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.RANDOM_SHOP_BUY_COUNT, pro_value = (uint)role.randomShopBuys } } });
+            }
+        }
+
         /// <summary>
         /// The result of paying a shop row's two payments (ConsumeType1/2, ConsumeID1/2,
         /// ConsumeValue1/2): nothing is taken unless the role has them all.
