@@ -18,6 +18,8 @@ namespace GameServer
         public string bulletin = "";
         public ushort scale = 1;
         public int fund;
+        /// <summary>Another server's guild holds the name too (world.txt mg_name_taken): the leader may rename it once.</summary>
+        public bool nameRepeat;
         /// <summary>Members in join order, with their title level (MGTitleLevelType).</summary>
         public readonly Dictionary<ulong, ushort> titles = new Dictionary<ulong, ushort>();
         /// <summary>The roles that applied, in order.</summary>
@@ -109,7 +111,8 @@ namespace GameServer
                     return;
                 }
             }
-            var g = new GuildState { id = _nextGuild++, name = name, faction = msg.faction_level, leader = role.id, bulletin = msg.tenet ?? "" };
+            var g = new GuildState { id = _nextGuild++, name = name, faction = msg.faction_level, leader = role.id, bulletin = msg.tenet ?? "",
+                nameRepeat = State.world.All("mg_name_taken").Exists(v => v[0] == name) };
             g.titles[role.id] = MGTitleLevelType.LEADER;
             _guilds[g.id] = g;
             role.guild = g.id;
@@ -159,6 +162,7 @@ namespace GameServer
             Send(new ReplyMGInfo { mg_info = new MGInfo {
                 mg_id = g.id, mg_name = g.name, leader_id = g.leader, leader_name = leader == null ? "" : leader.name,
                 bulletin = g.bulletin, tenet = "", scale_level = g.scale, fund = g.fund, faction_level = g.faction,
+                mg_status = g.nameRepeat ? (ushort)MGStatusType.NAME_REPEAT : (ushort)0,
             } });
         }
 
@@ -381,7 +385,7 @@ namespace GameServer
         {
             GuildState g = MyGuild();
             string name = msg.new_mg_name == null ? "" : msg.new_mg_name.Trim();
-            if (g == null || g.leader != role.id) {
+            if (g == null || g.leader != role.id || !g.nameRepeat) {
                 Send(new ReplyMGOp { op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
                 return;
             }
@@ -396,6 +400,7 @@ namespace GameServer
                 }
             }
             g.name = name;
+            g.nameRepeat = false;
             ToGuild(g, new NotifyMGRename { new_mg_name = name });
         }
     }
