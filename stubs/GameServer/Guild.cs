@@ -4,6 +4,11 @@
 // what one member does reaches every member online.
 using System.Collections.Generic;
 using TELNERIO.Common.MediumGuildDef;
+using TELNERIO.Common.PublicActionDef;
+using TELNERIO.Common.RoleDef;
+using TELNERIO.Proto.C2SS_Common;
+using TELNERIO.Proto.PropertyDispatch;
+using TELNERIO.Proto.SS2C_Common;
 using TELNERIO.Proto.C2OS_MG;
 using TELNERIO.Proto.OS2C_MG;
 
@@ -22,6 +27,8 @@ namespace GameServer
         public bool nameRepeat;
         /// <summary>Members in join order, with their title level (MGTitleLevelType).</summary>
         public readonly Dictionary<ulong, ushort> titles = new Dictionary<ulong, ushort>();
+        /// <summary>Tech levels by tech id (MediumGuild_Technology); a tech not here is at level 0.</summary>
+        public readonly Dictionary<ushort, ushort> techs = new Dictionary<ushort, ushort>();
         /// <summary>The roles that applied, in order.</summary>
         public readonly List<ulong> applicants = new List<ulong>();
     }
@@ -30,6 +37,8 @@ namespace GameServer
     {
         /// <summary>The role's guild id, 0 for none.</summary>
         public ulong guild;
+        /// <summary>Guild prays made (Role_LimitProperty MG_PRAY_COUNT) and the contribution they earned.</summary>
+        public int prays, contribution;
 
         private void SeedGuild(WorldConfig world)
         {
@@ -38,7 +47,7 @@ namespace GameServer
 
     public sealed partial class Session
     {
-        private const int GUILD_PAGE_SIZE = 8, GUILD_MEMBER_MAX = 50;
+        private const int GUILD_PAGE_SIZE = 8, GUILD_MEMBER_MAX = 50, PRAY_ACTION_LOW = 33, PRAY_ACTION_HIGH = 35;
         private static readonly Dictionary<ulong, GuildState> _guilds = new Dictionary<ulong, GuildState>();
         private static ulong _nextGuild = 1;
 
@@ -402,6 +411,146 @@ namespace GameServer
             g.name = name;
             g.nameRepeat = false;
             ToGuild(g, new NotifyMGRename { new_mg_name = name });
+        }
+
+        private static Dictionary<string, string> TechRow(ushort tech, ushort level)
+        {
+            return Tables.Rows("MediumGuild_Technology").Find(r => Tables.Int(r, "TechnologyID") == tech && Tables.Int(r, "TechnologyLevel") == level);
+        }
+
+        private static ushort TechLevel(GuildState g, ushort tech)
+        {
+            ushort level;
+            return g.techs.TryGetValue(tech, out level) ? level : (ushort)0;
+        }
+
+        private void OnRequestTechList(RequestTechList msg)
+        {
+            GuildState g = MyGuild();
+            var reply = new ReplyTechList { tech_list = new List<MGTechInfo>() };
+            if (g != null) {
+                foreach (KeyValuePair<ushort, ushort> t in g.techs) {
+                    reply.tech_list.Add(new MGTechInfo { tech_id = t.Key, tech_level = t.Value });
+                }
+            }
+            Send(reply);
+        }
+
+        /// <summary>
+        /// The tech's row at its level gives the cost of the next (the guild's fund; wood, ore and
+        /// jade the guild never gains here) and what it needs; the sum of the tech effects of that
+        /// type reaches every member.
+        /// </summary>
+        private void OnRequestLevelUpTech(RequestLevelUpTech msg)
+        {
+            GuildState g = MyGuild();
+            ushort level = g == null ? (ushort)0 : TechLevel(g, msg.tech_id);
+            Dictionary<string, string> row = TechRow(msg.tech_id, level);
+            ushort op = MGOpType.MGOT_LEVEL_UP_TECH;
+            if (g == null || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_LEVEL_UP_TECH) == 0 || row == null
+                || TechRow(msg.tech_id, (ushort)(level + 1)) == null || g.scale < Tables.Int(row, "ReqScaleLevel")
+                || TechLevel(g, (ushort)Tables.Int(row, "PreTechnologyID")) < Tables.Int(row, "PreTechnologyLevel")
+                || Tables.Int(row, "LevelUpResource1") + Tables.Int(row, "LevelUpResource2") + Tables.Int(row, "LevelUpResource3") > 0) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            int cost = Tables.Int(row, "LevelUpMoney");
+            if (g.fund < cost) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_fund });
+                return;
+            }
+            g.fund -= cost;
+            g.techs[msg.tech_id] = ++level;
+            ToGuild(g, new NotifyTechLevelUp { tech_id = msg.tech_id, tech_level = level, mg_fund = g.fund });
+            ushort effect = (ushort)Tables.Int(row, "TechnologyEffectType");
+            uint sum = 0;
+            foreach (KeyValuePair<ushort, ushort> t in g.techs) {
+                Dictionary<string, string> at = TechRow(t.Key, t.Value);
+                if (at != null && Tables.Int(at, "TechnologyEffectType") == effect) {
+                    sum += (uint)Tables.Int(at, "TechnologyEffectValue");
+                }
+            }
+            ToGuild(g, new NotifyMGTechEffectSumData { data = new MGTechEffectData { TechnologyEffectType = effect, TechnologyEffectValue = sum } });
+        }
+
+        /// <summary>The scale's row (MediumGuild_Scale) gives the cost of the next one, in the guild's fund or the role's diamonds.</summary>
+        private void OnRequestLevelUpScale(RequestLevelUpScale msg)
+        {
+            GuildState g = MyGuild();
+            Dictionary<string, string> row = Tables.Row("MediumGuild_Scale", g == null ? 0 : g.scale);
+            ushort op = MGOpType.MGOT_LEVEL_UP_SCALE;
+            if (g == null || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_LEVEL_UP_MEDIUM_GUILD) == 0 || row == null
+                || Tables.Row("MediumGuild_Scale", g.scale + 1) == null) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            if (msg.cost_type == MediumGuildFundType.MGFT_MG_FUND) {
+                if (g.fund < Tables.Int(row, "ConsumeFund")) {
+                    Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_fund });
+                    return;
+                }
+                g.fund -= Tables.Int(row, "ConsumeFund");
+                ToGuild(g, new NotifyChangeFund { fund = g.fund });
+            } else if (!role.AddMoney(0, -Tables.Int(row, "ConsumeSmoney"))) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_smoney });
+                return;
+            }
+            g.scale++;
+            ToGuild(g, new NotifyLevelUpScale { scale_level = g.scale, role_id = role.id, role_name = role.name });
+        }
+
+        /// <summary>
+        /// A public action (the guild prays, Public_ActionConsume/Gain): the count of its role limit
+        /// (Role_LimitProperty), its cost by the row's formula (Public_ActionFormula) in the money the
+        /// client chose, the gains: the role's gold and contribution, the guild's fund.
+        /// </summary>
+        private void OnRequestPublicAction(RequestPublicAction msg)
+        {
+            var reply = new ReplyPublicAction { public_action_type = msg.public_action_type };
+            Dictionary<string, string> consume = null, gain = null;
+            foreach (Dictionary<string, string> r in Tables.Rows("Public_ActionConsume")) {
+                if (Tables.Int(r, "ActionType") == msg.public_action_type && Tables.Int(r, "ConsumeType") == msg.public_consume_type && Tables.Int(r, "Level") <= role.ws.level) {
+                    consume = r;
+                }
+            }
+            foreach (Dictionary<string, string> r in Tables.Rows("Public_ActionGain")) {
+                if (Tables.Int(r, "ActionType") == msg.public_action_type && Tables.Int(r, "Level") <= role.ws.level) {
+                    gain = r;
+                }
+            }
+            GuildState g = MyGuild();
+            bool pray = msg.public_action_type >= PRAY_ACTION_LOW && msg.public_action_type <= PRAY_ACTION_HIGH;
+            if (consume == null || gain == null || (pray && (g == null || role.prays >= Tables.Int("Role_LimitProperty", LimitPropertyType.MG_PRAY_COUNT, "UpperLimitValue")))) {
+                reply.public_action_result_code = PublicActionReultCode.FAIL_OVER_ACTION_MAX;
+                Send(reply);
+                return;
+            }
+            Dictionary<string, string> formula = Tables.Row("Public_ActionFormula", Tables.Int(consume, "FormulaID"));
+            int count = (pray ? role.prays : 0) + 1;
+            int cost = formula == null ? 0 : Tables.Int(formula, "p0") + Tables.Int(formula, "p1") * count + Tables.Int(formula, "p2") * count * count;
+            int max = formula == null ? 0 : Tables.Int(formula, "MaxValue");
+            cost = max > 0 && cost > max ? max : cost;
+            int kind = msg.public_consume_type;
+            if (!role.AddMoney(kind == PublicActionConsumeType.MONEY ? -cost : 0, kind == PublicActionConsumeType.SMONEY ? -cost : 0, kind == PublicActionConsumeType.BIND_SMONEY ? -cost : 0)) {
+                reply.public_action_result_code = kind == PublicActionConsumeType.MONEY ? (ushort)PublicActionReultCode.FAIL_NO_ENOUGH_MONEY
+                    : kind == PublicActionConsumeType.SMONEY ? (ushort)PublicActionReultCode.FAIL_NO_ENOUGH_SMONEY : (ushort)PublicActionReultCode.FAIL_NO_ENOUGH_BIND_SMONEY;
+                Send(reply);
+                return;
+            }
+            role.AddMoney(Tables.Int(gain, "GainMoney"));
+            if (pray) {
+                role.prays++;
+                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.MG_PRAY_COUNT, pro_value = (uint)role.prays } } });
+            }
+            if (Tables.Int(gain, "GainContribute") != 0) {
+                role.contribution += Tables.Int(gain, "GainContribute");
+                Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { new DispatchBaseData { pro_type = DispatchPropertyType.DPT_CONTRIBUTION, pro_value = role.contribution } } });
+            }
+            if (g != null && Tables.Int(gain, "MediumGuildGainValue") != 0) {
+                g.fund += Tables.Int(gain, "MediumGuildGainValue");
+                ToGuild(g, new NotifyChangeFund { fund = g.fund });
+            }
+            Send(reply);
         }
     }
 }
