@@ -108,7 +108,7 @@ namespace GameServer
             int type = kind == WingLevelType.WING_LEVEL_UP ? TELNERIO.Common.CraftProductDef.ProductType.WING_LEVEL_UP
                 : kind == WingLevelType.WING_STRENGTHEN ? TELNERIO.Common.CraftProductDef.ProductType.WING_STRENGTHEN
                 : TELNERIO.Common.CraftProductDef.ProductType.STONE_STRENGTHEN_1 + kind - WingLevelType.STONE_STRENGTHEN_1;
-            return role.PayRecipe(RoleState.Recipe("Craft_Product", type, role.wingLevels[kind]));
+            return role.PayCraft(type, role.wingLevels[kind]);
         }
 
         private void OnRequestWareWing(RequestWareWing msg)
@@ -417,7 +417,7 @@ namespace GameServer
             TELNERIO.Common.RingDef.RingData r = role.ring;
             int step = msg.op_type == TELNERIO.Common.RingDef.RingOpType.RAISE_QUALITY ? r.quality : msg.op_type == TELNERIO.Common.RingDef.RingOpType.RAISE_LEVEL ? r.level : r.star;
             if (msg.op_type < TELNERIO.Common.RingDef.RingOpType.RAISE_QUALITY || msg.op_type > TELNERIO.Common.RingDef.RingOpType.RAISE_STAR
-                || !role.PayRecipe(RoleState.Recipe("Craft_Product", TELNERIO.Common.CraftProductDef.ProductType.RAISE_RING_QUALITY + msg.op_type - 1, step))) {
+                || !role.PayCraft(TELNERIO.Common.CraftProductDef.ProductType.RAISE_RING_QUALITY + msg.op_type - 1, step)) {
                 Send(new ReplyHandleRing { op_type = msg.op_type, result_code = RING_FAIL });
                 return;
             }

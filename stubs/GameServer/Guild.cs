@@ -506,6 +506,9 @@ namespace GameServer
         /// </summary>
         private void OnRequestPublicAction(RequestPublicAction msg)
         {
+            if (DrawPetEgg(msg.public_action_type)) {
+                return;
+            }
             var reply = new ReplyPublicAction { public_action_type = msg.public_action_type };
             Dictionary<string, string> consume = null, gain = null;
             foreach (Dictionary<string, string> r in Tables.Rows("Public_ActionConsume")) {

@@ -65,26 +65,17 @@ namespace GameServer
             return AddMoney(-gold) && PayDiamonds(diamonds);
         }
 
-        /// <summary>Pays a recipe row (Craft_Product, Ride_Product): ReqItemID1.. with ReqItemCount1.., ReqMoney gold, ReqSMoney diamonds.</summary>
-        public bool PayRecipe(Dictionary<string, string> row)
-        {
-            if (row == null) {
-                return false;
-            }
-            var items = new Dictionary<ushort, int>();
-            for (int i = 1; row.ContainsKey("ReqItemID" + i); i++) {
-                int id = Tables.Int(row, "ReqItemID" + i);
-                if (id != 0) {
-                    items[(ushort)id] = (items.TryGetValue((ushort)id, out int had) ? had : 0) + Tables.Int(row, "ReqItemCount" + i);
-                }
-            }
-            return Pay(items, Tables.Int(row, "ReqMoney"), Tables.Int(row, "ReqSMoney"));
-        }
-
         /// <summary>A recipe of that product type and id (and level, for tables keyed by one), or null.</summary>
         public static Dictionary<string, string> Recipe(string table, int type, int id, int level = -1)
         {
             return Tables.Rows(table).Find(r => Tables.Int(r, "ProductType") == type && Tables.Int(r, "ID") == id && (level < 0 || Tables.Int(r, "Level") == level));
+        }
+
+        /// <summary>Pays the Craft_Product recipe of that type and id; false when there is none or it can't be paid.</summary>
+        public bool PayCraft(int type, int id)
+        {
+            Dictionary<string, string> row = Recipe("Craft_Product", type, id);
+            return row != null && PayRecipe(row);
         }
 
         private void SeedPets(WorldConfig world)
@@ -247,7 +238,7 @@ namespace GameServer
             Dictionary<string, string> row = pet == null ? null : PetRow(pet.PetTemplateID, pet.StarLevel);
             if (row == null || PetRow(pet.PetTemplateID, pet.StarLevel + 1) == null) {
                 RefusePet(msg.pet_id, PetOptType.RAISE_STAR, PetOptResultCode.FAIL_FULL_LEVEL);
-            } else if (!role.PayRecipe(RoleState.Recipe("Craft_Product", ProductType.PET_STAR, Tables.Int(row, "CraftID")))) {
+            } else if (!role.PayCraft(ProductType.PET_STAR, Tables.Int(row, "CraftID"))) {
                 RefusePet(msg.pet_id, PetOptType.RAISE_STAR, PetOptResultCode.FAIL_LIMIT_ITEM);
             } else {
                 pet.StarLevel++;
@@ -268,7 +259,7 @@ namespace GameServer
                 RefusePet(msg.pet_id, PetOptType.REINCARNATE, PetOptResultCode.FAIL_PET_LEVEL_LIMIT);
             } else if (pet.Level >= role.ws.level) {
                 RefusePet(msg.pet_id, PetOptType.REINCARNATE, PetOptResultCode.FAIL_PET_LEVEL_GT_OWNER);
-            } else if (!role.PayRecipe(RoleState.Recipe("Craft_Product", ProductType.PET_REINCARNATE, step))) {
+            } else if (!role.PayCraft(ProductType.PET_REINCARNATE, step)) {
                 RefusePet(msg.pet_id, PetOptType.REINCARNATE, PetOptResultCode.FAIL_LIMIT_ITEM);
             } else {
                 pet.Level = (ushort)(step + 1);
@@ -287,7 +278,7 @@ namespace GameServer
             while (souls.Count < msg.pet_soul_type) {
                 souls.Add(0);
             }
-            if (!role.PayRecipe(RoleState.Recipe("Craft_Product", ProductType.PET_SOUL_1 + msg.pet_soul_type - 1, souls[msg.pet_soul_type - 1]))) {
+            if (!role.PayCraft(ProductType.PET_SOUL_1 + msg.pet_soul_type - 1, souls[msg.pet_soul_type - 1])) {
                 RefusePet(msg.pet_id, PetOptType.UPGRADE, PetOptResultCode.FAIL_SOUL_FULL_LEVEL);
                 return;
             }
@@ -383,7 +374,7 @@ namespace GameServer
         private int PayRide(PetInst ride, int type, int level)
         {
             Dictionary<string, string> row = ride == null ? null : RoleState.Recipe("Ride_Product", type, ride.PetTemplateID, level);
-            return row != null && Tables.Int(row, "ReqLevel") <= role.ws.level && role.PayRecipe(row) ? Tables.Int(row, "ResultLevel") : -1;
+            return row != null && role.PayRecipe(row) ? Tables.Int(row, "ResultLevel") : -1;
         }
 
         private void OnRequestRideStar(RequestRideStar msg)
@@ -499,21 +490,25 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The pet egg draws (DRAW_PET_EGG_1, _5, _10): paid by their price, each draw one of the
-        /// world's pet_egg lines (a pet template or an item and count), the pets carried.
+        /// The pet egg draws (DRAW_PET_EGG_1, _5, _10), public actions answered here (false for the
+        /// others): paid by their price, each draw one of the world's pet_egg lines (a pet template
+        /// or an item and count), the pets carried.
         /// </summary>
-        private void OnRequestPublicAction(RequestPublicAction msg)
+        private bool DrawPetEgg(ushort action)
         {
-            int action = msg.public_action_type, draws = action == PublicActionType.DRAW_PET_EGG_1 ? 1 : action == PublicActionType.DRAW_PET_EGG_5 ? 5 : action == PublicActionType.DRAW_PET_EGG_10 ? 10 : 0;
+            int draws = action == PublicActionType.DRAW_PET_EGG_1 ? 1 : action == PublicActionType.DRAW_PET_EGG_5 ? 5 : action == PublicActionType.DRAW_PET_EGG_10 ? 10 : 0;
+            if (draws == 0) {
+                return false;
+            }
             List<string[]> egg = State.world.All("pet_egg");
             int consumeType, price = ActionPrice(action, 0, out consumeType);
-            int code = draws == 0 || egg.Count == 0 ? 3
+            int code = egg.Count == 0 ? 3
                 : role.pets.FindAll(p => Tables.Int(PetRow(p.PetTemplateID, 0), "PetFunctionType") != 1).Count >= PetSlots() ? 6
                 : !role.Pay(new Dictionary<ushort, int>(), consumeType == PublicActionConsumeType.MONEY ? price : 0, consumeType == PublicActionConsumeType.MONEY ? 0 : price)
                     ? (consumeType == PublicActionConsumeType.MONEY ? 2 : 1) : 0;
-            Send(new ReplyPublicAction { public_action_type = msg.public_action_type, public_action_result_code = (ushort)code });
+            Send(new ReplyPublicAction { public_action_type = action, public_action_result_code = (ushort)code });
             if (code != 0) {
-                return;
+                return true;
             }
             var result = new NotifyDrawPetEggResult { pets = new List<ushort>(), items = new List<DrawPetEggResultItem>() };
             for (int i = 0; i < draws; i++) {
@@ -529,6 +524,7 @@ namespace GameServer
                 }
             }
             Send(result);
+            return true;
         }
     }
 }
