@@ -500,12 +500,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A public action (the guild prays, Public_ActionConsume/Gain): the count of its role limit
+        /// A public action but the pet egg draws (the guild prays, Public_ActionConsume/Gain): the count of its role limit
         /// (Role_LimitProperty), its cost by the row's formula (Public_ActionFormula) in the money the
         /// client chose, the gains: the role's gold and contribution, the guild's fund.
         /// </summary>
         private void OnRequestPublicAction(RequestPublicAction msg)
         {
+            if (DrawPetEgg(msg.public_action_type)) {
+                return;
+            }
             var reply = new ReplyPublicAction { public_action_type = msg.public_action_type };
             Dictionary<string, string> consume = null, gain = null;
             foreach (Dictionary<string, string> r in Tables.Rows("Public_ActionConsume")) {

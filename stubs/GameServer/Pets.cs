@@ -65,10 +65,10 @@ namespace GameServer
             return AddMoney(-gold) && PayDiamonds(diamonds);
         }
 
-        /// <summary>Pays a recipe row (Craft_Product, Ride_Product): ReqItemID1.. with ReqItemCount1.., ReqMoney gold, ReqSMoney diamonds.</summary>
+        /// <summary>Pays a recipe row (Craft_Product, Ride_Product): ReqItemID1.. with ReqItemCount1.., ReqMoney gold, ReqSMoney diamonds; none below its ReqLevel.</summary>
         public bool PayRecipe(Dictionary<string, string> row)
         {
-            if (row == null) {
+            if (row == null || Tables.Int(row, "ReqLevel") > ws.level) {
                 return false;
             }
             var items = new Dictionary<ushort, int>();
@@ -424,20 +424,24 @@ namespace GameServer
 
         /// <summary>
         /// The pet egg draws (DRAW_PET_EGG_1, _5, _10): paid by their price, each draw one of the
-        /// world's pet_egg lines (a pet template or an item and count), the pets carried.
+        /// world's pet_egg lines (a pet template or an item and count), the pets carried. False for
+        /// another public action (Guild.cs answers those).
         /// </summary>
-        private void OnRequestPublicAction(RequestPublicAction msg)
+        private bool DrawPetEgg(ushort action)
         {
-            int action = msg.public_action_type, draws = action == PublicActionType.DRAW_PET_EGG_1 ? 1 : action == PublicActionType.DRAW_PET_EGG_5 ? 5 : action == PublicActionType.DRAW_PET_EGG_10 ? 10 : 0;
+            int draws = action == PublicActionType.DRAW_PET_EGG_1 ? 1 : action == PublicActionType.DRAW_PET_EGG_5 ? 5 : action == PublicActionType.DRAW_PET_EGG_10 ? 10 : 0;
+            if (draws == 0) {
+                return false;
+            }
             List<string[]> egg = State.world.All("pet_egg");
             int consumeType, price = ActionPrice(action, 0, out consumeType);
-            int code = draws == 0 || egg.Count == 0 ? 3
+            int code = egg.Count == 0 ? 3
                 : role.pets.FindAll(p => Tables.Int(PetRow(p.PetTemplateID, 0), "PetFunctionType") != 1).Count >= PetSlots() ? 6
                 : !role.Pay(new Dictionary<ushort, int>(), consumeType == PublicActionConsumeType.MONEY ? price : 0, consumeType == PublicActionConsumeType.MONEY ? 0 : price)
                     ? (consumeType == PublicActionConsumeType.MONEY ? 2 : 1) : 0;
-            Send(new ReplyPublicAction { public_action_type = msg.public_action_type, public_action_result_code = (ushort)code });
+            Send(new ReplyPublicAction { public_action_type = action, public_action_result_code = (ushort)code });
             if (code != 0) {
-                return;
+                return true;
             }
             var result = new NotifyDrawPetEggResult { pets = new List<ushort>(), items = new List<DrawPetEggResultItem>() };
             for (int i = 0; i < draws; i++) {
@@ -453,6 +457,7 @@ namespace GameServer
                 }
             }
             Send(result);
+            return true;
         }
     }
 }

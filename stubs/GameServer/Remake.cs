@@ -39,29 +39,6 @@ namespace GameServer
             }
             return pro;
         }
-
-        /// <summary>
-        /// Takes a recipe's materials, gold and diamonds. False (nothing taken) when the role has
-        /// too few of one, or a level below the recipe's.
-        /// </summary>
-        public bool PayRecipe(Dictionary<string, string> recipe)
-        {
-            if (Tables.Int(recipe, "ReqLevel") > ws.level || Tables.Int(recipe, "ReqMoney") > money
-                || Tables.Int(recipe, "ReqSMoney") > smoney + bindSmoney) {
-                return false;
-            }
-            foreach (string i in new[] { "1", "2", "3" }) {
-                if (CountItem((ushort)Tables.Int(recipe, "ReqItemID" + i)) < Tables.Int(recipe, "ReqItemCount" + i)) {
-                    return false;
-                }
-            }
-            foreach (string i in new[] { "1", "2", "3" }) {
-                TakeItems((ushort)Tables.Int(recipe, "ReqItemID" + i), Tables.Int(recipe, "ReqItemCount" + i));
-            }
-            AddMoney(-Tables.Int(recipe, "ReqMoney"));
-            PayDiamonds(Tables.Int(recipe, "ReqSMoney"));
-            return true;
-        }
     }
 
     public sealed partial class Session
