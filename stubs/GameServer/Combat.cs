@@ -301,8 +301,16 @@ namespace GameServer
             });
         }
 
-        /// <summary>A move breaks the chant: the skill doesn't act.</summary>
         private void OnRequestBreakChant(RequestBreakChant msg)
+        {
+            BreakChant();
+        }
+
+        /// <summary>
+        /// The chant under way breaks (asked, or by a move: the client's chants don't go on
+        /// moving, Chant_Template IsMoveChant): its skill doesn't act.
+        /// </summary>
+        private void BreakChant()
         {
             if (role.chant != null) {
                 role.chant = null;

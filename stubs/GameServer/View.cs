@@ -1,8 +1,9 @@
 // Stands in for the game server's view of the players: each role's place and move on its map, kept
 // from its move requests (the last position it has crossed) and passed to the other roles on that
-// map (NotifyMove, NotifyMoveTo, NotifyStop); the roles on a map entering each other's view when one
-// arrives (NotifyPlayerAoIEnter, both ways) and leaving it when one departs (NotifyAoILeave). A
-// role's aoi id is its role id. The NPCs and monsters are another file's (Combat.cs).
+// map (NotifyMove, NotifyMoveTo, NotifyStop); a move breaks the role's chant. The roles on a map
+// enter each other's view when one arrives (NotifyPlayerAoIEnter, both ways) and leave it when one
+// departs (NotifyAoILeave). A role's aoi id is its role id. The NPCs and monsters are another
+// file's (Combat.cs).
 using System.Collections.Generic;
 using TELNERIO.Common.Define;
 using TELNERIO.Proto.C2SS_Common;
@@ -55,6 +56,9 @@ namespace GameServer
             }
             role.dir = dir;
             role.moveOp = (ushort)op;
+            if (op != MoveOp.STOP) {
+                BreakChant();
+            }
             return true;
         }
 
