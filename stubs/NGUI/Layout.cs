@@ -36,10 +36,15 @@ public partial class UIGrid : UIWidgetContainer
         }
     }
 
-    /// <summary>Puts the child under the grid; unless told not to, the grid is laid out again next frame.</summary>
+    /// <summary>
+    /// Puts the child last in the grid, so the grid lays its children out in the order they were
+    /// added (a pooled row already under it moves after the others); unless told not to, the grid is
+    /// laid out again next frame.
+    /// </summary>
     public void AddChild(Transform trans, bool sort, bool noResort)
     {
         trans.SetParent(transform, false);
+        trans.SetAsLastSibling();
         if (!noResort) repositionNow = true;
     }
 
@@ -49,6 +54,7 @@ public partial class UIGrid : UIWidgetContainer
         return t != null && t.parent == transform;
     }
 
+    /// <summary>The rows the list control took off are hidden by their pool, so the grid lays out the others only.</summary>
     public void RemoveAllChild() { repositionNow = true; }
 
     public void ScrollTop()
