@@ -58,12 +58,22 @@ namespace Game.Tests
         /// <summary>The next request of type T, past the others sent before it (the skill bar's slot updates, the stop).</summary>
         private static T Next<T>(Play play) where T : PKit.Message, new()
         {
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < 50; i++)
             {
                 try { return play.Read<T>(); }
                 catch (Xunit.Sdk.EqualException) { }
             }
             return play.Read<T>();
+        }
+
+        /// <summary>The main player's controllers and the camera, as the player's scene has them.</summary>
+        private static void Controls()
+        {
+            var control = new UnityEngine.GameObject("Control");
+            control.AddComponent<Game.Control.MainPlayerController>();
+            control.AddComponent<Game.Control.MoveRequestController>();
+            control.AddComponent<PathController>();
+            new UnityEngine.GameObject("Main Camera", typeof(UnityEngine.Camera)).AddComponent<Game.Control.CameraController>();
         }
 
         private static void Enter(ulong aoi, ushort template, float x, float y, int hp)
@@ -120,10 +130,7 @@ namespace Game.Tests
                 Enter(101, 102, 2, 0, 60);
                 Enter(102, 102, 2.5f, 0, 60);
 
-                var control = new UnityEngine.GameObject("Control");
-                control.AddComponent<Game.Control.MainPlayerController>();
-                control.AddComponent<Game.Control.MoveRequestController>();
-                new UnityEngine.GameObject("Main Camera", typeof(UnityEngine.Camera)).AddComponent<Game.Control.CameraController>();
+                Controls();
                 Assert.True(SkillLogic.Instance().UseSkill(1, 0));
                 var cast = Next<C2SS_SkillCast.RequestCastSkill>(play);
                 Assert.Equal(1, cast.skill_id);
@@ -133,6 +140,42 @@ namespace Game.Tests
                 Server.Send(new TELNERIO.Proto.SS2C_SkillCast.ReplyCastSkill { skill_id = 1, skill_result = 1 });
                 Server.Send(new S2C_Common.NotifyRoleCDs { cds = new List<TELNERIO.Common.UnitCDDef.ProtoUnitCD> { new TELNERIO.Common.UnitCDDef.ProtoUnitCD { type = 3, id = 1, remain_cd = 1000, max_cd = 1000 } } });
                 Assert.False(SkillLogic.Instance().UseSkill(1, 0));
+            }
+        }
+
+        [Fact]
+        public void AutoBotAttacksTheNearestMonsterUntilTurnedOff()
+        {
+            Npcs();
+            Server.Table(Data.SkillTemplateData.Instance(), new[] { "SkillTemplateID", "Name", "SkillType", "Distance", "CD", "OperateTargetType", "IsNegative", "SkillTemplateBase" },
+                new[] { I, S, I, F, I, I, I, I }, new object[] { 1, "Slash", 1, 3f, 1000, 10, 1, 1 });
+            using (var play = InWorld())
+            {
+                Server.Send(new SS2C_MartialArt.NotifyMartialArtInit { skills = new List<SkillInst> { new SkillInst { id = 1, is_learned = true } } });
+                Server.Send(new SS2C_Shortcut.NotifyShortcutInit { slots = new List<SlotInfo> { new SlotInfo { slot_idx = 0, slot_type = SlotType.SKILL, obj_id = 1 } } });
+                Enter(100, 101, 0.5f, 0.5f, 500);
+                Enter(101, 102, 2.5f, 0, 60);
+                Enter(102, 102, 2, 0, 60);
+                Controls();
+
+                // The toggle on: each tick the bot attacks the nearest hostile unit (not the
+                // friendly elder) again once the last cast is answered.
+                AuxBotLogic.Instance().OnTriggerAuxBot(true);
+                for (int i = 0; i < 2; i++)
+                {
+                    AuxBotLogic.Instance().Update(0.3f);
+                    Assert.True(SkillLogic.Instance().IsCastRequesting());
+                    var cast = Next<C2SS_SkillCast.RequestCastSkill>(play);
+                    Assert.Equal(1, cast.skill_id);
+                    Assert.Equal(102ul, cast.op_aoi_id);
+                    Server.Send(new TELNERIO.Proto.SS2C_SkillCast.ReplyCastSkill { skill_id = 1, skill_result = 1 });
+                    Server.Send(new TELNERIO.Proto.SS2C_SkillCast.NotifySkillCast { caster_aoi_id = Play.AOI, op_aoi_id = 102, skill_id = 1 });
+                }
+
+                // Off: the ticks ask for no cast any more.
+                AuxBotLogic.Instance().OnTriggerAuxBot(false);
+                for (int i = 0; i < 8; i++) AuxBotLogic.Instance().Update(0.3f);
+                Assert.False(SkillLogic.Instance().IsCastRequesting());
             }
         }
 
