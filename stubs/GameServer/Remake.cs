@@ -162,9 +162,9 @@ namespace GameServer
                     role.AddItem((ushort)Tables.Int("Item_Template", template, "CommonField1"), 1, ItemDefine.ITEM_OPERATION_EVENT_TYPE_INLAY);
                     break;
                 case ProductType.ATTACH_STAR:
-                    if (ItemAdvanceProHelper.GetAttachStartID(item.advance_pro) < ItemAdvanceProHelper.MAX_ATTACH_STAR_COUNT) {
-                        item.advance_pro += 1UL << 36;
-                    }
+                    // a star more (bits 36-43) on the item's suit (bits 44-49, the template's SuitID)
+                    ulong stars = (ulong)Math.Min(ItemAdvanceProHelper.GetAttachStartID(item.advance_pro) + 1, ItemAdvanceProHelper.MAX_ATTACH_STAR_COUNT);
+                    item.advance_pro = (item.advance_pro & ~(0x3FFFUL << 36)) | stars << 36 | (ulong)id << 44;
                     role.Notify(ItemOpType.ATTACH_STAR, ItemDefine.ITEM_OPERATION_EVENT_TYPE_ATTACH_STAR, item);
                     break;
                 default:
