@@ -54,6 +54,13 @@ namespace Game.Tests
             string root = System.IO.Directory.GetCurrentDirectory();
             while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
             var play = new Play();
+            // The dialogs' layers, which an earlier play scene's end took away.
+            if (Game.UI.DialogManager.Instance() == null)
+            {
+                var dialogs = new GameObject("DialogManager");
+                foreach (string layer in new[] { "CommonLayer", "MaskLayer", "ExcludeLayer", "AlwaysShowLayer" }) new GameObject(layer).transform.parent = dialogs.transform;
+                dialogs.AddComponent<Game.UI.DialogManager>();
+            }
             var loader = new GameObject("AssetLoader");
             loader.AddComponent<VFS.AssetBundleManager>();
             loader.AddComponent<VFS.AssetLoadManager>();
