@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Game.GameLogic;
+using TELNERIO.Common.FamilyDef;
 using TELNERIO.Common.FriendDef;
 using TELNERIO.Common.ItemDataDef;
 using TELNERIO.Common.MailDef;
@@ -13,6 +14,7 @@ using OS2C_Common = TELNERIO.Proto.OS2C_Common;
 using OS2C_Friend = TELNERIO.Proto.OS2C_Friend;
 using OS2C_MAIL = TELNERIO.Proto.OS2C_MAIL;
 using S2C_Common = TELNERIO.Proto.S2C_Common;
+using SS2C_Common = TELNERIO.Proto.SS2C_Common;
 
 namespace Game.Tests
 {
@@ -117,6 +119,21 @@ namespace Game.Tests
                 Assert.Equal(3u, play.Read<C2OS_Common.RequestTakeRedPacket>().ser_id);
                 Server.Send(new OS2C_Common.ReplyTakeRedPacket { ser_id = 3, result_code = 1 });
                 Assert.Null(RedPacketManager.Instance().GetRedPacket(3));
+            }
+        }
+
+        [Fact]
+        public void CoupleBondFromTheServerHoldsThePartnerAsACoupleOnly()
+        {
+            using (var play = new Play())
+            {
+                CoupleLogic.Instance().Clear();
+                BrotherhoodLogic.Instance().Clear();
+                var bob = new FamilyMemberData { role_id = 77, name = "Bob", job = 1, level = 3 };
+                Server.Send(new SS2C_Common.NotifyFamilyMemberList { family_event = 2, family_data = new FamilyDataClient { family_member_type = 1, family_level = 1, member_list = new List<FamilyMemberData> { bob } } });
+                Assert.True(World.Social.CoupleManager.Instance().HasSocial());
+                Assert.Equal("Bob", World.Social.CoupleManager.Instance().GetSocialInst(77).roleName);
+                Assert.Null(World.Social.BrotherhoodManager.Instance().GetSocialInst(77));
             }
         }
 
