@@ -2,7 +2,8 @@
 // role's accepted quests with their kill counts and its finished quests, sent on entering
 // (NotifyInitQuest); an NPC's click offers its quests to accept or submit (NotifyQuestAction),
 // accept, submit (the exp and money reward; the chain's next quest accepted) and drop; kills
-// count (NotifyQuestLog).
+// count (NotifyQuestLog); a daily loop quest (daily_quest lines) is accepted and submitted
+// directly, as often a day as its line allows (the client's role limit 33 counts them).
 using System.Collections.Generic;
 using System.Globalization;
 using TELNERIO.Common.QuestDataDef;
@@ -53,10 +54,14 @@ namespace GameServer
         public readonly Dictionary<ushort, ushort> finishedQuests = new Dictionary<ushort, ushort>();
         /// <summary>The exp the role's quests gave it.</summary>
         public long exp;
+        /// <summary>The daily loop quests the role finished today.</summary>
+        public int dailyDone;
     }
 
     public sealed partial class Session
     {
+        /// <summary>The role limit the client counts the finished daily loop quests in (LimitPropertyType.QUEST_LIMIT_COUNT_DAILY).</summary>
+        private const ushort DAILY_QUESTS_LIMIT = 33;
         private List<QuestDef> _questDefs;
 
         private List<QuestDef> QuestDefs => _questDefs ?? (_questDefs = QuestDef.All(State.world));
@@ -66,9 +71,21 @@ namespace GameServer
             return QuestDefs.Find(q => q.id == id);
         }
 
-        private static QuestData QuestData(ushort id, ushort count)
+        /// <summary>The quest's state for the client; a daily loop quest carries the loop condition its line names.</summary>
+        private QuestData QuestData(ushort id, ushort count)
         {
-            return new QuestData { quest_id = id, fc_logs = new List<ushort> { count }, loop_sequence_ids = new List<ushort>() };
+            var data = new QuestData { quest_id = id, fc_logs = new List<ushort> { count }, loop_sequence_ids = new List<ushort>() };
+            string[] daily = Daily(id);
+            if (daily != null) {
+                data.loop_sequence_ids.Add(ushort.Parse(daily[2], CultureInfo.InvariantCulture));
+            }
+            return data;
+        }
+
+        /// <summary>The quest's daily_quest line, or null when it is no daily loop quest.</summary>
+        private string[] Daily(ushort id)
+        {
+            return State.world.All("daily_quest").Find(v => v[0] == id.ToString(CultureInfo.InvariantCulture));
         }
 
         private void EnterQuests()
@@ -81,6 +98,14 @@ namespace GameServer
                 msg.finisheds.Add(new FinishQuest { quest_id = q.Key, finish_count = q.Value });
             }
             Send(msg);
+            SendDailyDone();
+        }
+
+        private void SendDailyDone()
+        {
+            Send(new NotifyUpdateRoleLimitProperty {
+                pros = new List<LimitProperty> { new LimitProperty { pro_type = DAILY_QUESTS_LIMIT, pro_value = (uint)role.dailyDone } },
+            });
         }
 
         /// <summary>0 when the role may accept the quest now, else the QuestResult that refuses it.</summary>
@@ -89,8 +114,9 @@ namespace GameServer
             if (role.quests.ContainsKey(q.id)) {
                 return QuestResult.REPEAT_ACCEPT;
             }
-            if (role.finishedQuests.ContainsKey(q.id)) {
-                return QuestResult.FINISHED;
+            string[] daily = Daily(q.id);
+            if (daily != null ? role.dailyDone >= int.Parse(daily[1], CultureInfo.InvariantCulture) : role.finishedQuests.ContainsKey(q.id)) {
+                return daily != null ? QuestResult.FINISH_COUNT_LIMIT : QuestResult.FINISHED;
             }
             if (role.ws.level < q.level) {
                 return QuestResult.PLAYER_MIN_LEVEL_LIMIT;
@@ -148,11 +174,33 @@ namespace GameServer
             Send(new ReplyAcceptQuest { result = QuestResult.SUCCEED, quest = QuestData(q.id, 0) });
         }
 
-        private void OnRequestSubmitQuest(RequestSubmitQuest msg)
+        /// <summary>A loop quest accepted away from its NPC: as at the NPC.</summary>
+        private void OnRequestDirectAccept(RequestDirectAccept msg)
+        {
+            OnRequestAcceptQuest(new RequestAcceptQuest { quest_id = msg.quest_id });
+        }
+
+        /// <summary>A held loop quest finished at once (the client's pay to finish) and submitted.</summary>
+        private void OnRequestDirectSubmit(RequestDirectSubmit msg)
         {
             QuestDef q = Quest(msg.quest_id);
+            if (q != null && role.quests.ContainsKey(q.id)) {
+                role.quests[q.id] = q.count;
+            }
+            SubmitQuest(msg.quest_id);
+        }
+
+        private void OnRequestSubmitQuest(RequestSubmitQuest msg)
+        {
+            SubmitQuest(msg.quest_id);
+        }
+
+        /// <summary>Submits the quest if the role finished it: the reward (a daily one counts), the chain's next quest.</summary>
+        private void SubmitQuest(ushort id)
+        {
+            QuestDef q = Quest(id);
             if (q == null || !role.quests.TryGetValue(q.id, out ushort count)) {
-                Send(new ReplySubmitQuest { quest_id = msg.quest_id, result = QuestResult.UNACCEPT });
+                Send(new ReplySubmitQuest { quest_id = id, result = QuestResult.UNACCEPT });
                 return;
             }
             if (count < q.count) {
@@ -164,6 +212,10 @@ namespace GameServer
             role.finishedQuests[q.id] = ++finished;
             Send(new ReplySubmitQuest { quest_id = q.id, result = QuestResult.SUCCEED, finish_count = finished });
             QuestReward(q.exp, q.money);
+            if (Daily(q.id) != null) {
+                role.dailyDone++;
+                SendDailyDone();
+            }
             // The chain goes on: its next quest is accepted at once (the client shows no accept
             // dialog for a quest that follows the one just submitted).
             QuestDef next = Quest(q.next);
