@@ -434,6 +434,10 @@ namespace Game.GameLogic
             {
                 AoILogic.Instance().RequestEnterVIPMap((ushort)m_vipMapType, 0, 0);
             }
+            else if (m_entranceID == (ushort)TYPE.Faction)
+            {
+                BattleFieldLogic.Instance().RequestEnterFactionBattleField();
+            }
             else
             {
                 TELNERIO.Proto.C2SS_Common.RequestUIActivityTransfer msg = new TELNERIO.Proto.C2SS_Common.RequestUIActivityTransfer();
