@@ -8,6 +8,7 @@ using World;
 using Xunit;
 using S2C_Exam = TELNERIO.Proto.S2C_Exam;
 using S2C_Ladder = TELNERIO.Proto.S2C_Ladder;
+using C2SS_Quest = TELNERIO.Proto.C2SS_Quest;
 using SS2C_Common = TELNERIO.Proto.SS2C_Common;
 using SS2C_Quest = TELNERIO.Proto.SS2C_Quest;
 using TS2C_Billboard = TELNERIO.Proto.TS2C_Billboard;
@@ -45,6 +46,24 @@ namespace Game.Tests
                 QuestDataManager.Instance().RefreshCanAcceptQuest();
                 List<Data.QuestTemplate> offered = QuestDataManager.Instance().GetCanAcceptData();
                 Assert.Equal(new ushort[] { 2 }, offered.ConvertAll(q => q.QuestTemplateID).ToArray());
+            }
+        }
+
+        [Fact]
+        public void DailyLoopQuestAcceptedDirectlyAtEntering()
+        {
+            Server.Table(Data.QuestTemplateData.Instance(), new[] { "QuestTemplateID", "QuestLogicType", "QuestDisplayType", "ReqLevelMin" },
+                new[] { I, I, I, I }, new object[] { 4, 4, 3, 1 });
+            // Ten daily loop quests a day (role limit 33), none done yet.
+            Server.Table(Data.RoleLimitData.Instance(), new[] { "LimitPropertyType", "UpperLimitValue" }, new[] { I, I }, new object[] { 33, 10 });
+            using (var play = new Play())
+            {
+                QuestLogic.Instance().Clear();
+                // A new role: what it may accept is still to be worked out.
+                QuestDataManager.Instance().SetNeedRefreshAcceptData(true);
+                // The role's quests arrive with none accepted: the daily loop quest is taken at once.
+                Server.Send(new SS2C_Quest.NotifyInitQuest());
+                Assert.Equal(4, play.Read<C2SS_Quest.RequestDirectAccept>().quest_id);
             }
         }
 
