@@ -69,6 +69,11 @@ namespace Game.GameLogic
                 return;
             }
             m_infoID = infoID;
+            UIAssets.LoadUIPanel(UIAssets.ACTIVITY_INVITE, progress => { if (progress >= 1.0f) ShowInvite(info); });
+        }
+
+        private void ShowInvite(ActivityInfoTemplate info)
+        {
             if (m_dialog == null)
             {
                 m_dialog = UIAssets.CreateDialog<ActivityInviteDialog>(UIAssets.ACTIVITY_INVITE, "ActivityInviteDialog");
