@@ -2,7 +2,9 @@
 // drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
 // brings the role back; a cleared level sweeps), the world activities' times (world_activity lines),
 // the exam while its activity is open (exam_question lines), the activity list's transfers
-// (ui_activity lines), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
+// (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
+// monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
+// taken, the role leaves), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges, kings and
 // reports).
 using System;
@@ -14,11 +16,13 @@ using TELNERIO.Common.LadderInst;
 using TELNERIO.Common.RoleDef;
 using TELNERIO.Common.WorldActivityDef;
 using TELNERIO.Proto.C2S_Ladder;
+using TELNERIO.Proto.C2SS_BattleField;
 using TELNERIO.Proto.C2SS_Common;
 using TELNERIO.Proto.C2OS_Common;
 using TELNERIO.Proto.C2WS_WorldTech;
 using TELNERIO.Proto.C2SS_Shop;
 using TELNERIO.Proto.OS2C_Common;
+using TELNERIO.Proto.S2C_BattleField;
 using TELNERIO.Proto.S2C_Ladder;
 using TELNERIO.Proto.SS2C_Common;
 using TELNERIO.Proto.WS2C_WorldTech;
@@ -79,6 +83,8 @@ namespace GameServer
         public int examAnswered, examRight;
         public uint examExp, examMoney;
         public int dramaStart;
+        /// <summary>The hp of the monsters the role killed on the gold boss map it is on.</summary>
+        public int goldBossScore;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
 
@@ -251,6 +257,74 @@ namespace GameServer
                     }
                 }
             });
+        }
+
+        /// <summary>The gold boss of the role's map ("gold_boss map template"), or null.</summary>
+        private string[] GoldBoss()
+        {
+            return State.world.All("gold_boss").Find(v => v[0] == role.map.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The roles on the role's map, the best score first.</summary>
+        private List<RoleState> GoldBossRanks()
+        {
+            var ranks = new List<RoleState>();
+            foreach (Session s in State.online.Values) {
+                if (s.role != null && s.role.map == role.map) {
+                    ranks.Add(s.role);
+                }
+            }
+            ranks.Sort((a, b) => b.goldBossScore.CompareTo(a.goldBossScore));
+            return ranks;
+        }
+
+        private void ArriveGoldBoss()
+        {
+            role.goldBossScore = 0;
+        }
+
+        /// <summary>A kill on a gold boss map scores; the boss's kill ends the fight for every role there.</summary>
+        private void GoldBossKilled(MapNpc npc)
+        {
+            string[] boss = GoldBoss();
+            if (boss == null || npc.map != role.map) {
+                return;
+            }
+            role.goldBossScore += npc.hpMax;
+            List<RoleState> ranks = GoldBossRanks();
+            var names = new NotifyGoldBossRank { top_names = ranks.ConvertAll(r => r.name) };
+            bool end = npc.template.ToString(CultureInfo.InvariantCulture) == boss[1];
+            foreach (RoleState r in ranks) {
+                r.session.Send(names);
+                if (end) {
+                    r.session.Send(new NotifyGoldBossCalc {
+                        kill_boss_list = new List<ushort> { npc.template }, your_rank = ranks.IndexOf(r) + 1, your_score = r.goldBossScore,
+                    });
+                }
+            }
+        }
+
+        private void OnRequestGoldBossRank(RequestGoldBossRank msg)
+        {
+            List<RoleState> ranks = GoldBossRanks();
+            Send(new ReplyGoldBossRank {
+                top_roles = ranks.ConvertAll(r => new GoldBossRankData { name = r.name, score = r.goldBossScore }),
+                your_rank = (ushort)(ranks.IndexOf(role) + 1), your_score = role.goldBossScore,
+            });
+        }
+
+        /// <summary>The reward of a role that scored on a gold boss map.</summary>
+        private void OnRequestTakeGoldBossReward(RequestTakeGoldBossReward msg)
+        {
+            bool ok = GoldBoss() != null && role.goldBossScore > 0;
+            role.goldBossScore = 0;
+            Send(new ReplyTakeGoldBossReward { result_code = (ushort)(ok ? 1 : 0) });
+        }
+
+        /// <summary>Leaving an activity's map: back to where the world puts a role.</summary>
+        private void OnRequestLeaveInstance(RequestLeaveInstance msg)
+        {
+            ChangeMap(State.world.map, State.world.x, State.world.y);
         }
 
         private void SendLadderChallenges()
