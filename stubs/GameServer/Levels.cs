@@ -4,7 +4,8 @@
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
-// taken, the role leaves), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
+// taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
+// treasures on a map, a role digs them up one by one and gets what each holds), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges, kings and
 // reports).
 using System;
@@ -13,7 +14,9 @@ using System.Globalization;
 using TELNERIO.Common.ExamDef;
 using TELNERIO.Common.GameLevelDef;
 using TELNERIO.Common.LadderInst;
+using TELNERIO.Common.LootDef;
 using TELNERIO.Common.RoleDef;
+using TELNERIO.Common.TreasureHuntDef;
 using TELNERIO.Common.WorldActivityDef;
 using TELNERIO.Proto.C2S_Ladder;
 using TELNERIO.Proto.C2SS_BattleField;
@@ -83,10 +86,19 @@ namespace GameServer
         public int examAnswered, examRight;
         public uint examExp, examMoney;
         public int dramaStart;
+        /// <summary>The role's free treasure hunts left, and its hunt (null: none).</summary>
+        public int treasureHunts;
+        public TreasureHuntData treasure;
         /// <summary>The hp of the monsters the role killed on the gold boss map it is on.</summary>
         public int goldBossScore;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
+
+        private void SeedTreasure(WorldConfig world)
+        {
+            List<string[]> hunt = world.All("treasure_hunt");
+            treasureHunts = hunt.Count == 0 ? 0 : int.Parse(hunt[0][6], CultureInfo.InvariantCulture);
+        }
 
         private void SeedLadder(WorldConfig world)
         {
@@ -325,6 +337,101 @@ namespace GameServer
         private void OnRequestLeaveInstance(RequestLeaveInstance msg)
         {
             ChangeMap(State.world.map, State.world.x, State.world.y);
+        }
+
+        /// <summary>
+        /// The treasure hunt ("treasure_hunt begin end map level treasures digs hunts": its times in
+        /// seconds from the server's start, the map its treasures lie on and their level, how many
+        /// a hunt hides and a role digs, the free hunts a role has), or null.
+        /// </summary>
+        private string[] TreasureHunt()
+        {
+            List<string[]> hunt = State.world.All("treasure_hunt");
+            return hunt.Count == 0 ? null : hunt[0];
+        }
+
+        private bool TreasureHuntOpen(string[] hunt)
+        {
+            int now = ServerState.Now();
+            return hunt != null && State.started + int.Parse(hunt[0], CultureInfo.InvariantCulture) <= now
+                && now < State.started + int.Parse(hunt[1], CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>At entering: the free hunts left (role limit 99) and, while it runs, the hunt's times.</summary>
+        private void EnterTreasureHunt()
+        {
+            Send(new NotifyUpdateRoleLimitProperty {
+                pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
+            });
+            string[] hunt = TreasureHunt();
+            if (TreasureHuntOpen(hunt)) {
+                CultureInfo inv = CultureInfo.InvariantCulture;
+                Send(new NotifyStartTreasureHuntActivity {
+                    start_time = (uint)(State.started + int.Parse(hunt[0], inv)), finish_time = (uint)(State.started + int.Parse(hunt[1], inv)),
+                });
+            }
+        }
+
+        private TreasureHuntData TreasureData()
+        {
+            return role.treasure ?? new TreasureHuntData { treasures = new List<TreasureNode>() };
+        }
+
+        private void OnRequestTreasureHunt(RequestTreasureHunt msg)
+        {
+            Send(new ReplyTreasureHuntData { data = TreasureData() });
+        }
+
+        private int TreasuresDug()
+        {
+            return role.treasure == null ? 0 : role.treasure.treasures.FindAll(t => (t.status & TreasureStatusMask.HUNTED) != 0).Count;
+        }
+
+        /// <summary>A new hunt, while the activity runs, the role has a free hunt and no digs left in the last one.</summary>
+        private void OnRequestStartTreasureHunt(RequestStartTreasureHunt msg)
+        {
+            string[] hunt = TreasureHunt();
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            bool ok = TreasureHuntOpen(hunt) && role.treasureHunts > 0
+                && (role.treasure == null || TreasuresDug() >= int.Parse(hunt[5], inv));
+            if (ok) {
+                role.treasureHunts--;
+                Send(new NotifyUpdateRoleLimitProperty {
+                    pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
+                });
+                role.treasure = new TreasureHuntData {
+                    map_id = ushort.Parse(hunt[2], inv), level = ushort.Parse(hunt[3], inv), treasure_type = (ushort)(msg.is_special_treasure ? 1 : 0),
+                    srand = (uint)new Random().Next(), treasures = new List<TreasureNode>(),
+                };
+                List<string[]> held = State.world.All("treasure");
+                for (int i = 0; i < int.Parse(hunt[4], inv) && i < held.Count; i++) {
+                    role.treasure.treasures.Add(new TreasureNode {
+                        type = ushort.Parse(held[i][0], inv), type_id = uint.Parse(held[i][1], inv), count = uint.Parse(held[i][2], inv),
+                    });
+                }
+            }
+            Send(new ReplyStartTreasureHunt { result = (ushort)(ok ? 1 : 0), data = TreasureData() });
+        }
+
+        /// <summary>A dig at a spot: the next treasure not yet dug is found there, and what it holds reaches the role.</summary>
+        private void OnRequestHuntTreasure(RequestHuntTreasure msg)
+        {
+            string[] hunt = TreasureHunt();
+            if (role.treasure == null || TreasuresDug() >= int.Parse(hunt[5], CultureInfo.InvariantCulture)) {
+                return;
+            }
+            int index = role.treasure.treasures.FindIndex(t => (t.status & TreasureStatusMask.HUNTED) == 0);
+            TreasureNode node = role.treasure.treasures[index];
+            node.status = TreasureStatusMask.HUNTED | TreasureStatusMask.TRUE_TREASURE;
+            node.cli_hunt_idx = msg.cli_hunt_idx;
+            if (node.type == LootType.LOOT_TYPE_ITEM) {
+                role.AddItem((ushort)node.type_id, (ushort)node.count);
+            } else if (node.type == LootType.LOOT_TYPE_MONEY) {
+                role.AddMoney((int)node.count);
+            } else if (node.type == LootType.LOOT_TYPE_EXP) {
+                QuestReward((int)node.count, 0);
+            }
+            Send(new ReplyHuntTreasure { array_idx = (ushort)index, cli_hunt_idx = msg.cli_hunt_idx });
         }
 
         private void SendLadderChallenges()

@@ -68,6 +68,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TreasureHuntKeepsItsMapAndLevel()
+        {
+            using (new Play())
+            {
+                TreasureHuntLogic.Instance().Clear();
+                // Two digs at level 1.
+                Server.Table(Data.GlobalValueData.Instance(), new[] { "ID", "Parameter" }, new[] { I, I }, new object[] { 63, 2 });
+                Server.Send(new SS2C_Common.ReplyStartTreasureHunt
+                {
+                    result = 1,
+                    data = new TELNERIO.Common.TreasureHuntDef.TreasureHuntData
+                    {
+                        map_id = 1, level = 1,
+                        treasures = new List<TELNERIO.Common.TreasureHuntDef.TreasureNode> { new TELNERIO.Common.TreasureHuntDef.TreasureNode(), new TELNERIO.Common.TreasureHuntDef.TreasureNode() },
+                    }
+                });
+                Assert.Equal(1, TreasureHuntManager.Instance().GetTreasureMapID());
+                Assert.Equal(2, TreasureHuntManager.Instance().GetRemainDigCount());
+                Server.Send(new SS2C_Common.ReplyHuntTreasure { array_idx = 1, cli_hunt_idx = 0 });
+                Assert.Equal(1, TreasureHuntManager.Instance().GetRemainDigCount());
+            }
+        }
+
+        [Fact]
         public void DramaLevelUsesCountDown()
         {
             Server.Table(Data.GameLevelTemplateData.Instance(), new[] { "GameLevelType", "GameLevelID", "GameLevelMode", "GameLevelCount", "SweepReqTime" },

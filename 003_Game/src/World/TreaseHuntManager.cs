@@ -126,8 +126,8 @@ namespace World
             m_Srand = data.srand;
             // A treasure_type of 1 marks a special hunt.
             m_bSpecialTreasure = (data.treasure_type == 1); 
-            // Clearing resets the fields just set, so the next lines restore them after the clear.
-            ClearTreasureData();
+            // Only the old treasures and their places go; the fields just set stay.
+            ClearLayout();
             foreach (TreasureNode node in data.treasures)
             {
                 TreasureHuntInst inst = TreasureHuntInst.FromPool();
