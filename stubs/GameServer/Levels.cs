@@ -4,7 +4,8 @@
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
-// taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
+// taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
+// monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
 // treasures on a map, a role digs them up one by one and gets what each holds), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges, kings and
 // reports).
@@ -86,6 +87,8 @@ namespace GameServer
         public int examAnswered, examRight;
         public uint examExp, examMoney;
         public int dramaStart;
+        /// <summary>The role's kills and score in the blood fight it is in.</summary>
+        public int bloodKills, bloodScore;
         /// <summary>The role's free treasure hunts left, and its hunt (null: none).</summary>
         public int treasureHunts;
         public TreasureHuntData treasure;
@@ -333,10 +336,59 @@ namespace GameServer
             Send(new ReplyTakeGoldBossReward { result_code = (ushort)(ok ? 1 : 0) });
         }
 
-        /// <summary>Leaving an activity's map: back to where the world puts a role.</summary>
+        /// <summary>Leaving an activity's map: back to where the world puts a role (already on that map: nothing).</summary>
         private void OnRequestLeaveInstance(RequestLeaveInstance msg)
         {
-            ChangeMap(State.world.map, State.world.x, State.world.y);
+            if (role.map != State.world.map) {
+                ChangeMap(State.world.map, State.world.x, State.world.y);
+            }
+        }
+
+        /// <summary>The blood fight of the role's map ("blood_fight map quest template count"), or null.</summary>
+        private string[] BloodFight()
+        {
+            return State.world.All("blood_fight").Find(v => v[0] == role.map.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>On the blood fight's map: the quest to hunt, nothing killed yet.</summary>
+        private void ArriveBloodFight()
+        {
+            role.bloodKills = role.bloodScore = 0;
+            SendBloodFight(BloodFight());
+        }
+
+        private void SendBloodFight(string[] fight)
+        {
+            if (fight != null) {
+                CultureInfo inv = CultureInfo.InvariantCulture;
+                Send(new NotifyBloodFightData { quest_id = ushort.Parse(fight[1], inv), npc_id = ushort.Parse(fight[2], inv), kill_npc_count = (ushort)role.bloodKills });
+            }
+        }
+
+        /// <summary>A kill of the blood fight's monster scores its hp; the last one it asks for ends the fight.</summary>
+        private void BloodFightKilled(MapNpc npc)
+        {
+            string[] fight = BloodFight();
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            if (fight == null || npc.map != role.map || npc.template.ToString(inv) != fight[2] || role.bloodKills >= int.Parse(fight[3], inv)) {
+                return;
+            }
+            role.bloodKills++;
+            role.bloodScore += npc.hpMax;
+            SendBloodFight(fight);
+            Send(new NotifyBloodFightScore { score = role.bloodScore });
+            if (role.bloodKills >= int.Parse(fight[3], inv)) {
+                Send(new NotifyBloodFightCalc());
+            }
+        }
+
+        /// <summary>The reward of a role that ended the blood fight.</summary>
+        private void OnRequestTakeBloodReward(RequestTakeBloodReward msg)
+        {
+            string[] fight = BloodFight();
+            bool ok = fight != null && role.bloodKills >= int.Parse(fight[3], CultureInfo.InvariantCulture) && role.bloodScore > 0;
+            role.bloodScore = 0;
+            Send(new ReplyTakeBloodReward { reward_multi_type = msg.reward_multi_type, result_code = (ushort)(ok ? 1 : 0) });
         }
 
         /// <summary>

@@ -61,10 +61,11 @@ namespace Data
     {
         public ushort key
         {
-            get { return ID; }
+            get { return (ushort)ID; }
         }
 
-        public ushort ID;
+        /// <summary>An int: the result dialogs carry it as their user data and read it back as one.</summary>
+        public int ID;
         public string Name;
         public string Title;
         public string Rule;

@@ -300,13 +300,13 @@ namespace Game.GameLogic
         /// Shows an activity's entrance: a timed activity (isActivity) or the VIP map last chosen by
         /// OpenSecretlandDialog or OpenChallengeDialog.
         /// </summary>
-        public void OpenActivityEntranceDialog(ushort infoID, bool isActivity)
+        public void OpenActivityEntranceDialog(int infoID, bool isActivity)
         {
-            if (ActivityInfoData.Instance().GetActivityInfoTemplate(infoID) == null)
+            if (ActivityInfoData.Instance().GetActivityInfoTemplate((ushort)infoID) == null)
             {
                 return;
             }
-            m_entranceID = infoID;
+            m_entranceID = (ushort)infoID;
             m_entranceIsActivity = isActivity;
             if (isActivity)
             {
