@@ -4,6 +4,7 @@
 // role's requests one step at a time.
 using System.Collections.Generic;
 using System.Globalization;
+using TELNERIO.Common.AchievementDef;
 using TELNERIO.Common.PulseDef;
 using TELNERIO.Common.SealDef;
 using TELNERIO.Common.TitleDef;
@@ -146,6 +147,14 @@ namespace GameServer
                 role.achFinished[msg.ach_id] = true;
             }
             Send(new ReplyTakeAchReward { ach_id = msg.ach_id, result_code = code });
+            // A reward of type TITLE (Achievement_Template RewardType1, its count the title id) gives that title.
+            Dictionary<string, string> row = Tables.Row("Achievement_Template", msg.ach_id);
+            if (code == ReplyTakeAchRewardResultCode.SUCCESS && row != null && Tables.Int(row, "RewardType1") == AchievementRewardType.TITLE
+                && !role.titles.Exists(t => t.title_id == Tables.Int(row, "RewardCount1"))) {
+                var title = new TitleData { title_id = (ushort)Tables.Int(row, "RewardCount1") };
+                role.titles.Add(title);
+                Send(new NotifyRoleNewTitle { new_title_data = title });
+            }
         }
 
         private void OnRequestUseRoleTitle(RequestUseRoleTitle msg)
