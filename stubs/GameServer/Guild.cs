@@ -29,6 +29,8 @@ namespace GameServer
         public readonly Dictionary<ulong, ushort> titles = new Dictionary<ulong, ushort>();
         /// <summary>Tech levels by tech id (MediumGuild_Technology); a tech not here is at level 0.</summary>
         public readonly Dictionary<ushort, ushort> techs = new Dictionary<ushort, ushort>();
+        /// <summary>The manor's posts (MediumGuild_NpcPosition) with their guards, by post id.</summary>
+        public readonly Dictionary<ushort, MGManorNpcData> posts = new Dictionary<ushort, MGManorNpcData>();
         /// <summary>The roles that applied, in order.</summary>
         public readonly List<ulong> applicants = new List<ulong>();
     }
@@ -551,6 +553,91 @@ namespace GameServer
                 ToGuild(g, new NotifyChangeFund { fund = g.fund });
             }
             Send(reply);
+        }
+
+        private const ushort MANOR_NPC_READY = 1, MANOR_NPC_ACTIVE = 3, MANOR_EVENT_GUARD_OUT = 6;
+
+        private static int ManorMap()
+        {
+            return Tables.Int("Public_GlobalParameter", 122, "Parameter");
+        }
+
+        /// <summary>The guild whose manor the role is in (NotifyEnterScene instance_guild_id): its own, on the manor map.</summary>
+        private ulong InstanceGuild()
+        {
+            return role.map != 0 && role.map == ManorMap() ? role.guild : 0;
+        }
+
+        /// <summary>The level of the tech tree's root, the first tech that needs none (the manor's altar).</summary>
+        private static ushort RootTechLevel(GuildState g)
+        {
+            Dictionary<string, string> root = Tables.Rows("MediumGuild_Technology").Find(r => Tables.Int(r, "PreTechnologyID") == 0);
+            return root == null ? (ushort)0 : TechLevel(g, (ushort)Tables.Int(root, "TechnologyID"));
+        }
+
+        private MGManorNpcData Post(GuildState g, ushort id)
+        {
+            MGManorNpcData post;
+            if (!g.posts.TryGetValue(id, out post) && Tables.Row("MediumGuild_NpcPosition", id) != null) {
+                g.posts[id] = post = new MGManorNpcData { pos_id = id, npc_status = MANOR_NPC_READY };
+            }
+            return post;
+        }
+
+        private void OnRequestManorInfo(RequestManorInfo msg)
+        {
+            GuildState g = MyGuild();
+            if (g == null) {
+                Send(new ReplyMGOp { op_result = (ushort)ReplyMGOp.mg_operators.not_in_mg });
+                return;
+            }
+            var data = new MGManorData { map_id = (ushort)ManorMap(), mg_id = g.id, npc_list = new List<MGManorNpcData>() };
+            foreach (Dictionary<string, string> r in Tables.Rows("MediumGuild_NpcPosition")) {
+                data.npc_list.Add(Post(g, (ushort)Tables.Int(r, "PositionID")));
+            }
+            Send(new ReplyManorInfo { has_manor = true, mg_manor_data = data, root_tech_level = RootTechLevel(g) });
+        }
+
+        /// <summary>
+        /// A guard of a type the post employs (EmployValue bits), at the root tech's level
+        /// (MediumGuild_Npc), paid from the guild's fund, stands at a ready post.
+        /// </summary>
+        private void OnRequestBuyGuard(RequestBuyGuard msg)
+        {
+            GuildState g = MyGuild();
+            MGManorNpcData post = g == null ? null : Post(g, msg.pos_id);
+            ushort level = g == null ? (ushort)0 : RootTechLevel(g);
+            Dictionary<string, string> guard = Tables.Rows("MediumGuild_Npc").Find(r => Tables.Int(r, "NpcType") == msg.npc_type && Tables.Int(r, "TechLevel") == level);
+            ushort op = MGOpType.MGOT_BUY_MANOR_GUARD;
+            if (post == null || guard == null || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_BUY_MANOR_GUARD) == 0
+                || post.npc_status != MANOR_NPC_READY || (Tables.Int("MediumGuild_NpcPosition", msg.pos_id, "EmployValue") & msg.npc_type) == 0) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            if (g.fund < Tables.Int(guard, "ConsumeMoney")) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_fund });
+                return;
+            }
+            g.fund -= Tables.Int(guard, "ConsumeMoney");
+            post.npc_type = (ushort)msg.npc_type;
+            post.npc_template = (ushort)Tables.Int(guard, "NpcTemplate");
+            post.npc_status = MANOR_NPC_ACTIVE;
+            ToGuild(g, new NotifyChangeFund { fund = g.fund });
+            ToGuild(g, new NotifyManorNpcEvent {
+                position_id = post.pos_id, event_type = MANOR_EVENT_GUARD_OUT, param1 = post.npc_template.ToString(System.Globalization.CultureInfo.InvariantCulture),
+                param2 = "", param3 = "", param4 = "", param5 = "", param6 = "",
+            });
+        }
+
+        /// <summary>A member enters its own guild's manor: the manor map, where world.txt's map_spawn puts a role.</summary>
+        private void OnRequestEnterGuildInst(RequestEnterGuildInst msg)
+        {
+            string[] spawn = State.world.All("map_spawn").Find(v => v[0] == ManorMap().ToString(System.Globalization.CultureInfo.InvariantCulture));
+            if (MyGuild() == null || msg.guild_id != role.guild || spawn == null) {
+                Send(new ReplyMGOp { op_type = MGOpType.MGOT_ENTER_MG_MANOR, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            ChangeMap((ushort)ManorMap(), float.Parse(spawn[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(spawn[2], System.Globalization.CultureInfo.InvariantCulture));
         }
     }
 }

@@ -236,7 +236,7 @@ namespace GameServer
             Send(new NotifyEnterScene {
                 role_id = role.id, aoi_id = role.id, map_id = role.map, scene_obj_id = 1, speed = _state.world.speed,
                 spawn_location = new Location { pos = new Vector2D { x = role.x, y = role.y }, dir = role.dir },
-                server_time_zone = zone, server_time = ServerState.Now(),
+                server_time_zone = zone, server_time = ServerState.Now(), instance_guild_id = InstanceGuild(),
             });
         }
 
