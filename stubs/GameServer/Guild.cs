@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using TELNERIO.Common.MediumGuildDef;
 using TELNERIO.Common.PublicActionDef;
 using TELNERIO.Common.RoleDef;
+using TELNERIO.Common.WorldActivityDef;
 using TELNERIO.Proto.C2SS_Common;
 using TELNERIO.Proto.PropertyDispatch;
 using TELNERIO.Proto.SS2C_Common;
@@ -638,6 +639,89 @@ namespace GameServer
                 return;
             }
             ChangeMap((ushort)ManorMap(), float.Parse(spawn[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(spawn[2], System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The domains (Domain_Template) a guild holds, by domain id: the guild's id.</summary>
+        private static readonly Dictionary<ushort, ulong> _domains = new Dictionary<ushort, ulong>();
+
+        private DomainProfileData DomainProfile(ushort domain)
+        {
+            ulong owner;
+            GuildState g;
+            _domains.TryGetValue(domain, out owner);
+            _guilds.TryGetValue(owner, out g);
+            return new DomainProfileData { domain_id = domain, mg_id = owner, mg_name = g == null ? "" : g.name, mg_faction_level = g == null ? (short)0 : g.faction };
+        }
+
+        /// <summary>Tells each member of the guild the domains it holds.</summary>
+        private void SendGuildDomains(GuildState g)
+        {
+            var list = new List<ushort>();
+            foreach (KeyValuePair<ushort, ulong> d in _domains) {
+                if (d.Value == g.id) {
+                    list.Add(d.Key);
+                }
+            }
+            ToGuild(g, new NotifyYourMGDomainList { domain_list = list });
+        }
+
+        private void OnRequestDomainList(RequestDomainList msg)
+        {
+            var reply = new ReplyDomainList { domains = new List<DomainProfileData>() };
+            foreach (ushort domain in _domains.Keys) {
+                reply.domains.Add(DomainProfile(domain));
+            }
+            Send(reply);
+        }
+
+        private void OnRequestDomainInfo(RequestDomainInfo msg)
+        {
+            DomainProfileData profile = DomainProfile(msg.domain_id);
+            GuildState g;
+            RoleState leader = _guilds.TryGetValue(profile.mg_id, out g) ? RoleById(g.leader) : null;
+            Send(new ReplyDomainInfo { domain_id = msg.domain_id, domain_detail_data = new DomainDetailData {
+                profile = profile, mg_leader_name = leader == null ? "" : leader.name, attack_mg_name = "",
+            } });
+        }
+
+        /// <summary>
+        /// While the declaring is open (world_activity DECLARE_DOMAIN_FIGHT), a guild with the right
+        /// takes a domain no guild holds, paying its OccupyFund from the guild's fund.
+        /// </summary>
+        private void OnRequestDeclareWarDomain(RequestDeclareWarDomain msg)
+        {
+            GuildState g = MyGuild();
+            Dictionary<string, string> row = Tables.Row("Domain_Template", msg.domain_id);
+            ushort op = MGOpType.MGOT_DECLARE_WAR_DOMAIN;
+            if (g == null || row == null || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_DECLARE_DOMAIN_WAR) == 0
+                || _domains.ContainsKey(msg.domain_id) || !State.WorldActivityOpen(WorldActivityType.DECLARE_DOMAIN_FIGHT)) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            if (g.fund < Tables.Int(row, "OccupyFund")) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_fund });
+                return;
+            }
+            g.fund -= Tables.Int(row, "OccupyFund");
+            _domains[msg.domain_id] = g.id;
+            ToGuild(g, new NotifyChangeFund { fund = g.fund });
+            ToGuild(g, new NotifyDomainDeclareSuccess { domain_id = msg.domain_id });
+            SendGuildDomains(g);
+        }
+
+        /// <summary>While giving up is open (world_activity GIVE_UP_DOMAIN) a guild with the right lets its domain go.</summary>
+        private void OnRequestGiveUpDomain(RequestGiveUpDomain msg)
+        {
+            GuildState g = MyGuild();
+            ulong owner;
+            if (g == null || !_domains.TryGetValue(msg.domain_id, out owner) || owner != g.id
+                || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_GIVE_UP_DOMAIN) == 0 || !State.WorldActivityOpen(WorldActivityType.GIVE_UP_DOMAIN)) {
+                Send(new ReplyMGOp { op_type = MGOpType.MGOT_GIVE_UP_DOMAIN, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            _domains.Remove(msg.domain_id);
+            ToGuild(g, new NotifyGiveUpDomain { domain_id = msg.domain_id });
+            SendGuildDomains(g);
         }
     }
 }

@@ -138,6 +138,7 @@ namespace GameServer
             foreach (RequestWorldActivity a in msg.world_activity_type_list) {
                 WorldActivityTime t = State.WorldActivity(a.effect_type);
                 if (t != null) {
+                    t.sub_type = a.effect_sub_type;
                     reply.world_activity_time_list.Add(t);
                 }
             }
