@@ -641,24 +641,35 @@ namespace GameServer
             ChangeMap((ushort)ManorMap(), float.Parse(spawn[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(spawn[2], System.Globalization.CultureInfo.InvariantCulture));
         }
 
-        /// <summary>The domains (Domain_Template) a guild holds, by domain id: the guild's id.</summary>
-        private static readonly Dictionary<ushort, ulong> _domains = new Dictionary<ushort, ulong>();
+        /// <summary>A domain (Domain_Template) a guild holds: the guild, the guild that declared war on it and its bid.</summary>
+        private sealed class DomainHold
+        {
+            public ulong owner, attacker;
+            public int bid;
+        }
+
+        /// <summary>The domains held, by domain id.</summary>
+        private static readonly Dictionary<ushort, DomainHold> _domains = new Dictionary<ushort, DomainHold>();
 
         private DomainProfileData DomainProfile(ushort domain)
         {
-            ulong owner;
-            GuildState g;
-            _domains.TryGetValue(domain, out owner);
-            _guilds.TryGetValue(owner, out g);
-            return new DomainProfileData { domain_id = domain, mg_id = owner, mg_name = g == null ? "" : g.name, mg_faction_level = g == null ? (short)0 : g.faction };
+            DomainHold hold;
+            GuildState g = null;
+            if (_domains.TryGetValue(domain, out hold)) {
+                _guilds.TryGetValue(hold.owner, out g);
+            }
+            return new DomainProfileData {
+                domain_id = domain, mg_id = g == null ? 0 : g.id, mg_name = g == null ? "" : g.name, mg_faction_level = g == null ? (short)0 : g.faction,
+                is_real_occupied = g != null, war_status = hold != null && hold.attacker != 0 ? (ushort)MGManorWarStatusType.DECLARED : (ushort)MGManorWarStatusType.PEACE,
+            };
         }
 
         /// <summary>Tells each member of the guild the domains it holds.</summary>
         private void SendGuildDomains(GuildState g)
         {
             var list = new List<ushort>();
-            foreach (KeyValuePair<ushort, ulong> d in _domains) {
-                if (d.Value == g.id) {
+            foreach (KeyValuePair<ushort, DomainHold> d in _domains) {
+                if (d.Value.owner == g.id) {
                     list.Add(d.Key);
                 }
             }
@@ -677,25 +688,47 @@ namespace GameServer
         private void OnRequestDomainInfo(RequestDomainInfo msg)
         {
             DomainProfileData profile = DomainProfile(msg.domain_id);
-            GuildState g;
+            GuildState g, attacker = null;
+            DomainHold hold;
             RoleState leader = _guilds.TryGetValue(profile.mg_id, out g) ? RoleById(g.leader) : null;
+            if (_domains.TryGetValue(msg.domain_id, out hold)) {
+                _guilds.TryGetValue(hold.attacker, out attacker);
+            }
             Send(new ReplyDomainInfo { domain_id = msg.domain_id, domain_detail_data = new DomainDetailData {
-                profile = profile, mg_leader_name = leader == null ? "" : leader.name, attack_mg_name = "",
+                profile = profile, mg_leader_name = leader == null ? "" : leader.name,
+                attack_mg_id = attacker == null ? 0 : attacker.id, attack_mg_name = attacker == null ? "" : attacker.name, bid_mg_fund = attacker == null ? 0 : hold.bid,
             } });
         }
 
         /// <summary>
         /// While the declaring is open (world_activity DECLARE_DOMAIN_FIGHT), a guild with the right
-        /// takes a domain no guild holds, paying its OccupyFund from the guild's fund.
+        /// takes a domain no guild holds, paying its OccupyFund from the guild's fund; on another
+        /// guild's domain it declares war with a bid from its fund: at least the domain's
+        /// DomainWarCost, or the standing bid and Public_GlobalParameter 8135 more.
         /// </summary>
         private void OnRequestDeclareWarDomain(RequestDeclareWarDomain msg)
         {
             GuildState g = MyGuild();
             Dictionary<string, string> row = Tables.Row("Domain_Template", msg.domain_id);
             ushort op = MGOpType.MGOT_DECLARE_WAR_DOMAIN;
+            DomainHold hold;
+            _domains.TryGetValue(msg.domain_id, out hold);
             if (g == null || row == null || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_DECLARE_DOMAIN_WAR) == 0
-                || _domains.ContainsKey(msg.domain_id) || !State.WorldActivityOpen(WorldActivityType.DECLARE_DOMAIN_FIGHT)) {
+                || !State.WorldActivityOpen(WorldActivityType.DECLARE_DOMAIN_FIGHT) || (hold != null && (hold.owner == g.id || hold.attacker == g.id))) {
                 Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            if (hold != null) {
+                int least = hold.attacker == 0 ? Tables.Int(row, "DomainWarCost") : hold.bid + Tables.Int("Public_GlobalParameter", 8135, "Parameter");
+                if (msg.bid_mg_fund < least || g.fund < msg.bid_mg_fund) {
+                    Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_fund });
+                    return;
+                }
+                g.fund -= msg.bid_mg_fund;
+                hold.attacker = g.id;
+                hold.bid = msg.bid_mg_fund;
+                ToGuild(g, new NotifyChangeFund { fund = g.fund });
+                ToGuild(g, new NotifyDomainDeclareSuccess { domain_id = msg.domain_id, bid_mg_fund = hold.bid, is_real_occupied = true });
                 return;
             }
             if (g.fund < Tables.Int(row, "OccupyFund")) {
@@ -703,7 +736,7 @@ namespace GameServer
                 return;
             }
             g.fund -= Tables.Int(row, "OccupyFund");
-            _domains[msg.domain_id] = g.id;
+            _domains[msg.domain_id] = new DomainHold { owner = g.id };
             ToGuild(g, new NotifyChangeFund { fund = g.fund });
             ToGuild(g, new NotifyDomainDeclareSuccess { domain_id = msg.domain_id });
             SendGuildDomains(g);
@@ -713,8 +746,8 @@ namespace GameServer
         private void OnRequestGiveUpDomain(RequestGiveUpDomain msg)
         {
             GuildState g = MyGuild();
-            ulong owner;
-            if (g == null || !_domains.TryGetValue(msg.domain_id, out owner) || owner != g.id
+            DomainHold hold;
+            if (g == null || !_domains.TryGetValue(msg.domain_id, out hold) || hold.owner != g.id
                 || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_GIVE_UP_DOMAIN) == 0 || !State.WorldActivityOpen(WorldActivityType.GIVE_UP_DOMAIN)) {
                 Send(new ReplyMGOp { op_type = MGOpType.MGOT_GIVE_UP_DOMAIN, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
                 return;
