@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using TELNERIO.Common.MediumGuildDef;
 using TELNERIO.Common.PublicActionDef;
 using TELNERIO.Common.RoleDef;
+using TELNERIO.Common.WorldActivityDef;
 using TELNERIO.Proto.C2SS_Common;
 using TELNERIO.Proto.PropertyDispatch;
 using TELNERIO.Proto.SS2C_Common;
@@ -29,6 +30,8 @@ namespace GameServer
         public readonly Dictionary<ulong, ushort> titles = new Dictionary<ulong, ushort>();
         /// <summary>Tech levels by tech id (MediumGuild_Technology); a tech not here is at level 0.</summary>
         public readonly Dictionary<ushort, ushort> techs = new Dictionary<ushort, ushort>();
+        /// <summary>The manor's posts (MediumGuild_NpcPosition) with their guards, by post id.</summary>
+        public readonly Dictionary<ushort, MGManorNpcData> posts = new Dictionary<ushort, MGManorNpcData>();
         /// <summary>The roles that applied, in order.</summary>
         public readonly List<ulong> applicants = new List<ulong>();
     }
@@ -554,6 +557,207 @@ namespace GameServer
                 ToGuild(g, new NotifyChangeFund { fund = g.fund });
             }
             Send(reply);
+        }
+
+        private const ushort MANOR_NPC_READY = 1, MANOR_NPC_ACTIVE = 3, MANOR_EVENT_GUARD_OUT = 6;
+
+        private static int ManorMap()
+        {
+            return Tables.Int("Public_GlobalParameter", 122, "Parameter");
+        }
+
+        /// <summary>The guild whose manor the role is in (NotifyEnterScene instance_guild_id): its own, on the manor map.</summary>
+        private ulong InstanceGuild()
+        {
+            return role.map != 0 && role.map == ManorMap() ? role.guild : 0;
+        }
+
+        /// <summary>The level of the tech tree's root, the first tech that needs none (the manor's altar).</summary>
+        private static ushort RootTechLevel(GuildState g)
+        {
+            Dictionary<string, string> root = Tables.Rows("MediumGuild_Technology").Find(r => Tables.Int(r, "PreTechnologyID") == 0);
+            return root == null ? (ushort)0 : TechLevel(g, (ushort)Tables.Int(root, "TechnologyID"));
+        }
+
+        private MGManorNpcData Post(GuildState g, ushort id)
+        {
+            MGManorNpcData post;
+            if (!g.posts.TryGetValue(id, out post) && Tables.Row("MediumGuild_NpcPosition", id) != null) {
+                g.posts[id] = post = new MGManorNpcData { pos_id = id, npc_status = MANOR_NPC_READY };
+            }
+            return post;
+        }
+
+        private void OnRequestManorInfo(RequestManorInfo msg)
+        {
+            GuildState g = MyGuild();
+            if (g == null) {
+                Send(new ReplyMGOp { op_result = (ushort)ReplyMGOp.mg_operators.not_in_mg });
+                return;
+            }
+            var data = new MGManorData { map_id = (ushort)ManorMap(), mg_id = g.id, npc_list = new List<MGManorNpcData>() };
+            foreach (Dictionary<string, string> r in Tables.Rows("MediumGuild_NpcPosition")) {
+                data.npc_list.Add(Post(g, (ushort)Tables.Int(r, "PositionID")));
+            }
+            Send(new ReplyManorInfo { has_manor = true, mg_manor_data = data, root_tech_level = RootTechLevel(g) });
+        }
+
+        /// <summary>
+        /// A guard of a type the post employs (EmployValue bits), at the root tech's level
+        /// (MediumGuild_Npc), paid from the guild's fund, stands at a ready post.
+        /// </summary>
+        private void OnRequestBuyGuard(RequestBuyGuard msg)
+        {
+            GuildState g = MyGuild();
+            MGManorNpcData post = g == null ? null : Post(g, msg.pos_id);
+            ushort level = g == null ? (ushort)0 : RootTechLevel(g);
+            Dictionary<string, string> guard = Tables.Rows("MediumGuild_Npc").Find(r => Tables.Int(r, "NpcType") == msg.npc_type && Tables.Int(r, "TechLevel") == level);
+            ushort op = MGOpType.MGOT_BUY_MANOR_GUARD;
+            if (post == null || guard == null || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_BUY_MANOR_GUARD) == 0
+                || post.npc_status != MANOR_NPC_READY || (Tables.Int("MediumGuild_NpcPosition", msg.pos_id, "EmployValue") & msg.npc_type) == 0) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            if (g.fund < Tables.Int(guard, "ConsumeMoney")) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_fund });
+                return;
+            }
+            g.fund -= Tables.Int(guard, "ConsumeMoney");
+            post.npc_type = (ushort)msg.npc_type;
+            post.npc_template = (ushort)Tables.Int(guard, "NpcTemplate");
+            post.npc_status = MANOR_NPC_ACTIVE;
+            ToGuild(g, new NotifyChangeFund { fund = g.fund });
+            ToGuild(g, new NotifyManorNpcEvent {
+                position_id = post.pos_id, event_type = MANOR_EVENT_GUARD_OUT, param1 = post.npc_template.ToString(System.Globalization.CultureInfo.InvariantCulture),
+                param2 = "", param3 = "", param4 = "", param5 = "", param6 = "",
+            });
+        }
+
+        /// <summary>A member enters its own guild's manor: the manor map, where world.txt's map_spawn puts a role.</summary>
+        private void OnRequestEnterGuildInst(RequestEnterGuildInst msg)
+        {
+            string[] spawn = State.world.All("map_spawn").Find(v => v[0] == ManorMap().ToString(System.Globalization.CultureInfo.InvariantCulture));
+            if (MyGuild() == null || msg.guild_id != role.guild || spawn == null) {
+                Send(new ReplyMGOp { op_type = MGOpType.MGOT_ENTER_MG_MANOR, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            ChangeMap((ushort)ManorMap(), float.Parse(spawn[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(spawn[2], System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>A domain (Domain_Template) a guild holds: the guild, the guild that declared war on it and its bid.</summary>
+        private sealed class DomainHold
+        {
+            public ulong owner, attacker;
+            public int bid;
+        }
+
+        /// <summary>The domains held, by domain id.</summary>
+        private static readonly Dictionary<ushort, DomainHold> _domains = new Dictionary<ushort, DomainHold>();
+
+        private DomainProfileData DomainProfile(ushort domain)
+        {
+            DomainHold hold;
+            GuildState g = null;
+            if (_domains.TryGetValue(domain, out hold)) {
+                _guilds.TryGetValue(hold.owner, out g);
+            }
+            return new DomainProfileData {
+                domain_id = domain, mg_id = g == null ? 0 : g.id, mg_name = g == null ? "" : g.name, mg_faction_level = g == null ? (short)0 : g.faction,
+                is_real_occupied = g != null, war_status = hold != null && hold.attacker != 0 ? (ushort)MGManorWarStatusType.DECLARED : (ushort)MGManorWarStatusType.PEACE,
+            };
+        }
+
+        /// <summary>Tells each member of the guild the domains it holds.</summary>
+        private void SendGuildDomains(GuildState g)
+        {
+            var list = new List<ushort>();
+            foreach (KeyValuePair<ushort, DomainHold> d in _domains) {
+                if (d.Value.owner == g.id) {
+                    list.Add(d.Key);
+                }
+            }
+            ToGuild(g, new NotifyYourMGDomainList { domain_list = list });
+        }
+
+        private void OnRequestDomainList(RequestDomainList msg)
+        {
+            var reply = new ReplyDomainList { domains = new List<DomainProfileData>() };
+            foreach (ushort domain in _domains.Keys) {
+                reply.domains.Add(DomainProfile(domain));
+            }
+            Send(reply);
+        }
+
+        private void OnRequestDomainInfo(RequestDomainInfo msg)
+        {
+            DomainProfileData profile = DomainProfile(msg.domain_id);
+            GuildState g, attacker = null;
+            DomainHold hold;
+            RoleState leader = _guilds.TryGetValue(profile.mg_id, out g) ? RoleById(g.leader) : null;
+            if (_domains.TryGetValue(msg.domain_id, out hold)) {
+                _guilds.TryGetValue(hold.attacker, out attacker);
+            }
+            Send(new ReplyDomainInfo { domain_id = msg.domain_id, domain_detail_data = new DomainDetailData {
+                profile = profile, mg_leader_name = leader == null ? "" : leader.name,
+                attack_mg_id = attacker == null ? 0 : attacker.id, attack_mg_name = attacker == null ? "" : attacker.name, bid_mg_fund = attacker == null ? 0 : hold.bid,
+            } });
+        }
+
+        /// <summary>
+        /// While the declaring is open (world_activity DECLARE_DOMAIN_FIGHT), a guild with the right
+        /// takes a domain no guild holds, paying its OccupyFund from the guild's fund; on another
+        /// guild's domain it declares war with a bid from its fund: at least the domain's
+        /// DomainWarCost, or the standing bid and Public_GlobalParameter 8135 more.
+        /// </summary>
+        private void OnRequestDeclareWarDomain(RequestDeclareWarDomain msg)
+        {
+            GuildState g = MyGuild();
+            Dictionary<string, string> row = Tables.Row("Domain_Template", msg.domain_id);
+            ushort op = MGOpType.MGOT_DECLARE_WAR_DOMAIN;
+            DomainHold hold;
+            _domains.TryGetValue(msg.domain_id, out hold);
+            if (g == null || row == null || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_DECLARE_DOMAIN_WAR) == 0
+                || !State.WorldActivityOpen(WorldActivityType.DECLARE_DOMAIN_FIGHT) || (hold != null && (hold.owner == g.id || hold.attacker == g.id))) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            if (hold != null) {
+                int least = hold.attacker == 0 ? Tables.Int(row, "DomainWarCost") : hold.bid + Tables.Int("Public_GlobalParameter", 8135, "Parameter");
+                if (msg.bid_mg_fund < least || g.fund < msg.bid_mg_fund) {
+                    Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_fund });
+                    return;
+                }
+                g.fund -= msg.bid_mg_fund;
+                hold.attacker = g.id;
+                hold.bid = msg.bid_mg_fund;
+                ToGuild(g, new NotifyChangeFund { fund = g.fund });
+                ToGuild(g, new NotifyDomainDeclareSuccess { domain_id = msg.domain_id, bid_mg_fund = hold.bid, is_real_occupied = true });
+                return;
+            }
+            if (g.fund < Tables.Int(row, "OccupyFund")) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_fund });
+                return;
+            }
+            g.fund -= Tables.Int(row, "OccupyFund");
+            _domains[msg.domain_id] = new DomainHold { owner = g.id };
+            ToGuild(g, new NotifyChangeFund { fund = g.fund });
+            ToGuild(g, new NotifyDomainDeclareSuccess { domain_id = msg.domain_id });
+            SendGuildDomains(g);
+        }
+
+        /// <summary>While giving up is open (world_activity GIVE_UP_DOMAIN) a guild with the right lets its domain go.</summary>
+        private void OnRequestGiveUpDomain(RequestGiveUpDomain msg)
+        {
+            GuildState g = MyGuild();
+            DomainHold hold;
+            if (g == null || !_domains.TryGetValue(msg.domain_id, out hold) || hold.owner != g.id
+                || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_GIVE_UP_DOMAIN) == 0 || !State.WorldActivityOpen(WorldActivityType.GIVE_UP_DOMAIN)) {
+                Send(new ReplyMGOp { op_type = MGOpType.MGOT_GIVE_UP_DOMAIN, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            _domains.Remove(msg.domain_id);
+            ToGuild(g, new NotifyGiveUpDomain { domain_id = msg.domain_id });
+            SendGuildDomains(g);
         }
     }
 }
