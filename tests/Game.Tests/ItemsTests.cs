@@ -131,5 +131,28 @@ namespace Game.Tests
                 Assert.Equal(5, buy.count);
             }
         }
+
+        /// <summary>What a gift's reward slots show, as the gift dialogs do.</summary>
+        private sealed class GiftSlots : IItemGiftIconListener
+        {
+            public readonly List<string> names = new List<string>(), counts = new List<string>();
+            public void SetItemGiftContent(int rewardIndex, UIAtlas atlas, string icon, string name, string count, string quality, string qualityFX, uint itemTemplateID, uint commonParam)
+            {
+                names.Add(name);
+                counts.Add(count);
+            }
+        }
+
+        [Fact]
+        public void GiftSlotsShowEachItemWithItsCount()
+        {
+            Items();
+            Server.Table(ItemGiftTemplateData.Instance(), new[] { "GiftID", "Job", "Type1", "ID1", "Value1", "Type2", "ID2", "Value2" }, new[] { I, I, I, I, I, I, I, I },
+                new object[] { 2, 0, 3, 2001, 1, 3, 1002, 5 });
+            var slots = new GiftSlots();
+            GiftLogic.GetItemGiftContent(ItemGiftTemplateData.Instance().GetItemGiftTemplate(2, 1), slots);
+            Assert.Equal(new[] { "1", "5" }, slots.counts);
+            Assert.Contains("药", slots.names[1]);
+        }
     }
 }
