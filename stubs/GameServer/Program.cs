@@ -46,6 +46,8 @@ namespace GameServer
             tcp.Start();
             var list = new ServerList(httpPort, "127.0.0.1:" + port);
             list.Start();
+            var codes = new GiftCodes(httpPort, state);
+            codes.Start();
             Log("game protocol on 127.0.0.1:" + port + ", server list on http://127.0.0.1:" + httpPort + "/");
 
             var stopped = new ManualResetEventSlim();
@@ -69,6 +71,7 @@ namespace GameServer
             Log("stopping");
             tcp.Stop();
             list.Stop();
+            codes.Stop();
             return 0;
         }
 

@@ -1,12 +1,22 @@
 // Stands in for the game server's gifts and recharges: which reward gifts each role has taken
 // (by gift type and condition) and what it has recharged, answered when the client asks on
 // entering; a gift pack (the client's Item_Gift) given; the VIP gifts, from the VIP level the
-// recharges reach (VIP_Level). No run pays: the recharge record stays empty.
+// recharges reach (VIP_Level); the level and online gifts (Gift_Template types 2 and 1) while the
+// role's level and its seconds online today reach their condition; the 7-day gifts, one for each
+// day of the first seven the role logged in on; the exchange codes of world.txt (gift_code lines),
+// which the client sends to the gift-code URL (GiftCodes, on the HTTP port under /giftcode/), each
+// giving its pack once a role. No run pays: the recharge record stays empty.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Net;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using TELNERIO.Common.ItemGiftDef;
 using TELNERIO.Proto.C2SS_Common;
 using TELNERIO.Proto.SS2C_Common;
+using TELNERIO.Proto.SS2C_RedeemCode;
 
 namespace GameServer
 {
@@ -21,6 +31,38 @@ namespace GameServer
         public ulong recharged;
         /// <summary>The VIP levels whose gift the role has taken, one bit a level.</summary>
         public uint vipGifts;
+        /// <summary>When the role first came (unix seconds); the seconds it was online before this entering, and when it entered.</summary>
+        public int created, onlineBefore, entered;
+        /// <summary>The 7-day login bits: bit d the role logged in on its day d (1 to 7), bit 16 + d that day's gift taken.</summary>
+        public uint sevenLogin;
+        /// <summary>The exchange codes the role has used.</summary>
+        public readonly HashSet<string> codesUsed = new HashSet<string>();
+
+        private void SeedWelfare(WorldConfig world)
+        {
+            created = ServerState.Now();
+        }
+
+        /// <summary>The seconds the role has been online (the stand-in's day is its run).</summary>
+        public int OnlineToday()
+        {
+            return onlineBefore + (session == null ? 0 : ServerState.Now() - entered);
+        }
+
+        /// <summary>The gift of that Gift_Template type and condition given once (giftsTaken); false when there is none, it was taken or the pack can't be given.</summary>
+        public bool TakeGift(ushort type, uint condition)
+        {
+            Dictionary<string, string> gift = Tables.Rows("Gift_Template").Find(r => Tables.Int(r, "GetGiftType") == type && Tables.Int(r, "GetCondition") == condition);
+            List<uint> taken;
+            if (!giftsTaken.TryGetValue(type, out taken)) {
+                giftsTaken[type] = taken = new List<uint>();
+            }
+            if (gift == null || taken.Contains(condition) || !GiveGift(Tables.Int(gift, "GiftID"))) {
+                return false;
+            }
+            taken.Add(condition);
+            return true;
+        }
 
         /// <summary>The highest VIP_Level whose Recharge the VipValue of the goods bought (Pay_Template) reaches.</summary>
         public int VipLevel()
@@ -128,6 +170,132 @@ namespace GameServer
                 role.vipGifts |= 1u << msg.vip_level;
             }
             Send(new ReplyGetVIPGift { vip_gift_type = msg.vip_gift_type, result_code = (ushort)(ok ? 1 : 0), vip_gift_get_value = role.vipGifts });
+        }
+
+        /// <summary>The role's day since it came marks its 7-day login bit; its seconds online are counted from now and told every 30 seconds.</summary>
+        private void EnterWelfare()
+        {
+            int day = (ServerState.Now() - role.created) / 86400 + 1;
+            if (day <= 7) {
+                role.sevenLogin |= 1u << day;
+            }
+            Send(new NotifySevenLoinData { last_effect_time = (uint)role.created, seven_login_data = role.sevenLogin });
+            role.entered = ServerState.Now();
+            PushOnlineTime(role, role.entered);
+        }
+
+        private void PushOnlineTime(RoleState r, int entered)
+        {
+            if (r.session != this || r.entered != entered) {
+                return;
+            }
+            Send(new NotifyRoleOLDailyTime { online_daily_time = (uint)r.OnlineToday() });
+            Task.Delay(30000).ContinueWith(_ => { lock (State.sync) { PushOnlineTime(r, entered); } });
+        }
+
+        private void LeaveWelfare()
+        {
+            role.onlineBefore = role.OnlineToday();
+            role.entered = 0;
+        }
+
+        /// <summary>A level gift (type 2) once the role's level, an online gift (type 1) once its seconds online reach the condition; other kinds are not held (unpaid, no liveness). Refused: result 1.</summary>
+        private void OnRequestTakeRewardGift(RequestTakeRewardGift msg)
+        {
+            bool holds = msg.get_gift_type == 2 ? role.ws.level >= msg.condition : msg.get_gift_type == 1 && role.OnlineToday() >= msg.condition;
+            bool ok = holds && role.TakeGift(msg.get_gift_type, msg.condition);
+            Send(new ReplyTakeRewardGift { result_code = (ushort)(ok ? 0 : 1), get_gift_type = msg.get_gift_type, condition = msg.condition });
+        }
+
+        /// <summary>A day's 7-day gift (Gift_Template type 9) once the role logged in on that day; the login bits told back either way.</summary>
+        private void OnRequestSevenLoginReward(RequestSevenLoginReward msg)
+        {
+            if (msg.day >= 1 && msg.day <= 7 && (role.sevenLogin & (1u << msg.day)) != 0 && (role.sevenLogin & (1u << (16 + msg.day))) == 0 && role.TakeGift(9, msg.day)) {
+                role.sevenLogin |= 1u << (16 + msg.day);
+            }
+            Send(new NotifySevenLoinData { last_effect_time = (uint)role.created, seven_login_data = role.sevenLogin });
+        }
+
+        /// <summary>
+        /// An exchange code the client sent to the gift-code URL, for its role: a code world.txt
+        /// names ("gift_code CODE gift") gives its pack once (ReplyUseRedeemCode 0), a second time
+        /// is refused (2), a pack that can't be given (bag full) too (3). False for a code world.txt
+        /// doesn't name.
+        /// </summary>
+        public bool UseGiftCode(string code)
+        {
+            string[] line = State.world.All("gift_code").Find(v => v[0] == code);
+            if (line == null) {
+                return false;
+            }
+            int result = role.codesUsed.Contains(code) ? 2 : !role.GiveGift(int.Parse(line[1], CultureInfo.InvariantCulture)) ? 3 : 0;
+            if (result == 0) {
+                role.codesUsed.Add(code);
+            }
+            Send(new ReplyUseRedeemCode { result_code = (ushort)result });
+            return true;
+        }
+    }
+
+    /// <summary>
+    /// Stands in for the gift-code service: GET http://127.0.0.1:<http>/giftcode/?code=..&role=<hex
+    /// role id>&.. (the client's query, its sign left as it is) answers "invalid code" for a code
+    /// world.txt doesn't name, else "ok", the result going to the role's session.
+    /// </summary>
+    public sealed class GiftCodes
+    {
+        private readonly HttpListener _listener = new HttpListener();
+        private readonly ServerState _state;
+
+        public GiftCodes(int port, ServerState state)
+        {
+            _state = state;
+            _listener.Prefixes.Add("http://127.0.0.1:" + port + "/giftcode/");
+        }
+
+        public void Start()
+        {
+            _listener.Start();
+            var thread = new Thread(Run);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public void Stop()
+        {
+            _listener.Close();
+        }
+
+        private void Run()
+        {
+            while (true) {
+                HttpListenerContext context;
+                try {
+                    context = _listener.GetContext();
+                } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException) {
+                    return;
+                }
+                Program.Log("<- HTTP " + context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
+                string code = (context.Request.QueryString["code"] ?? "").Trim().ToUpperInvariant();
+                ulong role;
+                Session session = null;
+                bool known = false;
+                lock (_state.sync) {
+                    if (ulong.TryParse(context.Request.QueryString["role"], NumberStyles.HexNumber, CultureInfo.InvariantCulture, out role)) {
+                        _state.online.TryGetValue(role, out session);
+                    }
+                    known = session != null && session.UseGiftCode(code);
+                }
+                byte[] body = Encoding.UTF8.GetBytes(known ? "ok" : "invalid code");
+                try {
+                    context.Response.ContentLength64 = body.Length;
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                    Program.Log("-> gift code " + code + ": " + (known ? "ok" : "invalid code"));
+                } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException) {
+                    Program.Log("gift code answer not sent: " + e.Message);
+                }
+            }
         }
     }
 }

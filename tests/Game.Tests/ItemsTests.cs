@@ -154,5 +154,24 @@ namespace Game.Tests
             Assert.Equal(new[] { "1", "5" }, slots.counts);
             Assert.Contains("药", slots.names[1]);
         }
+
+        [Fact]
+        public void LevelGiftIsTakenOnlyWhenTheLevelHoldsAndTheServerSaysSo()
+        {
+            using (var play = new Play())
+            {
+                WorldSingleton<GiftDataManager>.Instance().ResetGainGiftInst();
+                // At entering the server tells the level gifts taken: none.
+                Server.Send(new SS2C_Common.NotifyRewardGiftData { get_gift_type = 2 });
+                // The role is level 30.
+                var gifts = new LevelGiftLogic();
+                Assert.True(gifts.HasGainPrivilege(10));
+                Assert.False(gifts.HasGainPrivilege(40));
+                Server.Send(new SS2C_Common.ReplyTakeRewardGift { result_code = 1, get_gift_type = 2, condition = 10 });
+                Assert.False(gifts.HasGainGift(10));
+                Server.Send(new SS2C_Common.ReplyTakeRewardGift { result_code = 0, get_gift_type = 2, condition = 10 });
+                Assert.True(gifts.HasGainGift(10));
+            }
+        }
     }
 }
