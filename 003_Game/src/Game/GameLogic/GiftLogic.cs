@@ -571,7 +571,7 @@ namespace Game.GameLogic
                                       int giftValue, 
                                       out uint giftItemID,
                                       out UIAtlas atlas, 
-                                      out string itemIcon, out string itemName, out string itemQuality, out string typeDesc, out string quality_fx, out uint ItemUtilityID)
+                                      out string itemIcon, out string typeDesc, out string itemName, out string itemQuality, out string quality_fx, out uint ItemUtilityID)
         { 
             giftItemID = 0;
             atlas = UIAssets.GetItemAtlas();
@@ -658,14 +658,14 @@ namespace Game.GameLogic
             UIAtlas atlas = null;
             if (!GetGiftItemDetail(giftType, iD, giftValue,
                                          out giftItemID, out atlas,
-                                          out itemIcon, out itemName, out itemQuality, out typeDesc, out quality_fx, out tRetItemID))
+                                          out itemIcon, out typeDesc, out itemQuality,  out itemName, out quality_fx, out tRetItemID))
             {
                 return false;
             }
 
             if (listener != null)
             {
-                listener.SetItemGiftContent(index, atlas, itemIcon, itemName, typeDesc, itemQuality, quality_fx, giftItemID, tRetItemID);
+                listener.SetItemGiftContent(index, atlas, itemIcon, itemQuality, typeDesc, itemName, quality_fx, giftItemID, tRetItemID);
             }
 
             return true;
