@@ -5,7 +5,9 @@
 // (Role_LimitProperty 126).
 using System;
 using System.Collections.Generic;
+using TELNERIO.Common.PublicActionDef;
 using TELNERIO.Common.RoleDef;
+using TELNERIO.Proto.C2SS_Common;
 using TELNERIO.Common.ShopDef;
 using TELNERIO.Proto.SS2C_Common;
 using TELNERIO.Proto.C2SS_Shop;
@@ -19,6 +21,14 @@ namespace GameServer
         /// <summary>The random shops' goods drawn for the role (Shop_Random sequence id, stock left), by shop; its buys today.</summary>
         public readonly Dictionary<ushort, List<RandomShopBinData>> randomShops = new Dictionary<ushort, List<RandomShopBinData>>();
         public int randomShopBuys;
+        /// <summary>The counted limits used (a Role_LimitProperty type: the times used).</summary>
+        public readonly Dictionary<ushort, int> limitsUsed = new Dictionary<ushort, int>();
+
+        public int LimitUsed(ushort type)
+        {
+            int n;
+            return limitsUsed.TryGetValue(type, out n) ? n : 0;
+        }
     }
 
     public sealed partial class Session
@@ -130,6 +140,53 @@ namespace GameServer
             if (result == ResultType.SUCCESS) {
                 role.AddItem((ushort)msg.item_template_id, (ushort)Tables.Int(row, "ItemStackCount"));
             }
+        }
+
+        /// <summary>The row of an action table for the action at the highest Level not above the role's.</summary>
+        private Dictionary<string, string> ActionRow(string table, int action)
+        {
+            Dictionary<string, string> best = null;
+            foreach (Dictionary<string, string> row in Tables.Rows(table)) {
+                if (Tables.Int(row, "ActionType") == action && Tables.Int(row, "Level") <= role.ws.level && (best == null || Tables.Int(row, "Level") > Tables.Int(best, "Level"))) {
+                    best = row;
+                }
+            }
+            return best;
+        }
+
+        /// <summary>
+        /// An exchange (public action 36 + i, its uses counted in limit 118 + i, its free uses in
+        /// 170 + i): free while free uses are left, else paid with the n-th use's price in the
+        /// action's currency while uses are left (5 none left, 1 too few diamonds, 2 too little
+        /// gold); it gives the action's gold.
+        /// </summary>
+        private void OnRequestPublicAction(RequestPublicAction msg)
+        {
+            int i = msg.public_action_type - PublicActionType.EXCHANGE_1;
+            Dictionary<string, string> consume = ActionRow("Public_ActionConsume", msg.public_action_type), gain = ActionRow("Public_ActionGain", msg.public_action_type);
+            if (i < 0 || i > 2 || consume == null || gain == null) {
+                Send(new ReplyPublicAction { public_action_type = msg.public_action_type, public_action_result_code = 8 });
+                return;
+            }
+            ushort used = (ushort)(LimitPropertyType.EXCHANGE_1_COUNT + i), free = (ushort)(LimitPropertyType.EXCHANGE_FREE_COUNT_1 + i);
+            bool isFree = role.LimitUsed(free) < Tables.Int("Role_LimitProperty", free, "UpperLimitValue");
+            int n = role.LimitUsed(used) + 1;
+            Dictionary<string, string> formula = Tables.Row("Public_ActionFormula", Tables.Int(consume, "FormulaID"));
+            long price = isFree ? 0 : Tables.Int(formula, "p0") + (long)Tables.Int(formula, "p1") * n + (long)Tables.Int(formula, "p2") * n * n;
+            if (Tables.Int(formula, "MaxValue") > 0 && price > Tables.Int(formula, "MaxValue")) price = Tables.Int(formula, "MaxValue");
+            int type = Tables.Int(consume, "ConsumeType");
+            int result = !isFree && n > Tables.Int("Role_LimitProperty", used, "UpperLimitValue") ? 5
+                : type == PublicActionConsumeType.SMONEY ? (role.PayDiamonds((int)price) ? 0 : 1)
+                : type == PublicActionConsumeType.MONEY ? (role.AddMoney(-(int)price) ? 0 : 2)
+                : type == PublicActionConsumeType.BIND_SMONEY ? (role.AddMoney(0, 0, -(int)price) ? 0 : 1)
+                : 8;
+            if (result == 0) {
+                ushort counter = isFree ? free : used;
+                role.limitsUsed[counter] = role.LimitUsed(counter) + 1;
+                role.AddMoney(Tables.Int(gain, "GainMoney"));
+                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = (uint)role.limitsUsed[counter] } } });
+            }
+            Send(new ReplyPublicAction { public_action_type = msg.public_action_type, public_action_result_code = (ushort)result });
         }
     }
 }
