@@ -503,13 +503,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A public action but the pet egg draws (the guild prays, Public_ActionConsume/Gain): the count of its role limit
+        /// A public action but the pet egg draws and the exchanges (the guild prays, Public_ActionConsume/Gain): the count of its role limit
         /// (Role_LimitProperty), its cost by the row's formula (Public_ActionFormula) in the money the
         /// client chose, the gains: the role's gold and contribution, the guild's fund.
         /// </summary>
         private void OnRequestPublicAction(RequestPublicAction msg)
         {
-            if (DrawPetEgg(msg.public_action_type)) {
+            if (DrawPetEgg(msg.public_action_type) || Exchange(msg.public_action_type)) {
                 return;
             }
             var reply = new ReplyPublicAction { public_action_type = msg.public_action_type };
