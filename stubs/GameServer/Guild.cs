@@ -40,8 +40,8 @@ namespace GameServer
     {
         /// <summary>The role's guild id, 0 for none.</summary>
         public ulong guild;
-        /// <summary>Guild prays made (Role_LimitProperty MG_PRAY_COUNT) and the contribution they earned.</summary>
-        public int prays, contribution;
+        /// <summary>The contribution the guild prays earned (their count is Role_LimitProperty MG_PRAY_COUNT's, Shops.cs limitsUsed).</summary>
+        public int contribution;
 
         private void SeedGuild(WorldConfig world)
         {
@@ -526,13 +526,13 @@ namespace GameServer
             }
             GuildState g = MyGuild();
             bool pray = msg.public_action_type >= PRAY_ACTION_LOW && msg.public_action_type <= PRAY_ACTION_HIGH;
-            if (consume == null || gain == null || (pray && (g == null || role.prays >= Tables.Int("Role_LimitProperty", LimitPropertyType.MG_PRAY_COUNT, "UpperLimitValue")))) {
+            if (consume == null || gain == null || (pray && (g == null || role.LimitUsed(LimitPropertyType.MG_PRAY_COUNT) >= Tables.Int("Role_LimitProperty", LimitPropertyType.MG_PRAY_COUNT, "UpperLimitValue")))) {
                 reply.public_action_result_code = PublicActionReultCode.FAIL_OVER_ACTION_MAX;
                 Send(reply);
                 return;
             }
             Dictionary<string, string> formula = Tables.Row("Public_ActionFormula", Tables.Int(consume, "FormulaID"));
-            int count = (pray ? role.prays : 0) + 1;
+            int count = (pray ? role.LimitUsed(LimitPropertyType.MG_PRAY_COUNT) : 0) + 1;
             int cost = formula == null ? 0 : Tables.Int(formula, "p0") + Tables.Int(formula, "p1") * count + Tables.Int(formula, "p2") * count * count;
             int max = formula == null ? 0 : Tables.Int(formula, "MaxValue");
             cost = max > 0 && cost > max ? max : cost;
@@ -545,8 +545,8 @@ namespace GameServer
             }
             role.AddMoney(Tables.Int(gain, "GainMoney"));
             if (pray) {
-                role.prays++;
-                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.MG_PRAY_COUNT, pro_value = (uint)role.prays } } });
+                role.limitsUsed[LimitPropertyType.MG_PRAY_COUNT] = count;
+                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.MG_PRAY_COUNT, pro_value = (uint)count } } });
             }
             if (Tables.Int(gain, "GainContribute") != 0) {
                 role.contribution += Tables.Int(gain, "GainContribute");

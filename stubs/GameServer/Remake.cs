@@ -43,17 +43,6 @@ namespace GameServer
 
     public sealed partial class Session
     {
-        /// <summary>The Craft_Product row of that type and id, or null.</summary>
-        private static Dictionary<string, string> Recipe(int type, int id)
-        {
-            foreach (Dictionary<string, string> row in Tables.Rows("Craft_Product")) {
-                if (Tables.Int(row, "ProductType") == type && Tables.Int(row, "ID") == id) {
-                    return row;
-                }
-            }
-            return null;
-        }
-
         /// <summary>
         /// A remake of item1 (an equipment; a gem for a gem compose) or a compose recipe
         /// (common_param): the recipe is found as the client finds it, its cost taken, and the
@@ -93,7 +82,7 @@ namespace GameServer
                     compose = true;
                     break;
             }
-            Dictionary<string, string> recipe = Recipe(msg.product_type, id);
+            Dictionary<string, string> recipe = RoleState.Recipe("Craft_Product", msg.product_type, id);
             var gems = new List<ushort>();
             if (msg.product_type == ProductType.GEM_COMPOSE) {
                 gems.AddRange(new[] { msg.item1_global_idx, msg.item2_global_idx, msg.item3_global_idx });
