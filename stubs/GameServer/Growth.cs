@@ -5,6 +5,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
+using TELNERIO.Common.AchievementDef;
 using TELNERIO.Common.PulseDef;
 using TELNERIO.Common.SealDef;
 using TELNERIO.Common.TitleDef;
@@ -108,7 +109,7 @@ namespace GameServer
             int type = kind == WingLevelType.WING_LEVEL_UP ? TELNERIO.Common.CraftProductDef.ProductType.WING_LEVEL_UP
                 : kind == WingLevelType.WING_STRENGTHEN ? TELNERIO.Common.CraftProductDef.ProductType.WING_STRENGTHEN
                 : TELNERIO.Common.CraftProductDef.ProductType.STONE_STRENGTHEN_1 + kind - WingLevelType.STONE_STRENGTHEN_1;
-            return role.PayCraft(type, role.wingLevels[kind]);
+            return role.PayRecipe(RoleState.Recipe("Craft_Product", type, role.wingLevels[kind]));
         }
 
         private void OnRequestWareWing(RequestWareWing msg)
@@ -169,6 +170,14 @@ namespace GameServer
                 role.achFinished[msg.ach_id] = true;
             }
             Send(new ReplyTakeAchReward { ach_id = msg.ach_id, result_code = code });
+            // A reward of type TITLE (Achievement_Template RewardType1, its count the title id) gives that title.
+            Dictionary<string, string> row = Tables.Row("Achievement_Template", msg.ach_id);
+            if (code == ReplyTakeAchRewardResultCode.SUCCESS && row != null && Tables.Int(row, "RewardType1") == AchievementRewardType.TITLE
+                && !role.titles.Exists(t => t.title_id == Tables.Int(row, "RewardCount1"))) {
+                var title = new TitleData { title_id = (ushort)Tables.Int(row, "RewardCount1") };
+                role.titles.Add(title);
+                Send(new NotifyRoleNewTitle { new_title_data = title });
+            }
         }
 
         private void OnRequestUseRoleTitle(RequestUseRoleTitle msg)
@@ -417,7 +426,7 @@ namespace GameServer
             TELNERIO.Common.RingDef.RingData r = role.ring;
             int step = msg.op_type == TELNERIO.Common.RingDef.RingOpType.RAISE_QUALITY ? r.quality : msg.op_type == TELNERIO.Common.RingDef.RingOpType.RAISE_LEVEL ? r.level : r.star;
             if (msg.op_type < TELNERIO.Common.RingDef.RingOpType.RAISE_QUALITY || msg.op_type > TELNERIO.Common.RingDef.RingOpType.RAISE_STAR
-                || !role.PayCraft(TELNERIO.Common.CraftProductDef.ProductType.RAISE_RING_QUALITY + msg.op_type - 1, step)) {
+                || !role.PayRecipe(RoleState.Recipe("Craft_Product", TELNERIO.Common.CraftProductDef.ProductType.RAISE_RING_QUALITY + msg.op_type - 1, step))) {
                 Send(new ReplyHandleRing { op_type = msg.op_type, result_code = RING_FAIL });
                 return;
             }

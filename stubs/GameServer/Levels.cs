@@ -2,7 +2,11 @@
 // drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
 // brings the role back; a cleared level sweeps), the world activities' times (world_activity lines),
 // the exam while its activity is open (exam_question lines), the activity list's transfers
-// (ui_activity lines), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
+// (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
+// monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
+// taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
+// monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
+// treasures on a map, a role digs them up one by one and gets what each holds), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges, kings and
 // reports).
 using System;
@@ -11,14 +15,18 @@ using System.Globalization;
 using TELNERIO.Common.ExamDef;
 using TELNERIO.Common.GameLevelDef;
 using TELNERIO.Common.LadderInst;
+using TELNERIO.Common.LootDef;
 using TELNERIO.Common.RoleDef;
+using TELNERIO.Common.TreasureHuntDef;
 using TELNERIO.Common.WorldActivityDef;
 using TELNERIO.Proto.C2S_Ladder;
+using TELNERIO.Proto.C2SS_BattleField;
 using TELNERIO.Proto.C2SS_Common;
 using TELNERIO.Proto.C2OS_Common;
 using TELNERIO.Proto.C2WS_WorldTech;
 using TELNERIO.Proto.C2SS_Shop;
 using TELNERIO.Proto.OS2C_Common;
+using TELNERIO.Proto.S2C_BattleField;
 using TELNERIO.Proto.S2C_Ladder;
 using TELNERIO.Proto.SS2C_Common;
 using TELNERIO.Proto.WS2C_WorldTech;
@@ -79,8 +87,21 @@ namespace GameServer
         public int examAnswered, examRight;
         public uint examExp, examMoney;
         public int dramaStart;
+        /// <summary>The role's kills and score in the blood fight it is in.</summary>
+        public int bloodKills, bloodScore;
+        /// <summary>The role's free treasure hunts left, and its hunt (null: none).</summary>
+        public int treasureHunts;
+        public TreasureHuntData treasure;
+        /// <summary>The hp of the monsters the role killed on the gold boss map it is on.</summary>
+        public int goldBossScore;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
+
+        private void SeedTreasure(WorldConfig world)
+        {
+            List<string[]> hunt = world.All("treasure_hunt");
+            treasureHunts = hunt.Count == 0 ? 0 : int.Parse(hunt[0][6], CultureInfo.InvariantCulture);
+        }
 
         private void SeedLadder(WorldConfig world)
         {
@@ -138,6 +159,7 @@ namespace GameServer
             foreach (RequestWorldActivity a in msg.world_activity_type_list) {
                 WorldActivityTime t = State.WorldActivity(a.effect_type);
                 if (t != null) {
+                    t.sub_type = a.effect_sub_type;
                     reply.world_activity_time_list.Add(t);
                 }
             }
@@ -251,6 +273,218 @@ namespace GameServer
                     }
                 }
             });
+        }
+
+        /// <summary>The gold boss of the role's map ("gold_boss map template"), or null.</summary>
+        private string[] GoldBoss()
+        {
+            return State.world.All("gold_boss").Find(v => v[0] == role.map.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The roles on the role's map, the best score first.</summary>
+        private List<RoleState> GoldBossRanks()
+        {
+            var ranks = new List<RoleState>();
+            foreach (Session s in State.online.Values) {
+                if (s.role != null && s.role.map == role.map) {
+                    ranks.Add(s.role);
+                }
+            }
+            ranks.Sort((a, b) => b.goldBossScore.CompareTo(a.goldBossScore));
+            return ranks;
+        }
+
+        private void ArriveGoldBoss()
+        {
+            role.goldBossScore = 0;
+        }
+
+        /// <summary>A kill on a gold boss map scores; the boss's kill ends the fight for every role there.</summary>
+        private void GoldBossKilled(MapNpc npc)
+        {
+            string[] boss = GoldBoss();
+            if (boss == null || npc.map != role.map) {
+                return;
+            }
+            role.goldBossScore += npc.hpMax;
+            List<RoleState> ranks = GoldBossRanks();
+            var names = new NotifyGoldBossRank { top_names = ranks.ConvertAll(r => r.name) };
+            bool end = npc.template.ToString(CultureInfo.InvariantCulture) == boss[1];
+            foreach (RoleState r in ranks) {
+                r.session.Send(names);
+                if (end) {
+                    r.session.Send(new NotifyGoldBossCalc {
+                        kill_boss_list = new List<ushort> { npc.template }, your_rank = ranks.IndexOf(r) + 1, your_score = r.goldBossScore,
+                    });
+                }
+            }
+        }
+
+        private void OnRequestGoldBossRank(RequestGoldBossRank msg)
+        {
+            List<RoleState> ranks = GoldBossRanks();
+            Send(new ReplyGoldBossRank {
+                top_roles = ranks.ConvertAll(r => new GoldBossRankData { name = r.name, score = r.goldBossScore }),
+                your_rank = (ushort)(ranks.IndexOf(role) + 1), your_score = role.goldBossScore,
+            });
+        }
+
+        /// <summary>The reward of a role that scored on a gold boss map.</summary>
+        private void OnRequestTakeGoldBossReward(RequestTakeGoldBossReward msg)
+        {
+            bool ok = GoldBoss() != null && role.goldBossScore > 0;
+            role.goldBossScore = 0;
+            Send(new ReplyTakeGoldBossReward { result_code = (ushort)(ok ? 1 : 0) });
+        }
+
+        /// <summary>Leaving an activity's map: back to where the world puts a role (already on that map: nothing).</summary>
+        private void OnRequestLeaveInstance(RequestLeaveInstance msg)
+        {
+            if (role.map != State.world.map) {
+                ChangeMap(State.world.map, State.world.x, State.world.y);
+            }
+        }
+
+        /// <summary>The blood fight of the role's map ("blood_fight map quest template count"), or null.</summary>
+        private string[] BloodFight()
+        {
+            return State.world.All("blood_fight").Find(v => v[0] == role.map.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>On the blood fight's map: the quest to hunt, nothing killed yet.</summary>
+        private void ArriveBloodFight()
+        {
+            role.bloodKills = role.bloodScore = 0;
+            SendBloodFight(BloodFight());
+        }
+
+        private void SendBloodFight(string[] fight)
+        {
+            if (fight != null) {
+                CultureInfo inv = CultureInfo.InvariantCulture;
+                Send(new NotifyBloodFightData { quest_id = ushort.Parse(fight[1], inv), npc_id = ushort.Parse(fight[2], inv), kill_npc_count = (ushort)role.bloodKills });
+            }
+        }
+
+        /// <summary>A kill of the blood fight's monster scores its hp; the last one it asks for ends the fight.</summary>
+        private void BloodFightKilled(MapNpc npc)
+        {
+            string[] fight = BloodFight();
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            if (fight == null || npc.map != role.map || npc.template.ToString(inv) != fight[2] || role.bloodKills >= int.Parse(fight[3], inv)) {
+                return;
+            }
+            role.bloodKills++;
+            role.bloodScore += npc.hpMax;
+            SendBloodFight(fight);
+            Send(new NotifyBloodFightScore { score = role.bloodScore });
+            if (role.bloodKills >= int.Parse(fight[3], inv)) {
+                Send(new NotifyBloodFightCalc());
+            }
+        }
+
+        /// <summary>The reward of a role that ended the blood fight.</summary>
+        private void OnRequestTakeBloodReward(RequestTakeBloodReward msg)
+        {
+            string[] fight = BloodFight();
+            bool ok = fight != null && role.bloodKills >= int.Parse(fight[3], CultureInfo.InvariantCulture) && role.bloodScore > 0;
+            role.bloodScore = 0;
+            Send(new ReplyTakeBloodReward { reward_multi_type = msg.reward_multi_type, result_code = (ushort)(ok ? 1 : 0) });
+        }
+
+        /// <summary>
+        /// The treasure hunt ("treasure_hunt begin end map level treasures digs hunts": its times in
+        /// seconds from the server's start, the map its treasures lie on and their level, how many
+        /// a hunt hides and a role digs, the free hunts a role has), or null.
+        /// </summary>
+        private string[] TreasureHunt()
+        {
+            List<string[]> hunt = State.world.All("treasure_hunt");
+            return hunt.Count == 0 ? null : hunt[0];
+        }
+
+        private bool TreasureHuntOpen(string[] hunt)
+        {
+            int now = ServerState.Now();
+            return hunt != null && State.started + int.Parse(hunt[0], CultureInfo.InvariantCulture) <= now
+                && now < State.started + int.Parse(hunt[1], CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>At entering: the free hunts left (role limit 99) and, while it runs, the hunt's times.</summary>
+        private void EnterTreasureHunt()
+        {
+            Send(new NotifyUpdateRoleLimitProperty {
+                pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
+            });
+            string[] hunt = TreasureHunt();
+            if (TreasureHuntOpen(hunt)) {
+                CultureInfo inv = CultureInfo.InvariantCulture;
+                Send(new NotifyStartTreasureHuntActivity {
+                    start_time = (uint)(State.started + int.Parse(hunt[0], inv)), finish_time = (uint)(State.started + int.Parse(hunt[1], inv)),
+                });
+            }
+        }
+
+        private TreasureHuntData TreasureData()
+        {
+            return role.treasure ?? new TreasureHuntData { treasures = new List<TreasureNode>() };
+        }
+
+        private void OnRequestTreasureHunt(RequestTreasureHunt msg)
+        {
+            Send(new ReplyTreasureHuntData { data = TreasureData() });
+        }
+
+        private int TreasuresDug()
+        {
+            return role.treasure == null ? 0 : role.treasure.treasures.FindAll(t => (t.status & TreasureStatusMask.HUNTED) != 0).Count;
+        }
+
+        /// <summary>A new hunt, while the activity runs, the role has a free hunt and no digs left in the last one.</summary>
+        private void OnRequestStartTreasureHunt(RequestStartTreasureHunt msg)
+        {
+            string[] hunt = TreasureHunt();
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            bool ok = TreasureHuntOpen(hunt) && role.treasureHunts > 0
+                && (role.treasure == null || TreasuresDug() >= int.Parse(hunt[5], inv));
+            if (ok) {
+                role.treasureHunts--;
+                Send(new NotifyUpdateRoleLimitProperty {
+                    pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
+                });
+                role.treasure = new TreasureHuntData {
+                    map_id = ushort.Parse(hunt[2], inv), level = ushort.Parse(hunt[3], inv), treasure_type = (ushort)(msg.is_special_treasure ? 1 : 0),
+                    srand = (uint)new Random().Next(), treasures = new List<TreasureNode>(),
+                };
+                List<string[]> held = State.world.All("treasure");
+                for (int i = 0; i < int.Parse(hunt[4], inv) && i < held.Count; i++) {
+                    role.treasure.treasures.Add(new TreasureNode {
+                        type = ushort.Parse(held[i][0], inv), type_id = uint.Parse(held[i][1], inv), count = uint.Parse(held[i][2], inv),
+                    });
+                }
+            }
+            Send(new ReplyStartTreasureHunt { result = (ushort)(ok ? 1 : 0), data = TreasureData() });
+        }
+
+        /// <summary>A dig at a spot: the next treasure not yet dug is found there, and what it holds reaches the role.</summary>
+        private void OnRequestHuntTreasure(RequestHuntTreasure msg)
+        {
+            string[] hunt = TreasureHunt();
+            if (role.treasure == null || TreasuresDug() >= int.Parse(hunt[5], CultureInfo.InvariantCulture)) {
+                return;
+            }
+            int index = role.treasure.treasures.FindIndex(t => (t.status & TreasureStatusMask.HUNTED) == 0);
+            TreasureNode node = role.treasure.treasures[index];
+            node.status = TreasureStatusMask.HUNTED | TreasureStatusMask.TRUE_TREASURE;
+            node.cli_hunt_idx = msg.cli_hunt_idx;
+            if (node.type == LootType.LOOT_TYPE_ITEM) {
+                role.AddItem((ushort)node.type_id, (ushort)node.count);
+            } else if (node.type == LootType.LOOT_TYPE_MONEY) {
+                role.AddMoney((int)node.count);
+            } else if (node.type == LootType.LOOT_TYPE_EXP) {
+                QuestReward((int)node.count, 0);
+            }
+            Send(new ReplyHuntTreasure { array_idx = (ushort)index, cli_hunt_idx = msg.cli_hunt_idx });
         }
 
         private void SendLadderChallenges()

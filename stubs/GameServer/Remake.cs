@@ -39,44 +39,10 @@ namespace GameServer
             }
             return pro;
         }
-
-        /// <summary>
-        /// Takes a recipe's materials, gold and diamonds. False (nothing taken) when the role has
-        /// too few of one, or a level below the recipe's.
-        /// </summary>
-        public bool PayRecipe(Dictionary<string, string> recipe)
-        {
-            if (Tables.Int(recipe, "ReqLevel") > ws.level || Tables.Int(recipe, "ReqMoney") > money
-                || Tables.Int(recipe, "ReqSMoney") > smoney + bindSmoney) {
-                return false;
-            }
-            foreach (string i in new[] { "1", "2", "3" }) {
-                if (CountItem((ushort)Tables.Int(recipe, "ReqItemID" + i)) < Tables.Int(recipe, "ReqItemCount" + i)) {
-                    return false;
-                }
-            }
-            foreach (string i in new[] { "1", "2", "3" }) {
-                TakeItems((ushort)Tables.Int(recipe, "ReqItemID" + i), Tables.Int(recipe, "ReqItemCount" + i));
-            }
-            AddMoney(-Tables.Int(recipe, "ReqMoney"));
-            PayDiamonds(Tables.Int(recipe, "ReqSMoney"));
-            return true;
-        }
     }
 
     public sealed partial class Session
     {
-        /// <summary>The Craft_Product row of that type and id, or null.</summary>
-        private static Dictionary<string, string> Recipe(int type, int id)
-        {
-            foreach (Dictionary<string, string> row in Tables.Rows("Craft_Product")) {
-                if (Tables.Int(row, "ProductType") == type && Tables.Int(row, "ID") == id) {
-                    return row;
-                }
-            }
-            return null;
-        }
-
         /// <summary>
         /// A remake of item1 (an equipment; a gem for a gem compose) or a compose recipe
         /// (common_param): the recipe is found as the client finds it, its cost taken, and the
@@ -116,7 +82,7 @@ namespace GameServer
                     compose = true;
                     break;
             }
-            Dictionary<string, string> recipe = Recipe(msg.product_type, id);
+            Dictionary<string, string> recipe = RoleState.Recipe("Craft_Product", msg.product_type, id);
             var gems = new List<ushort>();
             if (msg.product_type == ProductType.GEM_COMPOSE) {
                 gems.AddRange(new[] { msg.item1_global_idx, msg.item2_global_idx, msg.item3_global_idx });
@@ -162,9 +128,9 @@ namespace GameServer
                     role.AddItem((ushort)Tables.Int("Item_Template", template, "CommonField1"), 1, ItemDefine.ITEM_OPERATION_EVENT_TYPE_INLAY);
                     break;
                 case ProductType.ATTACH_STAR:
-                    if (ItemAdvanceProHelper.GetAttachStartID(item.advance_pro) < ItemAdvanceProHelper.MAX_ATTACH_STAR_COUNT) {
-                        item.advance_pro += 1UL << 36;
-                    }
+                    // a star more (bits 36-43) on the item's suit (bits 44-49, the template's SuitID)
+                    ulong stars = (ulong)Math.Min(ItemAdvanceProHelper.GetAttachStartID(item.advance_pro) + 1, ItemAdvanceProHelper.MAX_ATTACH_STAR_COUNT);
+                    item.advance_pro = (item.advance_pro & ~(0x3FFFUL << 36)) | stars << 36 | (ulong)id << 44;
                     role.Notify(ItemOpType.ATTACH_STAR, ItemDefine.ITEM_OPERATION_EVENT_TYPE_ATTACH_STAR, item);
                     break;
                 default:

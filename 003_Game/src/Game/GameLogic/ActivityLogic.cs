@@ -300,13 +300,13 @@ namespace Game.GameLogic
         /// Shows an activity's entrance: a timed activity (isActivity) or the VIP map last chosen by
         /// OpenSecretlandDialog or OpenChallengeDialog.
         /// </summary>
-        public void OpenActivityEntranceDialog(ushort infoID, bool isActivity)
+        public void OpenActivityEntranceDialog(int infoID, bool isActivity)
         {
-            if (ActivityInfoData.Instance().GetActivityInfoTemplate(infoID) == null)
+            if (ActivityInfoData.Instance().GetActivityInfoTemplate((ushort)infoID) == null)
             {
                 return;
             }
-            m_entranceID = infoID;
+            m_entranceID = (ushort)infoID;
             m_entranceIsActivity = isActivity;
             if (isActivity)
             {
@@ -433,6 +433,10 @@ namespace Game.GameLogic
             if (m_vipMapType != 0)
             {
                 AoILogic.Instance().RequestEnterVIPMap((ushort)m_vipMapType, 0, 0);
+            }
+            else if (m_entranceID == (ushort)TYPE.Faction)
+            {
+                BattleFieldLogic.Instance().RequestEnterFactionBattleField();
             }
             else
             {

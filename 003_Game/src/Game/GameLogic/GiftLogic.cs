@@ -571,7 +571,7 @@ namespace Game.GameLogic
                                       int giftValue, 
                                       out uint giftItemID,
                                       out UIAtlas atlas, 
-                                      out string itemIcon, out string itemName, out string itemQuality, out string typeDesc, out string quality_fx, out uint ItemUtilityID)
+                                      out string itemIcon, out string typeDesc, out string itemName, out string itemQuality, out string quality_fx, out uint ItemUtilityID)
         { 
             giftItemID = 0;
             atlas = UIAssets.GetItemAtlas();
