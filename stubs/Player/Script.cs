@@ -76,10 +76,17 @@ namespace Player
                 case "press":
                 case "release":
                 case "drag":
+                case "hover":
                     {
                         GameObject go = Shown(Need(arg));
                         if (go == null) return false;
                         if (a[0] == "click") UICamera.Notify(go, "OnClick", null);
+                        else if (a[0] == "hover")
+                        {
+                            // As NGUI's UICamera does: the mouse comes over it, and after the tooltip delay it gets OnTooltip.
+                            UICamera.Notify(go, "OnHover", true);
+                            UICamera.Notify(go, "OnTooltip", true);
+                        }
                         else if (a[0] == "drag")
                         {
                             Vector2 delta = Pair(a.Length > 2 ? a[2] : null);
