@@ -2,7 +2,8 @@
 // its payments (gold, diamonds, bound diamonds or items) taken and the goods put into the bag; the
 // black market (random shop 1, open while world activity 18 is): one row of each Shop_Random group
 // drawn by its Rate for each role, bought while its stock lasts, so many buys a day
-// (Role_LimitProperty 126).
+// (Role_LimitProperty 126); the push offers (world.txt push_rule lines) each role sees, their free
+// ones taken for their diamonds so often a day; a paid one is never granted here (no run pays).
 using System;
 using System.Collections.Generic;
 using TELNERIO.Common.PublicActionDef;
@@ -13,6 +14,9 @@ using TELNERIO.Proto.SS2C_Common;
 using TELNERIO.Proto.C2SS_Shop;
 using TELNERIO.Proto.SS2C_Shop;
 using ShopConsume = TELNERIO.Common.ShopDef.ConsumeType;
+using TELNERIO.Common.AccuratePushDef;
+using TELNERIO.Proto.C2S_AccuratePush;
+using TELNERIO.Proto.S2C_AccuratePush;
 
 namespace GameServer
 {
@@ -23,6 +27,8 @@ namespace GameServer
         public int randomShopBuys;
         /// <summary>The counted limits used (a Role_LimitProperty type: the times used).</summary>
         public readonly Dictionary<ushort, int> limitsUsed = new Dictionary<ushort, int>();
+        /// <summary>How often the role has bought each push offer (by rule id), today and in all.</summary>
+        public readonly Dictionary<uint, RoleDataForAccuratePush> pushBuys = new Dictionary<uint, RoleDataForAccuratePush>();
 
         public int LimitUsed(ushort type)
         {
@@ -191,6 +197,61 @@ namespace GameServer
             }
             Send(new ReplyPublicAction { public_action_type = action, public_action_result_code = (ushort)result });
             return true;
+        }
+
+        /// <summary>When the stand-in started: the push offers last their hours from then.</summary>
+        private static readonly int _pushStart = ServerState.Now();
+
+        /// <summary>The push offers: world.txt push_rule lines (rule, gift type, look, diamonds, price, original price, a day, hours, text).</summary>
+        private List<AccuratePushRuleForClient> PushRules()
+        {
+            return State.world.All("push_rule").ConvertAll(v => new AccuratePushRuleForClient {
+                rule_id = uint.Parse(v[0]), client_gift_type = uint.Parse(v[1]), client_display_id = uint.Parse(v[2]), smoney = uint.Parse(v[3]),
+                real_rmb = uint.Parse(v[4]), original_rmb = uint.Parse(v[5]), limit_by_count_daily = uint.Parse(v[6]),
+                start_effect_time = (uint)_pushStart, stop_effect_time = (uint)(_pushStart + int.Parse(v[7]) * 3600), client_display_content = string.Join(" ", v, 8, v.Length - 8),
+            });
+        }
+
+        private RoleDataForAccuratePush PushBuys(uint rule)
+        {
+            RoleDataForAccuratePush buys;
+            if (!role.pushBuys.TryGetValue(rule, out buys)) {
+                role.pushBuys[rule] = buys = new RoleDataForAccuratePush { rule_id = rule };
+            }
+            return buys;
+        }
+
+        /// <summary>The role's offers and how often it bought each.</summary>
+        private void EnterAccuratePush()
+        {
+            Send(new NotifyRoleAccuratePushData { datas = PushRules().ConvertAll(r => new RoleDataForAccuratePushForClient {
+                rule_id = r.rule_id, client_gift_type = r.client_gift_type,
+                buyed_count_daily = PushBuys(r.rule_id).buyed_count_daily, buyed_count_in_effect_time = PushBuys(r.rule_id).buyed_count_in_effect_time,
+            }) });
+        }
+
+        private void OnRequestRefreshRoleAccuratePushData(RequestRefreshRoleAccuratePushData msg)
+        {
+            EnterAccuratePush();
+        }
+
+        private void OnRequestAccuratePushRule(RequestAccuratePushRule msg)
+        {
+            Send(new ReplyAccuratePushRule { rules = PushRules().FindAll(r => msg.rule_ids.Contains(r.rule_id)) });
+        }
+
+        /// <summary>A free offer (no price) gives its diamonds while today's buys are below its limit (0: none); else result 0.</summary>
+        private void OnRequestAccuratePushFreeBuy(RequestAccuratePushFreeBuy msg)
+        {
+            AccuratePushRuleForClient rule = PushRules().Find(r => r.rule_id == msg.rule_id);
+            RoleDataForAccuratePush buys = PushBuys(msg.rule_id);
+            bool ok = rule != null && rule.real_rmb == 0 && (rule.limit_by_count_daily == 0 || buys.buyed_count_daily < rule.limit_by_count_daily);
+            if (ok) {
+                buys.buyed_count_daily++;
+                buys.buyed_count_in_effect_time++;
+                role.AddMoney(0, (int)rule.smoney);
+            }
+            Send(new NotifyAccuratePushBuyResult { result = (ushort)(ok ? 1 : 0), data = buys });
         }
     }
 }
