@@ -199,7 +199,7 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>When the stand-in started: the push offers last their hours from then.</summary>
+        /// <summary>When the stand-in started: the push offers and the web activities last their hours from then.</summary>
         private static readonly int _pushStart = ServerState.Now();
 
         /// <summary>The push offers: world.txt push_rule lines (rule, gift type, look, diamonds, price, original price, a day, hours, text).</summary>

@@ -5,7 +5,9 @@
 // role's level and its seconds online today reach their condition; the 7-day gifts, one for each
 // day of the first seven the role logged in on; the exchange codes of world.txt (gift_code lines),
 // which the client sends to the gift-code URL (GiftCodes, on the HTTP port under /giftcode/), each
-// giving its pack once a role. No run pays: the recharge record stays empty.
+// giving its pack once a role; the web activities (world.txt web_activity lines), whose reward a
+// role (its gift pack) takes once for each time its progress reaches the target (the equipment
+// strengthen levels in all, as the client counts them). No run pays: the recharge record stays empty.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -17,6 +19,11 @@ using TELNERIO.Common.ItemGiftDef;
 using TELNERIO.Proto.C2SS_Common;
 using TELNERIO.Proto.SS2C_Common;
 using TELNERIO.Proto.SS2C_RedeemCode;
+using TELNERIO.Common.OperatingActivitiesDef;
+using TELNERIO.Proto.C2S_OperatingActivities;
+using TELNERIO.Proto.S2C_OperatingActivities;
+using RequestDynamicGiftDetail = TELNERIO.Proto.C2OS_Common.RequestDynamicGiftDetail;
+using ReplyDynamicGiftDetail = TELNERIO.Proto.OS2C_Common.ReplyDynamicGiftDetail;
 
 namespace GameServer
 {
@@ -37,6 +44,8 @@ namespace GameServer
         public uint sevenLogin;
         /// <summary>The exchange codes the role has used.</summary>
         public readonly HashSet<string> codesUsed = new HashSet<string>();
+        /// <summary>How often the role has taken each web activity's reward (by sequence id).</summary>
+        public readonly Dictionary<uint, uint> webRewards = new Dictionary<uint, uint>();
 
         private void SeedWelfare(WorldConfig world)
         {
@@ -234,6 +243,71 @@ namespace GameServer
             }
             Send(new ReplyUseRedeemCode { result_code = (ushort)result });
             return true;
+        }
+
+        /// <summary>
+        /// The web activities: world.txt web_activity lines (sequence id, type, hours it lasts from
+        /// the server's start, rewards in all (0: no limit), condition type, its two params, its
+        /// reward: a gift pack (Item_Gift) as the dynamic gift, name).
+        /// </summary>
+        private List<OperatingActivityInst> WebActivities()
+        {
+            return State.world.All("web_activity").ConvertAll(v => new OperatingActivityInst {
+                sequence_id = uint.Parse(v[0]), activity_type = ushort.Parse(v[1]), start_time = (uint)_pushStart, finish_time = (uint)(_pushStart + int.Parse(v[2]) * 3600),
+                get_reward_count = int.Parse(v[3]), name = string.Join(" ", v, 8, v.Length - 8),
+                con_params = new List<ConditionParam> { new ConditionParam { type = ushort.Parse(v[4]), param1 = int.Parse(v[5]), param2 = int.Parse(v[6]), dynamic_gift_id = uint.Parse(v[7]) } },
+            });
+        }
+
+        /// <summary>A dynamic gift's contents: the gift pack's (Item_Gift) gifts for the role's job.</summary>
+        private void OnRequestDynamicGiftDetail(RequestDynamicGiftDetail msg)
+        {
+            Dictionary<string, string> pack = Tables.Rows("Item_Gift").Find(r => Tables.Int(r, "GiftID") == msg.gift_id && Tables.Int(r, "Job") == role.ws.job)
+                ?? Tables.Rows("Item_Gift").Find(r => Tables.Int(r, "GiftID") == msg.gift_id && Tables.Int(r, "Job") == 0);
+            var gifts = new List<DynamicGiftDetailData>();
+            for (int i = 1; pack != null && i <= 8; i++) {
+                if (Tables.Int(pack, "Type" + i) != 0) gifts.Add(new DynamicGiftDetailData { gift_type = (ushort)Tables.Int(pack, "Type" + i), id = (uint)Tables.Int(pack, "ID" + i), val = (uint)Tables.Int(pack, "Value" + i) });
+            }
+            Send(new ReplyDynamicGiftDetail { data = new DynamicGiftData { dynamic_gift_id = msg.gift_id, gift_list = gifts } });
+        }
+
+        /// <summary>The role's progress in a condition: the strengthen levels of its worn equipment in all (ConditionType 12).</summary>
+        private int WebProgress(ushort condition)
+        {
+            int n = 0;
+            foreach (var inst in role.items.Values) {
+                if (condition == ConditionType.EQUIP_STRENGTHEN_LEVEL && inst.global_index / 1000 == RoleState.EQUIP) n += inst.strengthen_level;
+            }
+            return n;
+        }
+
+        private PlayerActivityInst WebPlayerData(OperatingActivityInst a)
+        {
+            uint taken;
+            role.webRewards.TryGetValue(a.sequence_id, out taken);
+            return new PlayerActivityInst { sequence_id = a.sequence_id, values = new List<int> { WebProgress(a.con_params[0].type) }, rewarded_count = new List<uint> { taken } };
+        }
+
+        private void EnterWebActivities()
+        {
+            List<OperatingActivityInst> all = WebActivities();
+            Send(new NotifyInit { activities = all, player_activities = all.ConvertAll(WebPlayerData) });
+        }
+
+        /// <summary>The reward while the rewards taken are fewer than the progress's whole targets and the limit in all.</summary>
+        private void OnRequestActivityReward(RequestActivityReward msg)
+        {
+            OperatingActivityInst a = WebActivities().Find(x => x.sequence_id == msg.sequence_id);
+            bool ok = false;
+            if (a != null && msg.con_param_index == 0) {
+                ConditionParam c = a.con_params[0];
+                uint taken;
+                role.webRewards.TryGetValue(a.sequence_id, out taken);
+                ok = c.param2 > 0 && taken < WebProgress(c.type) / c.param2 && (a.get_reward_count == 0 || taken < a.get_reward_count)
+                    && role.GiveGift((int)c.dynamic_gift_id);
+                if (ok) role.webRewards[a.sequence_id] = taken + 1;
+            }
+            Send(new ReplyActivityReward { is_success = ok, activity = a == null ? new PlayerActivityInst { sequence_id = msg.sequence_id, values = new List<int>(), rewarded_count = new List<uint>() } : WebPlayerData(a) });
         }
     }
 

@@ -251,6 +251,8 @@ namespace Game.GameLogic
 				if (bNeedCheckRemake == true)
 				{
 					ItemRemakeLogic.Instance().OnRemakeSuccess(inst_data.global_index);
+					// The web activities counting equipment levels recount them.
+					WebActivityTriggerLogic.Instance().RefreshAllActivity();
 				}
 			}
 
