@@ -173,5 +173,56 @@ namespace Game.Tests
                 Assert.True(gifts.HasGainGift(10));
             }
         }
+
+        [Fact]
+        public void PushOfferIsTakenFreeWithinItsDailyLimitAndAPaidOneIsNotPaid()
+        {
+            using (var play = new Play())
+            {
+                AccuratePushLogic.Instance().Clear();
+                Server.Send(new TELNERIO.Proto.S2C_AccuratePush.NotifyRoleAccuratePushData { datas = new List<TELNERIO.Common.AccuratePushDef.RoleDataForAccuratePushForClient> {
+                    new TELNERIO.Common.AccuratePushDef.RoleDataForAccuratePushForClient { rule_id = 1, client_gift_type = 1 },
+                    new TELNERIO.Common.AccuratePushDef.RoleDataForAccuratePushForClient { rule_id = 2, client_gift_type = 1 } } });
+                Server.Send(new TELNERIO.Proto.S2C_AccuratePush.ReplyAccuratePushRule { rules = new List<TELNERIO.Common.AccuratePushDef.AccuratePushRuleForClient> {
+                    new TELNERIO.Common.AccuratePushDef.AccuratePushRuleForClient { rule_id = 1, client_gift_type = 1, smoney = 50, limit_by_count_daily = 1, client_display_content = "" },
+                    new TELNERIO.Common.AccuratePushDef.AccuratePushRuleForClient { rule_id = 2, client_gift_type = 1, smoney = 600, real_rmb = 6, limit_by_count_daily = 1, client_display_content = "" } } });
+                AccuratePushLogic.Instance().OnTriggerPayButton(1);
+                Assert.Equal(1u, play.Read<TELNERIO.Proto.C2S_AccuratePush.RequestAccuratePushFreeBuy>().rule_id);
+                Server.Send(new TELNERIO.Proto.S2C_AccuratePush.NotifyAccuratePushBuyResult { result = 1, data = new TELNERIO.Common.AccuratePushDef.RoleDataForAccuratePush { rule_id = 1, buyed_count_daily = 1, buyed_count_in_effect_time = 1 } });
+                Assert.Equal(1u, WorldSingleton<AccuratePushManager>.Instance().GetAccuratePushInst(1).useCountOfDaily);
+                // Today's limit reached: the client's check sends nothing; the paid offer takes the
+                // sandbox path, which pays nothing and sends nothing either.
+                AccuratePushLogic.Instance().OnTriggerPayButton(1);
+                AccuratePushLogic.Instance().OnTriggerPayButton(2);
+                AccuratePushLogic.Instance().RequestRefreshRoleAccuratePushData();
+                play.Read<TELNERIO.Proto.C2SS_Common.RequestRefreshRoleAccuratePushData>();
+            }
+        }
+
+        [Fact]
+        public void WebActivityRecountsTheStrengthenLevelsAfterARemake()
+        {
+            Items();
+            using (var play = new Play())
+            {
+                EquipManager.Instance().Clear();
+                WebActivityLogic.Instance().Clear();
+                Server.Send(new SS2C_Item.NotifyInitContainerInfo { container_type = ItemDefine.CONTAINER_TYPE_EQUIP, slot_count = 12,
+                    item_list = new List<ItemInstData> { new ItemInstData { inst_id = 1, template_id = 2001, global_index = 10000, stack_count = 1 } } });
+                Server.Send(new TELNERIO.Proto.S2C_OperatingActivities.NotifyInit {
+                    activities = new List<TELNERIO.Common.OperatingActivitiesDef.OperatingActivityInst> { new TELNERIO.Common.OperatingActivitiesDef.OperatingActivityInst {
+                        sequence_id = 1, activity_type = 7, name = "", finish_time = uint.MaxValue, get_reward_count = 3,
+                        con_params = new List<TELNERIO.Common.OperatingActivitiesDef.ConditionParam> { new TELNERIO.Common.OperatingActivitiesDef.ConditionParam { type = 12, param2 = 1 } } } },
+                    player_activities = new List<TELNERIO.Common.OperatingActivitiesDef.PlayerActivityInst>(),
+                });
+                WebActivityTriggerLogic.Instance().Update(0f);
+                WebActivityCondition condition = WorldSingleton<WebActivityManager>.Instance().GetWebActivityInst(1).GetCondition(0);
+                Assert.False(condition.CanGainReward());
+                Server.Send(new SS2C_Item.NotifyUpdateItemInfo { op_type = 16, event_type = ItemDefine.ITEM_OPERATION_EVENT_TYPE_STRENGTHEN,
+                    update_items = new List<ItemInstData> { new ItemInstData { inst_id = 1, template_id = 2001, global_index = 10000, stack_count = 1, strengthen_level = 1 } }, global_indexs = new List<ushort>() });
+                WebActivityTriggerLogic.Instance().Update(0f);
+                Assert.True(condition.CanGainReward());
+            }
+        }
     }
 }
