@@ -5,7 +5,10 @@
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
 // taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
-// monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
+// monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the factions (a role
+// joins justice (1) or evil (-1) or leaves (0)), the faction battlefield (battlefield lines: while its
+// world activity is open a role of a faction enters it on its side, each kill there scores for the role
+// and its side, the first side to reach the winning score ends it; the reward taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
 // treasures on a map, a role digs them up one by one and gets what each holds), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges, kings and
 // reports).
@@ -94,6 +97,11 @@ namespace GameServer
         public TreasureHuntData treasure;
         /// <summary>The hp of the monsters the role killed on the gold boss map it is on.</summary>
         public int goldBossScore;
+        /// <summary>The role's faction level: above 0 justice, below 0 evil, 0 none.</summary>
+        public short faction;
+        public int fightScore;
+        public uint fightReachTime;
+        public bool fightRewarded;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
 
@@ -343,6 +351,154 @@ namespace GameServer
             if (role.map != State.world.map) {
                 ChangeMap(State.world.map, State.world.x, State.world.y);
             }
+        }
+
+        /// <summary>Joining a faction (1 justice, -1 evil) or leaving it (0); every role in view of it sees the change.</summary>
+        private void OnRequestJoinFaction(RequestJoinFaction msg)
+        {
+            role.faction = (short)Math.Sign(msg.faction);
+            var change = new TELNERIO.Proto.SS2C_PVP.NotifyChangeFactionLevel { aoi_id = role.id, new_faction_level = role.faction };
+            foreach (Session s in State.online.Values) {
+                if (s.role != null && s.role.map == role.map) {
+                    s.Send(change);
+                }
+            }
+        }
+
+        /// <summary>The faction battlefield ("battlefield map justice_x justice_y evil_x evil_y win_score"), or null.</summary>
+        private static string[] BattleField(WorldConfig world)
+        {
+            return world.All("battlefield").Find(v => true);
+        }
+
+        /// <summary>The battlefield's side of a faction: 1000 (the client's Song) justice, 1001 evil.</summary>
+        private static ushort Side(RoleState r)
+        {
+            return (ushort)(r.faction > 0 ? 1000 : 1001);
+        }
+
+        /// <summary>Entering the faction battlefield: a role of a faction, while its world activity (13) is open, arrives at its side's place.</summary>
+        private void OnRequestEnterSongJinFightInst(RequestEnterSongJinFightInst msg)
+        {
+            string[] field = BattleField(State.world);
+            if (field == null || role.faction == 0 || !State.WorldActivityOpen(13)) {
+                return;
+            }
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            int at = role.faction > 0 ? 1 : 3;
+            ChangeMap(ushort.Parse(field[0], inv), float.Parse(field[at], inv), float.Parse(field[at + 1], inv));
+        }
+
+        private List<RoleState> FightRoles()
+        {
+            var roles = new List<RoleState>();
+            foreach (Session s in State.online.Values) {
+                if (s.role != null && s.role.map == role.map) {
+                    roles.Add(s.role);
+                }
+            }
+            return roles;
+        }
+
+        private static RoleEnterSongJinFight FightEntry(RoleState r)
+        {
+            return new RoleEnterSongJinFight { role_id = r.id, role_name = r.name, fight_score = r.fightScore, reach_time = r.fightReachTime };
+        }
+
+        /// <summary>On the battlefield: the role's side and score, the roles already there, and the role to them.</summary>
+        private void ArriveBattleField()
+        {
+            string[] field = BattleField(State.world);
+            if (field == null || field[0] != role.map.ToString(CultureInfo.InvariantCulture)) {
+                return;
+            }
+            role.fightScore = 0;
+            role.fightRewarded = false;
+            role.fightReachTime = (uint)(ServerState.Now() - State.started);
+            Send(new NotifyRoleSongJinFightData { song_jin_role_data_enter_scene = new TELNERIO.Common.InstFightDef.SongJinRoleDataEnterScene {
+                side_type = Side(role), fight_score = role.fightScore, reach_time = role.fightReachTime } });
+            var all = new NotifyRoleEnterSongJinFight { song_role_list = new List<RoleEnterSongJinFight>(), jin_role_list = new List<RoleEnterSongJinFight>() };
+            var me = new NotifyRoleEnterSongJinFight { song_role_list = new List<RoleEnterSongJinFight>(), jin_role_list = new List<RoleEnterSongJinFight>() };
+            (Side(role) == 1000 ? me.song_role_list : me.jin_role_list).Add(FightEntry(role));
+            foreach (RoleState r in FightRoles()) {
+                if (r != role) {
+                    (Side(r) == 1000 ? all.song_role_list : all.jin_role_list).Add(FightEntry(r));
+                    r.session.Send(me);
+                }
+            }
+            Send(all);
+            SendFightScores(new List<RoleState> { role });
+        }
+
+        private void DepartBattleField()
+        {
+            string[] field = BattleField(State.world);
+            if (field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture)) {
+                foreach (RoleState r in FightRoles()) {
+                    if (r != role) {
+                        r.session.Send(new NotifyRoleLeaveSongJinFight { role_id = role.id });
+                    }
+                }
+            }
+        }
+
+        /// <summary>The changed roles' scores and both sides' totals, to every role on the battlefield; returns the totals (justice, evil).</summary>
+        private int[] SendFightScores(List<RoleState> changed)
+        {
+            var totals = new int[2];
+            List<RoleState> roles = FightRoles();
+            foreach (RoleState r in roles) {
+                totals[Side(r) == 1000 ? 0 : 1] += r.fightScore;
+            }
+            var list = new NotifySongJinFightScroeChangeList {
+                score_list = changed.ConvertAll(r => new TELNERIO.Common.InstFightDef.SongJinFightScoreClient { role_id = r.id, fight_score = r.fightScore, reach_time = r.fightReachTime }),
+                song_fight_score_total = totals[0], jin_fight_score_total = totals[1],
+            };
+            foreach (RoleState r in roles) {
+                r.session.Send(list);
+            }
+            return totals;
+        }
+
+        /// <summary>Whether a side of the role's battlefield reached the winning score.</summary>
+        private bool FightOver(string[] field)
+        {
+            int win = int.Parse(field[5], CultureInfo.InvariantCulture);
+            int[] totals = new int[2];
+            foreach (RoleState r in FightRoles()) {
+                totals[Side(r) == 1000 ? 0 : 1] += r.fightScore;
+            }
+            return totals[0] >= win || totals[1] >= win;
+        }
+
+        /// <summary>A kill on the battlefield scores its hp for the role and its side; the first side to reach the winning score ends it for every role there.</summary>
+        private void BattleFieldKilled(MapNpc npc)
+        {
+            string[] field = BattleField(State.world);
+            if (field == null || npc.map != role.map || field[0] != role.map.ToString(CultureInfo.InvariantCulture) || FightOver(field)) {
+                return;
+            }
+            role.fightScore += npc.hpMax;
+            role.fightReachTime = (uint)(ServerState.Now() - State.started);
+            int[] totals = SendFightScores(new List<RoleState> { role });
+            if (!FightOver(field)) {
+                return;
+            }
+            ushort win = totals[0] == totals[1] ? (ushort)0 : totals[0] > totals[1] ? (ushort)1000 : (ushort)1001;
+            List<RoleState> ranks = FightRoles();
+            ranks.Sort((a, b) => b.fightScore != a.fightScore ? b.fightScore.CompareTo(a.fightScore) : a.fightReachTime.CompareTo(b.fightReachTime));
+            foreach (RoleState r in ranks) {
+                r.session.Send(new NotifySongJinFightCalc { win_side_type = win, your_rank = (ushort)(ranks.IndexOf(r) + 1), your_score = r.fightScore });
+            }
+        }
+
+        /// <summary>The battlefield's reward, once, for a role that scored there.</summary>
+        private void OnRequestTakeFightReward(RequestTakeFightReward msg)
+        {
+            string[] field = BattleField(State.world);
+            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && role.fightScore > 0 && !role.fightRewarded;
+            role.fightRewarded = true;
+            Send(new ReplyTakeSongJinReward { reward_type = msg.reward_multi, result_code = (ushort)(ok ? 1 : 0) });
         }
 
         /// <summary>The blood fight of the role's map ("blood_fight map quest template count"), or null.</summary>

@@ -156,6 +156,7 @@ namespace GameServer
             DramaKilled(npc);
             GoldBossKilled(npc);
             BloodFightKilled(npc);
+            BattleFieldKilled(npc);
             foreach (QuestDef q in QuestDefs) {
                 if (q.target == npc.template && role.quests.TryGetValue(q.id, out ushort count) && count < q.count) {
                     role.quests[q.id] = ++count;
