@@ -92,6 +92,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BattlefieldSideAndScores()
+        {
+            using (new Play())
+            {
+                BattleFieldLogic.Instance().Clear();
+                // A justice role's side (1000, the Song team) on the battlefield, its score and both sides' totals.
+                Server.Send(new SS2C_Common.NotifyRoleSongJinFightData { song_jin_role_data_enter_scene = new TELNERIO.Common.InstFightDef.SongJinRoleDataEnterScene { side_type = 1000 } });
+                Server.Send(new SS2C_Common.NotifySongJinFightScroeChangeList {
+                    score_list = new List<TELNERIO.Common.InstFightDef.SongJinFightScoreClient> { new TELNERIO.Common.InstFightDef.SongJinFightScoreClient { role_id = Play.ROLE, fight_score = 60 } },
+                    song_fight_score_total = 60, jin_fight_score_total = 120,
+                });
+                Assert.Equal(60, World.BattleField.FactionBattleFieldManager.Instance().GetMyScore());
+                Assert.Equal(120, World.BattleField.FactionBattleFieldManager.Instance().GetTeam(1).score);
+                // The role is on the Song team (0), whose total is the message's.
+                Assert.Equal(0, World.BattleField.FactionBattleFieldManager.Instance().GetMyTeam().team);
+                Assert.Equal(60, World.BattleField.FactionBattleFieldManager.Instance().GetTeam(0).score);
+            }
+        }
+
+        [Fact]
         public void DramaLevelUsesCountDown()
         {
             Server.Table(Data.GameLevelTemplateData.Instance(), new[] { "GameLevelType", "GameLevelID", "GameLevelMode", "GameLevelCount", "SweepReqTime" },
