@@ -104,7 +104,7 @@ namespace GameServer
             WorldConfig w = State.world;
             return new NotifyPlayerAoIEnter {
                 aoi_id = r.id, role_id = r.id, name = r.name, level = r.ws.level, job = r.ws.job, social = r.ws.sex,
-                hp = r.hp, hp_max = r.hpMax, mp = w.mp, mp_max = w.mp, speed = w.speed, faction_level = -1,
+                hp = r.hp, hp_max = r.hpMax, mp = w.mp, mp_max = w.mp, speed = w.speed, faction_level = r.faction,
                 move_data = new MoveData {
                     move_op = r.moveOp, location = Place(r),
                     target_pos = new Vector2D { x = r.targetX, y = r.targetY },
