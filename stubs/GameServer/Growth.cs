@@ -438,4 +438,50 @@ namespace GameServer
             Send(new NotifyRingData { data = r });
         }
     }
+
+    public sealed partial class RoleState
+    {
+        /// <summary>The spells (martial arts) the role knows, which its skills belong to.</summary>
+        public readonly List<TELNERIO.Common.SpellInstDef.SpellInst> spells = new List<TELNERIO.Common.SpellInstDef.SpellInst>();
+
+        private void SeedMartialArt(WorldConfig world)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            foreach (string[] v in world.All("spell")) {
+                spells.Add(new TELNERIO.Common.SpellInstDef.SpellInst { id = ushort.Parse(v[0], inv), level = ushort.Parse(v[1], inv) });
+            }
+        }
+    }
+
+    public sealed partial class Session
+    {
+        private const ushort SKILL_LEARN_OK = 1, SKILL_LEARN_REFUSED = 2;
+
+        /// <summary>
+        /// Learns the skill's first level or raises a learned one by a level (Skill_Template): it
+        /// needs its spell, the role level and the gold the client shows; the new level takes the
+        /// old one's place on the skill bar, a new skill the first free active slot.
+        /// </summary>
+        private void OnRequestUnderstandSkill(TELNERIO.Proto.C2SS_MartialArt.RequestUnderstandSkill msg)
+        {
+            Dictionary<string, string> row = Tables.Row("Skill_Template", msg.skill_id);
+            int skillBase = Tables.Int(row, "SkillTemplateBase");
+            RoleSkill had = role.skills.Find(s => Tables.Int("Skill_Template", s.id, "SkillTemplateBase") == skillBase);
+            int level = had == null ? 0 : Tables.Int("Skill_Template", had.id, "SkillLevel");
+            bool ok = row != null && Tables.Int(row, "SkillLevel") == level + 1 && role.spells.Exists(s => s.id == Tables.Int(row, "RequiredSpell"))
+                && Tables.Int(row, "RequiredLevel") <= role.ws.level && role.AddMoney(-Tables.Int(row, "UnderstandMoney"));
+            if (ok && had != null) {
+                had.id = msg.skill_id;
+            } else if (ok) {
+                ushort slot = 3;
+                while (role.skills.Exists(s => s.slot == slot)) {
+                    slot++;
+                }
+                role.skills.Add(new RoleSkill { id = msg.skill_id, slot = slot, damage = 30, cd = Tables.Int(row, "CD") });
+            }
+            Send(new TELNERIO.Proto.SS2C_MartialArt.NotifySkillLearn {
+                inst = new TELNERIO.Common.SkillInstDef.SkillInst { id = msg.skill_id, is_learned = ok }, result = ok ? SKILL_LEARN_OK : SKILL_LEARN_REFUSED,
+            });
+        }
+    }
 }
