@@ -124,5 +124,32 @@ namespace Game.Tests
                 Assert.NotNull(FateEquipManager.Instance().GetFateInstByGlobalIndex(14000));
             }
         }
+
+        [Fact]
+        public void MartialArtLearnAndLevelUp()
+        {
+            Server.Table(Data.SpellTemplateData.Instance(), new[] { "SpellTemplateID", "Name", "SpellJob" }, new[] { I, S, I }, new object[] { 1, "Arts", 1 });
+            Server.Table(Data.SkillTemplateData.Instance(), new[] { "SkillTemplateID", "Name", "RequiredSpell", "SkillLevel", "NextSkillID", "UnderstandMoney", "SkillTemplateBase" },
+                new[] { I, S, I, I, I, I, I }, new object[] { 10, "Whirlwind", 1, 1, 11, 100, 10 }, new object[] { 11, "Whirlwind II", 1, 2, 0, 200, 10 });
+            using (var play = new Play())
+            {
+                WorldSingleton<SpellInstManager>.Instance().Clear();
+                WorldSingleton<SkillInstManager>.Instance().Clear();
+                Server.Send(new TELNERIO.Proto.SS2C_MartialArt.NotifyMartialArtInit { spells = new List<TELNERIO.Common.SpellInstDef.SpellInst> {
+                    new TELNERIO.Common.SpellInstDef.SpellInst { id = 1, level = 1 } }, skills = new List<TELNERIO.Common.SkillInstDef.SkillInst>(), skill_leaves = new List<ushort>() });
+                var tree = new SkillTreeLogic();
+                // Too little gold: learning is refused by the client; with enough it may be learned.
+                World.AoI.MainPlayer.Instance().GetRoleData().money = 50;
+                Assert.False(tree.CanActivate(10));
+                World.AoI.MainPlayer.Instance().GetRoleData().money = 500;
+                Assert.True(tree.CanActivate(10));
+                Server.Send(new TELNERIO.Proto.SS2C_MartialArt.NotifySkillLearn { inst = new TELNERIO.Common.SkillInstDef.SkillInst { id = 10, is_learned = true }, result = 1 });
+                Assert.True(SkillInstManager.Instance().HasLearnSkill(10));
+                // The level up costs the next level's gold.
+                Assert.True(tree.CanLevelUp(10));
+                World.AoI.MainPlayer.Instance().GetRoleData().money = 150;
+                Assert.False(tree.CanLevelUp(10));
+            }
+        }
     }
 }
