@@ -483,5 +483,21 @@ namespace GameServer
                 inst = new TELNERIO.Common.SkillInstDef.SkillInst { id = msg.skill_id, is_learned = ok }, result = ok ? SKILL_LEARN_OK : SKILL_LEARN_REFUSED,
             });
         }
+
+        /// <summary>The skill bar as the client sets it: a skill put in a slot swaps places with the one there.</summary>
+        private void OnRequestModifySlotInfo(TELNERIO.Proto.C2SS_Shortcut.RequestModifySlotInfo msg)
+        {
+            foreach (TELNERIO.Common.ShortcutDef.SlotInfo slot in msg.slots) {
+                RoleSkill skill = role.skills.Find(s => s.id == slot.obj_id);
+                if (slot.slot_type != TELNERIO.Common.ShortcutDef.SlotType.SKILL || skill == null) {
+                    continue;
+                }
+                RoleSkill there = role.skills.Find(s => s.slot == slot.slot_idx);
+                if (there != null) {
+                    there.slot = skill.slot;
+                }
+                skill.slot = slot.slot_idx;
+            }
+        }
     }
 }
