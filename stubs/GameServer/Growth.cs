@@ -460,7 +460,7 @@ namespace GameServer
         /// <summary>
         /// Learns the skill's first level or raises a learned one by a level (Skill_Template): it
         /// needs its spell, the role level and the gold the client shows; the new level takes the
-        /// old one's place on the skill bar, a new skill the first free active slot.
+        /// old one's place on the skill bar, a new skill the first free active slot with its world.txt skill_damage.
         /// </summary>
         private void OnRequestUnderstandSkill(TELNERIO.Proto.C2SS_MartialArt.RequestUnderstandSkill msg)
         {
@@ -477,7 +477,8 @@ namespace GameServer
                 while (role.skills.Exists(s => s.slot == slot)) {
                     slot++;
                 }
-                role.skills.Add(new RoleSkill { id = msg.skill_id, slot = slot, damage = 30, cd = Tables.Int(row, "CD") });
+                string[] hit = State.world.All("skill_damage").Find(v => v[0] == msg.skill_id.ToString(CultureInfo.InvariantCulture));
+                role.skills.Add(new RoleSkill { id = msg.skill_id, slot = slot, damage = hit == null ? 0 : int.Parse(hit[1], CultureInfo.InvariantCulture), cd = Tables.Int(row, "CD") });
             }
             Send(new TELNERIO.Proto.SS2C_MartialArt.NotifySkillLearn {
                 inst = new TELNERIO.Common.SkillInstDef.SkillInst { id = msg.skill_id, is_learned = ok }, result = ok ? SKILL_LEARN_OK : SKILL_LEARN_REFUSED,
