@@ -531,11 +531,8 @@ namespace GameServer
                 Send(reply);
                 return;
             }
-            Dictionary<string, string> formula = Tables.Row("Public_ActionFormula", Tables.Int(consume, "FormulaID"));
             int count = (pray ? role.LimitUsed(LimitPropertyType.MG_PRAY_COUNT) : 0) + 1;
-            int cost = formula == null ? 0 : Tables.Int(formula, "p0") + Tables.Int(formula, "p1") * count + Tables.Int(formula, "p2") * count * count;
-            int max = formula == null ? 0 : Tables.Int(formula, "MaxValue");
-            cost = max > 0 && cost > max ? max : cost;
+            int cost = Tables.Formula(Tables.Int(consume, "FormulaID"), count);
             int kind = msg.public_consume_type;
             if (!role.AddMoney(kind == PublicActionConsumeType.MONEY ? -cost : 0, kind == PublicActionConsumeType.SMONEY ? -cost : 0, kind == PublicActionConsumeType.BIND_SMONEY ? -cost : 0)) {
                 reply.public_action_result_code = kind == PublicActionConsumeType.MONEY ? (ushort)PublicActionReultCode.FAIL_NO_ENOUGH_MONEY

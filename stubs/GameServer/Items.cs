@@ -58,6 +58,14 @@ namespace GameServer
             return row == null || !row.TryGetValue(column, out v) || v.Length == 0 ? 0 : int.Parse(v, CultureInfo.InvariantCulture);
         }
 
+        /// <summary>A price formula (Public_ActionFormula) for the n-th use: p0 + p1 * n + p2 * n * n, at most MaxValue (0: no cap); 0 without its row.</summary>
+        public static int Formula(int id, int n)
+        {
+            Dictionary<string, string> formula = Row("Public_ActionFormula", id);
+            int value = Int(formula, "p0") + Int(formula, "p1") * n + Int(formula, "p2") * n * n;
+            return Int(formula, "MaxValue") > 0 ? Math.Min(value, Int(formula, "MaxValue")) : value;
+        }
+
         /// <summary>The first row whose first column is the key, or null.</summary>
         public static Dictionary<string, string> Row(string name, object key)
         {

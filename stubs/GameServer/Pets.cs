@@ -338,8 +338,7 @@ namespace GameServer
                 place = pet.Skills.FindIndex(s => msg.lock_skill_list == null || !msg.lock_skill_list.Contains(s));
             }
             int locks = msg.lock_skill_list == null ? 0 : msg.lock_skill_list.Count;
-            Dictionary<string, string> formula = Tables.Row("Public_ActionFormula", 1002);
-            int lockPrice = Tables.Int(formula, "p0") + Tables.Int(formula, "p1") * locks + Tables.Int(formula, "p2") * locks * locks;
+            int lockPrice = Tables.Formula(1002, locks);
             if (learn == null || (place < 0 && pet.EmptySkillSlotsCount == 0) || !role.Pay(new Dictionary<ushort, int>(), 0, lockPrice)) {
                 RefusePet(msg.pet_id, PetOptType.LEARN_SKILL, PetOptResultCode.FAIL_INVALID_SKILL_UP);
                 return;
@@ -493,9 +492,7 @@ namespace GameServer
                 }
             }
             consumeType = Tables.Int(price, "ConsumeType");
-            Dictionary<string, string> formula = Tables.Row("Public_ActionFormula", Tables.Int(price, "FormulaID"));
-            int value = Tables.Int(formula, "p0") + Tables.Int(formula, "p1") * count + Tables.Int(formula, "p2") * count * count;
-            return Tables.Int(formula, "MaxValue") > 0 ? Math.Min(value, Tables.Int(formula, "MaxValue")) : value;
+            return Tables.Formula(Tables.Int(price, "FormulaID"), count);
         }
 
         /// <summary>

@@ -180,14 +180,12 @@ namespace GameServer
             ushort used = (ushort)(LimitPropertyType.EXCHANGE_1_COUNT + i), free = (ushort)(LimitPropertyType.EXCHANGE_FREE_COUNT_1 + i);
             bool isFree = role.LimitUsed(free) < Tables.Int("Role_LimitProperty", free, "UpperLimitValue");
             int n = role.LimitUsed(used) + 1;
-            Dictionary<string, string> formula = Tables.Row("Public_ActionFormula", Tables.Int(consume, "FormulaID"));
-            long price = isFree ? 0 : Tables.Int(formula, "p0") + (long)Tables.Int(formula, "p1") * n + (long)Tables.Int(formula, "p2") * n * n;
-            if (Tables.Int(formula, "MaxValue") > 0 && price > Tables.Int(formula, "MaxValue")) price = Tables.Int(formula, "MaxValue");
+            int price = isFree ? 0 : Tables.Formula(Tables.Int(consume, "FormulaID"), n);
             int type = Tables.Int(consume, "ConsumeType");
             int result = !isFree && n > Tables.Int("Role_LimitProperty", used, "UpperLimitValue") ? 5
-                : type == PublicActionConsumeType.SMONEY ? (role.PayDiamonds((int)price) ? 0 : 1)
-                : type == PublicActionConsumeType.MONEY ? (role.AddMoney(-(int)price) ? 0 : 2)
-                : type == PublicActionConsumeType.BIND_SMONEY ? (role.AddMoney(0, 0, -(int)price) ? 0 : 1)
+                : type == PublicActionConsumeType.SMONEY ? (role.PayDiamonds(price) ? 0 : 1)
+                : type == PublicActionConsumeType.MONEY ? (role.AddMoney(-price) ? 0 : 2)
+                : type == PublicActionConsumeType.BIND_SMONEY ? (role.AddMoney(0, 0, -price) ? 0 : 1)
                 : 8;
             if (result == 0) {
                 ushort counter = isFree ? free : used;
