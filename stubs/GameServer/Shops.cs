@@ -22,9 +22,8 @@ namespace GameServer
 {
     public sealed partial class RoleState
     {
-        /// <summary>The random shops' goods drawn for the role (Shop_Random sequence id, stock left), by shop; its buys today.</summary>
+        /// <summary>The random shops' goods drawn for the role (Shop_Random sequence id, stock left), by shop.</summary>
         public readonly Dictionary<ushort, List<RandomShopBinData>> randomShops = new Dictionary<ushort, List<RandomShopBinData>>();
-        public int randomShopBuys;
         /// <summary>The counted limits used (a Role_LimitProperty type: the times used).</summary>
         public readonly Dictionary<ushort, int> limitsUsed = new Dictionary<ushort, int>();
         /// <summary>How often the role has bought each push offer (by rule id), today and in all.</summary>
@@ -92,17 +91,17 @@ namespace GameServer
             List<RandomShopBinData> goods = RandomShop(msg.shop_id);
             RandomShopBinData bin = msg.slot < goods.Count ? goods[msg.slot] : null;
             Dictionary<string, string> row = bin == null ? null : Tables.Row("Shop_Random", bin.template_id);
-            int result = row == null || !RandomShopOpen(msg.shop_id) || role.randomShopBuys >= Tables.Int("Role_LimitProperty", LimitPropertyType.RANDOM_SHOP_BUY_COUNT, "UpperLimitValue") ? ResultType.NOTHING
+            int result = row == null || !RandomShopOpen(msg.shop_id) || role.LimitUsed(LimitPropertyType.RANDOM_SHOP_BUY_COUNT) >= Tables.Int("Role_LimitProperty", LimitPropertyType.RANDOM_SHOP_BUY_COUNT, "UpperLimitValue") ? ResultType.NOTHING
                 : bin.left_count <= 0 ? ResultType.STOCK_LIMIT
                 : PayShopRow(row);
             if (result == ResultType.SUCCESS) {
                 bin.left_count--;
-                role.randomShopBuys++;
+                role.limitsUsed[LimitPropertyType.RANDOM_SHOP_BUY_COUNT] = role.LimitUsed(LimitPropertyType.RANDOM_SHOP_BUY_COUNT) + 1;
             }
             Send(new ReplyBuyRandomShopResult { result_type = (ushort)result, shop_id = msg.shop_id, slot = msg.slot, count = (ushort)(bin == null ? 0 : bin.left_count) });
             if (result == ResultType.SUCCESS) {
                 role.AddItem((ushort)Tables.Int(row, "ItemTemplateID"), (ushort)Tables.Int(row, "ItemStackCount"));
-                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.RANDOM_SHOP_BUY_COUNT, pro_value = (uint)role.randomShopBuys } } });
+                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.RANDOM_SHOP_BUY_COUNT, pro_value = (uint)role.LimitUsed(LimitPropertyType.RANDOM_SHOP_BUY_COUNT) } } });
             }
         }
 
