@@ -85,6 +85,29 @@ namespace GameServer
             Send(new ReplyOpenRanodmShop { shop_id = msg.shop_id, data_vec = RandomShopOpen(msg.shop_id) ? RandomShop(msg.shop_id) : new List<RandomShopBinData>() });
         }
 
+        /// <summary>
+        /// A manual refresh of an open random shop while refreshes are left today (Role_LimitProperty
+        /// 128): paid with the n-th refresh's price in public action 50's currency, its goods drawn
+        /// anew. The goods as they are when it isn't paid.
+        /// </summary>
+        private void OnRequestRefreshRandomShop(RequestRefreshRandomShop msg)
+        {
+            ushort counter = LimitPropertyType.RANDOM_SHOP_REFRESHED_COUNT;
+            Dictionary<string, string> consume = ActionRow("Public_ActionConsume", PublicActionType.RAND_SHOP_MANUAL_REFRESH);
+            int n = role.LimitUsed(counter) + 1;
+            int price = consume == null ? 0 : Tables.Formula(Tables.Int(consume, "FormulaID"), n), type = consume == null ? 0 : Tables.Int(consume, "ConsumeType");
+            bool paid = consume != null && RandomShopOpen(msg.shop_id) && n <= Tables.Int("Role_LimitProperty", counter, "UpperLimitValue")
+                && (type == PublicActionConsumeType.SMONEY ? role.PayDiamonds(price)
+                    : type == PublicActionConsumeType.MONEY ? role.AddMoney(-price)
+                    : type == PublicActionConsumeType.BIND_SMONEY && role.AddMoney(0, 0, -price));
+            if (paid) {
+                role.limitsUsed[counter] = n;
+                role.randomShops.Remove(msg.shop_id);
+                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = (uint)n } } });
+            }
+            Send(new ReplyOpenRanodmShop { shop_id = msg.shop_id, data_vec = RandomShopOpen(msg.shop_id) ? RandomShop(msg.shop_id) : new List<RandomShopBinData>() });
+        }
+
         /// <summary>One of the goods at that slot, while the shop is open, it has stock and the role buys left today.</summary>
         private void OnRequestRandomShopBuy(RequestRandomShopBuy msg)
         {
