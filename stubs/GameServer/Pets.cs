@@ -484,13 +484,7 @@ namespace GameServer
         /// <summary>The price of a public action (Public_ActionConsume at the role's level, its Public_ActionFormula for count) and its consume type.</summary>
         private int ActionPrice(int action, int count, out int consumeType)
         {
-            Dictionary<string, string> price = null;
-            foreach (Dictionary<string, string> row in Tables.Rows("Public_ActionConsume")) {
-                if (Tables.Int(row, "ActionType") == action && Tables.Int(row, "Level") <= role.ws.level
-                    && (price == null || Tables.Int(row, "ConsumeType") < Tables.Int(price, "ConsumeType") || Tables.Int(row, "Level") > Tables.Int(price, "Level"))) {
-                    price = row;
-                }
-            }
+            Dictionary<string, string> price = ActionRow("Public_ActionConsume", action);
             consumeType = Tables.Int(price, "ConsumeType");
             return Tables.Formula(Tables.Int(price, "FormulaID"), count);
         }

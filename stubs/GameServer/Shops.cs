@@ -170,12 +170,16 @@ namespace GameServer
             }
         }
 
-        /// <summary>The row of an action table for the action at the highest Level not above the role's.</summary>
+        /// <summary>
+        /// The row of an action table for the action at the highest Level not above the role's; of a
+        /// cost table, in the first currency that has one (diamonds, gold, bound diamonds), as the client picks it.
+        /// </summary>
         private Dictionary<string, string> ActionRow(string table, int action)
         {
             Dictionary<string, string> best = null;
             foreach (Dictionary<string, string> row in Tables.Rows(table)) {
-                if (Tables.Int(row, "ActionType") == action && Tables.Int(row, "Level") <= role.ws.level && (best == null || Tables.Int(row, "Level") > Tables.Int(best, "Level"))) {
+                if (Tables.Int(row, "ActionType") == action && Tables.Int(row, "Level") <= role.ws.level && (best == null || Tables.Int(row, "ConsumeType") < Tables.Int(best, "ConsumeType")
+                    || (Tables.Int(row, "ConsumeType") == Tables.Int(best, "ConsumeType") && Tables.Int(row, "Level") > Tables.Int(best, "Level")))) {
                     best = row;
                 }
             }
