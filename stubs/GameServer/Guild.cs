@@ -1,7 +1,7 @@
 // Stands in for the game server's guild service: the guilds made in this run (name, faction,
 // leader, bulletin, scale, fund, members with their titles, join applications), the guild list by
 // page, create, apply and answer, member lists, bulletin, rename, titles, leader, kick and quit;
-// what one member does reaches every member online.
+// the manor war between two guilds; what one member does reaches every member online.
 using System.Collections.Generic;
 using TELNERIO.Common.MediumGuildDef;
 using TELNERIO.Common.PublicActionDef;
@@ -34,6 +34,8 @@ namespace GameServer
         public readonly Dictionary<ushort, MGManorNpcData> posts = new Dictionary<ushort, MGManorNpcData>();
         /// <summary>The roles that applied, in order.</summary>
         public readonly List<ulong> applicants = new List<ulong>();
+        /// <summary>The guild of its manor war (it declared on it, or was declared on by it), 0 for none.</summary>
+        public ulong warTarget;
     }
 
     public sealed partial class RoleState
@@ -42,6 +44,8 @@ namespace GameServer
         public ulong guild;
         /// <summary>The contribution the guild prays earned (their count is Role_LimitProperty MG_PRAY_COUNT's, Shops.cs limitsUsed).</summary>
         public int contribution;
+        /// <summary>The guild whose manor the role entered last (its own, or in the war its war target's).</summary>
+        public ulong manorGuild;
 
         private void SeedGuild(WorldConfig world)
         {
@@ -147,6 +151,7 @@ namespace GameServer
                 reply.mg_list.Add(new OtherMGInfo {
                     mg_id = g.id, mg_name = g.name, leader_name = leader == null ? "" : leader.name, scale_level = g.scale,
                     population = (ushort)g.titles.Count, population_max = GUILD_MEMBER_MAX, tenet = "", faction_level = g.faction,
+                    mg_manor_war_status = ManorWarStatus(g),
                 });
             }
             Send(reply);
@@ -174,7 +179,7 @@ namespace GameServer
             Send(new ReplyMGInfo { mg_info = new MGInfo {
                 mg_id = g.id, mg_name = g.name, leader_id = g.leader, leader_name = leader == null ? "" : leader.name,
                 bulletin = g.bulletin, tenet = "", scale_level = g.scale, fund = g.fund, faction_level = g.faction,
-                mg_status = g.nameRepeat ? (ushort)MGStatusType.NAME_REPEAT : (ushort)0,
+                mg_status = g.nameRepeat ? (ushort)MGStatusType.NAME_REPEAT : (ushort)0, mg_manor_war_status = ManorWarStatus(g),
             } });
         }
 
@@ -563,10 +568,10 @@ namespace GameServer
             return Tables.Int("Public_GlobalParameter", 122, "Parameter");
         }
 
-        /// <summary>The guild whose manor the role is in (NotifyEnterScene instance_guild_id): its own, on the manor map.</summary>
+        /// <summary>The guild whose manor the role is in (NotifyEnterScene instance_guild_id), on the manor map.</summary>
         private ulong InstanceGuild()
         {
-            return role.map != 0 && role.map == ManorMap() ? role.guild : 0;
+            return role.map != 0 && role.map == ManorMap() ? role.manorGuild : 0;
         }
 
         /// <summary>The level of the tech tree's root, the first tech that needs none (the manor's altar).</summary>
@@ -630,15 +635,87 @@ namespace GameServer
             });
         }
 
-        /// <summary>A member enters its own guild's manor: the manor map, where world.txt's map_spawn puts a role.</summary>
+        /// <summary>
+        /// A member enters its own guild's manor, or while the manor war is open its war target's: the
+        /// manor map, where world.txt's map_spawn puts a role.
+        /// </summary>
         private void OnRequestEnterGuildInst(RequestEnterGuildInst msg)
         {
+            GuildState g = MyGuild();
             string[] spawn = State.world.All("map_spawn").Find(v => v[0] == ManorMap().ToString(System.Globalization.CultureInfo.InvariantCulture));
-            if (MyGuild() == null || msg.guild_id != role.guild || spawn == null) {
+            if (g == null || spawn == null || (msg.guild_id != g.id && (msg.guild_id != g.warTarget || ManorWarStatus(g) != MGManorWarStatusType.OPENED))) {
                 Send(new ReplyMGOp { op_type = MGOpType.MGOT_ENTER_MG_MANOR, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
                 return;
             }
+            role.manorGuild = msg.guild_id;
             ChangeMap((ushort)ManorMap(), float.Parse(spawn[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(spawn[2], System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// The guild's manor war status (MGManorWarStatusType) by world-activity time: with a war
+        /// target, declared until the war (world_activity OPEN_GUILD_FIGHT) begins, open while it
+        /// lasts, finished after; without one, at peace (it may declare and be declared on) while the
+        /// declaring (DECLARE_GUILD_FIGHT) is open, else not yet its time.
+        /// </summary>
+        private ushort ManorWarStatus(GuildState g)
+        {
+            if (g.warTarget == 0) {
+                return State.WorldActivityOpen(WorldActivityType.DECLARE_GUILD_FIGHT) ? (ushort)MGManorWarStatusType.PEACE : (ushort)MGManorWarStatusType.DECLARE_NOT_TIME;
+            }
+            WorldActivityTime war = State.WorldActivity(WorldActivityType.OPEN_GUILD_FIGHT);
+            return war == null || ServerState.Now() < war.begin_time ? (ushort)MGManorWarStatusType.DECLARED
+                : ServerState.Now() < war.end_time ? (ushort)MGManorWarStatusType.OPENED : (ushort)MGManorWarStatusType.FINISHED;
+        }
+
+        /// <summary>
+        /// A guild with the right declares war on another guild, both at peace, paying
+        /// Public_GlobalParameter 8120 (GUILD_MANOR_WAR_CONSUME_FUND) from its fund; the members of
+        /// both guilds hear it, each told the other guild.
+        /// </summary>
+        private void OnRequestDeclareWarManor(RequestDeclareWarManor msg)
+        {
+            GuildState g = MyGuild(), target;
+            ushort op = MGOpType.MGOT_DECLARE_WAR_MANOR;
+            if (g == null || !_guilds.TryGetValue(msg.tar_mg_id, out target) || target == g
+                || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_DECLARE_MANOR_WAR) == 0
+                || ManorWarStatus(g) != MGManorWarStatusType.PEACE || ManorWarStatus(target) != MGManorWarStatusType.PEACE) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            int cost = Tables.Int("Public_GlobalParameter", 8120, "Parameter");
+            if (g.fund < cost) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_fund });
+                return;
+            }
+            g.fund -= cost;
+            g.warTarget = target.id;
+            target.warTarget = g.id;
+            ToGuild(g, new NotifyChangeFund { fund = g.fund });
+            ToGuild(g, new NotifyDeclareWarManor { mg_id = target.id, mg_name = target.name });
+            ToGuild(target, new NotifyDeclareWarManor { is_target = true, mg_id = g.id, mg_name = g.name });
+        }
+
+        /// <summary>The other guild of the role's guild's manor war (domain 0), null for none.</summary>
+        private GuildState WarTarget()
+        {
+            GuildState g = MyGuild(), target;
+            return g != null && _guilds.TryGetValue(g.warTarget, out target) ? target : null;
+        }
+
+        private void OnRequestMGWarTargetData(RequestMGWarTargetData msg)
+        {
+            GuildState target = msg.domain_id == 0 ? WarTarget() : null;
+            Send(new ReplyMGWarTargetData { domain_id = msg.domain_id, mg_id = target == null ? 0 : target.id, mg_name = target == null ? "" : target.name });
+        }
+
+        /// <summary>
+        /// The manor war's sides. Kills and scores stay 0: the combat stand-in (Combat.cs) lets a
+        /// role's skills hit monsters only, so no role kills another.
+        /// </summary>
+        private void OnRequestViewMGWarData(RequestViewMGWarData msg)
+        {
+            GuildState target = msg.domain_id == 0 ? WarTarget() : null;
+            Send(new ReplyViewMGWarData { domain_id = msg.domain_id, tar_mg_id = target == null ? 0 : target.id, tar_mg_name = target == null ? "" : target.name });
         }
 
         /// <summary>A domain (Domain_Template) a guild holds: the guild, the guild that declared war on it and its bid.</summary>

@@ -48,8 +48,8 @@ namespace Game.Tests
             });
         }
 
-        /// <summary>The play scene with the asset loader, the sounds and the remake panel's view (media/UI).</summary>
-        private static Play WithViews()
+        /// <summary>The play scene with the asset loader, the sounds and a panel's view (media/UI), the remake panel's by default.</summary>
+        internal static Play WithViews(string panel = "ItemRemakePanel")
         {
             string root = System.IO.Directory.GetCurrentDirectory();
             while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
@@ -67,23 +67,23 @@ namespace Game.Tests
             new GameObject("PanelManager").AddComponent<Game.UI.PanelManager>();
             new GameObject("Audio").AddComponent<Engine.Audio.AudioSystem>();
             GameConfig.DATA_URL = "file://" + root + "/";
-            Server.Table(UIAssetData.Instance(), new[] { "AssetName", "Dependency" }, new[] { S, S }, new object[] { "ItemRemakePanel.dat", "media/UI/CommonPrefab.dat" });
-            Server.Table(UIPanelData.Instance(), new[] { "Name", "Layer" }, new[] { S, I }, new object[] { "ItemRemakePanel", 1 });
+            Server.Table(UIAssetData.Instance(), new[] { "AssetName", "Dependency" }, new[] { S, S }, new object[] { panel + ".dat", "media/UI/CommonPrefab.dat" });
+            Server.Table(UIPanelData.Instance(), new[] { "Name", "Layer" }, new[] { S, I }, new object[] { panel, 1 });
             return play;
         }
 
-        /// <summary>The shown object at that path in the remake panel, or null.</summary>
-        private static GameObject Find(string path)
+        /// <summary>The shown object at that path in a panel (the remake panel by default), or null.</summary>
+        internal static GameObject Find(string path, string panelName = "ItemRemakePanel")
         {
-            GameObject panel = GameObject.Find("ItemRemakePanel");
+            GameObject panel = GameObject.Find(panelName);
             Transform t = panel == null ? null : panel.transform.Find(path);
             return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
         }
 
-        private static void Click(string path)
+        internal static void Click(string path, string panelName = "ItemRemakePanel")
         {
-            Assert.True(TestSupport.FramesUntil(() => Find(path) != null), path);
-            EventDelegate.Execute(Find(path).GetComponent<UIButton>().onClick);
+            Assert.True(TestSupport.FramesUntil(() => Find(path, panelName) != null), path);
+            EventDelegate.Execute(Find(path, panelName).GetComponent<UIButton>().onClick);
         }
 
         [Fact]
