@@ -1,7 +1,10 @@
 using DataSheet;
 using Game.GameLogic;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using PetInst = TELNERIO.Common.PetInstDef.PetInst;
+using UnityEngine;
 using World;
 using Xunit;
 using C2SS_Common = TELNERIO.Proto.C2SS_Common;
@@ -122,6 +125,40 @@ namespace Game.Tests
                 Server.Send(new TELNERIO.Proto.SS2C_Fate.ReplyEquipFate { result_code = 1, src_global_idx = 15000, dst_global_idx = 14000 });
                 Assert.Null(FateBagManager.Instance().GetFateInstByGlobalIndex(15000));
                 Assert.NotNull(FateEquipManager.Instance().GetFateInstByGlobalIndex(14000));
+            }
+        }
+
+        /// <summary>The shown object at that path (from its panel), or null.</summary>
+        private static GameObject Shown(string path)
+        {
+            GameObject panel = GameObject.Find(path.Substring(0, path.IndexOf('/')));
+            Transform t = panel == null ? null : panel.transform.Find(path.Substring(path.IndexOf('/') + 1));
+            return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+        }
+
+        [Fact]
+        public void FatePanelShowsAgainAfterASaleFromItsDetail()
+        {
+            Server.Table(Data.FateTemplateData.Instance(), new[] { "FateID", "Quality", "Name" }, new[] { I, I, S }, new object[] { 1, 1, "Wind" });
+            using (var play = RemakeTests.WithViews())
+            {
+                Server.Table(Data.UIAssetData.Instance(), new[] { "AssetName", "Dependency" }, new[] { S, S },
+                    new object[] { "FatePanel.dat", "media/UI/CommonPrefab.dat" }, new object[] { "ItemDetailPanel.dat", "media/UI/CommonPrefab.dat" });
+                // The panels' layers as the game ships them.
+                Server.Table(Data.UIPanelData.Instance(), new[] { "Name", "Layer" }, new[] { S, I }, File.ReadAllLines(GameConfig.DATA_URL.Substring("file://".Length) + "media/Tables/UI_Panel.txt")
+                    .Select(l => l.Split('\t')).Where(c => c[0] == "FatePanel" || c[0] == "ItemDetailPanel").Select(c => new object[] { c[0], int.Parse(c[1]) }).ToArray());
+                Server.Table(Data.GlobalValueData.Instance(), new[] { "ID", "Parameter" }, new[] { I, I }, new object[] { 236, 10 }, new object[] { 479, 5 }, new object[] { 328, 20 });
+                Server.Send(new TELNERIO.Proto.SS2C_Fate.NotifyFateBag { bag_unlock_slot_count = 20, fates = new List<TELNERIO.Common.FateDef.FateData> {
+                    new TELNERIO.Common.FateDef.FateData { global_idx = 15000, fate_id = 1, level = 1 } } });
+                FateLogic.Instance().OpenFateDialog();
+                Assert.True(TestSupport.FramesUntil(() => Shown("FatePanel/FateDialog") != null));
+                FateDetailLogic.Instance().ShowFateDetail(FateBagManager.Instance().GetFateInstByGlobalIndex(15000), FateDetailLogic.FATE_DETAIL_INST);
+                Assert.True(TestSupport.FramesUntil(() => Shown("ItemDetailPanel/FateDetailDialog/SaleButton") != null));
+                EventDelegate.Execute(Shown("ItemDetailPanel/FateDetailDialog/SaleButton").GetComponent<UIButton>().onClick);
+                Assert.Equal(15000, play.Read<TELNERIO.Proto.C2SS_Fate.RequestSellFate>().global_idx);
+                // The detail closed, the fate button opens the panel again.
+                FateLogic.Instance().OpenFateDialog();
+                Assert.NotNull(Shown("FatePanel/FateDialog"));
             }
         }
 

@@ -49,7 +49,7 @@ namespace Game.Tests
         }
 
         /// <summary>The play scene with the asset loader, the sounds and the remake panel's view (media/UI).</summary>
-        private static Play WithViews()
+        internal static Play WithViews()
         {
             string root = System.IO.Directory.GetCurrentDirectory();
             while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
