@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using DataSheet;
+using Engine.UI;
 using Game.GameLogic;
 using TELNERIO.Common.ShortcutDef;
 using TELNERIO.Common.SkillInstDef;
@@ -130,10 +131,22 @@ namespace Game.Tests
             {
                 Init();
                 Server.Send(new SS2C_MartialArt.NotifySkillLearn { inst = new SkillInst { id = 30, is_learned = true }, result = 1 });
-                // Only the self-created skills (those with a copy row) can be copied.
-                Assert.Equal(new[] { (ushort)30 }, new List<ushort>(SkillInstManager.Instance().AllCreateSkill.Keys).ToArray());
+                // The page's list of skills, as its view has it.
+                var page = new UnityEngine.GameObject("CopySpellPage");
+                var grid = new UnityEngine.GameObject("Grid");
+                grid.transform.parent = new UnityEngine.GameObject("SkillPanel").transform;
+                grid.transform.parent.parent = page.transform;
+                grid.AddComponent<UIGrid>();
+                var row = new UnityEngine.GameObject("ListItem");
+                row.transform.parent = grid.transform;
+                new UnityEngine.GameObject("SkillName").AddComponent<UILabel>().transform.parent = row.transform;
                 var copy = new CopySkillLogic();
-                copy.SetCurPage(new UnityEngine.GameObject("CopySpellPage").AddComponent<Game.UI.CopySkillPage>());
+                copy.SetCurPage(page.AddComponent<Game.UI.CopySkillPage>());
+                // Only the self-created skills (those with a copy row) are listed to be copied.
+                copy.UpdateSkillInstList();
+                UIListCtrl list = grid.GetComponent<UIListCtrl>();
+                Assert.Equal(0, list.GetItemIndexByUserData((ushort)30, false));
+                Assert.Equal(-1, list.GetItemIndexByUserData((ushort)2, false));
                 copy.SetCurSkillID(30);
                 copy.UpdateCopySkillInfo();
                 DebugLogic.Instance().SetClientPreCheck(false);
