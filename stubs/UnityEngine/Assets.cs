@@ -2,7 +2,8 @@
 // plain-text view: one line per object, "path Component Component ...", the first path segment naming a
 // prefab. Loading a bundle builds those objects (inactive prefabs); textures and sounds are blank.
 // "name=value" after a component sets that public field or property of it (e.g. "UIToggle group=1",
-// "UILabel text=OK": the text a prefab label carries).
+// "UILabel text=OK": the text a prefab label carries); before any component it sets the object's own, e.g. "active=false":
+// an object the prefab was saved hidden with.
 // A one-name line "name Texture2D" (or AudioClip, TextAsset) holds a blank asset of that type instead.
 // A scene bundle's prefab named after the level holds the level: Application.LoadLevel puts a copy
 // of each of its children into the scene as a root, in place of the previous level's.
@@ -88,10 +89,11 @@ namespace UnityEngine
             foreach (string typeName in componentTypes)
             {
                 int eq = typeName.IndexOf('=');
-                System.Reflection.FieldInfo field = eq > 0 && last != null ? last.GetType().GetField(typeName.Substring(0, eq)) : null;
-                if (field != null) { field.SetValue(last, Convert.ChangeType(typeName.Substring(eq + 1), field.FieldType, System.Globalization.CultureInfo.InvariantCulture)); continue; }
-                System.Reflection.PropertyInfo property = eq > 0 && last != null ? last.GetType().GetProperty(typeName.Substring(0, eq)) : null;
-                if (property != null) { property.SetValue(last, Convert.ChangeType(typeName.Substring(eq + 1), property.PropertyType, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+                object target = (object)last ?? t.gameObject;
+                System.Reflection.FieldInfo field = eq > 0 ? target.GetType().GetField(typeName.Substring(0, eq)) : null;
+                if (field != null) { field.SetValue(target, Convert.ChangeType(typeName.Substring(eq + 1), field.FieldType, System.Globalization.CultureInfo.InvariantCulture)); continue; }
+                System.Reflection.PropertyInfo property = eq > 0 ? target.GetType().GetProperty(typeName.Substring(0, eq)) : null;
+                if (property != null) { property.SetValue(target, Convert.ChangeType(typeName.Substring(eq + 1), property.PropertyType, System.Globalization.CultureInfo.InvariantCulture)); continue; }
                 Type type = FindType(typeName);
                 if (type == null) { Debug.LogWarning("AssetBundle: unknown component " + typeName + " at " + path); continue; }
                 last = t.gameObject.GetComponent(type) ?? t.gameObject.AddComponent(type);

@@ -163,6 +163,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TitlePanelShowsAgainFromTheBag()
+        {
+            using (var play = RemakeTests.WithViews("ItemPanel"))
+            {
+                Server.Table(Data.UIAssetData.Instance(), new[] { "AssetName", "Dependency" }, new[] { S, S },
+                    new object[] { "ItemPanel.dat", "media/UI/CommonPrefab.dat" }, new object[] { "TitlePanel.dat", "media/UI/CommonPrefab.dat" });
+                // The panels' layers as the game ships them: the bag exclusive, the titles common.
+                Server.Table(Data.UIPanelData.Instance(), new[] { "Name", "Layer" }, new[] { S, I }, File.ReadAllLines(GameConfig.DATA_URL.Substring("file://".Length) + "media/Tables/UI_Panel.txt")
+                    .Select(l => l.Split('\t')).Where(c => c[0] == "ItemPanel" || c[0] == "TitlePanel").Select(c => new object[] { c[0], int.Parse(c[1]) }).ToArray());
+                // No touch control in this scene to reset as the common layer hides.
+                Game.UI.DialogManager.Instance().commonLayerChange = null;
+                // The bag's title button opens the titles in its place, the second time as the first.
+                for (int i = 0; i < 2; i++)
+                {
+                    BagLogic.Instance().OpenBagDialog();
+                    Assert.True(TestSupport.FramesUntil(() => Shown("ItemPanel/BagDialog/TitleButton") != null));
+                    EventDelegate.Execute(Shown("ItemPanel/BagDialog/TitleButton").GetComponent<UIButton>().onClick);
+                    Assert.True(TestSupport.FramesUntil(() => Shown("TitlePanel/TitleDialog/Close") != null));
+                    EventDelegate.Execute(Shown("TitlePanel/TitleDialog/Close").GetComponent<UIButton>().onClick);
+                }
+            }
+        }
+
+        [Fact]
         public void MartialArtLearnAndLevelUp()
         {
             Server.Table(Data.SpellTemplateData.Instance(), new[] { "SpellTemplateID", "Name", "SpellJob" }, new[] { I, S, I }, new object[] { 1, "Arts", 1 });
