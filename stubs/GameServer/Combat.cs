@@ -249,7 +249,7 @@ namespace GameServer
                 skills.Add(new SkillInst { id = s.id, is_learned = true });
                 slots.Add(new SlotInfo { slot_idx = s.slot, slot_type = SlotType.SKILL, obj_id = s.id });
             }
-            Send(new NotifyMartialArtInit { spells = role.spells, skills = skills });
+            Send(new NotifyMartialArtInit { spells = role.spells, skills = skills, public_spell_exp = role.spellExp });
             Send(new NotifyShortcutInit { slots = slots });
             Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { Hp(role.hp) } });
             Send(new NotifyChangePVPMode { aoi_id = role.id, new_mode = role.pvpMode });

@@ -458,9 +458,11 @@ namespace GameServer
         private const ushort SKILL_LEARN_OK = 1, SKILL_LEARN_REFUSED = 2;
 
         /// <summary>
-        /// Learns the skill's first level or raises a learned one by a level (Skill_Template): it
-        /// needs its spell, the role level and the gold the client shows; the new level takes the
-        /// old one's place on the skill bar, a new skill the first free active slot with its world.txt skill_damage.
+        /// Learns the skill's first level or raises a learned one by a level (Skill_Template; a
+        /// request naming the learned level asks for its next, as the spell detail page and the
+        /// automatic learning send it): it needs its spell, the role level and the gold and spell exp
+        /// the client shows; the new level takes the old one's place on the skill bar, a new skill
+        /// the first free active slot with its world.txt skill_damage.
         /// </summary>
         private void OnRequestUnderstandSkill(TELNERIO.Proto.C2SS_MartialArt.RequestUnderstandSkill msg)
         {
@@ -468,20 +470,27 @@ namespace GameServer
             int skillBase = Tables.Int(row, "SkillTemplateBase");
             RoleSkill had = role.skills.Find(s => Tables.Int("Skill_Template", s.id, "SkillTemplateBase") == skillBase);
             int level = had == null ? 0 : Tables.Int("Skill_Template", had.id, "SkillLevel");
+            ushort id = had != null && had.id == msg.skill_id ? (ushort)Tables.Int(row, "NextSkillID") : msg.skill_id;
+            row = Tables.Row("Skill_Template", id);
+            int spellExp = Tables.Int(row, "UnderstandPublicSpellExp");
             bool ok = row != null && Tables.Int(row, "SkillLevel") == level + 1 && role.spells.Exists(s => s.id == Tables.Int(row, "RequiredSpell"))
-                && Tables.Int(row, "RequiredLevel") <= role.ws.level && role.AddMoney(-Tables.Int(row, "UnderstandMoney"));
+                && Tables.Int(row, "RequiredLevel") <= role.ws.level && spellExp <= role.spellExp && role.AddMoney(-Tables.Int(row, "UnderstandMoney"));
+            if (ok && spellExp != 0) {
+                role.spellExp -= spellExp;
+                Send(new TELNERIO.Proto.SS2C_MartialArt.NotifySpellExp { public_exp = role.spellExp });
+            }
             if (ok && had != null) {
-                had.id = msg.skill_id;
+                had.id = id;
             } else if (ok) {
                 ushort slot = 3;
                 while (role.skills.Exists(s => s.slot == slot)) {
                     slot++;
                 }
-                string[] hit = State.world.All("skill_damage").Find(v => v[0] == msg.skill_id.ToString(CultureInfo.InvariantCulture));
-                role.skills.Add(new RoleSkill { id = msg.skill_id, slot = slot, damage = hit == null ? 0 : int.Parse(hit[1], CultureInfo.InvariantCulture), cd = Tables.Int(row, "CD") });
+                string[] hit = State.world.All("skill_damage").Find(v => v[0] == id.ToString(CultureInfo.InvariantCulture));
+                role.skills.Add(new RoleSkill { id = id, slot = slot, damage = hit == null ? 0 : int.Parse(hit[1], CultureInfo.InvariantCulture), cd = Tables.Int(row, "CD") });
             }
             Send(new TELNERIO.Proto.SS2C_MartialArt.NotifySkillLearn {
-                inst = new TELNERIO.Common.SkillInstDef.SkillInst { id = msg.skill_id, is_learned = ok }, result = ok ? SKILL_LEARN_OK : SKILL_LEARN_REFUSED,
+                inst = new TELNERIO.Common.SkillInstDef.SkillInst { id = ok ? id : msg.skill_id, is_learned = ok }, result = ok ? SKILL_LEARN_OK : SKILL_LEARN_REFUSED,
             });
         }
 

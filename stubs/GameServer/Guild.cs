@@ -514,7 +514,7 @@ namespace GameServer
         /// </summary>
         private void OnRequestPublicAction(RequestPublicAction msg)
         {
-            if (DrawPetEgg(msg.public_action_type) || Exchange(msg.public_action_type)) {
+            if (DrawPetEgg(msg.public_action_type) || Exchange(msg.public_action_type) || BuySpellExp(msg.public_action_type)) {
                 return;
             }
             var reply = new ReplyPublicAction { public_action_type = msg.public_action_type };

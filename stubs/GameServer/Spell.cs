@@ -2,10 +2,12 @@
 // job skill learned once its papers are all gathered (world.txt skill_leaves), the self-created
 // skills (the MartialArt_Copy targets) thought of and researched until understood (world.txt
 // research_gain a research), and a learned one copied into its scroll; costs as Public_Consume and
-// MartialArt_Copy say, the researches a day as Role_LimitProperty says.
+// MartialArt_Copy say, the researches a day as Role_LimitProperty says; the role's spell exp,
+// bought as a public action (its cost and gain as Public_ActionConsume/Gain say).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using TELNERIO.Common.PublicActionDef;
 using TELNERIO.Common.RoleDef;
 using TELNERIO.Common.SkillInstDef;
 using TELNERIO.Proto.C2SS_MartialArt;
@@ -21,6 +23,8 @@ namespace GameServer
         /// <summary>The self-created skill the role thought of and researches (0: none), and its understanding of 100.</summary>
         public ushort researchSkill;
         public ushort understanding;
+        /// <summary>The role's spell exp (NotifyMartialArtInit public_spell_exp), bought and spent on skill levels.</summary>
+        public int spellExp;
 
         private void SeedSpellPages(WorldConfig world)
         {
@@ -163,6 +167,35 @@ namespace GameServer
                 role.understanding = 0;
             }
             Send(new ReplySelfCreateSkillResearchOperate { is_research_self_create_skill = role.researchSkill != 0, to_research_self_create_skill = role.researchSkill });
+        }
+
+        /// <summary>
+        /// Buying spell exp (public action EXCHANGE_PUBLIC_SPELL_EXP) while the day's free and paid
+        /// buys (Role_LimitProperty 82, 83) are left: the n-th costs the action's formula at n in its
+        /// money and gives its GainPublicSpellExp. False for another public action (Guild.cs answers those).
+        /// </summary>
+        private bool BuySpellExp(ushort action)
+        {
+            if (action != PublicActionType.EXCHANGE_PUBLIC_SPELL_EXP) {
+                return false;
+            }
+            ushort free = LimitPropertyType.EXCHANGE_PUBLIC_SPELL_EXP_FREE_COUNT, paid = LimitPropertyType.EXCHANGE_PUBLIC_SPELL_EXP_PAY_COUNT;
+            Dictionary<string, string> consume = ActionRow("Public_ActionConsume", action), gain = ActionRow("Public_ActionGain", action);
+            int freeMax = Tables.Int("Role_LimitProperty", free, "UpperLimitValue"), n = role.LimitUsed(free) + role.LimitUsed(paid) + 1;
+            int price = Tables.Formula(Tables.Int(consume, "FormulaID"), n), type = Tables.Int(consume, "ConsumeType");
+            int code = consume == null || gain == null || n > freeMax + Tables.Int("Role_LimitProperty", paid, "UpperLimitValue") ? PublicActionReultCode.FAIL_OVER_ACTION_MAX
+                : role.AddMoney(type == PublicActionConsumeType.MONEY ? -price : 0, type == PublicActionConsumeType.SMONEY ? -price : 0, type == PublicActionConsumeType.BIND_SMONEY ? -price : 0) ? PublicActionReultCode.SUCCESS
+                : type == PublicActionConsumeType.MONEY ? PublicActionReultCode.FAIL_NO_ENOUGH_MONEY
+                : type == PublicActionConsumeType.SMONEY ? PublicActionReultCode.FAIL_NO_ENOUGH_SMONEY : PublicActionReultCode.FAIL_NO_ENOUGH_BIND_SMONEY;
+            if (code == PublicActionReultCode.SUCCESS) {
+                ushort counter = role.LimitUsed(free) < freeMax ? free : paid;
+                role.limitsUsed[counter] = role.LimitUsed(counter) + 1;
+                role.spellExp += Tables.Int(gain, "GainPublicSpellExp");
+                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = (uint)role.limitsUsed[counter] } } });
+                Send(new NotifySpellExp { public_exp = role.spellExp });
+            }
+            Send(new ReplyPublicAction { public_action_type = action, public_action_result_code = (ushort)code });
+            return true;
         }
 
         /// <summary>

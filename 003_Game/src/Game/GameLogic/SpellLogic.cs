@@ -2648,10 +2648,10 @@ namespace Game.GameLogic
 
             for (int pos = 1; pos <= SPELL_COUNT_OF_PAGE; ++pos)
             {
-                // Page p covers list indices (p-1)*4+1 through (p-1)*4+4; for page 2 that is 5 to
-                // 8. Indices at or past the end of m_allSpells stop the loop, so the last page can
+                // Page p covers list indices (p-1)*4 through (p-1)*4+3; for page 2 that is 4 to
+                // 7. Indices at or past the end of m_allSpells stop the loop, so the last page can
                 // hold fewer than four items.
-                int tmpIndex = (page - 1) * SPELL_COUNT_OF_PAGE + pos;
+                int tmpIndex = (page - 1) * SPELL_COUNT_OF_PAGE + pos - 1;
 
                 if (tmpIndex >= m_allSpells.Count)
                 {

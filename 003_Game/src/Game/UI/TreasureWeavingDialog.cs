@@ -537,7 +537,7 @@ namespace Game.UI
     /// Pooled data for one book page; owns its SpellItemData entries and returns them to their pool
     /// on Reset.
     /// </summary>
-    public class SpellPageItemData : SimplePool<SpellPageItemData>, IListItemDataListener
+    public class SpellPageItemData : SimplePool<SpellPageItemData>, IPool<SpellPageItemData>, IListItemDataListener
     {
         public int page;
         public List<SpellItemData> allSpellItemData = new List<SpellItemData>();
