@@ -163,5 +163,44 @@ namespace Game.Tests
                 Assert.Equal(1, sent.copy_level);
             }
         }
+
+        [Fact]
+        public void SpellPageListsTheSpellWhoseDetailRaisesASkillOnceTheSpellExpIsThere()
+        {
+            using (var play = RemakeTests.WithViews("SpellPanel"))
+            {
+                Server.Table(Data.SpellTemplateData.Instance(), new[] { "SpellTemplateID", "Name" }, new[] { I, S }, new object[] { 1, "Arts" });
+                Server.Table(Data.SkillTemplateData.Instance(), new[] { "SkillTemplateID", "Name", "SkillType", "RequiredSpell", "SkillLevel", "NextSkillID", "UnderstandMoney", "UnderstandPublicSpellExp", "RequiredLevel", "SkillTemplateBase" },
+                    new[] { I, S, I, I, I, I, I, I, I, I }, new object[] { 10, "Whirl", 2, 1, 1, 11, 0, 0, 1, 10 }, new object[] { 11, "Whirl II", 2, 1, 2, 0, 20, 50, 1, 10 });
+                WorldSingleton<SpellInstManager>.Instance().Clear();
+                WorldSingleton<SkillInstManager>.Instance().Clear();
+                Server.Send(new SS2C_MartialArt.NotifyMartialArtInit { spells = new List<TELNERIO.Common.SpellInstDef.SpellInst> { new TELNERIO.Common.SpellInstDef.SpellInst { id = 1, level = 1 } },
+                    skills = new List<SkillInst> { new SkillInst { id = 10, is_learned = true } }, skill_leaves = new List<ushort>() });
+                MainPlayer.Instance().GetRoleData().money = 100;
+                SpellLogic.Instance().OpenSpellDialog();
+                Assert.True(TestSupport.FramesUntil(() => RemakeTests.Find("SpellDialog", "SpellPanel") != null));
+                try
+                {
+                    // The tab a learned self-created skill switches to: the first page holds the spell.
+                    SpellLogic.Instance().SetCurSelPage(SpellLogic.TYPE_SPELL);
+                    string card = "SpellDialog/SpellPage/SubPanel/Grid/ListItem0/SpellItem1/";
+                    Assert.True(TestSupport.FramesUntil(() => RemakeTests.Find(card + "SpellName", "SpellPanel") != null));
+                    Assert.Equal("Arts", RemakeTests.Find(card + "SpellName", "SpellPanel").GetComponent<UILabel>().text);
+                    RemakeTests.Click(card + "Button", "SpellPanel");
+                    Assert.Equal("Arts", RemakeTests.Find("SpellDialog/SpellDetailPage/SpellName", "SpellPanel").GetComponent<UILabel>().text);
+                    // No spell exp for the next level: the client refuses, nothing is sent before the request that follows.
+                    RemakeTests.Click("SpellDialog/SpellDetailPage/SkillMainInfo/NextSkillInfo/UpLevelButton", "SpellPanel");
+                    SpellLogic.Instance().RequestThinkingSkill();
+                    play.Read<C2SS_MartialArt.RequestThinkSelfCreateSkill>();
+                    Server.Send(new SS2C_MartialArt.NotifySpellExp { public_exp = 50 });
+                    RemakeTests.Click("SpellDialog/SpellDetailPage/SkillMainInfo/NextSkillInfo/UpLevelButton", "SpellPanel");
+                    Assert.Equal(10, play.Read<C2SS_MartialArt.RequestUnderstandSkill>().skill_id);
+                }
+                finally
+                {
+                    SpellLogic.Instance().CloseSpellDialog();
+                }
+            }
+        }
     }
 }
