@@ -212,5 +212,38 @@ namespace Game.Tests
                 Assert.False(tree.CanLevelUp(10));
             }
         }
+
+        [Fact]
+        public void RoleReincarnateWithThePreCheckOff()
+        {
+            using (var play = RemakeTests.WithViews("CommonInfoPanel"))
+            {
+                Server.Table(Data.GlobalValueData.Instance(), new[] { "ID", "Parameter" }, new[] { I, I }, new object[] { 236, 100 }, new object[] { 454, 100 });
+                Server.Table(Data.GlobalStringData.Instance(), new[] { "ID", "Text" }, new[] { I, S }, new object[] { 39, "{0}/{1}" },
+                    new object[] { 374, "Reincarnate" }, new object[] { 822, "Mortal" }, new object[] { 823, "Reborn" }, new object[] { 832, "Step {0}" }, new object[] { 834, "{0}" });
+                Server.Table(Data.ConsumeTemplateData.Instance(), new[] { "ConsumeID", "LevelMin", "LevelMax", "ConsumeType1", "ConsumeTemplateID1", "ConsumeCount1" },
+                    new[] { I, I, I, I, I, I }, new object[] { 14, 1, 100, 3, 3005, 5 });
+                // At level 1 only the pre-check turned off makes the role eligible.
+                RoleReincarnateLogic.Instance().CheckRoleReincarnate();
+                Assert.False(RoleReincarnateLogic.Instance().GetCanReincarnate());
+                DebugLogic.Instance().SetClientPreCheck(false);
+                try
+                {
+                    RoleReincarnateLogic.Instance().CheckRoleReincarnate();
+                    Assert.True(RoleReincarnateLogic.Instance().GetCanReincarnate());
+                    RoleReincarnateLogic.Instance().OpenReincarnateDialog();
+                    Assert.True(TestSupport.FramesUntil(() => Shown("CommonInfoPanel/RoleReincarnateDialog/Reincarnate") != null));
+                    Assert.Equal("Step 0", Shown("CommonInfoPanel/RoleReincarnateDialog/Level").GetComponent<UILabel>().text);
+                    Assert.Equal("Reborn", Shown("CommonInfoPanel/RoleReincarnateDialog/NextLevelName").GetComponent<UILabel>().text);
+                    // No Star Dust in the bag: the click asks the mall's price of the five short.
+                    EventDelegate.Execute(Shown("CommonInfoPanel/RoleReincarnateDialog/Reincarnate").GetComponent<UIButton>().onClick);
+                    Assert.Equal(5, play.Read<TELNERIO.Proto.C2OS_Common.RequestMallTotalPrice>().datum[0].count);
+                }
+                finally
+                {
+                    DebugLogic.Instance().SetClientPreCheck(true);
+                }
+            }
+        }
     }
 }
