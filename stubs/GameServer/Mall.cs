@@ -1,6 +1,7 @@
 // Stands in for the game server's mall: its classes and pages from world.txt (mall_class,
 // mall_item), one catalog and page version for the run, and buying a page's item with the currency
-// the item names (diamonds, gold, bound diamonds), the item going into the bag.
+// the item names (diamonds, gold, bound diamonds), the item going into the bag; the auto-buy of items
+// a remake lacks, priced by their diamond lines.
 using System.Collections.Generic;
 using System.Globalization;
 using TELNERIO.Common.MallDef;
@@ -80,6 +81,47 @@ namespace GameServer
             if (result == MallOptResultCode.SUCCESS) {
                 role.AddItem((ushort)item.item_template_id, (ushort)(item.stack_count * msg.count));
             }
+        }
+        /// <summary>
+        /// The diamonds count of that item cost bought in its stacks from the mall (its diamonds
+        /// line), or -1 when the mall doesn't sell it for diamonds.
+        /// </summary>
+        private int MallPrice(ushort item, int count)
+        {
+            foreach (string[] v in State.world.All("mall_item")) {
+                if (ushort.Parse(v[2], CultureInfo.InvariantCulture) == item && ushort.Parse(v[6], CultureInfo.InvariantCulture) == ConsumeType.SMONEY) {
+                    int stack = int.Parse(v[3], CultureInfo.InvariantCulture);
+                    return (count + stack - 1) / stack * (int.Parse(v[4], CultureInfo.InvariantCulture) * int.Parse(v[5], CultureInfo.InvariantCulture) / 100);
+                }
+            }
+            return -1;
+        }
+
+        /// <summary>Each item's price as MallPrice gives it.</summary>
+        private void OnRequestMallTotalPrice(RequestMallTotalPrice msg)
+        {
+            var reply = new ReplyMallTotalPrice { client_flag_1 = msg.client_flag_1, client_flag_2 = msg.client_flag_2, datum = new List<MallReplyPriceData>() };
+            foreach (MallRequestPriceData d in msg.datum) {
+                reply.datum.Add(new MallReplyPriceData { item_template_id = d.item_template_id, count = d.count, total_price = MallPrice(d.item_template_id, d.count) });
+            }
+            Send(reply);
+        }
+
+        /// <summary>The items at the prices quoted, while they still hold and the role's diamonds pay them all.</summary>
+        private void OnRequestMallAutoBuy(RequestMallAutoBuy msg)
+        {
+            int total = 0;
+            foreach (MallRequestPriceData d in msg.datum) {
+                int price = MallPrice(d.item_template_id, d.count);
+                total = price < 0 || price != d.price || total < 0 ? -1 : total + price;
+            }
+            bool paid = total >= 0 && role.AddMoney(0, -total);
+            if (paid) {
+                foreach (MallRequestPriceData d in msg.datum) {
+                    role.AddItem(d.item_template_id, (ushort)d.count);
+                }
+            }
+            Send(new ReplyMallAutoBuy { client_flag_1 = msg.client_flag_1, client_flag_2 = msg.client_flag_2, is_success = paid });
         }
     }
 }
