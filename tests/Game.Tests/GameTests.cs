@@ -90,18 +90,22 @@ namespace Game.Tests
             _peer.GetStream().ReadTimeout = 5000;
         }
 
-        /// <summary>The next request sent, which must be a T.</summary>
-        public T Read<T>() where T : Message, new()
+        /// <summary>The next request sent but those with the message id skip, which must be a T.</summary>
+        public T Read<T>(ushort skip = 0) where T : Message, new()
         {
             var buf = new byte[4096];
-            while (_got.Count == 0)
+            MemoryStream frame;
+            do
             {
-                int n = _peer.GetStream().Read(buf, 0, buf.Length);
-                Assert.True(n > 0);
-                _frames.ReadFrames(buf, 0, n, _got);
-            }
-            MemoryStream frame = _got[0];
-            _got.RemoveAt(0);
+                while (_got.Count == 0)
+                {
+                    int n = _peer.GetStream().Read(buf, 0, buf.Length);
+                    Assert.True(n > 0);
+                    _frames.ReadFrames(buf, 0, n, _got);
+                }
+                frame = _got[0];
+                _got.RemoveAt(0);
+            } while (skip != 0 && new BinaryStreamReader(frame).InspectMessageID() == skip);
             var msg = new T();
             Assert.Equal(msg.messageID(), new BinaryStreamReader(frame).InspectMessageID());
             frame.Position = 0;

@@ -191,10 +191,11 @@ namespace Game.Tests
                     // No spell exp for the next level: the client refuses, nothing is sent before the request that follows.
                     RemakeTests.Click("SpellDialog/SpellDetailPage/SkillMainInfo/NextSkillInfo/UpLevelButton", "SpellPanel");
                     SpellLogic.Instance().RequestThinkingSkill();
-                    play.Read<C2SS_MartialArt.RequestThinkSelfCreateSkill>();
+                    // The client files the learned skill into its bar when it likes: that request is passed over.
+                    play.Read<C2SS_MartialArt.RequestThinkSelfCreateSkill>(TELNERIO.Proto.C2SS_Shortcut.RequestModifySlotInfo.__MSGID__);
                     Server.Send(new SS2C_MartialArt.NotifySpellExp { public_exp = 50 });
                     RemakeTests.Click("SpellDialog/SpellDetailPage/SkillMainInfo/NextSkillInfo/UpLevelButton", "SpellPanel");
-                    Assert.Equal(10, play.Read<C2SS_MartialArt.RequestUnderstandSkill>().skill_id);
+                    Assert.Equal(10, play.Read<C2SS_MartialArt.RequestUnderstandSkill>(TELNERIO.Proto.C2SS_Shortcut.RequestModifySlotInfo.__MSGID__).skill_id);
                 }
                 finally
                 {
