@@ -508,6 +508,17 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Takes a public action's cost in that kind of money (PublicActionConsumeType): SUCCESS, or
+        /// the kind's not-enough code with nothing taken.
+        /// </summary>
+        private ushort PayActionCost(int kind, int cost)
+        {
+            return role.AddMoney(kind == PublicActionConsumeType.MONEY ? -cost : 0, kind == PublicActionConsumeType.SMONEY ? -cost : 0, kind == PublicActionConsumeType.BIND_SMONEY ? -cost : 0) ? (ushort)PublicActionReultCode.SUCCESS
+                : kind == PublicActionConsumeType.MONEY ? (ushort)PublicActionReultCode.FAIL_NO_ENOUGH_MONEY
+                : kind == PublicActionConsumeType.SMONEY ? (ushort)PublicActionReultCode.FAIL_NO_ENOUGH_SMONEY : (ushort)PublicActionReultCode.FAIL_NO_ENOUGH_BIND_SMONEY;
+        }
+
+        /// <summary>
         /// A public action but the pet egg draws and the exchanges (the guild prays, Public_ActionConsume/Gain): the count of its role limit
         /// (Role_LimitProperty), its cost by the row's formula (Public_ActionFormula) in the money the
         /// client chose, the gains: the role's gold and contribution, the guild's fund.
@@ -538,10 +549,8 @@ namespace GameServer
             }
             int count = (pray ? role.LimitUsed(LimitPropertyType.MG_PRAY_COUNT) : 0) + 1;
             int cost = Tables.Formula(Tables.Int(consume, "FormulaID"), count);
-            int kind = msg.public_consume_type;
-            if (!role.AddMoney(kind == PublicActionConsumeType.MONEY ? -cost : 0, kind == PublicActionConsumeType.SMONEY ? -cost : 0, kind == PublicActionConsumeType.BIND_SMONEY ? -cost : 0)) {
-                reply.public_action_result_code = kind == PublicActionConsumeType.MONEY ? (ushort)PublicActionReultCode.FAIL_NO_ENOUGH_MONEY
-                    : kind == PublicActionConsumeType.SMONEY ? (ushort)PublicActionReultCode.FAIL_NO_ENOUGH_SMONEY : (ushort)PublicActionReultCode.FAIL_NO_ENOUGH_BIND_SMONEY;
+            reply.public_action_result_code = PayActionCost(msg.public_consume_type, cost);
+            if (reply.public_action_result_code != PublicActionReultCode.SUCCESS) {
                 Send(reply);
                 return;
             }

@@ -97,9 +97,7 @@ namespace GameServer
             int n = role.LimitUsed(counter) + 1;
             int price = consume == null ? 0 : Tables.Formula(Tables.Int(consume, "FormulaID"), n), type = consume == null ? 0 : Tables.Int(consume, "ConsumeType");
             bool paid = consume != null && RandomShopOpen(msg.shop_id) && n <= Tables.Int("Role_LimitProperty", counter, "UpperLimitValue")
-                && (type == PublicActionConsumeType.SMONEY ? role.PayDiamonds(price)
-                    : type == PublicActionConsumeType.MONEY ? role.AddMoney(-price)
-                    : type == PublicActionConsumeType.BIND_SMONEY && role.AddMoney(0, 0, -price));
+                && PayIn(type, price);
             if (paid) {
                 role.limitsUsed[counter] = n;
                 role.randomShops.Remove(msg.shop_id);
@@ -170,6 +168,14 @@ namespace GameServer
             }
         }
 
+        /// <summary>Pays a price in that kind of money (PublicActionConsumeType; diamonds bound ones first); false, nothing paid, when short or another kind.</summary>
+        private bool PayIn(int type, int price)
+        {
+            return type == PublicActionConsumeType.SMONEY ? role.PayDiamonds(price)
+                : type == PublicActionConsumeType.MONEY ? role.AddMoney(-price)
+                : type == PublicActionConsumeType.BIND_SMONEY && role.AddMoney(0, 0, -price);
+        }
+
         /// <summary>
         /// The row of an action table for the action at the highest Level not above the role's; of a
         /// cost table, in the first currency that has one (diamonds, gold, bound diamonds), as the client picks it.
@@ -209,10 +215,8 @@ namespace GameServer
             int price = isFree ? 0 : Tables.Formula(Tables.Int(consume, "FormulaID"), n);
             int type = Tables.Int(consume, "ConsumeType");
             int result = !isFree && n > Tables.Int("Role_LimitProperty", used, "UpperLimitValue") ? 5
-                : type == PublicActionConsumeType.SMONEY ? (role.PayDiamonds(price) ? 0 : 1)
-                : type == PublicActionConsumeType.MONEY ? (role.AddMoney(-price) ? 0 : 2)
-                : type == PublicActionConsumeType.BIND_SMONEY ? (role.AddMoney(0, 0, -price) ? 0 : 1)
-                : 8;
+                : type != PublicActionConsumeType.SMONEY && type != PublicActionConsumeType.MONEY && type != PublicActionConsumeType.BIND_SMONEY ? 8
+                : PayIn(type, price) ? 0 : type == PublicActionConsumeType.MONEY ? 2 : 1;
             if (result == 0) {
                 ushort counter = isFree ? free : used;
                 role.limitsUsed[counter] = role.LimitUsed(counter) + 1;

@@ -184,9 +184,7 @@ namespace GameServer
             int freeMax = Tables.Int("Role_LimitProperty", free, "UpperLimitValue"), n = role.LimitUsed(free) + role.LimitUsed(paid) + 1;
             int price = Tables.Formula(Tables.Int(consume, "FormulaID"), n), type = Tables.Int(consume, "ConsumeType");
             int code = consume == null || gain == null || n > freeMax + Tables.Int("Role_LimitProperty", paid, "UpperLimitValue") ? PublicActionReultCode.FAIL_OVER_ACTION_MAX
-                : role.AddMoney(type == PublicActionConsumeType.MONEY ? -price : 0, type == PublicActionConsumeType.SMONEY ? -price : 0, type == PublicActionConsumeType.BIND_SMONEY ? -price : 0) ? PublicActionReultCode.SUCCESS
-                : type == PublicActionConsumeType.MONEY ? PublicActionReultCode.FAIL_NO_ENOUGH_MONEY
-                : type == PublicActionConsumeType.SMONEY ? PublicActionReultCode.FAIL_NO_ENOUGH_SMONEY : PublicActionReultCode.FAIL_NO_ENOUGH_BIND_SMONEY;
+                : PayActionCost(type, price);
             if (code == PublicActionReultCode.SUCCESS) {
                 ushort counter = role.LimitUsed(free) < freeMax ? free : paid;
                 role.limitsUsed[counter] = role.LimitUsed(counter) + 1;
