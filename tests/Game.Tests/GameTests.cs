@@ -115,6 +115,9 @@ namespace Game.Tests
 
         public void Dispose()
         {
+            // A pet left fighting would make later scenes' bag changes check its reincarnation
+            // against whatever parameters they load.
+            PetManager.Instance().Clear();
             EngineLoop.Reset();
             _peer.Close();
             _listener.Stop();
