@@ -2,7 +2,7 @@
 // (seeded from world.txt, shared by every role on the map), their entering the view of a role on
 // its map, NPC talk (RequestClickNpc, NotifyDialogAction -> NotifyDialog); the role's skills and
 // skill bar, casting (chant, hit, damage, cool-down, buff), a monster hitting back, death, loot and
-// its pick-up, revival, and the PvP mode.
+// its pick-up, revival, and the PvP mode (a skill hits another role its mode lets it attack).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 using TELNERIO.Common.BuffInstDef;
 using TELNERIO.Common.Define;
 using TELNERIO.Common.LootDef;
+using TELNERIO.Common.PVP;
 using TELNERIO.Common.ShortcutDef;
 using TELNERIO.Common.SkillInstDef;
 using TELNERIO.Common.UnitCDDef;
@@ -264,6 +265,7 @@ namespace GameServer
         {
             RoleSkill skill = role.skills.Find(s => s.id == msg.skill_id);
             MapNpc npc = State.Npc(msg.op_aoi_id);
+            RoleState foe = Foe(msg.op_aoi_id);
             int result = SkillCastResult.SUCCESS;
             DateTime ready;
             if (skill == null) {
@@ -274,19 +276,19 @@ namespace GameServer
                 result = SkillCastResult.CHANTING;
             } else if (role.ready.TryGetValue(skill.id, out ready) && ready > DateTime.UtcNow) {
                 result = SkillCastResult.CD;
-            } else if (skill.damage > 0 && (npc == null || npc.map != role.map || npc.dead)) {
+            } else if (skill.damage > 0 && (npc == null || npc.map != role.map || npc.dead) && foe == null) {
                 result = SkillCastResult.TARGET_NOT_EXIST;
             }
             Send(new ReplyCastSkill { skill_id = msg.skill_id, skill_result = (ushort)result });
             if (result != SkillCastResult.SUCCESS) {
                 return;
             }
-            ulong target = skill.damage > 0 ? npc.aoi : role.id;
+            ulong target = skill.damage <= 0 ? role.id : npc != null ? npc.aoi : foe.id;
             role.ready[skill.id] = DateTime.UtcNow.AddMilliseconds(skill.cd);
             Send(new NotifyRoleCDs { cds = new List<ProtoUnitCD> { new ProtoUnitCD { type = 3, id = skill.id, remain_cd = (uint)skill.cd, max_cd = (uint)skill.cd } } });
             SendMap(role.map, new NotifySkillCast { caster_aoi_id = role.id, op_aoi_id = target, pos = msg.pos, skill_id = skill.id });
             if (skill.chant <= 0) {
-                Act(skill, npc, msg.pos);
+                Act(skill, npc, foe, msg.pos);
                 return;
             }
             object chant = new object();
@@ -295,7 +297,7 @@ namespace GameServer
                 lock (State.sync) {
                     if (role != null && role.chant == chant) {
                         role.chant = null;
-                        Act(skill, npc, msg.pos);
+                        Act(skill, npc, foe, msg.pos);
                     }
                 }
             });
@@ -318,15 +320,18 @@ namespace GameServer
             }
         }
 
-        /// <summary>The skill acts: its buff on the caster, its damage on the monster, which hits back or dies.</summary>
-        private void Act(RoleSkill skill, MapNpc npc, Vector2D pos)
+        /// <summary>The skill acts: its buff on the caster, its damage on the monster, which hits back or dies, or on the other role.</summary>
+        private void Act(RoleSkill skill, MapNpc npc, RoleState foe, Vector2D pos)
         {
-            ulong target = skill.damage > 0 ? npc.aoi : role.id;
+            ulong target = skill.damage <= 0 ? role.id : npc != null ? npc.aoi : foe.id;
             SendMap(role.map, new NotifySkillAct { caster_aoi_id = role.id, op_aoi_id = target, pos = pos, skill_id = skill.id });
             if (skill.buff != 0) {
                 AddBuff(skill);
             }
-            if (skill.damage <= 0 || npc.dead) {
+            if (skill.damage > 0 && npc == null && foe.session != null && foe.map == role.map && !foe.dead) {
+                Strike(skill, foe);
+            }
+            if (skill.damage <= 0 || npc == null || npc.dead) {
                 return;
             }
             int damage = Math.Min(skill.damage, npc.hp);
@@ -361,10 +366,22 @@ namespace GameServer
         /// <summary>The monster hits the role that attacked it by its attack; at hp 0 the role dies.</summary>
         private void HitBack(MapNpc npc)
         {
-            int damage = Math.Min(npc.attack, role.hp);
+            Hurt(npc.aoi, CombatResultType.NPC, 0, npc.attack);
+            if (role.dead) {
+                Send(new NotifyPlayerBeKilledInfo { killer_npc_id = npc.template });
+            }
+        }
+
+        /// <summary>
+        /// The role's hp falls by the hit of the caster (a monster, or another role's skill),
+        /// shown to it and to the others on its map; at hp 0 it dies.
+        /// </summary>
+        private void Hurt(ulong caster, int type, ushort skill, int hit)
+        {
+            int damage = Math.Min(hit, role.hp);
             role.hp -= damage;
             SendMap(role.map, new NotifyCombatResult {
-                caster_aoi_id = npc.aoi, result_type = CombatResultType.NPC,
+                caster_aoi_id = caster, result_type = (ushort)type, id = skill,
                 results = new List<CombatResultNode> { new CombatResultNode { target_aoi_id = role.id, value_type = CombatResultValueType.NORMAL, value = damage } },
             });
             Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { Hp(role.hp) } });
@@ -376,7 +393,41 @@ namespace GameServer
             if (role.dead) {
                 role.chant = null;
                 SendMap(role.map, new NotifyUnitStatus { aoi_id = role.id, logic_status = UnitLogicStatus.DEAD });
-                Send(new NotifyPlayerBeKilledInfo { killer_npc_id = npc.template });
+            }
+        }
+
+        /// <summary>
+        /// The other role of that aoi id on this role's map, alive, when this role's PvP mode lets
+        /// it attack it as the client's Costar.CanAttack tells it: not on a protected map (Map_Logic
+        /// MapCombatType); every role, a role of the other camp (faction level of the other sign),
+        /// one out of its team, or one out of its guild. Null otherwise.
+        /// </summary>
+        private RoleState Foe(ulong aoi)
+        {
+            Session s;
+            if (!State.online.TryGetValue(aoi, out s) || s == this || s.role == null || s.role.map != role.map || s.role.dead
+                || Tables.Int("Map_Logic", role.map, "MapCombatType") == TELNERIO.Common.MapLogicDef.MapCombatType.PROTECTED) {
+                return null;
+            }
+            RoleState other = s.role;
+            int mode = role.pvpMode;
+            bool may = (mode & PVPModeModule.ALL_PLAYER) != 0 ? true
+                : (mode & PVPModeModule.NOT_CAMP) != 0 ? role.faction * other.faction < 0
+                : (mode & PVPModeModule.NOT_TEAM) != 0 ? role.team == null || !role.team.members.Contains(other)
+                : (mode & PVPModeModule.NOT_MEDIUMGUILD) != 0 && role.guild != 0 && role.guild != other.guild;
+            return may ? other : null;
+        }
+
+        /// <summary>What else this role's kill of another role counts for (a guild war's kills): Guild.cs.</summary>
+        partial void KilledRole(RoleState foe);
+
+        /// <summary>The skill's damage on the other role; at hp 0 it dies, killed by this one.</summary>
+        private void Strike(RoleSkill skill, RoleState foe)
+        {
+            foe.session.Hurt(role.id, CombatResultType.COMMON, skill.id, skill.damage);
+            if (foe.dead) {
+                foe.session.Send(new NotifyPlayerBeKilledInfo { killer_player_name = role.name });
+                KilledRole(foe);
             }
         }
 

@@ -36,6 +36,8 @@ namespace GameServer
         public readonly List<ulong> applicants = new List<ulong>();
         /// <summary>The guild of its manor war (it declared on it, or was declared on by it), 0 for none.</summary>
         public ulong warTarget;
+        /// <summary>Its members' kills of its war target's members in the manor war.</summary>
+        public int warKills;
     }
 
     public sealed partial class RoleState
@@ -46,6 +48,8 @@ namespace GameServer
         public int contribution;
         /// <summary>The guild whose manor the role entered last (its own, or in the war its war target's).</summary>
         public ulong manorGuild;
+        /// <summary>The role's kills in its guild's manor war.</summary>
+        public int warKills;
 
         private void SeedGuild(WorldConfig world)
         {
@@ -718,13 +722,29 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The manor war's sides. Kills and scores stay 0: the combat stand-in (Combat.cs) lets a
-        /// role's skills hit monsters only, so no role kills another.
+        /// The manor war's sides and their kills. The scores stay 0: nothing in the client tells
+        /// what a war score is made of.
         /// </summary>
         private void OnRequestViewMGWarData(RequestViewMGWarData msg)
         {
             GuildState target = msg.domain_id == 0 ? WarTarget() : null;
-            Send(new ReplyViewMGWarData { domain_id = msg.domain_id, tar_mg_id = target == null ? 0 : target.id, tar_mg_name = target == null ? "" : target.name });
+            Send(new ReplyViewMGWarData {
+                domain_id = msg.domain_id, tar_mg_id = target == null ? 0 : target.id, tar_mg_name = target == null ? "" : target.name,
+                mg_kill = target == null ? 0 : MyGuild().warKills, tar_mg_kill = target == null ? 0 : target.warKills, your_kill = target == null ? 0 : role.warKills,
+            });
+        }
+
+        /// <summary>
+        /// A kill in the open manor war, on the manor map, of a member of the war target: the
+        /// role's and its guild's kills, the role's shown to it (domain 0, the manor).
+        /// </summary>
+        partial void KilledRole(RoleState foe)
+        {
+            GuildState g = MyGuild();
+            if (g != null && foe.guild == g.warTarget && role.map == ManorMap() && ManorWarStatus(g) == MGManorWarStatusType.OPENED) {
+                g.warKills++;
+                Send(new NotifyYourMGWarKill { domain_id = 0, your_kill = ++role.warKills });
+            }
         }
 
         /// <summary>A domain (Domain_Template) a guild holds: the guild, the guild that declared war on it and its bid.</summary>

@@ -54,13 +54,7 @@ namespace Game.Tests
             string root = System.IO.Directory.GetCurrentDirectory();
             while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
             var play = new Play();
-            // The dialogs' layers, which an earlier play scene's end took away.
-            if (Game.UI.DialogManager.Instance() == null)
-            {
-                var dialogs = new GameObject("DialogManager");
-                foreach (string layer in new[] { "CommonLayer", "MaskLayer", "ExcludeLayer", "AlwaysShowLayer" }) new GameObject(layer).transform.parent = dialogs.transform;
-                dialogs.AddComponent<Game.UI.DialogManager>();
-            }
+            Layers();
             var loader = new GameObject("AssetLoader");
             loader.AddComponent<VFS.AssetBundleManager>();
             loader.AddComponent<VFS.AssetLoadManager>();
@@ -70,6 +64,17 @@ namespace Game.Tests
             Server.Table(UIAssetData.Instance(), new[] { "AssetName", "Dependency" }, new[] { S, S }, new object[] { panel + ".dat", "media/UI/CommonPrefab.dat" });
             Server.Table(UIPanelData.Instance(), new[] { "Name", "Layer" }, new[] { S, I }, new object[] { panel, 1 });
             return play;
+        }
+
+        /// <summary>The dialogs' layers, which an earlier play scene's end took away.</summary>
+        internal static void Layers()
+        {
+            if (Game.UI.DialogManager.Instance() == null)
+            {
+                var dialogs = new GameObject("DialogManager");
+                foreach (string layer in new[] { "CommonLayer", "MaskLayer", "ExcludeLayer", "AlwaysShowLayer" }) new GameObject(layer).transform.parent = dialogs.transform;
+                dialogs.AddComponent<Game.UI.DialogManager>();
+            }
         }
 
         /// <summary>The shown object at that path in a panel (the remake panel by default), or null.</summary>

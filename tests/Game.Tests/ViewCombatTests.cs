@@ -8,7 +8,9 @@ using World;
 using World.AoI;
 using Xunit;
 using C2SS_Common = TELNERIO.Proto.C2SS_Common;
+using C2OS_MG = TELNERIO.Proto.C2OS_MG;
 using C2SS_PVP = TELNERIO.Proto.C2SS_PVP;
+using OS2C_MG = TELNERIO.Proto.OS2C_MG;
 using C2SS_SkillCast = TELNERIO.Proto.C2SS_SkillCast;
 using PropertyDispatch = TELNERIO.Proto.PropertyDispatch;
 using S2C_Common = TELNERIO.Proto.S2C_Common;
@@ -176,6 +178,35 @@ namespace Game.Tests
                 AuxBotLogic.Instance().OnTriggerAuxBot(false);
                 for (int i = 0; i < 8; i++) AuxBotLogic.Instance().Update(0.3f);
                 Assert.False(SkillLogic.Instance().IsCastRequesting());
+            }
+        }
+
+        [Fact]
+        public void GuildModeMakesAnotherGuildsRoleAnEnemyAndAWarKillShowsTheScore()
+        {
+            using (var play = InWorld())
+            {
+                RemakeTests.Layers();
+                Server.Table(Data.UIAssetData.Instance(), new[] { "AssetName", "Dependency" }, new[] { S, S }, new object[] { "DomainScorePanel.dat", "media/UI/CommonPrefab.dat" });
+                Server.Table(Data.UIPanelData.Instance(), new[] { "Name", "Layer" }, new[] { S, I }, new object[] { "DomainScorePanel", 1 });
+                Server.Send(new OS2C_MG.ReplyMGInfo { mg_info = new TELNERIO.Common.MediumGuildDef.MGInfo { mg_id = 3, mg_name = "Azure" } });
+                Server.Send(new SS2C_Common.NotifyPlayerAoIEnter { aoi_id = 20, role_id = 20, name = "birch", hp = 100, hp_max = 100, medium_guild_id = 5, medium_guild_name = "Birchwood" });
+                Server.Send(new SS2C_Common.NotifyPlayerAoIEnter { aoi_id = 21, role_id = 21, name = "cedar", hp = 100, hp_max = 100, medium_guild_id = 3, medium_guild_name = "Azure" });
+                AoIObject birch = AoIObjectManager.Instance().GetAoIObject(20), cedar = AoIObjectManager.Instance().GetAoIObject(21);
+                // At peace no role is an enemy; in the guild mode a role of another guild is, a guild mate isn't.
+                Assert.False(birch.IsHostile());
+                PvPLogic.Instance().OnTriggerPvPMode(TELNERIO.Common.PVP.PVPModeIndex.MEDIUMGUILD_MODE);
+                MainPlayer.Instance().SetPvPMode((short)Next<C2SS_PVP.RequestChangePVPMode>(play).new_mode);
+                Assert.True(birch.IsHostile());
+                Assert.False(cedar.IsHostile());
+
+                // A war kill opens the simple score with the role's kills, which asks for the war's data.
+                Server.Send(new OS2C_MG.NotifyYourMGWarKill { domain_id = 0, your_kill = 1 });
+                Assert.True(TestSupport.FramesUntil(() => RemakeTests.Find("GuildSimpleScoreDialog/KillCount", "DomainScorePanel") != null));
+                Assert.Equal("1", RemakeTests.Find("GuildSimpleScoreDialog/KillCount", "DomainScorePanel").GetComponent<UILabel>().text);
+                Assert.Equal(0, Next<C2OS_MG.RequestViewMGWarData>(play).domain_id);
+                GuildLogic.Instance().Clear();
+                MainPlayer.Instance().SetPvPMode(1);
             }
         }
 
