@@ -683,7 +683,8 @@ namespace GameServer
         /// <summary>
         /// A guild with the right declares war on another guild, both at peace, paying
         /// Public_GlobalParameter 8120 (GUILD_MANOR_WAR_CONSUME_FUND) from its fund; the members of
-        /// both guilds hear it, each told the other guild.
+        /// both guilds hear it, each told the other guild. When the war's time (world_activity
+        /// OPEN_GUILD_FIGHT) ends, both hear that it is over.
         /// </summary>
         private void OnRequestDeclareWarManor(RequestDeclareWarManor msg)
         {
@@ -706,6 +707,17 @@ namespace GameServer
             ToGuild(g, new NotifyChangeFund { fund = g.fund });
             ToGuild(g, new NotifyDeclareWarManor { mg_id = target.id, mg_name = target.name });
             ToGuild(target, new NotifyDeclareWarManor { is_target = true, mg_id = g.id, mg_name = g.name });
+            WorldActivityTime war = State.WorldActivity(WorldActivityType.OPEN_GUILD_FIGHT);
+            if (war != null) {
+                System.Threading.Tasks.Task.Delay(System.TimeSpan.FromSeconds(System.Math.Max(0, (int)war.end_time - ServerState.Now()))).ContinueWith(_ => {
+                    lock (State.sync) {
+                        foreach (GuildState side in new[] { g, target }) {
+                            ToGuild(side, new NotifyMGWarFightFinished());
+                            ToGuild(side, new NotifyMGWarFinish());
+                        }
+                    }
+                });
+            }
         }
 
         /// <summary>The other guild of the role's guild's manor war (domain 0), null for none.</summary>

@@ -205,6 +205,9 @@ namespace Game.Tests
                 Assert.True(TestSupport.FramesUntil(() => RemakeTests.Find("GuildSimpleScoreDialog/KillCount", "DomainScorePanel") != null));
                 Assert.Equal("1", RemakeTests.Find("GuildSimpleScoreDialog/KillCount", "DomainScorePanel").GetComponent<UILabel>().text);
                 Assert.Equal(0, Next<C2OS_MG.RequestViewMGWarData>(play).domain_id);
+                // The war's end closes it.
+                Server.Send(new OS2C_MG.NotifyMGWarFinish { domain_id = 0 });
+                Assert.True(TestSupport.FramesUntil(() => RemakeTests.Find("GuildSimpleScoreDialog", "DomainScorePanel") == null));
                 GuildLogic.Instance().Clear();
                 MainPlayer.Instance().SetPvPMode(1);
             }
