@@ -1,12 +1,14 @@
 // Stands in for the game server's growth systems: each role's wing levels (the ten kinds of
 // WingLevelType), pulses and their acupoints, achievement conditions and finished achievements,
 // titles, the seal and the god weapons, seeded from world.txt, sent on entering or on request,
-// raised by the role's requests one step at a time, paid by the recipes the client shows.
+// raised by the role's requests one step at a time, paid by the recipes the client shows; the
+// role's level up and its reincarnation.
 using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
 using TELNERIO.Common.AchievementDef;
 using TELNERIO.Common.PulseDef;
+using TELNERIO.Common.RoleDef;
 using TELNERIO.Common.SealDef;
 using TELNERIO.Common.TitleDef;
 using TELNERIO.Common.WingDef;
@@ -508,6 +510,45 @@ namespace GameServer
                 }
                 skill.slot = slot.slot_idx;
             }
+        }
+
+        private const ushort REINCARNATION_CONSUME = 14;
+
+        /// <summary>
+        /// The role levels up once its exp reaches its level's Role_LevelExp UpperExp (the client
+        /// asks when its exp bar fills, and from the reincarnation dialog); the exp above it stays.
+        /// A level on a multiple of ROLE_REINCARNATE_LEVEL (Public_GlobalParameter 236) is a
+        /// reincarnation, paid as Public_Consume REINCARNATION_CONSUME says for the level:
+        /// NotifyReincarnationResult tells the role it is done, or that its gold or items are short
+        /// (nothing paid, no level).
+        /// </summary>
+        private void OnRequestLevelUp(RequestLevelUp msg)
+        {
+            Dictionary<string, string> row = Tables.Row("Role_LevelExp", role.ws.level);
+            int span = Tables.Int("Public_GlobalParameter", 236, "Parameter");
+            if (row == null || role.exp < Tables.Int(row, "UpperExp")) {
+                return;
+            }
+            if (span > 0 && role.ws.level % span == 0) {
+                Dictionary<string, string> cost = Consume(REINCARNATION_CONSUME);
+                int gold = 0;
+                for (int i = 1; cost != null && i <= 3; i++) {
+                    gold += Tables.Int(cost, "ConsumeType" + i) == CONSUME_MONEY ? Tables.Int(cost, "ConsumeCount" + i) : 0;
+                }
+                if (!PayConsume(cost)) {
+                    Send(new NotifyReincarnationResult { result = (ushort)(role.money < gold ? ReincarnationResultType.MONEY_LIMIT : ReincarnationResultType.ITEM_LIMIT) });
+                    return;
+                }
+                Send(new NotifyReincarnationResult { result = ReincarnationResultType.SUCCESS });
+            }
+            role.exp -= Tables.Int(row, "UpperExp");
+            role.ws.level++;
+            Send(new NotifyExp { cur_exp = role.exp });
+            var level = new List<TELNERIO.Proto.PropertyDispatch.DispatchBaseData> {
+                new TELNERIO.Proto.PropertyDispatch.DispatchBaseData { pro_type = TELNERIO.Proto.PropertyDispatch.DispatchPropertyType.DPT_LEVEL, pro_value = role.ws.level },
+            };
+            Send(new TELNERIO.Proto.PropertyDispatch.NotifyClientUpdataProperty { obj_pro_data = level });
+            ToViewers(new TELNERIO.Proto.PropertyDispatch.BroadcastClientUpdataProperty { aoi_id = role.id, pro_value_array = level });
         }
     }
 }

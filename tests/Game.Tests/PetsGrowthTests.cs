@@ -238,6 +238,14 @@ namespace Game.Tests
                     // No Star Dust in the bag: the click asks the mall's price of the five short.
                     EventDelegate.Execute(Shown("CommonInfoPanel/RoleReincarnateDialog/Reincarnate").GetComponent<UIButton>().onClick);
                     Assert.Equal(5, play.Read<TELNERIO.Proto.C2OS_Common.RequestMallTotalPrice>().datum[0].count);
+                    // Once the dust is bought the check runs again and asks for the level up; its success closes the dialog.
+                    Server.Items(new object[] { 3005, "Star Dust" });
+                    Server.Send(new TELNERIO.Proto.SS2C_Item.NotifyInitContainerInfo { container_type = Data.ItemDefine.CONTAINER_TYPE_PACK, slot_count = 10, item_list = new List<TELNERIO.Common.ItemDataDef.ItemInstData> {
+                        new TELNERIO.Common.ItemDataDef.ItemInstData { inst_id = 1, template_id = 3005, global_index = 5000, stack_count = 5 } } });
+                    RoleReincarnateLogic.Instance().OnBuyFinish();
+                    play.Read<C2SS_Common.RequestLevelUp>();
+                    Server.Send(new TELNERIO.Proto.SS2C_Common.NotifyReincarnationResult { result = 0 });
+                    Assert.True(TestSupport.FramesUntil(() => Shown("CommonInfoPanel/RoleReincarnateDialog") == null));
                 }
                 finally
                 {

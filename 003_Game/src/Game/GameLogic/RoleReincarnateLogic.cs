@@ -169,12 +169,12 @@ namespace Game.GameLogic
             }
 
             // CanConsume gets this object as its listener, and the listener's OnBuyFinish runs
-            // this method again after a purchase. As shown, this method stops here and sends no
-            // request of its own.
+            // this method again after a purchase.
             if (!AutoBuyLogic.Instance().CanConsume(consumeTemplate, this))
             {
                 return;
             }
+            AoILogic.Instance().ManualRequestLevelUp();
         }
         #endregion
         #region for UI
