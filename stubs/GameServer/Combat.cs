@@ -385,11 +385,7 @@ namespace GameServer
                 results = new List<CombatResultNode> { new CombatResultNode { target_aoi_id = role.id, value_type = CombatResultValueType.NORMAL, value = damage } },
             });
             Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { Hp(role.hp) } });
-            foreach (Session s in OnMap(role.map)) {
-                if (s != this) {
-                    s.Send(new BroadcastClientUpdataProperty { aoi_id = role.id, pro_value_array = new List<DispatchBaseData> { Hp(role.hp) } });
-                }
-            }
+            ToViewers(new BroadcastClientUpdataProperty { aoi_id = role.id, pro_value_array = new List<DispatchBaseData> { Hp(role.hp) } });
             if (role.dead) {
                 role.chant = null;
                 SendMap(role.map, new NotifyUnitStatus { aoi_id = role.id, logic_status = UnitLogicStatus.DEAD });
@@ -411,10 +407,10 @@ namespace GameServer
             }
             RoleState other = s.role;
             int mode = role.pvpMode;
-            bool may = (mode & PVPModeModule.ALL_PLAYER) != 0 ? true
-                : (mode & PVPModeModule.NOT_CAMP) != 0 ? role.faction * other.faction < 0
+            bool may = (mode & PVPModeModule.ALL_PLAYER) != 0
+                || ((mode & PVPModeModule.NOT_CAMP) != 0 ? role.faction * other.faction < 0
                 : (mode & PVPModeModule.NOT_TEAM) != 0 ? role.team == null || !role.team.members.Contains(other)
-                : (mode & PVPModeModule.NOT_MEDIUMGUILD) != 0 && role.guild != 0 && role.guild != other.guild;
+                : (mode & PVPModeModule.NOT_MEDIUMGUILD) != 0 && role.guild != 0 && role.guild != other.guild);
             return may ? other : null;
         }
 

@@ -530,12 +530,9 @@ namespace GameServer
                 return;
             }
             if (span > 0 && role.ws.level % span == 0) {
-                Dictionary<string, string> cost = Consume(REINCARNATION_CONSUME);
-                int gold = 0;
-                for (int i = 1; cost != null && i <= 3; i++) {
-                    gold += Tables.Int(cost, "ConsumeType" + i) == CONSUME_MONEY ? Tables.Int(cost, "ConsumeCount" + i) : 0;
-                }
-                if (!PayConsume(cost)) {
+                var items = new Dictionary<ushort, int>();
+                int gold, diamonds;
+                if (!ConsumeCost(Consume(REINCARNATION_CONSUME), items, out gold, out diamonds) || !role.Pay(items, gold, diamonds)) {
                     Send(new NotifyReincarnationResult { result = (ushort)(role.money < gold ? ReincarnationResultType.MONEY_LIMIT : ReincarnationResultType.ITEM_LIMIT) });
                     return;
                 }

@@ -740,10 +740,15 @@ namespace GameServer
         private void OnRequestViewMGWarData(RequestViewMGWarData msg)
         {
             GuildState target = msg.domain_id == 0 ? WarTarget() : null;
-            Send(new ReplyViewMGWarData {
-                domain_id = msg.domain_id, tar_mg_id = target == null ? 0 : target.id, tar_mg_name = target == null ? "" : target.name,
-                mg_kill = target == null ? 0 : MyGuild().warKills, tar_mg_kill = target == null ? 0 : target.warKills, your_kill = target == null ? 0 : role.warKills,
-            });
+            var reply = new ReplyViewMGWarData { domain_id = msg.domain_id, tar_mg_name = "" };
+            if (target != null) {
+                reply.tar_mg_id = target.id;
+                reply.tar_mg_name = target.name;
+                reply.mg_kill = MyGuild().warKills;
+                reply.tar_mg_kill = target.warKills;
+                reply.your_kill = role.warKills;
+            }
+            Send(reply);
         }
 
         /// <summary>

@@ -78,11 +78,18 @@ namespace GameServer
         /// <summary>Pays a Public_Consume row's gold, diamonds and items; false (nothing paid) when one is short or it asks for another kind.</summary>
         private bool PayConsume(Dictionary<string, string> row)
         {
+            var items = new Dictionary<ushort, int>();
+            int gold, diamonds;
+            return ConsumeCost(row, items, out gold, out diamonds) && role.Pay(items, gold, diamonds);
+        }
+
+        /// <summary>A Public_Consume row's items (into items), gold and diamonds; false without the row or when it asks for another kind.</summary>
+        private bool ConsumeCost(Dictionary<string, string> row, Dictionary<ushort, int> items, out int gold, out int diamonds)
+        {
+            gold = diamonds = 0;
             if (row == null) {
                 return false;
             }
-            var items = new Dictionary<ushort, int>();
-            int gold = 0, diamonds = 0;
             for (int i = 1; i <= 3; i++) {
                 int type = Tables.Int(row, "ConsumeType" + i), count = Tables.Int(row, "ConsumeCount" + i);
                 if (type == CONSUME_MONEY) {
@@ -95,7 +102,7 @@ namespace GameServer
                     return false;
                 }
             }
-            return role.Pay(items, gold, diamonds);
+            return true;
         }
 
         /// <summary>The first level of a self-created skill (a MartialArt_Copy target) the role does not know yet, or 0.</summary>
