@@ -5,20 +5,22 @@
 # --role NAME, --script FILE (the user's script, run once the main interface is open; see the
 # README), --also ACCOUNT FILE (repeatable: another player on the same server, logging in as
 # ACCOUNT, its role named ACCOUNT, running FILE; its lines start "[Player ACCOUNT]"); --fast,
-# --fps N and --log LEVEL go to every player; anything else goes to the player (e.g. --until-world 60: stop 60 frames after
+# --fps N and --log LEVEL go to every player; --world FILE seeds the server stand-in from FILE instead
+# of stubs/GameServer/world.txt; anything else goes to the player (e.g. --until-world 60: stop 60 frames after
 # entering the world, --frames 3000, --log info). Without a stop option it runs until Ctrl-C.
 set -euo pipefail
 here=$PWD
 cd "$(dirname "$0")"
 
 port=7000 http=7001 account=player
-player_args=() common=() also=()
+player_args=() common=() also=() server_args=()
 while [ $# -gt 0 ]; do
     case "$1" in
         --port) port=$2; shift 2 ;;
         --http) http=$2; shift 2 ;;
         --account) account=$2; shift 2 ;;
         --script) player_args+=("$1" "$(cd "$here" && realpath "$2")"); shift 2 ;;
+        --world) server_args+=(--world "$(cd "$here" && realpath "$2")"); shift 2 ;;
         --also) also+=("$2" "$(cd "$here" && realpath "$3")"); shift 3 ;;
         --fast) common+=("$1"); shift ;;
         --fps|--log) common+=("$1" "$2"); shift 2 ;;
@@ -36,7 +38,7 @@ dotnet stubs/TableTool/bin/Debug/net10.0/TableTool.dll media/Tables media/Data
 
 echo "== game server stand-in on 127.0.0.1:$port (server list on :$http)"
 log=$(mktemp)
-dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --port "$port" --http "$http" > >(tee "$log") 2>&1 &
+dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll --port "$port" --http "$http" "${server_args[@]}" > >(tee "$log") 2>&1 &
 server=$!
 others=()
 stop_all() {
