@@ -417,12 +417,13 @@ namespace GameServer
         /// <summary>What else this role's kill of another role counts for (a guild war's kills): Guild.cs.</summary>
         partial void KilledRole(RoleState foe);
 
-        /// <summary>The skill's damage on the other role; at hp 0 it dies, killed by this one.</summary>
+        /// <summary>The skill's damage on the other role; at hp 0 it dies, killed by this one (both are told).</summary>
         private void Strike(RoleSkill skill, RoleState foe)
         {
             foe.session.Hurt(role.id, CombatResultType.COMMON, skill.id, skill.damage);
             if (foe.dead) {
                 foe.session.Send(new NotifyPlayerBeKilledInfo { killer_player_name = role.name });
+                Send(new NotifyPlayerKillInfo { target_player_name = foe.name });
                 KilledRole(foe);
             }
         }
@@ -431,12 +432,16 @@ namespace GameServer
         partial void Killed(MapNpc npc);
 
         /// <summary>
-        /// The monster dies; its loot ("loot template money item count" lines) drops for the killer;
+        /// The monster dies (the killer is told of a boss's death: NPC_Template SocialLevel); its loot
+        /// ("loot template money item count" lines) drops for the killer;
         /// it leaves the view 30 s later (or once its loot is picked up) and comes back with full hp 10 s after.
         /// </summary>
         private void Kill(MapNpc npc)
         {
             SendMap(npc.map, new NotifyUnitStatus { aoi_id = npc.aoi, logic_status = UnitLogicStatus.DEAD });
+            if (Tables.Int("NPC_Template", npc.template, "SocialLevel") == TELNERIO.Common.NpcDef.NPCSocialLevel.NPCSL_BOSS) {
+                Send(new NotifyPlayerKillInfo { target_npc_id = npc.template });
+            }
             Killed(npc);
             var items = new List<LootItemWithWinner>();
             CultureInfo inv = CultureInfo.InvariantCulture;
