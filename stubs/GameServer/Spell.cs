@@ -1,7 +1,7 @@
 // Stands in for the game server's martial art pages beyond the skill tree (Growth.cs): the class's
 // job skill learned once its papers are all gathered (world.txt skill_leaves), the self-created
 // skills (the MartialArt_Copy targets) thought of and researched until understood (world.txt
-// research_gain a research), and a learned one copied into its scroll; costs as Public_Consume and
+// research_gain a research), and a learned skill copied into its scroll; costs as Public_Consume and
 // MartialArt_Copy say, the researches a day as Role_LimitProperty says; the role's spell exp,
 // bought as a public action (its cost and gain as Public_ActionConsume/Gain say).
 using System;
@@ -204,7 +204,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Copies a known self-created skill (its MartialArt_Copy row, at least the row's level) into
+        /// Copies a known skill (its MartialArt_Copy row, at least the row's level) into
         /// the row's scroll: the role's level, the gold and the materials the row asks, a free bag cell.
         /// </summary>
         private void OnRequestCopy(TELNERIO.Proto.C2SS_SkillCast.RequestCopy msg)

@@ -35,9 +35,9 @@ namespace Game.Tests
         private static void Skills()
         {
             Server.Table(Data.SpellTemplateData.Instance(), new[] { "SpellTemplateID", "Name", "SpellJob" }, new[] { I, S, I }, new object[] { 1, "Arts", 1 });
-            Server.Table(Data.SkillTemplateData.Instance(), new[] { "SkillTemplateID", "Name", "SkillType", "RequiredSpell", "SkillLevel", "NextSkillID", "UnderstandMoney", "RequiredLevel", "SkillTemplateBase" },
-                new[] { I, S, I, I, I, I, I, I, I }, new object[] { 2, "Blow", 2, 1, 1, 0, 0, 1, 2 }, new object[] { 20, "Will", 5, 1, 1, 21, 20, 1, 20 },
-                new object[] { 21, "Will II", 5, 1, 2, 0, 30, 1, 20 }, new object[] { 30, "Palm", 2, 1, 1, 0, 0, 1, 30 });
+            Server.Table(Data.SkillTemplateData.Instance(), new[] { "SkillTemplateID", "Name", "SkillType", "RequiredSpell", "SkillLevel", "NextSkillID", "UnderstandMoney", "RequiredLevel", "SkillTemplateBase", "Introduction" },
+                new[] { I, S, I, I, I, I, I, I, I, S }, new object[] { 2, "Blow", 2, 1, 1, 0, 0, 1, 2, "" }, new object[] { 20, "Will", 5, 1, 1, 21, 20, 1, 20, "" },
+                new object[] { 21, "Will II", 5, 1, 2, 0, 30, 1, 20, "" }, new object[] { 30, "Palm", 2, 1, 1, 0, 0, 1, 30, "A palm strike" });
             Server.Table(Data.CopyTemplateData.Instance(), new[] { "CopyTargetID", "CopyType", "CopyTargetLevel", "CopyRequiredMoney", "CopyItemID" }, new[] { I, I, I, I, I },
                 new object[] { 30, 1, 1, 20, 4201 });
             Server.Table(Data.JobSkillData.Instance(), new[] { "Job", "ID", "SkillID", "LeavesCount" }, new[] { I, I, I, I }, new object[] { 1, 1, 20, 5 });
@@ -140,14 +140,19 @@ namespace Game.Tests
                 var row = new UnityEngine.GameObject("ListItem");
                 row.transform.parent = grid.transform;
                 new UnityEngine.GameObject("SkillName").AddComponent<UILabel>().transform.parent = row.transform;
+                UILabel introduce = new UnityEngine.GameObject("SkillIntroduce").AddComponent<UILabel>();
+                introduce.transform.parent = new UnityEngine.GameObject("SkillInfo").transform;
+                introduce.transform.parent.parent = page.transform;
                 var copy = new CopySkillLogic();
                 copy.SetCurPage(page.AddComponent<Game.UI.CopySkillPage>());
-                // Only the self-created skills (those with a copy row) are listed to be copied.
+                // Every learned skill is listed; the chosen one shows its introduction.
                 copy.UpdateSkillInstList();
                 UIListCtrl list = grid.GetComponent<UIListCtrl>();
-                Assert.Equal(0, list.GetItemIndexByUserData((ushort)30, false));
-                Assert.Equal(-1, list.GetItemIndexByUserData((ushort)2, false));
+                Assert.Equal(0, list.GetItemIndexByUserData((ushort)2, false));
+                Assert.Equal(1, list.GetItemIndexByUserData((ushort)30, false));
                 copy.SetCurSkillID(30);
+                copy.UpdateSkillIntroduce();
+                Assert.Equal("A palm strike", introduce.text);
                 copy.UpdateCopySkillInfo();
                 DebugLogic.Instance().SetClientPreCheck(false);
                 try

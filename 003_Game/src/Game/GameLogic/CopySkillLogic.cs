@@ -61,9 +61,8 @@ namespace Game.GameLogic
             curPage.RemoveAllSkillItem();
 
             SkillInstManager manager = WorldSingleton<SkillInstManager>.Instance();
-            // Every learned self-created skill (one with a copy template) gets a list entry, added
-            // in dictionary enumeration order.
-            foreach (KeyValuePair<ushort, World.SkillInstEx> pair in manager.AllCreateSkill)
+            // Every learned skill gets a list entry, added in dictionary enumeration order.
+            foreach (KeyValuePair<ushort, World.SkillInstEx> pair in manager.GetLearnData())
             {
                 World.SkillInstEx instEx = pair.Value;
                 UpdateOneCopyInst(instEx, true);
