@@ -81,7 +81,7 @@ namespace World
             if (flyParam.srcAoIID == flyParam.targetAoIID) // 特效以自己为目标格子
                 return 0;
             // 保干的父对象
-            GameObject flyObj = ResourceManager.Instance().InstantiateLoad("Model/FlyObjectRoot", "FLYOBJ " + flyParam.srcAoIID, null);
+            GameObject flyObj = ResourceManager.Instance().InstantiateLoad("Model/FlyObjectRoot", "FLYOBJ " + flyParam.srcAoIID, null, true);
             if (flyObj == null)
             {
                 Log.Error("FlyObjectManager.CreateFlyObject can't create flyObject");

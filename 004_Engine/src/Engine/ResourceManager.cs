@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using VFS;
 
@@ -10,6 +11,7 @@ namespace Engine
     public sealed class ResourceManager : MonoBehaviour
     {
         private static ResourceManager _inst;
+        private readonly Dictionary<string, GameObject> _prefabs = new Dictionary<string, GameObject>();
 
         public static ResourceManager Instance()
         {
@@ -40,10 +42,18 @@ namespace Engine
 
         /// <summary>
         /// A copy of the prefab at path under Resources, named name if given, under parent if given.
+        /// With cache (the units and flying objects, made again and again through play) the prefab
+        /// is loaded once and kept by path.
         /// </summary>
-        public GameObject InstantiateLoad(string path, string name = null, GameObject parent = null)
+        public GameObject InstantiateLoad(string path, string name = null, GameObject parent = null, bool cache = false)
         {
-            GameObject prefab = Resources.Load(path, typeof(GameObject)) as GameObject;
+            GameObject prefab;
+            if (!cache || !_prefabs.TryGetValue(path, out prefab))
+            {
+                prefab = Resources.Load(path, typeof(GameObject)) as GameObject;
+                if (cache && prefab != null)
+                    _prefabs[path] = prefab;
+            }
             if (prefab == null)
             {
                 Module.Log.Error("ResourceManager.InstantiateLoad can't find:" + path);

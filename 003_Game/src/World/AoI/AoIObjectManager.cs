@@ -90,7 +90,7 @@ namespace World.AoI
             }
             // The instance name is the numeric AoI ID. It is renamed below only for costars and
             // NPCs.
-            GameObject go = ResourceManager.Instance().InstantiateLoad("Model/PlayerRoot", aoiID.ToString(), null);
+            GameObject go = ResourceManager.Instance().InstantiateLoad("Model/PlayerRoot", aoiID.ToString(), null, true);
             if (go == null)
             {
                 return null;
@@ -176,7 +176,7 @@ namespace World.AoI
             {
                 return MainPlayer.Instance();
             }
-            GameObject obj2 = ResourceManager.Instance().InstantiateLoad("Model/PlayerRoot", "MainPlayer", null);
+            GameObject obj2 = ResourceManager.Instance().InstantiateLoad("Model/PlayerRoot", "MainPlayer", null, true);
             if (obj2 == null)
             {
                 return null;
