@@ -165,8 +165,15 @@ namespace Game.Tests
                 Assert.Equal(0, MailInstManager.Instance().GetUnreadCount());
                 Assert.Equal("hello", MailInstManager.Instance().GetMailInst(4).content);
 
+                // A mail the client holds is updated in place, not added twice.
+                Server.Send(new OS2C_MAIL.ReplyMailProfileList { mail_profile_list = new List<MailDataProfile> { new MailDataProfile { mail_id = 4, has_read = true, is_plain = true, title = "b" } } });
+                Assert.Single(MailInstManager.Instance().MailInsts);
+                Assert.Equal("b", MailInstManager.Instance().GetMailInst(4).title);
+
                 MailLogic.Instance().OnTriggerDelMail(4);
                 Assert.Equal(new ulong[] { 4 }, play.Read<C2OS_MAIL.RequestDelMail>().del_mail_list.ToArray());
+                Server.Send(new OS2C_MAIL.NotifyDelMail { del_mail_list = new List<ulong> { 4 } });
+                Assert.Null(MailInstManager.Instance().GetMailInst(4));
             }
         }
 
@@ -284,8 +291,9 @@ namespace Game.Tests
                 // A new catalog makes the logic ask for the hot page of it.
                 Assert.Equal("v1", play.Read<C2OS_Common.RequestMallPageData>().catalog_ver_str);
 
-                // The top-up goes to the payment SDK, which leaves it unpaid: nothing is bought and
-                // nothing goes to the server; the next request is the catalog asked again.
+                // Off the mobile platforms the account is internal, so the top-up takes the sandbox
+                // path, whose dialog does nothing: nothing is bought and nothing goes to the server;
+                // the next request is the catalog asked again.
                 PayLogic.Instance().OnTriggerButton(6);
                 Assert.False(WorldSingleton<PayDataManager>.Instance().HasBuyGoods(6));
                 Server.Send(new OS2C_Common.ReplyMallCatalog { result_code = 2 });

@@ -90,6 +90,13 @@ namespace Game.Tests
             MemoryStream buf = Write(new TestRoute());
             buf.GetBuffer()[7] ^= 0xFF;
             Assert.Contains("invalid version", Assert.Throws<Exception>(() => MessageCenter.Instance().Instantiate(buf)).Message);
+            // So is a struct array's, which follows its marker, count and element type (after the
+            // header, the hash, seq, name and start).
+            buf = Write(new TestRoute());
+            buf.GetBuffer()[7 + 4 + 5 + 3 + 15 + 4] ^= 0xFF;
+            Assert.Contains("invalid version for Game.Tests.TestPoint", Assert.Throws<Exception>(() => MessageCenter.Instance().Instantiate(buf)).Message);
+            // A buffer for another message isn't read as this one.
+            Assert.Throws<Exception>(() => new BinaryStreamReader(Write(new TestRoute())).ReadMessage(new TestUnregistered()));
             // A null member can't be written.
             Assert.Throws<Exception>(() => Write(new TestRoute { name = null }));
 

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using PKit;
 using TELNERIO.Common.RoleDef;
 using TELNERIO.Proto.C2FEP_Login;
@@ -44,20 +42,6 @@ namespace Game.Tests
             Assert.Equal(-1, got.roles[0].role_ws.destroy_time);
             Assert.Equal(new ushort[] { 101, 202 }, got.roles[1].disp_items.ToArray());
             Assert.True(got.roles[0].is_dress_visible);
-        }
-
-        [Fact]
-        public void VersionHashThatDoesNotMatchIsRefused()
-        {
-            var reply = new ReplyRoleList { roles = new List<RoleSelectData> { Role(1, "a") }, result = 0 };
-            MemoryStream buf = PKitTests.Write(reply);
-            // The element hash of the struct array follows the header, the reply's hash and the
-            // array's marker, count and element type.
-            buf.GetBuffer()[7 + 4 + 1 + 2 + 1] ^= 0x55;
-            var ex = Assert.Throws<Exception>(() => new BinaryStreamReader(buf).ReadMessage(new ReplyRoleList()));
-            Assert.Contains("invalid version for TELNERIO.Common.RoleDef.RoleSelectData", ex.Message);
-            // A buffer for another message isn't read as this one.
-            Assert.Throws<Exception>(() => new BinaryStreamReader(PKitTests.Write(reply)).ReadMessage(new RequestAccountLogin()));
         }
     }
 }

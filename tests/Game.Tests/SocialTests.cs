@@ -35,25 +35,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MailWithMoneyIsKeptUntilTakenThenDeleted()
-        {
-            using (var play = new Play())
-            {
-                MailLogic.Instance().Clear();
-                Server.Send(new OS2C_MAIL.ReplyReadMail { mail_data = new MailDetailData { mail_id = 9, has_read = true, ext_data = new MailExtData { money = 200 } } });
-                // A mail still holding money is not deleted: the next request is the take.
-                MailLogic.Instance().OnTriggerDelMail(9);
-                MailLogic.Instance().OnTriggerGetAttachment(9);
-                Assert.Equal(9ul, play.Read<C2OS_MAIL.RequestTakeAllExt>().mail_id);
-                Server.Send(new OS2C_MAIL.ReplyTakeAllExt { mail_id = 9, is_success_money_and_smoney = true });
-                Assert.Equal(0, MailInstManager.Instance().GetMailInst(9).money);
-                MailLogic.Instance().OnTriggerDelMail(9);
-                Assert.Equal(new ulong[] { 9 }, play.Read<C2OS_MAIL.RequestDelMail>().del_mail_list.ToArray());
-            }
-        }
-
-        [Fact]
-        public void MailItemLeavesItsSlotWhenTakenThenTheMailIsDeleted()
+        public void MailWithMoneyAndAnItemIsKeptUntilTakenThenDeleted()
         {
             Server.Items(new object[] { 1001, "Potion" });
             using (var play = new Play())
@@ -62,13 +44,16 @@ namespace Game.Tests
                 BagLogic.Instance().Clear();
                 Server.Send(new TELNERIO.Proto.SS2C_Item.NotifyInitContainerInfo { container_type = Data.ItemDefine.CONTAINER_TYPE_PACK, slot_count = 10, item_list = new List<ItemInstData>() });
                 var item = new MailItemInstData { mail_item_slot_id = 0, item_inst_data = new ItemInstData { inst_id = 1, template_id = 1001, stack_count = 1 } };
-                Server.Send(new OS2C_MAIL.ReplyReadMail { mail_data = new MailDetailData { mail_id = 8, has_read = true, ext_data = new MailExtData { items = new List<MailItemInstData> { item } } } });
-                MailLogic.Instance().OnTriggerDelMail(8);
-                MailLogic.Instance().OnTriggerGetAttachment(8);
-                Assert.Equal(8ul, play.Read<C2OS_MAIL.RequestTakeAllExt>().mail_id);
-                Server.Send(new OS2C_MAIL.ReplyTakeAllExt { mail_id = 8, items_rlt = new List<TakeExtResult> { new TakeExtResult { idx = 0, is_success = true } } });
-                MailLogic.Instance().OnTriggerDelMail(8);
-                Assert.Equal(new ulong[] { 8 }, play.Read<C2OS_MAIL.RequestDelMail>().del_mail_list.ToArray());
+                Server.Send(new OS2C_MAIL.ReplyReadMail { mail_data = new MailDetailData { mail_id = 9, has_read = true, ext_data = new MailExtData { money = 200, items = new List<MailItemInstData> { item } } } });
+                // A mail still holding money or an item is not deleted: the next request is the take.
+                MailLogic.Instance().OnTriggerDelMail(9);
+                MailLogic.Instance().OnTriggerGetAttachment(9);
+                Assert.Equal(9ul, play.Read<C2OS_MAIL.RequestTakeAllExt>().mail_id);
+                Server.Send(new OS2C_MAIL.ReplyTakeAllExt { mail_id = 9, is_success_money_and_smoney = true, items_rlt = new List<TakeExtResult> { new TakeExtResult { idx = 0, is_success = true } } });
+                Assert.Equal(0, MailInstManager.Instance().GetMailInst(9).money);
+                Assert.True(MailInstManager.Instance().GetMailInst(9).GetAllAttachment()[0].IsEmpty());
+                MailLogic.Instance().OnTriggerDelMail(9);
+                Assert.Equal(new ulong[] { 9 }, play.Read<C2OS_MAIL.RequestDelMail>().del_mail_list.ToArray());
             }
         }
 

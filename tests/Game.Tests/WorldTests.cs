@@ -7,11 +7,9 @@ using Data;
 using DataSheet;
 using PKit;
 using TELNERIO.Common.ItemDataDef;
-using TELNERIO.Common.MailDef;
 using World;
 using World.Item;
 using Xunit;
-using OS2C_MAIL = TELNERIO.Proto.OS2C_MAIL;
 
 namespace Game.Tests
 {
@@ -76,33 +74,6 @@ namespace Game.Tests
 
     public class WorldTests
     {
-        private static MailDataProfile Mail(ulong id, bool read, string title)
-        {
-            return new MailDataProfile { mail_id = id, has_read = read, title = title, mail_type = MailType.SYSTEM };
-        }
-
-        [Fact]
-        public void MailListIsReadIntoTheManager()
-        {
-            Server.Globals();
-            Game.GameLogic.MailLogic.Instance().Clear();
-            Server.Send(new OS2C_MAIL.ReplyMailProfileList { mail_profile_list = new List<MailDataProfile> { Mail(1, false, "a"), Mail(2, true, "b") } });
-            Server.Send(new OS2C_MAIL.NotifyUnreadMails { unread_mails_num = 1, total_num = 2 });
-            // A mail the client holds is updated in place, not added twice.
-            Server.Send(new OS2C_MAIL.ReplyMailProfileList { mail_profile_list = new List<MailDataProfile> { Mail(1, true, "a2") } });
-
-            MailInstManager mails = MailInstManager.Instance();
-            Assert.Equal(2, mails.MailInsts.Count);
-            Assert.True(mails.GetMailInst(1).hasRead);
-            Assert.Equal("a2", mails.GetMailInst(1).title);
-            Assert.Equal(MailType.SYSTEM, mails.GetMailInst(2).mailType);
-            Assert.Equal(1, mails.GetUnreadCount());
-
-            Server.Send(new OS2C_MAIL.NotifyDelMail { del_mail_list = new List<ulong> { 2 } });
-            Assert.Null(mails.GetMailInst(2));
-            Assert.Equal(1, mails.GetTotalCount());
-        }
-
         [Fact]
         public void ItemIsAddedToTheBag()
         {
