@@ -222,7 +222,7 @@ public partial class UICamera : MonoBehaviour
             foreach (UIWidget w in Object.FindObjectsOfType<UIWidget>())
             {
                 Collider col = w.GetComponent<Collider>();
-                if (col == null || !col.enabled || !w.enabled || (cam.cullingMask & (1 << w.gameObject.layer)) == 0) continue;
+                if (col == null || !col.enabled || !w.enabled || !w.gameObject.activeInHierarchy || (cam.cullingMask & (1 << w.gameObject.layer)) == 0) continue;
                 Vector3 a = cam.WorldToScreenPoint(w.worldCorners[0]), b = cam.WorldToScreenPoint(w.worldCorners[2]);
                 if (inPos.x < Mathf.Min(a.x, b.x) || inPos.x > Mathf.Max(a.x, b.x) || inPos.y < Mathf.Min(a.y, b.y) || inPos.y > Mathf.Max(a.y, b.y)) continue;
                 hoveredObject = w.gameObject;
