@@ -1,8 +1,8 @@
 // Stands in for the game's chat server: each line a role speaks goes to the sessions of its channel
 // (world: every role in the world; map and nearby: the roles on the speaker's map; team, guild: the
-// team's or the guild's members; private: the role of that name, else NotifyPlayerSpeakResult 1), the speaker
-// included; speaking again within the channel's cool-down (world.txt chat_cd) is refused with
-// NotifyPlayerSpeakResult 4.
+// team's or the guild's members; private: the role of that name, else the chat server's notice 8006,
+// that player is not online), the speaker included; speaking again within the channel's cool-down
+// (world.txt chat_cd) is refused with NotifyPlayerSpeakResult 4.
 using System;
 using System.Collections.Generic;
 using TELNERIO.Common.ChannelDef;
@@ -13,6 +13,9 @@ namespace GameServer
 {
     public sealed partial class Session
     {
+        /// <summary>The notice (Public_SystemInfo) a private line to a role not online gets.</summary>
+        private const int CHAT_NO_PLAYER = 8006;
+
         private void OnPlayerSpeak(C2CS_Channel.NotifyPlayerSpeak msg)
         {
             if (role == null) {
@@ -39,7 +42,7 @@ namespace GameServer
                     }
                 }
                 if (target == null) {
-                    Send(new CS2C_Channel.NotifyPlayerSpeakResult { channel_type = msg.channel_type, target_name = msg.target_name, result_code = CS2C_Channel.PlayerSpeakResultType.PSRT_FAIL_OFFLINE });
+                    Send(new CS2C_Channel.NotifySystemNotice { content_id = TELNERIO.Common.ChannelDef.@_.STRING_WITH_PARAMS_FLAG, content = CHAT_NO_PLAYER.ToString() });
                     return;
                 }
                 line.target_id = target.role.id;
