@@ -1,8 +1,9 @@
 // Stands in for the game's team server: a role builds a team and leads it; a team request (invite
 // or apply) goes to the role asked, or to the leader of its team, and an accepted one joins the
-// team (built for the inviter when it has none); the leader appoints another leader and kicks;
-// a member quits (also by leaving the world). Every member hears each change (NotifyTeamInfo,
-// NotifyTeamMate, NotifyTeamQuit, NotifyTeamTransferLeader). The nearby lists hold the roles and
+// team (built for the inviter when it has none); a refusal answers the code RequestLogic reads for
+// its case; the leader appoints another leader and kicks; a member quits (also by leaving the
+// world). Every member hears each change (NotifyTeamInfo, NotifyTeamMate, NotifyTeamQuit,
+// NotifyTeamTransferLeader). The nearby lists hold the roles and
 // teams on the asker's map.
 using System.Collections.Generic;
 using TELNERIO.Common.Define;
@@ -29,6 +30,13 @@ namespace GameServer
     {
         /// <summary>Request type of a team request; its sub types: 1 apply to join, 2 invite.</summary>
         private const ushort TEAM_REQUEST = 1, TEAM_JOIN = 1, TEAM_INVITE = 2;
+        /// <summary>
+        /// The refusals as RequestLogic.HandleRequestReply reads them: the role asked has a team (8104);
+        /// the sender's team, or when the sender has none the team asked, is full (8111, 8106); the
+        /// team asked is full (8106; 8111 to the leader answering); the request is gone (8105 to the
+        /// one answering); the role asked is not online (8107).
+        /// </summary>
+        private const ushort REQUEST_HAS_TEAM = 9, REQUEST_FULL_SENDER = 12, REQUEST_FULL_RECEIVER = 13, REQUEST_GONE = 15, REQUEST_OFFLINE = 16;
         /// <summary>A team holds at most this many roles (the client's GlobalParameter 311).</summary>
         private const int TEAM_MAX = 5;
 
@@ -73,15 +81,15 @@ namespace GameServer
             var reply = new S2C_Common.ReplySubmitRequest { result_code = 1, request_type = msg.request_type, receiver_id = msg.receiver_id };
             ushort sub = TEAM_INVITE;
             if (to == null || to == this) {
-                reply.result_code = 16;
+                reply.result_code = REQUEST_OFFLINE;
             } else if (role.team != null && to.role.team != null) {
-                reply.result_code = 12;
+                reply.result_code = REQUEST_HAS_TEAM;
             } else if (role.team == null && to.role.team != null) {
                 sub = TEAM_JOIN;
                 to = State.online.TryGetValue(to.role.team.leader, out Session leader) ? leader : null;
-                reply.result_code = to == null ? (ushort)16 : to.role.team.members.Count >= TEAM_MAX ? (ushort)13 : (ushort)1;
+                reply.result_code = to == null ? REQUEST_OFFLINE : to.role.team.members.Count >= TEAM_MAX ? REQUEST_FULL_RECEIVER : (ushort)1;
             } else if (role.team != null && role.team.members.Count >= TEAM_MAX) {
-                reply.result_code = 12;
+                reply.result_code = REQUEST_FULL_SENDER;
             }
             reply.receiver_name = to == null ? "" : to.role.name;
             Send(reply);
@@ -96,10 +104,10 @@ namespace GameServer
 
         private void OnRequestAnswerRequest(C2OS_Common.RequestAnswerRequest msg)
         {
-            ulong[] asked = role.requests.Find(r => r[0] == msg.request_sub_type && r[1] == msg.sender_id);
             State.online.TryGetValue(msg.sender_id, out Session from);
+            ulong[] asked = role.requests.Find(r => r[0] == msg.request_sub_type && r[1] == msg.sender_id);
             if (asked == null || from == null) {
-                Send(new S2C_Common.ReplyAnswerRequest { error_code = 16, request_type = msg.request_type, sender_id = msg.sender_id });
+                Send(new S2C_Common.ReplyAnswerRequest { error_code = asked == null ? REQUEST_GONE : REQUEST_OFFLINE, request_type = msg.request_type, sender_id = msg.sender_id });
                 return;
             }
             role.requests.Remove(asked);
@@ -110,7 +118,8 @@ namespace GameServer
             Session leader = msg.request_sub_type == TEAM_JOIN ? this : from;
             Session joiner = msg.request_sub_type == TEAM_JOIN ? from : this;
             if (joiner.role.team != null || (leader.role.team != null && leader.role.team.members.Count >= TEAM_MAX)) {
-                Send(new S2C_Common.ReplyAnswerRequest { error_code = 13, request_type = msg.request_type, sender_id = from.role.id, sender_name = from.role.name });
+                ushort code = joiner.role.team != null ? REQUEST_HAS_TEAM : leader == this ? REQUEST_FULL_RECEIVER : REQUEST_FULL_SENDER;
+                Send(new S2C_Common.ReplyAnswerRequest { error_code = code, request_type = msg.request_type, sender_id = from.role.id, sender_name = from.role.name });
                 return;
             }
             if (leader.role.team == null) {
