@@ -2,8 +2,8 @@
 // plain-text view: one line per object, "path Component Component ...", the first path segment naming a
 // prefab. Loading a bundle builds those objects (inactive prefabs); textures and sounds are blank.
 // "name=value" after a component sets that public field or property of it (e.g. "UIToggle group=1",
-// "UILabel text=OK": the text a prefab label carries); before any component it sets the object's own, e.g. "active=false":
-// an object the prefab was saved hidden with.
+// "UILabel text=OK": the text a prefab label carries; a value with spaces is quoted, text="Go on"); before any
+// component it sets the object's own, e.g. "active=false": an object the prefab was saved hidden with.
 // A one-name line "name Texture2D" (or AudioClip, TextAsset) holds a blank asset of that type instead.
 // A scene bundle's prefab named after the level holds the level: Application.LoadLevel puts a copy
 // of each of its children into the scene as a root, in place of the previous level's.
@@ -51,7 +51,7 @@ namespace UnityEngine
             {
                 string line = raw.Trim();
                 if (line.Length == 0 || line[0] == '#') continue;
-                string[] parts = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] parts = System.Text.RegularExpressions.Regex.Matches(line, "(?:\"[^\"]*\"|\\S)+").Select(m => m.Value.Replace("\"", "")).ToArray();
                 bundle.AddView(parts[0], parts.Skip(1));
             }
             return bundle;
