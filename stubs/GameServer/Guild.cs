@@ -292,6 +292,12 @@ namespace GameServer
                 Send(new ReplyMGOp { op_result = (ushort)ReplyMGOp.mg_operators.max_member });
                 return;
             }
+            JoinGuild(g, r);
+        }
+
+        /// <summary>The role joins the guild as a plain member: every member hears it, the role gets its profile.</summary>
+        private void JoinGuild(GuildState g, RoleState r)
+        {
             foreach (GuildState other in _guilds.Values) {
                 other.applicants.Remove(r.id);
             }

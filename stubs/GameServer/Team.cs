@@ -1,16 +1,20 @@
 // Stands in for the game's team server: a role builds a team and leads it; a team request (invite
 // or apply) goes to the role asked, or to the leader of its team, and an accepted one joins the
 // team (built for the inviter when it has none); a refusal answers the code RequestLogic reads for
-// its case; the leader appoints another leader and kicks; a member quits (also by leaving the
-// world). Every member hears each change (NotifyTeamInfo, NotifyTeamMate, NotifyTeamQuit,
-// NotifyTeamTransferLeader). The nearby lists hold the roles and
+// its case; a guild invite (request type 2) from a member who may invite asks the role, whose yes
+// joins it to the guild (Guild.cs); the leader appoints another leader and kicks; a member quits
+// (also by leaving the world). Every member hears each change (NotifyTeamInfo, NotifyTeamMate,
+// NotifyTeamQuit, NotifyTeamTransferLeader). The nearby lists hold the roles and
 // teams on the asker's map.
 using System.Collections.Generic;
 using TELNERIO.Common.Define;
+using TELNERIO.Common.MediumGuildDef;
+using TELNERIO.Common.RequestDef;
 using TELNERIO.Common.TeamDef;
 using C2OS_Common = TELNERIO.Proto.C2OS_Common;
 using C2OS_Team = TELNERIO.Proto.C2OS_Team;
 using C2SS_Team = TELNERIO.Proto.C2SS_Team;
+using OS2C_MG = TELNERIO.Proto.OS2C_MG;
 using OS2C_Team = TELNERIO.Proto.OS2C_Team;
 using S2C_Common = TELNERIO.Proto.S2C_Common;
 using SS2C_Team = TELNERIO.Proto.SS2C_Team;
@@ -78,6 +82,10 @@ namespace GameServer
         private void OnRequestSubmitRequestByID(C2OS_Common.RequestSubmitRequestByID msg)
         {
             State.online.TryGetValue(msg.receiver_id, out Session to);
+            if (msg.request_type == RequestType.REQUEST_MG_JOIN) {
+                InviteToGuild(to == this ? null : to);
+                return;
+            }
             var reply = new S2C_Common.ReplySubmitRequest { result_code = 1, request_type = msg.request_type, receiver_id = msg.receiver_id };
             ushort sub = TEAM_INVITE;
             if (to == null || to == this) {
@@ -105,6 +113,10 @@ namespace GameServer
         private void OnRequestAnswerRequest(C2OS_Common.RequestAnswerRequest msg)
         {
             State.online.TryGetValue(msg.sender_id, out Session from);
+            if (msg.request_type == RequestType.REQUEST_MG_JOIN) {
+                AnswerGuildInvite(msg, from);
+                return;
+            }
             ulong[] asked = role.requests.Find(r => r[0] == msg.request_sub_type && r[1] == msg.sender_id);
             if (asked == null || from == null) {
                 Send(new S2C_Common.ReplyAnswerRequest { error_code = asked == null ? REQUEST_GONE : REQUEST_OFFLINE, request_type = msg.request_type, sender_id = msg.sender_id });
@@ -137,6 +149,52 @@ namespace GameServer
                     joiner.Send(new SS2C_Team.NotifyTeamMate { member_status = 6, team_mate = Mate(r, team) });
                 }
             }
+        }
+
+        /// <summary>
+        /// A guild invite (a request of type REQUEST_MG_JOIN) from a member who may invite, to a role
+        /// online with no guild (else the guild's refusal, as Guild.cs answers a join): the role is
+        /// asked (NotifyDeliverRequest with the guild's name); to a role not online, REQUEST_OFFLINE.
+        /// </summary>
+        private void InviteToGuild(Session to)
+        {
+            GuildState g = MyGuild();
+            if (to == null) {
+                Send(new S2C_Common.ReplySubmitRequest { result_code = REQUEST_OFFLINE, request_type = RequestType.REQUEST_MG_JOIN, receiver_name = "" });
+                return;
+            }
+            if (g == null || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_INVITATION_AND_APPLICATION_HANDLE) == 0 || to.role.guild != 0) {
+                Send(new OS2C_MG.ReplyMGOp { op_result = (ushort)OS2C_MG.ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            Send(new S2C_Common.ReplySubmitRequest { result_code = 1, request_type = RequestType.REQUEST_MG_JOIN, receiver_id = to.role.id, receiver_name = to.role.name });
+            to.role.guildInvites[role.id] = g.id;
+            to.Send(new S2C_Common.NotifyDeliverRequest {
+                request_type = RequestType.REQUEST_MG_JOIN, request_sub_type = RequestSubType.REQUEST_SUB_INVITATION, sender_id = role.id, sender_name = role.name,
+                sender_job = role.ws.job, sender_level = role.ws.level, sender_other_name = g.name,
+            });
+        }
+
+        /// <summary>
+        /// The invited role's answer: yes joins it to the guild that asked, if it still has no guild
+        /// and the guild has room (else Guild.cs's refusal of a full guild).
+        /// </summary>
+        private void AnswerGuildInvite(C2OS_Common.RequestAnswerRequest msg, Session from)
+        {
+            ulong id;
+            GuildState g;
+            bool asked = role.guildInvites.TryGetValue(msg.sender_id, out id) && role.guildInvites.Remove(msg.sender_id);
+            Send(new S2C_Common.ReplyAnswerRequest {
+                error_code = asked ? (ushort)1 : REQUEST_GONE, request_type = msg.request_type, sender_id = msg.sender_id, sender_name = from == null ? "" : from.role.name,
+            });
+            if (!asked || !msg.is_agree || !_guilds.TryGetValue(id, out g) || role.guild != 0) {
+                return;
+            }
+            if (g.titles.Count >= GUILD_MEMBER_MAX) {
+                Send(new OS2C_MG.ReplyMGOp { op_result = (ushort)OS2C_MG.ReplyMGOp.mg_operators.max_member });
+                return;
+            }
+            JoinGuild(g, role);
         }
 
         private void OnRequestQuitTeam(C2OS_Team.RequestQuitTeam msg)
@@ -229,5 +287,7 @@ namespace GameServer
         public TeamState team;
         /// <summary>The team requests waiting for this role's answer: sub type and sender id.</summary>
         public readonly List<ulong[]> requests = new List<ulong[]>();
+        /// <summary>The guild invites waiting for this role's answer: the guild by the inviter's id.</summary>
+        public readonly Dictionary<ulong, ulong> guildInvites = new Dictionary<ulong, ulong>();
     }
 }
