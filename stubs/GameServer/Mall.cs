@@ -30,8 +30,13 @@ namespace GameServer
             return items;
         }
 
+        /// <summary>The class tree, or "already the latest" when the client holds this version.</summary>
         private void OnRequestMallCatalog(RequestMallCatalog msg)
         {
+            if (msg.catalog_ver_str == MALL_VERSION) {
+                Send(new ReplyMallCatalog { result_code = MallOptResultCode.FAIL_THE_LATEST_DATA });
+                return;
+            }
             var classes = new List<MallClassData>();
             foreach (string[] v in State.world.All("mall_class")) {
                 classes.Add(new MallClassData { class_id = ushort.Parse(v[0], CultureInfo.InvariantCulture), parent_class_id = ushort.Parse(v[1], CultureInfo.InvariantCulture), class_name = string.Join(" ", v, 2, v.Length - 2) });
