@@ -149,6 +149,7 @@ namespace GameServer
             }
             Send(new NotifyDialog { target_type = 1, target_id = npc.aoi, menu_level = _talkLevel, text_id = text, datas = datas });
             OnTalkShown(text);
+            OpenRepository(npc, text);
         }
     }
 }

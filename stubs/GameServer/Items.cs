@@ -1,11 +1,13 @@
 // Stands in for the game server's items: each role's money (gold, diamonds, bound diamonds) and
 // containers (bag, equipment, warehouse), seeded from world.txt and sent on entering; use, equip
-// and unequip, split, sell, tidy and extend. Other areas give a role money and items through
+// and unequip, split, sell, tidy and extend; the warehouse opened at its NPC; the role's combat
+// value, counted from its worn items. Other areas give a role money and items through
 // RoleState.AddMoney and RoleState.AddItem, which also send the client's update notices.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using TELNERIO.Common.CombatDataDef;
 using TELNERIO.Common.ItemDataDef;
 using TELNERIO.Common.RoleDef;
 using TELNERIO.Proto.C2SS_Item;
@@ -118,6 +120,7 @@ namespace GameServer
                 var inst = new ItemInstData { inst_id = NewItemId(), template_id = template, global_index = (ushort)(EQUIP * 1000 + EquipPos(template)), stack_count = 1, advance_pro = NewAdvancePro(template) };
                 items[inst.global_index] = inst;
             }
+            UpdateCombatPower();
         }
 
         /// <summary>A new item instance id. With sync held.</summary>
@@ -245,14 +248,100 @@ namespace GameServer
         /// <summary>Tells the online client of these items changed and the global indexes emptied.</summary>
         public void Notify(int opType, int eventType, ItemInstData changed, params ushort[] removed)
         {
-            if (session == null) {
-                return;
+            if (session != null) {
+                session.Send(new NotifyUpdateItemInfo {
+                    op_type = (ushort)opType, event_type = (ushort)eventType,
+                    update_items = changed == null ? new List<ItemInstData>() : new List<ItemInstData> { changed },
+                    global_indexs = new List<ushort>(removed),
+                });
             }
-            session.Send(new NotifyUpdateItemInfo {
-                op_type = (ushort)opType, event_type = (ushort)eventType,
-                update_items = changed == null ? new List<ItemInstData>() : new List<ItemInstData> { changed },
-                global_indexs = new List<ushort>(removed),
-            });
+            UpdateCombatPower();
+        }
+
+        /// <summary>
+        /// The role's combat value: the sum of its worn items' values (UpdateCombatPower keeps it
+        /// up to date whenever the equipment changes).
+        /// </summary>
+        public int combatPower;
+
+        /// <summary>The category (CombatValueManager.Init) of each property slot that counts for the combat value.</summary>
+        private static readonly Dictionary<int, int> CombatCategory = new Dictionary<int, int> {
+            { 13, 0 }, { 14, 0 }, { 19, 1 }, { 20, 1 }, { 22, 2 }, { 23, 2 }, { 6, 3 }, { 10, 4 }, { 11, 5 }, { 17, 6 }, { 18, 7 }, { 21, 8 }, { 24, 9 },
+        };
+
+        /// <summary>Counts the combat value again and, when it changed and the role is online, tells its client.</summary>
+        public void UpdateCombatPower()
+        {
+            int value = 0;
+            foreach (ItemInstData inst in items.Values) {
+                if (inst.global_index / 1000 == EQUIP) {
+                    value += ItemCombatPower(inst);
+                }
+            }
+            if (value != combatPower && session != null) {
+                session.Send(new TELNERIO.Proto.SS2C_Common.NotifyClientCombatPower { combat_power = value });
+            }
+            combatPower = value;
+        }
+
+        /// <summary>
+        /// A worn item's combat value by the client's rule (CombatValueManager.GetItemCombatValue,
+        /// item formula 1): its Combat_Template properties at its strengthen level, raised by the
+        /// percents of its improve level, and its gems' properties; each slot weighed by its
+        /// category's factor (Public_GlobalParameter 211 + category, in ten-thousandths), the melee
+        /// or magic half the role's job doesn't use left out (CalPropertyCombatValue).
+        /// </summary>
+        private int ItemCombatPower(ItemInstData inst)
+        {
+            int percentStart = Tables.Int("Public_GlobalParameter", 237, "Parameter");
+            var props = new int[Data.CombatTemplate.PROPERTY_COUNT];
+            AddCombatProps(props, CombatProps(CombatType.ITEM, Tables.Int("Item_Template", inst.template_id, "CombatID"), inst.strengthen_level), percentStart);
+            int subclass = Tables.Int("Item_Template", inst.template_id, "ItemSubclass");
+            Dictionary<string, string> improve = Tables.Rows("Item_Improve").Find(r => Tables.Int(r, "Class") == subclass && Tables.Int(r, "Level") == inst.improve_level);
+            int[] percents = improve == null ? null : CombatProps(CombatType.IMPROVE, Tables.Int(improve, "CombatID"), inst.improve_level);
+            for (int i = 0; percents != null && i < props.Length; i++) {
+                if (percents[i] > percentStart) {
+                    props[i] = (int)(props[i] * (1 + ((percents[i] - percentStart) / 100.0f)));
+                }
+            }
+            for (int hole = 1; hole <= World.Item.ItemAdvanceProHelper.MAX_EQUIP_HOLE_COUNT; hole++) {
+                int gem = World.Item.ItemAdvanceProHelper.GetHoleValue(inst.advance_pro, hole);
+                if (gem != 0 && gem != 4095) {
+                    gem += Tables.Int("Public_GlobalParameter", 106, "Parameter");
+                    AddCombatProps(props, CombatProps(CombatType.ITEM, Tables.Int("Item_Template", gem, "CombatID"), Tables.Int("Item_Template", gem, "ItemLevel")), percentStart);
+                }
+            }
+            int value = 0;
+            foreach (KeyValuePair<int, int> slot in CombatCategory) {
+                if (props[slot.Key] != 0 && !Data.CombatTemplate.IsIgnoreProperty(ws.job, slot.Key)) {
+                    value += (int)(props[slot.Key] * (Tables.Int("Public_GlobalParameter", 211 + slot.Value, "Parameter") / 10000f));
+                }
+            }
+            return value;
+        }
+
+        /// <summary>A Combat_Template row's properties in the client's slot order (after its three key columns), or null without the row.</summary>
+        private static int[] CombatProps(int type, int id, int level)
+        {
+            Dictionary<string, string> row = Tables.Rows("Combat_Template").Find(r => Tables.Int(r, "CombatType") == type && Tables.Int(r, "CombatID") == id && Tables.Int(r, "Level") == level);
+            if (row == null) {
+                return null;
+            }
+            var props = new int[Data.CombatTemplate.PROPERTY_COUNT];
+            for (int i = 0; i < props.Length; i++) {
+                props[i] = Tables.Int(row, (string)TELNERIO.Common.CombatDataDef.CombatTemplateData.__META__[2 * (i + 3) + 1]);
+            }
+            return props;
+        }
+
+        /// <summary>Adds the flat values (the percents, at or above percentStart, are not added).</summary>
+        private static void AddCombatProps(int[] props, int[] add, int percentStart)
+        {
+            for (int i = 0; add != null && i < props.Length; i++) {
+                if (add[i] < percentStart) {
+                    props[i] += add[i];
+                }
+            }
         }
 
         /// <summary>
@@ -382,6 +471,25 @@ namespace GameServer
                 removed.Add(src);
             }
             Send(new NotifyUpdateItemInfo { op_type = ItemOpType.AUTO_DRAG, update_items = changed, global_indexs = removed });
+            role.UpdateCombatPower();
+        }
+
+        /// <summary>Showing this NPC_Dialog text (world.txt's repository lines) opens the warehouse at that NPC.</summary>
+        private void OpenRepository(MapNpc npc, ushort text)
+        {
+            if (State.world.All("repository").Exists(v => v[0] == text.ToString(CultureInfo.InvariantCulture))) {
+                Send(new NotifyOpenRepository { npc_aoi_id = npc.aoi });
+            }
+        }
+
+        /// <summary>Carrying the warehouse opens it where the role stands only when its VIP level grants it (VIP_Privilege 38).</summary>
+        private void OnRequsetOpenCarryRepo(RequsetOpenCarryRepo msg)
+        {
+            if (Tables.Rows("VIP_Privilege").Exists(r => Tables.Int(r, "Level") == role.VipLevel() && Tables.Int(r, "PrivilegeID") == 38)) {
+                Send(new NotifyOpenRepository { is_carry_repo = true });
+            } else {
+                Log("carrying the warehouse refused: VIP level " + role.VipLevel());
+            }
         }
 
         /// <summary>Moves count of a stack into the empty cell the client chose.</summary>
