@@ -10,7 +10,8 @@ namespace Game.GameLogic
         public const int TIPS_COMM_REFRESH_SHOP = SystemInfoID.RANDOM_SHOP_REFRESH_CONSUME;
         public const int TIPS_COMM_BAG_1 = SystemInfoID.ITEM_BAG_FULL;
         public const int TIPS_COMM_ITEM_2 = SystemInfoID.AUTO_BUY_COUNT_LIMIT;
-        public const int TIPS_COMM_ENOUGH_CONSUMPTION = SystemInfoID.NO_MATERIAL;
+        /// <summary>A shop's currency short ({0} its name); NO_MATERIAL (1009) takes no name. 7105: the gap in the shop codes.</summary>
+        public const int TIPS_COMM_ENOUGH_CONSUMPTION = 7105;
         public const int TIPS_WORD_BUY_CONFIRM = SystemInfoID.MALL_BUY_ITEM;
     }
 }
