@@ -1,5 +1,6 @@
 // Stands in for the game's server list service: any GET on http://127.0.0.1:<http>/ returns the
-// JSON array Data.ServerListData reads, with one server whose fep is this stand-in's game port.
+// JSON array Data.ServerListData reads, with one server and one test server whose fep is this
+// stand-in's game port.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -21,7 +22,12 @@ namespace GameServer
                 { "sid", "1" }, { "sid0", "1" }, { "name", "Local" }, { "fep", fep },
                 { "status", 0 }, { "number", 1 }, { "test", false },
             };
-            _body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(new[] { server }));
+            // The same stand-in listed again as a test server, so the list has two areas and a server to pick.
+            var test = new Dictionary<string, object> {
+                { "sid", "2" }, { "sid0", "2" }, { "name", "Local test" }, { "fep", fep },
+                { "status", 0 }, { "number", 1 }, { "test", true },
+            };
+            _body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(new[] { server, test }));
         }
 
         public void Start()

@@ -37,6 +37,8 @@ namespace GameServer
         private Account _account;
         /// <summary>The role in the world on this session, or null.</summary>
         public RoleState role;
+        /// <summary>The role entering the world on this session (its scene not sent yet), or null.</summary>
+        private RoleState _enteringRole;
 
         private static readonly Dictionary<Type, System.Reflection.MethodInfo> _answers = new Dictionary<Type, System.Reflection.MethodInfo>();
         private static readonly List<System.Reflection.MethodInfo> _enters = new List<System.Reflection.MethodInfo>();
@@ -156,6 +158,11 @@ namespace GameServer
 
         private void OnAccountLogin(RequestAccountLogin msg)
         {
+            // An empty account is the login's parameter error (2), which the client shows as its notice.
+            if (string.IsNullOrWhiteSpace(msg.account)) {
+                Send(new ReplyAccountLogin { result = 2 });
+                return;
+            }
             _account = _state.Login(msg.account, msg.platform_flag, msg.portal_flag);
             string ip = _socket.RemoteEndPoint is System.Net.IPEndPoint ep ? ep.Address.ToString() : "";
             var reply = new ReplyAccountLogin {
@@ -186,6 +193,7 @@ namespace GameServer
             }
             Leave();
             RoleState state = _state.Role(role);
+            _enteringRole = state;
             WorldConfig w = _state.world;
             int zone = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalSeconds;
             uint created = _account.createTimes[role.id];
@@ -205,6 +213,11 @@ namespace GameServer
 
             Task.Delay(_state.enterDelay).ContinueWith(_ => {
                 lock (_state.sync) {
+                    // A role that left play or logged out meanwhile (or whose session closed) enters nothing.
+                    if (_enteringRole != state) {
+                        return;
+                    }
+                    _enteringRole = null;
                     this.role = state;
                     state.session = this;
                     _state.online[state.id] = this;
@@ -254,6 +267,7 @@ namespace GameServer
         /// <summary>The role leaves the world (logout, disconnect, entering again). With sync held.</summary>
         private void Leave()
         {
+            _enteringRole = null;
             if (role == null) {
                 return;
             }

@@ -37,6 +37,8 @@ namespace Game.Tests
             Child(button, "Toggle").AddComponent<UIToggle>();
             Child(prefab, "Name").AddComponent<UILabel>();
             prefab.AddComponent<RowItem>();
+            // Saved hidden, as a list's template is: only its rows show.
+            prefab.SetActive(false);
             var listObject = new GameObject("NameList");
             var grid = listObject.AddComponent<UIGrid>();
             grid.maxPerLine = 1;
@@ -69,6 +71,7 @@ namespace Game.Tests
 
             Assert.Equal(3, list.items.Count);
             Assert.Equal("role12", list.items[2].GetChild<UILabel>("Name").text);
+            Assert.True(list.items[2].gameObject.activeInHierarchy);
             Assert.Equal(new Vector3(0, -100, 0), list.items[2].transform.localPosition);
             list.items[1].GetChildObject("Button").SendMessage("OnClick");
             Assert.Equal(1, list.GetSelItem());

@@ -790,6 +790,10 @@ namespace Game.GameLogic
 
         public void TestDisonnect()
         {
+            // The connection really closes (the server takes the role out of the world); this
+            // notice stands for the one the disconnect would show.
+            m_bForceLogout = true;
+            CommManager.Instance().Disconnect();
             SystemInfoManager.Instance().ShowSystemInfo(1001, new Callback(OnDisconnectCallBack));
         }
         private void OnDisconnectCallBack()

@@ -29,8 +29,9 @@ namespace Engine.Pool
 				return ret;
 			}
 			GameObject go = _prefab != null ? (GameObject)Object.Instantiate(_prefab) : new GameObject(typeof(T).Name);
-			// The clone stands at the root, active, until it is parented: its item wakes (Awake)
-			// there, even under a page that is hidden.
+			// The clone stands at the root, active (a template is saved hidden), until it is
+			// parented: its item wakes (Awake) there, even under a page that is hidden.
+			go.SetActive(true);
 			T item = go.GetComponent<T>();
 			if (item == null)
 			{
