@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine: rays against the scene's colliders. Physics.RaycastAll meets each
 // enabled collider on a shown object: a mesh collider (the map's ground) by its mesh's triangles, a
 // box, sphere or capsule collider (the units' bodies) by its shape, each placed, turned and scaled
-// with its object. Nothing is simulated.
+// with its object. As in Unity, a ray that starts inside a box, sphere or capsule doesn't meet it.
+// Nothing is simulated.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -39,7 +40,7 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The nearest k at or after 0 where o + d * k meets the shape, in the collider's space.</summary>
+        /// <summary>The nearest k at or after 0 where o + d * k meets the shape from outside, in the collider's space.</summary>
         internal virtual bool Hit(Vector3 o, Vector3 d, out float k) { k = 0f; return false; }
 
         /// <summary>The nearest k at or after 0 where o + d * k meets the sphere.</summary>
@@ -49,11 +50,11 @@ namespace UnityEngine
             return Nearest(Vector3.Dot(d, d), 2f * Vector3.Dot(m, d), Vector3.Dot(m, m) - radius * radius, out k);
         }
 
-        /// <summary>The smaller root at or after 0 of a k² + b k + c = 0 (or 0 when c ≤ 0: the ray starts inside).</summary>
+        /// <summary>The smaller root at or after 0 of a k² + b k + c = 0 (none when c ≤ 0: the ray starts inside).</summary>
         internal static bool Nearest(float a, float b, float c, out float k)
         {
             k = 0f;
-            if (c <= 0f) return true;
+            if (c <= 0f) return false;
             float disc = b * b - 4f * a * c;
             if (a < 1e-12f || disc < 0f) return false;
             k = (-b - Mathf.Sqrt(disc)) / (2f * a);
@@ -71,10 +72,12 @@ namespace UnityEngine
         internal override bool Hit(Vector3 o, Vector3 d, out float k)
         {
             float near = 0f, far = float.MaxValue;
+            bool inside = true;
             k = 0f;
             for (int i = 0; i < 3; i++)
             {
                 float lo = center[i] - size[i] * 0.5f, hi = center[i] + size[i] * 0.5f;
+                inside &= o[i] >= lo && o[i] <= hi;
                 if (Mathf.Abs(d[i]) < 1e-9f)
                 {
                     if (o[i] < lo || o[i] > hi) return false;
@@ -86,7 +89,7 @@ namespace UnityEngine
                 if (near > far) return false;
             }
             k = near;
-            return true;
+            return !inside;
         }
     }
 
@@ -97,6 +100,8 @@ namespace UnityEngine
         {
             float half = Mathf.Max(height * 0.5f - radius, 0f);
             Vector3 top = center + Vector3.up * half, bottom = center - Vector3.up * half;
+            k = 0f;
+            if ((o - new Vector3(center.x, Mathf.Clamp(o.y, bottom.y, top.y), center.z)).sqrMagnitude <= radius * radius) return false;
             bool got = false;
             k = float.MaxValue;
             float t;
