@@ -59,7 +59,8 @@ namespace UnityEngine
         public static string streamingAssetsPath { get { return dataPath; } }
         public static string persistentDataPath
         {
-            get { string p = Path.Combine(Path.GetTempPath(), "game-persistent"); Directory.CreateDirectory(p); return p; }
+            // Per checkout (the data folder's, ignored by git), so runs of two checkouts keep their own saved settings.
+            get { string p = Path.Combine(dataPath, "persistent"); Directory.CreateDirectory(p); return p; }
         }
         public static string temporaryCachePath { get { return Path.GetTempPath(); } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
