@@ -98,6 +98,10 @@ namespace Player
             Node("RecylePool");
             Node("GUIRoot", typeof(UIRoot));
             Node("GUIRoot/2DUICamera", typeof(Camera), typeof(UICamera));
+            // The interface camera looks straight at the interface, one unit a pixel (the interface root has no scale here).
+            Camera ui = Node("GUIRoot/2DUICamera").GetComponent<Camera>();
+            ui.orthographic = true;
+            ui.orthographicSize = Screen.height / 2f;
             foreach (string layer in new[] { "CommonLayer", "MaskLayer", "ExcludeLayer", "AlwaysShowLayer" }) Node("GUIRoot/2DUICamera/DialogManager/" + layer);
             Node("GUIRoot/2DUICamera/DialogManager", typeof(DialogManager));
             Node("GUIRoot/2DUICamera/PanelManager", typeof(PanelManager));

@@ -1,7 +1,8 @@
 // Stands in for the person at the Unity player once the main interface is open: runs the lines of
 // the user's script (--script FILE), one action a user moment, each echoed as "> line". A wait
-// that runs out (30 s of game time) says "no PATH" and ends the run with exit 1; the run ends
-// after the last line. The commands are listed in the README.
+// for what a line needs that runs out (30 s of game time) says "no PATH" and ends the run with
+// exit 1 (a "wait SECONDS" waits the time given); the run ends after the last line. The commands
+// are listed in the README.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,7 +16,7 @@ namespace Player
 {
     internal class Script
     {
-        /// <summary>How long a click, type, show or step waits for what it needs.</summary>
+        /// <summary>How long a click, type, show or step waits for what it needs (not a wait, which waits its time).</summary>
         private const float PATIENCE = 30f;
         /// <summary>A user takes a moment between two actions.</summary>
         private const float MOMENT = 0.5f;
@@ -53,7 +54,7 @@ namespace Player
             try { done = Do(current); }
             catch (FormatException e) { Program.Say(e.Message); exit = 1; return; }
             if (done) { current = null; resume = Time.time + MOMENT; }
-            else if (Time.time - started > PATIENCE) { Program.Say("no " + (current.Length < 2 ? current[0] : current[0] == "tap" ? current[1] + " " + current[2] : current[1])); exit = 1; }
+            else if (current[0] != "wait" && Time.time - started > PATIENCE) { Program.Say("no " + (current.Length < 2 ? current[0] : current[0] == "tap" ? current[1] + " " + current[2] : current[1])); exit = 1; }
         }
 
         /// <summary>True when every line has been done (e.g. the last one quit the game).</summary>
@@ -80,7 +81,14 @@ namespace Player
                     {
                         GameObject go = Shown(Need(arg));
                         if (go == null) return false;
-                        if (a[0] == "click") UICamera.Notify(go, "OnClick", null);
+                        if (a[0] == "click")
+                        {
+                            // The mouse pointer goes to the object's place on the screen (DX, DY pixels from it) first.
+                            Camera ui = UICamera.mainCamera;
+                            Vector2 d = a.Length > 2 ? Pair(a[2]) : Vector2.zero;
+                            if (ui != null) Input.mousePosition = ui.WorldToScreenPoint(go.transform.position) + new Vector3(d.x, d.y, 0f);
+                            UICamera.Notify(go, "OnClick", null);
+                        }
                         else if (a[0] == "hover")
                         {
                             // As NGUI's UICamera does: the mouse comes over it, and after the tooltip delay it gets OnTooltip.
