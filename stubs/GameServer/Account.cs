@@ -3,7 +3,7 @@
 // commands (RequestCommand: "npc_call,<template>,<n>" brings n more of world.txt's NPCs of that
 // template to the role's side, "beat_out,<aoi>,..." kills that unit, "kick" drops the session,
 // "systemtip,<id>" sends that notice, any other is answered as unknown), and world transfers to the
-// maps world.txt gives a spawn point.
+// maps world.txt gives a spawn point (paid as Public_Consume 15 says).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -133,6 +133,12 @@ namespace GameServer
             }
             foreach (string[] spawn in State.world.All("map_spawn")) {
                 if (spawn[0] == msg.map_id.ToString(CultureInfo.InvariantCulture)) {
+                    // The transfer's cost (Public_Consume 15, by the role's level), when it has one; short, nothing is paid.
+                    Dictionary<string, string> cost = Consume(TELNERIO.Common.PublicConsumeDef._.WORLD_TRANSFER_CONSUME_ID);
+                    if (cost != null && !PayConsume(cost)) {
+                        Send(new SS2C_Common.ReplyWorldTransfer { map_id = msg.map_id, err_code = SS2C_Common.ReplyWorldTransferErrType.FAIL_COST });
+                        return;
+                    }
                     ChangeMap(msg.map_id, float.Parse(spawn[1], CultureInfo.InvariantCulture), float.Parse(spawn[2], CultureInfo.InvariantCulture));
                     return;
                 }
