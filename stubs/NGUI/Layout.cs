@@ -211,7 +211,7 @@ public partial class UICamera : MonoBehaviour
     protected virtual void OnEnable() { list.Add(this); }
     protected virtual void OnDisable() { list.Remove(this); }
 
-    /// <summary>True if the screen position is over an active widget with a collider seen by a UI camera;
+    /// <summary>True if the screen position is over a shown, enabled widget with a collider seen by a UI camera;
     /// sets hoveredObject and lastWorldPosition.</summary>
     public static bool Raycast(Vector3 inPos)
     {
@@ -222,7 +222,7 @@ public partial class UICamera : MonoBehaviour
             foreach (UIWidget w in Object.FindObjectsOfType<UIWidget>())
             {
                 Collider col = w.GetComponent<Collider>();
-                if (col == null || !col.enabled || !w.enabled || (cam.cullingMask & (1 << w.gameObject.layer)) == 0) continue;
+                if (col == null || !col.enabled || !w.enabled || !w.gameObject.activeInHierarchy || (cam.cullingMask & (1 << w.gameObject.layer)) == 0) continue;
                 Vector3 a = cam.WorldToScreenPoint(w.worldCorners[0]), b = cam.WorldToScreenPoint(w.worldCorners[2]);
                 if (inPos.x < Mathf.Min(a.x, b.x) || inPos.x > Mathf.Max(a.x, b.x) || inPos.y < Mathf.Min(a.y, b.y) || inPos.y > Mathf.Max(a.y, b.y)) continue;
                 hoveredObject = w.gameObject;
