@@ -211,7 +211,7 @@ public partial class UICamera : MonoBehaviour
     protected virtual void OnEnable() { list.Add(this); }
     protected virtual void OnDisable() { list.Remove(this); }
 
-    /// <summary>True if the screen position is over an active widget with a collider seen by a UI camera;
+    /// <summary>True if the screen position is over a shown, enabled widget with a collider seen by a UI camera;
     /// sets hoveredObject and lastWorldPosition.</summary>
     public static bool Raycast(Vector3 inPos)
     {
