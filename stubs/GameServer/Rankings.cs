@@ -1,5 +1,6 @@
-// Stands in for the game's ranking server: the level board (BillboardType 2), hourly and weekly,
-// ranked over every role of this run, five rows a page, and a role's own rank on it.
+// Stands in for the game's ranking server: the role boards (BillboardType 1 the combat value, 2 the
+// level), hourly and weekly, each ranked by its own value over every role of this run,
+// five rows a page, and a role's own rank on it.
 using System.Collections.Generic;
 using TELNERIO.Common.BillboardDef;
 using TELNERIO.Proto.C2TS_Billboard;
@@ -7,35 +8,47 @@ using TELNERIO.Proto.TS2C_Billboard;
 
 namespace GameServer
 {
+    public sealed partial class RoleState
+    {
+        /// <summary>The role's combat value (the combat value board ranks by it).</summary>
+        public int combatPower;
+    }
+
     public sealed partial class Session
     {
         private const int BILLBOARD_PAGE_SIZE = 5;
 
-        /// <summary>Every role of the run by level, highest first; a tie keeps the older role first.</summary>
-        private List<RoleState> Board()
+        /// <summary>A role's value on a role board of that type; 0 on a board of another kind.</summary>
+        private static int BoardValue(RoleState r, ushort type)
+        {
+            return type == BillboardType.ROLE_COMBAT_VALUE_0 ? r.combatPower : type == BillboardType.ROLE_LEVEL_0 ? r.ws.level : 0;
+        }
+
+        /// <summary>Every role of the run by the board's value, highest first; a tie keeps the older role first.</summary>
+        private List<RoleState> Board(ushort type)
         {
             var list = new List<RoleState>(State.Roles());
-            list.Sort((a, b) => a.ws.level != b.ws.level ? b.ws.level.CompareTo(a.ws.level) : a.id.CompareTo(b.id));
+            list.Sort((a, b) => BoardValue(a, type) != BoardValue(b, type) ? BoardValue(b, type).CompareTo(BoardValue(a, type)) : a.id.CompareTo(b.id));
             return list;
         }
 
         private void OnRequestBillboardDatum(RequestBillboardDatum msg)
         {
-            List<RoleState> board = Board();
+            List<RoleState> board = Board(msg.billboard_type);
             var reply = new ReplyBillboardRoleDatum {
                 billboard_period_type = msg.billboard_period_type, billboard_type = msg.billboard_type, page_index = msg.page_index,
                 total_pages = (uint)((board.Count + BILLBOARD_PAGE_SIZE - 1) / BILLBOARD_PAGE_SIZE),
                 datum = new List<BillboardRoleData>(),
             };
             for (int i = ((int)msg.page_index - 1) * BILLBOARD_PAGE_SIZE; i >= 0 && i < board.Count && reply.datum.Count < BILLBOARD_PAGE_SIZE; i++) {
-                reply.datum.Add(new BillboardRoleData { role_name = board[i].name, job = board[i].ws.job, value = board[i].ws.level });
+                reply.datum.Add(new BillboardRoleData { role_name = board[i].name, job = board[i].ws.job, value = BoardValue(board[i], msg.billboard_type) });
             }
             Send(reply);
         }
 
         private void OnRequestBillboardRank(RequestBillboardRank msg)
         {
-            int index = Board().FindIndex(r => r.id == msg.role_id);
+            int index = Board(msg.billboard_type).FindIndex(r => r.id == msg.role_id);
             Send(new ReplyBillboardRank { billboard_period_type = msg.billboard_period_type, billboard_type = msg.billboard_type, rank = (uint)(index + 1) });
         }
     }
