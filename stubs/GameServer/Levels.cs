@@ -1,6 +1,7 @@
 // Stands in for the game server's game levels and activities: the drama levels (world.txt
 // drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
-// brings the role back; a cleared level sweeps), the world activities' times (world_activity lines),
+// brings the role back; a cleared level sweeps), the team levels (team_level lines: the team goes
+// in together), the world activities' times (world_activity lines),
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
@@ -15,6 +16,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using TELNERIO.Common.ExamDef;
 using TELNERIO.Common.GameLevelDef;
 using TELNERIO.Common.LadderInst;
@@ -29,6 +31,7 @@ using TELNERIO.Proto.C2OS_Common;
 using TELNERIO.Proto.C2WS_WorldTech;
 using TELNERIO.Proto.C2SS_Shop;
 using TELNERIO.Proto.OS2C_Common;
+using TELNERIO.Proto.PropertyDispatch;
 using TELNERIO.Proto.S2C_BattleField;
 using TELNERIO.Proto.S2C_Ladder;
 using TELNERIO.Proto.SS2C_Common;
@@ -78,8 +81,8 @@ namespace GameServer
 
     public sealed partial class RoleState
     {
-        /// <summary>The ladder challenges left and the role's ladder battle reports.</summary>
-        public int ladderChallenges;
+        /// <summary>The ladder challenges left, the ladder points won and the role's ladder battle reports.</summary>
+        public int ladderChallenges, ladderCredit;
         public readonly List<LadderReport> ladderReports = new List<LadderReport>();
 
         /// <summary>The role's use of each drama level (by id and mode), the level it is in and since when, where it came from.</summary>
@@ -111,6 +114,13 @@ namespace GameServer
             treasureHunts = hunt.Count == 0 ? 0 : int.Parse(hunt[0][6], CultureInfo.InvariantCulture);
         }
 
+        /// <summary>Ladder points reach the role, and the client hears its new value.</summary>
+        public void AddLadderCredit(int add)
+        {
+            ladderCredit += add;
+            session?.Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { new DispatchBaseData { pro_type = DispatchPropertyType.DPT_LADDER_CREDIT, pro_value = ladderCredit } } });
+        }
+
         private void SeedLadder(WorldConfig world)
         {
             ladderChallenges = int.Parse(world.All("ladder_challenges")[0][0], CultureInfo.InvariantCulture);
@@ -123,6 +133,13 @@ namespace GameServer
         private const ushort LADDER_CHALLENGES_LIMIT = 122;
         /// <summary>How many ranks above its own a role may challenge.</summary>
         private const int LADDER_TARGETS = 3;
+        /// <summary>The activity types the reward tables name the battlefield, the blood fight and the gold boss by.</summary>
+        private const int BATTLEFIELD_ACTIVITY = 1, BLOOD_FIGHT_ACTIVITY = 3, GOLD_BOSS_ACTIVITY = 7;
+
+        private void FillLevels(RoleState state, RoleData data)
+        {
+            data.ladder_credit = state.ladderCredit;
+        }
 
         private void EnterLevels()
         {
@@ -174,7 +191,7 @@ namespace GameServer
             Send(reply);
         }
 
-        /// <summary>The exam's questions: "exam_question id answer exp money" (the exp and money a right answer wins).</summary>
+        /// <summary>The exam's questions: "exam_question id answer exp money" (the exp and money a right answer wins, given at once).</summary>
         private List<string[]> ExamQuestions => State.world.All("exam_question");
 
         private ushort ExamQuestionId(int index)
@@ -202,6 +219,7 @@ namespace GameServer
                 role.examRight++;
                 role.examExp += uint.Parse(q[2], inv);
                 role.examMoney += uint.Parse(q[3], inv);
+                QuestReward(int.Parse(q[2], inv), int.Parse(q[3], inv));
             }
             Send(new S2C_Exam.ReplyCommitAnswer {
                 is_success = right, next_question_id = ExamQuestionId(role.examAnswered), total_exp = role.examExp, total_money = role.examMoney,
@@ -249,6 +267,41 @@ namespace GameServer
             role.dramaReturnX = role.x;
             role.dramaReturnY = role.y;
             ChangeMap(ushort.Parse(level[2], inv), float.Parse(level[3], inv), float.Parse(level[4], inv));
+        }
+
+        /// <summary>
+        /// A team level ("team_level map x y"): the asker goes in, and the other members of its
+        /// team on its map are invited (NotifyInvite2EnterInstNormal) to follow it there.
+        /// </summary>
+        private void OnRequestEnterTeamInstNormal(TELNERIO.Proto.C2WS_Common.RequestEnterTeamInstNormal msg)
+        {
+            Send(new ReplyEnterTeamInstNormal { map_id = msg.map_id, unmatch_members = new List<TELNERIO.Common.TeamDef.UnmatchTeamMember>() });
+            ushort from = role.map;
+            if (!EnterTeamLevel(msg.map_id) || role.team == null) {
+                return;
+            }
+            foreach (RoleState r in role.team.members) {
+                if (r != role && r.session != null && r.map == from) {
+                    r.session.Send(new TELNERIO.Proto.SS2C_Team.NotifyInvite2EnterInstNormal { map_id = msg.map_id, map_inst_id = role.team.id });
+                }
+            }
+        }
+
+        /// <summary>A member takes its invitation: it follows its team into the level.</summary>
+        private void OnRequestEnterInstNormal(RequestEnterInstNormal msg)
+        {
+            EnterTeamLevel(msg.map_id);
+        }
+
+        /// <summary>To the team level of that map; false when world.txt has none.</summary>
+        private bool EnterTeamLevel(ushort map)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] level = State.world.All("team_level").Find(v => v[0] == map.ToString(inv));
+            if (level != null) {
+                ChangeMap(map, float.Parse(level[1], inv), float.Parse(level[2], inv));
+            }
+            return level != null;
         }
 
         /// <summary>
@@ -307,7 +360,7 @@ namespace GameServer
             role.goldBossScore = 0;
         }
 
-        /// <summary>A kill on a gold boss map scores; the boss's kill ends the fight for every role there.</summary>
+        /// <summary>A kill on a gold boss map scores (each role there hears the names and its own rank); the boss's kill ends the fight for every role there.</summary>
         private void GoldBossKilled(MapNpc npc)
         {
             string[] boss = GoldBoss();
@@ -320,6 +373,7 @@ namespace GameServer
             bool end = npc.template.ToString(CultureInfo.InvariantCulture) == boss[1];
             foreach (RoleState r in ranks) {
                 r.session.Send(names);
+                r.session.Send(new NotifyYourRank { your_rank = (ushort)(ranks.IndexOf(r) + 1) });
                 if (end) {
                     r.session.Send(new NotifyGoldBossCalc {
                         kill_boss_list = new List<ushort> { npc.template }, your_rank = ranks.IndexOf(r) + 1, your_score = r.goldBossScore,
@@ -337,12 +391,55 @@ namespace GameServer
             });
         }
 
-        /// <summary>The reward of a role that scored on a gold boss map.</summary>
+        /// <summary>
+        /// The reward of a role that scored on a gold boss map: its rank's gift (Activity_RankReward
+        /// of activity 7) and its damage's (BattleField_Reward type 7, DrawGiftID), as its reward panel lists them.
+        /// </summary>
         private void OnRequestTakeGoldBossReward(RequestTakeGoldBossReward msg)
         {
             bool ok = GoldBoss() != null && role.goldBossScore > 0;
+            if (ok) {
+                role.GiveGift(RankRewardGift(GOLD_BOSS_ACTIVITY, GoldBossRanks().IndexOf(role) + 1));
+                role.GiveGift(FightRewardGift(GOLD_BOSS_ACTIVITY, role.goldBossScore, "DrawGiftID"));
+            }
             role.goldBossScore = 0;
             Send(new ReplyTakeGoldBossReward { result_code = (ushort)(ok ? 1 : 0) });
+        }
+
+        /// <summary>
+        /// The gift in that column of BattleField_Reward's row for the activity type, the role's
+        /// level and the score (the highest Level not above the role's, in it the highest Score not
+        /// above the score), as the client's BattleFieldRewardData picks it; 0 without one.
+        /// </summary>
+        private int FightRewardGift(int type, int score, string column)
+        {
+            List<Dictionary<string, string>> rows = Tables.Rows("BattleField_Reward").FindAll(r => Tables.Int(r, "Type") == type && Tables.Int(r, "Level") <= role.ws.level);
+            int level = rows.Count == 0 ? -1 : rows.Max(r => Tables.Int(r, "Level"));
+            Dictionary<string, string> best = null;
+            foreach (Dictionary<string, string> r in rows) {
+                if (Tables.Int(r, "Level") == level && Tables.Int(r, "Score") <= score && (best == null || Tables.Int(r, "Score") > Tables.Int(best, "Score"))) {
+                    best = r;
+                }
+            }
+            return Tables.Int(best, column);
+        }
+
+        /// <summary>
+        /// The gift of Activity_RankReward's row for the activity type, the role's level and its rank
+        /// (the highest RoleLevel not above the role's, in it the smallest Ranking not below the
+        /// rank), as the client's ActivityRankRewardData picks it; 0 without one.
+        /// </summary>
+        private int RankRewardGift(int type, int rank)
+        {
+            List<Dictionary<string, string>> rows = Tables.Rows("Activity_RankReward").FindAll(r => Tables.Int(r, "BattleType") == type && Tables.Int(r, "RoleLevel") <= role.ws.level);
+            int level = rows.Count == 0 ? -1 : rows.Max(r => Tables.Int(r, "RoleLevel"));
+            Dictionary<string, string> best = null;
+            foreach (Dictionary<string, string> r in rows) {
+                if (Tables.Int(r, "RoleLevel") == level && Tables.Int(r, "Ranking") >= rank && (best == null || Tables.Int(r, "Ranking") < Tables.Int(best, "Ranking"))) {
+                    best = r;
+                }
+            }
+            return Tables.Int(best, "GiftID");
         }
 
         /// <summary>Leaving an activity's map: back to where the world puts a role (already on that map: nothing).</summary>
@@ -492,12 +589,24 @@ namespace GameServer
             }
         }
 
-        /// <summary>The battlefield's reward, once, for a role that scored there.</summary>
+        /// <summary>
+        /// The battlefield's reward, once, for a role that scored there: BattleField_Reward type 1's
+        /// gift for its score and its side's win, draw or loss, as its result panel lists it.
+        /// </summary>
         private void OnRequestTakeFightReward(RequestTakeFightReward msg)
         {
             string[] field = BattleField(State.world);
             bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && role.fightScore > 0 && !role.fightRewarded;
             role.fightRewarded = true;
+            if (ok) {
+                int[] totals = new int[2];
+                foreach (RoleState r in FightRoles()) {
+                    totals[Side(r) == 1000 ? 0 : 1] += r.fightScore;
+                }
+                int mine = Side(role) == 1000 ? 0 : 1;
+                role.GiveGift(FightRewardGift(BATTLEFIELD_ACTIVITY, role.fightScore,
+                    totals[0] == totals[1] ? "DrawGiftID" : totals[mine] > totals[1 - mine] ? "WinGiftID" : "FailGiftID"));
+            }
             Send(new ReplyTakeSongJinReward { reward_type = msg.reward_multi, result_code = (ushort)(ok ? 1 : 0) });
         }
 
@@ -539,11 +648,14 @@ namespace GameServer
             }
         }
 
-        /// <summary>The reward of a role that ended the blood fight.</summary>
+        /// <summary>The reward of a role that ended the blood fight: BattleField_Reward type 3's gift for its score (DrawGiftID), as its result panel lists it.</summary>
         private void OnRequestTakeBloodReward(RequestTakeBloodReward msg)
         {
             string[] fight = BloodFight();
             bool ok = fight != null && role.bloodKills >= int.Parse(fight[3], CultureInfo.InvariantCulture) && role.bloodScore > 0;
+            if (ok) {
+                role.GiveGift(FightRewardGift(BLOOD_FIGHT_ACTIVITY, role.bloodScore, "DrawGiftID"));
+            }
             role.bloodScore = 0;
             Send(new ReplyTakeBloodReward { reward_multi_type = msg.reward_multi_type, result_code = (ushort)(ok ? 1 : 0) });
         }
@@ -596,15 +708,20 @@ namespace GameServer
             return role.treasure == null ? 0 : role.treasure.treasures.FindAll(t => (t.status & TreasureStatusMask.HUNTED) != 0).Count;
         }
 
-        /// <summary>A new hunt, while the activity runs, the role has a free hunt and no digs left in the last one.</summary>
+        /// <summary>
+        /// A new hunt, while the activity runs and no digs are left in the last one: a free hunt
+        /// while the role has one, else (the client's is_consume_smoney) paid at public action
+        /// START_TREASUREHUNT's first price in its money, as the client's notice prices it.
+        /// </summary>
         private void OnRequestStartTreasureHunt(RequestStartTreasureHunt msg)
         {
             string[] hunt = TreasureHunt();
             CultureInfo inv = CultureInfo.InvariantCulture;
-            bool ok = TreasureHuntOpen(hunt) && role.treasureHunts > 0
-                && (role.treasure == null || TreasuresDug() >= int.Parse(hunt[5], inv));
+            Dictionary<string, string> cost = ActionRow("Public_ActionConsume", TELNERIO.Common.PublicActionDef.PublicActionType.START_TREASUREHUNT);
+            bool ok = TreasureHuntOpen(hunt) && (role.treasure == null || TreasuresDug() >= int.Parse(hunt[5], inv))
+                && (role.treasureHunts > 0 || (msg.is_consume_smoney && cost != null && PayIn(Tables.Int(cost, "ConsumeType"), Tables.Formula(Tables.Int(cost, "FormulaID"), 1))));
             if (ok) {
-                role.treasureHunts--;
+                role.treasureHunts = Math.Max(0, role.treasureHunts - 1);
                 Send(new NotifyUpdateRoleLimitProperty {
                     pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
                 });
@@ -714,14 +831,17 @@ namespace GameServer
 
         /// <summary>
         /// A challenge of a rank above the role's: a guard always falls; of two roles the one of
-        /// higher level wins, the defender on a tie. The winner takes the higher rank, both get a report.
+        /// higher level wins, the defender on a tie. The winner takes the higher rank and the rank's
+        /// victory reward (Ladder_Template VictoryReward, an Item_Gift pack); both get a report.
         /// </summary>
         private void OnRequestLadderBattle(RequestLadderBattle msg)
         {
             int index = LadderIndex();
             int target = msg.array_idx;
             if (role.ladderChallenges <= 0 || target >= index || index - target > LADDER_TARGETS) {
-                Send(new ReplyLadderBattle { result = (ushort)Game.GameLogic.rld_code_define.rld_LadderChallengeTimesRunOut });
+                // No challenges left is the one refusal the client has a code for; a target not
+                // just above the role is refused with none (LadderBattleResult.INVALID).
+                Send(new ReplyLadderBattle { result = (ushort)(role.ladderChallenges <= 0 ? (int)Game.GameLogic.rld_code_define.rld_LadderChallengeTimesRunOut : LadderBattleResult.INVALID) });
                 return;
             }
             role.ladderChallenges--;
@@ -740,6 +860,7 @@ namespace GameServer
                     defender.session?.Send(new NotifyLadderLevel { array_idx = (short)index });
                 }
                 Send(new NotifyLadderLevel { array_idx = (short)target });
+                role.GiveGift(Tables.Int("Ladder_Template", target + 1, "VictoryReward"));
             } else {
                 defender.ladderReports.Add(new LadderReport { is_challenge = false, array_idx = (ushort)target, target_name = role.name, new_array_idx = -1, time = now });
             }

@@ -3,10 +3,12 @@
 // (NotifyInitQuest); an NPC's click offers its quests to accept or submit (NotifyQuestAction),
 // accept, submit (the exp and money reward; the chain's next quest accepted) and drop; kills
 // count (NotifyQuestLog); a daily loop quest (daily_quest lines) is accepted and submitted
-// directly, as often a day as its line allows (the client's role limit 33 counts them).
+// directly, as often a day as its line allows (the client's role limit 33 counts them), and may be
+// finished at once for its public action's price.
 using System.Collections.Generic;
 using System.Globalization;
 using TELNERIO.Common.QuestDataDef;
+using TELNERIO.Common.PublicActionDef;
 using TELNERIO.Common.QuestDef;
 using TELNERIO.Common.RoleDef;
 using TELNERIO.Proto.C2SS_Quest;
@@ -56,6 +58,13 @@ namespace GameServer
         public long exp;
         /// <summary>The daily loop quests the role finished today.</summary>
         public int dailyDone;
+
+        /// <summary>Exp reaches the role, and the client hears its new value.</summary>
+        public void AddExp(int add)
+        {
+            exp += add;
+            session?.Send(new NotifyExp { cur_exp = exp, add_exp = add });
+        }
     }
 
     public sealed partial class Session
@@ -183,11 +192,20 @@ namespace GameServer
             OnRequestAcceptQuest(new RequestAcceptQuest { quest_id = msg.quest_id });
         }
 
-        /// <summary>A held loop quest finished at once (the client's pay to finish) and submitted.</summary>
+        /// <summary>
+        /// A held loop quest finished at once (the client's pay to finish: public action
+        /// BUY_FINISH_QUEST_SMONEY, its first use's price in its money) and submitted; short of
+        /// the price it stays unfinished.
+        /// </summary>
         private void OnRequestDirectSubmit(RequestDirectSubmit msg)
         {
             QuestDef q = Quest(msg.quest_id);
-            if (q != null && role.quests.ContainsKey(q.id)) {
+            if (q != null && role.quests.TryGetValue(q.id, out ushort count) && count < q.count) {
+                Dictionary<string, string> cost = ActionRow("Public_ActionConsume", PublicActionType.BUY_FINISH_QUEST_SMONEY);
+                if (cost == null || !PayIn(Tables.Int(cost, "ConsumeType"), Tables.Formula(Tables.Int(cost, "FormulaID"), 1))) {
+                    Send(new ReplySubmitQuest { quest_id = q.id, result = QuestResult.UNFINISH });
+                    return;
+                }
                 role.quests[q.id] = q.count;
             }
             SubmitQuest(msg.quest_id);
@@ -231,8 +249,7 @@ namespace GameServer
         /// <summary>The reward reaches the role: its exp and money, and the client's values of them.</summary>
         private void QuestReward(int exp, int money)
         {
-            role.exp += exp;
-            Send(new NotifyExp { cur_exp = role.exp, add_exp = exp });
+            role.AddExp(exp);
             role.AddMoney(money);
         }
 

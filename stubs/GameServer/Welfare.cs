@@ -89,7 +89,7 @@ namespace GameServer
 
         /// <summary>
         /// Gives the gift pack (Item_Gift, the role's job or every job's row): its items, diamonds,
-        /// bound diamonds and gold. False (nothing given) when there is no such pack or the bag
+        /// bound diamonds, gold, exp and ladder points. False (nothing given) when there is no such pack or the bag
         /// has too few free cells for its items.
         /// </summary>
         public bool GiveGift(int gift)
@@ -115,6 +115,8 @@ namespace GameServer
                 else if (type == GiftType.MONEY) AddMoney(value);
                 else if (type == GiftType.SMONEY) AddMoney(0, value);
                 else if (type == GiftType.BIND_SMONEY) AddMoney(0, 0, value);
+                else if (type == GiftType.EXP) AddExp(value);
+                else if (type == GiftType.LADDER_CREDIT) AddLadderCredit(value);
             }
             return true;
         }
