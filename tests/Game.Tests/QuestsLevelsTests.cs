@@ -68,6 +68,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LosingTheDomainsDropsTheOfficialLoopQuestButNotTheDailyOne()
+        {
+            // The daily loop quest (display type 3) and an official (domain) loop quest (6).
+            Server.Table(Data.QuestTemplateData.Instance(), new[] { "QuestTemplateID", "QuestLogicType", "QuestDisplayType", "ReqLevelMin" },
+                new[] { I, I, I, I }, new object[] { 4, 4, 3, 1 }, new object[] { 7, 4, 6, 1 });
+            using (var play = new Play())
+            {
+                QuestLogic.Instance().Clear();
+                new UnityEngine.GameObject("Audio").AddComponent<Engine.Audio.AudioSystem>();
+                foreach (ushort id in new ushort[] { 4, 7 })
+                {
+                    Server.Send(new SS2C_Quest.ReplyAcceptQuest { result = 1, quest = new QuestData { quest_id = id, fc_logs = new List<ushort> { 0 }, loop_sequence_ids = new List<ushort> { 1 } } });
+                }
+                QuestLogic.Instance().RequestDropOfficialQuest();
+                Assert.Equal(7, play.Read<C2SS_Quest.RequestDropQuest>().quest_id);
+            }
+        }
+
+        [Fact]
         public void TreasureHuntKeepsItsMapAndLevel()
         {
             using (new Play())
