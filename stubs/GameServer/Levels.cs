@@ -568,6 +568,14 @@ namespace GameServer
             return totals[0] >= win || totals[1] >= win;
         }
 
+        /// <summary>The roles on the role's battlefield, the best score first, of equal scores the first to reach it.</summary>
+        private List<RoleState> FightRanks()
+        {
+            List<RoleState> ranks = FightRoles();
+            ranks.Sort((a, b) => b.fightScore != a.fightScore ? b.fightScore.CompareTo(a.fightScore) : a.fightReachTime.CompareTo(b.fightReachTime));
+            return ranks;
+        }
+
         /// <summary>A kill on the battlefield scores its hp for the role and its side; the first side to reach the winning score ends it for every role there.</summary>
         private void BattleFieldKilled(MapNpc npc)
         {
@@ -582,8 +590,7 @@ namespace GameServer
                 return;
             }
             ushort win = totals[0] == totals[1] ? (ushort)0 : totals[0] > totals[1] ? (ushort)1000 : (ushort)1001;
-            List<RoleState> ranks = FightRoles();
-            ranks.Sort((a, b) => b.fightScore != a.fightScore ? b.fightScore.CompareTo(a.fightScore) : a.fightReachTime.CompareTo(b.fightReachTime));
+            List<RoleState> ranks = FightRanks();
             foreach (RoleState r in ranks) {
                 r.session.Send(new NotifySongJinFightCalc { win_side_type = win, your_rank = (ushort)(ranks.IndexOf(r) + 1), your_score = r.fightScore });
             }
@@ -591,7 +598,8 @@ namespace GameServer
 
         /// <summary>
         /// The battlefield's reward, once, for a role that scored there: BattleField_Reward type 1's
-        /// gift for its score and its side's win, draw or loss, as its result panel lists it.
+        /// gift for its score and its side's win, draw or loss, and its rank's (Activity_RankReward),
+        /// as its reward panel lists them.
         /// </summary>
         private void OnRequestTakeFightReward(RequestTakeFightReward msg)
         {
@@ -606,6 +614,7 @@ namespace GameServer
                 int mine = Side(role) == 1000 ? 0 : 1;
                 role.GiveGift(FightRewardGift(BATTLEFIELD_ACTIVITY, role.fightScore,
                     totals[0] == totals[1] ? "DrawGiftID" : totals[mine] > totals[1 - mine] ? "WinGiftID" : "FailGiftID"));
+                role.GiveGift(RankRewardGift(BATTLEFIELD_ACTIVITY, FightRanks().IndexOf(role) + 1));
             }
             Send(new ReplyTakeSongJinReward { reward_type = msg.reward_multi, result_code = (ushort)(ok ? 1 : 0) });
         }
