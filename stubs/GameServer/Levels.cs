@@ -5,14 +5,15 @@
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
-// taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
+// (the client's BattleField_Reward and Activity_RankReward gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
 // monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the factions (a role
 // joins justice (1) or evil (-1) or leaves (0)), the faction battlefield (battlefield lines: while its
 // world activity is open a role of a faction enters it on its side, each kill there scores for the role
 // and its side, the first side to reach the winning score ends it; the reward taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
-// treasures on a map, a role digs them up one by one and gets what each holds), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
-// holds one, by the rank's guard of the client's Ladder_Template; targets, challenges, kings and
-// reports).
+// treasures on a map, a role digs them up one by one and gets what each holds; with no free hunt
+// left one is paid), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
+// holds one, by the rank's guard of the client's Ladder_Template; targets, challenges and their
+// victory rewards, kings and reports).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
