@@ -543,17 +543,23 @@ namespace GameServer
         /// <summary>The changed roles' scores and both sides' totals, to every role on the battlefield; returns the totals (justice, evil).</summary>
         private int[] SendFightScores(List<RoleState> changed)
         {
-            var totals = new int[2];
-            List<RoleState> roles = FightRoles();
-            foreach (RoleState r in roles) {
-                totals[Side(r) == 1000 ? 0 : 1] += r.fightScore;
-            }
+            int[] totals = FightTotals();
             var list = new NotifySongJinFightScroeChangeList {
                 score_list = changed.ConvertAll(r => new TELNERIO.Common.InstFightDef.SongJinFightScoreClient { role_id = r.id, fight_score = r.fightScore, reach_time = r.fightReachTime }),
                 song_fight_score_total = totals[0], jin_fight_score_total = totals[1],
             };
-            foreach (RoleState r in roles) {
+            foreach (RoleState r in FightRoles()) {
                 r.session.Send(list);
+            }
+            return totals;
+        }
+
+        /// <summary>The scores of the two sides of the role's battlefield, justice's (the client's Song) first.</summary>
+        private int[] FightTotals()
+        {
+            var totals = new int[2];
+            foreach (RoleState r in FightRoles()) {
+                totals[Side(r) == 1000 ? 0 : 1] += r.fightScore;
             }
             return totals;
         }
@@ -562,10 +568,7 @@ namespace GameServer
         private bool FightOver(string[] field)
         {
             int win = int.Parse(field[5], CultureInfo.InvariantCulture);
-            int[] totals = new int[2];
-            foreach (RoleState r in FightRoles()) {
-                totals[Side(r) == 1000 ? 0 : 1] += r.fightScore;
-            }
+            int[] totals = FightTotals();
             return totals[0] >= win || totals[1] >= win;
         }
 
@@ -608,10 +611,7 @@ namespace GameServer
             bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && role.fightScore > 0 && !role.fightRewarded;
             role.fightRewarded = true;
             if (ok) {
-                int[] totals = new int[2];
-                foreach (RoleState r in FightRoles()) {
-                    totals[Side(r) == 1000 ? 0 : 1] += r.fightScore;
-                }
+                int[] totals = FightTotals();
                 int mine = Side(role) == 1000 ? 0 : 1;
                 role.GiveGift(FightRewardGift(BATTLEFIELD_ACTIVITY, role.fightScore,
                     totals[0] == totals[1] ? "DrawGiftID" : totals[mine] > totals[1 - mine] ? "WinGiftID" : "FailGiftID"));
