@@ -754,6 +754,7 @@ namespace Game.GameLogic
             }
 
             FreshRootTechLevel();
+            FreshGuards();
         }
 
         /// <summary>
