@@ -38,6 +38,8 @@ namespace GameServer
         public ulong warTarget;
         /// <summary>Its members' kills of its war target's members in the manor war.</summary>
         public int warKills;
+        /// <summary>Its members' war score: the hp of the war target's members they killed (as the battlefield's kills score).</summary>
+        public int warScore;
     }
 
     public sealed partial class RoleState
@@ -50,6 +52,8 @@ namespace GameServer
         public ulong manorGuild;
         /// <summary>The role's kills in its guild's manor war.</summary>
         public int warKills;
+        /// <summary>The role's score in its guild's manor war: the hp of the roles it killed there.</summary>
+        public int warScore;
 
         private void SeedGuild(WorldConfig world)
         {
@@ -733,10 +737,7 @@ namespace GameServer
             Send(new ReplyMGWarTargetData { domain_id = msg.domain_id, mg_id = target == null ? 0 : target.id, mg_name = target == null ? "" : target.name });
         }
 
-        /// <summary>
-        /// The manor war's sides and their kills. The scores stay 0: nothing in the client tells
-        /// what a war score is made of.
-        /// </summary>
+        /// <summary>The manor war's sides, their kills and scores.</summary>
         private void OnRequestViewMGWarData(RequestViewMGWarData msg)
         {
             GuildState target = msg.domain_id == 0 ? WarTarget() : null;
@@ -747,13 +748,17 @@ namespace GameServer
                 reply.mg_kill = MyGuild().warKills;
                 reply.tar_mg_kill = target.warKills;
                 reply.your_kill = role.warKills;
+                reply.mg_score = MyGuild().warScore;
+                reply.tar_mg_score = target.warScore;
+                reply.your_score = role.warScore;
             }
             Send(reply);
         }
 
         /// <summary>
         /// A kill in the open manor war, on the manor map, of a member of the war target: the
-        /// role's and its guild's kills, the role's shown to it (domain 0, the manor).
+        /// role's and its guild's kills, and the foe's hp as their score (as a battlefield kill
+        /// scores), the role's shown to it (domain 0, the manor).
         /// </summary>
         partial void KilledRole(RoleState foe)
         {
@@ -761,6 +766,8 @@ namespace GameServer
             if (g != null && foe.guild == g.warTarget && role.map == ManorMap() && ManorWarStatus(g) == MGManorWarStatusType.OPENED) {
                 g.warKills++;
                 Send(new NotifyYourMGWarKill { domain_id = 0, your_kill = ++role.warKills });
+                g.warScore += foe.hpMax;
+                Send(new NotifyYourMGWarScore { domain_id = 0, your_score = role.warScore += foe.hpMax });
             }
         }
 
