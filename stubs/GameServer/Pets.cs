@@ -491,7 +491,8 @@ namespace GameServer
 
         /// <summary>
         /// The pet egg draws (DRAW_PET_EGG_1, _5, _10): paid by their price, each draw one of the
-        /// world's pet_egg lines (a pet template or an item and count), the pets carried. False for
+        /// world's pet_egg lines (a pet template or an item and count), the pets carried; refused
+        /// (no room, code 6) when the pets drawn would pass the role's pet slots. False for
         /// another public action (Guild.cs answers those).
         /// </summary>
         private bool DrawPetEgg(ushort action)
@@ -500,10 +501,13 @@ namespace GameServer
             if (draws == 0) {
                 return false;
             }
-            List<string[]> egg = State.world.All("pet_egg");
+            List<string[]> egg = State.world.All("pet_egg"), drawn = new List<string[]>();
+            for (int i = 0; i < draws && egg.Count > 0; i++) {
+                drawn.Add(egg[_luck.Next(egg.Count)]);
+            }
             int consumeType, price = ActionPrice(action, 0, out consumeType);
             int code = egg.Count == 0 ? 3
-                : role.pets.FindAll(p => Tables.Int(PetRow(p.PetTemplateID, 0), "PetFunctionType") != 1).Count >= PetSlots() ? 6
+                : role.pets.FindAll(p => Tables.Int(PetRow(p.PetTemplateID, 0), "PetFunctionType") != 1).Count + drawn.FindAll(v => v[0] == "pet").Count > PetSlots() ? 6
                 : !role.Pay(new Dictionary<ushort, int>(), consumeType == PublicActionConsumeType.MONEY ? price : 0, consumeType == PublicActionConsumeType.MONEY ? 0 : price)
                     ? (consumeType == PublicActionConsumeType.MONEY ? 2 : 1) : 0;
             Send(new ReplyPublicAction { public_action_type = action, public_action_result_code = (ushort)code });
@@ -511,8 +515,7 @@ namespace GameServer
                 return true;
             }
             var result = new NotifyDrawPetEggResult { pets = new List<ushort>(), items = new List<DrawPetEggResultItem>() };
-            for (int i = 0; i < draws; i++) {
-                string[] v = egg[_luck.Next(egg.Count)];
+            foreach (string[] v in drawn) {
                 ushort template = ushort.Parse(v[1], CultureInfo.InvariantCulture);
                 if (v[0] == "pet") {
                     result.pets.Add(template);
