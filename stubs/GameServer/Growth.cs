@@ -201,15 +201,41 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// The seal's wake, sub level and level steps by their Seal_LevelUp row (type, the role's
+        /// side, the level they raise from): refused with the client's codes when woken already or
+        /// not woken yet, with no row (the highest), below its role or faction level or sub level,
+        /// or short of its credit (the role has none) or items; else the items are taken and, by
+        /// the row's success rate, the seal takes its ResultLevel.
+        /// </summary>
         private void OnRequestHandleSeal(RequestHandleSeal msg)
         {
-            switch (msg.op_type) {
-                case SealOpType.ACTIVIATE: role.seal.level = 1; role.seal.sub_level = 0; break;
-                case SealOpType.RAISE_SUB_LEVEL: role.seal.sub_level++; break;
-                case SealOpType.RAISE_LEVEL: role.seal.level++; role.seal.sub_level = 0; break;
-                default:
-                    Send(new ReplyHandleSeal { op_type = msg.op_type, result_code = SealResultCode.FAIL_UNACTIVE });
-                    return;
+            bool woken = role.seal.level != 0 || role.seal.sub_level != 0;
+            int from = msg.op_type == SealOpType.ACTIVIATE ? 1 : msg.op_type == SealOpType.RAISE_LEVEL ? role.seal.level : role.seal.sub_level;
+            Dictionary<string, string> row = Tables.Rows("Seal_LevelUp").Find(r => Tables.Int(r, "Type") == msg.op_type
+                && Tables.Int(r, "Faction") == System.Math.Sign(role.faction) && Tables.Int(r, "Level") == from);
+            var items = new Dictionary<ushort, int>();
+            if (Tables.Int(row, "ConsumeItemID") != 0) {
+                items[(ushort)Tables.Int(row, "ConsumeItemID")] = Tables.Int(row, "ConsumeItemCount");
+            }
+            int code = msg.op_type == SealOpType.ACTIVIATE && woken ? SealResultCode.FAIL_HAS_BEEN_ACTIVE
+                : msg.op_type != SealOpType.ACTIVIATE && !woken ? SealResultCode.FAIL_UNACTIVE
+                : row == null ? (msg.op_type == SealOpType.RAISE_SUB_LEVEL ? SealResultCode.FAIL_FULL_SUB_LEVEL : SealResultCode.FAIL_FULL_LEVEL)
+                : Tables.Int(row, "ReqRoleLevel") > role.ws.level ? SealResultCode.FAIL_ROLE_LEVEL_LIMIT
+                : Tables.Int(row, "ReqFactionLevel") > System.Math.Abs((int)role.faction) ? SealResultCode.FAIL_FACTION_LEVEL_LIMIT
+                : Tables.Int(row, "ReqSubLevel") > role.seal.sub_level ? SealResultCode.FAIL_SUB_LEVEL_LIMIT
+                : Tables.Int(row, "ConsumeFactionCredit") > 0 ? SealResultCode.FAIL_FACTION_CREDIT_LIMIT
+                : !role.Pay(items, 0, 0) ? SealResultCode.FAIL_ITEM_LIMIT
+                : _luck.Next(10000) >= Tables.Int(row, "SuccessRate") ? SealResultCode.FAIL_BAD_LUCK : SealResultCode.SUCCESS;
+            if (code != SealResultCode.SUCCESS) {
+                Send(new ReplyHandleSeal { op_type = msg.op_type, result_code = (ushort)code });
+                return;
+            }
+            if (msg.op_type == SealOpType.RAISE_SUB_LEVEL) {
+                role.seal.sub_level = (ushort)Tables.Int(row, "ResultLevel");
+            } else {
+                role.seal.level = (ushort)Tables.Int(row, "ResultLevel");
+                role.seal.sub_level = 0;
             }
             Send(new ReplyHandleSeal { op_type = msg.op_type, result_code = SealResultCode.SUCCESS });
             Send(new NotifySealData { data = role.seal });
@@ -219,7 +245,7 @@ namespace GameServer
     /// <summary>
     /// The god weapons (the client's GodWeapon_Template): those a role has activated, their star
     /// and spell levels, the one enabled and whether it shows; activation by the template's
-    /// conditions, stars paid by GodWeapon_Product.
+    /// conditions, stars and spells paid by GodWeapon_Product.
     /// </summary>
     public sealed partial class RoleState
     {
@@ -230,7 +256,7 @@ namespace GameServer
 
     public sealed partial class Session
     {
-        private const int GOD_WEAPON_STAR = 1, ACTIVATE_BY_LEVEL = 4;
+        private const int GOD_WEAPON_STAR = 1, GOD_WEAPON_SPELL = 2, ACTIVATE_BY_LEVEL = 4;
 
         private void EnterGodWeapons()
         {
@@ -260,6 +286,37 @@ namespace GameServer
                 w.star_level = (ushort)Tables.Int(row, "ResultLevel");
             }
             Send(new TELNERIO.Proto.SS2C_GodWeapon.ReplyUpgradeGodWeaponStar { god_weapon_id = msg.god_weapon_id, star_level = w == null ? (ushort)0 : w.star_level, is_success = ok });
+        }
+
+        /// <summary>
+        /// An activated god weapon's spell woken (from level 0) or raised one level by its
+        /// GodWeapon_Product spell row at the spell's level, below Public_GlobalParameter 1022's
+        /// highest level, for the row's role level, vigour (the role has none), items and gold;
+        /// null when refused.
+        /// </summary>
+        private TELNERIO.Common.GodWeaponDef.GodWeaponInst RaiseGodWeaponSpell(ushort id, bool wake)
+        {
+            TELNERIO.Common.GodWeaponDef.GodWeaponInst w = role.godWeapons.Find(g => g.id == id);
+            Dictionary<string, string> row = w == null || (w.spell_level == 0) != wake || w.spell_level >= Tables.Int("Public_GlobalParameter", 1022, "Parameter") ? null
+                : Tables.Rows("GodWeapon_Product").Find(r => Tables.Int(r, "Type") == GOD_WEAPON_SPELL && Tables.Int(r, "ID") == id && Tables.Int(r, "Level") == w.spell_level);
+            if (row == null || Tables.Int(row, "ReqRoleLevel") > role.ws.level || Tables.Int(row, "ReqVim") > 0 || !role.PayRecipe(row)) {
+                return null;
+            }
+            w.spell_level = (ushort)Tables.Int(row, "ResultLevel");
+            return w;
+        }
+
+        private void OnRequestActiveGodWeaponSpell(TELNERIO.Proto.C2SS_GodWeapon.RequestActiveGodWeaponSpell msg)
+        {
+            TELNERIO.Common.GodWeaponDef.GodWeaponInst w = RaiseGodWeaponSpell(msg.god_weapon_id, true);
+            Send(new TELNERIO.Proto.SS2C_GodWeapon.ReplyActiveGodWeaponSpell { god_weapon_id = msg.god_weapon_id, spell_level = w == null ? (ushort)0 : w.spell_level, is_success = w != null });
+        }
+
+        private void OnRequestUpgradeGodWeaponSpell(TELNERIO.Proto.C2SS_GodWeapon.RequestUpgradeGodWeaponSpell msg)
+        {
+            TELNERIO.Common.GodWeaponDef.GodWeaponInst w = RaiseGodWeaponSpell(msg.god_weapon_id, false);
+            TELNERIO.Common.GodWeaponDef.GodWeaponInst had = role.godWeapons.Find(g => g.id == msg.god_weapon_id);
+            Send(new TELNERIO.Proto.SS2C_GodWeapon.ReplyUpgradeGodWeaponSpell { god_weapon_id = msg.god_weapon_id, spell_level = had == null ? (ushort)0 : had.spell_level, is_success = w != null });
         }
 
         private void OnRequestEnableGodWeapon(TELNERIO.Proto.C2SS_GodWeapon.RequestEnableGodWeapon msg)

@@ -356,10 +356,15 @@ namespace GameServer
             });
         }
 
+        /// <summary>A ride not yet had is activated for its Ride_Product activate row's cost.</summary>
         private void OnRequestActivateRide(RequestActivateRide msg)
         {
             if (role.pets.Exists(p => p.PetTemplateID == msg.ride_template_id)) {
                 Send(new NotifyPetOptFail { result_code = 1 });
+                return;
+            }
+            if (!role.PayRecipe(RoleState.Recipe("Ride_Product", RideProductType.RIDE_ACTIVATE, msg.ride_template_id, 0))) {
+                RefusePet(0, PetOptType.RIDE_ACTIVATE, PetOptResultCode.FAIL_LIMIT_ITEM);
                 return;
             }
             PetInst ride = role.NewPet(msg.ride_template_id, "", 1);
