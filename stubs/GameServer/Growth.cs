@@ -168,17 +168,40 @@ namespace GameServer
             bool taken;
             ushort code = !role.achFinished.TryGetValue(msg.ach_id, out taken) ? (ushort)ReplyTakeAchRewardResultCode.FAIL_UNACHIEVED
                 : taken ? (ushort)ReplyTakeAchRewardResultCode.FAIL_TAKEN : (ushort)ReplyTakeAchRewardResultCode.SUCCESS;
-            if (code == ReplyTakeAchRewardResultCode.SUCCESS) {
-                role.achFinished[msg.ach_id] = true;
-            }
             Send(new ReplyTakeAchReward { ach_id = msg.ach_id, result_code = code });
-            // A reward of type TITLE (Achievement_Template RewardType1, its count the title id) gives that title.
-            Dictionary<string, string> row = Tables.Row("Achievement_Template", msg.ach_id);
-            if (code == ReplyTakeAchRewardResultCode.SUCCESS && row != null && Tables.Int(row, "RewardType1") == AchievementRewardType.TITLE
-                && !role.titles.Exists(t => t.title_id == Tables.Int(row, "RewardCount1"))) {
-                var title = new TitleData { title_id = (ushort)Tables.Int(row, "RewardCount1") };
-                role.titles.Add(title);
-                Send(new NotifyRoleNewTitle { new_title_data = title });
+            if (code == ReplyTakeAchRewardResultCode.SUCCESS) {
+                TakeAch(msg.ach_id);
+            }
+        }
+
+        /// <summary>Every finished achievement's reward not yet taken, taken at once.</summary>
+        private void OnRequestAutoTakeAchReward(RequestAutoTakeAchReward msg)
+        {
+            List<ushort> ids = role.achFinished.Where(a => !a.Value).Select(a => a.Key).ToList();
+            Send(new ReplyAutoTakeAchReward { ach_id_list = ids });
+            ids.ForEach(TakeAch);
+        }
+
+        /// <summary>
+        /// An achievement's reward taken: its items (Achievement_Template RewardItemID1, 2), gold
+        /// (a reward of type MONEY, its count the gold) and title (type TITLE, its count the title id).
+        /// </summary>
+        private void TakeAch(ushort id)
+        {
+            role.achFinished[id] = true;
+            Dictionary<string, string> row = Tables.Row("Achievement_Template", id);
+            foreach (string i in new[] { "1", "2" }) {
+                if (Tables.Int(row, "RewardItemID" + i) != 0) {
+                    role.AddItem((ushort)Tables.Int(row, "RewardItemID" + i), (ushort)Tables.Int(row, "RewardItemCount" + i));
+                }
+                if (Tables.Int(row, "RewardType" + i) == AchievementRewardType.MONEY) {
+                    role.AddMoney(Tables.Int(row, "RewardCount" + i));
+                }
+                if (Tables.Int(row, "RewardType" + i) == AchievementRewardType.TITLE && !role.titles.Exists(t => t.title_id == Tables.Int(row, "RewardCount" + i))) {
+                    var title = new TitleData { title_id = (ushort)Tables.Int(row, "RewardCount" + i) };
+                    role.titles.Add(title);
+                    Send(new NotifyRoleNewTitle { new_title_data = title });
+                }
             }
         }
 

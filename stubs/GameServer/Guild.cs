@@ -622,6 +622,23 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The guild's activities (MediumGuild_Activity) its scale and techs have opened, none
+        /// started yet.
+        /// </summary>
+        private void OnRequestMGActivityList(RequestMGActivityList msg)
+        {
+            GuildState g = MyGuild();
+            var reply = new ReplyMGActivityList { mg_activity_list = new List<MediumGuildActivityData>() };
+            foreach (Dictionary<string, string> a in g == null ? new List<Dictionary<string, string>>() : Tables.Rows("MediumGuild_Activity")) {
+                if (Tables.Int(a, "PreScaleLevel") <= g.scale && System.Array.TrueForAll(new[] { "1", "2" }, i => Tables.Int(a, "PreTechnologyID" + i) == 0
+                        || TechLevel(g, (ushort)Tables.Int(a, "PreTechnologyID" + i)) >= Tables.Int(a, "PreTechnologyLevel" + i))) {
+                    reply.mg_activity_list.Add(new MediumGuildActivityData { ActivityID = (ushort)Tables.Int(a, "ActivityID") });
+                }
+            }
+            Send(reply);
+        }
+
+        /// <summary>
         /// A guard of a type the post employs (EmployValue bits), at the root tech's level
         /// (MediumGuild_Npc), paid from the guild's fund, stands at a ready post.
         /// </summary>
