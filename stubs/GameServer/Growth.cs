@@ -46,6 +46,9 @@ namespace GameServer
             foreach (string[] v in world.All("title")) {
                 titles.Add(new TitleData { title_id = ushort.Parse(v[0], inv) });
             }
+            foreach (string[] v in world.All("exp")) {
+                exp = long.Parse(v[0], inv);
+            }
         }
     }
 
