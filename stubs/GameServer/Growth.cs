@@ -232,7 +232,8 @@ namespace GameServer
         /// side, the level they raise from): refused with the client's codes when woken already or
         /// not woken yet, with no row (the highest), below its role or faction level or sub level,
         /// or short of its credit (the role has none) or items; else the items are taken and, by
-        /// the row's success rate, the seal takes its ResultLevel.
+        /// the row's success rate, the seal takes its ResultLevel. Its renewal (EXCEED) stays refused,
+        /// as before: no table gives the time a renewal adds.
         /// </summary>
         private void OnRequestHandleSeal(RequestHandleSeal msg)
         {
@@ -245,7 +246,7 @@ namespace GameServer
                 items[(ushort)Tables.Int(row, "ConsumeItemID")] = Tables.Int(row, "ConsumeItemCount");
             }
             int code = msg.op_type == SealOpType.ACTIVIATE && woken ? SealResultCode.FAIL_HAS_BEEN_ACTIVE
-                : msg.op_type != SealOpType.ACTIVIATE && !woken ? SealResultCode.FAIL_UNACTIVE
+                : (msg.op_type != SealOpType.ACTIVIATE && !woken) || msg.op_type == SealOpType.EXCEED ? SealResultCode.FAIL_UNACTIVE
                 : row == null ? (msg.op_type == SealOpType.RAISE_SUB_LEVEL ? SealResultCode.FAIL_FULL_SUB_LEVEL : SealResultCode.FAIL_FULL_LEVEL)
                 : Tables.Int(row, "ReqRoleLevel") > role.ws.level ? SealResultCode.FAIL_ROLE_LEVEL_LIMIT
                 : Tables.Int(row, "ReqFactionLevel") > System.Math.Abs((int)role.faction) ? SealResultCode.FAIL_FACTION_LEVEL_LIMIT
