@@ -3,6 +3,7 @@
 // page, create, apply and answer, member lists, bulletin, rename, titles, leader, kick and quit;
 // the manor war between two guilds; what one member does reaches every member online.
 using System.Collections.Generic;
+using System.Linq;
 using TELNERIO.Common.MediumGuildDef;
 using TELNERIO.Common.PublicActionDef;
 using TELNERIO.Common.RoleDef;
@@ -184,6 +185,7 @@ namespace GameServer
                 mg_id = g.id, mg_name = g.name, leader_id = g.leader, leader_name = leader == null ? "" : leader.name,
                 bulletin = g.bulletin, tenet = "", scale_level = g.scale, fund = g.fund, faction_level = g.faction,
                 mg_status = g.nameRepeat ? (ushort)MGStatusType.NAME_REPEAT : (ushort)0, mg_manor_war_status = ManorWarStatus(g),
+                combat_value = g.titles.Keys.Sum(id => RoleById(id).combatPower),
             } });
         }
 

@@ -106,7 +106,7 @@ namespace GameServer
             }
             to.role.requests.Add(new[] { sub, role.id });
             to.Send(new S2C_Common.NotifyDeliverRequest {
-                request_type = msg.request_type, request_sub_type = sub, sender_id = role.id, sender_name = role.name, sender_job = role.ws.job, sender_level = role.ws.level,
+                request_type = msg.request_type, request_sub_type = sub, sender_id = role.id, sender_name = role.name, sender_job = role.ws.job, sender_level = role.ws.level, sender_combat_value = role.combatPower,
             });
         }
 
@@ -171,7 +171,7 @@ namespace GameServer
             to.role.guildInvites[role.id] = g.id;
             to.Send(new S2C_Common.NotifyDeliverRequest {
                 request_type = RequestType.REQUEST_MG_JOIN, request_sub_type = RequestSubType.REQUEST_SUB_INVITATION, sender_id = role.id, sender_name = role.name,
-                sender_job = role.ws.job, sender_level = role.ws.level, sender_other_name = g.name,
+                sender_job = role.ws.job, sender_level = role.ws.level, sender_combat_value = role.combatPower, sender_other_name = g.name,
             });
         }
 
