@@ -608,6 +608,9 @@ namespace GameServer
         /// </summary>
         private void OnRequestLevelUp(RequestLevelUp msg)
         {
+            if (Early(msg)) {
+                return;
+            }
             Dictionary<string, string> row = Tables.Row("Role_LevelExp", role.ws.level);
             int span = Tables.Int("Public_GlobalParameter", 236, "Parameter");
             if (row == null || role.exp < Tables.Int(row, "UpperExp")) {
