@@ -43,7 +43,7 @@ namespace Game.UI
             }
         }
 
-        public void SetItemGiftContent(int index, UIAtlas atlas, string icon, string count, string itemName, string quality, string fxName, uint itemTemplateID, uint itemNum)
+        public void SetItemGiftContent(int index, UIAtlas atlas, string icon, string itemName, string count, string quality, string fxName, uint itemTemplateID, uint itemNum)
         {
             // This dialog has one slot, so any index other than 0 is ignored.
             if(index != 0)
