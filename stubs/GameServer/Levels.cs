@@ -218,9 +218,10 @@ namespace GameServer
             bool right = msg.select_id == ushort.Parse(q[1], inv);
             if (right) {
                 role.examRight++;
-                role.examExp += uint.Parse(q[2], inv);
-                role.examMoney += uint.Parse(q[3], inv);
-                QuestReward(int.Parse(q[2], inv), int.Parse(q[3], inv));
+                int exp = int.Parse(q[2], inv), money = int.Parse(q[3], inv);
+                role.examExp += (uint)exp;
+                role.examMoney += (uint)money;
+                QuestReward(exp, money);
             }
             Send(new S2C_Exam.ReplyCommitAnswer {
                 is_success = right, next_question_id = ExamQuestionId(role.examAnswered), total_exp = role.examExp, total_money = role.examMoney,
@@ -727,9 +728,9 @@ namespace GameServer
         {
             string[] hunt = TreasureHunt();
             CultureInfo inv = CultureInfo.InvariantCulture;
-            Dictionary<string, string> cost = ActionRow("Public_ActionConsume", TELNERIO.Common.PublicActionDef.PublicActionType.START_TREASUREHUNT);
+            int type, price = ActionPrice(TELNERIO.Common.PublicActionDef.PublicActionType.START_TREASUREHUNT, 1, out type);
             bool ok = TreasureHuntOpen(hunt) && (role.treasure == null || TreasuresDug() >= int.Parse(hunt[5], inv))
-                && (role.treasureHunts > 0 || (msg.is_consume_smoney && cost != null && PayIn(Tables.Int(cost, "ConsumeType"), Tables.Formula(Tables.Int(cost, "FormulaID"), 1))));
+                && (role.treasureHunts > 0 || (msg.is_consume_smoney && PayIn(type, price)));
             if (ok) {
                 role.treasureHunts = Math.Max(0, role.treasureHunts - 1);
                 Send(new NotifyUpdateRoleLimitProperty {

@@ -201,8 +201,8 @@ namespace GameServer
         {
             QuestDef q = Quest(msg.quest_id);
             if (q != null && role.quests.TryGetValue(q.id, out ushort count) && count < q.count) {
-                Dictionary<string, string> cost = ActionRow("Public_ActionConsume", PublicActionType.BUY_FINISH_QUEST_SMONEY);
-                if (cost == null || !PayIn(Tables.Int(cost, "ConsumeType"), Tables.Formula(Tables.Int(cost, "FormulaID"), 1))) {
+                int type, price = ActionPrice(PublicActionType.BUY_FINISH_QUEST_SMONEY, 1, out type);
+                if (!PayIn(type, price)) {
                     Send(new ReplySubmitQuest { quest_id = q.id, result = QuestResult.UNFINISH });
                     return;
                 }
