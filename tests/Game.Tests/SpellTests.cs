@@ -124,7 +124,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void CopyOfALearnedSelfCreatedSkillAsked()
+        public void CopyListsEveryLearnedSkillAndAsksTheChosenSelfCreatedOne()
         {
             Skills();
             using (var play = new Play())

@@ -52,7 +52,9 @@ namespace Engine
             {
                 prefab = Resources.Load(path, typeof(GameObject)) as GameObject;
                 if (cache && prefab != null)
+                {
                     _prefabs[path] = prefab;
+                }
             }
             if (prefab == null)
             {

@@ -1,16 +1,21 @@
+using TELNERIO.Common.QuestDef;
+
 namespace Game.GameLogic
 {
     /// <summary>
-    /// Display types of the quest table that the quest trace orders and filters by; the official
-    /// (domain) loop is the table's own (QuestDef.QuestDisplayType.OFFICIAL).
+    /// The quest table's display types (QuestDef.QuestDisplayType) that the quest trace orders and
+    /// filters by: the main quests (COMMON), the daily loop (DAILY, the table's 3), the official
+    /// (domain) loop (OFFICIAL), the faction loop and its weak side's escort (JUSTICE,
+    /// WEAK_FACTION_JUSTICE) that the trace puts next to the main quests, and the daily goals'
+    /// quests (ACTIVITY).
     /// </summary>
     public enum EQuestDisplayType
     {
-        QUEST_MAIN = 1,
-        QUEST_LOOP = 2,
-        QUEST_LOOP_OFFICIAL = TELNERIO.Common.QuestDef.QuestDisplayType.OFFICIAL,
-        QUEST_FACTION_LOOP = 4,
-        QUEST_WEAK_FACTION = 5,
-        QUEST_TRACE_DAILYGOAL = 6,
+        QUEST_MAIN = QuestDisplayType.COMMON,
+        QUEST_LOOP = QuestDisplayType.DAILY,
+        QUEST_LOOP_OFFICIAL = QuestDisplayType.OFFICIAL,
+        QUEST_FACTION_LOOP = QuestDisplayType.JUSTICE,
+        QUEST_WEAK_FACTION = QuestDisplayType.WEAK_FACTION_JUSTICE,
+        QUEST_TRACE_DAILYGOAL = QuestDisplayType.ACTIVITY,
     }
 }
