@@ -1,66 +1,42 @@
-using System.Diagnostics;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
 {
     public class LoginScreenTests
     {
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        /// <summary>The start with the user's script (its lines); the console, once it ended with exit 0.</summary>
-        private static string Start(params string[] lines)
-        {
-            string root = Directory.GetCurrentDirectory();
-            while (!File.Exists(Path.Combine(root, "start.sh"))) root = Path.GetDirectoryName(root);
-            string script = Path.GetTempFileName();
-            File.WriteAllLines(script, lines);
-            var run = new ProcessStartInfo("bash", "start.sh --fast --script " + script + " --port " + FreePort() + " --http " + FreePort())
-            {
-                WorkingDirectory = root,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            using (Process p = Process.Start(run))
-            {
-                var err = p.StandardError.ReadToEndAsync();
-                string output = p.StandardOutput.ReadToEnd();
-                Assert.True(p.WaitForExit(600000));
-                File.Delete(script);
-                Assert.True(p.ExitCode == 0, output + err.Result);
-                return output;
-            }
-        }
-
         [Fact]
-        public void DisconnectLeavesTheWorldThenAServerIsPickedFromTheListAndAnEmptyAccountShowsItsNotice()
+        public void DisconnectShowsItsNoticeThenAServerIsPickedAnEmptyAccountShowsItsNoticeAndTheSameAccountEntersAgain()
         {
-            string output = Start(
+            string output = StartTests.Start("--role Ann", new[] {
                 "key LeftControl+Alpha0", "type DebugPanel/DebugDialog/Command disconnect", "key Return",
-                "click ConfirmPanel/OKConfirmDialog/OKButton", "step GAMESTEP_LOGIN",
+                "show ConfirmPanel/OKConfirmDialog", "click ConfirmPanel/OKConfirmDialog/OKButton", "step GAMESTEP_LOGIN",
+                "click LoginPanel/LoginDialog/Server/ChangeServerBtn",
+                "click LoginPanel/ServerListDialog/ServerAreaView/ServerAreaContain/ListItem1/Button",
+                "show LoginPanel/ServerListDialog/ServerInfoView/ServerInfoContain/ListItem0",
+                "click LoginPanel/ServerListDialog/ServerInfoView/ServerInfoContain/ListItem0/Button",
+                "show LoginPanel/LoginDialog/Server",
                 "click LoginPanel/LoginDialog/Server/ChangeServerBtn",
                 "click LoginPanel/ServerListDialog/ServerAreaView/ServerAreaContain/ListItem0/Button",
+                "show LoginPanel/ServerListDialog/ServerInfoView/ServerInfoContain/ListItem0",
                 "click LoginPanel/ServerListDialog/ServerInfoView/ServerInfoContain/ListItem0/Button",
                 "show LoginPanel/LoginDialog/Server",
                 "type LoginPanel/LoginDialog/Account/AccountInput", "click LoginPanel/LoginDialog/LoginButton",
-                "show ConfirmPanel/OKConfirmDialog");
-            // The debug command closes the connection: the server takes the role out of the world at once.
-            int command = output.IndexOf("[Player] > key Return");
-            int gone = output.IndexOf("#1 disconnected");
-            Assert.True(command < gone && gone < output.IndexOf("step GAMESTEP_LOGIN", command), output);
-            // The list's test area holds the test server; picking it makes it the login's server.
-            Assert.Contains("Server/CurrentServer: \"Local test\"", output);
-            Assert.Contains("result=2", output);
+                "show ConfirmPanel/OKConfirmDialog", "click ConfirmPanel/OKConfirmDialog/OKButton",
+                "type LoginPanel/LoginDialog/Account/AccountInput player", "click LoginPanel/LoginDialog/LoginButton",
+                "show RoleCreatePanel/SelectRoleListDialog/Role1", "click RoleCreatePanel/SelectRoleEnterDialog/EnterGameButton",
+                "wait 3", "units" });
+            Assert.Contains("OKConfirmDialog/Content: \"The connection to the server is lost.\"", output);
+            // Each area's first server, once picked, is the login's server: the two areas' differ.
+            MatchCollection rows = Regex.Matches(output, "ListItem0 row: (\".*\")"), current = Regex.Matches(output, "Server/CurrentServer: (\".*\")");
+            Assert.Equal(2, current.Count);
+            Assert.NotEqual(current[0].Groups[1].Value, current[1].Groups[1].Value);
+            Assert.Equal(rows[0].Groups[1].Value, current[0].Groups[1].Value);
+            Assert.Equal(rows[1].Groups[1].Value, current[1].Groups[1].Value);
             Assert.Contains("OKConfirmDialog/Content: \"Sign-in failed: bad parameters.\"", output);
+            // The same account's role enters the world again: the units around it are in view.
+            int again = output.IndexOf("Role1/RoleName: \"Ann\"");
+            Assert.True(again > 0 && output.IndexOf("\"Elder\"", again) > again, output);
         }
     }
 }

@@ -8,6 +8,8 @@ namespace Game.Tests
 {
     public class StartTests
     {
+        private static readonly object Runs = new object();
+
         private static int FreePort()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -17,36 +19,53 @@ namespace Game.Tests
             return port;
         }
 
-        [Fact]
-        public void PlayerRunsGameFromAwakeIntoTheWorldAndTheUsersScriptAgainstTheStandInServer()
+        /// <summary>
+        /// The start on free ports with the options and the user's script (its lines), and, when
+        /// friend's lines are given, a second player "friend" running them; the console, once it
+        /// ended with exit 0. One run at a time, since each builds.
+        /// </summary>
+        internal static string Start(string options, string[] lines, string[] friend = null)
         {
             string root = Directory.GetCurrentDirectory();
             while (!File.Exists(Path.Combine(root, "start.sh"))) root = Path.GetDirectoryName(root);
-            // The user's script: a tap on the ground walks the main player there through the game's touch code.
-            string script = Path.GetTempFileName();
-            File.WriteAllLines(script, new[] { "tap 2 8", "wait 3", "units" });
-            var run = new ProcessStartInfo("bash", "start.sh --script " + script + " --port " + FreePort() + " --http " + FreePort())
+            string script = Path.GetTempFileName(), other = Path.GetTempFileName();
+            File.WriteAllLines(script, lines);
+            File.WriteAllLines(other, friend ?? new string[0]);
+            string also = friend == null ? "" : " --also friend " + other;
+            var run = new ProcessStartInfo("bash", "start.sh " + options + " --script " + script + also + " --port " + FreePort() + " --http " + FreePort())
             {
                 WorkingDirectory = root,
                 RedirectStandardOutput = true,
                 RedirectStandardError = true,
             };
-            using (Process p = Process.Start(run))
+            lock (Runs)
             {
-                var err = p.StandardError.ReadToEndAsync();
-                string output = p.StandardOutput.ReadToEnd();
-                Assert.True(p.WaitForExit(600000));
-                File.Delete(script);
-                Assert.True(p.ExitCode == 0, output + err.Result);
-                int login = output.IndexOf("step GAMESTEP_LOGIN");
-                int created = output.IndexOf("-> ReplyCreateRole");
-                int play = output.IndexOf("step GAMESTEP_PLAY");
-                int world = output.IndexOf("panel opened: MainUIPanel");
-                Assert.True(0 <= login && login < created && created < play && play < world, output);
-                int tap = output.IndexOf("[Player] > tap 2 8");
-                int moveTo = output.IndexOf("<- RequestMoveTo");
-                Assert.True(world < tap && tap < moveTo && output.IndexOf("at (2, 8)") > moveTo, output);
+                using (Process p = Process.Start(run))
+                {
+                    var err = p.StandardError.ReadToEndAsync();
+                    string output = p.StandardOutput.ReadToEnd();
+                    Assert.True(p.WaitForExit(600000));
+                    File.Delete(script);
+                    File.Delete(other);
+                    Assert.True(p.ExitCode == 0, output + err.Result);
+                    return output;
+                }
             }
+        }
+
+        [Fact]
+        public void PlayerRunsGameFromAwakeIntoTheWorldAndTheUsersScriptAgainstTheStandInServer()
+        {
+            // The user's script: a tap on the ground walks the main player there through the game's touch code.
+            string output = Start("", new[] { "tap 2 8", "wait 3", "units" });
+            int login = output.IndexOf("step GAMESTEP_LOGIN");
+            int created = output.IndexOf("-> ReplyCreateRole");
+            int play = output.IndexOf("step GAMESTEP_PLAY");
+            int world = output.IndexOf("panel opened: MainUIPanel");
+            Assert.True(0 <= login && login < created && created < play && play < world, output);
+            int tap = output.IndexOf("[Player] > tap 2 8");
+            int moveTo = output.IndexOf("<- RequestMoveTo");
+            Assert.True(world < tap && tap < moveTo && output.IndexOf("at (2, 8)") > moveTo, output);
         }
     }
 }

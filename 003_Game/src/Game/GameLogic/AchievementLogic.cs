@@ -94,12 +94,14 @@ namespace Game.GameLogic
         {
             UpdateOneItem(AchievementTemplateData.Instance().GetAchievementTemplate(id));
             UpdateRedPoint();
+            UpdateCount();
         }
 
         public void OnAchievementGain(ushort id)
         {
             UpdateOneItem(AchievementTemplateData.Instance().GetAchievementTemplate(id));
             UpdateRedPoint();
+            UpdateCount();
         }
 
         public void OnConditionInstAdd(AchievementConditionInst inst)
@@ -229,9 +231,18 @@ namespace Game.GameLogic
                 m_dialog.AddTypeItem(data);
             }
             m_dialog.SetSelAchievementType(m_curType);
-            AchievementManager manager = WorldSingleton<AchievementManager>.Instance();
-            m_dialog.SetAchievementCount(string.Format("{0}/{1}", manager.GetGainCount(), manager.GetCompleteCount()));
+            UpdateCount();
             UpdateItemList();
+        }
+
+        /// <summary>The open dialog's count: the rewards taken of the achievements completed.</summary>
+        private void UpdateCount()
+        {
+            if (IsDialogShow())
+            {
+                AchievementManager manager = WorldSingleton<AchievementManager>.Instance();
+                m_dialog.SetAchievementCount(string.Format("{0}/{1}", manager.GetGainCount(), manager.GetCompleteCount()));
+            }
         }
 
         private void UpdateItemList()

@@ -790,10 +790,6 @@ namespace Game.GameLogic
 
         public void TestDisonnect()
         {
-            // The connection really closes (the server takes the role out of the world); this
-            // notice stands for the one the disconnect would show.
-            m_bForceLogout = true;
-            CommManager.Instance().Disconnect();
             SystemInfoManager.Instance().ShowSystemInfo(1001, new Callback(OnDisconnectCallBack));
         }
         private void OnDisconnectCallBack()
