@@ -31,6 +31,8 @@ namespace Engine.UI
         /// </summary>
         public void SetChantInfo(string icon, int type, float fullTime, float leftTime)
         {
+            // Shown first: a bar saved hidden wakes (Awake finds its icon and name) as it is shown.
+            isVisible = true;
             mFullTime = fullTime;
             mLeftTime = leftTime;
             if (mIcon != null)
@@ -41,7 +43,6 @@ namespace Engine.UI
             {
                 mName.text = icon;
             }
-            isVisible = true;
             mPlaying = true;
             ShowProgress();
         }
