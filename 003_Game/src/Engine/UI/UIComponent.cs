@@ -96,7 +96,8 @@ namespace Engine.UI
         }
 
         /// <summary>
-        /// The component on the child at the path, added there when the child has none yet.
+        /// A new component on the child at the path, as AddComponent adds one (AcupointDialog puts
+        /// two lists on one child).
         /// </summary>
         public T AddComponentToChild<T>(string path, bool warn = true) where T : Component
         {
@@ -105,8 +106,7 @@ namespace Engine.UI
             {
                 return null;
             }
-            T comp = go.GetComponent<T>();
-            return comp != null ? comp : go.AddComponent<T>();
+            return go.AddComponent<T>();
         }
 
         public T GetComponentWithWarning<T>(bool warn)
