@@ -6,7 +6,9 @@
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
 // (the client's BattleField_Reward and Activity_RankReward gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
-// monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the factions (a role
+// monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the evil and
+// blood fights' entrances (Enter uses one of the entries a day, Role_LimitProperty, more bought at the
+// price the client shows), the factions (a role
 // joins justice (1) or evil (-1) or leaves (0)), the faction battlefield (battlefield lines: while its
 // world activity is open a role of a faction enters it on its side, each kill there scores for the role
 // and its side, the first side to reach the winning score ends it; the reward taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
@@ -669,6 +671,92 @@ namespace GameServer
             }
             role.bloodScore = 0;
             Send(new ReplyTakeBloodReward { reward_multi_type = msg.reward_multi_type, result_code = (ushort)(ok ? 1 : 0) });
+        }
+
+        /// <summary>
+        /// The evil fight's and the blood fight's entries: their Activity_Info id (its ui_activity
+        /// line is where Enter takes a role), world activity, entries-left limit and bought-entries
+        /// limit (Role_LimitProperty: the entries a day, the buys a day).
+        /// </summary>
+        private static readonly ushort[] EVIL_FIGHT = { 7, 14, 124, 201 }, BLOOD_FIGHT = { 8, 15, 125, 202 };
+
+        /// <summary>A counted limit's value reaches the client.</summary>
+        private void SendLimit(ushort type, int value)
+        {
+            Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = type, pro_value = (uint)value } } });
+        }
+
+        /// <summary>The fight's entries left: its entries a day and those bought, less those used (the client reads the limit as what is left).</summary>
+        private int FightEntriesLeft(ushort[] fight)
+        {
+            return Tables.Int("Role_LimitProperty", fight[2], "UpperLimitValue") + role.LimitUsed(fight[3]) - role.LimitUsed(fight[2]);
+        }
+
+        private void EnterFightEntries()
+        {
+            foreach (ushort[] fight in new[] { EVIL_FIGHT, BLOOD_FIGHT }) {
+                SendLimit(fight[2], FightEntriesLeft(fight));
+                SendLimit(fight[3], role.LimitUsed(fight[3]));
+            }
+        }
+
+        private void OnRequestTransferEvil(RequestTransferEvil msg)
+        {
+            TransferFight(EVIL_FIGHT);
+        }
+
+        private void OnRequestTransferBlood(RequestTransferBlood msg)
+        {
+            TransferFight(BLOOD_FIGHT);
+        }
+
+        /// <summary>
+        /// The entrance's Enter: while the fight's world activity is open and an entry is left, the
+        /// entry is used and the role goes where its ui_activity line says; refused with the
+        /// transfer results the client shows (FAIL_ENTER_TIME_LIMIT, FAIL_USE_COUNT).
+        /// </summary>
+        private void TransferFight(ushort[] fight)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] place = State.world.All("ui_activity").Find(a => a[0] == fight[0].ToString(inv));
+            int code = !State.WorldActivityOpen(fight[1]) ? TransferResultType.FAIL_ENTER_TIME_LIMIT
+                : FightEntriesLeft(fight) <= 0 ? TransferResultType.FAIL_USE_COUNT : place == null ? TransferResultType.FAIL_TARGET_NOT_EXIST : 0;
+            if (code != 0) {
+                Send(new NotifyTransferResult { rlt_type = (ushort)code });
+                return;
+            }
+            role.limitsUsed[fight[2]] = role.LimitUsed(fight[2]) + 1;
+            SendLimit(fight[2], FightEntriesLeft(fight));
+            ChangeMap(ushort.Parse(place[1], inv), float.Parse(place[2], inv), float.Parse(place[3], inv));
+        }
+
+        private void OnRequestBuyEnterEvilMapCount(RequestBuyEnterEvilMapCount msg)
+        {
+            Send(new ReplyBuyEnterEvilMapCount { result_code = BuyFightEntry(EVIL_FIGHT) });
+        }
+
+        private void OnRequestBuyEnterBloodMapCount(RequestBuyEnterBloodMapCount msg)
+        {
+            Send(new ReplyBuyEnterBloodMapCount { result_code = BuyFightEntry(BLOOD_FIGHT) });
+        }
+
+        /// <summary>
+        /// An entry bought while buys are left today, at the price the client's offer shows
+        /// (Public_GlobalParameter 9565, diamonds, the bound ones first): 0, or the reply's
+        /// FAIL_BUY_ENTER_COUNT_LIMIT (2) or FAIL_SMONEY_LIMIT (1).
+        /// </summary>
+        private ushort BuyFightEntry(ushort[] fight)
+        {
+            if (role.LimitUsed(fight[3]) >= Tables.Int("Role_LimitProperty", fight[3], "UpperLimitValue")) {
+                return 2;
+            }
+            if (!role.PayDiamonds(Tables.Int("Public_GlobalParameter", 9565, "Parameter"))) {
+                return 1;
+            }
+            role.limitsUsed[fight[3]] = role.LimitUsed(fight[3]) + 1;
+            SendLimit(fight[3], role.LimitUsed(fight[3]));
+            SendLimit(fight[2], FightEntriesLeft(fight));
+            return 0;
         }
 
         /// <summary>
