@@ -1,7 +1,7 @@
 // Stands in for the game server's game levels and activities: the drama levels (world.txt
 // drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
 // brings the role back; a cleared level sweeps), the team levels (team_level lines: the team goes
-// in together), the world activities' times (world_activity lines),
+// in together while its entries last, a clear uses one), the world activities' times (world_activity lines),
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
@@ -14,7 +14,7 @@
 // and its side, the first side to reach the winning score ends it; the reward taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
 // treasures on a map, a role digs them up one by one and gets what each holds; with no free hunt
 // left one is paid), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
-// holds one, by the rank's guard of the client's Ladder_Template; targets, challenges and their
+// holds one, by the rank's guard of the client's Ladder_Template; targets, challenges (more bought) and their
 // victory rewards, kings and reports).
 using System;
 using System.Collections.Generic;
@@ -110,6 +110,8 @@ namespace GameServer
         public bool fightRewarded;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
+        /// <summary>The role's uses of each team level, by its map.</summary>
+        public readonly Dictionary<ushort, ushort> teamLevels = new Dictionary<ushort, ushort>();
 
         private void SeedTreasure(WorldConfig world)
         {
@@ -279,8 +281,16 @@ namespace GameServer
         /// </summary>
         private void OnRequestEnterTeamInstNormal(TELNERIO.Proto.C2WS_Common.RequestEnterTeamInstNormal msg)
         {
-            Send(new ReplyEnterTeamInstNormal { map_id = msg.map_id, unmatch_members = new List<TELNERIO.Common.TeamDef.UnmatchTeamMember>() });
+            var reply = new ReplyEnterTeamInstNormal { map_id = msg.map_id, unmatch_members = new List<TELNERIO.Common.TeamDef.UnmatchTeamMember>() };
+            if (TeamLevelEntriesLeft(msg.map_id) <= 0) {
+                // The member's error code the client reads as no entries left (13).
+                reply.unmatch_members.Add(new TELNERIO.Common.TeamDef.UnmatchTeamMember { member_id = role.id, err_code = 13 });
+            }
+            Send(reply);
             ushort from = role.map;
+            if (reply.unmatch_members.Count > 0) {
+                return;
+            }
             if (!EnterTeamLevel(msg.map_id) || role.team == null) {
                 return;
             }
@@ -297,15 +307,54 @@ namespace GameServer
             EnterTeamLevel(msg.map_id);
         }
 
-        /// <summary>To the team level of that map; false when world.txt has none.</summary>
+        /// <summary>To the team level of that map while the role has entries left (else refused as FAIL_USE_COUNT); false when world.txt has none.</summary>
         private bool EnterTeamLevel(ushort map)
         {
             CultureInfo inv = CultureInfo.InvariantCulture;
             string[] level = State.world.All("team_level").Find(v => v[0] == map.ToString(inv));
+            if (level != null && TeamLevelEntriesLeft(map) <= 0) {
+                Send(new NotifyTransferResult { rlt_type = TransferResultType.FAIL_USE_COUNT });
+                return false;
+            }
             if (level != null) {
                 ChangeMap(map, float.Parse(level[1], inv), float.Parse(level[2], inv));
             }
             return level != null;
+        }
+
+        /// <summary>The team level's uses a day (its GameLevel_Template row's GameLevelCount) less the role's uses.</summary>
+        private int TeamLevelEntriesLeft(ushort map)
+        {
+            Dictionary<string, string> row = Tables.Rows("GameLevel_Template").Find(r => Tables.Int(r, "GameLevelType") == 2 && Tables.Int(r, "MapID") == map);
+            return Tables.Int(row, "GameLevelCount") - (role.teamLevels.TryGetValue(map, out ushort used) ? used : 0);
+        }
+
+        private void EnterTeamLevels()
+        {
+            var list = new NotifyTeamInstGLDataList { datum = new List<TeamInstGLData>() };
+            foreach (KeyValuePair<ushort, ushort> used in role.teamLevels) {
+                list.datum.Add(new TeamInstGLData { map_id = used.Key, use_count = used.Value });
+            }
+            Send(list);
+        }
+
+        /// <summary>
+        /// A monster of a team level dies: once none is left on its map the level is cleared, and
+        /// each role there has used an entry (as a drama level's clear counts its use).
+        /// </summary>
+        private void TeamLevelKilled(MapNpc npc)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            if (npc.map != role.map || !State.world.All("team_level").Exists(v => v[0] == npc.map.ToString(inv))
+                || State.Npcs().Exists(n => n.map == npc.map && !n.dead)) {
+                return;
+            }
+            foreach (Session s in State.online.Values) {
+                if (s.role != null && s.role.map == npc.map) {
+                    s.role.teamLevels[npc.map] = (ushort)((s.role.teamLevels.TryGetValue(npc.map, out ushort used) ? used : 0) + 1);
+                    s.Send(new NotifyTeamInstGLDataChange { data = new TeamInstGLData { map_id = npc.map, use_count = s.role.teamLevels[npc.map] } });
+                }
+            }
         }
 
         /// <summary>
@@ -926,6 +975,28 @@ namespace GameServer
         private void OnRequestLadderReport(RequestLadderReport msg)
         {
             Send(new ReplyLadderReport { reports = role.ladderReports.FindAll(r => r.time > msg.start_time) });
+        }
+
+        /// <summary>The role limit the client reads the ladder challenges bought today from (its UpperLimitValue: the buys a day).</summary>
+        private const ushort LADDER_BUYS_LIMIT = 121;
+
+        /// <summary>
+        /// A ladder challenge bought while buys are left today, at public action
+        /// BUY_LADDER_BATTLE_COUNT's price for the buy's number, as the client's notice prices it: a
+        /// challenge more. Short of the price nothing changes (the client registers no reply; its
+        /// own check shows the shortfall).
+        /// </summary>
+        private void OnRequestBuyLadderBattleCount(RequestBuyLadderBattleCount msg)
+        {
+            int bought = role.LimitUsed(LADDER_BUYS_LIMIT);
+            int type, price = ActionPrice(TELNERIO.Common.PublicActionDef.PublicActionType.BUY_LADDER_BATTLE_COUNT, bought + 1, out type);
+            if (bought >= Tables.Int("Role_LimitProperty", LADDER_BUYS_LIMIT, "UpperLimitValue") || !PayIn(type, price)) {
+                return;
+            }
+            role.limitsUsed[LADDER_BUYS_LIMIT] = bought + 1;
+            SendLimit(LADDER_BUYS_LIMIT, bought + 1);
+            role.ladderChallenges++;
+            SendLadderChallenges();
         }
 
         /// <summary>

@@ -159,10 +159,11 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>A monster killed by the role counts for its kill quests; it may clear a drama level, it scores on a gold boss map or in the blood fight.</summary>
+        /// <summary>A monster killed by the role counts for its kill quests; it may clear a drama level or a team level, it scores on a gold boss map or in the blood fight.</summary>
         partial void Killed(MapNpc npc)
         {
             DramaKilled(npc);
+            TeamLevelKilled(npc);
             GoldBossKilled(npc);
             BloodFightKilled(npc);
             BattleFieldKilled(npc);

@@ -1,11 +1,11 @@
 namespace World
 {
     /// <summary>
-    /// Game level types beside GameLevelDef.GLType: the team instance type, the value GLType
-    /// leaves out between Material (5) and DAILY (7).
+    /// Game level types beside GameLevelDef.GLType: the team instance type, GLType.NORMAL, the type
+    /// the team level tab lists (GameLevel_Team).
     /// </summary>
     public enum GAME_LEVEL_TYPE : ushort
     {
-        TEAM = 6,
+        TEAM = 2,
     }
 }
