@@ -1,18 +1,20 @@
 // Stands in for the game server's game levels and activities: the drama levels (world.txt
 // drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
 // brings the role back; a cleared level sweeps), the team levels (team_level lines: the team goes
-// in together), the world activities' times (world_activity lines),
+// in together while its entries last, a clear uses one), the world activities' times (world_activity lines),
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
 // (the client's BattleField_Reward and Activity_RankReward gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
-// monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the factions (a role
+// monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the evil and
+// blood fights' entrances (Enter uses one of the entries a day, Role_LimitProperty, more bought at the
+// price the client shows), the factions (a role
 // joins justice (1) or evil (-1) or leaves (0)), the faction battlefield (battlefield lines: while its
 // world activity is open a role of a faction enters it on its side, each kill there scores for the role
 // and its side, the first side to reach the winning score ends it; the reward taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
 // treasures on a map, a role digs them up one by one and gets what each holds; with no free hunt
 // left one is paid), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
-// holds one, by the rank's guard of the client's Ladder_Template; targets, challenges and their
+// holds one, by the rank's guard of the client's Ladder_Template; targets, challenges (more bought) and their
 // victory rewards, kings and reports).
 using System;
 using System.Collections.Generic;
@@ -108,6 +110,8 @@ namespace GameServer
         public bool fightRewarded;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
+        /// <summary>The role's uses of each team level, by its map.</summary>
+        public readonly Dictionary<ushort, ushort> teamLevels = new Dictionary<ushort, ushort>();
 
         private void SeedTreasure(WorldConfig world)
         {
@@ -277,8 +281,16 @@ namespace GameServer
         /// </summary>
         private void OnRequestEnterTeamInstNormal(TELNERIO.Proto.C2WS_Common.RequestEnterTeamInstNormal msg)
         {
-            Send(new ReplyEnterTeamInstNormal { map_id = msg.map_id, unmatch_members = new List<TELNERIO.Common.TeamDef.UnmatchTeamMember>() });
+            var reply = new ReplyEnterTeamInstNormal { map_id = msg.map_id, unmatch_members = new List<TELNERIO.Common.TeamDef.UnmatchTeamMember>() };
+            if (TeamLevelEntriesLeft(msg.map_id) <= 0) {
+                // The member's error code the client reads as no entries left (13).
+                reply.unmatch_members.Add(new TELNERIO.Common.TeamDef.UnmatchTeamMember { member_id = role.id, err_code = 13 });
+            }
+            Send(reply);
             ushort from = role.map;
+            if (reply.unmatch_members.Count > 0) {
+                return;
+            }
             if (!EnterTeamLevel(msg.map_id) || role.team == null) {
                 return;
             }
@@ -295,15 +307,54 @@ namespace GameServer
             EnterTeamLevel(msg.map_id);
         }
 
-        /// <summary>To the team level of that map; false when world.txt has none.</summary>
+        /// <summary>To the team level of that map while the role has entries left (else refused as FAIL_USE_COUNT); false when world.txt has none.</summary>
         private bool EnterTeamLevel(ushort map)
         {
             CultureInfo inv = CultureInfo.InvariantCulture;
             string[] level = State.world.All("team_level").Find(v => v[0] == map.ToString(inv));
+            if (level != null && TeamLevelEntriesLeft(map) <= 0) {
+                Send(new NotifyTransferResult { rlt_type = TransferResultType.FAIL_USE_COUNT });
+                return false;
+            }
             if (level != null) {
                 ChangeMap(map, float.Parse(level[1], inv), float.Parse(level[2], inv));
             }
             return level != null;
+        }
+
+        /// <summary>The team level's uses a day (its GameLevel_Template row's GameLevelCount) less the role's uses.</summary>
+        private int TeamLevelEntriesLeft(ushort map)
+        {
+            Dictionary<string, string> row = Tables.Rows("GameLevel_Template").Find(r => Tables.Int(r, "GameLevelType") == 2 && Tables.Int(r, "MapID") == map);
+            return Tables.Int(row, "GameLevelCount") - (role.teamLevels.TryGetValue(map, out ushort used) ? used : 0);
+        }
+
+        private void EnterTeamLevels()
+        {
+            var list = new NotifyTeamInstGLDataList { datum = new List<TeamInstGLData>() };
+            foreach (KeyValuePair<ushort, ushort> used in role.teamLevels) {
+                list.datum.Add(new TeamInstGLData { map_id = used.Key, use_count = used.Value });
+            }
+            Send(list);
+        }
+
+        /// <summary>
+        /// A monster of a team level dies: once none is left on its map the level is cleared, and
+        /// each role there has used an entry (as a drama level's clear counts its use).
+        /// </summary>
+        private void TeamLevelKilled(MapNpc npc)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            if (npc.map != role.map || !State.world.All("team_level").Exists(v => v[0] == npc.map.ToString(inv))
+                || State.Npcs().Exists(n => n.map == npc.map && !n.dead)) {
+                return;
+            }
+            foreach (Session s in State.online.Values) {
+                if (s.role != null && s.role.map == npc.map) {
+                    s.role.teamLevels[npc.map] = (ushort)((s.role.teamLevels.TryGetValue(npc.map, out ushort used) ? used : 0) + 1);
+                    s.Send(new NotifyTeamInstGLDataChange { data = new TeamInstGLData { map_id = npc.map, use_count = s.role.teamLevels[npc.map] } });
+                }
+            }
         }
 
         /// <summary>
@@ -672,6 +723,92 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The evil fight's and the blood fight's entries: their Activity_Info id (its ui_activity
+        /// line is where Enter takes a role), world activity, entries-left limit and bought-entries
+        /// limit (Role_LimitProperty: the entries a day, the buys a day).
+        /// </summary>
+        private static readonly ushort[] EVIL_FIGHT = { 7, 14, 124, 201 }, BLOOD_FIGHT = { 8, 15, 125, 202 };
+
+        /// <summary>A counted limit's value reaches the client.</summary>
+        private void SendLimit(ushort type, int value)
+        {
+            Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = type, pro_value = (uint)value } } });
+        }
+
+        /// <summary>The fight's entries left: its entries a day and those bought, less those used (the client reads the limit as what is left).</summary>
+        private int FightEntriesLeft(ushort[] fight)
+        {
+            return Tables.Int("Role_LimitProperty", fight[2], "UpperLimitValue") + role.LimitUsed(fight[3]) - role.LimitUsed(fight[2]);
+        }
+
+        private void EnterFightEntries()
+        {
+            foreach (ushort[] fight in new[] { EVIL_FIGHT, BLOOD_FIGHT }) {
+                SendLimit(fight[2], FightEntriesLeft(fight));
+                SendLimit(fight[3], role.LimitUsed(fight[3]));
+            }
+        }
+
+        private void OnRequestTransferEvil(RequestTransferEvil msg)
+        {
+            TransferFight(EVIL_FIGHT);
+        }
+
+        private void OnRequestTransferBlood(RequestTransferBlood msg)
+        {
+            TransferFight(BLOOD_FIGHT);
+        }
+
+        /// <summary>
+        /// The entrance's Enter: while the fight's world activity is open and an entry is left, the
+        /// entry is used and the role goes where its ui_activity line says; refused with the
+        /// transfer results the client shows (FAIL_ENTER_TIME_LIMIT, FAIL_USE_COUNT).
+        /// </summary>
+        private void TransferFight(ushort[] fight)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] place = State.world.All("ui_activity").Find(a => a[0] == fight[0].ToString(inv));
+            int code = !State.WorldActivityOpen(fight[1]) ? TransferResultType.FAIL_ENTER_TIME_LIMIT
+                : FightEntriesLeft(fight) <= 0 ? TransferResultType.FAIL_USE_COUNT : place == null ? TransferResultType.FAIL_TARGET_NOT_EXIST : 0;
+            if (code != 0) {
+                Send(new NotifyTransferResult { rlt_type = (ushort)code });
+                return;
+            }
+            role.limitsUsed[fight[2]] = role.LimitUsed(fight[2]) + 1;
+            SendLimit(fight[2], FightEntriesLeft(fight));
+            ChangeMap(ushort.Parse(place[1], inv), float.Parse(place[2], inv), float.Parse(place[3], inv));
+        }
+
+        private void OnRequestBuyEnterEvilMapCount(RequestBuyEnterEvilMapCount msg)
+        {
+            Send(new ReplyBuyEnterEvilMapCount { result_code = BuyFightEntry(EVIL_FIGHT) });
+        }
+
+        private void OnRequestBuyEnterBloodMapCount(RequestBuyEnterBloodMapCount msg)
+        {
+            Send(new ReplyBuyEnterBloodMapCount { result_code = BuyFightEntry(BLOOD_FIGHT) });
+        }
+
+        /// <summary>
+        /// An entry bought while buys are left today, at the price the client's offer shows
+        /// (Public_GlobalParameter 9565, diamonds, the bound ones first): 0, or the reply's
+        /// FAIL_BUY_ENTER_COUNT_LIMIT (2) or FAIL_SMONEY_LIMIT (1).
+        /// </summary>
+        private ushort BuyFightEntry(ushort[] fight)
+        {
+            if (role.LimitUsed(fight[3]) >= Tables.Int("Role_LimitProperty", fight[3], "UpperLimitValue")) {
+                return 2;
+            }
+            if (!role.PayDiamonds(Tables.Int("Public_GlobalParameter", 9565, "Parameter"))) {
+                return 1;
+            }
+            role.limitsUsed[fight[3]] = role.LimitUsed(fight[3]) + 1;
+            SendLimit(fight[3], role.LimitUsed(fight[3]));
+            SendLimit(fight[2], FightEntriesLeft(fight));
+            return 0;
+        }
+
+        /// <summary>
         /// The treasure hunt ("treasure_hunt begin end map level treasures digs hunts": its times in
         /// seconds from the server's start, the map its treasures lie on and their level, how many
         /// a hunt hides and a role digs, the free hunts a role has), or null.
@@ -838,6 +975,28 @@ namespace GameServer
         private void OnRequestLadderReport(RequestLadderReport msg)
         {
             Send(new ReplyLadderReport { reports = role.ladderReports.FindAll(r => r.time > msg.start_time) });
+        }
+
+        /// <summary>The role limit the client reads the ladder challenges bought today from (its UpperLimitValue: the buys a day).</summary>
+        private const ushort LADDER_BUYS_LIMIT = 121;
+
+        /// <summary>
+        /// A ladder challenge bought while buys are left today, at public action
+        /// BUY_LADDER_BATTLE_COUNT's price for the buy's number, as the client's notice prices it: a
+        /// challenge more. Short of the price nothing changes (the client registers no reply; its
+        /// own check shows the shortfall).
+        /// </summary>
+        private void OnRequestBuyLadderBattleCount(RequestBuyLadderBattleCount msg)
+        {
+            int bought = role.LimitUsed(LADDER_BUYS_LIMIT);
+            int type, price = ActionPrice(TELNERIO.Common.PublicActionDef.PublicActionType.BUY_LADDER_BATTLE_COUNT, bought + 1, out type);
+            if (bought >= Tables.Int("Role_LimitProperty", LADDER_BUYS_LIMIT, "UpperLimitValue") || !PayIn(type, price)) {
+                return;
+            }
+            role.limitsUsed[LADDER_BUYS_LIMIT] = bought + 1;
+            SendLimit(LADDER_BUYS_LIMIT, bought + 1);
+            role.ladderChallenges++;
+            SendLadderChallenges();
         }
 
         /// <summary>
