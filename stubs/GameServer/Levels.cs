@@ -464,6 +464,23 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// The faction's daily gift, once (role limit TAKE_FACTION_GIFT_EVERYDAY), for a role in a
+        /// faction: its level's FactionGiftID (Faction_Level), as the gift dialog lists it.
+        /// </summary>
+        private void OnRequestTakeFactionGift(RequestTakeFactionGift msg)
+        {
+            bool ok = role.faction != 0 && role.LimitUsed(LimitPropertyType.TAKE_FACTION_GIFT_EVERYDAY) == 0
+                && role.GiveGift(Tables.Int("Faction_Level", role.faction, "FactionGiftID"));
+            if (ok) {
+                role.limitsUsed[LimitPropertyType.TAKE_FACTION_GIFT_EVERYDAY] = 1;
+                Send(new NotifyUpdateRoleLimitProperty {
+                    pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TAKE_FACTION_GIFT_EVERYDAY, pro_value = 1 } },
+                });
+            }
+            Send(new ReplyTakeFactionGift { result_code = (ushort)(ok ? 1 : 0) });
+        }
+
         /// <summary>The faction battlefield ("battlefield map justice_x justice_y evil_x evil_y win_score"), or null.</summary>
         private static string[] BattleField(WorldConfig world)
         {

@@ -1,6 +1,7 @@
 // Stands in for the game's ranking server: the role boards (BillboardType 1 the combat value, 2 the
 // level), hourly and weekly, each ranked by its own value over every role of this run,
-// five rows a page, and a role's own rank on it.
+// five rows a page, and a role's own rank on it; the faction kings (BillboardType 41 justice, 42
+// evil): the roles of that side, the highest faction level first.
 using System.Collections.Generic;
 using TELNERIO.Common.BillboardDef;
 using TELNERIO.Proto.C2TS_Billboard;
@@ -44,6 +45,32 @@ namespace GameServer
         {
             int index = Board(msg.billboard_type).FindIndex(r => r.id == msg.role_id);
             Send(new ReplyBillboardRank { billboard_period_type = msg.billboard_period_type, billboard_type = msg.billboard_type, rank = (uint)(index + 1) });
+        }
+
+        /// <summary>
+        /// The faction kings: the first val roles of the board's side, the highest faction level
+        /// first (a tie keeps the older role first), each with its worn items and, as its value, the
+        /// faction value its level needs (Faction_Level LevelValue), from which the page reads the level.
+        /// </summary>
+        private void OnRequestBillboardRoleRankInfo(RequestBillboardRoleRankInfo msg)
+        {
+            int side = msg.billboard_type == BillboardType.FACTION_JUSTICE ? 1 : msg.billboard_type == BillboardType.FACTION_EVIL ? -1 : 0;
+            var kings = new List<RoleState>(State.Roles()).FindAll(r => side != 0 && System.Math.Sign(r.faction) == side);
+            kings.Sort((a, b) => a.faction != b.faction ? System.Math.Abs(b.faction).CompareTo(System.Math.Abs(a.faction)) : a.id.CompareTo(b.id));
+            var reply = new ReplyBillboardRoleRankInfo {
+                billboard_period_type = msg.billboard_period_type, billboard_type = msg.billboard_type, val = msg.val, datum = new List<BillboardRoleDataEx>(),
+            };
+            foreach (RoleState r in kings.GetRange(0, System.Math.Min(msg.val, kings.Count))) {
+                var worn = new List<ushort>();
+                foreach (TELNERIO.Common.ItemDataDef.ItemInstData item in r.items.Values) {
+                    if (item.global_index / 1000 == RoleState.EQUIP) worn.Add(item.template_id);
+                }
+                reply.datum.Add(new BillboardRoleDataEx {
+                    role_id = r.id, name = r.name, job = r.ws.job, value = Tables.Int("Faction_Level", r.faction, "LevelValue"),
+                    equip_disp_info = new TELNERIO.Common.ItemDataDef.EquipDisplayInfo { disp_item_ids = worn },
+                });
+            }
+            Send(reply);
         }
     }
 }
