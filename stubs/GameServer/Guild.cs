@@ -27,6 +27,10 @@ namespace GameServer
         public int fund;
         /// <summary>Another server's guild holds the name too (world.txt mg_name_taken): the leader may rename it once.</summary>
         public bool nameRepeat;
+        /// <summary>The leader's setting: an application joins at once.</summary>
+        public bool autoPass;
+        /// <summary>The activities started by hand (MediumGuild_Activity), by id: how often this week.</summary>
+        public readonly Dictionary<ushort, ushort> activityStarts = new Dictionary<ushort, ushort>();
         /// <summary>Members in join order, with their title level (MGTitleLevelType).</summary>
         public readonly Dictionary<ulong, ushort> titles = new Dictionary<ulong, ushort>();
         /// <summary>Tech levels by tech id (MediumGuild_Technology); a tech not here is at level 0.</summary>
@@ -188,7 +192,7 @@ namespace GameServer
             Send(new ReplyMGInfo { mg_info = new MGInfo {
                 mg_id = g.id, mg_name = g.name, leader_id = g.leader, leader_name = leader == null ? "" : leader.name,
                 bulletin = g.bulletin, tenet = "", scale_level = g.scale, fund = g.fund, faction_level = g.faction,
-                mg_status = g.nameRepeat ? (ushort)MGStatusType.NAME_REPEAT : (ushort)0, mg_manor_war_status = ManorWarStatus(g),
+                mg_status = (ushort)((g.nameRepeat ? MGStatusType.NAME_REPEAT : 0) | (g.autoPass ? MGStatusType.AUTO_PASS_JOIN_APPLICATION : 0)), mg_manor_war_status = ManorWarStatus(g),
                 combat_value = g.titles.Keys.Sum(id => RoleById(id).combatPower),
             } });
         }
@@ -257,6 +261,10 @@ namespace GameServer
             }
             if (msg.is_cancel) {
                 g.applicants.Remove(role.id);
+            } else if (g.autoPass && g.titles.Count < GUILD_MEMBER_MAX) {
+                Send(new ReplytMGJoin { mg_id = g.id });
+                JoinGuild(g, role);
+                return;
             } else if (!g.applicants.Contains(role.id)) {
                 g.applicants.Add(role.id);
             }
@@ -299,6 +307,17 @@ namespace GameServer
                 return;
             }
             JoinGuild(g, r);
+        }
+
+        /// <summary>The leader sets whether an application joins at once (the client keeps the setting itself; MGInfo's mg_status carries it).</summary>
+        private void OnRequestSetAutoPassJoinApplication(RequestSetAutoPassJoinApplication msg)
+        {
+            GuildState g = MyGuild();
+            if (g == null || g.leader != role.id) {
+                Send(new ReplyMGOp { op_type = MGOpType.MGOT_AUTO_PASS_JOIN_APPLICATION, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            g.autoPass = msg.is_set;
         }
 
         /// <summary>The role joins the guild as a plain member: every member hears it, the role gets its profile.</summary>
@@ -630,20 +649,51 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The guild's activities (MediumGuild_Activity) its scale and techs have opened, none
-        /// started yet.
+        /// The guild's activities (MediumGuild_Activity) its scale and techs have opened, with how
+        /// often each was started this week (one started stays started).
         /// </summary>
         private void OnRequestMGActivityList(RequestMGActivityList msg)
         {
             GuildState g = MyGuild();
             var reply = new ReplyMGActivityList { mg_activity_list = new List<MediumGuildActivityData>() };
-            foreach (Dictionary<string, string> a in g == null ? new List<Dictionary<string, string>>() : Tables.Rows("MediumGuild_Activity")) {
-                if (Tables.Int(a, "PreScaleLevel") <= g.scale && System.Array.TrueForAll(new[] { "1", "2" }, i => Tables.Int(a, "PreTechnologyID" + i) == 0
-                        || TechLevel(g, (ushort)Tables.Int(a, "PreTechnologyID" + i)) >= Tables.Int(a, "PreTechnologyLevel" + i))) {
-                    reply.mg_activity_list.Add(new MediumGuildActivityData { ActivityID = (ushort)Tables.Int(a, "ActivityID") });
-                }
+            foreach (Dictionary<string, string> a in OpenActivities(g)) {
+                ushort id = (ushort)Tables.Int(a, "ActivityID"), started;
+                g.activityStarts.TryGetValue(id, out started);
+                reply.mg_activity_list.Add(new MediumGuildActivityData { ActivityID = id, started_count = started, is_started = started > 0 });
             }
             Send(reply);
+        }
+
+        private List<Dictionary<string, string>> OpenActivities(GuildState g)
+        {
+            return g == null ? new List<Dictionary<string, string>>() : Tables.Rows("MediumGuild_Activity").FindAll(a => Tables.Int(a, "PreScaleLevel") <= g.scale
+                && System.Array.TrueForAll(new[] { "1", "2" }, i => Tables.Int(a, "PreTechnologyID" + i) == 0
+                    || TechLevel(g, (ushort)Tables.Int(a, "PreTechnologyID" + i)) >= Tables.Int(a, "PreTechnologyLevel" + i)));
+        }
+
+        /// <summary>
+        /// A member with the right starts an opened activity that is not running, in its time
+        /// (world_activity MG_ACTIVITY), with starts left this week (MaxCount): its ConsumeMoney
+        /// comes from the guild's fund, and every member hears it started.
+        /// </summary>
+        private void OnRequestStartMGActivity(RequestStartMGActivity msg)
+        {
+            GuildState g = MyGuild();
+            Dictionary<string, string> a = OpenActivities(g).Find(r => Tables.Int(r, "ActivityID") == msg.ActivityID);
+            ushort started = 0, op = MGOpType.MGOT_MANUAL_START_MG_ACTIVITY;
+            if (a == null || (Authority(g.titles[role.id]) & MediumGuildAuthorityValue.MGAV_MANUAL_START_ACTIVITY) == 0 || g.activityStarts.TryGetValue(msg.ActivityID, out started)
+                    || started >= Tables.Int(a, "MaxCount") || !State.WorldActivityOpen(WorldActivityType.MG_ACTIVITY)) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            if (g.fund < Tables.Int(a, "ConsumeMoney")) {
+                Send(new ReplyMGOp { op_type = op, op_result = (ushort)ReplyMGOp.mg_operators.not_enough_fund });
+                return;
+            }
+            g.fund -= Tables.Int(a, "ConsumeMoney");
+            g.activityStarts[msg.ActivityID] = ++started;
+            ToGuild(g, new NotifyChangeFund { fund = g.fund });
+            ToGuild(g, new NotifyMGActivityStart { ActivityID = msg.ActivityID, is_start = true, started_count = started, role_name = role.name });
         }
 
         /// <summary>
@@ -895,6 +945,40 @@ namespace GameServer
             ToGuild(g, new NotifyChangeFund { fund = g.fund });
             ToGuild(g, new NotifyDomainDeclareSuccess { domain_id = msg.domain_id });
             SendGuildDomains(g);
+        }
+
+        /// <summary>A member of the guild that holds the domain goes to its map (Domain_Template MapID, where world.txt's map_spawn puts a role).</summary>
+        private void OnRequestEnterDomain(RequestEnterDomain msg)
+        {
+            GuildState g = MyGuild();
+            DomainHold hold;
+            string map = Tables.Int("Domain_Template", msg.domain_id, "MapID").ToString(System.Globalization.CultureInfo.InvariantCulture);
+            string[] spawn = State.world.All("map_spawn").Find(v => v[0] == map);
+            if (g == null || spawn == null || !_domains.TryGetValue(msg.domain_id, out hold) || hold.owner != g.id) {
+                Send(new ReplyMGOp { op_type = MGOpType.MGOT_ENTER_DOMAIN, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            ChangeMap(ushort.Parse(map), float.Parse(spawn[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(spawn[2], System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>
+        /// A member of the guild that holds the domain takes its daily reward once (its count is
+        /// Role_LimitProperty TAKE_REWARD_COUNT_DOMAIN_1's, one a domain from there on): the
+        /// domain's DailyFund goes to the guild's fund.
+        /// </summary>
+        private void OnRequestTakeDomainReward(RequestTakeDomainReward msg)
+        {
+            GuildState g = MyGuild();
+            DomainHold hold;
+            ushort counter = (ushort)(LimitPropertyType.TAKE_REWARD_COUNT_DOMAIN_1 + msg.domain_id - 1);
+            if (g == null || msg.domain_id == 0 || !_domains.TryGetValue(msg.domain_id, out hold) || hold.owner != g.id || role.LimitUsed(counter) > 0) {
+                Send(new ReplyMGOp { op_type = MGOpType.MGOT_TAKE_DOMAIN_REWARD, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
+            }
+            role.limitsUsed[counter] = 1;
+            Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = 1 } } });
+            g.fund += Tables.Int("Domain_Template", msg.domain_id, "DailyFund");
+            ToGuild(g, new NotifyChangeFund { fund = g.fund });
         }
 
         /// <summary>While giving up is open (world_activity GIVE_UP_DOMAIN) a guild with the right lets its domain go.</summary>
