@@ -77,13 +77,16 @@ namespace GameServer
         {
             string[] args = (msg.command ?? "").Split(',');
             ushort id;
+            int count;
+            ulong aoi;
             if (args[0] == "kick") {
                 Send(new ReplyCommand { result = "kick: the session is closed" });
                 _socket.Shutdown(SocketShutdown.Both);
-            } else if (args[0] == "npc_call" && args.Length > 2 && role != null && ushort.TryParse(args[1], out id)) {
-                Send(new ReplyCommand { result = CallNpcs(id, int.Parse(args[2], CultureInfo.InvariantCulture)) });
-            } else if (args[0] == "beat_out" && args.Length > 1 && role != null) {
-                MapNpc npc = State.Npc(ulong.Parse(args[1], CultureInfo.InvariantCulture));
+            } else if (args[0] == "npc_call" && args.Length > 2 && role != null && ushort.TryParse(args[1], out id)
+                && int.TryParse(args[2], NumberStyles.Integer, CultureInfo.InvariantCulture, out count)) {
+                Send(new ReplyCommand { result = CallNpcs(id, count) });
+            } else if (args[0] == "beat_out" && args.Length > 1 && role != null && ulong.TryParse(args[1], NumberStyles.Integer, CultureInfo.InvariantCulture, out aoi)) {
+                MapNpc npc = State.Npc(aoi);
                 if (npc == null || npc.map != role.map || npc.dead) {
                     Send(new ReplyCommand { result = "beat_out: no such unit here" });
                     return;

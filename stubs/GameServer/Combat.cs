@@ -536,6 +536,7 @@ namespace GameServer
             SendMap(role.map, new NotifyRelive { aoi_id = role.id, relive_loc = new Location { pos = new Vector2D { x = role.x, y = role.y }, dir = role.dir } });
             SendMap(role.map, new NotifyUnitStatus { aoi_id = role.id, logic_status = 0 });
             Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { Hp(role.hp) } });
+            ToViewers(new BroadcastClientUpdataProperty { aoi_id = role.id, pro_value_array = new List<DispatchBaseData> { Hp(role.hp) } });
         }
 
         private void OnRequestChangePVPMode(RequestChangePVPMode msg)

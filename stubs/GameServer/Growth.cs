@@ -373,6 +373,16 @@ namespace GameServer
         public const ushort FATE_EQUIP = 14, FATE_BAG = 15;
         public readonly List<TELNERIO.Common.FateDef.FateData> fates = new List<TELNERIO.Common.FateDef.FateData>();
         public int huntNpc;
+        /// <summary>The fate bag's open cells and the cells of them bought.</summary>
+        public int fateBagSlots, fateBagExpanded;
+
+        private void SeedFates(WorldConfig world)
+        {
+            fateBagSlots = Tables.Int("Public_GlobalParameter", 328, "Parameter");
+            foreach (string[] v in world.All("fate_bag_slots")) {
+                fateBagSlots = int.Parse(v[0], CultureInfo.InvariantCulture);
+            }
+        }
 
         public TELNERIO.Common.FateDef.FateData Fate(ushort globalIdx)
         {
@@ -393,16 +403,16 @@ namespace GameServer
 
     public sealed partial class Session
     {
-        private const ushort FATE_OK = 1, FATE_NO_FATE = 2, FATE_NO_SLOT = 4, FATE_NO_MONEY = 10, FATE_ALL_OPEN = 0x3FF, HUNT_NPCS = 5, EQUIP_FATES = 10;
+        private const ushort FATE_OK = 1, FATE_NO_FATE = 2, FATE_NO_SLOT = 4, FATE_HIGHER_NPC = 9, FATE_NO_MONEY = 10, FATE_NO_SMONEY = 11, FATE_OVER_BAG_MAX = 14, FATE_ALL_OPEN = 0x3FF, HUNT_NPCS = 5, EQUIP_FATES = 10;
 
         private int FateBagSlots()
         {
-            return Tables.Int("Public_GlobalParameter", 328, "Parameter");
+            return role.fateBagSlots;
         }
 
         private void EnterFates()
         {
-            Send(new TELNERIO.Proto.SS2C_Fate.NotifyFateBag { fates = role.fates.FindAll(f => f.global_idx / 1000 == RoleState.FATE_BAG), bag_unlock_slot_count = (ushort)FateBagSlots() });
+            Send(new TELNERIO.Proto.SS2C_Fate.NotifyFateBag { fates = role.fates.FindAll(f => f.global_idx / 1000 == RoleState.FATE_BAG), bag_unlock_slot_count = (ushort)FateBagSlots(), expand_count = (ushort)role.fateBagExpanded });
             Send(new TELNERIO.Proto.SS2C_Fate.NotifyFateEquip { fates = role.fates.FindAll(f => f.global_idx / 1000 == RoleState.FATE_EQUIP), fate_equip_lock_bits = FATE_ALL_OPEN });
             Send(new TELNERIO.Proto.SS2C_Fate.NotifyHuntFateNpc { hunt_fate_npc_bits = (ushort)(1 << role.huntNpc) });
         }
@@ -422,6 +432,38 @@ namespace GameServer
             }
             reply.hunt_fate_npc_bits = (ushort)(1 << role.huntNpc);
             Send(reply);
+        }
+
+        /// <summary>
+        /// A tap on a locked fate bag cell opens it and those before it: paid as the bag's cells are
+        /// (Container_Extend 15); refused past the bag's largest size (Public_GlobalParameter 328)
+        /// or when the diamonds are too few.
+        /// </summary>
+        private void OnRequestExpandFateBag(TELNERIO.Proto.C2SS_Fate.RequestExpandFateBag msg)
+        {
+            int count = msg.operation_num;
+            ushort code = count == 0 || role.fateBagSlots + count > Tables.Int("Public_GlobalParameter", 328, "Parameter") ? FATE_OVER_BAG_MAX
+                : !role.PayExtend(RoleState.FATE_BAG, role.fateBagExpanded, count) ? FATE_NO_SMONEY : FATE_OK;
+            if (code == FATE_OK) {
+                role.fateBagSlots += count;
+                role.fateBagExpanded += count;
+            }
+            Send(new TELNERIO.Proto.SS2C_Fate.ReplyExpandFateBag { result_code = code, bag_unlock_slot_count = (ushort)role.fateBagSlots, expand_count = (ushort)role.fateBagExpanded });
+        }
+
+        /// <summary>
+        /// Calling a fate NPC (the hunt page's call) brings the NPC Public_GlobalParameter 326 names,
+        /// for 327 diamonds paid from the unbound ones, as the client checks them; refused while that
+        /// NPC or a higher one is already here, or when the diamonds are too few.
+        /// </summary>
+        private void OnRequestActivateHuntFateNpc(TELNERIO.Proto.C2SS_Fate.RequestActivateHuntFateNpc msg)
+        {
+            int called = Tables.Int("Public_GlobalParameter", 326, "Parameter");
+            ushort code = role.huntNpc >= called ? FATE_HIGHER_NPC : !role.AddMoney(0, -Tables.Int("Public_GlobalParameter", 327, "Parameter")) ? FATE_NO_SMONEY : FATE_OK;
+            if (code == FATE_OK) {
+                role.huntNpc = called;
+            }
+            Send(new TELNERIO.Proto.SS2C_Fate.ReplyActivateHuntFateNpc { result_code = code });
         }
 
         /// <summary>Putting in moves a bag fate to the first free equip slot; taking off moves it back to the bag.</summary>

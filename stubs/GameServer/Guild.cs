@@ -37,6 +37,8 @@ namespace GameServer
         public readonly List<ulong> applicants = new List<ulong>();
         /// <summary>The guild of its manor war (it declared on it, or was declared on by it), 0 for none.</summary>
         public ulong warTarget;
+        /// <summary>It declared its manor war (rather than being declared on): the guild list shows it as one not declared on.</summary>
+        public bool warDeclarer;
         /// <summary>Its members' kills of its war target's members in the manor war.</summary>
         public int warKills;
         /// <summary>Its members' war score: the hp of the war target's members they killed (as the battlefield's kills score).</summary>
@@ -63,7 +65,7 @@ namespace GameServer
 
     public sealed partial class Session
     {
-        private const int GUILD_PAGE_SIZE = 8, GUILD_MEMBER_MAX = 50, PRAY_ACTION_LOW = 33, PRAY_ACTION_HIGH = 35;
+        private const int GUILD_PAGE_SIZE = 8, PRAY_ACTION_LOW = 33, PRAY_ACTION_HIGH = 35;
         private static readonly Dictionary<ulong, GuildState> _guilds = new Dictionary<ulong, GuildState>();
         private static ulong _nextGuild = 1;
 
@@ -159,8 +161,8 @@ namespace GameServer
                 RoleState leader = RoleById(g.leader);
                 reply.mg_list.Add(new OtherMGInfo {
                     mg_id = g.id, mg_name = g.name, leader_name = leader == null ? "" : leader.name, scale_level = g.scale,
-                    population = (ushort)g.titles.Count, population_max = GUILD_MEMBER_MAX, tenet = "", faction_level = g.faction,
-                    mg_manor_war_status = ManorWarStatus(g),
+                    population = (ushort)g.titles.Count, population_max = (ushort)MemberMax(g), tenet = "", faction_level = g.faction,
+                    mg_manor_war_status = ManorWarStatus(g, true),
                 });
             }
             Send(reply);
@@ -294,7 +296,7 @@ namespace GameServer
                 }
                 return;
             }
-            if (g.titles.Count >= GUILD_MEMBER_MAX) {
+            if (g.titles.Count >= MemberMax(g)) {
                 Send(new ReplyMGOp { op_result = (ushort)ReplyMGOp.mg_operators.max_member });
                 return;
             }
@@ -487,14 +489,26 @@ namespace GameServer
             g.techs[msg.tech_id] = ++level;
             ToGuild(g, new NotifyTechLevelUp { tech_id = msg.tech_id, tech_level = level, mg_fund = g.fund });
             ushort effect = (ushort)Tables.Int(row, "TechnologyEffectType");
-            uint sum = 0;
+            ToGuild(g, new NotifyMGTechEffectSumData { data = new MGTechEffectData { TechnologyEffectType = effect, TechnologyEffectValue = (uint)TechEffect(g, effect) } });
+        }
+
+        /// <summary>The sum of the guild's tech effects of that type, each at its tech's level.</summary>
+        private static int TechEffect(GuildState g, int effect)
+        {
+            int sum = 0;
             foreach (KeyValuePair<ushort, ushort> t in g.techs) {
                 Dictionary<string, string> at = TechRow(t.Key, t.Value);
                 if (at != null && Tables.Int(at, "TechnologyEffectType") == effect) {
-                    sum += (uint)Tables.Int(at, "TechnologyEffectValue");
+                    sum += Tables.Int(at, "TechnologyEffectValue");
                 }
             }
-            ToGuild(g, new NotifyMGTechEffectSumData { data = new MGTechEffectData { TechnologyEffectType = effect, TechnologyEffectValue = sum } });
+            return sum;
+        }
+
+        /// <summary>The guild's member limit as the client counts it: its scale's MemberCountLimit and its techs' population effect.</summary>
+        private static int MemberMax(GuildState g)
+        {
+            return Tables.Int("MediumGuild_Scale", g.scale, "MemberCountLimit") + TechEffect(g, MediumGuildTechEffectType.MGTET_ADD_POPULATION_MAX);
         }
 
         /// <summary>The scale's row (MediumGuild_Scale) gives the cost of the next one, in the guild's fund or the role's diamonds.</summary>
@@ -697,11 +711,12 @@ namespace GameServer
         /// The guild's manor war status (MGManorWarStatusType) by world-activity time: with a war
         /// target, declared until the war (world_activity OPEN_GUILD_FIGHT) begins, open while it
         /// lasts, finished after; without one, at peace (it may declare and be declared on) while the
-        /// declaring (DECLARE_GUILD_FIGHT) is open, else not yet its time.
+        /// declaring (DECLARE_GUILD_FIGHT) is open, else not yet its time. As the guild list shows
+        /// it, a guild that declared its war has no war declared on it.
         /// </summary>
-        private ushort ManorWarStatus(GuildState g)
+        private ushort ManorWarStatus(GuildState g, bool listed = false)
         {
-            if (g.warTarget == 0) {
+            if (g.warTarget == 0 || (listed && g.warDeclarer)) {
                 return State.WorldActivityOpen(WorldActivityType.DECLARE_GUILD_FIGHT) ? (ushort)MGManorWarStatusType.PEACE : (ushort)MGManorWarStatusType.DECLARE_NOT_TIME;
             }
             WorldActivityTime war = State.WorldActivity(WorldActivityType.OPEN_GUILD_FIGHT);
@@ -733,6 +748,7 @@ namespace GameServer
             g.fund -= cost;
             g.warTarget = target.id;
             target.warTarget = g.id;
+            g.warDeclarer = true;
             ToGuild(g, new NotifyChangeFund { fund = g.fund });
             ToGuild(g, new NotifyDeclareWarManor { mg_id = target.id, mg_name = target.name });
             ToGuild(target, new NotifyDeclareWarManor { is_target = true, mg_id = g.id, mg_name = g.name });

@@ -380,6 +380,30 @@ namespace GameServer
         }
     }
 
+    public sealed partial class RoleState
+    {
+        /// <summary>
+        /// Pays the cells had + 1 to had + count of a container: each one's Container_Extend price
+        /// in diamonds and in bound diamonds (bound ones may be paid with diamonds, as the client's
+        /// check counts both). False, nothing paid, when the role has too few.
+        /// </summary>
+        public bool PayExtend(ushort container, int had, int count)
+        {
+            int diamonds = 0, bound = 0;
+            foreach (Dictionary<string, string> row in Tables.Rows("Container_Extend")) {
+                int n = Tables.Int(row, "ContainerExtendCount");
+                if (Tables.Int(row, "ContainerType") == container && n > had && n <= had + count) {
+                    foreach (string i in new[] { "1", "2" }) {
+                        int type = Tables.Int(row, "ExtendConsumeType" + i), value = Tables.Int(row, "ExtendConsumeCount" + i);
+                        if (type == TELNERIO.Common.PublicConsumeDef.ConsumeType.SMONEY) diamonds += value;
+                        if (type == TELNERIO.Common.PublicConsumeDef.ConsumeType.BIND_SMONEY) bound += value;
+                    }
+                }
+            }
+            return diamonds <= smoney && diamonds + bound <= smoney + bindSmoney && AddMoney(0, -diamonds) && PayDiamonds(bound);
+        }
+    }
+
     public sealed partial class Session
     {
         private void FillItems(RoleState state, RoleData data)
@@ -492,6 +516,25 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// Viewing another role's equipment (the target menu's View equipment): the role of that aoi
+        /// id on this map gets its data, worn items and wing shown; one not here is too far (2).
+        /// </summary>
+        private void OnRequestCostarEquip(RequestCostarEquip msg)
+        {
+            Session other;
+            if (!State.online.TryGetValue(msg.costar_aoi_id, out other) || other.role.map != role.map) {
+                Send(new ReplyCostarEquip { result = CostarEquipResult.DISTANCE_LIMIT, costar_aoi_id = msg.costar_aoi_id, role_data = new RoleData(), equips = new List<ItemInstData>() });
+                return;
+            }
+            RoleState r = other.role;
+            Send(new ReplyCostarEquip {
+                result = CostarEquipResult.SUCCESS, costar_aoi_id = r.id, wing_lv = r.wingWorn ? r.wingLevels[TELNERIO.Common.WingDef.WingLevelType.WING_LEVEL_UP] : (ushort)0,
+                role_data = new RoleData { id = r.id, account_id = r.ws.account_id, name = r.name, job = r.ws.job, sex = r.ws.sex, level = (short)r.ws.level, map_id = r.map },
+                equips = new List<ItemInstData>(r.items.Values).FindAll(i => i.global_index / 1000 == RoleState.EQUIP),
+            });
+        }
+
         /// <summary>Moves count of a stack into the empty cell the client chose.</summary>
         private void OnRequestSplitItem(RequestSplitItem msg)
         {
@@ -570,18 +613,7 @@ namespace GameServer
             }
             ushort had;
             role.extended.TryGetValue(msg.container_type, out had);
-            int diamonds = 0, bound = 0;
-            foreach (Dictionary<string, string> row in Tables.Rows("Container_Extend")) {
-                int n = Tables.Int(row, "ContainerExtendCount");
-                if (Tables.Int(row, "ContainerType") == msg.container_type && n > had && n <= had + msg.count) {
-                    foreach (string i in new[] { "1", "2" }) {
-                        int type = Tables.Int(row, "ExtendConsumeType" + i), count = Tables.Int(row, "ExtendConsumeCount" + i);
-                        if (type == TELNERIO.Common.PublicConsumeDef.ConsumeType.SMONEY) diamonds += count;
-                        if (type == TELNERIO.Common.PublicConsumeDef.ConsumeType.BIND_SMONEY) bound += count;
-                    }
-                }
-            }
-            if (diamonds > role.smoney || !role.AddMoney(0, -diamonds) || !role.PayDiamonds(bound)) {
+            if (!role.PayExtend(msg.container_type, had, msg.count)) {
                 Refuse(op, 0, ReasonType.EXTEND_LIMIT_SMONEY);
                 return;
             }

@@ -513,8 +513,7 @@ namespace GameServer
             int consumeType, price = ActionPrice(action, 0, out consumeType);
             int code = egg.Count == 0 ? 3
                 : role.pets.FindAll(p => Tables.Int(PetRow(p.PetTemplateID, 0), "PetFunctionType") != 1).Count + drawn.FindAll(v => v[0] == "pet").Count > PetSlots() ? 6
-                : !role.Pay(new Dictionary<ushort, int>(), consumeType == PublicActionConsumeType.MONEY ? price : 0, consumeType == PublicActionConsumeType.MONEY ? 0 : price)
-                    ? (consumeType == PublicActionConsumeType.MONEY ? 2 : 1) : 0;
+                : !PayIn(consumeType, price) ? (consumeType == PublicActionConsumeType.MONEY ? 2 : 1) : 0;
             Send(new ReplyPublicAction { public_action_type = action, public_action_result_code = (ushort)code });
             if (code != 0) {
                 return true;

@@ -168,12 +168,16 @@ namespace GameServer
             }
         }
 
-        /// <summary>Pays a price in that kind of money (PublicActionConsumeType; diamonds bound ones first); false, nothing paid, when short or another kind.</summary>
+        /// <summary>
+        /// Pays a price in that kind of money (PublicActionConsumeType) from what the client checks
+        /// it against (CommercialLogic.getOwnValue): diamonds from the unbound ones, bound diamonds
+        /// from both, the bound ones first; false, nothing paid, when short or another kind.
+        /// </summary>
         private bool PayIn(int type, int price)
         {
-            return type == PublicActionConsumeType.SMONEY ? role.PayDiamonds(price)
+            return type == PublicActionConsumeType.SMONEY ? role.AddMoney(0, -price)
                 : type == PublicActionConsumeType.MONEY ? role.AddMoney(-price)
-                : type == PublicActionConsumeType.BIND_SMONEY && role.AddMoney(0, 0, -price);
+                : type == PublicActionConsumeType.BIND_SMONEY && role.PayDiamonds(price);
         }
 
         /// <summary>

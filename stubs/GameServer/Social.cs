@@ -38,7 +38,7 @@ namespace GameServer
         private static PersonalRelationData Relation(RoleState r)
         {
             return new PersonalRelationData {
-                role_id = r.id, role_name = r.name, sex = r.ws.sex, level = r.ws.level, job = r.ws.job, map_id = r.map, online = r.session != null,
+                role_id = r.id, role_name = r.name, sex = r.ws.sex, level = r.ws.level, job = r.ws.job, map_id = r.map, online = r.session != null, combat_value = (uint)r.combatPower,
             };
         }
 
@@ -255,7 +255,7 @@ namespace GameServer
             var data = new FamilyDataClient { family_member_type = type, family_level = 1, build_time = members[0].familyBuilt, member_list = new List<FamilyMemberData>() };
             foreach (RoleState m in members) {
                 if (m != r) {
-                    data.member_list.Add(new FamilyMemberData { role_id = m.id, name = m.name, job = m.ws.job, level = m.ws.level });
+                    data.member_list.Add(new FamilyMemberData { role_id = m.id, name = m.name, job = m.ws.job, level = m.ws.level, combat_power = m.combatPower });
                 }
             }
             return data;

@@ -75,7 +75,7 @@ namespace GameServer
         {
             return new TeamMemberData {
                 team_id = team.id, role_id = r.id, name = r.name, job = r.ws.job, level = r.ws.level, hp = r.hp, hp_max = r.hpMax,
-                is_online = r.session != null, map_id = r.map, pos = new Vector2D { x = r.x, y = r.y },
+                is_online = r.session != null, map_id = r.map, pos = new Vector2D { x = r.x, y = r.y }, combat_value = r.combatPower,
             };
         }
 
@@ -190,7 +190,7 @@ namespace GameServer
             if (!asked || !msg.is_agree || !_guilds.TryGetValue(id, out g) || role.guild != 0) {
                 return;
             }
-            if (g.titles.Count >= GUILD_MEMBER_MAX) {
+            if (g.titles.Count >= MemberMax(g)) {
                 Send(new OS2C_MG.ReplyMGOp { op_result = (ushort)OS2C_MG.ReplyMGOp.mg_operators.max_member });
                 return;
             }
@@ -274,7 +274,7 @@ namespace GameServer
             var players = new List<AOIPlayerData>();
             foreach (Session s in State.online.Values) {
                 if (s != this && s.role.map == role.map) {
-                    players.Add(new AOIPlayerData { aoi_id = s.role.id });
+                    players.Add(new AOIPlayerData { aoi_id = s.role.id, combat_value = s.role.combatPower });
                 }
             }
             Send(new SS2C_Team.ReplyAOIPlayerDataList { players = players });
