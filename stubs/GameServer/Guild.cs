@@ -263,7 +263,7 @@ namespace GameServer
             }
             if (msg.is_cancel) {
                 g.applicants.Remove(role.id);
-            } else if (g.autoPass && g.titles.Count < GUILD_MEMBER_MAX) {
+            } else if (g.autoPass && g.titles.Count < MemberMax(g)) {
                 Send(new ReplytMGJoin { mg_id = g.id });
                 JoinGuild(g, role);
                 return;
