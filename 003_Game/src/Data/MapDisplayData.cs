@@ -39,13 +39,14 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing ID logs an error and returns null.
+        /// A missing ID logs an error and returns null; map 0 is no map (the small and big map
+        /// helpers are reset to it as play is left) and has no row to miss.
         /// </summary>
         public MapDisplay GetMapDisplay(ushort mapID)
         {
             MapDisplay display;
             _datasheet.TryGetValue(mapID, out display);
-            if (display == null)
+            if (display == null && mapID != 0)
             {
                 Module.Log.Error("MapDisplayData.GetMapDisplay can't find the template:" + mapID);
             }
