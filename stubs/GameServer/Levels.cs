@@ -1,7 +1,9 @@
 // Stands in for the game server's game levels and activities: the drama levels (world.txt
 // drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
 // brings the role back; a cleared level sweeps), the team levels (team_level lines: the team goes
-// in together while its entries last, a clear uses one), the world activities' times (world_activity lines),
+// in together while its entries last, a clear uses one), the daily and material levels (their
+// entries a day, Role_LimitProperty, more bought; a material level's cool-down, material_cd lines,
+// cleared for diamonds), the world activities' times (world_activity lines),
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
@@ -110,6 +112,8 @@ namespace GameServer
         public bool fightRewarded;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
+        /// <summary>When each material level's cool-down ends (server seconds), by level id.</summary>
+        public readonly Dictionary<int, int> materialCds = new Dictionary<int, int>();
         /// <summary>The role's uses of each team level, by its map.</summary>
         public readonly Dictionary<ushort, ushort> teamLevels = new Dictionary<ushort, ushort>();
 
@@ -336,6 +340,121 @@ namespace GameServer
                 list.datum.Add(new TeamInstGLData { map_id = used.Key, use_count = used.Value });
             }
             Send(list);
+        }
+
+        /// <summary>The level of GameLevel_Template of that type and id (mode 1), or null.</summary>
+        private static Dictionary<string, string> LevelRow(int type, int id)
+        {
+            return Tables.Rows("GameLevel_Template").Find(r => Tables.Int(r, "GameLevelType") == type && Tables.Int(r, "GameLevelID") == id && Tables.Int(r, "GameLevelMode") == 1);
+        }
+
+        /// <summary>
+        /// A counted level's entries left, as the client counts them: its entries a day (its
+        /// GameLevelCount, a Role_LimitProperty) and those bought (its LimitPropertyID), less those used.
+        /// </summary>
+        private int LevelEntriesLeft(Dictionary<string, string> level)
+        {
+            ushort used = (ushort)Tables.Int(level, "GameLevelCount"), bought = (ushort)Tables.Int(level, "LimitPropertyID");
+            return Tables.Int("Role_LimitProperty", used, "UpperLimitValue") + (bought == 0 ? 0 : role.LimitUsed(bought)) - role.LimitUsed(used);
+        }
+
+        /// <summary>Uses that many of the level's entries and takes the role to its map (where a map_spawn line puts it, else its middle).</summary>
+        private void UseLevelEntries(Dictionary<string, string> level, int count)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            ushort used = (ushort)Tables.Int(level, "GameLevelCount"), map = (ushort)Tables.Int(level, "MapID");
+            role.limitsUsed[used] = role.LimitUsed(used) + count;
+            SendLimit(used, role.LimitUsed(used));
+            string[] spawn = State.world.All("map_spawn").Find(v => v[0] == map.ToString(inv));
+            ChangeMap(map, spawn == null ? 0 : float.Parse(spawn[1], inv), spawn == null ? 0 : float.Parse(spawn[2], inv));
+        }
+
+        /// <summary>A daily level's Enter (GameLevel_Template type 7): an entry used and the role on its map; with none left refused as FAIL_USE_COUNT.</summary>
+        private void OnRequestEnterDailyMap(RequestEnterDailyMap msg)
+        {
+            Dictionary<string, string> level = LevelRow(GLType.DAILY, msg.daily_id);
+            if (level != null && LevelEntriesLeft(level) <= 0) {
+                Send(new NotifyTransferResult { rlt_type = TransferResultType.FAIL_USE_COUNT });
+            } else if (level != null) {
+                UseLevelEntries(level, 1);
+            }
+        }
+
+        /// <summary>The client's cool-down type of material level 1 (level n's is 20 + n - 1).</summary>
+        private const ushort MATERIAL_CD = 20;
+
+        /// <summary>The seconds left of a material level's cool-down.</summary>
+        private int MaterialCdLeft(int id)
+        {
+            return role.materialCds.TryGetValue(id, out int end) ? Math.Max(0, end - ServerState.Now()) : 0;
+        }
+
+        private void SendMaterialCd(int id)
+        {
+            uint ms = (uint)MaterialCdLeft(id) * 1000;
+            Send(new TELNERIO.Proto.S2C_Common.NotifyRoleCDs { cds = new List<TELNERIO.Common.UnitCDDef.ProtoUnitCD> {
+                new TELNERIO.Common.UnitCDDef.ProtoUnitCD { type = (ushort)(MATERIAL_CD + id - 1), remain_cd = ms, max_cd = ms } } });
+        }
+
+        /// <summary>A cool-down's clearing price: public action CLEAR_CD for its minutes left (at least one), as the client's CDLogic prices it.</summary>
+        private int ClearCdPrice(int seconds)
+        {
+            return ActionPrice(TELNERIO.Common.PublicActionDef.PublicActionType.CLEAR_CD, Math.Max(1, (seconds + 59) / 60), out int type);
+        }
+
+        /// <summary>
+        /// A material level's Enter (GameLevel_Template type 5) for one entry or several at once
+        /// (consume_multi): while entries are left, paid in diamonds as the client's notice shows it
+        /// (several at once, or over the cool-down: Public_GlobalParameter 73 + 2(n - 1) times
+        /// 74 + 2(n - 1) hundredths, and the cool-down's clearing), the entries used and the role
+        /// on its map; entering starts the level's cool-down (world.txt material_cd). Refused as
+        /// FAIL_USE_COUNT, FAILED_FOR_MAP_CD (not cleared) or FAIL_SMONEY_LIMIT.
+        /// </summary>
+        private void OnRequestEnterMaterialMap(RequestEnterMaterialMap msg)
+        {
+            Dictionary<string, string> level = LevelRow(GLType.Material, msg.material_id);
+            int multi = Math.Max(1, (int)msg.consume_multi), cd = MaterialCdLeft(msg.material_id);
+            if (level == null || multi > 3) {
+                return;
+            }
+            Func<int, int> parameter = id => Tables.Int("Public_GlobalParameter", id, "Parameter");
+            int price = (multi > 1 || msg.is_clear_cd ? parameter(73 + 2 * (multi - 1)) * (parameter(74 + 2 * (multi - 1)) / 100) : 0) + (cd > 0 ? ClearCdPrice(cd) : 0);
+            int code = LevelEntriesLeft(level) < multi ? TransferResultType.FAIL_USE_COUNT : cd > 0 && !msg.is_clear_cd ? TransferResultType.FAILED_FOR_MAP_CD
+                : !role.PayDiamonds(price) ? TransferResultType.FAIL_SMONEY_LIMIT : 0;
+            if (code != 0) {
+                Send(new NotifyTransferResult { rlt_type = (ushort)code });
+                return;
+            }
+            string[] wait = State.world.All("material_cd").Find(v => v[0] == msg.material_id.ToString(CultureInfo.InvariantCulture));
+            role.materialCds[msg.material_id] = ServerState.Now() + (wait == null ? 0 : int.Parse(wait[1], CultureInfo.InvariantCulture));
+            SendMaterialCd(msg.material_id);
+            UseLevelEntries(level, multi);
+        }
+
+        /// <summary>
+        /// A material level's entry bought while buys are left today (its LimitPropertyID's
+        /// UpperLimitValue), at its PublicActionID's price for the buy's number, as the client's
+        /// notice prices it; the client hears the bought count (no reply is registered; short of the price nothing changes).
+        /// </summary>
+        private void OnRequestBuyEnterMaterialMapCount(RequestBuyEnterMaterialMapCount msg)
+        {
+            Dictionary<string, string> level = LevelRow(GLType.Material, msg.material_id);
+            ushort bought = (ushort)Tables.Int(level, "LimitPropertyID");
+            int type, price = ActionPrice(Tables.Int(level, "PublicActionID"), role.LimitUsed(bought) + 1, out type);
+            if (level != null && bought != 0 && role.LimitUsed(bought) < Tables.Int("Role_LimitProperty", bought, "UpperLimitValue") && PayIn(type, price)) {
+                role.limitsUsed[bought] = role.LimitUsed(bought) + 1;
+                SendLimit(bought, role.LimitUsed(bought));
+            }
+        }
+
+        /// <summary>A material level's cool-down cleared at its price in diamonds (the client's Clear CD); short of it nothing changes.</summary>
+        private void OnRequestClearCD(RequestClearCD msg)
+        {
+            int id = msg.type - MATERIAL_CD + 1, cd = MaterialCdLeft(id);
+            if (msg.type >= MATERIAL_CD && cd > 0 && role.PayDiamonds(ClearCdPrice(cd))) {
+                role.materialCds[id] = 0;
+                SendMaterialCd(id);
+            }
         }
 
         /// <summary>
