@@ -1,7 +1,7 @@
 // Stands in for the game server's game levels and activities: the drama levels (world.txt
 // drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
 // brings the role back; a cleared level sweeps), the team levels (team_level lines: the team goes
-// in together while its entries last, a clear uses one), the daily and material levels (their
+// in together while its entries last, a clear uses one), the ancient maze (the day's time in it), the daily and material levels (their
 // entries a day, Role_LimitProperty, more bought; a material level's cool-down, material_cd lines,
 // cleared for diamonds), the world activities' times (world_activity lines),
 // the exam while its activity is open (exam_question lines), the activity list's transfers
@@ -112,6 +112,8 @@ namespace GameServer
         public bool fightRewarded;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
+        /// <summary>The seconds spent in the ancient maze before the role's last arrival there, and when that was.</summary>
+        public int ancientSpent, ancientSince;
         /// <summary>When each material level's cool-down ends (server seconds), by level id.</summary>
         public readonly Dictionary<int, int> materialCds = new Dictionary<int, int>();
         /// <summary>The role's uses of each team level, by its map.</summary>
@@ -377,6 +379,53 @@ namespace GameServer
                 Send(new NotifyTransferResult { rlt_type = TransferResultType.FAIL_USE_COUNT });
             } else if (level != null) {
                 UseLevelEntries(level, 1);
+            }
+        }
+
+        /// <summary>The ancient maze's map (GameLevel_Template type 3, the one the client's ancient tab opens).</summary>
+        private static ushort AncientMap()
+        {
+            return (ushort)Tables.Int(LevelRow(GLType.ANCIENT, 1), "MapID");
+        }
+
+        /// <summary>The seconds the role has spent in the ancient maze, the time on the map counted while it is there.</summary>
+        private int AncientSpent()
+        {
+            return role.ancientSpent + (role.map == AncientMap() ? ServerState.Now() - role.ancientSince : 0);
+        }
+
+        private void EnterAncient()
+        {
+            Send(new NotifyAncientGameTime { ancient_game_time = (uint)AncientSpent() });
+        }
+
+        private void ArriveAncient()
+        {
+            role.ancientSince = ServerState.Now();
+        }
+
+        private void DepartAncient()
+        {
+            if (role.map == AncientMap()) {
+                role.ancientSpent = AncientSpent();
+                EnterAncient();
+            }
+        }
+
+        /// <summary>
+        /// The ancient maze's Enter: while the day's maze time (Public_GlobalParameter 355, the
+        /// client's ACTIVITY_GAMELEVEL_ACTIVITY_TIME) is not spent, the role goes to its map (where a
+        /// map_spawn line puts it, else its middle); else refused as FAIL_GAME_TIME_LIMIT.
+        /// </summary>
+        private void OnRequestTransferAncient(RequestTransferAncient msg)
+        {
+            ushort map = AncientMap();
+            if (AncientSpent() >= Tables.Int("Public_GlobalParameter", 355, "Parameter")) {
+                Send(new NotifyTransferResult { rlt_type = TransferResultType.FAIL_GAME_TIME_LIMIT });
+            } else if (map != 0 && role.map != map) {
+                CultureInfo inv = CultureInfo.InvariantCulture;
+                string[] spawn = State.world.All("map_spawn").Find(v => v[0] == map.ToString(inv));
+                ChangeMap(map, spawn == null ? 0 : float.Parse(spawn[1], inv), spawn == null ? 0 : float.Parse(spawn[2], inv));
             }
         }
 
