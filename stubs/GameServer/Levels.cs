@@ -99,8 +99,9 @@ namespace GameServer
         /// <summary>The role's free treasure hunts left, and its hunt (null: none).</summary>
         public int treasureHunts;
         public TreasureHuntData treasure;
-        /// <summary>The hp of the monsters the role killed on the gold boss map it is on.</summary>
+        /// <summary>The hp of the monsters the role killed on the gold boss map it is on; whether its boss fell with the role there, the reward not yet taken.</summary>
         public int goldBossScore;
+        public bool goldBossOver;
         /// <summary>The role's faction level: above 0 justice, below 0 evil, 0 none.</summary>
         public short faction;
         public int fightScore;
@@ -360,6 +361,7 @@ namespace GameServer
         private void ArriveGoldBoss()
         {
             role.goldBossScore = 0;
+            role.goldBossOver = false;
         }
 
         /// <summary>A kill on a gold boss map scores (each role there hears the names and its own rank); the boss's kill ends the fight for every role there.</summary>
@@ -377,6 +379,7 @@ namespace GameServer
                 r.session.Send(names);
                 r.session.Send(new NotifyYourRank { your_rank = (ushort)(ranks.IndexOf(r) + 1) });
                 if (end) {
+                    r.goldBossOver = true;
                     r.session.Send(new NotifyGoldBossCalc {
                         kill_boss_list = new List<ushort> { npc.template }, your_rank = ranks.IndexOf(r) + 1, your_score = r.goldBossScore,
                     });
@@ -394,17 +397,18 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The reward of a role that scored on a gold boss map: its rank's gift (Activity_RankReward
-        /// of activity 7) and its damage's (BattleField_Reward type 7, DrawGiftID), as its reward panel lists them.
+        /// The reward, once, of a role on a gold boss map when its boss fell, whatever it scored: its
+        /// rank's gift (Activity_RankReward of activity 7) and its damage's (BattleField_Reward type 7,
+        /// DrawGiftID), as its reward panel lists them.
         /// </summary>
         private void OnRequestTakeGoldBossReward(RequestTakeGoldBossReward msg)
         {
-            bool ok = GoldBoss() != null && role.goldBossScore > 0;
+            bool ok = GoldBoss() != null && role.goldBossOver;
+            role.goldBossOver = false;
             if (ok) {
                 role.GiveGift(RankRewardGift(GOLD_BOSS_ACTIVITY, GoldBossRanks().IndexOf(role) + 1));
                 role.GiveGift(FightRewardGift(GOLD_BOSS_ACTIVITY, role.goldBossScore, "DrawGiftID"));
             }
-            role.goldBossScore = 0;
             Send(new ReplyTakeGoldBossReward { result_code = (ushort)(ok ? 1 : 0) });
         }
 
@@ -558,6 +562,27 @@ namespace GameServer
             }
         }
 
+        /// <summary>The big map on the battlefield: where the other roles of each side are, and the role itself.</summary>
+        private void OnRequestPosListInSongJinFight(RequestPosListInSongJinFight msg)
+        {
+            string[] field = BattleField(State.world);
+            if (field == null || field[0] != role.map.ToString(CultureInfo.InvariantCulture)) {
+                return;
+            }
+            var reply = new NotifyPosListInSongJinFight { song = new List<SongJinRoleMapInfo>(), jin = new List<SongJinRoleMapInfo>(), self = MapInfo(role) };
+            foreach (RoleState r in FightRoles()) {
+                if (r != role) {
+                    (Side(r) == 1000 ? reply.song : reply.jin).Add(MapInfo(r));
+                }
+            }
+            Send(reply);
+        }
+
+        private static SongJinRoleMapInfo MapInfo(RoleState r)
+        {
+            return new SongJinRoleMapInfo { pos = new TELNERIO.Common.Define.Vector2D { x = r.x, y = r.y } };
+        }
+
         /// <summary>The changed roles' scores and both sides' totals, to every role on the battlefield; returns the totals (justice, evil).</summary>
         private int[] SendFightScores(List<RoleState> changed)
         {
@@ -619,14 +644,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The battlefield's reward, once, for a role that scored there: BattleField_Reward type 1's
+        /// The battlefield's reward, once, for a role there when it ended, whatever it scored: BattleField_Reward type 1's
         /// gift for its score and its side's win, draw or loss, and its rank's (Activity_RankReward),
         /// as its reward panel lists them.
         /// </summary>
         private void OnRequestTakeFightReward(RequestTakeFightReward msg)
         {
             string[] field = BattleField(State.world);
-            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && role.fightScore > 0 && !role.fightRewarded;
+            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && !role.fightRewarded;
             role.fightRewarded = true;
             if (ok) {
                 int[] totals = FightTotals();
