@@ -96,8 +96,8 @@ namespace GameServer
         public int dramaStart;
         /// <summary>The role's kills and score in the blood fight it is in.</summary>
         public int bloodKills, bloodScore;
-        /// <summary>The role's free treasure hunts left, and its hunt (null: none).</summary>
-        public int treasureHunts;
+        /// <summary>The role's free treasure hunts and free special hunts left, and its hunt (null: none).</summary>
+        public int treasureHunts, specialHunts;
         public TreasureHuntData treasure;
         /// <summary>The hp of the monsters the role killed on the gold boss map it is on; whether its boss fell with the role there, the reward not yet taken.</summary>
         public int goldBossScore;
@@ -114,6 +114,8 @@ namespace GameServer
         {
             List<string[]> hunt = world.All("treasure_hunt");
             treasureHunts = hunt.Count == 0 ? 0 : int.Parse(hunt[0][6], CultureInfo.InvariantCulture);
+            List<string[]> special = world.All("treasure_special");
+            specialHunts = special.Count == 0 ? 0 : int.Parse(special[0][0], CultureInfo.InvariantCulture);
         }
 
         /// <summary>Ladder points reach the role, and the client hears its new value.</summary>
@@ -731,12 +733,10 @@ namespace GameServer
                 && now < State.started + int.Parse(hunt[1], CultureInfo.InvariantCulture);
         }
 
-        /// <summary>At entering: the free hunts left (role limit 99) and, while it runs, the hunt's times.</summary>
+        /// <summary>At entering: the free hunts and special hunts left (role limits 99 and 116) and, while it runs, the hunt's times.</summary>
         private void EnterTreasureHunt()
         {
-            Send(new NotifyUpdateRoleLimitProperty {
-                pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
-            });
+            SendTreasureHunts();
             string[] hunt = TreasureHunt();
             if (TreasureHuntOpen(hunt)) {
                 CultureInfo inv = CultureInfo.InvariantCulture;
@@ -751,9 +751,36 @@ namespace GameServer
             return role.treasure ?? new TreasureHuntData { treasures = new List<TreasureNode>() };
         }
 
+        private void SendTreasureHunts()
+        {
+            Send(new NotifyUpdateRoleLimitProperty {
+                pros = new List<LimitProperty> {
+                    new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts },
+                    new LimitProperty { pro_type = LimitPropertyType.SPECIAL_TREASURE_COUNT, pro_value = (uint)role.specialHunts },
+                },
+            });
+        }
+
+        /// <summary>
+        /// Type 1 asks for the role's hunt; type 2 refreshes it (new places for its treasures) while
+        /// none is dug yet, paid at REFRESH_TREASURE's (a special hunt's REFRESH_SPECIAL_TREASURE's)
+        /// price for its next refresh, as the client's notice prices it.
+        /// </summary>
         private void OnRequestTreasureHunt(RequestTreasureHunt msg)
         {
-            Send(new ReplyTreasureHuntData { data = TreasureData() });
+            if (msg.request_type != 2) {
+                Send(new ReplyTreasureHuntData { data = TreasureData() });
+                return;
+            }
+            bool special = role.treasure != null && role.treasure.treasure_type == 1;
+            int type, price = ActionPrice(special ? TELNERIO.Common.PublicActionDef.PublicActionType.REFRESH_SPECIAL_TREASURE
+                : TELNERIO.Common.PublicActionDef.PublicActionType.REFRESH_TREASURE, (role.treasure == null ? 0 : role.treasure.refresh_count) + 1, out type);
+            bool ok = role.treasure != null && TreasuresDug() == 0 && PayIn(type, price);
+            if (ok) {
+                role.treasure.refresh_count++;
+                role.treasure.srand = (uint)new Random().Next();
+            }
+            Send(new ReplyRefreshTreasure { result = (ushort)(ok ? 1 : 0), data = TreasureData() });
         }
 
         private int TreasuresDug()
@@ -763,21 +790,26 @@ namespace GameServer
 
         /// <summary>
         /// A new hunt, while the activity runs and no digs are left in the last one: a free hunt
-        /// while the role has one, else (the client's is_consume_smoney) paid at public action
-        /// START_TREASUREHUNT's first price in its money, as the client's notice prices it.
+        /// (a special one: a free special hunt) while the role has one, else (the client's
+        /// is_consume_smoney) paid at public action START_TREASUREHUNT's (START_SPECIAL_TREASUREHUNT's)
+        /// first price in its money, as the client's notice prices it.
         /// </summary>
         private void OnRequestStartTreasureHunt(RequestStartTreasureHunt msg)
         {
             string[] hunt = TreasureHunt();
             CultureInfo inv = CultureInfo.InvariantCulture;
-            int type, price = ActionPrice(TELNERIO.Common.PublicActionDef.PublicActionType.START_TREASUREHUNT, 1, out type);
+            bool special = msg.is_special_treasure;
+            int type, price = ActionPrice(special ? TELNERIO.Common.PublicActionDef.PublicActionType.START_SPECIAL_TREASUREHUNT
+                : TELNERIO.Common.PublicActionDef.PublicActionType.START_TREASUREHUNT, 1, out type);
             bool ok = TreasureHuntOpen(hunt) && (role.treasure == null || TreasuresDug() >= int.Parse(hunt[5], inv))
-                && (role.treasureHunts > 0 || (msg.is_consume_smoney && PayIn(type, price)));
+                && ((special ? role.specialHunts : role.treasureHunts) > 0 || (msg.is_consume_smoney && PayIn(type, price)));
             if (ok) {
-                role.treasureHunts = Math.Max(0, role.treasureHunts - 1);
-                Send(new NotifyUpdateRoleLimitProperty {
-                    pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
-                });
+                if (special) {
+                    role.specialHunts = Math.Max(0, role.specialHunts - 1);
+                } else {
+                    role.treasureHunts = Math.Max(0, role.treasureHunts - 1);
+                }
+                SendTreasureHunts();
                 role.treasure = new TreasureHuntData {
                     map_id = ushort.Parse(hunt[2], inv), level = ushort.Parse(hunt[3], inv), treasure_type = (ushort)(msg.is_special_treasure ? 1 : 0),
                     srand = (uint)new Random().Next(), treasures = new List<TreasureNode>(),
