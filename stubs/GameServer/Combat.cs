@@ -46,6 +46,8 @@ namespace GameServer
         public int attack;
         /// <summary>Its first NPC_Dialog text when clicked; 0: it has no talk.</summary>
         public ushort talk;
+        /// <summary>The damage each role did it since it last came up (Rankings.cs: its damage list).</summary>
+        public readonly Dictionary<ulong, int> damageBy = new Dictionary<ulong, int>();
 
         public bool dead => hp <= 0;
     }
@@ -337,6 +339,7 @@ namespace GameServer
             }
             int damage = Math.Min(skill.damage, npc.hp);
             npc.hp -= damage;
+            npc.damageBy[role.id] = (npc.damageBy.TryGetValue(role.id, out int done) ? done : 0) + damage;
             SendMap(role.map, new NotifyCombatResult {
                 caster_aoi_id = role.id, result_type = CombatResultType.COMMON, id = skill.id,
                 results = new List<CombatResultNode> { new CombatResultNode { target_aoi_id = npc.aoi, value_type = CombatResultValueType.NORMAL, value = damage } },
@@ -486,6 +489,7 @@ namespace GameServer
                 lock (State.sync) {
                     if (npc.hp == -1) {
                         npc.hp = npc.hpMax;
+                        npc.damageBy.Clear();
                         SendMap(npc.map, NpcEnter(npc));
                     }
                 }

@@ -1,7 +1,7 @@
 // Stands in for the game's ranking server: the role boards (BillboardType 1 the combat value, 2 the
 // level), hourly and weekly, each ranked by its own value over every role of this run,
 // five rows a page, and a role's own rank on it; the faction kings (BillboardType 41 justice, 42
-// evil): the roles of that side, the highest faction level first.
+// evil): the roles of that side, the highest faction level first; a monster's damage list.
 using System.Collections.Generic;
 using TELNERIO.Common.BillboardDef;
 using TELNERIO.Proto.C2TS_Billboard;
@@ -45,6 +45,22 @@ namespace GameServer
         {
             int index = Board(msg.billboard_type).FindIndex(r => r.id == msg.role_id);
             Send(new ReplyBillboardRank { billboard_period_type = msg.billboard_period_type, billboard_type = msg.billboard_type, rank = (uint)(index + 1) });
+        }
+
+        /// <summary>The roles that hurt a monster (its damage rank, NPC_Template BelongType 2), the most damage first.</summary>
+        private void OnRequestNpcDamageList(TELNERIO.Proto.C2SS_Common.RequestNpcDamageList msg)
+        {
+            MapNpc npc = State.Npcs().Find(n => n.aoi == msg.npc_aoi_id);
+            var reply = new TELNERIO.Proto.SS2C_Common.ReplyNpcDamageList { npc_aoi_id = msg.npc_aoi_id, damage_list = new List<TELNERIO.Proto.SS2C_Common.NpcDamageData>() };
+            var hurt = new List<KeyValuePair<ulong, int>>(npc == null ? new Dictionary<ulong, int>() : npc.damageBy);
+            hurt.Sort((a, b) => b.Value.CompareTo(a.Value));
+            foreach (KeyValuePair<ulong, int> d in hurt) {
+                RoleState r = new List<RoleState>(State.Roles()).Find(x => x.id == d.Key);
+                reply.damage_list.Add(new TELNERIO.Proto.SS2C_Common.NpcDamageData {
+                    damage_name = new TELNERIO.Proto.SS2C_Common.NpcDamageName { name = r == null ? "" : r.name }, score = d.Value,
+                });
+            }
+            Send(reply);
         }
 
         /// <summary>
