@@ -100,11 +100,12 @@ namespace GameServer
         public int dramaStart;
         /// <summary>The role's kills and score in the blood fight it is in.</summary>
         public int bloodKills, bloodScore;
-        /// <summary>The role's free treasure hunts left, and its hunt (null: none).</summary>
-        public int treasureHunts;
+        /// <summary>The role's free treasure hunts and free special hunts left, and its hunt (null: none).</summary>
+        public int treasureHunts, specialHunts;
         public TreasureHuntData treasure;
-        /// <summary>The hp of the monsters the role killed on the gold boss map it is on.</summary>
+        /// <summary>The hp of the monsters the role killed on the gold boss map it is on; whether its boss fell with the role there, the reward not yet taken.</summary>
         public int goldBossScore;
+        public bool goldBossOver;
         /// <summary>The role's faction level: above 0 justice, below 0 evil, 0 none.</summary>
         public short faction;
         public int fightScore;
@@ -123,6 +124,8 @@ namespace GameServer
         {
             List<string[]> hunt = world.All("treasure_hunt");
             treasureHunts = hunt.Count == 0 ? 0 : int.Parse(hunt[0][6], CultureInfo.InvariantCulture);
+            List<string[]> special = world.All("treasure_special");
+            specialHunts = special.Count == 0 ? 0 : int.Parse(special[0][0], CultureInfo.InvariantCulture);
         }
 
         /// <summary>Ladder points reach the role, and the client hears its new value.</summary>
@@ -579,6 +582,7 @@ namespace GameServer
         private void ArriveGoldBoss()
         {
             role.goldBossScore = 0;
+            role.goldBossOver = false;
         }
 
         /// <summary>A kill on a gold boss map scores (each role there hears the names and its own rank); the boss's kill ends the fight for every role there.</summary>
@@ -596,6 +600,7 @@ namespace GameServer
                 r.session.Send(names);
                 r.session.Send(new NotifyYourRank { your_rank = (ushort)(ranks.IndexOf(r) + 1) });
                 if (end) {
+                    r.goldBossOver = true;
                     r.session.Send(new NotifyGoldBossCalc {
                         kill_boss_list = new List<ushort> { npc.template }, your_rank = ranks.IndexOf(r) + 1, your_score = r.goldBossScore,
                     });
@@ -613,17 +618,18 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The reward of a role that scored on a gold boss map: its rank's gift (Activity_RankReward
-        /// of activity 7) and its damage's (BattleField_Reward type 7, DrawGiftID), as its reward panel lists them.
+        /// The reward, once, of a role on a gold boss map when its boss fell, whatever it scored: its
+        /// rank's gift (Activity_RankReward of activity 7) and its damage's (BattleField_Reward type 7,
+        /// DrawGiftID), as its reward panel lists them.
         /// </summary>
         private void OnRequestTakeGoldBossReward(RequestTakeGoldBossReward msg)
         {
-            bool ok = GoldBoss() != null && role.goldBossScore > 0;
+            bool ok = GoldBoss() != null && role.goldBossOver;
+            role.goldBossOver = false;
             if (ok) {
                 role.GiveGift(RankRewardGift(GOLD_BOSS_ACTIVITY, GoldBossRanks().IndexOf(role) + 1));
                 role.GiveGift(FightRewardGift(GOLD_BOSS_ACTIVITY, role.goldBossScore, "DrawGiftID"));
             }
-            role.goldBossScore = 0;
             Send(new ReplyTakeGoldBossReward { result_code = (ushort)(ok ? 1 : 0) });
         }
 
@@ -777,6 +783,27 @@ namespace GameServer
             }
         }
 
+        /// <summary>The big map on the battlefield: where the other roles of each side are, and the role itself.</summary>
+        private void OnRequestPosListInSongJinFight(RequestPosListInSongJinFight msg)
+        {
+            string[] field = BattleField(State.world);
+            if (field == null || field[0] != role.map.ToString(CultureInfo.InvariantCulture)) {
+                return;
+            }
+            var reply = new NotifyPosListInSongJinFight { song = new List<SongJinRoleMapInfo>(), jin = new List<SongJinRoleMapInfo>(), self = MapInfo(role) };
+            foreach (RoleState r in FightRoles()) {
+                if (r != role) {
+                    (Side(r) == 1000 ? reply.song : reply.jin).Add(MapInfo(r));
+                }
+            }
+            Send(reply);
+        }
+
+        private static SongJinRoleMapInfo MapInfo(RoleState r)
+        {
+            return new SongJinRoleMapInfo { pos = new TELNERIO.Common.Define.Vector2D { x = r.x, y = r.y } };
+        }
+
         /// <summary>The changed roles' scores and both sides' totals, to every role on the battlefield; returns the totals (justice, evil).</summary>
         private int[] SendFightScores(List<RoleState> changed)
         {
@@ -838,14 +865,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The battlefield's reward, once, for a role that scored there: BattleField_Reward type 1's
+        /// The battlefield's reward, once, for a role there when it ended, whatever it scored: BattleField_Reward type 1's
         /// gift for its score and its side's win, draw or loss, and its rank's (Activity_RankReward),
         /// as its reward panel lists them.
         /// </summary>
         private void OnRequestTakeFightReward(RequestTakeFightReward msg)
         {
             string[] field = BattleField(State.world);
-            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && role.fightScore > 0 && !role.fightRewarded;
+            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && !role.fightRewarded;
             role.fightRewarded = true;
             if (ok) {
                 int[] totals = FightTotals();
@@ -1011,12 +1038,10 @@ namespace GameServer
                 && now < State.started + int.Parse(hunt[1], CultureInfo.InvariantCulture);
         }
 
-        /// <summary>At entering: the free hunts left (role limit 99) and, while it runs, the hunt's times.</summary>
+        /// <summary>At entering: the free hunts and special hunts left (role limits 99 and 116) and, while it runs, the hunt's times.</summary>
         private void EnterTreasureHunt()
         {
-            Send(new NotifyUpdateRoleLimitProperty {
-                pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
-            });
+            SendTreasureHunts();
             string[] hunt = TreasureHunt();
             if (TreasureHuntOpen(hunt)) {
                 CultureInfo inv = CultureInfo.InvariantCulture;
@@ -1031,9 +1056,36 @@ namespace GameServer
             return role.treasure ?? new TreasureHuntData { treasures = new List<TreasureNode>() };
         }
 
+        private void SendTreasureHunts()
+        {
+            Send(new NotifyUpdateRoleLimitProperty {
+                pros = new List<LimitProperty> {
+                    new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts },
+                    new LimitProperty { pro_type = LimitPropertyType.SPECIAL_TREASURE_COUNT, pro_value = (uint)role.specialHunts },
+                },
+            });
+        }
+
+        /// <summary>
+        /// Type 1 asks for the role's hunt; type 2 refreshes it (new places for its treasures) while
+        /// none is dug yet, paid at REFRESH_TREASURE's (a special hunt's REFRESH_SPECIAL_TREASURE's)
+        /// price for its next refresh, as the client's notice prices it.
+        /// </summary>
         private void OnRequestTreasureHunt(RequestTreasureHunt msg)
         {
-            Send(new ReplyTreasureHuntData { data = TreasureData() });
+            if (msg.request_type != 2) {
+                Send(new ReplyTreasureHuntData { data = TreasureData() });
+                return;
+            }
+            bool special = role.treasure != null && role.treasure.treasure_type == 1;
+            int type, price = ActionPrice(special ? TELNERIO.Common.PublicActionDef.PublicActionType.REFRESH_SPECIAL_TREASURE
+                : TELNERIO.Common.PublicActionDef.PublicActionType.REFRESH_TREASURE, (role.treasure == null ? 0 : role.treasure.refresh_count) + 1, out type);
+            bool ok = role.treasure != null && TreasuresDug() == 0 && PayIn(type, price);
+            if (ok) {
+                role.treasure.refresh_count++;
+                role.treasure.srand = (uint)new Random().Next();
+            }
+            Send(new ReplyRefreshTreasure { result = (ushort)(ok ? 1 : 0), data = TreasureData() });
         }
 
         private int TreasuresDug()
@@ -1043,21 +1095,26 @@ namespace GameServer
 
         /// <summary>
         /// A new hunt, while the activity runs and no digs are left in the last one: a free hunt
-        /// while the role has one, else (the client's is_consume_smoney) paid at public action
-        /// START_TREASUREHUNT's first price in its money, as the client's notice prices it.
+        /// (a special one: a free special hunt) while the role has one, else (the client's
+        /// is_consume_smoney) paid at public action START_TREASUREHUNT's (START_SPECIAL_TREASUREHUNT's)
+        /// first price in its money, as the client's notice prices it.
         /// </summary>
         private void OnRequestStartTreasureHunt(RequestStartTreasureHunt msg)
         {
             string[] hunt = TreasureHunt();
             CultureInfo inv = CultureInfo.InvariantCulture;
-            int type, price = ActionPrice(TELNERIO.Common.PublicActionDef.PublicActionType.START_TREASUREHUNT, 1, out type);
+            bool special = msg.is_special_treasure;
+            int type, price = ActionPrice(special ? TELNERIO.Common.PublicActionDef.PublicActionType.START_SPECIAL_TREASUREHUNT
+                : TELNERIO.Common.PublicActionDef.PublicActionType.START_TREASUREHUNT, 1, out type);
             bool ok = TreasureHuntOpen(hunt) && (role.treasure == null || TreasuresDug() >= int.Parse(hunt[5], inv))
-                && (role.treasureHunts > 0 || (msg.is_consume_smoney && PayIn(type, price)));
+                && ((special ? role.specialHunts : role.treasureHunts) > 0 || (msg.is_consume_smoney && PayIn(type, price)));
             if (ok) {
-                role.treasureHunts = Math.Max(0, role.treasureHunts - 1);
-                Send(new NotifyUpdateRoleLimitProperty {
-                    pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
-                });
+                if (special) {
+                    role.specialHunts = Math.Max(0, role.specialHunts - 1);
+                } else {
+                    role.treasureHunts = Math.Max(0, role.treasureHunts - 1);
+                }
+                SendTreasureHunts();
                 role.treasure = new TreasureHuntData {
                     map_id = ushort.Parse(hunt[2], inv), level = ushort.Parse(hunt[3], inv), treasure_type = (ushort)(msg.is_special_treasure ? 1 : 0),
                     srand = (uint)new Random().Next(), treasures = new List<TreasureNode>(),
