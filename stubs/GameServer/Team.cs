@@ -28,6 +28,9 @@ namespace GameServer
         public readonly uint id = _next++;
         public ulong leader;
         public readonly List<RoleState> members = new List<RoleState>();
+        /// <summary>The team level map the team is matched for (auto-match), 0 for none; whether it still takes roles by matching.</summary>
+        public ushort target;
+        public bool matching;
     }
 
     public sealed partial class Session
@@ -137,16 +140,21 @@ namespace GameServer
             if (leader.role.team == null) {
                 BuildTeam(leader.role);
             }
-            TeamState team = leader.role.team;
+            JoinTeam(leader.role.team, joiner.role);
+        }
+
+        /// <summary>The role joins the team: the members hear of it, it gets the team and each member.</summary>
+        private void JoinTeam(TeamState team, RoleState joiner)
+        {
             foreach (RoleState r in team.members) {
-                r.session?.Send(new SS2C_Team.NotifyTeamMate { member_status = 4, team_mate = Mate(joiner.role, team) });
+                r.session?.Send(new SS2C_Team.NotifyTeamMate { member_status = 4, team_mate = Mate(joiner, team) });
             }
-            team.members.Add(joiner.role);
-            joiner.role.team = team;
-            joiner.SendTeamInfo(4);
+            team.members.Add(joiner);
+            joiner.team = team;
+            joiner.session.SendTeamInfo(4);
             foreach (RoleState r in team.members) {
-                if (r != joiner.role) {
-                    joiner.Send(new SS2C_Team.NotifyTeamMate { member_status = 6, team_mate = Mate(r, team) });
+                if (r != joiner) {
+                    joiner.session.Send(new SS2C_Team.NotifyTeamMate { member_status = 6, team_mate = Mate(r, team) });
                 }
             }
         }
@@ -257,6 +265,146 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// Auto-match for a team level (GameLevel_Template type 2): the leader's team, or a role
+        /// with none, waits for that level's map; a role with no team that asks for a map another
+        /// team waits for joins that team, else a team is built for it and waits. Every member
+        /// hears the target (NotifyTeamMatchTarMapID); a team that fills stops matching
+        /// (NotifyTeamMatchResult with no one left out). Refusals as the client reads them: 2 not
+        /// the leader, 6 the team is full, 11 the level is below the level's.
+        /// </summary>
+        private void OnRequestAutoTeamMatch(TELNERIO.Proto.C2SS_Team.RequestAutoTeamMatch msg)
+        {
+            Dictionary<string, string> level = Tables.Rows("GameLevel_Template").Find(r => Tables.Int(r, "GameLevelType") == 2 && Tables.Int(r, "MapID") == msg.map_id);
+            ushort code = role.team != null && role.team.leader != role.id ? (ushort)2 : role.team != null && role.team.members.Count >= TEAM_MAX ? (ushort)6
+                : level == null || role.ws.level < Tables.Int(level, "ReqLevel") ? (ushort)11 : (ushort)1;
+            Send(new TELNERIO.Proto.SS2C_Team.ReplyAutoTeamMatch { map_id = msg.map_id, result_code = code });
+            if (code != 1) {
+                return;
+            }
+            TeamState waiting = null;
+            foreach (Session s in State.online.Values) {
+                TeamState t = s.role.team;
+                if (role.team == null && t != null && t.matching && t.target == msg.map_id && t.members.Count < TEAM_MAX) {
+                    waiting = t;
+                }
+            }
+            if (waiting != null) {
+                JoinTeam(waiting, role);
+            } else {
+                if (role.team == null) {
+                    BuildTeam(role);
+                }
+                waiting = role.team;
+                waiting.matching = true;
+            }
+            waiting.target = msg.map_id;
+            TellTeam(waiting, new OS2C_Team.NotifyTeamMatchTarMapID { tar_map_id = msg.map_id });
+            if (waiting.members.Count >= TEAM_MAX) {
+                waiting.matching = false;
+                TellTeam(waiting, new OS2C_Team.NotifyTeamMatchResult { tar_map_id = msg.map_id, unmatch_members = new List<UnmatchTeamMember>() });
+            }
+        }
+
+        /// <summary>The leader stops its team's matching: the target is cleared for every member; a team not matching is refused (2).</summary>
+        private void OnRequestStopTeamMatch(C2OS_Team.RequestStopTeamMatch msg)
+        {
+            TeamState team = role.team;
+            if (team == null || team.leader != role.id || team.target == 0) {
+                Send(new OS2C_Team.ReplyStopTeamMatch { err_code = 2 });
+                return;
+            }
+            team.target = 0;
+            team.matching = false;
+            Send(new OS2C_Team.ReplyStopTeamMatch { err_code = 1 });
+            TellTeam(team, new OS2C_Team.NotifyTeamMatchTarMapID { tar_map_id = 0 });
+        }
+
+        private static void TellTeam(TeamState team, PKit.Message msg)
+        {
+            foreach (RoleState r in team.members) {
+                r.session?.Send(msg);
+            }
+        }
+
+        /// <summary>
+        /// The leader of a team with a target, not full, calls for members in the world channel: the
+        /// other roles online not in the team hear it (NotifyTeamWorldAD). No table gives a time
+        /// between calls, so none is kept (NotifyNextTeamWorldADTime and refusal 15 stay unsent).
+        /// </summary>
+        private void OnRequestPublishTeamWorldAD(C2OS_Team.RequestPublishTeamWorldAD msg)
+        {
+            TeamState team = role.team;
+            if (team == null || team.leader != role.id || team.target == 0 || team.members.Count >= TEAM_MAX) {
+                return;
+            }
+            foreach (Session s in State.online.Values) {
+                if (s.role.team != team) {
+                    s.Send(new OS2C_Team.NotifyTeamWorldAD { map_id = team.target, team_id = (ushort)team.id, role_name = role.name, vip_level = msg.vip_level });
+                }
+            }
+        }
+
+        /// <summary>
+        /// A role with no team answers a team's call in the world channel: it joins that team while
+        /// the team still has that target and room (else 6, as a full team), with no team of its own (else 2).
+        /// </summary>
+        private void OnRequestAnswerTeamWorldAD(TELNERIO.Proto.C2SS_Team.RequestAnswerTeamWorldAD msg)
+        {
+            TeamState team = null;
+            foreach (Session s in State.online.Values) {
+                if (s.role.team != null && s.role.team.id == msg.team_id) {
+                    team = s.role.team;
+                }
+            }
+            ushort code = role.team != null ? (ushort)2 : team == null || team.target != msg.map_id || team.members.Count >= TEAM_MAX ? (ushort)6 : (ushort)1;
+            Send(new TELNERIO.Proto.SS2C_Team.ReplyAnswerTeamWorldAD { map_id = msg.map_id, team_id = msg.team_id, err_code = code });
+            if (code == 1) {
+                JoinTeam(team, role);
+                Send(new OS2C_Team.NotifyTeamMatchTarMapID { tar_map_id = team.target });
+            }
+        }
+
+        /// <summary>
+        /// A member calls its team's other online members to its place (on a normal map), paying
+        /// Public_GlobalParameter 9538 diamonds, bound ones if it has enough, else unbound: each is
+        /// asked (NotifyCallTeamMember) for 60 seconds.
+        /// </summary>
+        private void OnRequestCallTeamMember(TELNERIO.Proto.C2SS_Common.RequestCallTeamMember msg)
+        {
+            int price = Tables.Int("Public_GlobalParameter", 9538, "Parameter");
+            List<RoleState> called = role.team == null ? new List<RoleState>() : role.team.members.FindAll(r => r != role && r.session != null);
+            if (called.Count == 0 || Tables.Int("Map_Logic", role.map, "MapType") != 1 || !(role.bindSmoney >= price ? role.AddMoney(0, 0, -price) : role.AddMoney(0, -price))) {
+                return;
+            }
+            role.callExpires = ServerState.Now() + 60;
+            foreach (RoleState r in called) {
+                r.session.Send(new TELNERIO.Proto.OS2C_Common.NotifyCallTeamMember {
+                    host_role_id = role.id, host_name = role.name, map_id = role.map, pos_x = (int)role.x, pos_y = (int)role.y, expire_time = (uint)role.callExpires,
+                });
+            }
+        }
+
+        /// <summary>
+        /// A called member's answer: yes while the call stands and the caller is still in its team
+        /// takes it to the caller (ChangeMap); a call gone is NotFind; no tells the caller who refused.
+        /// </summary>
+        private void OnNotifyAnswerCallTeamMember(TELNERIO.Proto.C2SS_Common.NotifyAnswerCallTeamMember msg)
+        {
+            Session host;
+            bool standing = State.online.TryGetValue(msg.host_role_id, out host) && host.role.team != null && host.role.team == role.team && ServerState.Now() < host.role.callExpires;
+            if (!msg.is_agree) {
+                host?.Send(new TELNERIO.Proto.OS2C_Common.NotifyCallTeamMemberResponse { is_agree = false, mate_name = role.name });
+                return;
+            }
+            var reply = new S2C_Common.ReplyAnswerCallTeamMember { host_role_id = msg.host_role_id };
+            reply.result_code = (ushort)(standing ? S2C_Common.ReplyAnswerCallTeamMember.EnumResultCode.Accept : S2C_Common.ReplyAnswerCallTeamMember.EnumResultCode.NotFind);
+            Send(reply);
+            if (standing) {
+                ChangeMap(host.role.map, host.role.x, host.role.y);
+            }
+        }
+
         private void OnRequestAOITeamList(C2SS_Team.RequestAOITeamList msg)
         {
             var teams = new List<AOITeamData>();
@@ -289,5 +437,7 @@ namespace GameServer
         public readonly List<ulong[]> requests = new List<ulong[]>();
         /// <summary>The guild invites waiting for this role's answer: the guild by the inviter's id.</summary>
         public readonly Dictionary<ulong, ulong> guildInvites = new Dictionary<ulong, ulong>();
+        /// <summary>Until when the role's call to its team stands (server seconds).</summary>
+        public int callExpires;
     }
 }
