@@ -248,17 +248,195 @@ namespace GameServer
             }
         }
 
-        /// <summary>The bond of a kind as the role sees it: its other members.</summary>
+        /// <summary>The bond of a kind as the role sees it: its other members, the summons it made today.</summary>
         private static FamilyDataClient FamilyData(RoleState r, ushort type)
         {
             List<RoleState> members = r.families[type];
-            var data = new FamilyDataClient { family_member_type = type, family_level = 1, build_time = members[0].familyBuilt, member_list = new List<FamilyMemberData>() };
+            ushort calls;
+            r.familyCalls.TryGetValue(type, out calls);
+            var data = new FamilyDataClient { family_member_type = type, family_level = 1, call_count = calls, build_time = members[0].familyBuilt, member_list = new List<FamilyMemberData>() };
             foreach (RoleState m in members) {
                 if (m != r) {
-                    data.member_list.Add(new FamilyMemberData { role_id = m.id, name = m.name, job = m.ws.job, level = m.ws.level });
+                    data.member_list.Add(FamilyMember(m));
                 }
             }
             return data;
+        }
+
+        private static FamilyMemberData FamilyMember(RoleState m)
+        {
+            return new FamilyMemberData { role_id = m.id, name = m.name, job = m.ws.job, level = m.ws.level };
+        }
+
+        /// <summary>A brotherhood holds at most this many roles (BrotherhoodLogic.CanIntakeMember: four besides the role).</summary>
+        private const int BROTHERHOOD_MAX = 5;
+
+        /// <summary>
+        /// A sworn brother asks a role (found by the name lookup) into its brotherhood, the only bond
+        /// that takes more (the request names no kind): the role, online (else 16) and sworn to no
+        /// one (else 6), is asked (NotifyInviteJoinFamily); a full brotherhood or none is refused (8).
+        /// </summary>
+        private void OnRequestInviteJoinFamily(TELNERIO.Proto.C2SS_Common.RequestInviteJoinFamily msg)
+        {
+            List<RoleState> bond;
+            Session to;
+            State.online.TryGetValue(msg.tar_role_id, out to);
+            ushort code = !role.families.TryGetValue(2, out bond) || bond.Count >= BROTHERHOOD_MAX ? (ushort)8 : to == null ? (ushort)16 : to.role.families.ContainsKey(2) ? (ushort)6 : (ushort)1;
+            if (code != 1) {
+                Send(new SS2C_Common.ReplyInviteJoinFamily { family_member_type = 2, tar_role_id = msg.tar_role_id, tar_role_name = to == null ? msg.tar_role_name : to.role.name, result_code = code });
+                return;
+            }
+            to.role.familyInvites.Add(role.id);
+            to.Send(new SS2C_Common.NotifyInviteJoinFamily { family_member_type = 2, host_role_id = role.id, host_role_name = role.name });
+        }
+
+        /// <summary>
+        /// The asked role's answer: yes joins it to the brotherhood of the one who asked (every
+        /// brother hears it, it gets the bond, the asker ReplyInviteJoinFamily 1); no answers the
+        /// asker 12 (refused); an invite gone (the asker left or lost the bond) is 16.
+        /// </summary>
+        private void OnNotifyAnswerJoinFamily(TELNERIO.Proto.C2SS_Common.NotifyAnswerJoinFamily msg)
+        {
+            Session host;
+            List<RoleState> bond = null;
+            bool asked = role.familyInvites.Remove(msg.host_role_id) && State.online.TryGetValue(msg.host_role_id, out host) && host.role.families.TryGetValue(2, out bond);
+            State.online.TryGetValue(msg.host_role_id, out host);
+            if (!asked || !msg.is_agree) {
+                if (asked) {
+                    host.Send(new SS2C_Common.ReplyInviteJoinFamily { family_member_type = 2, tar_role_id = role.id, tar_role_name = role.name, result_code = 12 });
+                } else {
+                    Send(new SS2C_Common.ReplyAnswerJoinFamily { family_member_type = 2, host_role_id = msg.host_role_id, is_agree = msg.is_agree, result_code = 16, result_name = "" });
+                }
+                return;
+            }
+            ushort code = role.families.ContainsKey(2) ? (ushort)6 : bond.Count >= BROTHERHOOD_MAX ? (ushort)8 : (ushort)1;
+            Send(new SS2C_Common.ReplyAnswerJoinFamily { family_member_type = 2, host_role_id = host.role.id, is_agree = true, result_code = code, result_name = role.name });
+            if (code != 1) {
+                return;
+            }
+            foreach (RoleState m in bond) {
+                m.session?.Send(new SS2C_Common.NotifyFamilyMemberChange { family_member_type = 2, change_member = FamilyMember(role), is_add = true });
+            }
+            bond.Add(role);
+            role.families[2] = bond;
+            Send(new SS2C_Common.NotifyFamilyMemberList { family_data = FamilyData(role, 2) });
+            host.Send(new SS2C_Common.ReplyInviteJoinFamily { family_member_type = 2, tar_role_id = role.id, tar_role_name = role.name, result_code = 1 });
+        }
+
+        /// <summary>
+        /// A role quits its bond: at once (is_force_quit, only while a quit is pending) paying its
+        /// level's DismissSMoney (Social_Level; too few diamonds 3), else its quit waits world.txt's
+        /// family_quit seconds and then holds unless cancelled. Without the bond, or asking twice, 8.
+        /// </summary>
+        private void OnRequestQuitFamily(TELNERIO.Proto.C2SS_Common.RequestQuitFamily msg)
+        {
+            ushort type = msg.family_member_type;
+            RoleState quitter = role;
+            var reply = new SS2C_Common.ReplyQuitFamily { family_member_type = type, is_force_quit = msg.is_force_quit, result_code = 8 };
+            if (!role.families.ContainsKey(type) || role.familyQuit.ContainsKey(type) != msg.is_force_quit) {
+                Send(reply);
+                return;
+            }
+            if (msg.is_force_quit) {
+                Dictionary<string, string> level = Tables.Rows("Social_Level").Find(r => Tables.Int(r, "SocialType") == type && Tables.Int(r, "Level") == 1);
+                reply.result_code = role.PayDiamonds(Tables.Int(level, "DismissSMoney")) ? (ushort)1 : (ushort)3;
+                Send(reply);
+                if (reply.result_code == 1) {
+                    LeaveFamily(role, type);
+                }
+                return;
+            }
+            int wait = int.Parse(State.world.All("family_quit")[0][0], System.Globalization.CultureInfo.InvariantCulture), at = ServerState.Now() + wait;
+            role.familyQuit[type] = at;
+            reply.result_code = 1;
+            reply.quit_time = (uint)at;
+            Send(reply);
+            System.Threading.Tasks.Task.Delay(wait * 1000).ContinueWith(_ => {
+                lock (State.sync) {
+                    int pending;
+                    if (quitter.familyQuit.TryGetValue(type, out pending) && pending == at) {
+                        quitter.session?.Send(new SS2C_Common.NotifyRoleQuitFamily { family_member_type = type });
+                        LeaveFamily(quitter, type);
+                    }
+                }
+            });
+        }
+
+        /// <summary>The role leaves the bond: the others hear it, and a bond of one is no more.</summary>
+        private static void LeaveFamily(RoleState gone, ushort type)
+        {
+            List<RoleState> bond = gone.families[type];
+            bond.Remove(gone);
+            gone.families.Remove(type);
+            gone.familyQuit.Remove(type);
+            foreach (RoleState m in bond) {
+                m.session?.Send(new SS2C_Common.NotifyFamilyMemberChange { family_member_type = type, change_member = FamilyMember(gone), is_add = false });
+                if (bond.Count == 1) {
+                    m.families.Remove(type);
+                }
+            }
+        }
+
+        private void OnRequestCancelQuitFamily(TELNERIO.Proto.C2SS_Common.RequestCancelQuitFamily msg)
+        {
+            Send(new SS2C_Common.ReplyCancelQuitFamily { family_member_type = msg.family_member_type, result_code = role.familyQuit.Remove(msg.family_member_type) ? (ushort)1 : (ushort)8 });
+        }
+
+        /// <summary>
+        /// A bonded role on a normal map summons the others of its bond, as often a day as its
+        /// level's TransferCount (Social_Level): each online one is asked (NotifyCallFamilyMember);
+        /// else 8.
+        /// </summary>
+        private void OnRequestCallFamilyMember(TELNERIO.Proto.C2SS_Common.RequestCallFamilyMember msg)
+        {
+            ushort type = msg.family_member_type, used;
+            List<RoleState> bond;
+            role.familyCalls.TryGetValue(type, out used);
+            Dictionary<string, string> level = Tables.Rows("Social_Level").Find(r => Tables.Int(r, "SocialType") == type && Tables.Int(r, "Level") == 1);
+            if (!role.families.TryGetValue(type, out bond) || used >= Tables.Int(level, "TransferCount") || Tables.Int("Map_Logic", role.map, "MapType") != 1) {
+                Send(new SS2C_Common.ReplyCallFamilyMember { family_member_type = type, result_code = 8, result_name = role.name });
+                return;
+            }
+            role.familyCalls[type] = ++used;
+            Send(new SS2C_Common.NotifyFamilyCallCountChange { family_member_type = type, call_count = used });
+            Send(new SS2C_Common.ReplyCallFamilyMember { family_member_type = type, result_code = 1, result_name = "" });
+            foreach (RoleState m in bond) {
+                if (m != role && m.session != null) {
+                    m.familyCallsFrom.Add(role.id);
+                    m.session.Send(new SS2C_Common.NotifyCallFamilyMember { family_member_type = type, host_role_id = role.id });
+                }
+            }
+        }
+
+        /// <summary>A summoned role's answer: yes takes it to the one who summoned it (ChangeMap) while both still hold the bond; a summons gone is 16.</summary>
+        private void OnNotifyAnswerCallFamilyMember(TELNERIO.Proto.C2SS_Common.NotifyAnswerCallFamilyMember msg)
+        {
+            Session host;
+            List<RoleState> bond;
+            bool asked = role.familyCallsFrom.Remove(msg.host_role_id) && State.online.TryGetValue(msg.host_role_id, out host)
+                && host.role.families.TryGetValue(msg.family_member_type, out bond) && bond.Contains(role);
+            Send(new SS2C_Common.ReplyAnswerCallFamilyMember { family_member_type = msg.family_member_type, host_role_id = msg.host_role_id, is_agree = msg.is_agree, result_code = asked ? (ushort)1 : (ushort)16 });
+            if (asked && msg.is_agree) {
+                State.online.TryGetValue(msg.host_role_id, out host);
+                ChangeMap(host.role.map, host.role.x, host.role.y);
+            }
+        }
+
+        /// <summary>
+        /// A bonded role takes its bond's daily gift (Social_Level GiftID, Item_Gift) as often a day
+        /// as Role_LimitProperty 181 (couple) or 182 (brotherhood) allows; else 8.
+        /// </summary>
+        private void OnRequestTakeFamilyGift(TELNERIO.Proto.C2SS_Common.RequestTakeFamilyGift msg)
+        {
+            ushort type = msg.family_member_type;
+            ushort counter = type == 1 ? (ushort)LimitPropertyType.TAKE_COUPLE_GIFT_COUNT : (ushort)LimitPropertyType.TAKE_BROTHER_GIFT_COUNT;
+            Dictionary<string, string> level = Tables.Rows("Social_Level").Find(r => Tables.Int(r, "SocialType") == type && Tables.Int(r, "Level") == 1);
+            bool ok = role.families.ContainsKey(type) && role.LimitUsed(counter) < Tables.Int("Role_LimitProperty", counter, "UpperLimitValue") && role.GiveGift(Tables.Int(level, "GiftID"));
+            if (ok) {
+                role.limitsUsed[counter] = role.LimitUsed(counter) + 1;
+                Send(new TELNERIO.Proto.SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = (uint)role.limitsUsed[counter] } } });
+            }
+            Send(new SS2C_Common.ReplyTakeFamilyGift { family_member_type = type, result_code = ok ? (ushort)1 : (ushort)8 });
         }
 
         /// <summary>Adds to the role's gold, diamonds and bound diamonds (negative takes) and tells its client.</summary>
@@ -279,5 +457,9 @@ namespace GameServer
         public bool familyAgreed;
         /// <summary>When the bond this role was first of was built (server seconds).</summary>
         public uint familyBuilt;
+        /// <summary>Its pending quits (when they hold, server seconds) and summons made today, by kind; who asked it into a brotherhood, who summoned it.</summary>
+        public readonly Dictionary<ushort, int> familyQuit = new Dictionary<ushort, int>();
+        public readonly Dictionary<ushort, ushort> familyCalls = new Dictionary<ushort, ushort>();
+        public readonly HashSet<ulong> familyInvites = new HashSet<ulong>(), familyCallsFrom = new HashSet<ulong>();
     }
 }
