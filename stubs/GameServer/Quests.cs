@@ -75,6 +75,27 @@ namespace GameServer
 
         private List<QuestDef> QuestDefs => _questDefs ?? (_questDefs = QuestDef.All(State.world));
 
+        /// <summary>
+        /// The quest's transfer takes the role beside the NPC it goes to (its Quest_Template row's
+        /// StartNPCID, FinishNPCID or the target of its first condition), free with its VIP
+        /// privilege, else for one Public_GlobalParameter 491 item or 30 diamonds (bound ones
+        /// first, as the client checks both); refused (1) without that NPC on a map or the price.
+        /// </summary>
+        private void OnRequestQuestTransfer(RequestQuestTransfer msg)
+        {
+            string column = msg.quest_transfer_type == QuestTransferType.TO_ACCEPT_NPC ? "StartNPCID" : msg.quest_transfer_type == QuestTransferType.TO_SUBMIT_NPC ? "FinishNPCID" : "ConditionTargetID1";
+            int template = Tables.Int("Quest_Template", msg.quest_id, column);
+            MapNpc npc = State.Npcs().Find(n => n.template == template && !n.dead);
+            ushort item = (ushort)Tables.Int("Public_GlobalParameter", 491, "Parameter");
+            bool free = Tables.Rows("VIP_Privilege").Exists(r => Tables.Int(r, "Level") == role.VipLevel() && Tables.Int(r, "PrivilegeID") == (int)Game.GameLogic.EVIPPrivilege.FREE_QUEST_TRANSFER);
+            if (npc == null || !(free || (item != 0 && role.TakeItems(item, 1)) || role.PayDiamonds(Tables.Int("Public_GlobalParameter", 30, "Parameter")))) {
+                Send(new ReplyQuestTransfer { quest_id = msg.quest_id, result = 1 });
+                return;
+            }
+            Send(new ReplyQuestTransfer { quest_id = msg.quest_id, result = 0 });
+            ChangeMap(npc.map, npc.x, npc.y);
+        }
+
         private QuestDef Quest(ushort id)
         {
             return QuestDefs.Find(q => q.id == id);

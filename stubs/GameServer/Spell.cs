@@ -166,6 +166,25 @@ namespace GameServer
             Send(new ReplyResearchSelfCreateSkill { inst = new SkillInst { id = skill, is_learned = learned, understand_count = role.understanding }, result = RESEARCH_OK });
         }
 
+        /// <summary>
+        /// Buying one more research today (the research page's add): while the buys (role limit
+        /// 129) are below their Role_LimitProperty cap, paid by public action 54 at the buys so far
+        /// + 1; the client hears both counts. Refused, nothing changed, past the cap or short of money.
+        /// </summary>
+        private void OnRequestBuyResearchSelfCreateSkillCount(RequestBuyResearchSelfCreateSkillCount msg)
+        {
+            ushort bought = LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_PAYED_COUNT, left = LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_LEFT_COUNT;
+            int n = role.LimitUsed(bought) + 1, type, price = ActionPrice(PublicActionType.BUY_SELF_CREATE_SKILL_COUNT, n, out type);
+            if (n > Tables.Int("Role_LimitProperty", bought, "UpperLimitValue") || !PayIn(type, price)) {
+                Log("research buy refused: " + (n - 1) + " bought");
+                return;
+            }
+            role.limitsUsed[bought] = n;
+            role.limitsUsed[left] = role.LimitUsed(left) - 1;
+            Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> {
+                new LimitProperty { pro_type = bought, pro_value = (uint)n }, new LimitProperty { pro_type = left, pro_value = (uint)ResearchesLeft() } } });
+        }
+
         /// <summary>Going to the research page resumes researching the skill thought of; giving it up forgets it.</summary>
         private void OnRequestSelfCreateSkillResearchOperate(RequestSelfCreateSkillResearchOperate msg)
         {

@@ -34,6 +34,11 @@ namespace GameServer
         /// <summary>The days of this month signed (bit day-1), the last sign-in (unix seconds).</summary>
         public int monthSign;
         public uint lastSign;
+        /// <summary>The missed days signed afterwards this month; the time the invest plan was bought (0: not bought).</summary>
+        public ushort addSigns;
+        /// <summary>The month (year * 12 + month) the signed days are of.</summary>
+        public int signMonth;
+        public uint investPlanBought;
         /// <summary>The goods bought, one bit a goods id; only a payment sets one.</summary>
         public ulong recharged;
         /// <summary>The VIP levels whose gift the role has taken, one bit a level.</summary>
@@ -151,17 +156,69 @@ namespace GameServer
                 Send(new ReplySignIn { result_code = 2, month_sign = role.monthSign, last_sign_time = role.lastSign });
                 return;
             }
-            if (role.lastSign == 0 || last.Month != now.Month || last.Year != now.Year) {
-                role.monthSign = 0;
-            }
+            NewSignMonth(now);
             role.monthSign |= 1 << (now.Day - 1);
             role.lastSign = (uint)ServerState.Now();
-            Send(new ReplySignIn { result_code = 1, month_sign = role.monthSign, last_sign_time = role.lastSign });
+            Send(new ReplySignIn { result_code = 1, month_sign = role.monthSign, last_sign_time = role.lastSign, add_sign_count = role.addSigns });
+            GiveSignGift(now.Month, now.Day);
+        }
+
+        /// <summary>A new month's sign-ins start with none signed and none made up.</summary>
+        private void NewSignMonth(DateTime now)
+        {
+            if (role.signMonth != now.Year * 12 + now.Month) {
+                role.signMonth = now.Year * 12 + now.Month;
+                role.monthSign = 0;
+                role.addSigns = 0;
+            }
+        }
+
+        private void GiveSignGift(int month, int day)
+        {
             foreach (Dictionary<string, string> row in Tables.Rows("Sign_Gift")) {
-                if (Tables.Int(row, "Month") == now.Month && Tables.Int(row, "Day") == now.Day && Tables.Int(row, "RewardType") == TELNERIO.Common.SignInDef.RewardType.ITEM) {
+                if (Tables.Int(row, "Month") == month && Tables.Int(row, "Day") == day && Tables.Int(row, "RewardType") == TELNERIO.Common.SignInDef.RewardType.ITEM) {
                     role.AddItem((ushort)Tables.Int(row, "RewardID"), (ushort)Tables.Int(row, "RewardValue"));
                 }
             }
+        }
+
+        /// <summary>
+        /// Signing a missed day (the sign-in page's make-up) marks the first day of this month before
+        /// today not signed and gives its Sign_Gift, paid by public action 43 at the make-ups so far
+        /// + 1; refused (2) with no missed day or too little money.
+        /// </summary>
+        private void OnRequestAddSingInCount(RequestAddSingInCount msg)
+        {
+            DateTime now = DateTime.Now;
+            NewSignMonth(now);
+            int day = 1;
+            while (day < now.Day && (role.monthSign & (1 << (day - 1))) != 0) {
+                day++;
+            }
+            int type, price = ActionPrice(TELNERIO.Common.PublicActionDef.PublicActionType.ADD_SIGNIN, (int)role.addSigns + 1, out type);
+            if (day >= now.Day || !PayIn(type, price)) {
+                Send(new ReplySignIn { result_code = 2, month_sign = role.monthSign, last_sign_time = role.lastSign, add_sign_count = role.addSigns });
+                return;
+            }
+            role.monthSign |= 1 << (day - 1);
+            role.addSigns++;
+            Send(new ReplySignIn { result_code = 1, month_sign = role.monthSign, last_sign_time = role.lastSign, add_sign_count = role.addSigns });
+            GiveSignGift(now.Month, day);
+        }
+
+        /// <summary>
+        /// The invest plan (the welfare page's buy) is bought once for Public_GlobalParameter 9651
+        /// diamonds, paid from the unbound ones as the client checks them; the client hears the time
+        /// bought, from which its days' gifts count. Bought already or too few diamonds: nothing changes.
+        /// </summary>
+        private void OnRequestBuyInvestPlan(TELNERIO.Proto.C2SS_Shop.RequestBuyInvestPlan msg)
+        {
+            if (role.investPlanBought != 0 || !role.AddMoney(0, -Tables.Int("Public_GlobalParameter", 9651, "Parameter"))) {
+                Log("invest plan refused: bought already or too few diamonds");
+                return;
+            }
+            role.investPlanBought = (uint)ServerState.Now();
+            Send(new TELNERIO.Proto.S2C_Common.NotifyInvestPlanBuyTime { buy_time = role.investPlanBought });
         }
 
         private void OnRequestRolePayRechargeData(RequestRolePayRechargeData msg)
