@@ -253,5 +253,40 @@ namespace Game.Tests
                 }
             }
         }
+
+        [Fact]
+        public void APassedAcupointReadsItsFullLevel()
+        {
+            Server.Table(Data.PulseTemplateData.Instance(), new[] { "PulseID", "AcupointID", "Name" }, new[] { I, I, S },
+                new object[] { 1, 0, "Lung" }, new object[] { 1, 1, "Cloud Gate" }, new object[] { 1, 2, "Cubit Marsh" }, new object[] { 1, 255, "Lung" });
+            Server.Table(Data.PulseCombatData.Instance(), new[] { "PulseID", "AcupointID", "Level" }, new[] { I, I, I }, new object[] { 1, 1, 1 }, new object[] { 1, 2, 1 });
+            using (var play = RemakeTests.WithViews("PulsePanel"))
+            {
+                PulseLogic.Instance().Clear();
+                Server.Table(Data.GlobalStringData.Instance(), new[] { "ID", "Text" }, new[] { I, S }, new object[] { 39, "{0}/{1}" });
+                Server.Send(new TELNERIO.Proto.SS2C_Common.NotifyPlayerPulseData { pulse_list = new List<TELNERIO.Common.PulseDef.PulseData> {
+                    new TELNERIO.Common.PulseDef.PulseData { pulse_id = 1, cur_acupoint_id = 1, cur_level = 1 } } });
+                PulseLogic.Instance().OnClickedPulse(1);
+                Assert.True(TestSupport.FramesUntil(() => Shown("PulsePanel/AcupointDialog") != null));
+                Assert.Equal("0/1", AcupointLevel("Cloud Gate"));
+                // Passed: the pulse moves on to the next acupoint, and the passed one reads its full level.
+                Server.Send(new TELNERIO.Proto.SS2C_Common.ReplyPulseAction { pulse_id = 1, rlt_code = 1 });
+                Server.Send(new TELNERIO.Proto.SS2C_Common.NotifyPlayerPulseData { pulse_list = new List<TELNERIO.Common.PulseDef.PulseData> {
+                    new TELNERIO.Common.PulseDef.PulseData { pulse_id = 1, cur_acupoint_id = 2, cur_level = 1 } } });
+                Assert.Equal("1/1", AcupointLevel("Cloud Gate"));
+                Assert.Equal("0/1", AcupointLevel("Cubit Marsh"));
+            }
+        }
+
+        /// <summary>The level an acupoint's row in the acupoint dialog reads, by the acupoint's name.</summary>
+        private static string AcupointLevel(string name)
+        {
+            foreach (Transform row in Shown("PulsePanel/AcupointDialog/AcupointContainer").transform)
+            {
+                Transform label = row.gameObject.activeSelf ? row.Find("Name") : null;
+                if (label != null && label.GetComponent<UILabel>().text == name) return row.Find("Level").GetComponent<UILabel>().text;
+            }
+            return null;
+        }
     }
 }
