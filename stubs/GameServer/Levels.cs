@@ -3,7 +3,7 @@
 // brings the role back; a cleared level sweeps), the team levels (team_level lines: the team goes
 // in together while its entries last, a clear uses one), the ancient maze (the day's time in it), the daily and material levels (their
 // entries a day, Role_LimitProperty, more bought; a material level's cool-down, material_cd lines,
-// cleared for diamonds), the world activities' times (world_activity lines),
+// cleared for diamonds; yesterday's unused entries, material_left lines, taken for their price), the world activities' times (world_activity lines),
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
@@ -114,6 +114,8 @@ namespace GameServer
         public float dramaReturnX, dramaReturnY;
         /// <summary>The seconds spent in the ancient maze before the role's last arrival there, and when that was.</summary>
         public int ancientSpent, ancientSince;
+        /// <summary>The material levels' entries left unused yesterday, by material id.</summary>
+        public readonly Dictionary<ushort, ushort> materialLeft = new Dictionary<ushort, ushort>();
         /// <summary>When each material level's cool-down ends (server seconds), by level id.</summary>
         public readonly Dictionary<int, int> materialCds = new Dictionary<int, int>();
         /// <summary>The role's uses of each team level, by its map.</summary>
@@ -130,6 +132,13 @@ namespace GameServer
         {
             ladderCredit += add;
             session?.Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { new DispatchBaseData { pro_type = DispatchPropertyType.DPT_LADDER_CREDIT, pro_value = ladderCredit } } });
+        }
+
+        private void SeedMaterialLeft(WorldConfig world)
+        {
+            foreach (string[] v in world.All("material_left")) {
+                materialLeft[ushort.Parse(v[0], CultureInfo.InvariantCulture)] = ushort.Parse(v[1], CultureInfo.InvariantCulture);
+            }
         }
 
         private void SeedLadder(WorldConfig world)
@@ -494,6 +503,44 @@ namespace GameServer
                 role.limitsUsed[bought] = role.LimitUsed(bought) + 1;
                 SendLimit(bought, role.LimitUsed(bought));
             }
+        }
+
+        /// <summary>The material levels' entries the role left unused yesterday (world.txt material_left lines), by material id.</summary>
+        private void EnterMaterialLeft()
+        {
+            var list = new NotifyRoleMaterialLeft { material_left_list = new List<RoleMaterialLeftData>() };
+            foreach (KeyValuePair<ushort, ushort> left in role.materialLeft) {
+                list.material_left_list.Add(new RoleMaterialLeftData { material_id = left.Key, left_count = left.Value });
+            }
+            Send(list);
+        }
+
+        /// <summary>
+        /// Yesterday's unused entries of a material level taken (the yesterday award page): paid
+        /// as the client's notice shows it (MaterialLeftAwardTemplate CostMoney in gold or
+        /// CostSMoney in diamonds, each times the entries left), each LootInfo item given once an
+        /// entry, the entries gone; short of the price the reply's FAIL_MONEY_LIMIT (1) or
+        /// FAIL_SMONEY_LIMIT (2), nothing taken.
+        /// </summary>
+        private void OnRequestTakeAwardMaterialLeft(RequestTakeAwardMaterialLeft msg)
+        {
+            Dictionary<string, string> award = Tables.Row("MaterialLeftAwardTemplate", msg.material_id);
+            ushort count = role.materialLeft.TryGetValue(msg.material_id, out ushort left) ? left : (ushort)0;
+            if (award == null || count == 0) {
+                return;
+            }
+            int price = Tables.Int(award, msg.is_cost_money ? "CostMoney" : "CostSMoney") * count;
+            bool paid = msg.is_cost_money ? role.AddMoney(-price) : role.PayDiamonds(price);
+            if (paid) {
+                role.materialLeft.Remove(msg.material_id);
+                foreach (string item in award["LootInfo"].Split(';')) {
+                    if (ushort.TryParse(item, out ushort id)) {
+                        role.AddItem(id, count);
+                    }
+                }
+                EnterMaterialLeft();
+            }
+            Send(new ReplyTakeAwardMaterialLeft { material_id = msg.material_id, is_cost_money = msg.is_cost_money, result_code = (ushort)(paid ? 0 : msg.is_cost_money ? 1 : 2) });
         }
 
         /// <summary>A material level's cool-down cleared at its price in diamonds (the client's Clear CD); short of it nothing changes.</summary>
