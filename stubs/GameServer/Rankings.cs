@@ -1,11 +1,14 @@
 // Stands in for the game's ranking server: the role boards (BillboardType 1 the combat value, 2 the
 // level), hourly and weekly, each ranked by its own value over every role of this run,
 // five rows a page, and a role's own rank on it; the faction kings (BillboardType 41 justice, 42
-// evil): the roles of that side, the highest faction level first; a monster's damage list.
+// evil): the roles of that side, the highest faction level first; a monster's damage list; the
+// billboard activities (world.txt billboard_activity lines), each ranking the roles on its board.
 using System.Collections.Generic;
+using System.Globalization;
 using TELNERIO.Common.BillboardDef;
 using TELNERIO.Proto.C2TS_Billboard;
 using TELNERIO.Proto.TS2C_Billboard;
+using TELNERIO.Proto.WS2C_Common;
 
 namespace GameServer
 {
@@ -45,6 +48,34 @@ namespace GameServer
         {
             int index = Board(msg.billboard_type).FindIndex(r => r.id == msg.role_id);
             Send(new ReplyBillboardRank { billboard_period_type = msg.billboard_period_type, billboard_type = msg.billboard_type, rank = (uint)(index + 1) });
+        }
+
+        /// <summary>
+        /// The billboard activities at entering: world.txt billboard_activity lines (sequence id, the
+        /// board it ranks by (BillboardType), the hours it lasts from the server's start, the ranks it
+        /// rewards and their gift pack (Item_Gift, as the dynamic gift), its name).
+        /// </summary>
+        private void EnterBillboardActivities()
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            Send(new NotifyBillboardActivity2OnEnterGame {
+                activities = State.world.All("billboard_activity").ConvertAll(v => new BillboardActivity2 {
+                    sequence_id = uint.Parse(v[0], inv), billboard_type = ushort.Parse(v[1], inv), start_time = (uint)State.started,
+                    finish_time = (uint)(State.started + int.Parse(v[2], inv) * 3600), client_show_over_time = (uint)(State.started + int.Parse(v[2], inv) * 3600),
+                    conditions = new List<Activity2Condition> { new Activity2Condition { billboard_rank = ushort.Parse(v[3], inv), dynamic_gift_id = uint.Parse(v[4], inv) } },
+                    activity_name = string.Join(" ", v, 5, v.Length - 5),
+                }),
+            });
+        }
+
+        /// <summary>A billboard activity's board: its first count roles, and the asker's rank and value on it.</summary>
+        private void OnRequestBillboardActivityRankInfo(RequestBillboardActivityRankInfo msg)
+        {
+            List<RoleState> board = Board(msg.billboard_type);
+            Send(new ReplyBillboardActivityRankInfo {
+                billboard_type = msg.billboard_type, count = msg.count, your_rank = (uint)(board.IndexOf(role) + 1), your_val = BoardValue(role, msg.billboard_type),
+                datum = board.GetRange(0, System.Math.Min(msg.count, board.Count)).ConvertAll(r => new BillboardActivityRoleData { role_name = r.name, value = BoardValue(r, msg.billboard_type) }),
+            });
         }
 
         /// <summary>The roles that hurt a monster (its damage rank, NPC_Template BelongType 2), the most damage first.</summary>
