@@ -7,11 +7,11 @@
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
 // (the client's BattleField_Reward and Activity_RankReward gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
 // monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the factions (a role
-// joins justice (1) or evil (-1) or leaves (0)), the faction battlefield (battlefield lines: while its
+// joins justice (1) or evil (-1) or leaves (0); its daily gift), the faction battlefield (battlefield lines: while its
 // world activity is open a role of a faction enters it on its side, each kill there scores for the role
-// and its side, the first side to reach the winning score ends it; the reward taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
+// and its side, the first side to reach the winning score ends it; the reward taken, the role leaves; its big map's places), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
 // treasures on a map, a role digs them up one by one and gets what each holds; with no free hunt
-// left one is paid), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
+// left one is paid; a special hunt has its own (treasure_special line) and price; an undug hunt is refreshed, paid), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges and their
 // victory rewards, kings and reports).
 using System;

@@ -208,5 +208,112 @@ namespace Game.Tests
                 Assert.Equal(40, info.value);
             }
         }
+
+        [Fact]
+        public void FactionKingsLevelIsReadFromTheirValueOnTheirSide()
+        {
+            Server.Table(Data.FactionLevelData.Instance(), new[] { "FactionLevel", "LevelName", "LevelValue" }, new[] { I, S, I },
+                new object[] { 1, "Justice Recruit", 1 }, new object[] { -1, "Evil Recruit", -1 });
+            // The king page's level: an evil king's value reaches the evil recruit, a justice king's the justice one.
+            Assert.Equal(-1, Data.FactionLevelData.Instance().GetFactionLevelByFactionValue(-1));
+            Assert.Equal(1, Data.FactionLevelData.Instance().GetFactionLevelByFactionValue(1));
+            Assert.Equal(0, Data.FactionLevelData.Instance().GetFactionLevelByFactionValue(0));
+        }
+
+        [Fact]
+        public void FactionGiftTakenOnceADay()
+        {
+            using (var play = new Play())
+            {
+                // Taken today (role limit 205): the take sends nothing; the next day's take goes out.
+                Server.Send(new SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> { new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 205, pro_value = 1 } } });
+                FactionLogic.Instance().OnTriggerGetGift();
+                Server.Send(new SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> { new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 205, pro_value = 0 } } });
+                FactionLogic.Instance().OnTriggerGetGift();
+                play.Read<TELNERIO.Proto.C2SS_Common.RequestTakeFactionGift>();
+            }
+        }
+
+        [Fact]
+        public void DamageRankListsTheTrackedMonstersReplyOnly()
+        {
+            using (new Play())
+            {
+                TargetDamageRankLogic.Instance();
+                FieldBossDamageManager.Instance().SetAoIID(5);
+                var hurt = new List<SS2C_Common.NpcDamageData> {
+                    new SS2C_Common.NpcDamageData { damage_name = new SS2C_Common.NpcDamageName { name = "甲" }, score = 30 },
+                    new SS2C_Common.NpcDamageData { damage_name = new SS2C_Common.NpcDamageName { name = "乙" }, score = 20 },
+                };
+                Server.Send(new SS2C_Common.ReplyNpcDamageList { npc_aoi_id = 6, damage_list = hurt });
+                Assert.Empty(FieldBossDamageManager.Instance().RankList);
+                Server.Send(new SS2C_Common.ReplyNpcDamageList { npc_aoi_id = 5, damage_list = hurt });
+                Assert.Equal(new[] { "甲", "乙" }, FieldBossDamageManager.Instance().RankList.ConvertAll(r => r.roleName).ToArray());
+                Assert.Equal(20, FieldBossDamageManager.Instance().RankList[1].commonParam);
+            }
+        }
+
+        [Fact]
+        public void BattlefieldBigMapHoldsEachSidesPlaces()
+        {
+            using (new Play())
+            {
+                BattleFieldLogic.Instance().Clear();
+                Server.Send(new SS2C_Common.NotifyPosListInSongJinFight
+                {
+                    song = new List<SS2C_Common.SongJinRoleMapInfo> { new SS2C_Common.SongJinRoleMapInfo { pos = new TELNERIO.Common.Define.Vector2D { x = 1, y = 2 } } },
+                    jin = new List<SS2C_Common.SongJinRoleMapInfo> { new SS2C_Common.SongJinRoleMapInfo { pos = new TELNERIO.Common.Define.Vector2D { x = 3, y = 4 } }, new SS2C_Common.SongJinRoleMapInfo { pos = new TELNERIO.Common.Define.Vector2D { x = 5, y = 6 } } },
+                    self = new SS2C_Common.SongJinRoleMapInfo { pos = new TELNERIO.Common.Define.Vector2D() },
+                });
+                Assert.Single(World.BattleField.FactionBattleFieldManager.Instance().GetProfilePos(0));
+                List<World.BattleField.BattleFieldProfilePos> jin = World.BattleField.FactionBattleFieldManager.Instance().GetProfilePos(1);
+                Assert.Equal(new float[] { 3, 5 }, jin.ConvertAll(p => p.x).ToArray());
+                Assert.Equal(6, jin[1].z);
+            }
+        }
+
+        [Fact]
+        public void BillboardActivityBoardAndOwnRank()
+        {
+            using (new Play())
+            {
+                BillboardActivityLogic.Instance().Clear();
+                Server.Send(new TELNERIO.Proto.WS2C_Common.NotifyBillboardActivity2OnEnterGame
+                {
+                    activities = new List<BillboardActivity2> { new BillboardActivity2 { sequence_id = 1, billboard_type = 2, activity_name = "Level Race", conditions = new List<Activity2Condition>() } }
+                });
+                Server.Send(new TS2C_Billboard.ReplyBillboardActivityRankInfo
+                {
+                    billboard_type = 2, count = 10, your_rank = 2, your_val = 5,
+                    datum = new List<BillboardActivityRoleData> { new BillboardActivityRoleData { role_name = "甲", value = 9 }, new BillboardActivityRoleData { role_name = "我", value = 5 } }
+                });
+                BillboardInst board = WorldSingleton<BillboardActivityManager>.Instance().GetBillboardInst(2);
+                Assert.Equal(2u, board.myRank);
+                Assert.Equal(5u, board.ownScore);
+                Assert.Equal("甲", board.GetBillboardInfoPage(1).billboardInfo[0].name);
+            }
+        }
+
+        [Fact]
+        public void TreasureHuntSpecialHuntsAndRefreshesCountApart()
+        {
+            using (new Play())
+            {
+                TreasureHuntLogic.Instance().Clear();
+                // Three free hunts (role limit 99) and one free special hunt (116).
+                Server.Send(new SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> {
+                    new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 99, pro_value = 3 }, new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 116, pro_value = 1 } } });
+                Assert.Equal(3, TreasureHuntManager.Instance().GetRemainHuntCount(false));
+                Assert.Equal(1, TreasureHuntManager.Instance().GetRemainHuntCount(true));
+                // A special hunt refreshed once: the next refresh is priced by its count.
+                Server.Send(new SS2C_Common.ReplyRefreshTreasure
+                {
+                    result = 1,
+                    data = new TELNERIO.Common.TreasureHuntDef.TreasureHuntData { map_id = 1, level = 1, treasure_type = 1, refresh_count = 1, treasures = new List<TELNERIO.Common.TreasureHuntDef.TreasureNode>() }
+                });
+                Assert.True(TreasureHuntManager.Instance().IsSpecialTreasure());
+                Assert.Equal(1, TreasureHuntManager.Instance().GetRefreshCount());
+            }
+        }
     }
 }
