@@ -423,15 +423,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A bonded role takes its bond's daily gift (Social_Level GiftID, Item_Gift) as often a day
-        /// as Role_LimitProperty 181 (couple) or 182 (brotherhood) allows; else 8.
+        /// A bonded role takes its bond's daily gift (Social_Level GiftID, Item_Gift; 0 gives nothing)
+        /// as often a day as Role_LimitProperty 181 (couple) or 182 (brotherhood) allows; else 8.
         /// </summary>
         private void OnRequestTakeFamilyGift(TELNERIO.Proto.C2SS_Common.RequestTakeFamilyGift msg)
         {
             ushort type = msg.family_member_type;
             ushort counter = type == 1 ? (ushort)LimitPropertyType.TAKE_COUPLE_GIFT_COUNT : (ushort)LimitPropertyType.TAKE_BROTHER_GIFT_COUNT;
             Dictionary<string, string> level = Tables.Rows("Social_Level").Find(r => Tables.Int(r, "SocialType") == type && Tables.Int(r, "Level") == 1);
-            bool ok = role.families.ContainsKey(type) && role.LimitUsed(counter) < Tables.Int("Role_LimitProperty", counter, "UpperLimitValue") && role.GiveGift(Tables.Int(level, "GiftID"));
+            int gift = Tables.Int(level, "GiftID");
+            bool ok = role.families.ContainsKey(type) && role.LimitUsed(counter) < Tables.Int("Role_LimitProperty", counter, "UpperLimitValue") && (gift == 0 || role.GiveGift(gift));
             if (ok) {
                 role.limitsUsed[counter] = role.LimitUsed(counter) + 1;
                 Send(new TELNERIO.Proto.SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = (uint)role.limitsUsed[counter] } } });

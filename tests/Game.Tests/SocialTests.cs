@@ -17,6 +17,9 @@ using OS2C_MAIL = TELNERIO.Proto.OS2C_MAIL;
 using OS2C_MG = TELNERIO.Proto.OS2C_MG;
 using S2C_Common = TELNERIO.Proto.S2C_Common;
 using SS2C_Common = TELNERIO.Proto.SS2C_Common;
+using C2SS_Common = TELNERIO.Proto.C2SS_Common;
+using C2SS_Team = TELNERIO.Proto.C2SS_Team;
+using OS2C_Team = TELNERIO.Proto.OS2C_Team;
 
 namespace Game.Tests
 {
@@ -163,6 +166,77 @@ namespace Game.Tests
                 var answer = play.Read<C2OS_Common.RequestAnswerRequest>();
                 Assert.Equal((ushort)EnumRequestType.eGuild_Invite, answer.request_type);
                 Assert.Equal(56ul, answer.sender_id);
+                Assert.True(answer.is_agree);
+            }
+        }
+
+        [Fact]
+        public void MatchedTeamCallsInTheWorldChannelAndItsLineAnswersThatTeam()
+        {
+            Server.Table(Data.MapDisplayData.Instance(), new[] { "LogicMapID", "LogicMapName" }, new[] { I, S }, new object[] { 1005, "Camp" });
+            Server.Table(Data.GameLevelTemplateData.Instance(), new[] { "GameLevelType", "GameLevelID", "MapID", "ReqLevel" }, new[] { I, I, I, I }, new object[] { 2, 1, 1005, 1 });
+            using (var play = new Play())
+            {
+                // A team holds five (Public_GlobalParameter 311): one of one is not full.
+                Server.Table(Data.GlobalValueData.Instance(), new[] { "ID", "Parameter" }, new[] { I, I }, new object[] { 311, 5 });
+                TeamLogic.Instance().Clear();
+                ChatLogic.Instance().Clear();
+                Server.Send(new OS2C_Team.NotifyTeamInfo { team_id = 7, member_status = 4, leader_role_id = Play.ROLE });
+                Server.Send(new OS2C_Team.NotifyTeamMatchTarMapID { tar_map_id = 1005 });
+                Assert.True(TeamDataManager.Instance().HasTeamTarget());
+                TeamGameLevelLogic.Instance().OnClickTeamWorldADButton();
+                play.Read<TELNERIO.Proto.C2OS_Team.RequestPublishTeamWorldAD>();
+                // Another team's call becomes a world line whose link answers that team.
+                Server.Send(new OS2C_Team.NotifyTeamWorldAD { map_id = 1005, team_id = 9, role_name = "Ann" });
+                ChatInst line = ChatInstManager.Instance().chatInsts.FindLast(c => c.speakerName == "Ann");
+                Assert.Contains("{T1005,9}", line.content);
+                ChatLogic.Instance().OnTriggerLink("T1005,9");
+                var answer = play.Read<C2SS_Team.RequestAnswerTeamWorldAD>();
+                Assert.Equal((ushort)1005, answer.map_id);
+                Assert.Equal((ushort)9, answer.team_id);
+            }
+        }
+
+        [Fact]
+        public void TeamCallIsListedUntilItsAcceptIsAnswered()
+        {
+            using (var play = new Play())
+            {
+                Server.Send(new OS2C_Common.NotifyCallTeamMember { host_role_id = 55, host_name = "Ann", map_id = 1, expire_time = (uint)(System.DateTimeOffset.UtcNow.ToUnixTimeSeconds() + 60) });
+                Assert.True(CallTeamMemberManager.Instance().IsExistCallTeamMember());
+                CallTeamMemberLogic.Instance().onTriggerAccept(55);
+                var answer = play.Read<C2SS_Common.NotifyAnswerCallTeamMember>();
+                Assert.Equal(55ul, answer.host_role_id);
+                Assert.True(answer.is_agree);
+                Server.Send(new S2C_Common.ReplyAnswerCallTeamMember { host_role_id = 55, result_code = (ushort)S2C_Common.ReplyAnswerCallTeamMember.EnumResultCode.Accept });
+                Assert.False(CallTeamMemberManager.Instance().IsExistCallTeamMember());
+            }
+        }
+
+        [Fact]
+        public void BrotherhoodQuitWaitsUntilCancelledAndItsSummonsIsAnsweredFromTheRequestList()
+        {
+            using (var play = new Play())
+            {
+                BrotherhoodLogic.Instance().Clear();
+                RequestLogic.Instance().Clear();
+                var bob = new FamilyMemberData { role_id = 77, name = "Bob", job = 1, level = 3 };
+                Server.Send(new SS2C_Common.NotifyFamilyMemberList { family_data = new FamilyDataClient { family_member_type = 2, family_level = 1, member_list = new List<FamilyMemberData> { bob } } });
+                BrotherhoodLogic.Instance().OnTriggerQuit();
+                Assert.False(play.Read<C2SS_Common.RequestQuitFamily>().is_force_quit);
+                Server.Send(new SS2C_Common.ReplyQuitFamily { family_member_type = 2, result_code = 1, quit_time = 2000000000 });
+                Assert.True(World.Social.BrotherhoodManager.Instance().IsQuiting());
+                // The same button now cancels; the cancel's reply ends the wait.
+                BrotherhoodLogic.Instance().OnTriggerQuit();
+                Assert.Equal((ushort)2, play.Read<C2SS_Common.RequestCancelQuitFamily>().family_member_type);
+                Server.Send(new SS2C_Common.ReplyCancelQuitFamily { family_member_type = 2, result_code = 1 });
+                Assert.False(World.Social.BrotherhoodManager.Instance().IsQuiting());
+                Server.Send(new SS2C_Common.NotifyCallFamilyMember { family_member_type = 2, host_role_id = 77 });
+                RequestData summons = RequestDataManager.Instance().allRequest.Find(r => r.senderID == 77);
+                RequestLogic.Instance().OnTriggerAcceptRequest(summons.requestType, summons.requestSubType, summons.senderID);
+                var answer = play.Read<C2SS_Common.NotifyAnswerCallFamilyMember>();
+                Assert.Equal((ushort)2, answer.family_member_type);
+                Assert.Equal(77ul, answer.host_role_id);
                 Assert.True(answer.is_agree);
             }
         }
