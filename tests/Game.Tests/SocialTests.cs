@@ -240,5 +240,29 @@ namespace Game.Tests
                 Assert.True(answer.is_agree);
             }
         }
+
+        [Fact]
+        public void BrotherAsksARoleFoundByNameAndTakesTheDailyGiftOnce()
+        {
+            Server.Table(Data.RoleLimitData.Instance(), new[] { "LimitPropertyType", "ResetType", "UpperLimitValue" }, new[] { I, I, I }, new object[] { 182, 1, 1 });
+            using (var play = new Play())
+            {
+                BrotherhoodLogic.Instance().Clear();
+                var bob = new FamilyMemberData { role_id = 77, name = "Bob", job = 1, level = 3 };
+                Server.Send(new SS2C_Common.NotifyFamilyMemberList { family_data = new FamilyDataClient { family_member_type = 2, family_level = 1, member_list = new List<FamilyMemberData> { bob } } });
+                RepeatNameLogic.Instance().RequestRoleRepeatName(RepeatNameLogic.OperationType.OT_BROTHERHOOD_INVITE, "Cid");
+                Assert.Equal("Cid", play.Read<C2OS_Common.RequestRoleList>().target_name);
+                Server.Send(new OS2C_Common.ReplyRoleList { role_list = new List<TELNERIO.Common.RoleDef.RoleIDAndName> { new TELNERIO.Common.RoleDef.RoleIDAndName { role_id = 78, name = "Cid" } } });
+                Assert.Equal(78ul, play.Read<C2SS_Common.RequestInviteJoinFamily>().tar_role_id);
+                BrotherhoodLogic.Instance().OnTriggerGetReward();
+                Assert.Equal((ushort)2, play.Read<C2SS_Common.RequestTakeFamilyGift>().family_member_type);
+                // Taken today (Role_LimitProperty 182 at its limit): the next request read is the team's.
+                Server.Send(new TELNERIO.Proto.SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> { new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 182, pro_value = 1 } } });
+                BrotherhoodLogic.Instance().OnTriggerGetReward();
+                TeamLogic.Instance().Clear();
+                TeamLogic.Instance().RequestCreateTeam();
+                play.Read<C2OS_Team.RequestBuildTeam>();
+            }
+        }
     }
 }
