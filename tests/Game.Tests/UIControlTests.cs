@@ -126,6 +126,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ChantBarSavedHiddenShowsItsFirstChant()
+        {
+            EngineLoop.Reset();
+            var go = new GameObject("ChantBar");
+            go.SetActive(false);
+            Child(go, "Icon").AddComponent<UISprite>();
+            UILabel name = Child(go, "Name").AddComponent<UILabel>();
+            var bar = go.AddComponent<UIChantBar>();
+
+            bar.SetChantInfo("Heavy Blow", 1, 1.5f, 1.5f);
+            Assert.True(go.activeSelf);
+            Assert.Equal("Heavy Blow", name.text);
+            bar.HideChantBar();
+            Assert.False(go.activeSelf);
+        }
+
+        [Fact]
         public void ChatLabelSplitsMarkupIntoTextEmoticonsAndLinks()
         {
             EngineLoop.Reset();
