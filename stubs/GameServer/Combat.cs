@@ -188,6 +188,8 @@ namespace GameServer
         /// <summary>The chant under way (its skill's act waits for it), or null.</summary>
         public object chant;
         public uint nextBuff = 1;
+        /// <summary>The role rides its ready ride (its ride skill cast, until it gets off).</summary>
+        public bool riding;
 
         /// <summary>
         /// "skill id slot damage cd chant buff buffTime": a skill the role knows, its skill bar slot
@@ -285,6 +287,10 @@ namespace GameServer
                 return;
             }
             ulong target = skill.damage <= 0 ? role.id : npc != null ? npc.aoi : foe.id;
+            if (Tables.Int("Skill_Template", skill.id, "SkillCatalogue") == TELNERIO.Common.SkillDef.SkillCatalogue.RIDE) {
+                Ride(role.ridePet != 0);
+                return;
+            }
             role.ready[skill.id] = DateTime.UtcNow.AddMilliseconds(skill.cd);
             Send(new NotifyRoleCDs { cds = new List<ProtoUnitCD> { new ProtoUnitCD { type = 3, id = skill.id, remain_cd = (uint)skill.cd, max_cd = (uint)skill.cd } } });
             SendMap(role.map, new NotifySkillCast { caster_aoi_id = role.id, op_aoi_id = target, pos = msg.pos, skill_id = skill.id });
@@ -537,6 +543,21 @@ namespace GameServer
             SendMap(role.map, new NotifyUnitStatus { aoi_id = role.id, logic_status = 0 });
             Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { Hp(role.hp) } });
             ToViewers(new BroadcastClientUpdataProperty { aoi_id = role.id, pro_value_array = new List<DispatchBaseData> { Hp(role.hp) } });
+        }
+
+        /// <summary>Getting on (the ride skill, with a ride made ready) or off: the roles on the map see the ride status.</summary>
+        private void Ride(bool on)
+        {
+            role.riding = on;
+            SendMap(role.map, new NotifyUnitStatus { aoi_id = role.id, logic_status = on ? (uint)UnitLogicStatus.RIDE : 0 });
+        }
+
+        /// <summary>Getting off the ride (the ride toggle or skill again, or a skill that can't be used riding).</summary>
+        private void OnRequestCancelRide(RequestCancelRide msg)
+        {
+            if (role.riding) {
+                Ride(false);
+            }
         }
 
         private void OnRequestChangePVPMode(RequestChangePVPMode msg)

@@ -269,6 +269,59 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AnotherRolesEquipmentOpensOnlyFromTheServersSuccess()
+        {
+            Items();
+            using (var play = RemakeTests.WithViews("ItemPanel"))
+            {
+                CostarObserveManager.Instance().Clear();
+                ItemLogic.Instance().RequestObserveCostar(7);
+                Assert.Equal(7UL, play.Read<C2SS_Item.RequestCostarEquip>().costar_aoi_id);
+                // Too far: nothing is kept or shown.
+                Server.Send(new SS2C_Item.ReplyCostarEquip { result = SS2C_Item.CostarEquipResult.DISTANCE_LIMIT, costar_aoi_id = 7, role_data = new TELNERIO.Common.RoleDef.RoleData(), equips = new List<ItemInstData>() });
+                Assert.Null(CostarObserveManager.Instance().GetItemInstBySlot(0));
+                Server.Send(new SS2C_Item.ReplyCostarEquip { result = SS2C_Item.CostarEquipResult.SUCCESS, costar_aoi_id = 7, role_data = new TELNERIO.Common.RoleDef.RoleData { name = "友", job = 1, sex = 1 },
+                    equips = new List<ItemInstData> { new ItemInstData { inst_id = 9, template_id = 2001, global_index = 10000, stack_count = 1 } } });
+                Assert.Equal(2001, CostarObserveManager.Instance().GetItemInstBySlot(0).template_id);
+                Assert.True(TestSupport.FramesUntil(() => RemakeTests.Find("CostarObserveDialog/EquipPage/Equip1", "ItemPanel") != null));
+            }
+        }
+
+        [Fact]
+        public void FateBagOpensTheCellsTheServerCountsAndTheCallLightsItsNpc()
+        {
+            using (var play = new Play())
+            {
+                FateLogic.Instance();
+                Server.Send(new TELNERIO.Proto.SS2C_Fate.NotifyFateBag { fates = new List<TELNERIO.Common.FateDef.FateData>(), bag_unlock_slot_count = 10 });
+                // Three cells bought: the open count grows by what the expand count grew.
+                Server.Send(new TELNERIO.Proto.SS2C_Fate.ReplyExpandFateBag { result_code = 1, bag_unlock_slot_count = 13, expand_count = 3 });
+                Assert.Equal(13, FateBagManager.Instance().GetOpenSlotCount());
+                // A refusal leaves the bag; the call brings the NPC the global value names.
+                Server.Send(new TELNERIO.Proto.SS2C_Fate.ReplyExpandFateBag { result_code = 11, bag_unlock_slot_count = 13, expand_count = 3 });
+                Assert.Equal(13, FateBagManager.Instance().GetOpenSlotCount());
+                Server.Send(new TELNERIO.Proto.SS2C_Fate.ReplyActivateHuntFateNpc { result_code = 1 });
+                Assert.Equal(Data.GlobalValueData.FATE_CALL_NPC_INDEX, FateBagManager.Instance().GetHuntActiveNPCIndex());
+            }
+        }
+
+        [Fact]
+        public void MissedDaySignedAndInvestPlanBoughtAsTheServerSays()
+        {
+            using (var play = new Play())
+            {
+                WelfareLogic.Instance().RequestAddSingIn();
+                Assert.Equal(1, play.Read<TELNERIO.Proto.C2SS_Common.RequestAddSingInCount>().add_count);
+                Server.Send(new SS2C_Common.ReplySignIn { result_code = 1, month_sign = 3, last_sign_time = 100, add_sign_count = 1 });
+                Assert.Equal(1u, World.AoI.MainPlayer.Instance().GetAddSignCount());
+                Assert.Equal(3u, World.AoI.MainPlayer.Instance().GetMonthSign());
+                WorldSingleton<PayDataManager>.Instance().Clear();
+                Server.Send(new TELNERIO.Proto.S2C_Common.NotifyInvestPlanBuyTime { buy_time = 100 });
+                Assert.True(WorldSingleton<PayDataManager>.Instance().HasBuyInvestPlan());
+            }
+        }
+
+        [Fact]
         public void WarehouseTheServerOpensTakesABagItem()
         {
             Items();

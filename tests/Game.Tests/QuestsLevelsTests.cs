@@ -208,5 +208,32 @@ namespace Game.Tests
                 Assert.Equal(40, info.value);
             }
         }
+
+        [Fact]
+        public void QuestTransferGoesToTheNpcOfTheQuestsState()
+        {
+            Server.Table(Data.QuestTemplateData.Instance(), new[] { "QuestTemplateID", "QuestName", "QuestLogicType", "ReqLevelMin", "StartNPCID", "FinishNPCID", "ConditionType1", "ConditionTargetCount1" },
+                new[] { I, S, I, I, I, I, I, I }, new object[] { 1, "野猪", 1, 1, 101, 101, 1, 2 });
+            using (var play = RemakeTests.WithViews("ConfirmPanel"))
+            {
+                // Not held yet: to the NPC that gives it, once the price's notice is confirmed.
+                bool loaded = false;
+                Game.UI.UIAssets.LoadUIPanel("ConfirmPanel.dat", p => loaded = p >= 1f);
+                Assert.True(TestSupport.FramesUntil(() => loaded));
+                DebugLogic.Instance().SetClientPreCheck(false);
+                try
+                {
+                    QuestLogic.Instance().TryTransferQuest(1);
+                    RemakeTests.Click("ConsumeNoticeDialog/OKButton", "ConfirmPanel");
+                }
+                finally
+                {
+                    DebugLogic.Instance().SetClientPreCheck(true);
+                }
+                C2SS_Quest.RequestQuestTransfer transfer = play.Read<C2SS_Quest.RequestQuestTransfer>();
+                Assert.Equal(1, transfer.quest_id);
+                Assert.Equal(TELNERIO.Common.QuestDef.QuestTransferType.TO_ACCEPT_NPC, transfer.quest_transfer_type);
+            }
+        }
     }
 }

@@ -208,5 +208,19 @@ namespace Game.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ResearchBoughtShowsTheCountsTheServerSends()
+        {
+            using (var play = new Play())
+            {
+                SpellLogic.Instance().RequestBuyResearchSelfCreateSkillCount();
+                play.Read<TELNERIO.Proto.C2SS_MartialArt.RequestBuyResearchSelfCreateSkillCount>();
+                Server.Send(new TELNERIO.Proto.SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> {
+                    new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 129, pro_value = 1 }, new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 130, pro_value = 6 } } });
+                Assert.Equal(1, WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData(129));
+                Assert.Equal(6, WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData(130));
+            }
+        }
     }
 }

@@ -282,5 +282,18 @@ namespace Game.Tests
                 Assert.Equal(1, play.Read<C2SS_PVP.RequestChangePVPMode>().new_mode);
             }
         }
+
+        [Fact]
+        public void GettingOffTheRideAsksTheServer()
+        {
+            using (var play = InWorld())
+            {
+                Controls();
+                MainPlayer.Instance().UpdateLogicStatusBit((uint)UNIT_LOGIC_STATUS.ULS_RIDE, true);
+                Game.Control.MainPlayerController.Instance().CancelRide();
+                play.Read<C2SS_Common.RequestCancelRide>();
+                Assert.False(MainPlayer.Instance().IsRide());
+            }
+        }
     }
 }
