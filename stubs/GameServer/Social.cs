@@ -86,7 +86,7 @@ namespace GameServer
             var changes = new List<OS2C_Friend.PersonalRelationChange>();
             foreach (RoleState r in State.Roles()) {
                 if (msg.roles.Contains(r.id)) {
-                    changes.Add(new OS2C_Friend.PersonalRelationChange { role_id = r.id, level = r.ws.level, map_id = r.map });
+                    changes.Add(new OS2C_Friend.PersonalRelationChange { role_id = r.id, level = r.ws.level, map_id = r.map, combat_value = (uint)r.combatPower });
                 }
             }
             Send(new OS2C_Friend.ReplyViewPersonalRelationChange { personal_relation_type = msg.personal_relation_type, role_changes = changes });
@@ -108,7 +108,7 @@ namespace GameServer
             foreach (Session s in State.online.Values) {
                 foreach (var kv in s.role.relations) {
                     if (s != this && kv.Value.Contains(role.id)) {
-                        s.Send(new OS2C_Friend.NotifyOnOffLine { personal_relation_type = (ushort)kv.Key, role_id = role.id, role_name = role.name, sex = role.ws.sex, job = role.ws.job, online = online });
+                        s.Send(new OS2C_Friend.NotifyOnOffLine { personal_relation_type = (ushort)kv.Key, role_id = role.id, role_name = role.name, sex = role.ws.sex, job = role.ws.job, online = online, combat_value = (uint)role.combatPower });
                     }
                 }
             }
