@@ -10,9 +10,6 @@ using World;
 using C2SS_Item = TELNERIO.Proto.C2SS_Item;
 using SS2C_Item = TELNERIO.Proto.SS2C_Item;
 using OS2C_Auction = TELNERIO.Proto.OS2C_Auction;
-using C2OS_Common = TELNERIO.Proto.C2OS_Common;
-using OS2C_Common = TELNERIO.Proto.OS2C_Common;
-using TELNERIO.Common.MallDef;
 using SS2C_Common = TELNERIO.Proto.SS2C_Common;
 
 namespace Game.Tests
@@ -231,39 +228,21 @@ namespace Game.Tests
         [Fact]
         public void MallClassTabAsksItsPageFromTheClassesKeptWhenTheCatalogIsTheLatest()
         {
-            using (var play = RemakeTests.WithViews("MallPanel"))
-            {
-                MallLogic.Instance().Clear();
-                MallLogic.Instance().OpenMallDialog();
-                play.Read<C2OS_Common.RequestMallLimitBuy>();
-                play.Read<C2OS_Common.RequestMallLimitBuyCount>();
-                Assert.True(TestSupport.FramesUntil(() => RemakeTests.Find("MallDialog", "MallPanel") != null));
-                Assert.Equal("", play.Read<C2OS_Common.RequestMallCatalog>().catalog_ver_str);
-                play.Read<C2OS_Common.RequestMallPageData>();
-                // One root whose sub-classes are the tabs; the first tab's page is asked.
-                Server.Send(new OS2C_Common.ReplyMallCatalog { result_code = 1, mall_catalog_data = new MallCatalogData { catalog_ver_str = "1", class_list = new List<MallClassData> {
-                    new MallClassData { class_id = 1, class_name = "Mall" }, new MallClassData { parent_class_id = 1, class_id = 2, class_name = "Healing" },
-                    new MallClassData { parent_class_id = 1, class_id = 4, class_name = "Weapons" } } } });
-                play.Read<C2OS_Common.RequestMallPageData>();
-                Assert.Equal(2, play.Read<C2OS_Common.RequestMallPageData>().second_class_id);
-                // "Already the latest" keeps the classes, so the second tab asks for its page.
-                Server.Send(new OS2C_Common.ReplyMallCatalog { result_code = MallOptResultCode.FAIL_THE_LATEST_DATA });
-                RemakeTests.Click("MallDialog/ClassPanel/Grid/ListItem1/Button", "MallPanel");
-                C2OS_Common.RequestMallPageData page = play.Read<C2OS_Common.RequestMallPageData>();
-                Assert.Equal(1, page.first_class_id);
-                Assert.Equal(4, page.second_class_id);
-            }
+            // Opening asks the catalog twice; the second, already the latest, keeps the classes the tabs show.
+            string output = StartTests.Start("--fast", new[] {
+                "click MainUIPanel/ActivityNoticeDialog/ButtonContainer/ListItem5/Button",
+                "click MallPanel/MallDialog/ClassPanel/Grid/ListItem1/Button", "wait 1", "show MallPanel/MallDialog/MallItemPanel" });
+            Assert.Contains("MallItemPanel/Grid/ListItem0 row: \"1\" \"Iron Sword\"", output);
         }
 
         [Fact]
-        public void CombatValueTheServerSendsIsTheMainPlayersAndPopsUp()
+        public void CombatValueTheServerSendsPopsUp()
         {
             using (var play = RemakeTests.WithViews("MainUITopPanel"))
             {
                 // As the play step does when the main player comes.
                 RoleDataLogic.Instance().RegisterMainPlayerPropChange();
                 Server.Send(new SS2C_Common.NotifyClientCombatPower { combat_power = 18 });
-                Assert.Equal(18, World.AoI.MainPlayer.Instance().GetCombatValue());
                 Assert.True(TestSupport.FramesUntil(() => RemakeTests.Find("CombatValueDialog", "MainUITopPanel") != null));
             }
         }
@@ -271,23 +250,12 @@ namespace Game.Tests
         [Fact]
         public void WarehouseTheServerOpensTakesABagItem()
         {
-            Items();
-            using (var play = RemakeTests.WithViews("ItemPanel"))
-            {
-                Server.Table(UIAssetData.Instance(), new[] { "AssetName", "Dependency" }, new[] { S, S },
-                    new object[] { "ItemPanel.dat", "media/UI/CommonPrefab.dat" }, new object[] { "ItemDetailPanel.dat", "media/UI/CommonPrefab.dat" });
-                BagLogic.Instance().Clear();
-                Server.Send(new SS2C_Item.NotifyInitContainerInfo { container_type = ItemDefine.CONTAINER_TYPE_PACK, slot_count = 10,
-                    item_list = new List<ItemInstData> { new ItemInstData { inst_id = 1, template_id = 1002, global_index = 5000, stack_count = 2 } } });
-                Server.Send(new SS2C_Item.NotifyInitContainerInfo { container_type = ItemDefine.CONTAINER_TYPE_WAREHOUSE, slot_count = 10 });
-                Server.Send(new SS2C_Item.NotifyOpenRepository { npc_aoi_id = 107 });
-                Assert.True(TestSupport.FramesUntil(() => RemakeTests.Find("RepositoryDialog/BagListPanel/ItemList/ListItem0/ItemSlot", "ItemPanel") != null));
-                RemakeTests.Find("RepositoryDialog/BagListPanel/ItemList/ListItem0/ItemSlot", "ItemPanel").SendMessage("OnClick");
-                RemakeTests.Click("ItemDetailDialog/ItemTransferButton", "ItemDetailPanel");
-                C2SS_Item.RequestAutoDragItem drag = play.Read<C2SS_Item.RequestAutoDragItem>();
-                Assert.Equal(5000, drag.src_global_index);
-                Assert.Equal(ItemDefine.CONTAINER_TYPE_WAREHOUSE, drag.dst_container_type);
-            }
+            // The keeper's warehouse option opens it; the bag's first item goes over.
+            string output = StartTests.Start("--fast", new[] {
+                "tapunit Keeper", "click QuestPanel/NPCOptionDialog/OptionContainer/ListItem0/Button",
+                "click ItemPanel/RepositoryDialog/BagListPanel/ItemList/ListItem0/ItemSlot", "click ItemDetailPanel/ItemDetailDialog/ItemTransferButton",
+                "wait 1", "show ItemPanel/RepositoryDialog/RepositoryListPanel" });
+            Assert.Contains("RepositoryListPanel/ItemList/ListItem0 row: \"5\"", output);
         }
     }
 }

@@ -9,12 +9,10 @@ using World;
 using Xunit;
 using C2OS_Common = TELNERIO.Proto.C2OS_Common;
 using C2OS_MAIL = TELNERIO.Proto.C2OS_MAIL;
-using C2OS_MG = TELNERIO.Proto.C2OS_MG;
 using C2OS_Team = TELNERIO.Proto.C2OS_Team;
 using OS2C_Common = TELNERIO.Proto.OS2C_Common;
 using OS2C_Friend = TELNERIO.Proto.OS2C_Friend;
 using OS2C_MAIL = TELNERIO.Proto.OS2C_MAIL;
-using OS2C_MG = TELNERIO.Proto.OS2C_MG;
 using S2C_Common = TELNERIO.Proto.S2C_Common;
 using SS2C_Common = TELNERIO.Proto.SS2C_Common;
 
@@ -140,31 +138,21 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GuildInviteFromTheHeadMenuGoesOutWithTheRightToInviteAndIsAnsweredAsAGuildRequest()
+        public void GuildInviteFromTheHeadMenuReachesTheRoleWhoseYesJoinsIt()
         {
-            Server.Table(Data.RightMenuData.Instance(), new[] { "MenuType", "FunctionID", "FunctionText" }, new[] { I, I, S }, new object[] { 2, 203, "Invite to guild" });
-            using (var play = RemakeTests.WithViews("MainUITopPanel"))
-            {
-                GuildLogic.Instance().Clear();
-                RequestLogic.Instance().Clear();
-                // Without a guild the row sends nothing: the first request read is the guild's own.
-                RightMenuLogic.Instance().OpenRightMenu(RightMenuLogic.MENU_TYPE_TARGET, 55);
-                RightMenuLogic.Instance().OnTriggerMenu(203);
-                Server.Send(new OS2C_MG.NotifyMGProfileInfo { mg_id = 3, mg_name = "Azure", title_level = 99, authority_value = 0xFFF, is_login = true });
-                play.Read<C2OS_MG.RequestMGInfo>();
-                RightMenuLogic.Instance().OpenRightMenu(RightMenuLogic.MENU_TYPE_TARGET, 55);
-                RightMenuLogic.Instance().OnTriggerMenu(203);
-                var invite = play.Read<C2OS_Common.RequestSubmitRequestByID>();
-                Assert.Equal((ushort)EnumRequestType.eGuild_Invite, invite.request_type);
-                Assert.Equal(55ul, invite.receiver_id);
-                // The invited role's yes goes back as a guild request, to its sender.
-                Server.Send(new S2C_Common.NotifyDeliverRequest { request_type = 2, request_sub_type = 2, sender_id = 56, sender_name = "Ann", sender_other_name = "Jade" });
-                RequestLogic.Instance().OnTriggerAcceptRequest(2, 2, 56);
-                var answer = play.Read<C2OS_Common.RequestAnswerRequest>();
-                Assert.Equal((ushort)EnumRequestType.eGuild_Invite, answer.request_type);
-                Assert.Equal(56ul, answer.sender_id);
-                Assert.True(answer.is_agree);
-            }
+            // The player founds a guild and invites friend from its head menu; friend says yes.
+            string output = StartTests.Start("", new[] {
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem4/Button", "click GuildPanel/GuildPreviewDialog/JoinButton",
+                "click GuildPanel/GuildListDialog/CreateButton", "click GuildPanel/GuildCreateDialog/JoinJustice",
+                "type GuildPanel/GuildCreateDialog/GuildNameInput Jade", "click GuildPanel/GuildCreateDialog/CreateButton", "click GuildPanel/GuildDialog/Close",
+                "tapunit friend", "click MainUIPanel/TargetInfoDialog/ClickButton", "show MainUITopPanel/RightMenuDialog/List/ListItem5",
+                "click MainUITopPanel/RightMenuDialog/List/ListItem5/Button", "wait 8",
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem4/Button", "show GuildPanel/GuildDialog/GuildInfoPage/MemberCount" }, new[] {
+                "click QuestTracePanel/QuestTraceDialog/Container/RequestButton", "show RequestPanel/RequestListDialog",
+                "click RequestPanel/RequestListDialog/SubPanel/RequestList/ListItem0/AcceptButton" });
+            Assert.Contains("ListItem5 row: \"Invite to guild\"", output);
+            Assert.Contains("invites you to guild Jade.\"", output);
+            Assert.Contains("MemberCount: \"Members: 2/50\"", output);
         }
     }
 }

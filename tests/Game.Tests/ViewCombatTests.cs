@@ -148,34 +148,13 @@ namespace Game.Tests
         [Fact]
         public void AnActiveSkillsCoolDownShowsOnItsButtonBesideAGodWeaponsOwnSkills()
         {
-            Server.Table(Data.SkillTemplateData.Instance(), new[] { "SkillTemplateID", "Name", "SkillType", "CD", "SkillTemplateBase" },
-                new[] { I, S, I, I, I }, new object[] { 2, "Heavy Blow", 2, 5000, 2 }, new object[] { 500, "Thunder Strike", 4, 8000, 500 });
-            // The blade's skills run from 500 to 500 + the star maximum (2).
-            Server.Table(Data.GodWeaponTemplateData.Instance(), new[] { "ID", "Name", "SkillID" }, new[] { I, S, I }, new object[] { 1, "Blade", 500 });
-            using (var play = InWorld())
-            {
-                Server.Table(Data.GlobalValueData.Instance(), new[] { "ID", "Parameter" }, new[] { I, I }, new object[] { 236, 10 }, new object[] { 479, 5 }, new object[] { 1021, 2 });
-                Server.Table(Data.UIAssetData.Instance(), new[] { "AssetName", "Dependency" }, new[] { S, S }, new object[] { "FunctionPanel.dat", "media/UI/CommonPrefab.dat" });
-                Server.Table(Data.UIPanelData.Instance(), new[] { "Name", "Layer" }, new[] { S, I }, new object[] { "FunctionPanel", 3 });
-                // The skill bar as the main interface opens it once its main panel is in, told of the skills' cool-downs.
-                MartialArtLogic.Instance().Init();
-                RemakeTests.Layers();
-                typeof(MainUILogic).GetField("m_bShowMainUICache", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(MainUILogic.Instance(), true);
-                bool loaded = false;
-                Game.UI.UIAssets.LoadUIPanel("FunctionPanel.dat", p => loaded = p >= 1f);
-                Assert.True(TestSupport.FramesUntil(() => loaded));
-                MainUILogic.Instance().OpenFunctionDialogImpl();
-                Server.Send(new TELNERIO.Proto.SS2C_GodWeapon.NotifyInitGodWeapon { role_god_weapon_data = new TELNERIO.Common.GodWeaponDef.RoleGodWeaponData {
-                    insts = new List<TELNERIO.Common.GodWeaponDef.GodWeaponInst> { new TELNERIO.Common.GodWeaponDef.GodWeaponInst { id = 1 } } } });
-                Server.Send(new SS2C_MartialArt.NotifyMartialArtInit { skills = new List<SkillInst> { new SkillInst { id = 2, is_learned = true } } });
-                Server.Send(new SS2C_Shortcut.NotifyShortcutInit { slots = new List<SlotInfo> { new SlotInfo { slot_idx = 3, slot_type = SlotType.SKILL, obj_id = 2 } } });
-
-                Server.Send(new S2C_Common.NotifyRoleCDs { cds = new List<TELNERIO.Common.UnitCDDef.ProtoUnitCD> { new TELNERIO.Common.UnitCDDef.ProtoUnitCD { type = 3, id = 2, remain_cd = 5000, max_cd = 5000 } } });
-                // Skill 2 is not the blade's: its seconds show on its button (Skill1, active slot 0).
-                UnityEngine.GameObject cd = RemakeTests.Find("FunctionDialog/Skill1/CD", "FunctionPanel");
-                Assert.NotNull(cd);
-                Assert.Equal("5", cd.GetComponent<UILabel>().text);
-            }
+            // The Thunder Blade taken, Heavy Blow (its cool-down not the blade's skill run) cast on a boar.
+            string output = StartTests.Start("--fast", new[] {
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem23/Button",
+                "click GodWeaponPanel/GodWeaponDialog/GodWeapInfoPage/ItemList/ItemListPanel/ItemList/ListItem0/Button",
+                "click GodWeaponPanel/GodWeaponDialog/GodWeapInfoPage/Show/ActivateButton", "click GodWeaponPanel/GodWeaponDialog/Close",
+                "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill1", "show FunctionPanel/FunctionDialog/Skill1" });
+            Assert.Contains("Skill1/CD: \"5\"", output);
         }
 
         [Fact]
