@@ -1,7 +1,9 @@
 // Stands in for the game server's game levels and activities: the drama levels (world.txt
 // drama_level lines: entering moves the role to the level's map, killing its monsters clears it and
 // brings the role back; a cleared level sweeps), the team levels (team_level lines: the team goes
-// in together while its entries last, a clear uses one), the world activities' times (world_activity lines),
+// in together while its entries last, a clear uses one), the ancient maze (the day's time in it), the daily and material levels (their
+// entries a day, Role_LimitProperty, more bought; a material level's cool-down, material_cd lines,
+// cleared for diamonds; yesterday's unused entries, material_left lines, taken for their price), the world activities' times (world_activity lines),
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
@@ -9,11 +11,11 @@
 // monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the evil and
 // blood fights' entrances (Enter uses one of the entries a day, Role_LimitProperty, more bought at the
 // price the client shows), the factions (a role
-// joins justice (1) or evil (-1) or leaves (0)), the faction battlefield (battlefield lines: while its
+// joins justice (1) or evil (-1) or leaves (0); its daily gift), the faction battlefield (battlefield lines: while its
 // world activity is open a role of a faction enters it on its side, each kill there scores for the role
-// and its side, the first side to reach the winning score ends it; the reward taken, the role leaves), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
+// and its side, the first side to reach the winning score ends it; the reward taken, the role leaves; its big map's places), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
 // treasures on a map, a role digs them up one by one and gets what each holds; with no free hunt
-// left one is paid), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
+// left one is paid; a special hunt has its own (treasure_special line) and price; an undug hunt is refreshed, paid), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges (more bought) and their
 // victory rewards, kings and reports).
 using System;
@@ -98,11 +100,12 @@ namespace GameServer
         public int dramaStart;
         /// <summary>The role's kills and score in the blood fight it is in.</summary>
         public int bloodKills, bloodScore;
-        /// <summary>The role's free treasure hunts left, and its hunt (null: none).</summary>
-        public int treasureHunts;
+        /// <summary>The role's free treasure hunts and free special hunts left, and its hunt (null: none).</summary>
+        public int treasureHunts, specialHunts;
         public TreasureHuntData treasure;
-        /// <summary>The hp of the monsters the role killed on the gold boss map it is on.</summary>
+        /// <summary>The hp of the monsters the role killed on the gold boss map it is on; whether its boss fell with the role there, the reward not yet taken.</summary>
         public int goldBossScore;
+        public bool goldBossOver;
         /// <summary>The role's faction level: above 0 justice, below 0 evil, 0 none.</summary>
         public short faction;
         public int fightScore;
@@ -110,6 +113,12 @@ namespace GameServer
         public bool fightRewarded;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
+        /// <summary>The seconds spent in the ancient maze before the role's last arrival there, and when that was.</summary>
+        public int ancientSpent, ancientSince;
+        /// <summary>The material levels' entries left unused yesterday, by material id.</summary>
+        public readonly Dictionary<ushort, ushort> materialLeft = new Dictionary<ushort, ushort>();
+        /// <summary>When each material level's cool-down ends (server seconds), by level id.</summary>
+        public readonly Dictionary<int, int> materialCds = new Dictionary<int, int>();
         /// <summary>The role's uses of each team level, by its map.</summary>
         public readonly Dictionary<ushort, ushort> teamLevels = new Dictionary<ushort, ushort>();
 
@@ -117,6 +126,8 @@ namespace GameServer
         {
             List<string[]> hunt = world.All("treasure_hunt");
             treasureHunts = hunt.Count == 0 ? 0 : int.Parse(hunt[0][6], CultureInfo.InvariantCulture);
+            List<string[]> special = world.All("treasure_special");
+            specialHunts = special.Count == 0 ? 0 : int.Parse(special[0][0], CultureInfo.InvariantCulture);
         }
 
         /// <summary>Ladder points reach the role, and the client hears its new value.</summary>
@@ -124,6 +135,13 @@ namespace GameServer
         {
             ladderCredit += add;
             session?.Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { new DispatchBaseData { pro_type = DispatchPropertyType.DPT_LADDER_CREDIT, pro_value = ladderCredit } } });
+        }
+
+        private void SeedMaterialLeft(WorldConfig world)
+        {
+            foreach (string[] v in world.All("material_left")) {
+                materialLeft[ushort.Parse(v[0], CultureInfo.InvariantCulture)] = ushort.Parse(v[1], CultureInfo.InvariantCulture);
+            }
         }
 
         private void SeedLadder(WorldConfig world)
@@ -338,6 +356,206 @@ namespace GameServer
             Send(list);
         }
 
+        /// <summary>The level of GameLevel_Template of that type and id (mode 1), or null.</summary>
+        private static Dictionary<string, string> LevelRow(int type, int id)
+        {
+            return Tables.Rows("GameLevel_Template").Find(r => Tables.Int(r, "GameLevelType") == type && Tables.Int(r, "GameLevelID") == id && Tables.Int(r, "GameLevelMode") == 1);
+        }
+
+        /// <summary>
+        /// A counted level's entries left, as the client counts them: its entries a day (its
+        /// GameLevelCount, a Role_LimitProperty) and those bought (its LimitPropertyID), less those used.
+        /// </summary>
+        private int LevelEntriesLeft(Dictionary<string, string> level)
+        {
+            ushort used = (ushort)Tables.Int(level, "GameLevelCount"), bought = (ushort)Tables.Int(level, "LimitPropertyID");
+            return Tables.Int("Role_LimitProperty", used, "UpperLimitValue") + (bought == 0 ? 0 : role.LimitUsed(bought)) - role.LimitUsed(used);
+        }
+
+        /// <summary>Uses that many of the level's entries and takes the role to its map (where a map_spawn line puts it, else its middle).</summary>
+        private void UseLevelEntries(Dictionary<string, string> level, int count)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            ushort used = (ushort)Tables.Int(level, "GameLevelCount"), map = (ushort)Tables.Int(level, "MapID");
+            role.limitsUsed[used] = role.LimitUsed(used) + count;
+            SendLimit(used, role.LimitUsed(used));
+            string[] spawn = State.world.All("map_spawn").Find(v => v[0] == map.ToString(inv));
+            ChangeMap(map, spawn == null ? 0 : float.Parse(spawn[1], inv), spawn == null ? 0 : float.Parse(spawn[2], inv));
+        }
+
+        /// <summary>A daily level's Enter (GameLevel_Template type 7): an entry used and the role on its map; with none left refused as FAIL_USE_COUNT.</summary>
+        private void OnRequestEnterDailyMap(RequestEnterDailyMap msg)
+        {
+            Dictionary<string, string> level = LevelRow(GLType.DAILY, msg.daily_id);
+            if (level != null && LevelEntriesLeft(level) <= 0) {
+                Send(new NotifyTransferResult { rlt_type = TransferResultType.FAIL_USE_COUNT });
+            } else if (level != null) {
+                UseLevelEntries(level, 1);
+            }
+        }
+
+        /// <summary>The ancient maze's map (GameLevel_Template type 3, the one the client's ancient tab opens).</summary>
+        private static ushort AncientMap()
+        {
+            return (ushort)Tables.Int(LevelRow(GLType.ANCIENT, 1), "MapID");
+        }
+
+        /// <summary>The seconds the role has spent in the ancient maze, the time on the map counted while it is there.</summary>
+        private int AncientSpent()
+        {
+            return role.ancientSpent + (role.map == AncientMap() ? ServerState.Now() - role.ancientSince : 0);
+        }
+
+        private void EnterAncient()
+        {
+            Send(new NotifyAncientGameTime { ancient_game_time = (uint)AncientSpent() });
+        }
+
+        private void ArriveAncient()
+        {
+            role.ancientSince = ServerState.Now();
+        }
+
+        private void DepartAncient()
+        {
+            if (role.map == AncientMap()) {
+                role.ancientSpent = AncientSpent();
+                EnterAncient();
+            }
+        }
+
+        /// <summary>
+        /// The ancient maze's Enter: while the day's maze time (Public_GlobalParameter 355, the
+        /// client's ACTIVITY_GAMELEVEL_ACTIVITY_TIME) is not spent, the role goes to its map (where a
+        /// map_spawn line puts it, else its middle); else refused as FAIL_GAME_TIME_LIMIT.
+        /// </summary>
+        private void OnRequestTransferAncient(RequestTransferAncient msg)
+        {
+            ushort map = AncientMap();
+            if (AncientSpent() >= Tables.Int("Public_GlobalParameter", 355, "Parameter")) {
+                Send(new NotifyTransferResult { rlt_type = TransferResultType.FAIL_GAME_TIME_LIMIT });
+            } else if (map != 0 && role.map != map) {
+                CultureInfo inv = CultureInfo.InvariantCulture;
+                string[] spawn = State.world.All("map_spawn").Find(v => v[0] == map.ToString(inv));
+                ChangeMap(map, spawn == null ? 0 : float.Parse(spawn[1], inv), spawn == null ? 0 : float.Parse(spawn[2], inv));
+            }
+        }
+
+        /// <summary>The client's cool-down type of material level 1 (level n's is 20 + n - 1).</summary>
+        private const ushort MATERIAL_CD = 20;
+
+        /// <summary>The seconds left of a material level's cool-down.</summary>
+        private int MaterialCdLeft(int id)
+        {
+            return role.materialCds.TryGetValue(id, out int end) ? Math.Max(0, end - ServerState.Now()) : 0;
+        }
+
+        private void SendMaterialCd(int id)
+        {
+            uint ms = (uint)MaterialCdLeft(id) * 1000;
+            Send(new TELNERIO.Proto.S2C_Common.NotifyRoleCDs { cds = new List<TELNERIO.Common.UnitCDDef.ProtoUnitCD> {
+                new TELNERIO.Common.UnitCDDef.ProtoUnitCD { type = (ushort)(MATERIAL_CD + id - 1), remain_cd = ms, max_cd = ms } } });
+        }
+
+        /// <summary>A cool-down's clearing price: public action CLEAR_CD for its minutes left (at least one), as the client's CDLogic prices it.</summary>
+        private int ClearCdPrice(int seconds)
+        {
+            return ActionPrice(TELNERIO.Common.PublicActionDef.PublicActionType.CLEAR_CD, Math.Max(1, (seconds + 59) / 60), out int type);
+        }
+
+        /// <summary>
+        /// A material level's Enter (GameLevel_Template type 5) for one entry or several at once
+        /// (consume_multi): while entries are left, paid in diamonds as the client's notice shows it
+        /// (several at once, or over the cool-down: Public_GlobalParameter 73 + 2(n - 1) times
+        /// 74 + 2(n - 1) hundredths, and the cool-down's clearing), the entries used and the role
+        /// on its map; entering starts the level's cool-down (world.txt material_cd). Refused as
+        /// FAIL_USE_COUNT, FAILED_FOR_MAP_CD (not cleared) or FAIL_SMONEY_LIMIT.
+        /// </summary>
+        private void OnRequestEnterMaterialMap(RequestEnterMaterialMap msg)
+        {
+            Dictionary<string, string> level = LevelRow(GLType.Material, msg.material_id);
+            int multi = Math.Max(1, (int)msg.consume_multi), cd = MaterialCdLeft(msg.material_id);
+            if (level == null || multi > 3) {
+                return;
+            }
+            Func<int, int> parameter = id => Tables.Int("Public_GlobalParameter", id, "Parameter");
+            int price = (multi > 1 || msg.is_clear_cd ? parameter(73 + 2 * (multi - 1)) * (parameter(74 + 2 * (multi - 1)) / 100) : 0) + (cd > 0 ? ClearCdPrice(cd) : 0);
+            int code = LevelEntriesLeft(level) < multi ? TransferResultType.FAIL_USE_COUNT : cd > 0 && !msg.is_clear_cd ? TransferResultType.FAILED_FOR_MAP_CD
+                : !role.PayDiamonds(price) ? TransferResultType.FAIL_SMONEY_LIMIT : 0;
+            if (code != 0) {
+                Send(new NotifyTransferResult { rlt_type = (ushort)code });
+                return;
+            }
+            string[] wait = State.world.All("material_cd").Find(v => v[0] == msg.material_id.ToString(CultureInfo.InvariantCulture));
+            role.materialCds[msg.material_id] = ServerState.Now() + (wait == null ? 0 : int.Parse(wait[1], CultureInfo.InvariantCulture));
+            SendMaterialCd(msg.material_id);
+            UseLevelEntries(level, multi);
+        }
+
+        /// <summary>
+        /// A material level's entry bought while buys are left today (its LimitPropertyID's
+        /// UpperLimitValue), at its PublicActionID's price for the buy's number, as the client's
+        /// notice prices it; the client hears the bought count (no reply is registered; short of the price nothing changes).
+        /// </summary>
+        private void OnRequestBuyEnterMaterialMapCount(RequestBuyEnterMaterialMapCount msg)
+        {
+            Dictionary<string, string> level = LevelRow(GLType.Material, msg.material_id);
+            ushort bought = (ushort)Tables.Int(level, "LimitPropertyID");
+            int type, price = ActionPrice(Tables.Int(level, "PublicActionID"), role.LimitUsed(bought) + 1, out type);
+            if (level != null && bought != 0 && role.LimitUsed(bought) < Tables.Int("Role_LimitProperty", bought, "UpperLimitValue") && PayIn(type, price)) {
+                role.limitsUsed[bought] = role.LimitUsed(bought) + 1;
+                SendLimit(bought, role.LimitUsed(bought));
+            }
+        }
+
+        /// <summary>The material levels' entries the role left unused yesterday (world.txt material_left lines), by material id.</summary>
+        private void EnterMaterialLeft()
+        {
+            var list = new NotifyRoleMaterialLeft { material_left_list = new List<RoleMaterialLeftData>() };
+            foreach (KeyValuePair<ushort, ushort> left in role.materialLeft) {
+                list.material_left_list.Add(new RoleMaterialLeftData { material_id = left.Key, left_count = left.Value });
+            }
+            Send(list);
+        }
+
+        /// <summary>
+        /// Yesterday's unused entries of a material level taken (the yesterday award page): paid
+        /// as the client's notice shows it (MaterialLeftAwardTemplate CostMoney in gold or
+        /// CostSMoney in diamonds, each times the entries left), each LootInfo item given once an
+        /// entry, the entries gone; short of the price the reply's FAIL_MONEY_LIMIT (1) or
+        /// FAIL_SMONEY_LIMIT (2), nothing taken.
+        /// </summary>
+        private void OnRequestTakeAwardMaterialLeft(RequestTakeAwardMaterialLeft msg)
+        {
+            Dictionary<string, string> award = Tables.Row("MaterialLeftAwardTemplate", msg.material_id);
+            ushort count = role.materialLeft.TryGetValue(msg.material_id, out ushort left) ? left : (ushort)0;
+            if (award == null || count == 0) {
+                return;
+            }
+            int price = Tables.Int(award, msg.is_cost_money ? "CostMoney" : "CostSMoney") * count;
+            bool paid = msg.is_cost_money ? role.AddMoney(-price) : role.PayDiamonds(price);
+            if (paid) {
+                role.materialLeft.Remove(msg.material_id);
+                foreach (string item in award["LootInfo"].Split(';')) {
+                    if (ushort.TryParse(item, out ushort id)) {
+                        role.AddItem(id, count);
+                    }
+                }
+                EnterMaterialLeft();
+            }
+            Send(new ReplyTakeAwardMaterialLeft { material_id = msg.material_id, is_cost_money = msg.is_cost_money, result_code = (ushort)(paid ? 0 : msg.is_cost_money ? 1 : 2) });
+        }
+
+        /// <summary>A material level's cool-down cleared at its price in diamonds (the client's Clear CD); short of it nothing changes.</summary>
+        private void OnRequestClearCD(RequestClearCD msg)
+        {
+            int id = msg.type - MATERIAL_CD + 1, cd = MaterialCdLeft(id);
+            if (msg.type >= MATERIAL_CD && cd > 0 && role.PayDiamonds(ClearCdPrice(cd))) {
+                role.materialCds[id] = 0;
+                SendMaterialCd(id);
+            }
+        }
+
         /// <summary>
         /// A monster of a team level dies: once none is left on its map the level is cleared, and
         /// each role there has used an entry (as a drama level's clear counts its use).
@@ -411,6 +629,7 @@ namespace GameServer
         private void ArriveGoldBoss()
         {
             role.goldBossScore = 0;
+            role.goldBossOver = false;
         }
 
         /// <summary>A kill on a gold boss map scores (each role there hears the names and its own rank); the boss's kill ends the fight for every role there.</summary>
@@ -428,6 +647,7 @@ namespace GameServer
                 r.session.Send(names);
                 r.session.Send(new NotifyYourRank { your_rank = (ushort)(ranks.IndexOf(r) + 1) });
                 if (end) {
+                    r.goldBossOver = true;
                     r.session.Send(new NotifyGoldBossCalc {
                         kill_boss_list = new List<ushort> { npc.template }, your_rank = ranks.IndexOf(r) + 1, your_score = r.goldBossScore,
                     });
@@ -445,17 +665,18 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The reward of a role that scored on a gold boss map: its rank's gift (Activity_RankReward
-        /// of activity 7) and its damage's (BattleField_Reward type 7, DrawGiftID), as its reward panel lists them.
+        /// The reward, once, of a role on a gold boss map when its boss fell, whatever it scored: its
+        /// rank's gift (Activity_RankReward of activity 7) and its damage's (BattleField_Reward type 7,
+        /// DrawGiftID), as its reward panel lists them.
         /// </summary>
         private void OnRequestTakeGoldBossReward(RequestTakeGoldBossReward msg)
         {
-            bool ok = GoldBoss() != null && role.goldBossScore > 0;
+            bool ok = GoldBoss() != null && role.goldBossOver;
+            role.goldBossOver = false;
             if (ok) {
                 role.GiveGift(RankRewardGift(GOLD_BOSS_ACTIVITY, GoldBossRanks().IndexOf(role) + 1));
                 role.GiveGift(FightRewardGift(GOLD_BOSS_ACTIVITY, role.goldBossScore, "DrawGiftID"));
             }
-            role.goldBossScore = 0;
             Send(new ReplyTakeGoldBossReward { result_code = (ushort)(ok ? 1 : 0) });
         }
 
@@ -609,6 +830,27 @@ namespace GameServer
             }
         }
 
+        /// <summary>The big map on the battlefield: where the other roles of each side are, and the role itself.</summary>
+        private void OnRequestPosListInSongJinFight(RequestPosListInSongJinFight msg)
+        {
+            string[] field = BattleField(State.world);
+            if (field == null || field[0] != role.map.ToString(CultureInfo.InvariantCulture)) {
+                return;
+            }
+            var reply = new NotifyPosListInSongJinFight { song = new List<SongJinRoleMapInfo>(), jin = new List<SongJinRoleMapInfo>(), self = MapInfo(role) };
+            foreach (RoleState r in FightRoles()) {
+                if (r != role) {
+                    (Side(r) == 1000 ? reply.song : reply.jin).Add(MapInfo(r));
+                }
+            }
+            Send(reply);
+        }
+
+        private static SongJinRoleMapInfo MapInfo(RoleState r)
+        {
+            return new SongJinRoleMapInfo { pos = new TELNERIO.Common.Define.Vector2D { x = r.x, y = r.y } };
+        }
+
         /// <summary>The changed roles' scores and both sides' totals, to every role on the battlefield; returns the totals (justice, evil).</summary>
         private int[] SendFightScores(List<RoleState> changed)
         {
@@ -670,14 +912,14 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The battlefield's reward, once, for a role that scored there: BattleField_Reward type 1's
+        /// The battlefield's reward, once, for a role there when it ended, whatever it scored: BattleField_Reward type 1's
         /// gift for its score and its side's win, draw or loss, and its rank's (Activity_RankReward),
         /// as its reward panel lists them.
         /// </summary>
         private void OnRequestTakeFightReward(RequestTakeFightReward msg)
         {
             string[] field = BattleField(State.world);
-            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && role.fightScore > 0 && !role.fightRewarded;
+            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && !role.fightRewarded;
             role.fightRewarded = true;
             if (ok) {
                 int[] totals = FightTotals();
@@ -843,12 +1085,10 @@ namespace GameServer
                 && now < State.started + int.Parse(hunt[1], CultureInfo.InvariantCulture);
         }
 
-        /// <summary>At entering: the free hunts left (role limit 99) and, while it runs, the hunt's times.</summary>
+        /// <summary>At entering: the free hunts and special hunts left (role limits 99 and 116) and, while it runs, the hunt's times.</summary>
         private void EnterTreasureHunt()
         {
-            Send(new NotifyUpdateRoleLimitProperty {
-                pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
-            });
+            SendTreasureHunts();
             string[] hunt = TreasureHunt();
             if (TreasureHuntOpen(hunt)) {
                 CultureInfo inv = CultureInfo.InvariantCulture;
@@ -863,9 +1103,36 @@ namespace GameServer
             return role.treasure ?? new TreasureHuntData { treasures = new List<TreasureNode>() };
         }
 
+        private void SendTreasureHunts()
+        {
+            Send(new NotifyUpdateRoleLimitProperty {
+                pros = new List<LimitProperty> {
+                    new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts },
+                    new LimitProperty { pro_type = LimitPropertyType.SPECIAL_TREASURE_COUNT, pro_value = (uint)role.specialHunts },
+                },
+            });
+        }
+
+        /// <summary>
+        /// Type 1 asks for the role's hunt; type 2 refreshes it (new places for its treasures) while
+        /// none is dug yet, paid at REFRESH_TREASURE's (a special hunt's REFRESH_SPECIAL_TREASURE's)
+        /// price for its next refresh, as the client's notice prices it.
+        /// </summary>
         private void OnRequestTreasureHunt(RequestTreasureHunt msg)
         {
-            Send(new ReplyTreasureHuntData { data = TreasureData() });
+            if (msg.request_type != 2) {
+                Send(new ReplyTreasureHuntData { data = TreasureData() });
+                return;
+            }
+            bool special = role.treasure != null && role.treasure.treasure_type == 1;
+            int type, price = ActionPrice(special ? TELNERIO.Common.PublicActionDef.PublicActionType.REFRESH_SPECIAL_TREASURE
+                : TELNERIO.Common.PublicActionDef.PublicActionType.REFRESH_TREASURE, (role.treasure == null ? 0 : role.treasure.refresh_count) + 1, out type);
+            bool ok = role.treasure != null && TreasuresDug() == 0 && PayIn(type, price);
+            if (ok) {
+                role.treasure.refresh_count++;
+                role.treasure.srand = (uint)new Random().Next();
+            }
+            Send(new ReplyRefreshTreasure { result = (ushort)(ok ? 1 : 0), data = TreasureData() });
         }
 
         private int TreasuresDug()
@@ -875,21 +1142,26 @@ namespace GameServer
 
         /// <summary>
         /// A new hunt, while the activity runs and no digs are left in the last one: a free hunt
-        /// while the role has one, else (the client's is_consume_smoney) paid at public action
-        /// START_TREASUREHUNT's first price in its money, as the client's notice prices it.
+        /// (a special one: a free special hunt) while the role has one, else (the client's
+        /// is_consume_smoney) paid at public action START_TREASUREHUNT's (START_SPECIAL_TREASUREHUNT's)
+        /// first price in its money, as the client's notice prices it.
         /// </summary>
         private void OnRequestStartTreasureHunt(RequestStartTreasureHunt msg)
         {
             string[] hunt = TreasureHunt();
             CultureInfo inv = CultureInfo.InvariantCulture;
-            int type, price = ActionPrice(TELNERIO.Common.PublicActionDef.PublicActionType.START_TREASUREHUNT, 1, out type);
+            bool special = msg.is_special_treasure;
+            int type, price = ActionPrice(special ? TELNERIO.Common.PublicActionDef.PublicActionType.START_SPECIAL_TREASUREHUNT
+                : TELNERIO.Common.PublicActionDef.PublicActionType.START_TREASUREHUNT, 1, out type);
             bool ok = TreasureHuntOpen(hunt) && (role.treasure == null || TreasuresDug() >= int.Parse(hunt[5], inv))
-                && (role.treasureHunts > 0 || (msg.is_consume_smoney && PayIn(type, price)));
+                && ((special ? role.specialHunts : role.treasureHunts) > 0 || (msg.is_consume_smoney && PayIn(type, price)));
             if (ok) {
-                role.treasureHunts = Math.Max(0, role.treasureHunts - 1);
-                Send(new NotifyUpdateRoleLimitProperty {
-                    pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TREASUREHUNT, pro_value = (uint)role.treasureHunts } },
-                });
+                if (special) {
+                    role.specialHunts = Math.Max(0, role.specialHunts - 1);
+                } else {
+                    role.treasureHunts = Math.Max(0, role.treasureHunts - 1);
+                }
+                SendTreasureHunts();
                 role.treasure = new TreasureHuntData {
                     map_id = ushort.Parse(hunt[2], inv), level = ushort.Parse(hunt[3], inv), treasure_type = (ushort)(msg.is_special_treasure ? 1 : 0),
                     srand = (uint)new Random().Next(), treasures = new List<TreasureNode>(),
