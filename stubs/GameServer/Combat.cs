@@ -429,6 +429,7 @@ namespace GameServer
                 foe.session.Send(new NotifyPlayerBeKilledInfo { killer_player_name = role.name });
                 Send(new NotifyPlayerKillInfo { target_player_name = foe.name });
                 KilledRole(foe);
+                PKKingKilled(foe);
             }
         }
 

@@ -105,6 +105,9 @@ namespace GameServer
         /// <summary>The role's faction level: above 0 justice, below 0 evil, 0 none.</summary>
         public short faction;
         public int fightScore;
+        /// <summary>The role's PK king score and kills since its last death on the PK map it is on; whether its end was told it, the reward not yet taken.</summary>
+        public int pkScore, pkCombo;
+        public bool pkOver, pkRewarded;
         public uint fightReachTime;
         public bool fightRewarded;
         public ushort dramaReturnMap;
@@ -137,8 +140,8 @@ namespace GameServer
         private const ushort LADDER_CHALLENGES_LIMIT = 122;
         /// <summary>How many ranks above its own a role may challenge.</summary>
         private const int LADDER_TARGETS = 3;
-        /// <summary>The activity types the reward tables name the battlefield, the blood fight and the gold boss by.</summary>
-        private const int BATTLEFIELD_ACTIVITY = 1, BLOOD_FIGHT_ACTIVITY = 3, GOLD_BOSS_ACTIVITY = 7;
+        /// <summary>The activity types the reward tables name the battlefield, the blood fight, the PK king and the gold boss by.</summary>
+        private const int BATTLEFIELD_ACTIVITY = 1, BLOOD_FIGHT_ACTIVITY = 3, PK_KING_ACTIVITY = 4, GOLD_BOSS_ACTIVITY = 7;
 
         private void FillLevels(RoleState state, RoleData data)
         {
@@ -663,6 +666,81 @@ namespace GameServer
                 role.GiveGift(RankRewardGift(BATTLEFIELD_ACTIVITY, FightRanks().IndexOf(role) + 1));
             }
             Send(new ReplyTakeSongJinReward { reward_type = msg.reward_multi, result_code = (ushort)(ok ? 1 : 0) });
+        }
+
+        /// <summary>The PK king activity's maps: Map_Logic MapType INST_PK_KING.</summary>
+        private bool OnPKKingMap(RoleState r)
+        {
+            return Tables.Int("Map_Logic", r.map, "MapType") == TELNERIO.Common.MapLogicDef.MapType.INST_PK_KING;
+        }
+
+        private void ArrivePKKing()
+        {
+            role.pkScore = role.pkCombo = 0;
+            role.pkOver = false;
+        }
+
+        /// <summary>A kill of another role on a PK king map scores its hp for the killer and ends the foe's kill run; each hears its score and run.</summary>
+        private void PKKingKilled(RoleState foe)
+        {
+            if (!OnPKKingMap(role) || foe.map != role.map) {
+                return;
+            }
+            role.pkScore += foe.hpMax;
+            role.pkCombo++;
+            foe.pkCombo = 0;
+            Send(new NotifyPKKingPlayerData { score = role.pkScore, combo_kill = (ushort)role.pkCombo });
+            foe.session?.Send(new NotifyPKKingPlayerData { score = foe.pkScore, combo_kill = 0 });
+        }
+
+        /// <summary>The roles on the role's PK king map, the best score first (a tie keeps the older role first).</summary>
+        private List<RoleState> PKKingRanks()
+        {
+            List<RoleState> ranks = FightRoles();
+            ranks.Sort((a, b) => b.pkScore != a.pkScore ? b.pkScore.CompareTo(a.pkScore) : a.id.CompareTo(b.id));
+            return ranks;
+        }
+
+        /// <summary>
+        /// The role's rank on its PK king map; once the PK king world activity (17) has closed the
+        /// role is told its end (rank and score) once, which opens its reward.
+        /// </summary>
+        private void OnRequestPKKingMyRank(RequestPKKingMyRank msg)
+        {
+            if (!OnPKKingMap(role)) {
+                return;
+            }
+            int rank = PKKingRanks().IndexOf(role) + 1;
+            Send(new ReplyPKKingMyRank { your_rank = (ushort)rank });
+            WorldActivityTime t = State.WorldActivity((ushort)WorldActivityType.PK_KING);
+            if (t != null && ServerState.Now() >= t.end_time && !role.pkOver && !role.pkRewarded) {
+                role.pkOver = true;
+                Send(new NotifyPKKingCalc { your_rank = (ushort)rank, your_score = role.pkScore });
+            }
+        }
+
+        /// <summary>The first five roles of the role's PK king map and their scores.</summary>
+        private void OnRequestPKKingTopRank(RequestPKKingTopRank msg)
+        {
+            List<RoleState> ranks = OnPKKingMap(role) ? PKKingRanks() : new List<RoleState>();
+            Send(new ReplyPKKingTopRank { top_5_roles = ranks.GetRange(0, Math.Min(5, ranks.Count)).ConvertAll(r => new PKKingRankData { name = r.name, score = r.pkScore }) });
+        }
+
+        /// <summary>
+        /// The PK king's reward, once, for a role told its end, whatever it scored: its score's gift
+        /// (BattleField_Reward of activity 4, DrawGiftID) and its rank's (Activity_RankReward), as its
+        /// reward panel lists them.
+        /// </summary>
+        private void OnRequestTakePKKingReward(RequestTakePKKingReward msg)
+        {
+            bool ok = role.pkOver && OnPKKingMap(role);
+            role.pkOver = false;
+            if (ok) {
+                role.pkRewarded = true;
+                role.GiveGift(FightRewardGift(PK_KING_ACTIVITY, role.pkScore, "DrawGiftID"));
+                role.GiveGift(RankRewardGift(PK_KING_ACTIVITY, PKKingRanks().IndexOf(role) + 1));
+            }
+            Send(new ReplyTakePKKingReward { reward_multi_type = msg.reward_multi_type, result_code = (ushort)(ok ? 1 : 0) });
         }
 
         /// <summary>The blood fight of the role's map ("blood_fight map quest template count"), or null.</summary>
