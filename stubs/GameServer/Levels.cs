@@ -6,7 +6,8 @@
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
 // (the client's BattleField_Reward and Activity_RankReward gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
-// monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the factions (a role
+// monsters, each kill scoring, the last one ends it; the reward taken, the role leaves; the evil shadow's
+// (evil_fight lines) alike), the PK king's arena (kills of roles score; ranks, its end with activity 17's, the reward), the factions (a role
 // joins justice (1) or evil (-1) or leaves (0); its daily gift), the faction battlefield (battlefield lines: while its
 // world activity is open a role of a faction enters it on its side, each kill there scores for the role
 // and its side, the first side to reach the winning score ends it; the reward taken, the role leaves; its big map's places), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
@@ -94,8 +95,8 @@ namespace GameServer
         public int examAnswered, examRight;
         public uint examExp, examMoney;
         public int dramaStart;
-        /// <summary>The role's kills and score in the blood fight it is in.</summary>
-        public int bloodKills, bloodScore;
+        /// <summary>The role's kills and score in the blood fight it is in, and in the evil shadow's fight.</summary>
+        public int bloodKills, bloodScore, evilKills, evilScore;
         /// <summary>The role's free treasure hunts and free special hunts left, and its hunt (null: none).</summary>
         public int treasureHunts, specialHunts;
         public TreasureHuntData treasure;
@@ -140,8 +141,8 @@ namespace GameServer
         private const ushort LADDER_CHALLENGES_LIMIT = 122;
         /// <summary>How many ranks above its own a role may challenge.</summary>
         private const int LADDER_TARGETS = 3;
-        /// <summary>The activity types the reward tables name the battlefield, the blood fight, the PK king and the gold boss by.</summary>
-        private const int BATTLEFIELD_ACTIVITY = 1, BLOOD_FIGHT_ACTIVITY = 3, PK_KING_ACTIVITY = 4, GOLD_BOSS_ACTIVITY = 7;
+        /// <summary>The activity types the reward tables name the battlefield, the evil shadow, the blood fight, the PK king and the gold boss by.</summary>
+        private const int BATTLEFIELD_ACTIVITY = 1, EVIL_FIGHT_ACTIVITY = 2, BLOOD_FIGHT_ACTIVITY = 3, PK_KING_ACTIVITY = 4, GOLD_BOSS_ACTIVITY = 7;
 
         private void FillLevels(RoleState state, RoleData data)
         {
@@ -791,6 +792,55 @@ namespace GameServer
             }
             role.bloodScore = 0;
             Send(new ReplyTakeBloodReward { reward_multi_type = msg.reward_multi_type, result_code = (ushort)(ok ? 1 : 0) });
+        }
+
+        /// <summary>The evil shadow's fight of the role's map ("evil_fight map template count": one round of that many of the monster), or null.</summary>
+        private string[] EvilFight()
+        {
+            return State.world.All("evil_fight").Find(v => v[0] == role.map.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>On the evil shadow's map: its round and the monsters left, nothing killed yet.</summary>
+        private void ArriveEvilFight()
+        {
+            role.evilKills = role.evilScore = 0;
+            SendEvilFight(EvilFight());
+        }
+
+        private void SendEvilFight(string[] fight)
+        {
+            if (fight != null) {
+                Send(new NotifyEvilFightData { total_rounds = 1, cur_round = 1, left_npc_count = (ushort)(int.Parse(fight[2], CultureInfo.InvariantCulture) - role.evilKills) });
+            }
+        }
+
+        /// <summary>A kill of the evil shadow's monster scores its hp; the last one of its round ends the fight.</summary>
+        private void EvilFightKilled(MapNpc npc)
+        {
+            string[] fight = EvilFight();
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            if (fight == null || npc.map != role.map || npc.template.ToString(inv) != fight[1] || role.evilKills >= int.Parse(fight[2], inv)) {
+                return;
+            }
+            role.evilKills++;
+            role.evilScore += npc.hpMax;
+            SendEvilFight(fight);
+            Send(new NotifyEvilFightScore { score = role.evilScore });
+            if (role.evilKills >= int.Parse(fight[2], inv)) {
+                Send(new NotifyEvilFightCalc());
+            }
+        }
+
+        /// <summary>The reward of a role that ended the evil shadow's fight, once: BattleField_Reward type 2's gift for its score (DrawGiftID), as its result panel lists it.</summary>
+        private void OnRequestTakeEvilReward(RequestTakeEvilReward msg)
+        {
+            string[] fight = EvilFight();
+            bool ok = fight != null && role.evilKills >= int.Parse(fight[2], CultureInfo.InvariantCulture) && role.evilScore > 0;
+            if (ok) {
+                role.GiveGift(FightRewardGift(EVIL_FIGHT_ACTIVITY, role.evilScore, "DrawGiftID"));
+            }
+            role.evilScore = 0;
+            Send(new ReplyTakeEvilReward { reward_multi_type = msg.reward_multi_type, result_code = (ushort)(ok ? 1 : 0) });
         }
 
         /// <summary>

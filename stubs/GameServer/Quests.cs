@@ -159,12 +159,13 @@ namespace GameServer
             return true;
         }
 
-        /// <summary>A monster killed by the role counts for its kill quests; it may clear a drama level, it scores on a gold boss map or in the blood fight.</summary>
+        /// <summary>A monster killed by the role counts for its kill quests; it may clear a drama level, it scores on a gold boss map, in the blood fight or the evil shadow's.</summary>
         partial void Killed(MapNpc npc)
         {
             DramaKilled(npc);
             GoldBossKilled(npc);
             BloodFightKilled(npc);
+            EvilFightKilled(npc);
             BattleFieldKilled(npc);
             foreach (QuestDef q in QuestDefs) {
                 if (q.target == npc.template && role.quests.TryGetValue(q.id, out ushort count) && count < q.count) {
