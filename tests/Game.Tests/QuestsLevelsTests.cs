@@ -315,5 +315,25 @@ namespace Game.Tests
                 Assert.Equal(1, TreasureHuntManager.Instance().GetRefreshCount());
             }
         }
+
+        [Fact]
+        public void PKKingRankAndTopFiveReplaceTheLastOnes()
+        {
+            using (new Play())
+            {
+                ActivityGameLevelLogic.Instance();
+                Server.Send(new SS2C_Common.ReplyPKKingMyRank { your_rank = 2 });
+                Assert.Equal(2, WorldSingleton<PKManager>.Instance().GetMyRank());
+                var top = new List<SS2C_Common.PKKingRankData> { new SS2C_Common.PKKingRankData { name = "甲", score = 40 }, new SS2C_Common.PKKingRankData { name = "我", score = 20 } };
+                Server.Send(new SS2C_Common.ReplyPKKingTopRank { top_5_roles = top });
+                top.RemoveAt(1);
+                Server.Send(new SS2C_Common.ReplyPKKingTopRank { top_5_roles = top });
+                // The second list replaces the first: one row, rank 1.
+                List<PKPlayerScoreInst> rows = WorldSingleton<PKManager>.Instance().GetAllPlayerScore();
+                Assert.Single(rows);
+                Assert.Equal("甲", rows[0].GetName());
+                Assert.Equal(1, rows[0].GetRank());
+            }
+        }
     }
 }
