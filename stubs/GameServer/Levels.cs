@@ -10,7 +10,8 @@
 // (the client's BattleField_Reward and Activity_RankReward gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
 // monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the evil and
 // blood fights' entrances (Enter uses one of the entries a day, Role_LimitProperty, more bought at the
-// price the client shows), the factions (a role
+// price the client shows), the evil shadow's fight (evil_fight lines: as the blood fight's), the PK king's
+// arena (kills of roles score; ranks, its end with activity 17's, the reward), the factions (a role
 // joins justice (1) or evil (-1) or leaves (0); its daily gift), the faction battlefield (battlefield lines: while its
 // world activity is open a role of a faction enters it on its side, each kill there scores for the role
 // and its side, the first side to reach the winning score ends it; the reward taken, the role leaves; its big map's places), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
@@ -98,8 +99,8 @@ namespace GameServer
         public int examAnswered, examRight;
         public uint examExp, examMoney;
         public int dramaStart;
-        /// <summary>The role's kills and score in the blood fight it is in.</summary>
-        public int bloodKills, bloodScore;
+        /// <summary>The role's kills and score in the blood fight it is in, and in the evil shadow's fight.</summary>
+        public int bloodKills, bloodScore, evilKills, evilScore;
         /// <summary>The role's free treasure hunts and free special hunts left, and its hunt (null: none).</summary>
         public int treasureHunts, specialHunts;
         public TreasureHuntData treasure;
@@ -109,6 +110,9 @@ namespace GameServer
         /// <summary>The role's faction level: above 0 justice, below 0 evil, 0 none.</summary>
         public short faction;
         public int fightScore;
+        /// <summary>The role's PK king score and kills since its last death on the PK map it is on; whether its end was told it, the reward not yet taken.</summary>
+        public int pkScore, pkCombo;
+        public bool pkOver, pkRewarded;
         public uint fightReachTime;
         public bool fightRewarded;
         public ushort dramaReturnMap;
@@ -156,8 +160,8 @@ namespace GameServer
         private const ushort LADDER_CHALLENGES_LIMIT = 122;
         /// <summary>How many ranks above its own a role may challenge.</summary>
         private const int LADDER_TARGETS = 3;
-        /// <summary>The activity types the reward tables name the battlefield, the blood fight and the gold boss by.</summary>
-        private const int BATTLEFIELD_ACTIVITY = 1, BLOOD_FIGHT_ACTIVITY = 3, GOLD_BOSS_ACTIVITY = 7;
+        /// <summary>The activity types the reward tables name the battlefield, the evil shadow, the blood fight, the PK king and the gold boss by.</summary>
+        private const int BATTLEFIELD_ACTIVITY = 1, EVIL_FIGHT_ACTIVITY = 2, BLOOD_FIGHT_ACTIVITY = 3, PK_KING_ACTIVITY = 4, GOLD_BOSS_ACTIVITY = 7;
 
         private void FillLevels(RoleState state, RoleData data)
         {
@@ -931,6 +935,81 @@ namespace GameServer
             Send(new ReplyTakeSongJinReward { reward_type = msg.reward_multi, result_code = (ushort)(ok ? 1 : 0) });
         }
 
+        /// <summary>The PK king activity's maps: Map_Logic MapType INST_PK_KING.</summary>
+        private bool OnPKKingMap(RoleState r)
+        {
+            return Tables.Int("Map_Logic", r.map, "MapType") == TELNERIO.Common.MapLogicDef.MapType.INST_PK_KING;
+        }
+
+        private void ArrivePKKing()
+        {
+            role.pkScore = role.pkCombo = 0;
+            role.pkOver = false;
+        }
+
+        /// <summary>A kill of another role on a PK king map scores its hp for the killer and ends the foe's kill run; each hears its score and run.</summary>
+        private void PKKingKilled(RoleState foe)
+        {
+            if (!OnPKKingMap(role) || foe.map != role.map) {
+                return;
+            }
+            role.pkScore += foe.hpMax;
+            role.pkCombo++;
+            foe.pkCombo = 0;
+            Send(new NotifyPKKingPlayerData { score = role.pkScore, combo_kill = (ushort)role.pkCombo });
+            foe.session?.Send(new NotifyPKKingPlayerData { score = foe.pkScore, combo_kill = 0 });
+        }
+
+        /// <summary>The roles on the role's PK king map, the best score first (a tie keeps the older role first).</summary>
+        private List<RoleState> PKKingRanks()
+        {
+            List<RoleState> ranks = FightRoles();
+            ranks.Sort((a, b) => b.pkScore != a.pkScore ? b.pkScore.CompareTo(a.pkScore) : a.id.CompareTo(b.id));
+            return ranks;
+        }
+
+        /// <summary>
+        /// The role's rank on its PK king map; once the PK king world activity (17) has closed the
+        /// role is told its end (rank and score) once, which opens its reward.
+        /// </summary>
+        private void OnRequestPKKingMyRank(RequestPKKingMyRank msg)
+        {
+            if (!OnPKKingMap(role)) {
+                return;
+            }
+            int rank = PKKingRanks().IndexOf(role) + 1;
+            Send(new ReplyPKKingMyRank { your_rank = (ushort)rank });
+            WorldActivityTime t = State.WorldActivity((ushort)WorldActivityType.PK_KING);
+            if (t != null && ServerState.Now() >= t.end_time && !role.pkOver && !role.pkRewarded) {
+                role.pkOver = true;
+                Send(new NotifyPKKingCalc { your_rank = (ushort)rank, your_score = role.pkScore });
+            }
+        }
+
+        /// <summary>The first five roles of the role's PK king map and their scores.</summary>
+        private void OnRequestPKKingTopRank(RequestPKKingTopRank msg)
+        {
+            List<RoleState> ranks = OnPKKingMap(role) ? PKKingRanks() : new List<RoleState>();
+            Send(new ReplyPKKingTopRank { top_5_roles = ranks.GetRange(0, Math.Min(5, ranks.Count)).ConvertAll(r => new PKKingRankData { name = r.name, score = r.pkScore }) });
+        }
+
+        /// <summary>
+        /// The PK king's reward, once, for a role told its end, whatever it scored: its score's gift
+        /// (BattleField_Reward of activity 4, DrawGiftID) and its rank's (Activity_RankReward), as its
+        /// reward panel lists them.
+        /// </summary>
+        private void OnRequestTakePKKingReward(RequestTakePKKingReward msg)
+        {
+            bool ok = role.pkOver && OnPKKingMap(role);
+            role.pkOver = false;
+            if (ok) {
+                role.pkRewarded = true;
+                role.GiveGift(FightRewardGift(PK_KING_ACTIVITY, role.pkScore, "DrawGiftID"));
+                role.GiveGift(RankRewardGift(PK_KING_ACTIVITY, PKKingRanks().IndexOf(role) + 1));
+            }
+            Send(new ReplyTakePKKingReward { reward_multi_type = msg.reward_multi_type, result_code = (ushort)(ok ? 1 : 0) });
+        }
+
         /// <summary>The blood fight of the role's map ("blood_fight map quest template count"), or null.</summary>
         private string[] BloodFight()
         {
@@ -979,6 +1058,55 @@ namespace GameServer
             }
             role.bloodScore = 0;
             Send(new ReplyTakeBloodReward { reward_multi_type = msg.reward_multi_type, result_code = (ushort)(ok ? 1 : 0) });
+        }
+
+        /// <summary>The evil shadow's fight of the role's map ("evil_fight map template count": one round of that many of the monster), or null.</summary>
+        private string[] EvilFight()
+        {
+            return State.world.All("evil_fight").Find(v => v[0] == role.map.ToString(CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>On the evil shadow's map: its round and the monsters left, nothing killed yet.</summary>
+        private void ArriveEvilFight()
+        {
+            role.evilKills = role.evilScore = 0;
+            SendEvilFight(EvilFight());
+        }
+
+        private void SendEvilFight(string[] fight)
+        {
+            if (fight != null) {
+                Send(new NotifyEvilFightData { total_rounds = 1, cur_round = 1, left_npc_count = (ushort)(int.Parse(fight[2], CultureInfo.InvariantCulture) - role.evilKills) });
+            }
+        }
+
+        /// <summary>A kill of the evil shadow's monster scores its hp; the last one of its round ends the fight.</summary>
+        private void EvilFightKilled(MapNpc npc)
+        {
+            string[] fight = EvilFight();
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            if (fight == null || npc.map != role.map || npc.template.ToString(inv) != fight[1] || role.evilKills >= int.Parse(fight[2], inv)) {
+                return;
+            }
+            role.evilKills++;
+            role.evilScore += npc.hpMax;
+            SendEvilFight(fight);
+            Send(new NotifyEvilFightScore { score = role.evilScore });
+            if (role.evilKills >= int.Parse(fight[2], inv)) {
+                Send(new NotifyEvilFightCalc());
+            }
+        }
+
+        /// <summary>The reward of a role that ended the evil shadow's fight, once: BattleField_Reward type 2's gift for its score (DrawGiftID), as its result panel lists it.</summary>
+        private void OnRequestTakeEvilReward(RequestTakeEvilReward msg)
+        {
+            string[] fight = EvilFight();
+            bool ok = fight != null && role.evilKills >= int.Parse(fight[2], CultureInfo.InvariantCulture) && role.evilScore > 0;
+            if (ok) {
+                role.GiveGift(FightRewardGift(EVIL_FIGHT_ACTIVITY, role.evilScore, "DrawGiftID"));
+            }
+            role.evilScore = 0;
+            Send(new ReplyTakeEvilReward { reward_multi_type = msg.reward_multi_type, result_code = (ushort)(ok ? 1 : 0) });
         }
 
         /// <summary>
