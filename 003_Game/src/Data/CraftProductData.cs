@@ -65,9 +65,10 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing recipe returns null, logging an error when showError is set.
+        /// A missing recipe returns null, logging an error when showError is set: the callers that
+        /// leave it out read a missing recipe as their answer (no such remake, the highest level).
         /// </summary>
-        public CraftProductTemplate GetCraftProductTemplate(ushort productType, ushort id, bool showError = true)
+        public CraftProductTemplate GetCraftProductTemplate(ushort productType, ushort id, bool showError = false)
         {
             CraftProductTemplate template;
             _datasheet.TryGetValue(CraftProductTemplate.CalKey(productType, id), out template);
