@@ -42,13 +42,14 @@ namespace Data
         }
 
         /// <summary>
-        /// A miss returns null, logged as an error when isLog is true.
+        /// A miss returns null, logged as an error when isLog is true; combat ID 0 is none (the
+        /// pets, their souls and the faction levels that name no row) and has no row to miss.
         /// </summary>
         public Data.CombatTemplate GetCombatTemplate(int type, long id, int level = 0, bool isLog = true)
         {
             Data.CombatTemplate template;
             _datasheet.TryGetValue(Data.CombatTemplate.MakeKey(type, id, level), out template);
-            if (template == null && isLog)
+            if (template == null && isLog && id != 0)
             {
                 Module.Log.Error("CombatTemplateData.GetCombatTemplate can't find the template:" + type + "," + id + "," + level);
             }
