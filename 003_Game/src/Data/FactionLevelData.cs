@@ -34,13 +34,14 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing level logs an error and returns null.
+        /// A missing level logs an error and returns null; level 0 is no faction (a role joining
+        /// one asks for its cost) and has no row to miss.
         /// </summary>
         public FactionLevelTemplate GetFactionLevelTemplate(short level, bool showError = true)
         {
             FactionLevelTemplate template;
             _datasheet.TryGetValue(level, out template);
-            if (template == null && showError)
+            if (template == null && showError && level != 0)
             {
                 Module.Log.Error("FactionLevelData.GetFactionLevelTemplate can't find the template:" + level);
             }

@@ -39,13 +39,14 @@ namespace Data
         }
 
         /// <summary>
-        /// A miss returns null, logged as an error when isLog is true.
+        /// A miss returns null, logged as an error when isLog is true; item 0 is no item (a
+        /// parameter that names none, such as the weak faction's gift) and has no row to miss.
         /// </summary>
         public ItemTemplate GetItemTemplate(uint itemTypeID, bool isLog = true)
         {
             ItemTemplate template;
             _datasheet.TryGetValue(itemTypeID, out template);
-            if (template == null && isLog)
+            if (template == null && isLog && itemTypeID != 0)
             {
                 Module.Log.Error("ItemTemplateData.GetItemTemplate can't find the template:" + itemTypeID);
             }
