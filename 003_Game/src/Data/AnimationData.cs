@@ -40,13 +40,14 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing ID logs an error and returns null.
+        /// A missing ID logs an error and returns null; animation 0 is none (an NPC_Display UI_ACT
+        /// that names no talk animation) and has no row to miss.
         /// </summary>
         public AnimationTemplate GetAnimationTemplate(int id)
         {
             AnimationTemplate template;
             _datasheet.TryGetValue(id, out template);
-            if (template == null)
+            if (template == null && id != 0)
             {
                 Module.Log.Error("AnimationData.GetAnimationTemplate can't find the template:" + id);
             }
