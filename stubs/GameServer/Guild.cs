@@ -606,7 +606,7 @@ namespace GameServer
             role.AddMoney(Tables.Int(gain, "GainMoney"));
             if (pray) {
                 role.limitsUsed[LimitPropertyType.MG_PRAY_COUNT] = count;
-                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.MG_PRAY_COUNT, pro_value = (uint)count } } });
+                SendLimit(LimitPropertyType.MG_PRAY_COUNT, count);
             }
             if (Tables.Int(gain, "GainContribute") != 0) {
                 role.contribution += Tables.Int(gain, "GainContribute");
@@ -992,7 +992,7 @@ namespace GameServer
                 return;
             }
             role.limitsUsed[counter] = 1;
-            Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = 1 } } });
+            SendLimit(counter, 1);
             g.fund += Tables.Int("Domain_Template", msg.domain_id, "DailyFund");
             ToGuild(g, new NotifyChangeFund { fund = g.fund });
         }

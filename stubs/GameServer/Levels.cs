@@ -750,9 +750,7 @@ namespace GameServer
                 && role.GiveGift(Tables.Int("Faction_Level", role.faction, "FactionGiftID"));
             if (ok) {
                 role.limitsUsed[LimitPropertyType.TAKE_FACTION_GIFT_EVERYDAY] = 1;
-                Send(new NotifyUpdateRoleLimitProperty {
-                    pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.TAKE_FACTION_GIFT_EVERYDAY, pro_value = 1 } },
-                });
+                SendLimit(LimitPropertyType.TAKE_FACTION_GIFT_EVERYDAY, 1);
             }
             Send(new ReplyTakeFactionGift { result_code = (ushort)(ok ? 1 : 0) });
         }
@@ -1327,9 +1325,7 @@ namespace GameServer
 
         private void SendLadderChallenges()
         {
-            Send(new NotifyUpdateRoleLimitProperty {
-                pros = new List<LimitProperty> { new LimitProperty { pro_type = LADDER_CHALLENGES_LIMIT, pro_value = (uint)role.ladderChallenges } },
-            });
+            SendLimit(LADDER_CHALLENGES_LIMIT, role.ladderChallenges);
         }
 
         /// <summary>The role's rank index; a role new to the ladder takes the last rank a guard holds.</summary>

@@ -133,9 +133,7 @@ namespace GameServer
 
         private void SendDailyDone()
         {
-            Send(new NotifyUpdateRoleLimitProperty {
-                pros = new List<LimitProperty> { new LimitProperty { pro_type = DAILY_QUESTS_LIMIT, pro_value = (uint)role.dailyDone } },
-            });
+            SendLimit(DAILY_QUESTS_LIMIT, role.dailyDone);
         }
 
         /// <summary>0 when the role may accept the quest now, else the QuestResult that refuses it.</summary>

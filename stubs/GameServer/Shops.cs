@@ -101,7 +101,7 @@ namespace GameServer
             if (paid) {
                 role.limitsUsed[counter] = n;
                 role.randomShops.Remove(msg.shop_id);
-                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = (uint)n } } });
+                SendLimit(counter, n);
             }
             Send(new ReplyOpenRanodmShop { shop_id = msg.shop_id, data_vec = RandomShopOpen(msg.shop_id) ? RandomShop(msg.shop_id) : new List<RandomShopBinData>() });
         }
@@ -122,7 +122,7 @@ namespace GameServer
             Send(new ReplyBuyRandomShopResult { result_type = (ushort)result, shop_id = msg.shop_id, slot = msg.slot, count = (ushort)(bin == null ? 0 : bin.left_count) });
             if (result == ResultType.SUCCESS) {
                 role.AddItem((ushort)Tables.Int(row, "ItemTemplateID"), (ushort)Tables.Int(row, "ItemStackCount"));
-                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = LimitPropertyType.RANDOM_SHOP_BUY_COUNT, pro_value = (uint)role.LimitUsed(LimitPropertyType.RANDOM_SHOP_BUY_COUNT) } } });
+                SendLimit(LimitPropertyType.RANDOM_SHOP_BUY_COUNT, role.LimitUsed(LimitPropertyType.RANDOM_SHOP_BUY_COUNT));
             }
         }
 
@@ -225,7 +225,7 @@ namespace GameServer
                 ushort counter = isFree ? free : used;
                 role.limitsUsed[counter] = role.LimitUsed(counter) + 1;
                 role.AddMoney(Tables.Int(gain, "GainMoney"));
-                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = (uint)role.limitsUsed[counter] } } });
+                SendLimit(counter, role.limitsUsed[counter]);
             }
             Send(new ReplyPublicAction { public_action_type = action, public_action_result_code = (ushort)result });
             return true;
