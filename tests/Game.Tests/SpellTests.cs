@@ -204,22 +204,39 @@ namespace Game.Tests
                 }
                 finally
                 {
-                    SpellLogic.Instance().CloseSpellDialog();
+                    // Disposed, not only closed: the next test's play scene opens a new one.
+                    RemakeTests.Find("SpellDialog", "SpellPanel").GetComponent<Game.UI.SpellDialog>().Dispose();
                 }
             }
         }
 
         [Fact]
-        public void ResearchBoughtShowsTheCountsTheServerSends()
+        public void ResearchBoughtShowsTheCountsTheServerSendsOnTheResearchPage()
         {
-            using (var play = new Play())
+            using (var play = RemakeTests.WithViews("SpellPanel"))
             {
-                SpellLogic.Instance().RequestBuyResearchSelfCreateSkillCount();
-                play.Read<TELNERIO.Proto.C2SS_MartialArt.RequestBuyResearchSelfCreateSkillCount>();
-                Server.Send(new TELNERIO.Proto.SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> {
-                    new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 129, pro_value = 1 }, new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 130, pro_value = 6 } } });
-                Assert.Equal(1, WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData(129));
-                Assert.Equal(6, WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData(130));
+                Skills();
+                Init();
+                Server.Send(new SS2C_MartialArt.NotifySkillLearn { inst = new SkillInst { id = 30 }, result = 12 });
+                SpellLogic.Instance().OpenSpellDialog();
+                Assert.True(TestSupport.FramesUntil(() => RemakeTests.Find("SpellDialog", "SpellPanel") != null));
+                try
+                {
+                    Server.Send(new SS2C_MartialArt.ReplyThinkSelfCreateSkill { result = 1, to_research_self_create_skill = 30, is_research_self_create_skill = true });
+                    SpellLogic.Instance().OpenResearchSkillPage();
+                    SpellLogic.Instance().RequestBuyResearchSelfCreateSkillCount();
+                    Next<C2SS_MartialArt.RequestBuyResearchSelfCreateSkillCount>(play);
+                    Server.Send(new TELNERIO.Proto.SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> {
+                        new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 129, pro_value = 1 }, new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 130, pro_value = 6 } } });
+                    Assert.Equal(1, WorldSingleton<RoleLimitManager>.Instance().GetRoleLimitData(129));
+                    // The page shows the count bought at once, before any research runs.
+                    Assert.Equal("6", RemakeTests.Find("SpellDialog/ResearchSkillPage/ResearchCount", "SpellPanel").GetComponent<UILabel>().text);
+                }
+                finally
+                {
+                    // Disposed, not only closed: the next test's play scene opens a new one.
+                    RemakeTests.Find("SpellDialog", "SpellPanel").GetComponent<Game.UI.SpellDialog>().Dispose();
+                }
             }
         }
     }
