@@ -299,17 +299,21 @@ namespace GameServer
 
         /// <summary>
         /// A team level ("team_level map x y"): the asker goes in, and the other members of its
-        /// team on its map are invited (NotifyInvite2EnterInstNormal) to follow it there.
+        /// team are invited (NotifyInvite2EnterInstNormal) to follow it there; none goes while a
+        /// member can't, each such member listed with the code the client names it by: 13 no
+        /// entries left, 12 elsewhere (offline or on another map than the asker's).
         /// </summary>
         private void OnRequestEnterTeamInstNormal(TELNERIO.Proto.C2WS_Common.RequestEnterTeamInstNormal msg)
         {
             var reply = new ReplyEnterTeamInstNormal { map_id = msg.map_id, unmatch_members = new List<TELNERIO.Common.TeamDef.UnmatchTeamMember>() };
-            if (TeamLevelEntriesLeft(msg.map_id) <= 0) {
-                // The member's error code the client reads as no entries left (13).
-                reply.unmatch_members.Add(new TELNERIO.Common.TeamDef.UnmatchTeamMember { member_id = role.id, err_code = 13 });
+            ushort from = role.map;
+            foreach (RoleState r in role.team != null ? role.team.members : new List<RoleState> { role }) {
+                ushort code = TeamLevelEntriesLeft(r, msg.map_id) <= 0 ? (ushort)13 : r.session == null || r.map != from ? (ushort)12 : (ushort)0;
+                if (code != 0) {
+                    reply.unmatch_members.Add(new TELNERIO.Common.TeamDef.UnmatchTeamMember { member_id = r.id, err_code = code });
+                }
             }
             Send(reply);
-            ushort from = role.map;
             if (reply.unmatch_members.Count > 0) {
                 return;
             }
@@ -317,15 +321,23 @@ namespace GameServer
                 return;
             }
             foreach (RoleState r in role.team.members) {
-                if (r != role && r.session != null && r.map == from) {
+                if (r != role) {
                     r.session.Send(new TELNERIO.Proto.SS2C_Team.NotifyInvite2EnterInstNormal { map_id = msg.map_id, map_inst_id = role.team.id });
                 }
             }
         }
 
-        /// <summary>A member takes its invitation: it follows its team into the level.</summary>
+        /// <summary>
+        /// A member takes its invitation: it follows its team's leader into the level the leader is
+        /// in; without a team ERR_NO_TEAM, with a leader not there ERR_TEAM_LEADER_NO_INST_NORMAL.
+        /// </summary>
         private void OnRequestEnterInstNormal(RequestEnterInstNormal msg)
         {
+            RoleState leader = role.team?.members.Find(r => r.id == role.team.leader);
+            if (leader == null || leader.map != msg.map_id) {
+                Send(new NotifyTransferResult { rlt_type = (ushort)(leader == null ? TransferResultType.ERR_NO_TEAM : TransferResultType.ERR_TEAM_LEADER_NO_INST_NORMAL) });
+                return;
+            }
             EnterTeamLevel(msg.map_id);
         }
 
@@ -334,7 +346,7 @@ namespace GameServer
         {
             CultureInfo inv = CultureInfo.InvariantCulture;
             string[] level = State.world.All("team_level").Find(v => v[0] == map.ToString(inv));
-            if (level != null && TeamLevelEntriesLeft(map) <= 0) {
+            if (level != null && TeamLevelEntriesLeft(role, map) <= 0) {
                 Send(new NotifyTransferResult { rlt_type = TransferResultType.FAIL_USE_COUNT });
                 return false;
             }
@@ -344,11 +356,11 @@ namespace GameServer
             return level != null;
         }
 
-        /// <summary>The team level's uses a day (its GameLevel_Template row's GameLevelCount) less the role's uses.</summary>
-        private int TeamLevelEntriesLeft(ushort map)
+        /// <summary>The team level's uses a day (its GameLevel_Template row's GameLevelCount) less that role's uses.</summary>
+        private static int TeamLevelEntriesLeft(RoleState r, ushort map)
         {
-            Dictionary<string, string> row = Tables.Rows("GameLevel_Template").Find(r => Tables.Int(r, "GameLevelType") == 2 && Tables.Int(r, "MapID") == map);
-            return Tables.Int(row, "GameLevelCount") - (role.teamLevels.TryGetValue(map, out ushort used) ? used : 0);
+            Dictionary<string, string> row = Tables.Rows("GameLevel_Template").Find(t => Tables.Int(t, "GameLevelType") == 2 && Tables.Int(t, "MapID") == map);
+            return Tables.Int(row, "GameLevelCount") - (r.teamLevels.TryGetValue(map, out ushort used) ? used : 0);
         }
 
         private void EnterTeamLevels()
