@@ -309,6 +309,8 @@ namespace Game.Tests
                 "click ItemPanel/RepositoryDialog/BagListPanel/ItemList/ListItem0/ItemSlot", "click ItemDetailPanel/ItemDetailDialog/ItemTransferButton",
                 "wait 1", "show ItemPanel/RepositoryDialog/RepositoryListPanel" });
             Assert.Contains("RepositoryListPanel/ItemList/ListItem0 row: \"5\"", output);
+            // Its locked cells are drawn without reading a slot the role hasn't opened.
+            Assert.DoesNotContain("GetItemInstBySlot index out of range", output);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Game.Tests
                     File.Delete(script);
                     File.Delete(other);
                     Assert.True(p.ExitCode == 0, output + err.Result);
-                    return output;
+                    return output + err.Result;
                 }
             }
         }

@@ -91,9 +91,10 @@ namespace Game.GameLogic
         private static RepositoryListItemData MakeItemData(ItemInstManager manager, ushort containerType, int slotIndex)
         {
             RepositoryListItemData data = RepositoryListItemData.FromPool();
-            ItemInst item = manager.GetItemInstBySlot((ushort)slotIndex);
             data.slotIndex = slotIndex;
             data.slotOpen = slotIndex < manager.GetOpenSlotCount();
+            // A locked cell holds nothing: only open ones are read, as the bag reads its own.
+            ItemInst item = data.slotOpen ? manager.GetItemInstBySlot((ushort)slotIndex) : null;
             data.globalIndex = ContainerHelper.MakeGlobalIndex(containerType, (ushort)slotIndex);
             if (item != null && item.itemTemplate != null)
             {
