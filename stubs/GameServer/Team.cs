@@ -185,7 +185,8 @@ namespace GameServer
 
         /// <summary>
         /// The invited role's answer: yes joins it to the guild that asked, if it still has no guild
-        /// and the guild has room (else Guild.cs's refusal of a full guild).
+        /// and the guild has room (else Guild.cs's refusal of a full guild); no is delivered to the
+        /// inviter (NotifyDeliverDeclineAnswer).
         /// </summary>
         private void AnswerGuildInvite(C2OS_Common.RequestAnswerRequest msg, Session from)
         {
@@ -195,6 +196,9 @@ namespace GameServer
             Send(new S2C_Common.ReplyAnswerRequest {
                 error_code = asked ? (ushort)1 : REQUEST_GONE, request_type = msg.request_type, sender_id = msg.sender_id, sender_name = from == null ? "" : from.role.name,
             });
+            if (asked && !msg.is_agree) {
+                from?.Send(new S2C_Common.NotifyDeliverDeclineAnswer { request_type = msg.request_type, receiver_id = role.id, receiver_name = role.name });
+            }
             if (!asked || !msg.is_agree || !_guilds.TryGetValue(id, out g) || role.guild != 0) {
                 return;
             }
