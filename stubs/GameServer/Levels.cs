@@ -458,7 +458,7 @@ namespace GameServer
         }
 
         /// <summary>The client's cool-down type of material level 1 (level n's is 20 + n - 1).</summary>
-        private const ushort MATERIAL_CD = 20;
+        private const ushort MATERIAL_CD = 20, VIP_CD_CHALLENGE = 14, VIP_CD_SECRET_LAND = 15;
 
         /// <summary>The seconds left of a material level's cool-down.</summary>
         private int MaterialCdLeft(int id)
@@ -570,6 +570,44 @@ namespace GameServer
                 role.materialCds[id] = 0;
                 SendMaterialCd(id);
             }
+        }
+
+        /// <summary>
+        /// The secret land's (VIP map type 1) or the challenge's (2) Enter (world.txt vip_map): a free
+        /// entry while its Role_LimitProperty row (78, 93) has some left today, a paid one
+        /// (consume_count) at public action 20 or 22 for the buy's number (counted in 100, 101),
+        /// refused while its wait (the unit CD 15 or 14) lasts unless cleared at the cool-down's
+        /// price; refused as FAIL_USE_COUNT, the wait's code (11, 12: the client shows the
+        /// entrance again) or FAIL_SMONEY_LIMIT. Each entry starts the wait.
+        /// </summary>
+        private void OnRequestEnterVIPMap(RequestEnterVIPMap msg)
+        {
+            CultureInfo inv = CultureInfo.InvariantCulture;
+            string[] map = State.world.All("vip_map").Find(v => v[0] == msg.vip_map_type.ToString(inv));
+            if (map == null) {
+                return;
+            }
+            bool secret = msg.vip_map_type == TELNERIO.Common.VIPMapDef.VIPMapType.SECRET_LAND;
+            ushort free = (ushort)(secret ? LimitPropertyType.SECRET_LAND_USED_FREE_COUNT : LimitPropertyType.CHALLENGE_USED_FREE_COUNT);
+            ushort bought = (ushort)(secret ? LimitPropertyType.SECRET_LAND_BUYED_COUNT : LimitPropertyType.CHALLENGE_BUYED_COUNT);
+            // Its wait is kept with the material levels' and sent as they are: by its unit CD's offset from theirs.
+            int wait = (secret ? VIP_CD_SECRET_LAND : VIP_CD_CHALLENGE) - MATERIAL_CD + 1, cd = MaterialCdLeft(wait), type = 0;
+            bool paid = msg.consume_count > 0;
+            ushort counter = paid ? bought : free;
+            int price = (paid ? ActionPrice(secret ? TELNERIO.Common.PublicActionDef.PublicActionType.BUY_SECRET_ENTER_COUNT_SMONEY : TELNERIO.Common.PublicActionDef.PublicActionType.BUY_CHALLENGE_ENTER_COUNT_SMONEY, role.LimitUsed(bought) + 1, out type) : 0)
+                + (cd > 0 && msg.is_clear_cd ? ClearCdPrice(cd) : 0);
+            int code = role.LimitUsed(counter) >= Tables.Int("Role_LimitProperty", counter, "UpperLimitValue") ? TransferResultType.FAIL_USE_COUNT
+                : cd > 0 && !msg.is_clear_cd ? (secret ? TransferResultType.FAILED_FOR_PUBLIC_SECRET_LAND_CD : TransferResultType.FAILED_FOR_CHALLENGE_LAND_CD)
+                : !role.PayDiamonds(price) ? TransferResultType.FAIL_SMONEY_LIMIT : 0;
+            if (code != 0) {
+                Send(new NotifyTransferResult { rlt_type = (ushort)code });
+                return;
+            }
+            role.limitsUsed[counter] = role.LimitUsed(counter) + 1;
+            SendLimit(counter, role.LimitUsed(counter));
+            role.materialCds[wait] = ServerState.Now() + int.Parse(map[4], inv);
+            SendMaterialCd(wait);
+            ChangeMap(ushort.Parse(map[1], inv), float.Parse(map[2], inv), float.Parse(map[3], inv));
         }
 
         /// <summary>
