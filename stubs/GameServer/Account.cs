@@ -134,19 +134,17 @@ namespace GameServer
             if (role == null) {
                 return;
             }
-            foreach (string[] spawn in State.world.All("map_spawn")) {
-                if (spawn[0] == msg.map_id.ToString(CultureInfo.InvariantCulture)) {
-                    // The transfer's cost (Public_Consume 15, by the role's level), when it has one; short, nothing is paid.
-                    Dictionary<string, string> cost = Consume(TELNERIO.Common.PublicConsumeDef._.WORLD_TRANSFER_CONSUME_ID);
-                    if (cost != null && !PayConsume(cost)) {
-                        Send(new SS2C_Common.ReplyWorldTransfer { map_id = msg.map_id, err_code = SS2C_Common.ReplyWorldTransferErrType.FAIL_COST });
-                        return;
-                    }
-                    ChangeMap(msg.map_id, float.Parse(spawn[1], CultureInfo.InvariantCulture), float.Parse(spawn[2], CultureInfo.InvariantCulture));
-                    return;
-                }
+            if (Spawn(msg.map_id) == null) {
+                Send(new SS2C_Common.ReplyWorldTransfer { map_id = msg.map_id, err_code = SS2C_Common.ReplyWorldTransferErrType.FAIL_MAP });
+                return;
             }
-            Send(new SS2C_Common.ReplyWorldTransfer { map_id = msg.map_id, err_code = SS2C_Common.ReplyWorldTransferErrType.FAIL_MAP });
+            // The transfer's cost (Public_Consume 15, by the role's level), when it has one; short, nothing is paid.
+            Dictionary<string, string> cost = Consume(TELNERIO.Common.PublicConsumeDef._.WORLD_TRANSFER_CONSUME_ID);
+            if (cost != null && !PayConsume(cost)) {
+                Send(new SS2C_Common.ReplyWorldTransfer { map_id = msg.map_id, err_code = SS2C_Common.ReplyWorldTransferErrType.FAIL_COST });
+                return;
+            }
+            ChangeMapToSpawn(msg.map_id);
         }
     }
 }

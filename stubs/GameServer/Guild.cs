@@ -748,13 +748,12 @@ namespace GameServer
         private void OnRequestEnterGuildInst(RequestEnterGuildInst msg)
         {
             GuildState g = MyGuild();
-            string[] spawn = State.world.All("map_spawn").Find(v => v[0] == ManorMap().ToString(System.Globalization.CultureInfo.InvariantCulture));
-            if (g == null || spawn == null || (msg.guild_id != g.id && (msg.guild_id != g.warTarget || ManorWarStatus(g) != MGManorWarStatusType.OPENED))) {
+            if (g == null || Spawn(ManorMap()) == null || (msg.guild_id != g.id && (msg.guild_id != g.warTarget || ManorWarStatus(g) != MGManorWarStatusType.OPENED))) {
                 Send(new ReplyMGOp { op_type = MGOpType.MGOT_ENTER_MG_MANOR, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
                 return;
             }
             role.manorGuild = msg.guild_id;
-            ChangeMap((ushort)ManorMap(), float.Parse(spawn[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(spawn[2], System.Globalization.CultureInfo.InvariantCulture));
+            ChangeMapToSpawn((ushort)ManorMap());
         }
 
         /// <summary>
@@ -968,13 +967,12 @@ namespace GameServer
         {
             GuildState g = MyGuild();
             DomainHold hold;
-            string map = Tables.Int("Domain_Template", msg.domain_id, "MapID").ToString(System.Globalization.CultureInfo.InvariantCulture);
-            string[] spawn = State.world.All("map_spawn").Find(v => v[0] == map);
-            if (g == null || spawn == null || !_domains.TryGetValue(msg.domain_id, out hold) || hold.owner != g.id) {
+            ushort map = (ushort)Tables.Int("Domain_Template", msg.domain_id, "MapID");
+            if (g == null || Spawn(map) == null || !_domains.TryGetValue(msg.domain_id, out hold) || hold.owner != g.id) {
                 Send(new ReplyMGOp { op_type = MGOpType.MGOT_ENTER_DOMAIN, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
                 return;
             }
-            ChangeMap(ushort.Parse(map), float.Parse(spawn[1], System.Globalization.CultureInfo.InvariantCulture), float.Parse(spawn[2], System.Globalization.CultureInfo.InvariantCulture));
+            ChangeMapToSpawn(map);
         }
 
         /// <summary>

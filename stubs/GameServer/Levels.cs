@@ -391,12 +391,10 @@ namespace GameServer
         /// <summary>Uses that many of the level's entries and takes the role to its map (where a map_spawn line puts it, else its middle).</summary>
         private void UseLevelEntries(Dictionary<string, string> level, int count)
         {
-            CultureInfo inv = CultureInfo.InvariantCulture;
             ushort used = (ushort)Tables.Int(level, "GameLevelCount"), map = (ushort)Tables.Int(level, "MapID");
             role.limitsUsed[used] = role.LimitUsed(used) + count;
             SendLimit(used, role.LimitUsed(used));
-            string[] spawn = State.world.All("map_spawn").Find(v => v[0] == map.ToString(inv));
-            ChangeMap(map, spawn == null ? 0 : float.Parse(spawn[1], inv), spawn == null ? 0 : float.Parse(spawn[2], inv));
+            ChangeMapToSpawn(map);
         }
 
         /// <summary>A daily level's Enter (GameLevel_Template type 7): an entry used and the role on its map; with none left refused as FAIL_USE_COUNT.</summary>
@@ -451,9 +449,7 @@ namespace GameServer
             if (AncientSpent() >= Tables.Int("Public_GlobalParameter", 355, "Parameter")) {
                 Send(new NotifyTransferResult { rlt_type = TransferResultType.FAIL_GAME_TIME_LIMIT });
             } else if (map != 0 && role.map != map) {
-                CultureInfo inv = CultureInfo.InvariantCulture;
-                string[] spawn = State.world.All("map_spawn").Find(v => v[0] == map.ToString(inv));
-                ChangeMap(map, spawn == null ? 0 : float.Parse(spawn[1], inv), spawn == null ? 0 : float.Parse(spawn[2], inv));
+                ChangeMapToSpawn(map);
             }
         }
 

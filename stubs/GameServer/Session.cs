@@ -243,6 +243,20 @@ namespace GameServer
             Run(_arrives);
         }
 
+        /// <summary>World.txt's spawn point of the map ("map_spawn map x y"), or null where it gives none.</summary>
+        private string[] Spawn(int map)
+        {
+            return State.world.All("map_spawn").Find(v => v[0] == map.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
+        /// <summary>The role goes to the map's spawn point (its middle where world.txt gives none).</summary>
+        private void ChangeMapToSpawn(ushort map)
+        {
+            string[] spawn = Spawn(map);
+            System.Globalization.CultureInfo inv = System.Globalization.CultureInfo.InvariantCulture;
+            ChangeMap(map, spawn == null ? 0 : float.Parse(spawn[1], inv), spawn == null ? 0 : float.Parse(spawn[2], inv));
+        }
+
         private void SendEnterScene()
         {
             int zone = (int)TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalSeconds;

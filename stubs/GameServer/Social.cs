@@ -323,6 +323,12 @@ namespace GameServer
             host.Send(new SS2C_Common.ReplyInviteJoinFamily { family_member_type = 2, tar_role_id = role.id, tar_role_name = role.name, result_code = 1 });
         }
 
+        /// <summary>The bond's (1 couple, 2 brotherhood) Social_Level row at its level 1.</summary>
+        private static Dictionary<string, string> BondLevel(ushort type)
+        {
+            return Tables.Rows("Social_Level").Find(r => Tables.Int(r, "SocialType") == type && Tables.Int(r, "Level") == 1);
+        }
+
         /// <summary>
         /// A role quits its bond: at once (is_force_quit, only while a quit is pending) paying its
         /// level's DismissSMoney (Social_Level; too few diamonds 3), else its quit waits world.txt's
@@ -338,7 +344,7 @@ namespace GameServer
                 return;
             }
             if (msg.is_force_quit) {
-                Dictionary<string, string> level = Tables.Rows("Social_Level").Find(r => Tables.Int(r, "SocialType") == type && Tables.Int(r, "Level") == 1);
+                Dictionary<string, string> level = BondLevel(type);
                 reply.result_code = role.PayDiamonds(Tables.Int(level, "DismissSMoney")) ? (ushort)1 : (ushort)3;
                 Send(reply);
                 if (reply.result_code == 1) {
@@ -392,7 +398,7 @@ namespace GameServer
             ushort type = msg.family_member_type, used;
             List<RoleState> bond;
             role.familyCalls.TryGetValue(type, out used);
-            Dictionary<string, string> level = Tables.Rows("Social_Level").Find(r => Tables.Int(r, "SocialType") == type && Tables.Int(r, "Level") == 1);
+            Dictionary<string, string> level = BondLevel(type);
             if (!role.families.TryGetValue(type, out bond) || used >= Tables.Int(level, "TransferCount") || Tables.Int("Map_Logic", role.map, "MapType") != 1) {
                 Send(new SS2C_Common.ReplyCallFamilyMember { family_member_type = type, result_code = 8, result_name = role.name });
                 return;
@@ -430,12 +436,12 @@ namespace GameServer
         {
             ushort type = msg.family_member_type;
             ushort counter = type == 1 ? (ushort)LimitPropertyType.TAKE_COUPLE_GIFT_COUNT : (ushort)LimitPropertyType.TAKE_BROTHER_GIFT_COUNT;
-            Dictionary<string, string> level = Tables.Rows("Social_Level").Find(r => Tables.Int(r, "SocialType") == type && Tables.Int(r, "Level") == 1);
+            Dictionary<string, string> level = BondLevel(type);
             int gift = Tables.Int(level, "GiftID");
             bool ok = role.families.ContainsKey(type) && role.LimitUsed(counter) < Tables.Int("Role_LimitProperty", counter, "UpperLimitValue") && (gift == 0 || role.GiveGift(gift));
             if (ok) {
                 role.limitsUsed[counter] = role.LimitUsed(counter) + 1;
-                Send(new TELNERIO.Proto.SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = (uint)role.limitsUsed[counter] } } });
+                SendLimit(counter, role.limitsUsed[counter]);
             }
             Send(new SS2C_Common.ReplyTakeFamilyGift { family_member_type = type, result_code = ok ? (ushort)1 : (ushort)8 });
         }

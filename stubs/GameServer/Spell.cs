@@ -43,8 +43,7 @@ namespace GameServer
         private void EnterSpellPages()
         {
             Send(new NotifyUpdateSkillLeave { array_idx = 0, skill_leave = role.skillLeaves });
-            Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty {
-                pro_type = LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_LEFT_COUNT, pro_value = (uint)ResearchesLeft() } } });
+            SendLimit(LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_LEFT_COUNT, ResearchesLeft());
         }
 
         private int ResearchesLeft()
@@ -151,7 +150,7 @@ namespace GameServer
             }
             ushort type = LimitPropertyType.SELF_CREATE_SKILL_RESEARCH_LEFT_COUNT;
             role.limitsUsed[type] = role.LimitUsed(type) + 1;
-            Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = type, pro_value = (uint)(left - 1) } } });
+            SendLimit(type, left - 1);
             string[] gain = State.world.All("research_gain").Find(v => v.Length > 0);
             role.understanding = (ushort)Math.Min(FULL_UNDERSTANDING, role.understanding + (gain == null ? 0 : int.Parse(gain[0], CultureInfo.InvariantCulture)));
             bool learned = role.understanding >= FULL_UNDERSTANDING;
@@ -215,7 +214,7 @@ namespace GameServer
                 ushort counter = role.LimitUsed(free) < freeMax ? free : paid;
                 role.limitsUsed[counter] = role.LimitUsed(counter) + 1;
                 role.spellExp += Tables.Int(gain, "GainPublicSpellExp");
-                Send(new NotifyUpdateRoleLimitProperty { pros = new List<LimitProperty> { new LimitProperty { pro_type = counter, pro_value = (uint)role.limitsUsed[counter] } } });
+                SendLimit(counter, role.limitsUsed[counter]);
                 Send(new NotifySpellExp { public_exp = role.spellExp });
             }
             Send(new ReplyPublicAction { public_action_type = action, public_action_result_code = (ushort)code });
