@@ -158,6 +158,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AMonstersDroppedItemsArePickedUpIntoTheBag()
+        {
+            // The world's seed with a boar dropping a sword and three potions (Item_Template ModelLoot) too.
+            string root = System.IO.Directory.GetCurrentDirectory();
+            while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
+            string world = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(world, System.IO.File.ReadAllText(System.IO.Path.Combine(root, "stubs/GameServer/world.txt")) + "\nloot 102 0 2001 1\nloot 102 0 1001 3\n");
+            string output = StartTests.Start("--world " + world, new[] {
+                "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill0", "wait 1.2", "click FunctionPanel/FunctionDialog/Skill0", "wait 1.2",
+                "click FunctionPanel/FunctionDialog/Skill0", "wait 2", "click MainUIPanel/BottomFunctionDialog/BagButton",
+                "show ItemPanel/BagDialog/ItemPage/ItemListPanel/ItemList/ListItem0" });
+            System.IO.File.Delete(world);
+            Assert.Contains("NotifyItemPickedUp npc_id=102 serial_number=2", output);
+            Assert.Contains("ListItem0 row: \"8\"", output);
+        }
+
+        [Fact]
         public void AutoBotAttacksTheNearestMonsterUntilTurnedOff()
         {
             Npcs();
