@@ -170,6 +170,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CopyPageListsTheRideSkillWithItsIntroduction()
+        {
+            // The ride skill is learned as the others are (SkillInstManager's learned skills, which
+            // UseRideSkill reads), so the copy page lists it and its row introduces it.
+            string output = StartTests.Start("--fast", new[] {
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem2/Button", "click SpellPanel/SpellDialog/ButtonBar/Tab4",
+                "click SpellPanel/SpellDialog/CopySpellPage/SkillPanel/Grid/ListItem5/Button", "show SpellPanel/SpellDialog/CopySpellPage" });
+            Assert.Matches("Grid/ListItem5 row: \"[^\"]*Ride", output);
+            Assert.Contains("SkillInfo/SkillIntroduce: \"Gets on the ride made ready, and off again.\"", output);
+        }
+
+        [Fact]
         public void SpellPageListsTheSpellWhoseDetailRaisesASkillOnceTheSpellExpIsThere()
         {
             using (var play = RemakeTests.WithViews("SpellPanel"))
