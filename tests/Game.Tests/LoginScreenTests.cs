@@ -11,6 +11,7 @@ namespace Game.Tests
             string output = StartTests.Start("--role Ann", new[] {
                 "key LeftControl+Alpha0", "type DebugPanel/DebugDialog/Command disconnect", "key Return",
                 "show ConfirmPanel/OKConfirmDialog", "click ConfirmPanel/OKConfirmDialog/OKButton", "step GAMESTEP_LOGIN",
+                "click LoginPanel/LoginDialog/Notification", "show LoginPanel/NotificationDialog", "click LoginPanel/NotificationDialog/Close02",
                 "click LoginPanel/LoginDialog/Server/ChangeServerBtn",
                 "click LoginPanel/ServerListDialog/ServerAreaView/ServerAreaContain/ListItem1/Button",
                 "show LoginPanel/ServerListDialog/ServerInfoView/ServerInfoContain/ListItem0",
@@ -27,6 +28,8 @@ namespace Game.Tests
                 "show RoleCreatePanel/SelectRoleListDialog/Role1", "click RoleCreatePanel/SelectRoleEnterDialog/EnterGameButton",
                 "wait 3", "units" });
             Assert.Contains("OKConfirmDialog/Content: \"The connection to the server is lost.\"", output);
+            // The notice button opens its dialog (no notices fetched: its text is empty).
+            Assert.Contains("NotificationDialog/NotificationPanel/Container/Info: \"\"", output);
             // Each area's first server, once picked, is the login's server: the two areas' differ.
             MatchCollection rows = Regex.Matches(output, "ListItem0 row: (\".*\")"), current = Regex.Matches(output, "Server/CurrentServer: (\".*\")");
             Assert.Equal(2, current.Count);
