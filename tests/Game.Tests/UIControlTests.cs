@@ -131,13 +131,15 @@ namespace Game.Tests
             EngineLoop.Reset();
             var go = new GameObject("ChantBar");
             go.SetActive(false);
-            Child(go, "Icon").AddComponent<UISprite>();
+            UISprite icon = Child(go, "Icon").AddComponent<UISprite>();
             UILabel name = Child(go, "Name").AddComponent<UILabel>();
             var bar = go.AddComponent<UIChantBar>();
 
             bar.SetChantInfo("Heavy Blow", 1, 1.5f, 1.5f);
             Assert.True(go.activeSelf);
             Assert.Equal("Heavy Blow", name.text);
+            // The name is no sprite: the icon is left as it was.
+            Assert.NotEqual("Heavy Blow", icon.spriteName);
             bar.HideChantBar();
             Assert.False(go.activeSelf);
         }

@@ -3,15 +3,13 @@ namespace Engine.UI
     using UnityEngine;
 
     /// <summary>
-    /// Chant (casting) bar: shows the skill's name and icon and fills its progress bar over the chant;
-    /// playEnd runs when it is full. Children: Icon (sprite), Name (label), and a UIProgressBar on the
-    /// bar or under it.
+    /// Chant (casting) bar: shows the skill's name and fills its progress bar over the chant;
+    /// playEnd runs when it is full. Children: Name (label), and a UIProgressBar on the bar or under it.
     /// </summary>
     public class UIChantBar : UIComponent
     {
         public Callback<UIChantBar> playEnd;
 
-        private UISprite mIcon;
         private UILabel mName;
         private UIProgressBar mBar;
         private float mFullTime;
@@ -21,27 +19,23 @@ namespace Engine.UI
         protected override void Awake()
         {
             base.Awake();
-            mIcon = GetChild<UISprite>("Icon", false);
             mName = GetChild<UILabel>("Name", false);
             mBar = GetComponentInChildren<UIProgressBar>();
         }
 
         /// <summary>
-        /// Starts the bar for a chant of fullTime seconds with leftTime still to go; type is the skill's kind.
+        /// Starts the bar for a chant of fullTime seconds with leftTime still to go; name is the skill's
+        /// (its callers pass the chant's name), type its kind.
         /// </summary>
-        public void SetChantInfo(string icon, int type, float fullTime, float leftTime)
+        public void SetChantInfo(string name, int type, float fullTime, float leftTime)
         {
-            // Shown first: a bar saved hidden wakes (Awake finds its icon and name) as it is shown.
+            // Shown first: a bar saved hidden wakes (Awake finds its name) as it is shown.
             isVisible = true;
             mFullTime = fullTime;
             mLeftTime = leftTime;
-            if (mIcon != null)
-            {
-                mIcon.spriteName = icon;
-            }
             if (mName != null)
             {
-                mName.text = icon;
+                mName.text = name;
             }
             mPlaying = true;
             ShowProgress();
