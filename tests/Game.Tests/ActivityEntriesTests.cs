@@ -26,8 +26,11 @@ namespace Game.Tests
             using (var play = new Play())
             {
                 ActivityGameLevelLogic.Instance();
-                // Too little money: the client stays; an entry bought: it asks to go in at once.
+                // Too little money: the client stays (the next request is the PvP mode asked after it);
+                // an entry bought: it asks to go in at once.
                 Server.Send(new SS2C_Common.ReplyBuyEnterBloodMapCount { result_code = 1 });
+                PvPLogic.Instance().RequestUpdatePKMode(1);
+                play.Read<TELNERIO.Proto.C2SS_PVP.RequestChangePVPMode>();
                 Server.Send(new SS2C_Common.ReplyBuyEnterBloodMapCount { result_code = 0 });
                 play.Read<C2SS_Common.RequestTransferBlood>();
             }

@@ -225,9 +225,12 @@ namespace Game.Tests
         {
             using (var play = new Play())
             {
-                // Taken today (role limit 205): the take sends nothing; the next day's take goes out.
+                // Taken today (role limit 205): the take sends nothing (the next request is the PvP mode
+                // asked after it); the next day's take goes out.
                 Server.Send(new SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> { new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 205, pro_value = 1 } } });
                 FactionLogic.Instance().OnTriggerGetGift();
+                PvPLogic.Instance().RequestUpdatePKMode(1);
+                play.Read<TELNERIO.Proto.C2SS_PVP.RequestChangePVPMode>();
                 Server.Send(new SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> { new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 205, pro_value = 0 } } });
                 FactionLogic.Instance().OnTriggerGetGift();
                 play.Read<TELNERIO.Proto.C2SS_Common.RequestTakeFactionGift>();
