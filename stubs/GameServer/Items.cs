@@ -92,6 +92,8 @@ namespace GameServer
     {
         public const ushort BAG = 5, REPOSITORY = 6, EQUIP = 10;
         public int money, smoney, bindSmoney;
+        /// <summary>Whether the role shows its dress (the bag's dress toggle): a new role does.</summary>
+        public bool showDress = true;
         /// <summary>Open cells and cells bought, by container type.</summary>
         public readonly Dictionary<ushort, ushort> slots = new Dictionary<ushort, ushort>();
         public readonly Dictionary<ushort, ushort> extended = new Dictionary<ushort, ushort>();
@@ -530,9 +532,16 @@ namespace GameServer
             RoleState r = other.role;
             Send(new ReplyCostarEquip {
                 result = CostarEquipResult.SUCCESS, costar_aoi_id = r.id, wing_lv = r.wingWorn ? r.wingLevels[TELNERIO.Common.WingDef.WingLevelType.WING_LEVEL_UP] : (ushort)0,
-                role_data = new RoleData { id = r.id, account_id = r.ws.account_id, name = r.name, job = r.ws.job, sex = r.ws.sex, level = (short)r.ws.level, map_id = r.map },
+                role_data = new RoleData { id = r.id, account_id = r.ws.account_id, name = r.name, job = r.ws.job, sex = r.ws.sex, level = (short)r.ws.level, map_id = r.map }, is_dress_visible = r.showDress,
                 equips = new List<ItemInstData>(r.items.Values).FindAll(i => i.global_index / 1000 == RoleState.EQUIP),
             });
+        }
+
+        /// <summary>The bag's dress toggle: the role shows or hides its dress, and the roles in view see it.</summary>
+        private void OnNotifyDressVisible(TELNERIO.Proto.C2WS_Common.NotifyDressVisible msg)
+        {
+            role.showDress = msg.is_visible;
+            ToViewers(new TELNERIO.Proto.SS2C_Common.NotifyDressVisible { aoi_id = role.id, is_visible = msg.is_visible });
         }
 
         /// <summary>Moves count of a stack into the empty cell the client chose.</summary>

@@ -209,6 +209,7 @@ namespace GameServer
             Send(new NotifyRoleData {
                 role_data = data, server_time = ServerState.Now(), server_time_zone = zone,
                 role_create_time = created, new_guide_data = GuideData(state), faction_level = state.faction, combat_power = state.combatPower,
+                is_dress_visible = state.showDress,
             });
 
             Task.Delay(_state.enterDelay).ContinueWith(_ => {

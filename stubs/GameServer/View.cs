@@ -98,7 +98,7 @@ namespace GameServer
             return new Location { pos = new Vector2D { x = r.x, y = r.y }, dir = r.dir };
         }
 
-        /// <summary>What another client shows of the role: who it is, its guild, its PvP mode, its bars and its move.</summary>
+        /// <summary>What another client shows of the role: who it is, its guild, its PvP mode, whether its dress shows, its bars and its move.</summary>
         private NotifyPlayerAoIEnter PlayerEnter(RoleState r)
         {
             WorldConfig w = State.world;
@@ -108,6 +108,7 @@ namespace GameServer
                 aoi_id = r.id, role_id = r.id, name = r.name, level = r.ws.level, job = r.ws.job, social = r.ws.sex,
                 hp = r.hp, hp_max = r.hpMax, mp = w.mp, mp_max = w.mp, speed = w.speed, faction_level = r.faction,
                 medium_guild_id = r.guild, medium_guild_name = g == null ? "" : g.name, pvp_mode = r.pvpMode,
+                flag = (ushort)(r.showDress ? PlayerAoIEnterFlagMask.DRESS_VISIBLE : 0),
                 move_data = new MoveData {
                     move_op = r.moveOp, location = Place(r),
                     target_pos = new Vector2D { x = r.targetX, y = r.targetY },

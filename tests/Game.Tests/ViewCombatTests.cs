@@ -158,7 +158,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AMonstersDroppedItemsArePickedUpIntoTheBag()
+        public void TheFirstTipsKillDropsItemsIntoTheBagWhoseRolePageShowsTheRole()
         {
             // The world's seed with a boar dropping a sword and three potions (Item_Template ModelLoot) too.
             string root = System.IO.Directory.GetCurrentDirectory();
@@ -166,12 +166,22 @@ namespace Game.Tests
             string world = System.IO.Path.GetTempFileName();
             System.IO.File.WriteAllText(world, System.IO.File.ReadAllText(System.IO.Path.Combine(root, "stubs/GameServer/world.txt")) + "\nloot 102 0 2001 1\nloot 102 0 1001 3\n");
             string output = StartTests.Start("--world " + world, new[] {
+                "show TutorialPanel", "show FunctionPanel/FunctionDialog",
                 "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill0", "wait 1.2", "click FunctionPanel/FunctionDialog/Skill0", "wait 1.2",
-                "click FunctionPanel/FunctionDialog/Skill0", "wait 2", "click MainUIPanel/BottomFunctionDialog/BagButton",
-                "show ItemPanel/BagDialog/ItemPage/ItemListPanel/ItemList/ListItem0" });
+                "click FunctionPanel/FunctionDialog/Skill0", "wait 2", "show FunctionPanel/FunctionDialog", "click MainUIPanel/BottomFunctionDialog/BagButton",
+                "show ItemPanel/BagDialog/ItemPage/ItemListPanel/ItemList/ListItem0", "click ItemPanel/BagDialog/ButtonBar/Tab2", "click ItemPanel/BagDialog/Close",
+                "click MainUIPanel/BottomFunctionDialog/BagButton", "click ItemPanel/BagDialog/ButtonBar/Tab2", "show ItemPanel/BagDialog/RoleInfoPage/BaseInfo" });
             System.IO.File.Delete(world);
+            // The first tip is a clone of the hidden template, beside Skill0 until the attack passes it.
+            int tutorial = output.IndexOf("> show TutorialPanel");
+            Assert.DoesNotContain("Tips/Container/Label", output.Substring(tutorial, output.IndexOf("> show FunctionPanel") - tutorial));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "FunctionDialog/Tips/Container/Label: \"Tap here"));
             Assert.Contains("NotifyItemPickedUp npc_id=102 serial_number=2", output);
             Assert.Contains("ListItem0 row: \"8\"", output);
+            // The role's dress flag came with its data and the bag's toggle took it: the role page, once
+            // shown, fills as the bag opens again.
+            Assert.Contains("BaseInfo/RoleLevel: \"Lv.1\"", output);
+            Assert.Contains("BaseInfo/GuildName: \"Guild: None\"", output);
         }
 
         [Fact]
