@@ -227,6 +227,8 @@ namespace GameServer
 
     public sealed partial class Session
     {
+        private const int RELIVE_CONSUME = 1;
+
         /// <summary>Every session in the world on this map (this one too).</summary>
         private List<Session> OnMap(ushort map)
         {
@@ -532,10 +534,11 @@ namespace GameServer
             }
         }
 
-        /// <summary>A dead role revives with full hp: in place (2) or at the world's start (1).</summary>
+        /// <summary>A dead role revives with full hp: in place (2, paid as Public_Consume 1 says for its level) or at the world's start (1).</summary>
         private void OnRequestRelive(RequestRelive msg)
         {
-            if (!role.dead) {
+            Dictionary<string, string> cost = msg.relive_type == 1 ? null : Consume(RELIVE_CONSUME);
+            if (!role.dead || cost != null && !PayConsume(cost)) {
                 Send(new ReplyReliveFailed());
                 return;
             }

@@ -69,7 +69,7 @@ namespace GameServer
 
     public sealed partial class Session
     {
-        private const int GUILD_PAGE_SIZE = 8, PRAY_ACTION_LOW = 33, PRAY_ACTION_HIGH = 35;
+        private const int GUILD_PAGE_SIZE = 8, PRAY_ACTION_LOW = 33, PRAY_ACTION_HIGH = 35, BUILD_CONSUME = 3;
         private static readonly Dictionary<ulong, GuildState> _guilds = new Dictionary<ulong, GuildState>();
         private static ulong _nextGuild = 1;
 
@@ -141,6 +141,12 @@ namespace GameServer
                     Send(new ReplyMGOp { op_type = MGOpType.MGOT_BUILD, op_result = (ushort)ReplyMGOp.mg_operators.mg_name_repeat });
                     return;
                 }
+            }
+            // Founding costs Public_Consume 3 (GuildCreateLogic's CONSUME_ID); short, nothing is paid.
+            Dictionary<string, string> cost = Consume(BUILD_CONSUME);
+            if (cost != null && !PayConsume(cost)) {
+                Send(new ReplyMGOp { op_type = MGOpType.MGOT_BUILD, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
             }
             var g = new GuildState { id = _nextGuild++, name = name, faction = msg.faction_level, leader = role.id, bulletin = msg.tenet ?? "",
                 nameRepeat = State.world.All("mg_name_taken").Exists(v => v[0] == name) };

@@ -653,10 +653,16 @@ namespace GameServer
                 if (end) {
                     r.goldBossOver = true;
                     r.session.Send(new NotifyGoldBossCalc {
-                        kill_boss_list = new List<ushort> { npc.template }, your_rank = ranks.IndexOf(r) + 1, your_score = r.goldBossScore,
+                        kill_boss_list = KillInfos(npc.template).ConvertAll(k => (ushort)Tables.Int(k, "KillInfoID")), your_rank = ranks.IndexOf(r) + 1, your_score = r.goldBossScore,
                     });
                 }
             }
+        }
+
+        /// <summary>The NPC_KillInfo rows of a boss's NPC template: its kill's ids and gifts.</summary>
+        private static List<Dictionary<string, string>> KillInfos(int template)
+        {
+            return Tables.Rows("NPC_KillInfo").FindAll(k => Tables.Int(k, "NPCTemplateID") == template);
         }
 
         private void OnRequestGoldBossRank(RequestGoldBossRank msg)
@@ -670,8 +676,8 @@ namespace GameServer
 
         /// <summary>
         /// The reward, once, of a role on a gold boss map when its boss fell, whatever it scored: its
-        /// rank's gift (Activity_RankReward of activity 7) and its damage's (BattleField_Reward type 7,
-        /// DrawGiftID), as its reward panel lists them.
+        /// rank's gift (Activity_RankReward of activity 7), its damage's (BattleField_Reward type 7,
+        /// DrawGiftID) and its boss's kill's (NPC_KillInfo KillReward), as its reward panel lists them.
         /// </summary>
         private void OnRequestTakeGoldBossReward(RequestTakeGoldBossReward msg)
         {
@@ -680,6 +686,7 @@ namespace GameServer
             if (ok) {
                 role.GiveGift(RankRewardGift(GOLD_BOSS_ACTIVITY, GoldBossRanks().IndexOf(role) + 1));
                 role.GiveGift(FightRewardGift(GOLD_BOSS_ACTIVITY, role.goldBossScore, "DrawGiftID"));
+                KillInfos(int.Parse(GoldBoss()[1], CultureInfo.InvariantCulture)).ForEach(k => role.GiveGift(Tables.Int(k, "KillReward")));
             }
             Send(new ReplyTakeGoldBossReward { result_code = (ushort)(ok ? 1 : 0) });
         }
