@@ -13,6 +13,7 @@ using TELNERIO.Common.SealDef;
 using TELNERIO.Common.TitleDef;
 using TELNERIO.Common.WingDef;
 using TELNERIO.Proto.C2SS_Common;
+using TELNERIO.Proto.PropertyDispatch;
 using TELNERIO.Proto.SS2C_Common;
 
 namespace GameServer
@@ -30,6 +31,8 @@ namespace GameServer
         public readonly List<TitleData> titles = new List<TitleData>();
         public readonly List<ushort> usingTitles = new List<ushort>();
         public SealData seal = new SealData();
+        /// <summary>The faction credit the seal's steps and renewal take, and the vigour a god weapon's spell asks (world.txt faction_credit, vim).</summary>
+        public int factionCredit, vim;
 
         private void SeedGrowth(WorldConfig world)
         {
@@ -49,6 +52,23 @@ namespace GameServer
             foreach (string[] v in world.All("exp")) {
                 exp = long.Parse(v[0], inv);
             }
+            foreach (string[] v in world.All("faction_credit")) {
+                factionCredit = int.Parse(v[0], inv);
+            }
+            foreach (string[] v in world.All("vim")) {
+                vim = int.Parse(v[0], inv);
+            }
+        }
+
+        /// <summary>Adds (or with a negative value takes) faction credit, which the client hears; false (nothing taken) when the role has too little.</summary>
+        public bool AddFactionCredit(int add)
+        {
+            if (factionCredit + add < 0) {
+                return false;
+            }
+            factionCredit += add;
+            if (add != 0) session?.Send(new NotifyClientUpdataProperty { obj_pro_data = new List<DispatchBaseData> { new DispatchBaseData { pro_type = DispatchPropertyType.DPT_FACTION_CREDIT_VALUE, pro_value = factionCredit } } });
+            return true;
         }
     }
 
@@ -76,6 +96,12 @@ namespace GameServer
             _askedEarly.Clear();
             Send(new NotifyRoleTitleList { title_list = role.titles, using_title_id_list = role.usingTitles });
             Send(new NotifySealData { data = role.seal });
+        }
+
+        private void FillGrowth(RoleState state, TELNERIO.Common.RoleDef.RoleData data)
+        {
+            data.faction_credit_value = state.factionCredit;
+            data.vim = state.vim;
         }
 
         private void OnRequestWingData(RequestWingData msg)
@@ -231,13 +257,16 @@ namespace GameServer
         /// The seal's wake, sub level and level steps by their Seal_LevelUp row (type, the role's
         /// side, the level they raise from): refused with the client's codes when woken already or
         /// not woken yet, with no row (the highest), below its role or faction level or sub level,
-        /// or short of its credit (the role has none) or items; else the items are taken and, by
-        /// the row's success rate, the seal takes its ResultLevel. Its renewal (EXCEED) stays refused,
-        /// as before: no table gives the time a renewal adds.
+        /// or short of its faction credit or items; else the items and credit are taken and, by
+        /// the row's success rate, the seal takes its ResultLevel. Its renewal (EXCEED): RenewSeal.
         /// </summary>
         private void OnRequestHandleSeal(RequestHandleSeal msg)
         {
             bool woken = role.seal.level != 0 || role.seal.sub_level != 0;
+            if (msg.op_type == SealOpType.EXCEED) {
+                RenewSeal(woken, msg.op_param);
+                return;
+            }
             int from = msg.op_type == SealOpType.ACTIVIATE ? 1 : msg.op_type == SealOpType.RAISE_LEVEL ? role.seal.level : role.seal.sub_level;
             Dictionary<string, string> row = Tables.Rows("Seal_LevelUp").Find(r => Tables.Int(r, "Type") == msg.op_type
                 && Tables.Int(r, "Faction") == System.Math.Sign(role.faction) && Tables.Int(r, "Level") == from);
@@ -246,13 +275,13 @@ namespace GameServer
                 items[(ushort)Tables.Int(row, "ConsumeItemID")] = Tables.Int(row, "ConsumeItemCount");
             }
             int code = msg.op_type == SealOpType.ACTIVIATE && woken ? SealResultCode.FAIL_HAS_BEEN_ACTIVE
-                : (msg.op_type != SealOpType.ACTIVIATE && !woken) || msg.op_type == SealOpType.EXCEED ? SealResultCode.FAIL_UNACTIVE
+                : msg.op_type != SealOpType.ACTIVIATE && !woken ? SealResultCode.FAIL_UNACTIVE
                 : row == null ? (msg.op_type == SealOpType.RAISE_SUB_LEVEL ? SealResultCode.FAIL_FULL_SUB_LEVEL : SealResultCode.FAIL_FULL_LEVEL)
                 : Tables.Int(row, "ReqRoleLevel") > role.ws.level ? SealResultCode.FAIL_ROLE_LEVEL_LIMIT
                 : Tables.Int(row, "ReqFactionLevel") > System.Math.Abs((int)role.faction) ? SealResultCode.FAIL_FACTION_LEVEL_LIMIT
                 : Tables.Int(row, "ReqSubLevel") > role.seal.sub_level ? SealResultCode.FAIL_SUB_LEVEL_LIMIT
-                : Tables.Int(row, "ConsumeFactionCredit") > 0 ? SealResultCode.FAIL_FACTION_CREDIT_LIMIT
-                : !role.Pay(items, 0, 0) ? SealResultCode.FAIL_ITEM_LIMIT
+                : Tables.Int(row, "ConsumeFactionCredit") > role.factionCredit ? SealResultCode.FAIL_FACTION_CREDIT_LIMIT
+                : !role.Pay(items, 0, 0) || !role.AddFactionCredit(-Tables.Int(row, "ConsumeFactionCredit")) ? SealResultCode.FAIL_ITEM_LIMIT
                 : _luck.Next(10000) >= Tables.Int(row, "SuccessRate") ? SealResultCode.FAIL_BAD_LUCK : SealResultCode.SUCCESS;
             if (code != SealResultCode.SUCCESS) {
                 Send(new ReplyHandleSeal { op_type = msg.op_type, result_code = (ushort)code });
@@ -266,6 +295,29 @@ namespace GameServer
             }
             Send(new ReplyHandleSeal { op_type = msg.op_type, result_code = SealResultCode.SUCCESS });
             Send(new NotifySealData { data = role.seal });
+        }
+
+        /// <summary>
+        /// A woken seal renewed for its Seal_Template row's price (the role's side, its level, the
+        /// first before a level is reached), as the renewal page shows it: in faction credit or in
+        /// diamonds, as the request names; short of it, the client's code for that shortage. Its time
+        /// runs world.txt seal_renew seconds more, from its end while it runs, else from now.
+        /// </summary>
+        private void RenewSeal(bool woken, ushort cost)
+        {
+            Dictionary<string, string> row = Tables.Rows("Seal_Template").Find(r => Tables.Int(r, "Faction") == System.Math.Sign(role.faction)
+                && Tables.Int(r, "Level") == System.Math.Max(1, (int)role.seal.level));
+            int code = !woken || row == null ? SealResultCode.FAIL_UNACTIVE
+                : cost == ExceedCostType.FACTION_CREDIT ? (role.AddFactionCredit(-Tables.Int(row, "ConsumeFactionCredit")) ? SealResultCode.SUCCESS : SealResultCode.FAIL_FACTION_CREDIT_LIMIT)
+                : role.PayDiamonds(Tables.Int(row, "ConsumeSmoney")) ? SealResultCode.SUCCESS : SealResultCode.FAIL_SMONEY_LIMIT;
+            if (code == SealResultCode.SUCCESS) {
+                string[] renew = State.world.All("seal_renew").Find(v => true);
+                role.seal.expire_time = (uint)(System.Math.Max(ServerState.Now(), (int)role.seal.expire_time) + (renew == null ? 0 : int.Parse(renew[0], CultureInfo.InvariantCulture)));
+            }
+            Send(new ReplyHandleSeal { op_type = SealOpType.EXCEED, result_code = (ushort)code });
+            if (code == SealResultCode.SUCCESS) {
+                Send(new NotifySealData { data = role.seal });
+            }
         }
     }
 
@@ -318,7 +370,7 @@ namespace GameServer
         /// <summary>
         /// An activated god weapon's spell woken (from level 0) or raised one level by its
         /// GodWeapon_Product spell row at the spell's level, below Public_GlobalParameter 1022's
-        /// highest level, for the row's role level, vigour (the role has none), items and gold;
+        /// highest level, for the row's role level, vigour, items and gold;
         /// null when refused.
         /// </summary>
         private TELNERIO.Common.GodWeaponDef.GodWeaponInst RaiseGodWeaponSpell(ushort id, bool wake)
@@ -326,7 +378,7 @@ namespace GameServer
             TELNERIO.Common.GodWeaponDef.GodWeaponInst w = role.godWeapons.Find(g => g.id == id);
             Dictionary<string, string> row = w == null || (w.spell_level == 0) != wake || w.spell_level >= Tables.Int("Public_GlobalParameter", 1022, "Parameter") ? null
                 : Tables.Rows("GodWeapon_Product").Find(r => Tables.Int(r, "Type") == GOD_WEAPON_SPELL && Tables.Int(r, "ID") == id && Tables.Int(r, "Level") == w.spell_level);
-            if (row == null || Tables.Int(row, "ReqRoleLevel") > role.ws.level || Tables.Int(row, "ReqVim") > 0 || !role.PayRecipe(row)) {
+            if (row == null || Tables.Int(row, "ReqRoleLevel") > role.ws.level || Tables.Int(row, "ReqVim") > role.vim || !role.PayRecipe(row)) {
                 return null;
             }
             w.spell_level = (ushort)Tables.Int(row, "ResultLevel");
