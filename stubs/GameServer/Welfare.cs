@@ -267,10 +267,18 @@ namespace GameServer
             role.entered = 0;
         }
 
-        /// <summary>A level gift (type 2) once the role's level, an online gift (type 1) once its seconds online reach the condition; other kinds are not held (unpaid, no liveness). Refused: result 1.</summary>
+        /// <summary>
+        /// A level gift (type 2) once the role's level, an online gift (type 1) once its seconds
+        /// online reach the condition, an invest plan gift (16) once the plan bought reaches its day
+        /// as the client counts them (the day bought is the first); other kinds are not held (unpaid,
+        /// no liveness). Refused: result 1.
+        /// </summary>
         private void OnRequestTakeRewardGift(RequestTakeRewardGift msg)
         {
-            bool holds = msg.get_gift_type == 2 ? role.ws.level >= msg.condition : msg.get_gift_type == 1 && role.OnlineToday() >= msg.condition;
+            bool holds = msg.get_gift_type == GetGiftType.LEVEL ? role.ws.level >= msg.condition
+                : msg.get_gift_type == GetGiftType.ONLINE ? role.OnlineToday() >= msg.condition
+                : msg.get_gift_type == GetGiftType.INVEST_PLAN && role.investPlanBought != 0
+                    && (Math.Max(10, ServerState.Now() - (int)role.investPlanBought) + 86399) / 86400 >= msg.condition;
             bool ok = holds && role.TakeGift(msg.get_gift_type, msg.condition);
             Send(new ReplyTakeRewardGift { result_code = (ushort)(ok ? 0 : 1), get_gift_type = msg.get_gift_type, condition = msg.condition });
         }
