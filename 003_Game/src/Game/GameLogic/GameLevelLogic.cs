@@ -64,7 +64,6 @@ namespace Game.GameLogic
             // Registered in the constructor, so leftover material notifications are handled from
             // the first Instance call on.
             MessageCenter.Instance().Register<NotifyRoleMaterialLeft>(RecvRoleMaterialLeftData);
-            MessageCenter.Instance().Register<ReplyTakeAwardMaterialLeft>(RecvTakeMaterialRes);
 
             m_pageGameLevel[PAGE_DRAMA] = m_dramaGameLevel = new GameLevel_Drama();
             m_pageGameLevel[PAGE_TEAM] = m_teamGameLevel = new GameLevel_Team();
