@@ -113,7 +113,9 @@ namespace GameServer
             to.Send(new NotifyMGProfileInfo {
                 mg_id = g.id, mg_name = g.name, bulletin = g.bulletin, title_level = title, authority_value = Authority(title),
                 mg_faction_level = g.faction, is_login = login,
-                tech_effect_sum_data_list = new List<MGTechEffectData>(), friend_list = new List<MGProfileForClient>(), enemy_list = new List<MGProfileForClient>(),
+                tech_effect_sum_data_list = g.techs.Select(t => Tables.Int(TechRow(t.Key, t.Value), "TechnologyEffectType")).Distinct()
+                    .Select(e => new MGTechEffectData { TechnologyEffectType = (ushort)e, TechnologyEffectValue = (uint)TechEffect(g, e) }).ToList(),
+                friend_list = new List<MGProfileForClient>(), enemy_list = new List<MGProfileForClient>(),
             });
         }
 
