@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Threading.Tasks;
 using TELNERIO.Common.BuffInstDef;
 using TELNERIO.Common.Define;
@@ -99,10 +100,20 @@ namespace GameServer
         private ushort _talkText;
         private ushort _talkLevel;
 
-        /// <summary>The NPCs and monsters of the role's map enter its view.</summary>
+        /// <summary>
+        /// The NPCs and monsters of the role's map enter its view; an instance (a fight: Map_Logic
+        /// MapType other than a normal map's) entered with no other role there is a new one, its
+        /// killed monsters back.
+        /// </summary>
         private void ArriveNpcs()
         {
+            bool fresh = !FieldMap(role.map) && !State.online.Values.Any(s => s != this && s.role != null && s.role.map == role.map);
             foreach (MapNpc npc in State.Npcs()) {
+                if (fresh && npc.map == role.map && npc.dead) {
+                    State.drops.RemoveAll(d => d.npc == npc);
+                    npc.hp = npc.hpMax;
+                    npc.damageBy.Clear();
+                }
                 if (npc.map == role.map && !npc.dead) {
                     Send(NpcEnter(npc));
                 }
@@ -445,7 +456,7 @@ namespace GameServer
         /// <summary>
         /// The monster dies (the killer is told of a boss's death: NPC_Template SocialLevel); its loot
         /// ("loot template money item count" lines) drops for the killer;
-        /// it leaves the view 30 s later (or once its loot is picked up) and comes back with full hp 10 s after.
+        /// it leaves the view 30 s later (or once its loot is picked up) and, on a normal map, comes back with full hp 10 s after.
         /// </summary>
         private void Kill(MapNpc npc)
         {
@@ -483,7 +494,13 @@ namespace GameServer
             });
         }
 
-        /// <summary>The dead monster leaves the view, its loot with it, and comes back 10 s later.</summary>
+        /// <summary>A normal map's (Map_Logic MapType), the field's, not an instance's.</summary>
+        private static bool FieldMap(ushort map)
+        {
+            return Tables.Int("Map_Logic", map, "MapType") <= TELNERIO.Common.MapLogicDef.MapType.NORMAL;
+        }
+
+        /// <summary>The dead monster leaves the view, its loot with it, and on a normal map comes back 10 s later (a fight's stays killed).</summary>
         private void Vanish(MapNpc npc)
         {
             if (npc.hp != 0) {
@@ -492,6 +509,9 @@ namespace GameServer
             State.drops.RemoveAll(d => d.npc == npc);
             SendMap(npc.map, new NotifyAoILeave { aoi_id = npc.aoi });
             npc.hp = -1;
+            if (!FieldMap(npc.map)) {
+                return;
+            }
             Task.Delay(10000).ContinueWith(_ => {
                 lock (State.sync) {
                     if (npc.hp == -1) {
