@@ -69,7 +69,7 @@ namespace GameServer
 
     public sealed partial class Session
     {
-        private const int GUILD_PAGE_SIZE = 8, PRAY_ACTION_LOW = 33, PRAY_ACTION_HIGH = 35;
+        private const int GUILD_PAGE_SIZE = 8, PRAY_ACTION_LOW = 33, PRAY_ACTION_HIGH = 35, BUILD_CONSUME = 3;
         private static readonly Dictionary<ulong, GuildState> _guilds = new Dictionary<ulong, GuildState>();
         private static ulong _nextGuild = 1;
 
@@ -113,7 +113,9 @@ namespace GameServer
             to.Send(new NotifyMGProfileInfo {
                 mg_id = g.id, mg_name = g.name, bulletin = g.bulletin, title_level = title, authority_value = Authority(title),
                 mg_faction_level = g.faction, is_login = login,
-                tech_effect_sum_data_list = new List<MGTechEffectData>(), friend_list = new List<MGProfileForClient>(), enemy_list = new List<MGProfileForClient>(),
+                tech_effect_sum_data_list = g.techs.Select(t => Tables.Int(TechRow(t.Key, t.Value), "TechnologyEffectType")).Distinct()
+                    .Select(e => new MGTechEffectData { TechnologyEffectType = (ushort)e, TechnologyEffectValue = (uint)TechEffect(g, e) }).ToList(),
+                friend_list = new List<MGProfileForClient>(), enemy_list = new List<MGProfileForClient>(),
             });
         }
 
@@ -141,6 +143,12 @@ namespace GameServer
                     Send(new ReplyMGOp { op_type = MGOpType.MGOT_BUILD, op_result = (ushort)ReplyMGOp.mg_operators.mg_name_repeat });
                     return;
                 }
+            }
+            // Founding costs Public_Consume 3 (GuildCreateLogic's CONSUME_ID); short, nothing is paid.
+            Dictionary<string, string> cost = Consume(BUILD_CONSUME);
+            if (cost != null && !PayConsume(cost)) {
+                Send(new ReplyMGOp { op_type = MGOpType.MGOT_BUILD, op_result = (ushort)ReplyMGOp.mg_operators.unable_to_do });
+                return;
             }
             var g = new GuildState { id = _nextGuild++, name = name, faction = msg.faction_level, leader = role.id, bulletin = msg.tenet ?? "",
                 nameRepeat = State.world.All("mg_name_taken").Exists(v => v[0] == name) };
