@@ -158,6 +158,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ARevivalInPlaceNamesItsPriceAndItsYesPaysIt()
+        {
+            // Killed by the boars' hits back (three blows fell one, the fourth the role): the revival in
+            // place asks for Public_Consume 1's price, and the stand-in takes it, bound diamonds first.
+            string attack = "click FunctionPanel/FunctionDialog/Skill0";
+            string output = StartTests.Start("", new[] {
+                "tapunit Boar", attack, "wait 1.2", attack, "wait 1.2", attack, "wait 1.2", "tapunit Boar", attack, "wait 1.2", attack,
+                "click ConfirmPanel/ReliveDialog/OriginalRelive", "show ConfirmPanel/OKCancelConfirmDialog",
+                "click ConfirmPanel/OKCancelConfirmDialog/OKButton", "wait 1", "show MainUIPanel/RoleInfoDialog/BarContainer" });
+            Assert.Contains("Content: \"Revive here for 10 diamonds?\"", output);
+            Assert.Contains("HPProgress: \"100/100\"", output);
+            Assert.Contains("BindSmoney: \"40\"", output);
+        }
+
+        [Fact]
         public void AutoBotAttacksTheNearestMonsterUntilTurnedOff()
         {
             Npcs();
