@@ -45,9 +45,10 @@ namespace Data
         }
 
         /// <summary>
-        /// A missing row returns null, logged only when isWarning is true.
+        /// A missing row returns null, logged only when isWarning is set: the callers that leave it
+        /// out read a missing row as their answer (PetLogic.IsMaxStrengthenLevel: the highest level).
         /// </summary>
-        public RideProductTemplate GetProductTemplate(ushort productType, ushort petTemplateID, int level, bool isWarning = true)
+        public RideProductTemplate GetProductTemplate(ushort productType, ushort petTemplateID, int level, bool isWarning = false)
         {
             RideProductTemplate template;
             _productMap.TryGetValue(MakeKey(productType, petTemplateID, (ushort)level), out template);
