@@ -109,6 +109,18 @@ namespace GameServer
             }
         }
 
+        /// <summary>The role that hurt the monster most (the top line of its damage rank), 0 for none.</summary>
+        private static ulong TopDamage(MapNpc npc)
+        {
+            ulong top = 0;
+            foreach (KeyValuePair<ulong, int> d in npc.damageBy) {
+                if (top == 0 || d.Value > npc.damageBy[top]) {
+                    top = d.Key;
+                }
+            }
+            return top;
+        }
+
         private static NotifyNpcAoIEnter NpcEnter(MapNpc npc)
         {
             return new NotifyNpcAoIEnter {
@@ -345,7 +357,11 @@ namespace GameServer
             }
             int damage = Math.Min(skill.damage, npc.hp);
             npc.hp -= damage;
+            ulong top = TopDamage(npc);
             npc.damageBy[role.id] = (npc.damageBy.TryGetValue(role.id, out int done) ? done : 0) + damage;
+            if (TopDamage(npc) != top && Tables.Int("NPC_Template", npc.template, "BelongType") == 2) {
+                SendMap(role.map, new NotifyNpcTopDamage { npc_aoi_id = npc.aoi, top_damage_name = new NpcDamageName { name = role.name } });
+            }
             SendMap(role.map, new NotifyCombatResult {
                 caster_aoi_id = role.id, result_type = CombatResultType.COMMON, id = skill.id,
                 results = new List<CombatResultNode> { new CombatResultNode { target_aoi_id = npc.aoi, value_type = CombatResultValueType.NORMAL, value = damage } },
