@@ -254,6 +254,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TargetDamageRankTopLineNamesTheRoleThatHurtTheBossMost()
+        {
+            // A damage-ranked boss (NPC_Template 107, BelongType 2) beside the start: its top line is empty until the role's hit.
+            string root = System.IO.Directory.GetCurrentDirectory();
+            while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
+            string world = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(world, System.IO.File.ReadAllText(System.IO.Path.Combine(root, "stubs/GameServer/world.txt")) + "\nnpc 1 107 -3 -3 5 300 5 0\n");
+            string output = StartTests.Start("--role Hero --world " + world, new[] {
+                "tap -2.5 -2.5", "wait 4", "tapunit Boar King", "wait 1", "show MainUIPanel/TargetInfoDialog/DamageRank",
+                "click FunctionPanel/FunctionDialog/Skill1", "wait 3", "show MainUIPanel/TargetInfoDialog/DamageRank" });
+            System.IO.File.Delete(world);
+            int hit = output.IndexOf("> click FunctionPanel/FunctionDialog/Skill1");
+            int before = output.IndexOf("DamageRank/TopRank: \"\"");
+            Assert.True(0 <= before && before < hit, output);
+            Assert.True(output.IndexOf("DamageRank/TopRank: \"Hero\"") > hit, output);
+        }
+
+        [Fact]
         public void BattlefieldBigMapHoldsEachSidesPlaces()
         {
             using (new Play())
