@@ -82,6 +82,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void YesterdayAwardPaidTakeShowsNoShortage()
+        {
+            string output = StartTests.Start("--fast", new[] {
+                "click MainUIPanel/ActivityNoticeDialog/ButtonContainer/ListItem1/Button", "click ActivityPanel/ActivityDialog/ButtonBar/Tab3",
+                "click ActivityPanel/ActivityDialog/YesterdayAwardPage/ItemListPanel/ItemList/ListItem0/BySmoney", "click ConfirmPanel/OKCancelConfirmDialog/OKButton",
+                "wait 1", "show ConfirmPanel", "show MainUIPanel/RoleInfoDialog/BarContainer/Assets/BindSmoney" });
+            Assert.Contains("BindSmoney: \"30\"", output);
+            Assert.DoesNotContain("You don't have enough diamonds.", output);
+        }
+
+        [Fact]
         public void AncientMazeTimeLeftAndSpent()
         {
             using (new Play())

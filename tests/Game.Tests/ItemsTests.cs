@@ -301,6 +301,17 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void InvestPlanBoughtGivesItsDayOneGift()
+        {
+            string output = StartTests.Start("--fast", new[] {
+                "click MainUIPanel/ActivityNoticeDialog/ButtonContainer/ListItem3/Button", "click WelfarePanel/WelfareDialog/WelfareTypePanel/Grid/ListItem4/Button",
+                "click WelfarePanel/WelfareDialog/InvestPlanPage/PayButton", "click ConfirmPanel/OKCancelConfirmDialog/OKButton", "wait 1",
+                "click WelfarePanel/WelfareDialog/InvestPlanPage/WelfareGiftInfoPanel/Grid/ListItem0/GainButton", "wait 1",
+                "show WelfarePanel/WelfareDialog/InvestPlanPage/WelfareGiftInfoPanel" });
+            Assert.Contains("ListItem0 row: \"Day 1\" \"Claimed\"", output);
+        }
+
+        [Fact]
         public void WarehouseTheServerOpensTakesABagItem()
         {
             // The keeper's warehouse option opens it; the bag's first item goes over.

@@ -131,6 +131,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EvilCampsKilledBoarStaysDownAndTheOtherEndsTheRound()
+        {
+            // The role starts in the evil camp (map 1006); a field monster would be back 40 s after its death.
+            string root = System.IO.Directory.GetCurrentDirectory();
+            while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
+            string world = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(world, System.IO.File.ReadAllText(System.IO.Path.Combine(root, "stubs/GameServer/world.txt")).Replace("\nmap 1\n", "\nmap 1006\n"));
+            string[] kill = { "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill1", "wait 6", "click FunctionPanel/FunctionDialog/Skill1", "wait 2" };
+            var lines = new List<string>(kill) { "wait 45", "units" };
+            lines.AddRange(kill);
+            lines.Add("show ActivityGameLevelPanel/ActivityScoreDialog/RightInfo");
+            string output = StartTests.Start("--world " + world, lines.ToArray());
+            System.IO.File.Delete(world);
+            int units = output.IndexOf("[Player] > units");
+            string listed = output.Substring(units, output.IndexOf("[Player] > tapunit", units) - units);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(listed, "\"Boar\""));
+            Assert.Contains("RightInfo: \"Monsters left: 0\"", output);
+        }
+
+        [Fact]
         public void DramaLevelUsesCountDown()
         {
             Server.Table(Data.GameLevelTemplateData.Instance(), new[] { "GameLevelType", "GameLevelID", "GameLevelMode", "GameLevelCount", "SweepReqTime" },

@@ -143,19 +143,24 @@ namespace Game.Tests
         [Fact]
         public void GuildInviteFromTheHeadMenuReachesTheRoleWhoseYesJoinsIt()
         {
-            // The player founds a guild and invites friend from its head menu; friend says yes.
+            // The player founds a guild, prays for its fund, raises Brotherhood (5 more members) and
+            // invites friend from its head menu; friend says yes and reads the tech's limit too.
             string output = StartTests.Start("", new[] {
                 "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem4/Button", "click GuildPanel/GuildPreviewDialog/JoinButton",
                 "click GuildPanel/GuildListDialog/CreateButton", "click GuildPanel/GuildCreateDialog/JoinJustice",
-                "type GuildPanel/GuildCreateDialog/GuildNameInput Jade", "click GuildPanel/GuildCreateDialog/CreateButton", "click GuildPanel/GuildDialog/Close",
+                "type GuildPanel/GuildCreateDialog/GuildNameInput Jade", "click GuildPanel/GuildCreateDialog/CreateButton",
+                "click GuildPanel/GuildDialog/ButtonBar/Tab2", "click GuildPanel/GuildDialog/GuildPrayPage/PrayListPanel/PrayList/ListItem0/Button", "wait 1",
+                "click GuildPanel/GuildDialog/ButtonBar/Tab3", "click GuildPanel/GuildDialog/GuildTechPage/UpLevelButton", "wait 1",
+                "click GuildPanel/GuildDialog/ButtonBar/Tab0", "click GuildPanel/GuildDialog/Close",
                 "tapunit friend", "click MainUIPanel/TargetInfoDialog/ClickButton", "show MainUITopPanel/RightMenuDialog/List/ListItem5",
                 "click MainUITopPanel/RightMenuDialog/List/ListItem5/Button", "wait 8",
                 "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem4/Button", "show GuildPanel/GuildDialog/GuildInfoPage/MemberCount" }, new[] {
                 "click QuestTracePanel/QuestTraceDialog/Container/RequestButton", "show RequestPanel/RequestListDialog",
-                "click RequestPanel/RequestListDialog/SubPanel/RequestList/ListItem0/AcceptButton" });
+                "click RequestPanel/RequestListDialog/SubPanel/RequestList/ListItem0/AcceptButton", "wait 2",
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem4/Button", "show GuildPanel/GuildDialog/GuildInfoPage/MemberCount" });
             Assert.Contains("ListItem5 row: \"Invite to guild\"", output);
             Assert.Contains("invites you to guild Jade.\"", output);
-            Assert.Contains("MemberCount: \"Members: 2/50\"", output);
+            Assert.Contains("[Player friend]   MemberCount: \"Members: 2/55\"", output);
         }
 
         [Fact]
