@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # The start: builds, makes the data tables (stubs/TableTool), starts the game server stand-in
 # (stubs/GameServer) on 127.0.0.1 and the player (stubs/Player) against it, and stops both at the
-# end. Options: --port N (game protocol, 7000), --http N (server list and gift codes, 7001), --account NAME,
+# end. Options: --port N (game protocol, 7000), --http N (server list, gift codes and game events, 7001), --account NAME,
 # --role NAME, --script FILE (the user's script, run once the main interface is open; see the
 # README), --also ACCOUNT FILE (repeatable: another player on the same server, logging in as
 # ACCOUNT, its role named ACCOUNT, running FILE; its lines start "[Player ACCOUNT]"); --fast,
@@ -55,7 +55,7 @@ for _ in $(seq 300); do
 done
 grep -q "server list on" "$log" || { echo "the game server stand-in is not listening"; exit 1; }
 
-player=(dotnet stubs/Player/bin/Debug/net10.0/Player.dll --data . --server-list "http://127.0.0.1:$http/" --gift-code "http://127.0.0.1:$http/giftcode/" "${common[@]}")
+player=(dotnet stubs/Player/bin/Debug/net10.0/Player.dll --data . --server-list "http://127.0.0.1:$http/" --gift-code "http://127.0.0.1:$http/giftcode/" --game-event "http://127.0.0.1:$http/event/" "${common[@]}")
 for ((i = 0; i < ${#also[@]}; i += 2)); do
     name=${also[i]}
     echo "== player $name"

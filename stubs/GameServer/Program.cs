@@ -48,6 +48,8 @@ namespace GameServer
             list.Start();
             var codes = new GiftCodes(httpPort, state);
             codes.Start();
+            var events = new GameEvents(httpPort, world);
+            events.Start();
             Log("game protocol on 127.0.0.1:" + port + ", server list on http://127.0.0.1:" + httpPort + "/");
 
             var stopped = new ManualResetEventSlim();
@@ -72,6 +74,7 @@ namespace GameServer
             tcp.Stop();
             list.Stop();
             codes.Stop();
+            events.Stop();
             return 0;
         }
 

@@ -21,7 +21,7 @@ namespace Player
 {
     public static class Program
     {
-        private const string USAGE = "usage: Player [--settings player.txt] [--data DIR] [--server-list URL] [--gift-code URL] [--account NAME] [--role NAME] [--class N]"
+        private const string USAGE = "usage: Player [--settings player.txt] [--data DIR] [--server-list URL] [--gift-code URL] [--game-event URL] [--account NAME] [--role NAME] [--class N]"
             + " [--log info|error] [--fps 30] [--fast] [--frames N] [--until-play N] [--until-world N]"
             + " [--script FILE]";
 
@@ -36,6 +36,7 @@ namespace Player
             GameConfig.SERVER_LIST_URL = Get("server-list", null);
             if (GameConfig.SERVER_LIST_URL == null) { Console.Error.WriteLine("no server list: give --server-list URL or server-list in the settings"); return 2; }
             GameConfig.GIFT_CODE_URL = Get("gift-code", null);
+            GameConfig.GAME_EVENT_URL = Get("game-event", null);
 
             int fps = Int("fps", 30), budget = Int("frames", 0), afterPlay = Int("until-play", -1), afterWorld = Int("until-world", -1);
             bool fast = Get("fast", null) != null;
@@ -152,7 +153,7 @@ namespace Player
             return null;
         }
 
-        private static readonly string[] KEYS = { "settings", "data", "server-list", "gift-code", "account", "role", "class", "log", "fps", "fast", "frames", "until-play", "until-world", "script" };
+        private static readonly string[] KEYS = { "settings", "data", "server-list", "gift-code", "game-event", "account", "role", "class", "log", "fps", "fast", "frames", "until-play", "until-world", "script" };
 
         /// <summary>Settings: the file given by --settings (or player.txt in the current folder), "key value" a line; the command line wins.</summary>
         private static void ReadArgs(string[] args)

@@ -28,8 +28,8 @@ namespace Game.Tests
                 "show RoleCreatePanel/SelectRoleListDialog/Role1", "click RoleCreatePanel/SelectRoleEnterDialog/EnterGameButton",
                 "wait 3", "units" });
             Assert.Contains("OKConfirmDialog/Content: \"The connection to the server is lost.\"", output);
-            // The notice button opens its dialog (no notices fetched: its text is empty).
-            Assert.Contains("NotificationDialog/NotificationPanel/Container/Info: \"\"", output);
+            // The notice button opens its dialog with the notice fetched from the event URL (world.txt's notice line).
+            Assert.Contains("NotificationDialog/NotificationPanel/Container/Info: \"Welcome. The server is open.\"", output);
             // Each area's first server, once picked, is the login's server: the two areas' differ.
             MatchCollection rows = Regex.Matches(output, "ListItem0 row: (\".*\")"), current = Regex.Matches(output, "Server/CurrentServer: (\".*\")");
             Assert.Equal(2, current.Count);
