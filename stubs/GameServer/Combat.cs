@@ -2,7 +2,7 @@
 // (seeded from world.txt, shared by every role on the map), their entering the view of a role on
 // its map, NPC talk (RequestClickNpc, NotifyDialogAction -> NotifyDialog); the role's skills and
 // skill bar, casting (chant, hit, damage, cool-down, buff), a monster hitting back, death, loot and
-// its pick-up, revival, and the PvP mode (a skill hits another role its mode lets it attack).
+// its pick-up, revival (in place paid as Public_Consume 1 says), and the PvP mode (a skill hits another role its mode lets it attack).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

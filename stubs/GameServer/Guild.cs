@@ -1,6 +1,6 @@
 // Stands in for the game server's guild service: the guilds made in this run (name, faction,
 // leader, bulletin, scale, fund, members with their titles, join applications), the guild list by
-// page, create, apply and answer, member lists, bulletin, rename, titles, leader, kick and quit;
+// page, create (paid as Public_Consume 3 says), apply and answer, member lists, bulletin, rename, titles, leader, kick and quit;
 // the manor war between two guilds; what one member does reaches every member online.
 using System.Collections.Generic;
 using System.Linq;

@@ -7,7 +7,7 @@
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
-// (the client's BattleField_Reward and Activity_RankReward gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
+// (the client's BattleField_Reward, Activity_RankReward and NPC_KillInfo gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
 // monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the evil and
 // blood fights' entrances (Enter uses one of the entries a day, Role_LimitProperty, more bought at the
 // price the client shows), the evil shadow's fight (evil_fight lines: as the blood fight's), the PK king's
