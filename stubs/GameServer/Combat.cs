@@ -2,10 +2,11 @@
 // (seeded from world.txt, shared by every role on the map), their entering the view of a role on
 // its map, NPC talk (RequestClickNpc, NotifyDialogAction -> NotifyDialog); the role's skills and
 // skill bar, casting (chant, hit, damage, cool-down, buff), a monster hitting back, death, loot and
-// its pick-up, revival, and the PvP mode (a skill hits another role its mode lets it attack).
+// its pick-up, revival (in place paid as Public_Consume 1 says), and the PvP mode (a skill hits another role its mode lets it attack).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Threading.Tasks;
 using TELNERIO.Common.BuffInstDef;
 using TELNERIO.Common.Define;
@@ -99,14 +100,36 @@ namespace GameServer
         private ushort _talkText;
         private ushort _talkLevel;
 
-        /// <summary>The NPCs and monsters of the role's map enter its view.</summary>
+        /// <summary>
+        /// The NPCs and monsters of the role's map enter its view; an instance (a fight: Map_Logic
+        /// MapType other than a normal map's) entered with no other role there is a new one, its
+        /// killed monsters back.
+        /// </summary>
         private void ArriveNpcs()
         {
+            bool fresh = !FieldMap(role.map) && !State.online.Values.Any(s => s != this && s.role != null && s.role.map == role.map);
             foreach (MapNpc npc in State.Npcs()) {
+                if (fresh && npc.map == role.map && npc.dead) {
+                    State.drops.RemoveAll(d => d.npc == npc);
+                    npc.hp = npc.hpMax;
+                    npc.damageBy.Clear();
+                }
                 if (npc.map == role.map && !npc.dead) {
                     Send(NpcEnter(npc));
                 }
             }
+        }
+
+        /// <summary>The role that hurt the monster most (the top line of its damage rank), 0 for none.</summary>
+        private static ulong TopDamage(MapNpc npc)
+        {
+            ulong top = 0;
+            foreach (KeyValuePair<ulong, int> d in npc.damageBy) {
+                if (top == 0 || d.Value > npc.damageBy[top]) {
+                    top = d.Key;
+                }
+            }
+            return top;
         }
 
         private static NotifyNpcAoIEnter NpcEnter(MapNpc npc)
@@ -227,6 +250,8 @@ namespace GameServer
 
     public sealed partial class Session
     {
+        private const int RELIVE_CONSUME = 1;
+
         /// <summary>Every session in the world on this map (this one too).</summary>
         private List<Session> OnMap(ushort map)
         {
@@ -345,7 +370,11 @@ namespace GameServer
             }
             int damage = Math.Min(skill.damage, npc.hp);
             npc.hp -= damage;
+            ulong top = TopDamage(npc);
             npc.damageBy[role.id] = (npc.damageBy.TryGetValue(role.id, out int done) ? done : 0) + damage;
+            if (TopDamage(npc) != top && Tables.Int("NPC_Template", npc.template, "BelongType") == 2) {
+                SendMap(role.map, new NotifyNpcTopDamage { npc_aoi_id = npc.aoi, top_damage_name = new NpcDamageName { name = role.name } });
+            }
             SendMap(role.map, new NotifyCombatResult {
                 caster_aoi_id = role.id, result_type = CombatResultType.COMMON, id = skill.id,
                 results = new List<CombatResultNode> { new CombatResultNode { target_aoi_id = npc.aoi, value_type = CombatResultValueType.NORMAL, value = damage } },
@@ -445,7 +474,7 @@ namespace GameServer
         /// <summary>
         /// The monster dies (the killer is told of a boss's death: NPC_Template SocialLevel); its loot
         /// ("loot template money item count" lines) drops for the killer;
-        /// it leaves the view 30 s later (or once its loot is picked up) and comes back with full hp 10 s after.
+        /// it leaves the view 30 s later (or once its loot is picked up) and, on a normal map, comes back with full hp 10 s after.
         /// </summary>
         private void Kill(MapNpc npc)
         {
@@ -483,7 +512,13 @@ namespace GameServer
             });
         }
 
-        /// <summary>The dead monster leaves the view, its loot with it, and comes back 10 s later.</summary>
+        /// <summary>A normal map's (Map_Logic MapType), the field's, not an instance's.</summary>
+        private static bool FieldMap(ushort map)
+        {
+            return Tables.Int("Map_Logic", map, "MapType") <= TELNERIO.Common.MapLogicDef.MapType.NORMAL;
+        }
+
+        /// <summary>The dead monster leaves the view, its loot with it, and on a normal map comes back 10 s later (a fight's stays killed).</summary>
         private void Vanish(MapNpc npc)
         {
             if (npc.hp != 0) {
@@ -492,6 +527,9 @@ namespace GameServer
             State.drops.RemoveAll(d => d.npc == npc);
             SendMap(npc.map, new NotifyAoILeave { aoi_id = npc.aoi });
             npc.hp = -1;
+            if (!FieldMap(npc.map)) {
+                return;
+            }
             Task.Delay(10000).ContinueWith(_ => {
                 lock (State.sync) {
                     if (npc.hp == -1) {
@@ -532,10 +570,11 @@ namespace GameServer
             }
         }
 
-        /// <summary>A dead role revives with full hp: in place (2) or at the world's start (1).</summary>
+        /// <summary>A dead role revives with full hp: in place (2, paid as Public_Consume 1 says for its level) or at the world's start (1).</summary>
         private void OnRequestRelive(RequestRelive msg)
         {
-            if (!role.dead) {
+            Dictionary<string, string> cost = msg.relive_type == 1 ? null : Consume(RELIVE_CONSUME);
+            if (!role.dead || cost != null && !PayConsume(cost)) {
                 Send(new ReplyReliveFailed());
                 return;
             }

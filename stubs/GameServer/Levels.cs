@@ -7,7 +7,7 @@
 // the exam while its activity is open (exam_question lines), the activity list's transfers
 // (ui_activity lines), the gold boss (gold_boss lines: on its map a role scores the hp of the
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
-// (the client's BattleField_Reward and Activity_RankReward gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
+// (the client's BattleField_Reward, Activity_RankReward and NPC_KillInfo gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
 // monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the evil and
 // blood fights' entrances (Enter uses one of the entries a day, Role_LimitProperty, more bought at the
 // price the client shows), the evil shadow's fight (evil_fight lines: as the blood fight's), the PK king's
@@ -699,10 +699,16 @@ namespace GameServer
                 if (end) {
                     r.goldBossOver = true;
                     r.session.Send(new NotifyGoldBossCalc {
-                        kill_boss_list = new List<ushort> { npc.template }, your_rank = ranks.IndexOf(r) + 1, your_score = r.goldBossScore,
+                        kill_boss_list = KillInfos(npc.template).ConvertAll(k => (ushort)Tables.Int(k, "KillInfoID")), your_rank = ranks.IndexOf(r) + 1, your_score = r.goldBossScore,
                     });
                 }
             }
+        }
+
+        /// <summary>The NPC_KillInfo rows of a boss's NPC template: its kill's ids and gifts.</summary>
+        private static List<Dictionary<string, string>> KillInfos(int template)
+        {
+            return Tables.Rows("NPC_KillInfo").FindAll(k => Tables.Int(k, "NPCTemplateID") == template);
         }
 
         private void OnRequestGoldBossRank(RequestGoldBossRank msg)
@@ -716,8 +722,8 @@ namespace GameServer
 
         /// <summary>
         /// The reward, once, of a role on a gold boss map when its boss fell, whatever it scored: its
-        /// rank's gift (Activity_RankReward of activity 7) and its damage's (BattleField_Reward type 7,
-        /// DrawGiftID), as its reward panel lists them.
+        /// rank's gift (Activity_RankReward of activity 7), its damage's (BattleField_Reward type 7,
+        /// DrawGiftID) and its boss's kill's (NPC_KillInfo KillReward), as its reward panel lists them.
         /// </summary>
         private void OnRequestTakeGoldBossReward(RequestTakeGoldBossReward msg)
         {
@@ -726,6 +732,7 @@ namespace GameServer
             if (ok) {
                 role.GiveGift(RankRewardGift(GOLD_BOSS_ACTIVITY, GoldBossRanks().IndexOf(role) + 1));
                 role.GiveGift(FightRewardGift(GOLD_BOSS_ACTIVITY, role.goldBossScore, "DrawGiftID"));
+                KillInfos(int.Parse(GoldBoss()[1], CultureInfo.InvariantCulture)).ForEach(k => role.GiveGift(Tables.Int(k, "KillReward")));
             }
             Send(new ReplyTakeGoldBossReward { result_code = (ushort)(ok ? 1 : 0) });
         }

@@ -26,8 +26,11 @@ namespace Game.Tests
             using (var play = new Play())
             {
                 ActivityGameLevelLogic.Instance();
-                // Too little money: the client stays; an entry bought: it asks to go in at once.
+                // Too little money: the client stays (the next request is the PvP mode asked after it);
+                // an entry bought: it asks to go in at once.
                 Server.Send(new SS2C_Common.ReplyBuyEnterBloodMapCount { result_code = 1 });
+                PvPLogic.Instance().RequestUpdatePKMode(1);
+                play.Read<TELNERIO.Proto.C2SS_PVP.RequestChangePVPMode>();
                 Server.Send(new SS2C_Common.ReplyBuyEnterBloodMapCount { result_code = 0 });
                 play.Read<C2SS_Common.RequestTransferBlood>();
             }
@@ -79,6 +82,17 @@ namespace Game.Tests
                 Limit(150, 2);
                 Assert.Equal(0, GameLevelDetailCore.GetRemainCount(level));
             }
+        }
+
+        [Fact]
+        public void YesterdayAwardPaidTakeShowsNoShortage()
+        {
+            string output = StartTests.Start("--fast", new[] {
+                "click MainUIPanel/ActivityNoticeDialog/ButtonContainer/ListItem1/Button", "click ActivityPanel/ActivityDialog/ButtonBar/Tab3",
+                "click ActivityPanel/ActivityDialog/YesterdayAwardPage/ItemListPanel/ItemList/ListItem0/BySmoney", "click ConfirmPanel/OKCancelConfirmDialog/OKButton",
+                "wait 1", "show ConfirmPanel", "show MainUIPanel/RoleInfoDialog/BarContainer/Assets/BindSmoney" });
+            Assert.Contains("BindSmoney: \"30\"", output);
+            Assert.DoesNotContain("You don't have enough diamonds.", output);
         }
 
         [Fact]

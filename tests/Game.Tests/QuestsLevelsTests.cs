@@ -131,6 +131,26 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EvilCampsKilledBoarStaysDownAndTheOtherEndsTheRound()
+        {
+            // The role starts in the evil camp (map 1006); a field monster would be back 40 s after its death.
+            string root = System.IO.Directory.GetCurrentDirectory();
+            while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
+            string world = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(world, System.IO.File.ReadAllText(System.IO.Path.Combine(root, "stubs/GameServer/world.txt")).Replace("\nmap 1\n", "\nmap 1006\n"));
+            string[] kill = { "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill1", "wait 6", "click FunctionPanel/FunctionDialog/Skill1", "wait 2" };
+            var lines = new List<string>(kill) { "wait 45", "units" };
+            lines.AddRange(kill);
+            lines.Add("show ActivityGameLevelPanel/ActivityScoreDialog/RightInfo");
+            string output = StartTests.Start("--world " + world, lines.ToArray());
+            System.IO.File.Delete(world);
+            int units = output.IndexOf("[Player] > units");
+            string listed = output.Substring(units, output.IndexOf("[Player] > tapunit", units) - units);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(listed, "\"Boar\""));
+            Assert.Contains("RightInfo: \"Monsters left: 0\"", output);
+        }
+
+        [Fact]
         public void DramaLevelUsesCountDown()
         {
             Server.Table(Data.GameLevelTemplateData.Instance(), new[] { "GameLevelType", "GameLevelID", "GameLevelMode", "GameLevelCount", "SweepReqTime" },
@@ -225,9 +245,12 @@ namespace Game.Tests
         {
             using (var play = new Play())
             {
-                // Taken today (role limit 205): the take sends nothing; the next day's take goes out.
+                // Taken today (role limit 205): the take sends nothing (the next request is the PvP mode
+                // asked after it); the next day's take goes out.
                 Server.Send(new SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> { new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 205, pro_value = 1 } } });
                 FactionLogic.Instance().OnTriggerGetGift();
+                PvPLogic.Instance().RequestUpdatePKMode(1);
+                play.Read<TELNERIO.Proto.C2SS_PVP.RequestChangePVPMode>();
                 Server.Send(new SS2C_Common.NotifyUpdateRoleLimitProperty { pros = new List<TELNERIO.Common.RoleDef.LimitProperty> { new TELNERIO.Common.RoleDef.LimitProperty { pro_type = 205, pro_value = 0 } } });
                 FactionLogic.Instance().OnTriggerGetGift();
                 play.Read<TELNERIO.Proto.C2SS_Common.RequestTakeFactionGift>();
@@ -251,6 +274,24 @@ namespace Game.Tests
                 Assert.Equal(new[] { "甲", "乙" }, FieldBossDamageManager.Instance().RankList.ConvertAll(r => r.roleName).ToArray());
                 Assert.Equal(20, FieldBossDamageManager.Instance().RankList[1].commonParam);
             }
+        }
+
+        [Fact]
+        public void TargetDamageRankTopLineNamesTheRoleThatHurtTheBossMost()
+        {
+            // A damage-ranked boss (NPC_Template 107, BelongType 2) beside the start: its top line is empty until the role's hit.
+            string root = System.IO.Directory.GetCurrentDirectory();
+            while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
+            string world = System.IO.Path.GetTempFileName();
+            System.IO.File.WriteAllText(world, System.IO.File.ReadAllText(System.IO.Path.Combine(root, "stubs/GameServer/world.txt")) + "\nnpc 1 107 -3 -3 5 300 5 0\n");
+            string output = StartTests.Start("--role Hero --world " + world, new[] {
+                "tap -2.5 -2.5", "wait 4", "tapunit Boar King", "wait 1", "show MainUIPanel/TargetInfoDialog/DamageRank",
+                "click FunctionPanel/FunctionDialog/Skill1", "wait 3", "show MainUIPanel/TargetInfoDialog/DamageRank" });
+            System.IO.File.Delete(world);
+            int hit = output.IndexOf("> click FunctionPanel/FunctionDialog/Skill1");
+            int before = output.IndexOf("DamageRank/TopRank: \"\"");
+            Assert.True(0 <= before && before < hit, output);
+            Assert.True(output.IndexOf("DamageRank/TopRank: \"Hero\"") > hit, output);
         }
 
         [Fact]
