@@ -96,6 +96,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void SecretLandFromTheShowcaseEntersThenWaits()
+        {
+            // The showcase's secret land opens its entrance; Enter goes in; back out, Enter again is
+            // refused for the wait, and the entrance shows again with one free entry left.
+            string[] open = { "click MainUIPanel/ActivityNoticeDialog/ButtonContainer/ListItem11/Button", "click GameContentPanel/GameContentDialog/SubPanel/Grid/ListItem2/Button" };
+            var lines = new System.Collections.Generic.List<string>(open) { "show ActivityPanel/ActivityEntranceDialog/ActivityName", "click ActivityPanel/ActivityEntranceDialog/ButtonContainer/EnterButton",
+                "wait 2", "click MainUIPanel/SceneTimeDialog/LeaveButton", "click ConfirmPanel/OKCancelConfirmDialog/OKButton", "wait 2" };
+            lines.AddRange(open);
+            lines.AddRange(new[] { "click ActivityPanel/ActivityEntranceDialog/ButtonContainer/EnterButton", "wait 1", "show ActivityPanel/ActivityEntranceDialog/ActivityInfo/EnterCount" });
+            string output = StartTests.Start("--fast", lines.ToArray());
+            Assert.Contains("ActivityName: \"Secret Land\"", output);
+            Assert.Contains("map_id=1010", output);
+            Assert.Contains("rlt_type=11", output);
+            Assert.Contains("EnterCount: \"1/2\"", output);
+        }
+
+        [Fact]
         public void AncientMazeTimeLeftAndSpent()
         {
             using (new Play())
