@@ -316,7 +316,6 @@ namespace GameServer
             ulong target = skill.damage <= 0 ? role.id : npc != null ? npc.aoi : foe.id;
             if (Tables.Int("Skill_Template", skill.id, "SkillCatalogue") == TELNERIO.Common.SkillDef.SkillCatalogue.RIDE) {
                 Ride(role.ridePet != 0);
-                return;
             }
             role.ready[skill.id] = DateTime.UtcNow.AddMilliseconds(skill.cd);
             Send(new NotifyRoleCDs { cds = new List<ProtoUnitCD> { new ProtoUnitCD { type = 3, id = skill.id, remain_cd = (uint)skill.cd, max_cd = (uint)skill.cd } } });

@@ -305,16 +305,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GettingOffTheRideAsksTheServer()
+        public void GettingOnTheRideAndOffAgainAsksTheServer()
         {
-            using (var play = InWorld())
-            {
-                Controls();
-                MainPlayer.Instance().UpdateLogicStatusBit((uint)UNIT_LOGIC_STATUS.ULS_RIDE, true);
-                Game.Control.MainPlayerController.Instance().CancelRide();
-                play.Read<C2SS_Common.RequestCancelRide>();
-                Assert.False(MainPlayer.Instance().IsRide());
-            }
+            // The ride made ready on the ride page; the Ride toggle casts the ride skill, whose cast and act
+            // notices end the client's request, and the ride's body (Pet_Display RideModel_male) seats the
+            // role; the toggle again asks to get off.
+            string output = StartTests.Start("", new[] {
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem21/Button",
+                "click RidePanel/RideRemakeDialog/RideActivatePage/RemakeButton", "wait 1",
+                "click RidePanel/RideRemakeDialog/RideActivatePage/RemakeButton", "wait 1", "click RidePanel/RideRemakeDialog/Close",
+                "click MainUIPanel/LeftFunctionDialog/Ride", "wait 2", "click MainUIPanel/LeftFunctionDialog/Ride", "wait 1" });
+            Assert.Contains("NotifyUnitStatus aoi_id=10001 logic_status=16", output);
+            Assert.DoesNotContain("skillRquest 50 time out", output);
+            Assert.DoesNotContain("Player.CreateRidable", output);
+            Assert.DoesNotContain("no seq:2010", output);
+            Assert.Contains("<- RequestCancelRide", output.Substring(output.IndexOf("logic_status=16")));
+            Assert.Contains("NotifyUnitStatus aoi_id=10001 logic_status=0", output.Substring(output.IndexOf("RequestCancelRide")));
         }
     }
 }
