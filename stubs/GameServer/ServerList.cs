@@ -11,14 +11,68 @@ using System.Threading;
 
 namespace GameServer
 {
-    public sealed class ServerList
+    /// <summary>
+    /// One service of the stand-in's HTTP port, under its prefix: each request is logged and answered
+    /// by Answer, on a thread of its own until Stop.
+    /// </summary>
+    public abstract class HttpService
     {
         private readonly HttpListener _listener = new HttpListener();
+
+        protected HttpService(string prefix)
+        {
+            _listener.Prefixes.Add(prefix);
+        }
+
+        public void Start()
+        {
+            _listener.Start();
+            var thread = new Thread(Run);
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        public void Stop()
+        {
+            _listener.Close();
+        }
+
+        private void Run()
+        {
+            while (true) {
+                HttpListenerContext context;
+                try {
+                    context = _listener.GetContext();
+                } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException) {
+                    return;
+                }
+                Program.Log("<- HTTP " + context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
+                Answer(context);
+            }
+        }
+
+        protected abstract void Answer(HttpListenerContext context);
+
+        /// <summary>Sends body and logs sent, or, when the client has gone, what was not sent.</summary>
+        protected static void Reply(HttpListenerContext context, byte[] body, string sent, string what)
+        {
+            try {
+                context.Response.ContentLength64 = body.Length;
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+                Program.Log(sent);
+            } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException) {
+                Program.Log(what + " not sent: " + e.Message);
+            }
+        }
+    }
+
+    public sealed class ServerList : HttpService
+    {
         private readonly byte[] _body;
 
-        public ServerList(int port, string fep)
+        public ServerList(int port, string fep) : base("http://127.0.0.1:" + port + "/")
         {
-            _listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             var server = new Dictionary<string, object> {
                 { "sid", "1" }, { "sid0", "1" }, { "name", "Local" }, { "fep", fep },
                 { "status", 0 }, { "number", 1 }, { "test", false },
@@ -31,40 +85,10 @@ namespace GameServer
             _body = Encoding.UTF8.GetBytes(JsonSerializer.Serialize(new[] { server, test }));
         }
 
-        public void Start()
+        protected override void Answer(HttpListenerContext context)
         {
-            _listener.Start();
-            var thread = new Thread(Run);
-            thread.IsBackground = true;
-            thread.Start();
-        }
-
-        public void Stop()
-        {
-            _listener.Close();
-        }
-
-        private void Run()
-        {
-            while (true) {
-                HttpListenerContext context;
-                try {
-                    context = _listener.GetContext();
-                } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException) {
-                    return;
-                }
-                Program.Log("<- HTTP " + context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
-                HttpListenerResponse response = context.Response;
-                response.ContentType = "application/json; charset=utf-8";
-                response.ContentLength64 = _body.Length;
-                try {
-                    response.OutputStream.Write(_body, 0, _body.Length);
-                    response.Close();
-                    Program.Log("-> server list: " + Encoding.UTF8.GetString(_body));
-                } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException) {
-                    Program.Log("server list not sent: " + e.Message);
-                }
-            }
+            context.Response.ContentType = "application/json; charset=utf-8";
+            Reply(context, _body, "-> server list: " + Encoding.UTF8.GetString(_body), "server list");
         }
     }
 
@@ -74,52 +98,21 @@ namespace GameServer
     /// JSON LoginNotification reads, code 0 and msg the world.txt notice lines one a line (nothing
     /// when there are none); the other events are logged and answered with an empty body.
     /// </summary>
-    public sealed class GameEvents
+    public sealed class GameEvents : HttpService
     {
-        private readonly HttpListener _listener = new HttpListener();
         private readonly string _notices;
 
-        public GameEvents(int port, WorldConfig world)
+        public GameEvents(int port, WorldConfig world) : base("http://127.0.0.1:" + port + "/event/")
         {
-            _listener.Prefixes.Add("http://127.0.0.1:" + port + "/event/");
             List<string> notices = world.All("notice").ConvertAll(v => string.Join(" ", v));
             _notices = notices.Count == 0 ? "" : JsonSerializer.Serialize(new Dictionary<string, object> { { "code", 0 }, { "msg", string.Join("\n", notices) } });
         }
 
-        public void Start()
+        protected override void Answer(HttpListenerContext context)
         {
-            _listener.Start();
-            var thread = new Thread(Run);
-            thread.IsBackground = true;
-            thread.Start();
-        }
-
-        public void Stop()
-        {
-            _listener.Close();
-        }
-
-        private void Run()
-        {
-            while (true) {
-                HttpListenerContext context;
-                try {
-                    context = _listener.GetContext();
-                } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException) {
-                    return;
-                }
-                Program.Log("<- HTTP " + context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
-                string id = context.Request.QueryString["event"];
-                byte[] body = Encoding.UTF8.GetBytes(id == "501" ? _notices : "");
-                try {
-                    context.Response.ContentLength64 = body.Length;
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
-                    Program.Log("-> event " + id + (body.Length == 0 ? "" : ": " + _notices));
-                } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException) {
-                    Program.Log("event answer not sent: " + e.Message);
-                }
-            }
+            string id = context.Request.QueryString["event"];
+            byte[] body = Encoding.UTF8.GetBytes(id == "501" ? _notices : "");
+            Reply(context, body, "-> event " + id + (body.Length == 0 ? "" : ": " + _notices), "event answer");
         }
     }
 }

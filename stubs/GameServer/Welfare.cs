@@ -383,60 +383,29 @@ namespace GameServer
     /// role id>&.. (the client's query, its sign left as it is) answers "invalid code" for a code
     /// world.txt doesn't name, else "ok", the result going to the role's session.
     /// </summary>
-    public sealed class GiftCodes
+    public sealed class GiftCodes : HttpService
     {
-        private readonly HttpListener _listener = new HttpListener();
         private readonly ServerState _state;
 
-        public GiftCodes(int port, ServerState state)
+        public GiftCodes(int port, ServerState state) : base("http://127.0.0.1:" + port + "/giftcode/")
         {
             _state = state;
-            _listener.Prefixes.Add("http://127.0.0.1:" + port + "/giftcode/");
         }
 
-        public void Start()
+        protected override void Answer(HttpListenerContext context)
         {
-            _listener.Start();
-            var thread = new Thread(Run);
-            thread.IsBackground = true;
-            thread.Start();
-        }
-
-        public void Stop()
-        {
-            _listener.Close();
-        }
-
-        private void Run()
-        {
-            while (true) {
-                HttpListenerContext context;
-                try {
-                    context = _listener.GetContext();
-                } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException || e is InvalidOperationException) {
-                    return;
+            string code = (context.Request.QueryString["code"] ?? "").Trim().ToUpperInvariant();
+            ulong role;
+            Session session = null;
+            bool known = false;
+            lock (_state.sync) {
+                if (ulong.TryParse(context.Request.QueryString["role"], NumberStyles.HexNumber, CultureInfo.InvariantCulture, out role)) {
+                    _state.online.TryGetValue(role, out session);
                 }
-                Program.Log("<- HTTP " + context.Request.HttpMethod + " " + context.Request.Url.PathAndQuery);
-                string code = (context.Request.QueryString["code"] ?? "").Trim().ToUpperInvariant();
-                ulong role;
-                Session session = null;
-                bool known = false;
-                lock (_state.sync) {
-                    if (ulong.TryParse(context.Request.QueryString["role"], NumberStyles.HexNumber, CultureInfo.InvariantCulture, out role)) {
-                        _state.online.TryGetValue(role, out session);
-                    }
-                    known = session != null && session.UseGiftCode(code);
-                }
-                byte[] body = Encoding.UTF8.GetBytes(known ? "ok" : "invalid code");
-                try {
-                    context.Response.ContentLength64 = body.Length;
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                    context.Response.Close();
-                    Program.Log("-> gift code " + code + ": " + (known ? "ok" : "invalid code"));
-                } catch (Exception e) when (e is HttpListenerException || e is ObjectDisposedException) {
-                    Program.Log("gift code answer not sent: " + e.Message);
-                }
+                known = session != null && session.UseGiftCode(code);
             }
+            byte[] body = Encoding.UTF8.GetBytes(known ? "ok" : "invalid code");
+            Reply(context, body, "-> gift code " + code + ": " + (known ? "ok" : "invalid code"), "gift code answer");
         }
     }
 }
