@@ -314,14 +314,24 @@ namespace Game.Tests
         [Fact]
         public void WarehouseTheServerOpensTakesABagItem()
         {
-            // The keeper's warehouse option opens it; the bag's first item goes over.
+            // The keeper's warehouse option opens it; its 31st cell is bought (10 of the role's 250
+            // diamonds), the 32nd to 41st (650) are short; the bag's first item goes over; then the
+            // bag's 31st to 36th cells are priced.
+            string cell = "click ItemPanel/RepositoryDialog/RepositoryListPanel/ItemList/ListItem", ok = "click ConfirmPanel/OKCancelConfirmDialog/OKButton";
             string output = StartTests.Start("--fast", new[] {
                 "tapunit Keeper", "click QuestPanel/NPCOptionDialog/OptionContainer/ListItem0/Button",
+                cell + "30/ItemSlot", ok, "wait 1", cell + "40/ItemSlot", "show ConfirmPanel", ok, "wait 1", "show ConfirmPanel", "click ConfirmPanel/OKCancelConfirmDialog/CancelButton",
                 "click ItemPanel/RepositoryDialog/BagListPanel/ItemList/ListItem0/ItemSlot", "click ItemDetailPanel/ItemDetailDialog/ItemTransferButton",
-                "wait 1", "show ItemPanel/RepositoryDialog/RepositoryListPanel" });
+                "wait 1", "show ItemPanel/RepositoryDialog/RepositoryListPanel", "click ItemPanel/RepositoryDialog/Close",
+                "click MainUIPanel/BottomFunctionDialog/BagButton", "click ItemPanel/BagDialog/ItemPage/ItemListPanel/ItemList/ListItem35/ItemSlot", "show ConfirmPanel" });
+            Assert.Contains("-> ReplyItemOpResult op_type=9 global_index=1 reason_type=32", output);
+            // The next cells' price starts after the one bought; the role is short of it.
+            Assert.Contains("Content: \"Open more warehouse cells for 650 diamonds (bound ones first)?\"", output);
+            Assert.Contains("Content: \"You don't have enough diamonds. Top up?\"", output);
             Assert.Contains("RepositoryListPanel/ItemList/ListItem0 row: \"5\"", output);
-            // Its locked cells are drawn without reading a slot the role hasn't opened.
+            // Its locked cells are drawn without reading a slot the role hasn't opened; each cell has its price.
             Assert.DoesNotContain("GetItemInstBySlot index out of range", output);
+            Assert.DoesNotContain("can't find the template:", output);
         }
     }
 }
