@@ -415,7 +415,7 @@ namespace GameServer
             foreach (Session s in State.online.Values) {
                 TeamState t = s.role.team;
                 if (s.role.map == role.map && t != null && t.leader == s.role.id && t != role.team) {
-                    teams.Add(new AOITeamData { leader_id = s.role.id, leader_name = s.role.name, leader_level = s.role.ws.level, leader_job = s.role.ws.job, team_id = t.id, team_member_count = (ushort)t.members.Count });
+                    teams.Add(new AOITeamData { leader_id = s.role.id, leader_name = s.role.name, leader_level = s.role.ws.level, leader_job = s.role.ws.job, team_id = t.id, team_member_count = (ushort)t.members.Count, team_tar_map_id = t.target });
                 }
             }
             Send(new SS2C_Team.ReplyAOITeamList { aoi_team_list = teams, first_pack = true, last_pack = true });

@@ -164,6 +164,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void NearbyTeamMatchedForALevelShowsItsTarget()
+        {
+            // friend matches for the Bandit Camp (its team waits there); once friend is in view, the
+            // player's nearby teams tab lists that team with its target.
+            string output = StartTests.Start("--fast", new[] {
+                "tapunit friend", "wait 20", "click QuestTracePanel/QuestTraceDialog/Container/Tab2",
+                "click QuestTracePanel/QuestTraceDialog/Container/TeamInfoPage/TeamButton", "click TeamPanel/TeamDialog/ButtonBar/Tab3",
+                "wait 1", "show TeamPanel/TeamDialog/SubPanel/RoleList" }, new[] {
+                "click QuestTracePanel/QuestTraceDialog/Container/Tab2", "click QuestTracePanel/QuestTraceDialog/Container/TeamInfoPage/TeamButton",
+                "click TeamPanel/TeamDialog/GotoTeamGameLevel", "click GameLevelPanel/GameLevelDialog/TeamGameLevelPage/SubPanel/Grid/ListItem0/Button",
+                "click GameLevelPanel/TeamGameLevelDialog/MatchButton", "wait 120" });
+            Assert.Contains("RoleList/ListItem0 row: \"friend\" \"Lv.1\" \"Members 1/5\" \"To Bandit Camp\"", output);
+        }
+
+        [Fact]
         public void MatchedTeamCallsInTheWorldChannelAndItsLineAnswersThatTeam()
         {
             Server.Table(Data.MapDisplayData.Instance(), new[] { "LogicMapID", "LogicMapName" }, new[] { I, S }, new object[] { 1005, "Camp" });
