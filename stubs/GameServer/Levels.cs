@@ -558,11 +558,14 @@ namespace GameServer
             Send(new ReplyTakeAwardMaterialLeft { material_id = msg.material_id, is_cost_money = msg.is_cost_money, result_code = (ushort)(paid ? 0 : msg.is_cost_money ? 1 : 2) });
         }
 
-        /// <summary>A material level's cool-down cleared at its price in diamonds (the client's Clear CD); short of it nothing changes.</summary>
+        /// <summary>
+        /// A wait cleared at its price in diamonds as the client's notice shows it (the client's Clear CD):
+        /// a material level's, the secret land's or the challenge's (kept with theirs); short of it nothing changes.
+        /// </summary>
         private void OnRequestClearCD(RequestClearCD msg)
         {
             int id = msg.type - MATERIAL_CD + 1, cd = MaterialCdLeft(id);
-            if (msg.type >= MATERIAL_CD && cd > 0 && role.PayDiamonds(ClearCdPrice(cd))) {
+            if (cd > 0 && role.PayDiamonds(ClearCdPrice(cd))) {
                 role.materialCds[id] = 0;
                 SendMaterialCd(id);
             }

@@ -99,17 +99,23 @@ namespace Game.Tests
         public void SecretLandFromTheShowcaseEntersThenWaits()
         {
             // The showcase's secret land opens its entrance; Enter goes in; back out, Enter again is
-            // refused for the wait, and the entrance shows again with one free entry left.
+            // refused for the wait, and the entrance shows again with one free entry left; its Clear CD
+            // shows the price and, on OK, the wait is cleared for it.
             string[] open = { "click MainUIPanel/ActivityNoticeDialog/ButtonContainer/ListItem11/Button", "click GameContentPanel/GameContentDialog/SubPanel/Grid/ListItem2/Button" };
             var lines = new System.Collections.Generic.List<string>(open) { "show ActivityPanel/ActivityEntranceDialog/ActivityName", "click ActivityPanel/ActivityEntranceDialog/ButtonContainer/EnterButton",
                 "wait 2", "click MainUIPanel/SceneTimeDialog/LeaveButton", "click ConfirmPanel/OKCancelConfirmDialog/OKButton", "wait 2" };
             lines.AddRange(open);
-            lines.AddRange(new[] { "click ActivityPanel/ActivityEntranceDialog/ButtonContainer/EnterButton", "wait 1", "show ActivityPanel/ActivityEntranceDialog/ActivityInfo/EnterCount" });
+            lines.AddRange(new[] { "click ActivityPanel/ActivityEntranceDialog/ButtonContainer/EnterButton", "wait 1", "show ActivityPanel/ActivityEntranceDialog/ActivityInfo/EnterCount",
+                "click ActivityPanel/ActivityEntranceDialog/ActivityInfo/ClearCD", "show ConfirmPanel/ConsumeNoticeDialog/Content", "click ConfirmPanel/ConsumeNoticeDialog/OKButton",
+                "wait 1", "show ActivityPanel/ActivityEntranceDialog/ActivityInfo/EnterCD", "show MainUIPanel/RoleInfoDialog/BarContainer/Assets/BindSmoney" });
             string output = StartTests.Start("--fast", lines.ToArray());
             Assert.Contains("ActivityName: \"Secret Land\"", output);
             Assert.Contains("map_id=1010", output);
             Assert.Contains("rlt_type=11", output);
             Assert.Contains("EnterCount: \"1/2\"", output);
+            Assert.Contains("Content: \"Clear the wait for 50 diamonds?\"", output);
+            Assert.Contains("EnterCD: \"0s\"", output);
+            Assert.Contains("BindSmoney: \"0\"", output);
         }
 
         [Fact]

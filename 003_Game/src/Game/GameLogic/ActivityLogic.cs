@@ -463,11 +463,14 @@ namespace Game.GameLogic
             }
         }
 
+        /// <summary>
+        /// Clears the VIP map's wait through CDLogic, which shows its price and asks on OK.
+        /// </summary>
         public void OnTriggerClearVIPMapCD()
         {
             if (m_vipMapType != 0)
             {
-                AoILogic.Instance().RequestEnterVIPMap((ushort)m_vipMapType, 0, 0, true);
+                CDLogic.Instance().RequestClearCD(m_vipMapType == VIPMapType.SECRET_LAND ? CD_SECRET_LAND : CD_CHALLENGE, 0);
             }
         }
         #endregion
