@@ -534,7 +534,8 @@ namespace GameServer
         /// Yesterday's unused entries of a material level taken (the yesterday award page): paid
         /// as the client's notice shows it (MaterialLeftAwardTemplate CostMoney in gold or
         /// CostSMoney in diamonds, each times the entries left), each LootInfo item given once an
-        /// entry, the entries gone; short of the price the reply's FAIL_MONEY_LIMIT (1) or
+        /// entry, its count 0 (kept in the list: the page shows rows only while it holds more than
+        /// one level, and reads a taken one's 0); short of the price the reply's FAIL_MONEY_LIMIT (1) or
         /// FAIL_SMONEY_LIMIT (2), nothing taken.
         /// </summary>
         private void OnRequestTakeAwardMaterialLeft(RequestTakeAwardMaterialLeft msg)
@@ -547,7 +548,7 @@ namespace GameServer
             int price = Tables.Int(award, msg.is_cost_money ? "CostMoney" : "CostSMoney") * count;
             bool paid = msg.is_cost_money ? role.AddMoney(-price) : role.PayDiamonds(price);
             if (paid) {
-                role.materialLeft.Remove(msg.material_id);
+                role.materialLeft[msg.material_id] = 0;
                 foreach (string item in award["LootInfo"].Split(';')) {
                     if (ushort.TryParse(item, out ushort id)) {
                         role.AddItem(id, count);

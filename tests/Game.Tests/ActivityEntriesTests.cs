@@ -90,8 +90,12 @@ namespace Game.Tests
             string output = StartTests.Start("--fast", new[] {
                 "click MainUIPanel/ActivityNoticeDialog/ButtonContainer/ListItem1/Button", "click ActivityPanel/ActivityDialog/ButtonBar/Tab3",
                 "click ActivityPanel/ActivityDialog/YesterdayAwardPage/ItemListPanel/ItemList/ListItem0/BySmoney", "click ConfirmPanel/OKCancelConfirmDialog/OKButton",
-                "wait 1", "show ConfirmPanel", "show MainUIPanel/RoleInfoDialog/BarContainer/Assets/BindSmoney" });
+                "wait 1", "show ConfirmPanel", "show MainUIPanel/RoleInfoDialog/BarContainer/Assets/BindSmoney",
+                // The other award, the last one owed, still has its row and is taken.
+                "click ActivityPanel/ActivityDialog/YesterdayAwardPage/ItemListPanel/ItemList/ListItem1/BySmoney", "click ConfirmPanel/OKCancelConfirmDialog/OKButton",
+                "wait 1", "show MainUIPanel/RoleInfoDialog/BarContainer/Assets/BindSmoney" });
             Assert.Contains("BindSmoney: \"30\"", output);
+            Assert.Contains("BindSmoney: \"10\"", output);
             Assert.DoesNotContain("You don't have enough diamonds.", output);
         }
 
