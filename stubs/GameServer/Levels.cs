@@ -534,7 +534,8 @@ namespace GameServer
         /// Yesterday's unused entries of a material level taken (the yesterday award page): paid
         /// as the client's notice shows it (MaterialLeftAwardTemplate CostMoney in gold or
         /// CostSMoney in diamonds, each times the entries left), each LootInfo item given once an
-        /// entry, the entries gone; short of the price the reply's FAIL_MONEY_LIMIT (1) or
+        /// entry, its count 0 (kept in the list: the page shows rows only while it holds more than
+        /// one level, and reads a taken one's 0); short of the price the reply's FAIL_MONEY_LIMIT (1) or
         /// FAIL_SMONEY_LIMIT (2), nothing taken.
         /// </summary>
         private void OnRequestTakeAwardMaterialLeft(RequestTakeAwardMaterialLeft msg)
@@ -547,7 +548,7 @@ namespace GameServer
             int price = Tables.Int(award, msg.is_cost_money ? "CostMoney" : "CostSMoney") * count;
             bool paid = msg.is_cost_money ? role.AddMoney(-price) : role.PayDiamonds(price);
             if (paid) {
-                role.materialLeft.Remove(msg.material_id);
+                role.materialLeft[msg.material_id] = 0;
                 foreach (string item in award["LootInfo"].Split(';')) {
                     if (ushort.TryParse(item, out ushort id)) {
                         role.AddItem(id, count);
@@ -558,11 +559,14 @@ namespace GameServer
             Send(new ReplyTakeAwardMaterialLeft { material_id = msg.material_id, is_cost_money = msg.is_cost_money, result_code = (ushort)(paid ? 0 : msg.is_cost_money ? 1 : 2) });
         }
 
-        /// <summary>A material level's cool-down cleared at its price in diamonds (the client's Clear CD); short of it nothing changes.</summary>
+        /// <summary>
+        /// A wait cleared at its price in diamonds as the client's notice shows it (the client's Clear CD):
+        /// a material level's, the secret land's or the challenge's (kept with theirs); short of it nothing changes.
+        /// </summary>
         private void OnRequestClearCD(RequestClearCD msg)
         {
             int id = msg.type - MATERIAL_CD + 1, cd = MaterialCdLeft(id);
-            if (msg.type >= MATERIAL_CD && cd > 0 && role.PayDiamonds(ClearCdPrice(cd))) {
+            if (cd > 0 && role.PayDiamonds(ClearCdPrice(cd))) {
                 role.materialCds[id] = 0;
                 SendMaterialCd(id);
             }
