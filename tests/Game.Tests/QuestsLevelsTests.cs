@@ -134,16 +134,11 @@ namespace Game.Tests
         public void EvilCampsKilledBoarStaysDownAndTheOtherEndsTheRound()
         {
             // The role starts in the evil camp (map 1006); a field monster would be back 40 s after its death.
-            string root = System.IO.Directory.GetCurrentDirectory();
-            while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
-            string world = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllText(world, System.IO.File.ReadAllText(System.IO.Path.Combine(root, "stubs/GameServer/world.txt")).Replace("\nmap 1\n", "\nmap 1006\n"));
             string[] kill = { "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill1", "wait 6", "click FunctionPanel/FunctionDialog/Skill1", "wait 2" };
             var lines = new List<string>(kill) { "wait 45", "units" };
             lines.AddRange(kill);
             lines.Add("show ActivityGameLevelPanel/ActivityScoreDialog/RightInfo");
-            string output = StartTests.Start("--world " + world, lines.ToArray());
-            System.IO.File.Delete(world);
+            string output = StartTests.Start("", lines.ToArray(), world: new[] { "map 1006" });
             int units = output.IndexOf("[Player] > units");
             string listed = output.Substring(units, output.IndexOf("[Player] > tapunit", units) - units);
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(listed, "\"Boar\""));
@@ -280,14 +275,10 @@ namespace Game.Tests
         public void TargetDamageRankTopLineNamesTheRoleThatHurtTheBossMost()
         {
             // A damage-ranked boss (NPC_Template 107, BelongType 2) beside the start: its top line is empty until the role's hit.
-            string root = System.IO.Directory.GetCurrentDirectory();
-            while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
-            string world = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllText(world, System.IO.File.ReadAllText(System.IO.Path.Combine(root, "stubs/GameServer/world.txt")) + "\nnpc 1 107 -3 -3 5 300 5 0\n");
-            string output = StartTests.Start("--role Hero --world " + world, new[] {
+            string output = StartTests.Start("--role Hero", new[] {
                 "tap -2.5 -2.5", "wait 4", "tapunit Boar King", "wait 1", "show MainUIPanel/TargetInfoDialog/DamageRank",
-                "click FunctionPanel/FunctionDialog/Skill1", "wait 3", "show MainUIPanel/TargetInfoDialog/DamageRank" });
-            System.IO.File.Delete(world);
+                "click FunctionPanel/FunctionDialog/Skill1", "wait 3", "show MainUIPanel/TargetInfoDialog/DamageRank" },
+                world: new[] { "npc 1 107 -3 -3 5 300 5 0" });
             int hit = output.IndexOf("> click FunctionPanel/FunctionDialog/Skill1");
             int before = output.IndexOf("DamageRank/TopRank: \"\"");
             Assert.True(0 <= before && before < hit, output);

@@ -161,17 +161,13 @@ namespace Game.Tests
         public void TheFirstTipsKillDropsItemsIntoTheBagWhoseRolePageShowsTheRole()
         {
             // The world's seed with a boar dropping a sword and three potions (Item_Template ModelLoot) too.
-            string root = System.IO.Directory.GetCurrentDirectory();
-            while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
-            string world = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllText(world, System.IO.File.ReadAllText(System.IO.Path.Combine(root, "stubs/GameServer/world.txt")) + "\nloot 102 0 2001 1\nloot 102 0 1001 3\n");
-            string output = StartTests.Start("--world " + world, new[] {
+            string output = StartTests.Start("", new[] {
                 "show TutorialPanel", "show FunctionPanel/FunctionDialog",
                 "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill0", "wait 1.2", "click FunctionPanel/FunctionDialog/Skill0", "wait 1.2",
                 "click FunctionPanel/FunctionDialog/Skill0", "wait 2", "show FunctionPanel/FunctionDialog", "click MainUIPanel/BottomFunctionDialog/BagButton",
                 "show ItemPanel/BagDialog/ItemPage/ItemListPanel/ItemList/ListItem0", "click ItemPanel/BagDialog/ButtonBar/Tab2", "click ItemPanel/BagDialog/Close",
-                "click MainUIPanel/BottomFunctionDialog/BagButton", "click ItemPanel/BagDialog/ButtonBar/Tab2", "show ItemPanel/BagDialog/RoleInfoPage/BaseInfo" });
-            System.IO.File.Delete(world);
+                "click MainUIPanel/BottomFunctionDialog/BagButton", "click ItemPanel/BagDialog/ButtonBar/Tab2", "show ItemPanel/BagDialog/RoleInfoPage/BaseInfo" },
+                world: new[] { "loot 102 0 2001 1", "loot 102 0 1001 3" });
             // The first tip is a clone of the hidden template, beside Skill0 until the attack passes it.
             int tutorial = output.IndexOf("> show TutorialPanel");
             Assert.DoesNotContain("Tips/Container/Label", output.Substring(tutorial, output.IndexOf("> show FunctionPanel") - tutorial));
