@@ -1,6 +1,9 @@
-// Stands in for the game's server: a console program on 127.0.0.1 that serves the server list over
-// HTTP and answers the client's PKit messages (CommFrame framing) for account login, role list,
-// role create and entering the world; every request is logged, those it has no answer for by name.
+// Stands in for the game's server: a console program on 127.0.0.1 that serves, on its game port,
+// the game protocol (the client's PKit messages, CommFrame framing: account login, role list, role
+// create, entering the world and each job area's requests, answered by Session from the run's state
+// seeded from world.txt) and, on its HTTP port, the server list (ServerList.cs), the gift codes
+// under /giftcode/ (GiftCodes, Welfare.cs) and the game events under /event/ (GameEvents,
+// ServerList.cs); every request is logged, those it has no answer for by name.
 using System;
 using System.Globalization;
 using System.Net;
