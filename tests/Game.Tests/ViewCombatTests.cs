@@ -152,9 +152,12 @@ namespace Game.Tests
             string output = StartTests.Start("--fast", new[] {
                 "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem23/Button",
                 "click GodWeaponPanel/GodWeaponDialog/GodWeapInfoPage/ItemList/ItemListPanel/ItemList/ListItem0/Button",
-                "click GodWeaponPanel/GodWeaponDialog/GodWeapInfoPage/Show/ActivateButton", "click GodWeaponPanel/GodWeaponDialog/Close",
+                "click GodWeaponPanel/GodWeaponDialog/GodWeapInfoPage/Show/ActivateButton",
+                "show GodWeaponPanel/GodWeaponDialog/GodWeapInfoPage/Info/PropertyListPanel", "click GodWeaponPanel/GodWeaponDialog/Close",
                 "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill1", "show FunctionPanel/FunctionDialog/Skill1" });
             Assert.Contains("Skill1/CD: \"5\"", output);
+            // The blade's star 0 gives its Combat_Template type 20 row's attack.
+            Assert.Contains("ListItem0 row: \"Attack\" \"20\"", output);
         }
 
         [Fact]
