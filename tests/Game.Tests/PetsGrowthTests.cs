@@ -268,6 +268,7 @@ namespace Game.Tests
                     new TELNERIO.Common.PulseDef.PulseData { pulse_id = 1, cur_acupoint_id = 1, cur_level = 1 } } });
                 PulseLogic.Instance().OnClickedPulse(1);
                 Assert.True(TestSupport.FramesUntil(() => Shown("PulsePanel/AcupointDialog") != null));
+                Assert.Equal("Lung", Shown("PulsePanel/AcupointDialog/Title").GetComponent<UILabel>().text);
                 Assert.Equal("0/1", AcupointLevel("Cloud Gate"));
                 // Passed: the pulse moves on to the next acupoint, and the passed one reads its full level.
                 Server.Send(new TELNERIO.Proto.SS2C_Common.ReplyPulseAction { pulse_id = 1, rlt_code = 1 });

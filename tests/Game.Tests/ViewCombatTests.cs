@@ -181,6 +181,8 @@ namespace Game.Tests
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "FunctionDialog/Tips/Container/Label: \"Tap here"));
             Assert.Contains("NotifyItemPickedUp npc_id=102 serial_number=2", output);
             Assert.Contains("ListItem0 row: \"8\"", output);
+            // The attack skill's name (Skill_Template SkillCatalogue 1) shows as it is cast.
+            Assert.Contains("FunctionDialog/SkillName: \"Slash\"", output);
             // The role's dress flag came with its data and the bag's toggle took it: the role page, once
             // shown, fills as the bag opens again.
             Assert.Contains("BaseInfo/RoleLevel: \"Lv.1\"", output);
