@@ -152,9 +152,12 @@ namespace Game.Tests
             string output = StartTests.Start("--fast", new[] {
                 "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem23/Button",
                 "click GodWeaponPanel/GodWeaponDialog/GodWeapInfoPage/ItemList/ItemListPanel/ItemList/ListItem0/Button",
-                "click GodWeaponPanel/GodWeaponDialog/GodWeapInfoPage/Show/ActivateButton", "click GodWeaponPanel/GodWeaponDialog/Close",
+                "click GodWeaponPanel/GodWeaponDialog/GodWeapInfoPage/Show/ActivateButton",
+                "show GodWeaponPanel/GodWeaponDialog/GodWeapInfoPage/Info/PropertyListPanel", "click GodWeaponPanel/GodWeaponDialog/Close",
                 "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill1", "show FunctionPanel/FunctionDialog/Skill1" });
             Assert.Contains("Skill1/CD: \"5\"", output);
+            // The blade's star 0 gives its Combat_Template type 20 row's attack.
+            Assert.Contains("ListItem0 row: \"Attack\" \"20\"", output);
         }
 
         [Fact]
@@ -174,6 +177,8 @@ namespace Game.Tests
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "FunctionDialog/Tips/Container/Label: \"Tap here"));
             Assert.Contains("NotifyItemPickedUp npc_id=102 serial_number=2", output);
             Assert.Contains("ListItem0 row: \"8\"", output);
+            // The attack skill's name (Skill_Template SkillCatalogue 1) shows as it is cast.
+            Assert.Contains("FunctionDialog/SkillName: \"Slash\"", output);
             // The role's dress flag came with its data and the bag's toggle took it: the role page, once
             // shown, fills as the bag opens again.
             Assert.Contains("BaseInfo/RoleLevel: \"Lv.1\"", output);
