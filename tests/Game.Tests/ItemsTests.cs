@@ -329,6 +329,7 @@ namespace Game.Tests
             Assert.Contains("Content: \"Open more warehouse cells for 650 diamonds (bound ones first)?\"", output);
             Assert.Contains("Content: \"You don't have enough diamonds. Top up?\"", output);
             Assert.Contains("RepositoryListPanel/ItemList/ListItem0 row: \"5\"", output);
+            Assert.Contains("Content: \"Open more bag cells for 210 diamonds (bound ones first)?\"", output);
             // Its locked cells are drawn without reading a slot the role hasn't opened; each cell has its price.
             Assert.DoesNotContain("GetItemInstBySlot index out of range", output);
             Assert.DoesNotContain("can't find the template:", output);

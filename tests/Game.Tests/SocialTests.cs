@@ -222,6 +222,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GoldExchangeAndTeamCallNameTheDiamondsTheyTake()
+        {
+            // With 100 diamonds and no bound ones: a guild founded short of gold offers the gold
+            // exchange, and the team's call is paid from the diamonds, as both notices say.
+            string ok = "click ConfirmPanel/OKCancelConfirmDialog/OKButton";
+            string output = StartTests.Start("", new[] {
+                "tapunit friend", "click MainUIPanel/TargetInfoDialog/ClickButton", "click MainUITopPanel/RightMenuDialog/List/ListItem2/Button", "wait 4",
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem4/Button", "click GuildPanel/GuildPreviewDialog/JoinButton",
+                "click GuildPanel/GuildListDialog/CreateButton", "click GuildPanel/GuildCreateDialog/JoinJustice",
+                "type GuildPanel/GuildCreateDialog/GuildNameInput Jade", "click GuildPanel/GuildCreateDialog/CreateButton",
+                "show ConfirmPanel/OKCancelConfirmDialog", ok, "wait 2",
+                "click QuestTracePanel/QuestTraceDialog/Container/TeamInfoPage/InvitetButton", "show ConfirmPanel/ConsumeNoticeDialog",
+                "click ConfirmPanel/ConsumeNoticeDialog/OKButton", "wait 1", "show MainUIPanel/RoleInfoDialog/BarContainer/Assets" }, new[] {
+                "click QuestTracePanel/QuestTraceDialog/Container/RequestButton",
+                "click RequestPanel/RequestListDialog/SubPanel/RequestList/ListItem0/AcceptButton", "wait 60" }, new[] { "money 500 100 0" });
+            Assert.Contains("Content: \"Not enough gold: exchange 1 times for 10 diamonds (bound ones first)?\"", output);
+            Assert.Contains("Content: \"Call your team to you for 10 bound diamonds, or 10 diamonds when the bound ones are too few?\"", output);
+            Assert.Contains("Assets/Smoney: \"80\"", output);
+        }
+
+        [Fact]
         public void CoupleRingsLevelPageListsItsEffectsUpToItsTop()
         {
             // The couple profile opened from the debug box, its ring (RankButton): the level page
