@@ -222,6 +222,43 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void GoldExchangeAndTeamCallNameTheDiamondsTheyTake()
+        {
+            // With 100 diamonds and no bound ones: a guild founded short of gold offers the gold
+            // exchange, and the team's call is paid from the diamonds, as both notices say.
+            string ok = "click ConfirmPanel/OKCancelConfirmDialog/OKButton";
+            string output = StartTests.Start("", new[] {
+                "tapunit friend", "click MainUIPanel/TargetInfoDialog/ClickButton", "click MainUITopPanel/RightMenuDialog/List/ListItem2/Button", "wait 4",
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem4/Button", "click GuildPanel/GuildPreviewDialog/JoinButton",
+                "click GuildPanel/GuildListDialog/CreateButton", "click GuildPanel/GuildCreateDialog/JoinJustice",
+                "type GuildPanel/GuildCreateDialog/GuildNameInput Jade", "click GuildPanel/GuildCreateDialog/CreateButton",
+                "show ConfirmPanel/OKCancelConfirmDialog", ok, "wait 2",
+                "click QuestTracePanel/QuestTraceDialog/Container/TeamInfoPage/InvitetButton", "show ConfirmPanel/ConsumeNoticeDialog",
+                "click ConfirmPanel/ConsumeNoticeDialog/OKButton", "wait 1", "show MainUIPanel/RoleInfoDialog/BarContainer/Assets" }, new[] {
+                "click QuestTracePanel/QuestTraceDialog/Container/RequestButton",
+                "click RequestPanel/RequestListDialog/SubPanel/RequestList/ListItem0/AcceptButton", "wait 60" }, new[] { "money 500 100 0" });
+            Assert.Contains("Content: \"Not enough gold: exchange 1 times for 10 diamonds (bound ones first)?\"", output);
+            Assert.Contains("Content: \"Call your team to you for 10 bound diamonds, or 10 diamonds when the bound ones are too few?\"", output);
+            Assert.Contains("Assets/Smoney: \"80\"", output);
+        }
+
+        [Fact]
+        public void CoupleRingsLevelPageListsItsEffectsUpToItsTop()
+        {
+            // The couple profile opened from the debug box, its ring (RankButton): the level page
+            // raised twice to its top, and pressed once more.
+            string raise = "click RingPanel/RingRemakeDialog/RingRemakePage/Remake";
+            string output = StartTests.Start("", new[] {
+                "key LeftControl+Alpha0", "type DebugPanel/DebugDialog/Command OpenDialog(100)", "key Return", "key LeftControl+Alpha0",
+                "click CouplePanel/SocialProfileDialog/RankButton", "click RingPanel/RingRemakeDialog/ButtonBar/Tab1",
+                "show RingPanel/RingRemakeDialog/RingRemakePage/PropertyListPanel", raise, "wait 1", raise, "wait 1",
+                "show RingPanel/RingRemakeDialog/RingRemakePage/PropertyListPanel", raise, "wait 1", "show MainUITopPanel/SystemNoticeDialog" });
+            Assert.Contains("ListItem0 row: \"Attack\" \"0\" \"10\"", output);
+            Assert.Contains("ListItem0 row: \"Attack\" \"20\" \"\"", output);
+            Assert.Contains("SystemNotice/Label: \"The ring's level is at its top.\"", output);
+        }
+
+        [Fact]
         public void BrotherhoodQuitWaitsUntilCancelledAndItsSummonsIsAnsweredFromTheRequestList()
         {
             using (var play = new Play())
