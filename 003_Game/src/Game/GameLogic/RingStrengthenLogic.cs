@@ -253,7 +253,7 @@ namespace Game.GameLogic
         }
         public override void ShowFailedTip()
         {
-            SystemInfoManager.Instance().ShowSystemInfo(9267, null);
+            SystemInfoManager.Instance().ShowSystemInfo(9265, null);
         }
     }
 }
