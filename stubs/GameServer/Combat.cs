@@ -102,7 +102,7 @@ namespace GameServer
 
         /// <summary>
         /// The NPCs and monsters of the role's map enter its view; an instance (a fight: Map_Logic
-        /// MapType other than a normal map's) entered with no other role there is a new one, its
+        /// MapType other than a field map's) entered with no other role there is a new one, its
         /// killed monsters back.
         /// </summary>
         private void ArriveNpcs()
@@ -473,7 +473,7 @@ namespace GameServer
         /// <summary>
         /// The monster dies (the killer is told of a boss's death: NPC_Template SocialLevel); its loot
         /// ("loot template money item count" lines) drops for the killer;
-        /// it leaves the view 30 s later (or once its loot is picked up) and, on a normal map, comes back with full hp 10 s after.
+        /// it leaves the view 30 s later (or once its loot is picked up) and, on a field map, comes back with full hp 10 s after.
         /// </summary>
         private void Kill(MapNpc npc)
         {
@@ -511,13 +511,18 @@ namespace GameServer
             });
         }
 
-        /// <summary>A normal map's (Map_Logic MapType), the field's, not an instance's.</summary>
+        /// <summary>
+        /// A map whose killed monsters come back (Map_Logic MapType): a normal map, the field's, and the
+        /// faction battlefield, a shared field its sides score on by kills until one reaches the
+        /// winning score; not an instance's.
+        /// </summary>
         private static bool FieldMap(ushort map)
         {
-            return Tables.Int("Map_Logic", map, "MapType") <= TELNERIO.Common.MapLogicDef.MapType.NORMAL;
+            int type = Tables.Int("Map_Logic", map, "MapType");
+            return type <= TELNERIO.Common.MapLogicDef.MapType.NORMAL || type == TELNERIO.Common.MapLogicDef.MapType.INST_BATTLEFIELD;
         }
 
-        /// <summary>The dead monster leaves the view, its loot with it, and on a normal map comes back 10 s later (a fight's stays killed).</summary>
+        /// <summary>The dead monster leaves the view, its loot with it, and on a field map comes back 10 s later (a fight's stays killed).</summary>
         private void Vanish(MapNpc npc)
         {
             if (npc.hp != 0) {

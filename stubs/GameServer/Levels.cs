@@ -14,7 +14,7 @@
 // arena (kills of roles score; ranks, its end with activity 17's, the reward), the factions (a role
 // joins justice (1) or evil (-1) or leaves (0); its daily gift), the faction battlefield (battlefield lines: while its
 // world activity is open a role of a faction enters it on its side, each kill there scores for the role
-// and its side, the first side to reach the winning score ends it; the reward taken, the role leaves; its big map's places), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
+// and its side (its monsters come back as a field's), the first side to reach the winning score ends it; the reward taken, the role leaves; its big map's places), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
 // treasures on a map, a role digs them up one by one and gets what each holds; with no free hunt
 // left one is paid; a special hunt has its own (treasure_special line) and price; an undug hunt is refreshed, paid), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges (more bought) and their
