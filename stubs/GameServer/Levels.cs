@@ -9,7 +9,7 @@
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
 // (the client's BattleField_Reward, Activity_RankReward and NPC_KillInfo gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
 // monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the evil and
-// blood fights' entrances (Enter uses one of the entries a day, Role_LimitProperty, more bought at the
+// blood fights' entrances (Enter, from the countdown or the invite's entrance, uses one of the entries a day, Role_LimitProperty, more bought at the
 // price the client shows), the evil shadow's fight (evil_fight lines: as the blood fight's), the PK king's
 // arena (kills of roles score; ranks, its end with activity 17's, the reward), the factions (a role
 // joins justice (1) or evil (-1) or leaves (0); its daily gift), the faction battlefield (battlefield lines: while its
@@ -195,9 +195,17 @@ namespace GameServer
             Send(reply);
         }
 
-        /// <summary>Join in the activity list: the role goes to the activity's place ("ui_activity id map x y").</summary>
+        /// <summary>
+        /// Join in the activity list: the role goes to the activity's place ("ui_activity id map x y");
+        /// the Enter of an evil or blood fight's entrance (its Activity_Info id) takes one of its entries, as its countdown's Enter does.
+        /// </summary>
         private void OnRequestUIActivityTransfer(RequestUIActivityTransfer msg)
         {
+            ushort[] fight = Array.Find(new[] { EVIL_FIGHT, BLOOD_FIGHT }, f => f[0] == msg.id);
+            if (fight != null) {
+                TransferFight(fight);
+                return;
+            }
             CultureInfo inv = CultureInfo.InvariantCulture;
             string[] v = State.world.All("ui_activity").Find(a => a[0] == msg.id.ToString(inv));
             if (v != null) {

@@ -21,7 +21,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BoughtBloodFightEntryGoesIn()
+        public void BoughtBloodFightEntryGoesInAndTheInvitesEnterTakesOne()
         {
             using (var play = new Play())
             {
@@ -34,6 +34,12 @@ namespace Game.Tests
                 Server.Send(new SS2C_Common.ReplyBuyEnterBloodMapCount { result_code = 0 });
                 play.Read<C2SS_Common.RequestTransferBlood>();
             }
+            // Entered from its invite's entrance, the fight takes the day's one entry as its countdown's Enter does.
+            string output = StartTests.Start("--fast", new[] { "click ActivityInvitePanel/ActivityInviteDialog/OKButton",
+                "click ActivityPanel/ActivityEntranceDialog/ButtonContainer/EnterButton", "wait 2",
+                "click MainUIPanel/ActivityCountDownDialog/Container", "show ActivityPanel/WorldActivityEntranceDialog/EnterCount" });
+            Assert.Contains("map_id=1003", output);
+            Assert.Contains("EnterCount: \"[ff4040]0[-]\"", output);
         }
 
         [Fact]
