@@ -115,6 +115,9 @@ namespace GameServer
         public bool pkOver, pkRewarded;
         public uint fightReachTime;
         public bool fightRewarded;
+        /// <summary>The battlefield's end as told to the role: the winning side (0 a draw) and the role's rank; rank 0 while it goes on.</summary>
+        public ushort fightWin;
+        public int fightRank;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
         /// <summary>The seconds spent in the ancient maze before the role's last arrival there, and when that was.</summary>
@@ -863,7 +866,7 @@ namespace GameServer
             if (field == null || field[0] != role.map.ToString(CultureInfo.InvariantCulture)) {
                 return;
             }
-            role.fightScore = 0;
+            role.fightScore = role.fightRank = 0;
             role.fightRewarded = false;
             role.fightReachTime = (uint)(ServerState.Now() - State.started);
             Send(new NotifyRoleSongJinFightData { song_jin_role_data_enter_scene = new TELNERIO.Common.InstFightDef.SongJinRoleDataEnterScene {
@@ -958,7 +961,7 @@ namespace GameServer
         private void BattleFieldKilled(MapNpc npc)
         {
             string[] field = BattleField(State.world);
-            if (field == null || npc.map != role.map || field[0] != role.map.ToString(CultureInfo.InvariantCulture) || FightOver(field)) {
+            if (field == null || npc.map != role.map || field[0] != role.map.ToString(CultureInfo.InvariantCulture) || role.fightRank > 0 || FightOver(field)) {
                 return;
             }
             role.fightScore += npc.hpMax;
@@ -970,26 +973,26 @@ namespace GameServer
             ushort win = totals[0] == totals[1] ? (ushort)0 : totals[0] > totals[1] ? (ushort)1000 : (ushort)1001;
             List<RoleState> ranks = FightRanks();
             foreach (RoleState r in ranks) {
-                r.session.Send(new NotifySongJinFightCalc { win_side_type = win, your_rank = (ushort)(ranks.IndexOf(r) + 1), your_score = r.fightScore });
+                r.fightWin = win;
+                r.fightRank = ranks.IndexOf(r) + 1;
+                r.session.Send(new NotifySongJinFightCalc { win_side_type = win, your_rank = (ushort)r.fightRank, your_score = r.fightScore });
             }
         }
 
         /// <summary>
         /// The battlefield's reward, once, for a role there when it ended, whatever it scored: BattleField_Reward type 1's
         /// gift for its score and its side's win, draw or loss, and its rank's (Activity_RankReward),
-        /// as its reward panel lists them.
+        /// as its reward panel lists them: the end as told to it, whoever has left since.
         /// </summary>
         private void OnRequestTakeFightReward(RequestTakeFightReward msg)
         {
             string[] field = BattleField(State.world);
-            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && !role.fightRewarded;
+            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && role.fightRank > 0 && !role.fightRewarded;
             role.fightRewarded = true;
             if (ok) {
-                int[] totals = FightTotals();
-                int mine = Side(role) == 1000 ? 0 : 1;
                 role.GiveGift(FightRewardGift(BATTLEFIELD_ACTIVITY, role.fightScore,
-                    totals[0] == totals[1] ? "DrawGiftID" : totals[mine] > totals[1 - mine] ? "WinGiftID" : "FailGiftID"));
-                role.GiveGift(RankRewardGift(BATTLEFIELD_ACTIVITY, FightRanks().IndexOf(role) + 1));
+                    role.fightWin == 0 ? "DrawGiftID" : role.fightWin == Side(role) ? "WinGiftID" : "FailGiftID"));
+                role.GiveGift(RankRewardGift(BATTLEFIELD_ACTIVITY, role.fightRank));
             }
             Send(new ReplyTakeSongJinReward { reward_type = msg.reward_multi, result_code = (ushort)(ok ? 1 : 0) });
         }
