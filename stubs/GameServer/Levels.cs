@@ -9,12 +9,12 @@
 // monsters it kills, ranked; the boss's death ends it with each role's score and rank, the reward
 // (the client's BattleField_Reward, Activity_RankReward and NPC_KillInfo gifts) taken, the role leaves), the blood fight (blood_fight lines: on its map a role hunts its quest's
 // monsters, each kill scoring, the last one ends it; the reward taken, the role leaves), the evil and
-// blood fights' entrances (Enter uses one of the entries a day, Role_LimitProperty, more bought at the
+// blood fights' entrances (Enter, from the countdown or the invite's entrance, uses one of the entries a day, Role_LimitProperty, more bought at the
 // price the client shows), the evil shadow's fight (evil_fight lines: as the blood fight's), the PK king's
 // arena (kills of roles score; ranks, its end with activity 17's, the reward), the factions (a role
 // joins justice (1) or evil (-1) or leaves (0); its daily gift), the faction battlefield (battlefield lines: while its
 // world activity is open a role of a faction enters it on its side, each kill there scores for the role
-// and its side, the first side to reach the winning score ends it; the reward taken, the role leaves; its big map's places), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
+// and its side (its monsters come back as a field's), the first side to reach the winning score ends it; the reward taken, the role leaves; its big map's places), the treasure hunt (treasure_hunt and treasure lines: a hunt hides the
 // treasures on a map, a role digs them up one by one and gets what each holds; with no free hunt
 // left one is paid; a special hunt has its own (treasure_special line) and price; an undug hunt is refreshed, paid), the world tech branches (wtech lines), the ladder (its ranks held by roles or, when none
 // holds one, by the rank's guard of the client's Ladder_Template; targets, challenges (more bought) and their
@@ -115,6 +115,9 @@ namespace GameServer
         public bool pkOver, pkRewarded;
         public uint fightReachTime;
         public bool fightRewarded;
+        /// <summary>The battlefield's end as told to the role: the winning side (0 a draw) and the role's rank; rank 0 while it goes on.</summary>
+        public ushort fightWin;
+        public int fightRank;
         public ushort dramaReturnMap;
         public float dramaReturnX, dramaReturnY;
         /// <summary>The seconds spent in the ancient maze before the role's last arrival there, and when that was.</summary>
@@ -195,9 +198,17 @@ namespace GameServer
             Send(reply);
         }
 
-        /// <summary>Join in the activity list: the role goes to the activity's place ("ui_activity id map x y").</summary>
+        /// <summary>
+        /// Join in the activity list: the role goes to the activity's place ("ui_activity id map x y");
+        /// the Enter of an evil or blood fight's entrance (its Activity_Info id) takes one of its entries, as its countdown's Enter does.
+        /// </summary>
         private void OnRequestUIActivityTransfer(RequestUIActivityTransfer msg)
         {
+            ushort[] fight = Array.Find(new[] { EVIL_FIGHT, BLOOD_FIGHT }, f => f[0] == msg.id);
+            if (fight != null) {
+                TransferFight(fight);
+                return;
+            }
             CultureInfo inv = CultureInfo.InvariantCulture;
             string[] v = State.world.All("ui_activity").Find(a => a[0] == msg.id.ToString(inv));
             if (v != null) {
@@ -859,7 +870,7 @@ namespace GameServer
             if (field == null || field[0] != role.map.ToString(CultureInfo.InvariantCulture)) {
                 return;
             }
-            role.fightScore = 0;
+            role.fightScore = role.fightRank = 0;
             role.fightRewarded = false;
             role.fightReachTime = (uint)(ServerState.Now() - State.started);
             Send(new NotifyRoleSongJinFightData { song_jin_role_data_enter_scene = new TELNERIO.Common.InstFightDef.SongJinRoleDataEnterScene {
@@ -954,7 +965,7 @@ namespace GameServer
         private void BattleFieldKilled(MapNpc npc)
         {
             string[] field = BattleField(State.world);
-            if (field == null || npc.map != role.map || field[0] != role.map.ToString(CultureInfo.InvariantCulture) || FightOver(field)) {
+            if (field == null || npc.map != role.map || field[0] != role.map.ToString(CultureInfo.InvariantCulture) || role.fightRank > 0 || FightOver(field)) {
                 return;
             }
             role.fightScore += npc.hpMax;
@@ -966,26 +977,26 @@ namespace GameServer
             ushort win = totals[0] == totals[1] ? (ushort)0 : totals[0] > totals[1] ? (ushort)1000 : (ushort)1001;
             List<RoleState> ranks = FightRanks();
             foreach (RoleState r in ranks) {
-                r.session.Send(new NotifySongJinFightCalc { win_side_type = win, your_rank = (ushort)(ranks.IndexOf(r) + 1), your_score = r.fightScore });
+                r.fightWin = win;
+                r.fightRank = ranks.IndexOf(r) + 1;
+                r.session.Send(new NotifySongJinFightCalc { win_side_type = win, your_rank = (ushort)r.fightRank, your_score = r.fightScore });
             }
         }
 
         /// <summary>
         /// The battlefield's reward, once, for a role there when it ended, whatever it scored: BattleField_Reward type 1's
         /// gift for its score and its side's win, draw or loss, and its rank's (Activity_RankReward),
-        /// as its reward panel lists them.
+        /// as its reward panel lists them: the end as told to it, whoever has left since.
         /// </summary>
         private void OnRequestTakeFightReward(RequestTakeFightReward msg)
         {
             string[] field = BattleField(State.world);
-            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && FightOver(field) && !role.fightRewarded;
+            bool ok = field != null && field[0] == role.map.ToString(CultureInfo.InvariantCulture) && role.fightRank > 0 && !role.fightRewarded;
             role.fightRewarded = true;
             if (ok) {
-                int[] totals = FightTotals();
-                int mine = Side(role) == 1000 ? 0 : 1;
                 role.GiveGift(FightRewardGift(BATTLEFIELD_ACTIVITY, role.fightScore,
-                    totals[0] == totals[1] ? "DrawGiftID" : totals[mine] > totals[1 - mine] ? "WinGiftID" : "FailGiftID"));
-                role.GiveGift(RankRewardGift(BATTLEFIELD_ACTIVITY, FightRanks().IndexOf(role) + 1));
+                    role.fightWin == 0 ? "DrawGiftID" : role.fightWin == Side(role) ? "WinGiftID" : "FailGiftID"));
+                role.GiveGift(RankRewardGift(BATTLEFIELD_ACTIVITY, role.fightRank));
             }
             Send(new ReplyTakeSongJinReward { reward_type = msg.reward_multi, result_code = (ushort)(ok ? 1 : 0) });
         }
