@@ -36,7 +36,7 @@ namespace Game.Tests
             }
             // Entered from its invite's entrance, the fight takes the day's one entry as its countdown's Enter does.
             string output = StartTests.Start("--fast", new[] { "click ActivityInvitePanel/ActivityInviteDialog/OKButton",
-                "click ActivityPanel/ActivityEntranceDialog/ButtonContainer/EnterButton", "wait 2",
+                "click ActivityPanel/ActivityEntranceDialog/ButtonContainer/EnterButton", "show ActivityGameLevelPanel",
                 "click MainUIPanel/ActivityCountDownDialog/Container", "show ActivityPanel/WorldActivityEntranceDialog/EnterCount" });
             Assert.Contains("map_id=1003", output);
             Assert.Contains("EnterCount: \"[ff4040]0[-]\"", output);

@@ -150,13 +150,9 @@ namespace Game.Tests
         {
             // The role starts on the battlefield (map 1004, a side's score a race to 120 with two boars of 60):
             // its killed boar comes back as a field's, so kills split between the sides still reach the score.
-            string root = System.IO.Directory.GetCurrentDirectory();
-            while (!System.IO.File.Exists(System.IO.Path.Combine(root, "start.sh"))) root = System.IO.Path.GetDirectoryName(root);
-            string world = System.IO.Path.GetTempFileName();
-            System.IO.File.WriteAllText(world, System.IO.File.ReadAllText(System.IO.Path.Combine(root, "stubs/GameServer/world.txt")).Replace("\nmap 1\n", "\nmap 1004\n"));
-            string output = StartTests.Start("--world " + world, new[] { "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill1", "wait 6",
-                "click FunctionPanel/FunctionDialog/Skill1", "wait 2", "show ScorePanel/BattleFieldProfileScoreDialog/MyScore", "wait 15", "units" });
-            System.IO.File.Delete(world);
+            string output = StartTests.Start("", new[] { "tapunit Boar", "click FunctionPanel/FunctionDialog/Skill1", "wait 6",
+                "click FunctionPanel/FunctionDialog/Skill1", "wait 2", "show ScorePanel/BattleFieldProfileScoreDialog/MyScore", "wait 15", "units" },
+                world: new[] { "map 1004" });
             Assert.Contains("MyScore: \"60\"", output);
             string listed = output.Substring(output.IndexOf("[Player] > units"));
             Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(listed, "\"Boar\"").Count);
