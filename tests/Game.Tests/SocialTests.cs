@@ -168,10 +168,10 @@ namespace Game.Tests
         {
             // friend matches for the Bandit Camp (its team waits there); once friend is in view, the
             // player's nearby teams tab lists that team with its target.
-            string output = StartTests.Start("--fast", new[] {
+            string output = StartTests.Start("", new[] {
                 "tapunit friend", "wait 20", "click QuestTracePanel/QuestTraceDialog/Container/Tab2",
                 "click QuestTracePanel/QuestTraceDialog/Container/TeamInfoPage/TeamButton", "click TeamPanel/TeamDialog/ButtonBar/Tab3",
-                "wait 1", "show TeamPanel/TeamDialog/SubPanel/RoleList" }, new[] {
+                "show TeamPanel/TeamDialog/SubPanel/RoleList/ListItem0", "show TeamPanel/TeamDialog/SubPanel/RoleList" }, new[] {
                 "click QuestTracePanel/QuestTraceDialog/Container/Tab2", "click QuestTracePanel/QuestTraceDialog/Container/TeamInfoPage/TeamButton",
                 "click TeamPanel/TeamDialog/GotoTeamGameLevel", "click GameLevelPanel/GameLevelDialog/TeamGameLevelPage/SubPanel/Grid/ListItem0/Button",
                 "click GameLevelPanel/TeamGameLevelDialog/MatchButton", "wait 120" });
