@@ -587,9 +587,9 @@ namespace GameServer
         /// The secret land's (VIP map type 1) or the challenge's (2) Enter (world.txt vip_map): a free
         /// entry while its Role_LimitProperty row (78, 93) has some left today, a paid one
         /// (consume_count) at public action 20 or 22 for the buy's number (counted in 100, 101),
-        /// refused while its wait (the unit CD 15 or 14) lasts unless cleared at the cool-down's
-        /// price; refused as FAIL_USE_COUNT, the wait's code (11, 12: the client shows the
-        /// entrance again) or FAIL_SMONEY_LIMIT. Each entry starts the wait.
+        /// refused while its wait (the unit CD 15 or 14, cleared by RequestClearCD) lasts; refused as
+        /// FAIL_USE_COUNT, the wait's code (11, 12: the client shows the entrance again) or
+        /// FAIL_SMONEY_LIMIT. Each entry starts the wait.
         /// </summary>
         private void OnRequestEnterVIPMap(RequestEnterVIPMap msg)
         {
@@ -605,10 +605,9 @@ namespace GameServer
             int wait = (secret ? VIP_CD_SECRET_LAND : VIP_CD_CHALLENGE) - MATERIAL_CD + 1, cd = MaterialCdLeft(wait), type = 0;
             bool paid = msg.consume_count > 0;
             ushort counter = paid ? bought : free;
-            int price = (paid ? ActionPrice(secret ? TELNERIO.Common.PublicActionDef.PublicActionType.BUY_SECRET_ENTER_COUNT_SMONEY : TELNERIO.Common.PublicActionDef.PublicActionType.BUY_CHALLENGE_ENTER_COUNT_SMONEY, role.LimitUsed(bought) + 1, out type) : 0)
-                + (cd > 0 && msg.is_clear_cd ? ClearCdPrice(cd) : 0);
+            int price = paid ? ActionPrice(secret ? TELNERIO.Common.PublicActionDef.PublicActionType.BUY_SECRET_ENTER_COUNT_SMONEY : TELNERIO.Common.PublicActionDef.PublicActionType.BUY_CHALLENGE_ENTER_COUNT_SMONEY, role.LimitUsed(bought) + 1, out type) : 0;
             int code = role.LimitUsed(counter) >= Tables.Int("Role_LimitProperty", counter, "UpperLimitValue") ? TransferResultType.FAIL_USE_COUNT
-                : cd > 0 && !msg.is_clear_cd ? (secret ? TransferResultType.FAILED_FOR_PUBLIC_SECRET_LAND_CD : TransferResultType.FAILED_FOR_CHALLENGE_LAND_CD)
+                : cd > 0 ? (secret ? TransferResultType.FAILED_FOR_PUBLIC_SECRET_LAND_CD : TransferResultType.FAILED_FOR_CHALLENGE_LAND_CD)
                 : !role.PayDiamonds(price) ? TransferResultType.FAIL_SMONEY_LIMIT : 0;
             if (code != 0) {
                 Send(new NotifyTransferResult { rlt_type = (ushort)code });
