@@ -88,6 +88,31 @@ namespace Game.Tests
                 Assert.Equal(10, ride.GetRideImproveExp());
             }
         }
+
+        [Fact]
+        public void APetAndARideAtTheirTopStarSayItWhenRaisedAgain()
+        {
+            // The Fox and the Horse each raised once, to their top star (Public_GlobalParameter 424, 1012);
+            // each next step waits for a row that only a later reply shows: the ride's row (its
+            // activation, after the pet's star), its ready flag (after the ride's star).
+            string output = StartTests.Start("--fast", new[] {
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem12/Button", "click PetPanel/PetRemakeDialog/ButtonBar/Tab3",
+                "click PetPanel/PetRemakeDialog/PetStarPage/PetListPanel/ItemList/ListItem0/Button", "click PetPanel/PetRemakeDialog/PetStarPage/RemakeButton",
+                "click PetPanel/PetRemakeDialog/Close", "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem21/Button",
+                "click RidePanel/RideRemakeDialog/RideActivatePage/RemakeButton", "click RidePanel/RideRemakeDialog/ButtonBar/Tab2",
+                "click RidePanel/RideRemakeDialog/RideStarPage/PetListPanel/ItemList/ListItem0/Button", "click RidePanel/RideRemakeDialog/RideStarPage/RemakeButton",
+                "click RidePanel/RideRemakeDialog/ButtonBar/Tab0", "click RidePanel/RideRemakeDialog/RideActivatePage/RemakeButton",
+                "click RidePanel/RideRemakeDialog/ButtonBar/Tab2", "show RidePanel/RideRemakeDialog/RideStarPage/PetListPanel/ItemList/ListItem0/PetFightFlag",
+                "click RidePanel/RideRemakeDialog/RideStarPage/RemakeButton", "show ConfirmPanel/OKConfirmDialog", "click ConfirmPanel/OKConfirmDialog/OKButton",
+                "click RidePanel/RideRemakeDialog/Close", "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem12/Button",
+                "click PetPanel/PetRemakeDialog/ButtonBar/Tab3", "click PetPanel/PetRemakeDialog/PetStarPage/PetListPanel/ItemList/ListItem0/Button",
+                "click PetPanel/PetRemakeDialog/PetStarPage/RemakeButton", "show ConfirmPanel/OKConfirmDialog" });
+            int ride = output.IndexOf("Content: \"The ride has the most stars already.\"");
+            Assert.True(ride > 0 && output.IndexOf("Content: \"The pet has the most stars already.\"") > ride, output);
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "<- RequestPetRaiseStar"));
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "<- RequestRideStar"));
+        }
+
         [Fact]
         public void GodWeaponStar()
         {
