@@ -166,16 +166,21 @@ namespace Game.Tests
         [Fact]
         public void NearbyTeamMatchedForALevelShowsItsTarget()
         {
-            // friend matches for the Bandit Camp (its team waits there); once friend is in view, the
-            // player's nearby teams tab lists that team with its target.
+            // friend matches for the Bandit Camp (its team waits there), ally leads a team with no
+            // target; once both are in view, the player's nearby teams tab lists both teams, each
+            // with its own target, also after a Refresh (which pools the rows and takes them again).
             string output = StartTests.Start("", new[] {
-                "tapunit friend", "wait 20", "click QuestTracePanel/QuestTraceDialog/Container/Tab2",
+                "tapunit friend", "tapunit ally", "wait 20", "click QuestTracePanel/QuestTraceDialog/Container/Tab2",
                 "click QuestTracePanel/QuestTraceDialog/Container/TeamInfoPage/TeamButton", "click TeamPanel/TeamDialog/ButtonBar/Tab3",
-                "show TeamPanel/TeamDialog/SubPanel/RoleList/ListItem0", "show TeamPanel/TeamDialog/SubPanel/RoleList" }, new[] {
+                "show TeamPanel/TeamDialog/SubPanel/RoleList/ListItem1", "show TeamPanel/TeamDialog/SubPanel/RoleList",
+                "click TeamPanel/TeamDialog/RefreshButton", "show TeamPanel/TeamDialog/SubPanel/RoleList/ListItem1", "show TeamPanel/TeamDialog/SubPanel/RoleList" }, new[] {
                 "click QuestTracePanel/QuestTraceDialog/Container/Tab2", "click QuestTracePanel/QuestTraceDialog/Container/TeamInfoPage/TeamButton",
                 "click TeamPanel/TeamDialog/GotoTeamGameLevel", "click GameLevelPanel/GameLevelDialog/TeamGameLevelPage/SubPanel/Grid/ListItem0/Button",
-                "click GameLevelPanel/TeamGameLevelDialog/MatchButton", "wait 120" });
-            Assert.Contains("RoleList/ListItem0 row: \"friend\" \"Lv.1\" \"Members 1/5\" \"To Bandit Camp\"", output);
+                "click GameLevelPanel/TeamGameLevelDialog/MatchButton", "wait 120" }, ally: new[] {
+                "click QuestTracePanel/QuestTraceDialog/Container/Tab2", "click QuestTracePanel/QuestTraceDialog/Container/TeamInfoPage/CreateTeamButton", "wait 120" });
+            string refreshed = output.Substring(output.IndexOf("> click TeamPanel/TeamDialog/RefreshButton"));
+            Assert.Contains("row: \"friend\" \"Lv.1\" \"Members 1/5\" \"To Bandit Camp\"", refreshed);
+            Assert.Contains("row: \"ally\" \"Lv.1\" \"Members 1/5\" \"\"", refreshed);
         }
 
         [Fact]

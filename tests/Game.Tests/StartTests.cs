@@ -21,20 +21,21 @@ namespace Game.Tests
 
         /// <summary>
         /// The start on free ports with the options and the user's script (its lines), and, when
-        /// friend's lines are given, a second player "friend" running them; when world's lines are
+        /// friend's lines are given, a second player "friend" running them (ally's, a third, "ally"); when world's lines are
         /// given, the server seeded from the default world.txt with those lines added (a key of one
         /// value takes the added line's); the console, once it ended with exit 0. One run at a time,
         /// since each builds.
         /// </summary>
-        internal static string Start(string options, string[] lines, string[] friend = null, string[] world = null)
+        internal static string Start(string options, string[] lines, string[] friend = null, string[] world = null, string[] ally = null)
         {
             string root = Directory.GetCurrentDirectory();
             while (!File.Exists(Path.Combine(root, "start.sh"))) root = Path.GetDirectoryName(root);
-            string script = Path.GetTempFileName(), other = Path.GetTempFileName(), seed = Path.GetTempFileName();
+            string script = Path.GetTempFileName(), other = Path.GetTempFileName(), third = Path.GetTempFileName(), seed = Path.GetTempFileName();
             File.WriteAllLines(script, lines);
             File.WriteAllLines(other, friend ?? new string[0]);
+            File.WriteAllLines(third, ally ?? new string[0]);
             if (world != null) File.WriteAllText(seed, File.ReadAllText(Path.Combine(root, "stubs/GameServer/world.txt")) + "\n" + string.Join("\n", world) + "\n");
-            string also = friend == null ? "" : " --also friend " + other;
+            string also = (friend == null ? "" : " --also friend " + other) + (ally == null ? "" : " --also ally " + third);
             string seeded = world == null ? "" : " --world " + seed;
             var run = new ProcessStartInfo("bash", "start.sh " + options + seeded + " --script " + script + also + " --port " + FreePort() + " --http " + FreePort())
             {
@@ -51,6 +52,7 @@ namespace Game.Tests
                     Assert.True(p.WaitForExit(600000));
                     File.Delete(script);
                     File.Delete(other);
+                    File.Delete(third);
                     File.Delete(seed);
                     Assert.True(p.ExitCode == 0, output + err.Result);
                     return output + err.Result;

@@ -9,7 +9,7 @@ namespace Game.UI
     /// <summary>
     /// Pooled row data for the roster; rows are matched by roleID.
     /// </summary>
-    public class TeamInfoListItemData : SimplePool<TeamInfoListItemData>, IListItemDataListener
+    public class TeamInfoListItemData : SimplePool<TeamInfoListItemData>, IListItemDataListener, IPool<TeamInfoListItemData>
     {
         public  ulong       roleID;
         public  string      jobIcon;
