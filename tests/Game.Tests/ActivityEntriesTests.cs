@@ -35,7 +35,8 @@ namespace Game.Tests
                 play.Read<C2SS_Common.RequestTransferBlood>();
             }
             // Entered from its invite's entrance, the fight takes the day's one entry as its countdown's Enter does.
-            string output = StartTests.Start("--fast", new[] { "click ActivityInvitePanel/ActivityInviteDialog/OKButton",
+            // The showcase that the first load's end opens would close the entrance: it is waited for first.
+            string output = StartTests.Start("--fast", new[] { "show GameContentPanel/GameContentDialog", "click ActivityInvitePanel/ActivityInviteDialog/OKButton",
                 "click ActivityPanel/ActivityEntranceDialog/ButtonContainer/EnterButton", "show ActivityGameLevelPanel",
                 "click MainUIPanel/ActivityCountDownDialog/Container", "show ActivityPanel/WorldActivityEntranceDialog/EnterCount" });
             Assert.Contains("map_id=1003", output);
