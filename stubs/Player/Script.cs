@@ -1,8 +1,8 @@
 // Stands in for the person at the Unity player once the main interface is open: runs the lines of
 // the user's script (--script FILE), one action a user moment, each echoed as "> line". A wait
 // for what a line needs that runs out (30 s of game time) says "no PATH" and ends the run with
-// exit 1 (a "wait SECONDS" waits the time given); the run ends after the last line. The commands
-// are listed in the README.
+// exit 1 (a "wait SECONDS" waits the time given, a "wait PATH" for the object with no limit); the
+// run ends after the last line. The commands are listed in the README.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -151,8 +151,12 @@ namespace Player
                         return true;
                     }
                 case "wait":
-                    if (Time.time - started < Number(arg)) return false;
-                    return true;
+                    {
+                        // wait PATH: until that object is shown, however long what brings it takes (no limit).
+                        float seconds;
+                        if (!float.TryParse(Need(arg), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return Shown(arg) != null;
+                        return Time.time - started >= seconds;
+                    }
                 case "step":
                     {
                         GameStepManager steps = GameStepManager.Instance();

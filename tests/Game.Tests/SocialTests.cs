@@ -144,7 +144,8 @@ namespace Game.Tests
         public void GuildInviteFromTheHeadMenuReachesTheRoleWhoseYesJoinsIt()
         {
             // The player founds a guild, prays for its fund, raises Brotherhood (5 more members) and
-            // invites friend from its head menu; friend says yes and reads the tech's limit too.
+            // invites friend from its head menu; friend says yes and reads the tech's limit too. friend
+            // waits for the invite however long the player's steps take.
             string output = StartTests.Start("", new[] {
                 "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem4/Button", "click GuildPanel/GuildPreviewDialog/JoinButton",
                 "click GuildPanel/GuildListDialog/CreateButton", "click GuildPanel/GuildCreateDialog/JoinJustice",
@@ -155,6 +156,7 @@ namespace Game.Tests
                 "tapunit friend", "click MainUIPanel/TargetInfoDialog/ClickButton", "show MainUITopPanel/RightMenuDialog/List/ListItem5",
                 "click MainUITopPanel/RightMenuDialog/List/ListItem5/Button", "wait 8",
                 "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem4/Button", "show GuildPanel/GuildDialog/GuildInfoPage/MemberCount" }, new[] {
+                "wait QuestTracePanel/QuestTraceDialog/Container/RequestButton",
                 "click QuestTracePanel/QuestTraceDialog/Container/RequestButton", "show RequestPanel/RequestListDialog",
                 "click RequestPanel/RequestListDialog/SubPanel/RequestList/ListItem0/AcceptButton", "wait 2",
                 "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem4/Button", "show GuildPanel/GuildDialog/GuildInfoPage/MemberCount" });
