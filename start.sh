@@ -59,7 +59,7 @@ player=(dotnet stubs/Player/bin/Debug/net10.0/Player.dll --data . --server-list 
 for ((i = 0; i < ${#also[@]}; i += 2)); do
     name=${also[i]}
     echo "== player $name"
-    "${player[@]}" --account "$name" --role "$name" --script "${also[i+1]}" > >(sed -u "s/^\[Player\] /[Player $name] /; t; s/^/[Player $name] /") 2>&1 &
+    "${player[@]}" --account "$name" --role "$name" --script "${also[i+1]}" --also > >(sed -u "s/^\[Player\] /[Player $name] /; t; s/^/[Player $name] /") 2>&1 &
     others+=($!)
 done
 

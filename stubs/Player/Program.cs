@@ -23,7 +23,7 @@ namespace Player
     {
         private const string USAGE = "usage: Player [--settings player.txt] [--data DIR] [--server-list URL] [--gift-code URL] [--game-event URL] [--account NAME] [--role NAME] [--class N]"
             + " [--log info|error] [--fps 30] [--fast] [--frames N] [--until-play N] [--until-world N]"
-            + " [--script FILE]";
+            + " [--script FILE] [--also]";
 
         private static readonly Dictionary<string, string> settings = new Dictionary<string, string>();
 
@@ -50,7 +50,7 @@ namespace Player
             if (level != null) Module.Log.logLevel = level == "info" ? Module.Log.LogLevel.Info : level == "warning" ? Module.Log.LogLevel.Warning : Module.Log.LogLevel.Error;
 
             var user = new User(Get("account", "player"), Get("role", null), Int("class", 1));
-            Script script = Get("script", null) == null ? null : new Script(Get("script", null));
+            Script script = Get("script", null) == null ? null : new Script(Get("script", null), Get("also", null) != null);
             bool scriptOn = false;
             float scriptAt = -1f;
             int frame = 0, playFrame = -1, worldFrame = -1;
@@ -153,7 +153,7 @@ namespace Player
             return null;
         }
 
-        private static readonly string[] KEYS = { "settings", "data", "server-list", "gift-code", "game-event", "account", "role", "class", "log", "fps", "fast", "frames", "until-play", "until-world", "script" };
+        private static readonly string[] KEYS = { "settings", "data", "server-list", "gift-code", "game-event", "account", "role", "class", "log", "fps", "fast", "frames", "until-play", "until-world", "script", "also" };
 
         /// <summary>Settings: the file given by --settings (or player.txt in the current folder), "key value" a line; the command line wins.</summary>
         private static void ReadArgs(string[] args)
@@ -164,7 +164,7 @@ namespace Player
                 if (!args[i].StartsWith("--")) throw new FormatException("unknown argument " + args[i]);
                 string key = args[i].Substring(2);
                 if (Array.IndexOf(KEYS, key) < 0) throw new FormatException("unknown option " + args[i]);
-                bool flag = key == "fast";
+                bool flag = key == "fast" || key == "also";
                 if (!flag && i + 1 >= args.Length) throw new FormatException(args[i] + " needs a value");
                 given[key] = flag ? "1" : args[++i];
             }

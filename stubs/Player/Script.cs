@@ -1,8 +1,9 @@
 // Stands in for the person at the Unity player once the main interface is open: runs the lines of
 // the user's script (--script FILE), one action a user moment, each echoed as "> line". A wait
 // for what a line needs that runs out (30 s of game time) says "no PATH" and ends the run with
-// exit 1 (a "wait SECONDS" waits the time given, a "wait PATH" for the object with no limit); the
-// run ends after the last line. The commands are listed in the README.
+// exit 1 (a "wait SECONDS" waits the time given; a "wait PATH" runs out too, but for a player beside
+// the first (--also), whose run ends with the first's, it waits with no limit); the run ends after
+// the last line. The commands are listed in the README.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -34,7 +35,10 @@ namespace Player
         /// <summary>The run's end: -1 while lines remain, else the exit code.</summary>
         public int exit = -1;
 
-        public Script(string file) { lines = File.ReadAllLines(file); }
+        /// <summary>A player beside the first (start.sh's --also): its "wait PATH" has no limit.</summary>
+        private readonly bool beside;
+
+        public Script(string file, bool beside) { lines = File.ReadAllLines(file); this.beside = beside; }
 
         /// <summary>One frame: carries on with the current line, or starts the next once the moment has passed.</summary>
         public void Frame()
@@ -54,7 +58,14 @@ namespace Player
             try { done = Do(current); }
             catch (FormatException e) { Program.Say(e.Message); exit = 1; return; }
             if (done) { current = null; resume = Time.time + MOMENT; }
-            else if (current[0] != "wait" && Time.time - started > PATIENCE) { Program.Say("no " + (current.Length < 2 ? current[0] : current[0] == "tap" ? current[1] + " " + current[2] : current[1])); exit = 1; }
+            else if (!Unbounded() && Time.time - started > PATIENCE) { Program.Say("no " + (current.Length < 2 ? current[0] : current[0] == "tap" ? current[1] + " " + current[2] : current[1])); exit = 1; }
+        }
+
+        /// <summary>A wait that does not run out: "wait SECONDS", and a "wait PATH" of a player beside the first.</summary>
+        private bool Unbounded()
+        {
+            float seconds;
+            return current[0] == "wait" && (beside || float.TryParse(current[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds));
         }
 
         /// <summary>True when every line has been done (e.g. the last one quit the game).</summary>
@@ -152,7 +163,7 @@ namespace Player
                     }
                 case "wait":
                     {
-                        // wait PATH: until that object is shown, however long what brings it takes (no limit).
+                        // wait PATH: until that object is shown (beside the first player, however long what brings it takes).
                         float seconds;
                         if (!float.TryParse(Need(arg), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return Shown(arg) != null;
                         return Time.time - started >= seconds;

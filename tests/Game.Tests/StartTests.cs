@@ -21,10 +21,10 @@ namespace Game.Tests
 
         /// <summary>
         /// The start on free ports with the options and the user's script (its lines), and, when
-        /// friend's lines are given, a second player "friend" running them (ally's, a third, "ally"); when world's lines are
-        /// given, the server seeded from the default world.txt with those lines added (a key of one
-        /// value takes the added line's); the console, once it ended with exit 0. One run at a time,
-        /// since each builds.
+        /// friend's lines are given, a second player "friend" running them (ally's, a third,
+        /// "ally"); when world's lines are given, the server seeded from the default world.txt with
+        /// those lines added (a key of one value takes the added line's); the console, once it
+        /// ended with exit 0. One run at a time, since each builds.
         /// </summary>
         internal static string Start(string options, string[] lines, string[] friend = null, string[] world = null, string[] ally = null)
         {
