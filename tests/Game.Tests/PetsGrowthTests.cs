@@ -94,10 +94,12 @@ namespace Game.Tests
         {
             // The Fox and the Horse each raised once, to their top star (Public_GlobalParameter 424, 1012);
             // each next step waits for a row that only a later reply shows: the ride's row (its
-            // activation, after the pet's star), its ready flag (after the ride's star).
+            // activation, after the pet's star), its ready flag (after the ride's star). The Fox's
+            // star costs 500 gold (Craft_Product 32,1), the Horse's activation 200 (Ride_Product 1,40).
             string output = StartTests.Start("--fast", new[] {
                 "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem12/Button", "click PetPanel/PetRemakeDialog/ButtonBar/Tab3",
-                "click PetPanel/PetRemakeDialog/PetStarPage/PetListPanel/ItemList/ListItem0/Button", "click PetPanel/PetRemakeDialog/PetStarPage/RemakeButton",
+                "click PetPanel/PetRemakeDialog/PetStarPage/PetListPanel/ItemList/ListItem0/Button",
+                "show PetPanel/PetRemakeDialog/PetStarPage/ConsumeMoney", "click PetPanel/PetRemakeDialog/PetStarPage/RemakeButton",
                 "click PetPanel/PetRemakeDialog/Close", "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem21/Button",
                 "click RidePanel/RideRemakeDialog/RideActivatePage/RemakeButton", "click RidePanel/RideRemakeDialog/ButtonBar/Tab2",
                 "click RidePanel/RideRemakeDialog/RideStarPage/PetListPanel/ItemList/ListItem0/Button", "click RidePanel/RideRemakeDialog/RideStarPage/RemakeButton",
@@ -106,11 +108,30 @@ namespace Game.Tests
                 "click RidePanel/RideRemakeDialog/RideStarPage/RemakeButton", "show ConfirmPanel/OKConfirmDialog", "click ConfirmPanel/OKConfirmDialog/OKButton",
                 "click RidePanel/RideRemakeDialog/Close", "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem12/Button",
                 "click PetPanel/PetRemakeDialog/ButtonBar/Tab3", "click PetPanel/PetRemakeDialog/PetStarPage/PetListPanel/ItemList/ListItem0/Button",
-                "click PetPanel/PetRemakeDialog/PetStarPage/RemakeButton", "show ConfirmPanel/OKConfirmDialog" });
+                "click PetPanel/PetRemakeDialog/PetStarPage/RemakeButton", "show ConfirmPanel/OKConfirmDialog",
+                "click ConfirmPanel/OKConfirmDialog/OKButton", "click PetPanel/PetRemakeDialog/Close", "click MainUIPanel/BottomFunctionDialog/BagButton",
+                "show ItemPanel/BagDialog/ItemPage/Money", "show ItemPanel/BagDialog/ItemPage/SMoney", "show ItemPanel/BagDialog/ItemPage/BindSMoney" });
             int ride = output.IndexOf("Content: \"The ride has the most stars already.\"");
             Assert.True(ride > 0 && output.IndexOf("Content: \"The pet has the most stars already.\"") > ride, output);
+            Assert.Contains("ConsumeMoney: \"500\"", output);
+            // The new role's 5000 gold, 200 diamonds and 50 bound ones: the gold paid both, no diamonds.
+            Assert.Contains("Money: \"4300\"", output);
+            Assert.Contains("SMoney: \"200\"", output);
+            Assert.Contains("BindSMoney: \"50\"", output);
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "<- RequestPetRaiseStar"));
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(output, "<- RequestRideStar"));
+        }
+
+        [Fact]
+        public void APetStarShortOfGoldIsRefusedBeforeItIsSent()
+        {
+            // 100 gold, short of the Fox's 500 (Craft_Product 32,1): the page's check says so.
+            string output = StartTests.Start("--fast", new[] {
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem12/Button", "click PetPanel/PetRemakeDialog/ButtonBar/Tab3",
+                "click PetPanel/PetRemakeDialog/PetStarPage/PetListPanel/ItemList/ListItem0/Button",
+                "click PetPanel/PetRemakeDialog/PetStarPage/RemakeButton", "show ConfirmPanel/OKConfirmDialog" }, world: new[] { "money 100 200 50" });
+            Assert.Contains("Content: \"Not enough gold.\"", output);
+            Assert.DoesNotContain("<- RequestPetRaiseStar", output);
         }
 
         [Fact]
