@@ -44,8 +44,8 @@ public class CameraFovH : MonoBehaviour
                 return;
         }
 
-        // Linear approximation: hFov 90 at aspect 1.5 gives 60 degrees vertical.
-        _c.fieldOfView = hFov / _c.aspect;
+        // Tangent conversion: the vertical fov follows from hFov and the aspect.
+        _c.fieldOfView = 2.0f * Mathf.Atan(Mathf.Tan(hFov * 0.5f * Mathf.Deg2Rad) / _c.aspect) * Mathf.Rad2Deg;
     }
 
     private void AddListener()
