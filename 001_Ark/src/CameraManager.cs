@@ -52,7 +52,9 @@ public class CameraManager : MonoBehaviour
         {
             foreach (CameraData c in cameras)
             {
-                c.GetComponent<Camera>().enabled = false;
+                Camera cam = c.GetComponent<Camera>();
+                if (cam != null)
+                    cam.enabled = false;
 
                 // Cameras sharing a name overwrite each other; the last one found wins.
                 _cameras[c.name] = c;
