@@ -1773,14 +1773,14 @@ namespace Data
             // once.
             QUEST_PRIZE_QUALITY[17] = GetText(186);
             QUEST_PRIZE_ICON[17] = GetText(163);
-            QUEST_PRIZE_QUALITY[18] = GetText(164);
-            QUEST_PRIZE_QUALITY[19] = GetText(165);
-            QUEST_PRIZE_QUALITY[20] = GetText(166);
+            QUEST_PRIZE_QUALITY[18] = GetText(187);
+            QUEST_PRIZE_QUALITY[19] = GetText(188);
+            QUEST_PRIZE_QUALITY[20] = GetText(189);
             QUEST_PRIZE_QUALITY[16] = GetText(185);
             QUEST_PRIZE_ICON[16] = GetText(162);
-            QUEST_PRIZE_ICON[18] = GetText(187);
-            QUEST_PRIZE_ICON[19] = GetText(188);
-            QUEST_PRIZE_ICON[20] = GetText(189);
+            QUEST_PRIZE_ICON[18] = GetText(164);
+            QUEST_PRIZE_ICON[19] = GetText(165);
+            QUEST_PRIZE_ICON[20] = GetText(166);
             CREATE_ROLE_ANIMATION = GetText(127);
             SELECT_ROLE_ANIMATION = GetText(128);
             EQUIP_LEVEL = GetText(200);
