@@ -555,12 +555,18 @@ namespace Engine.UI
 			
 			_data.RemoveAt(index);
 			_items.RemoveAt(index);
+			if(_selItemIndex > index)
+			{
+				_selItemIndex--;
+			}
 			_needScrollRestriect = true;
 			
 			if(_uitable != null)
 			{
 				_uitable.repositionNow = true;
 			}
+			
+			OnRemoveItem();
 		}
 		
 		public void RemoveAllItem()
@@ -591,6 +597,8 @@ namespace Engine.UI
 			_needScrollRestriect = true;
 			// A pending grid reposition is dropped because no entries are left to place.
 			_needRestrict = false;
+			
+			OnRemoveAll();
 		}
 		
 		public int GetItemIndexByUserData(object userdata, bool showerr = true)
