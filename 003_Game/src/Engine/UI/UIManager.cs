@@ -226,6 +226,7 @@ namespace Engine.UI
             float fOrthoSize = _camera2D.orthographicSize / trans.parent.lossyScale.y;
             float orthoToUISize = Screen.height * 0.5f / fOrthoSize;
             uiHeight = uiHeight * orthoToUISize;
+            uiWidth = uiWidth * orthoToUISize;
 
             float halfX = (Screen.width/ 2f);
             float halfY = (Screen.height / 2f);
