@@ -77,8 +77,8 @@ namespace Game.Control
             // would keep the old offset.
             mLastPinchScale = -1.0f;
             // The camera yaw used for movement input is taken from the direction camera-to-player
-            // in the XZ plane, i.e. the negated (XOffsetMax, ZOffsetMin) offset.
-            Vector3 tDirection = new Vector3(mXOffsetMax, 0, mZOffsetMin);
+            // in the XZ plane, i.e. the negated (XOffsetMax, ZOffsetMax) offset.
+            Vector3 tDirection = new Vector3(mXOffsetMax, 0, mZOffsetMax);
             tDirection *= -1;
             mCameraYaw = MathLib.GetYawFromDirection3D(tDirection);
         }
