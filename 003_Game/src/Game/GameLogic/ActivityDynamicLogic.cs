@@ -1118,9 +1118,9 @@ namespace Game.GameLogic
 
         public void ShowAntiAddictionNotice()
         {
-            // Integer division by 60, so 119 gives 1. The value is passed as the first argument of
+            // Integer division by 3600, so 7199 gives 1. The value is passed as the first argument of
             // the notice text.
-            int onlineHour = _serverOnlineTime / 60;
+            int onlineHour = _serverOnlineTime / 3600;
             SystemInfoArgs args = new SystemInfoArgs(SystemInfoArgs.ARG_COMMON_SIZE);
             args.SetValue(SystemInfoArgs.ARG_COMMON_INDEX0, onlineHour);
 
