@@ -426,7 +426,10 @@ namespace Game.GameLogic
         public ActivityNotice_WeekGift(int id)
             : base(id) 
         {
-            WeekGiftLogic.Instance().SetAutoOpenWeekGiftLevel(_template.ActiveLevel);
+            if (_template != null)
+            {
+                WeekGiftLogic.Instance().SetAutoOpenWeekGiftLevel(_template.ActiveLevel);
+            }
         }
 
         /// <summary>
