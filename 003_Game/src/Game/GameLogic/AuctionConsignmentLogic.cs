@@ -18,7 +18,7 @@ namespace Game.GameLogic
 	public class AuctionConsignmentLogic : AuctionCore, IAuctionListener
 	{
 		private ConsignmentPage _consignmentPage;
-		private bool m_consignmentDirty;
+		private bool m_consignmentDirty = true;
 
 		public AuctionConsignmentLogic()
 		{
