@@ -137,6 +137,12 @@ namespace Game.GameLogic
 			}
 			// Rounds up: 13 items give 3 pages, 0 items give 0.
 			int totalPage = ((_saleItemList.Count + SALE_ITEM_COUNT_MAX - 1)/SALE_ITEM_COUNT_MAX);
+			// With no items while sub-catalogues are shown, their paging is kept as it is.
+			if(totalPage == 0 && _showType)
+			{
+				ShowSaleItem();
+				return;
+			}
 			// Clamps the page after the list shrinks, then moves from 0 to 1 once there is
 			// anything to show.
 			if(_curPage > totalPage)
