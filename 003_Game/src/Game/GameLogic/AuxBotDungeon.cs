@@ -97,8 +97,12 @@ namespace Game.GameLogic
                 }
                 else {
                     // When no path can be started, the walk resets to the layout nearest the
-                    // player instead of skipping ahead.
+                    // player if that lies further on, and otherwise moves on past the failed one.
+                    int failedIndex = _layoutIndex;
                     FindFirstLayout();
+                    if(_layoutIndex < failedIndex) {
+                        _layoutIndex = failedIndex;
+                    }
                 }
             }
         }
