@@ -77,16 +77,16 @@ namespace Game.GameLogic
             ushort level = MainPlayer.Instance().GetLevel();
             _currListTemplate.Clear();
 
-            // Every template whose LevelMin is below the level overwrites fitTemplate, so in
-            // dictionary order the last one is kept. Among the others, the first with LevelMax
+            // Every template whose LevelMax is below the level overwrites fitTemplate, so in
+            // dictionary order the last one is kept. Among the others, the first with LevelMin
             // above the level becomes firstTemplate and later such templates are skipped.
             // Templates matching neither are listed in the middle.
             foreach(var dataTemplate in dataTemplateList) {
                 AuxBotTutorialTemplate template = dataTemplate.Value;
-                if(template.LevelMin < level) {
+                if(template.LevelMax < level) {
                     fitTemplate = template;
                 }
-                else if(template.LevelMax > level) {
+                else if(template.LevelMin > level) {
                     if(firstTemplate != null) {
                         continue;
                     }
