@@ -60,7 +60,9 @@ namespace Game.GameLogic
                     if (msg.caster_aoi_id == AoI.MainPlayer.Instance().GetAoIID() && msg.caster_aoi_id != node.target_aoi_id)
 					{
 						ShowCombatNotice(node);
-						ShowDeathNotice(cpTarget);
+						AoI.Unit cpTargetUnit = cpTarget as AoI.Unit;
+						if (cpTargetUnit != null && cpTargetUnit.IsDead())
+							ShowDeathNotice(cpTarget);
 					}						
 
 					if (node.target_aoi_id == AoI.MainPlayer.Instance().GetAoIID())
