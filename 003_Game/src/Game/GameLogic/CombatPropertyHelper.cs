@@ -360,7 +360,7 @@ namespace Game.GameLogic
         }
 
         /// <summary>
-        /// array0 fills the current column. The delta column is array2's value minus array1's raw
+        /// array0 fills the current column. The delta column is array2's value minus array1's
         /// value, shown as "0" when array2 is smaller.
         /// </summary>
         private static void UpdateDeltaProperty(ushort itemType, UI.IPropertyPageListener listener, int[] array0, int[] array1, int[] array2)
@@ -423,6 +423,8 @@ namespace Game.GameLogic
                         if (deltaValue >= Data.GlobalValueData.COMBAT_PERCENT_START)
                         {
                             deltaValue -= Data.GlobalValueData.COMBAT_PERCENT_START;
+                            if (curValue >= Data.GlobalValueData.COMBAT_PERCENT_START)
+                                curValue -= Data.GlobalValueData.COMBAT_PERCENT_START;
                             if (deltaValue >= curValue)
                             {
                                 itemData.deltalProperty = string.Format(Data.GlobalStringData.PERCENT_FORMAT, (deltaValue - curValue));
@@ -522,6 +524,8 @@ namespace Game.GameLogic
                     continue;
 
                 nameTemp = Data.CombatPropertyNameData.Instance().GetCombatPropertyName(i);
+                if (nameTemp == null)
+                    continue;
                 if (is_percent1)
                 {
                     // Percent lines are dropped unless PROPERTY_PERCENT is set in type, and flat
@@ -602,10 +606,12 @@ namespace Game.GameLogic
             if (combatTemp2 != null)
                 AssignProperty(combatTemp2, m_TempPropertyArray);
 
-            // Percent-encoded entries are summed raw here, so the sum keeps a single
-            // COMBAT_PERCENT_START offset only when one of the two values is zero.
+            // Percent-encoded entries are summed so the sum keeps a single
+            // COMBAT_PERCENT_START offset.
             for (int i = 0; i < 35; ++i)
             {
+                if (m_PropertyArray[i] >= Data.GlobalValueData.COMBAT_PERCENT_START && m_DeltaPropertyArray[i] >= Data.GlobalValueData.COMBAT_PERCENT_START)
+                    m_PropertyArray[i] -= Data.GlobalValueData.COMBAT_PERCENT_START;
                 m_PropertyArray[i] += m_DeltaPropertyArray[i];
             }
 
