@@ -108,6 +108,10 @@ namespace Game.GameLogic
                 }
                 //根据技能ID和级别匹配目标技能
                 CopyTemplate copyTemplate = CopyTemplateData.Instance().GetCopyTemplate(curSkillInstEx.skillTemplate.SkillTemplateBase, true);
+                if (copyTemplate == null)
+                {
+                    return;
+                }
                 string introduce = string.Empty;
                 if (curSkillInstEx != null)
                 {
@@ -274,12 +278,13 @@ namespace Game.GameLogic
                     // with 320 on hand gives needMoney 180, and only that amount is bought.
                     int needMoney = copyTemplate.CopyRequiredMoney - World.AoI.MainPlayer.Instance().GetMoney();
                     AutoBuyLogic.Instance().AutoBuyMoney(needMoney, autoBuy);
+                    return;
                 }
             }
 
             // Reached when the client pre-check is off or every check above passed. The
-            // money-shortfall branch starts an auto-buy but does not return, so the request is
-            // still sent on that path.
+            // money-shortfall branch starts an auto-buy and returns, so the request is not
+            // sent on that path.
             SpellLogic.Instance().RequestCopySkill(copyTemplate);
         }
 
