@@ -57,6 +57,7 @@ namespace Game.GameLogic
 
         private AutoBuyLearnSkill auto_buy_learn_skill_;
         private AutoBuyThinking auto_buy_thinking_;
+        private UIAtlas gift_atlas_;
 
         public CreateSkillLogic()
         {
@@ -154,6 +155,7 @@ namespace Game.GameLogic
                     _thinkingSkillPage.SetFirstCreateVisible(true && speller);
                     _thinkingSkillPage.SetRewardItemisVisible(false);
                     _thinkingSkillPage.SetFirstCreate(skillCreator.roleName);
+                    return;
                 }
             }
             _thinkingSkillPage.SetRewardItemisVisible(true && speller);
@@ -176,13 +178,14 @@ namespace Game.GameLogic
 
             GetItemGiftData((ushort)worldTechTemplate.RewardSMoney, ref icon, ref actionQuality, ref effect, ref count, ref itemID);
 
-            _thinkingSkillPage.SetRewardItemInfo(actionAtlas, icon, count,actionQuality, effect, (ushort)itemID);
+            _thinkingSkillPage.SetRewardItemInfo(gift_atlas_ != null ? gift_atlas_ : actionAtlas, icon, count,actionQuality, effect, (ushort)itemID);
         }
 
 
         //获取仙法洞天奖励
         public void GetItemGiftData(ushort rewardID,ref string iconName,ref string spriteName,ref string effect,ref string count,ref uint itemID)
         {
+           gift_atlas_ = null;
            ItemGiftTemplate itemGift = ItemGiftTemplateData.Instance().GetItemGiftTemplate(rewardID, AoI.MainPlayer.Instance().GetJob());
            if (itemGift == null)
            {
@@ -234,6 +237,7 @@ namespace Game.GameLogic
                            effect = GlobalStringData.ITEM_QUALITY_FX[itemTemplate.Quality];
                            itemID = item.giftID;
                            actionAtlas = UIAssets.GetItemAtlas(itemTemplate);
+                           gift_atlas_ = actionAtlas;
                        }
                        break;
                }
@@ -292,7 +296,7 @@ namespace Game.GameLogic
 
             UpdateResearchCountBar();
 
-            if (_thinkingSkillPage == null)
+            if (_researchSkillPage == null)
             {
                 return;
             }
@@ -348,7 +352,7 @@ namespace Game.GameLogic
 
             GetItemGiftData((ushort)worldTechTemplate.RewardSMoney, ref icon, ref actionQuality, ref effect, ref count, ref itemID);
 
-            _researchSkillPage.SetRewardItemInfo(actionAtlas, icon, count, actionQuality, effect, (ushort)itemID);
+            _researchSkillPage.SetRewardItemInfo(gift_atlas_ != null ? gift_atlas_ : actionAtlas, icon, count, actionQuality, effect, (ushort)itemID);
         }
         #region 研究仙法
 
