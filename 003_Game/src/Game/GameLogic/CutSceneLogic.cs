@@ -47,6 +47,7 @@ namespace Game.GameLogic
                 // frame begins at 2.05.
                 float temporalPlayTimestamp = m_cutsceneTimestamp + deltatime;
                 bool bOver = false;
+                CutSceneGroup playingGroup = m_cutSceneGroup;
                 List<CutSceneTemplate> templateList = m_cutSceneGroup.m_cutsceneTemplateList;
                 int totalCount = templateList.Count;
                 CutSceneTemplate template = null;
@@ -101,11 +102,11 @@ namespace Game.GameLogic
                     OnCutSceneOver();
                 }
 
-                // If OnCutSceneOver cleared the group, this timestamp is unused until PlayCutScene
-                // resets it. If a follow-up cutscene started this frame, this line overwrites its
-                // -0.1 start value with the old group's time, so the new group starts from that
-                // time instead.
-                m_cutsceneTimestamp = temporalPlayTimestamp;
+                // If OnCutSceneOver cleared the group, the timestamp is left until PlayCutScene
+                // resets it. If a follow-up cutscene started this frame, its -0.1 start value is
+                // kept, so the new group starts from the beginning.
+                if (m_cutSceneGroup == playingGroup)
+                    m_cutsceneTimestamp = temporalPlayTimestamp;
             }
         }
 
@@ -523,15 +524,15 @@ namespace Game.GameLogic
                 if (template.Start > m_cutsceneTimestamp)
                 {
                     // The clock is moved to the start of each skipped template. After the loop it
-                    // holds the last visited start, or the start of the dialog template where the
-                    // loop stopped.
-                    tmpLastTimestamp = template.Start;
-
-                    if (template.Action == CutSceneOperation.DIALOG_CONTROL && rightnow)
+                    // holds the last visited start, which stays below the start of the dialog
+                    // template where the loop stopped.
+                    if (rightnow && tmpDialogTemp != null && template.Start >= tmpDialogTemp.Start)
                     {
                         bOver = false;
                         break;
                     }
+
+                    tmpLastTimestamp = template.Start;
 
                     // Effects and sounds are skipped when fast-forwarding, so skipped audio and FX
                     // do not play all at once.
@@ -555,8 +556,8 @@ namespace Game.GameLogic
                 }
             }
             // When the loop breaks at a dialog, Update resumes from this time. The dialog template
-            // then fires on the next frame, because its Start is no longer strictly greater than
-            // the old time.
+            // then fires once the clock reaches it, because its Start is still strictly greater
+            // than the old time.
             m_cutsceneTimestamp = tmpLastTimestamp;
 
             if (bOver)
