@@ -167,10 +167,13 @@ namespace Game.GameLogic
       string strQualityName = string.Empty;
       string strFxName = string.Empty;
       UIAtlas atlasItem = UIAssets.GetItemAtlas();
-      // The dress-visibility toggle shows only while something is equipped in the dress slot. Any
-      // other slot refresh turns it off, so this depends on which slot is processed last.
+      // The dress-visibility toggle shows only while something is equipped in the dress slot. Only
+      // a refresh of the dress slot changes it.
       bool bDress = (index == SLOT_DRESS && null != inst);
-      BagLogic.Instance().SetDressIsShowButtonVisible(bDress);
+      if (index == SLOT_DRESS)
+      {
+        BagLogic.Instance().SetDressIsShowButtonVisible(bDress);
+      }
       if (null != inst)
       {
         templateID = inst.itemTemplate.ItemTypeID;
