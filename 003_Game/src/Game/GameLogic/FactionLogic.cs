@@ -887,6 +887,7 @@ namespace Game.GameLogic
             else if (openQuestPage)
             {
                 factionDialog.SetCurSelPage(PAGEINDEX_QUEST);
+                currentPageIndex = PAGEINDEX_QUEST;
                 openQuestPage = false;
             }
         }
