@@ -124,6 +124,12 @@ namespace Game.GameLogic
 				// counts down.
 				data.timeFormat = data.mapName + " {0}";
 			}
+			else
+			{
+				data.hasOccupy = false;
+				data.remainTime = 0;
+				data.timeFormat = null;
+			}
 		}
 
 		void RefreshAllOccupiedMap(int occupyPosType, Dictionary<ushort, FactionOccupyInst> map)
