@@ -334,8 +334,23 @@ namespace Game.GameLogic
             fate.AssignTo(copy);
             copy.global_idx = packet.dst_global_idx;
 
+            FateInst dstFate = GetFateInstByGlobalIndex(packet.dst_global_idx);
+            TELNERIO.Common.FateDef.FateData dstCopy = null;
+            if (dstFate != null)
+            {
+                dstCopy = new TELNERIO.Common.FateDef.FateData();
+                dstFate.AssignTo(dstCopy);
+                dstCopy.global_idx = packet.src_global_idx;
+                dstManager.RemoveFateInstByGlobalIndex(packet.dst_global_idx);
+            }
+
             dstManager.AddFateInst(copy);
             srcManager.RemoveFateInstByGlobalIndex(packet.src_global_idx);
+
+            if (dstCopy != null)
+            {
+                srcManager.AddFateInst(dstCopy);
+            }
         }
 #region 请求
         /// <summary>
