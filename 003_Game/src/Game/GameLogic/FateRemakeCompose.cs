@@ -230,7 +230,7 @@ namespace Game.GameLogic
             _eatFateInBag = (ushort)globalIndex;
 
             //显示提示信息 
-            if (DebugLogic.Instance().GetClientPreCheck() && fateInst.fateTemplate.Quality >= 5)
+            if (fateInst.fateTemplate.Quality >= FATE_MAX_QUALITY)
             {
                 SystemInfoManager.Instance().ShowSystemInfo(8607, OnExpChangedCallback); 
             }
