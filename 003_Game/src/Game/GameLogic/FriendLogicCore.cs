@@ -291,14 +291,18 @@ namespace Game.GameLogic
             itemData.roleID = data.role_id;
 
             itemData.roleName = data.role_name;
-            // Job and level are written only for online players, so an offline entry keeps
-            // whatever the pooled item held before.
+            // Job and level are shown only for online players; an offline entry has them cleared.
             if (data.online)
             {
                 // Indexed by the job value with no bounds check; a job outside the table throws.
                 itemData.roleJob = GlobalStringData.JOB[data.job];
 
                 itemData.roleLevel = string.Format("{0}", RoleDataLogic.GetLevelText(data.level));
+            }
+            else
+            {
+                itemData.roleJob = string.Empty;
+                itemData.roleLevel = string.Empty;
             }
             itemData.combatValue = string.Format("{0}", data.combat_value);
             itemData.roleStatus = data.online ? GlobalStringData.STATUS_ONLINE : GlobalStringData.STATUS_OFFLINE;
