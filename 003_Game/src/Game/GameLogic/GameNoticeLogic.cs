@@ -28,7 +28,7 @@ namespace Game.GameLogic
 
         public GameNoticeLogic()
         {
-
+            _instance = this;
         }
 
         static GameNoticeLogic()
@@ -37,7 +37,7 @@ namespace Game.GameLogic
         }
 
         /// <summary>
-        /// Returns the static field, which no code here ever assigns.
+        /// Returns the static field, which the constructor assigns.
         /// </summary>
         public static GameNoticeLogic Instance()
         {
