@@ -340,7 +340,7 @@ namespace Game.GameLogic
                     }
                         
                     tContent = string.Format(Data.GlobalStringData.GIFT_COUNT, tItemTemplate.Name, tDetail.giftValue);
-                    tContent = string.Format("[{0}]{1}[-]", Data.GlobalStringData.ITEM_QUALITY_COLOR[tItemTemplate.Quality], tItemTemplate.Name);
+                    tContent = string.Format("[{0}]{1}[-]", Data.GlobalStringData.ITEM_QUALITY_COLOR[tItemTemplate.Quality], tContent);
                 }
                 // 其他类型，已经在模板中预设了
                 else
