@@ -316,9 +316,9 @@ namespace Game.GameLogic
                 return;
             }
 
-            // The cost is keyed on _productType and the current star level, even when _productType
-            // is the spell type.
-            Data.GodWeaponProductTemplate consumeItemData = Data.GodWeaponProductData.Instance().GetProductTemplate(_productType, godWeaponInst.id, godWeaponInst.starLevel, true);
+            // The cost is keyed on _productType and the current level of that type, spell or star.
+            UInt16 productLevel = (_productType == (int)World.GodWeaponConstValue.GOD_WEAPON_PRODUCT_TYPE_SPELL) ? godWeaponInst.spellLevel : godWeaponInst.starLevel;
+            Data.GodWeaponProductTemplate consumeItemData = Data.GodWeaponProductData.Instance().GetProductTemplate(_productType, godWeaponInst.id, productLevel, true);
             if (consumeItemData == null)
             {
                 return;
