@@ -195,8 +195,15 @@ namespace Game.GameLogic
             }
 
             // 显示职业
-            string explain = Data.GlobalStringData.ROLE_JOB_NAME[(int)temp.Job];
-            _infoPage.SetExclusive(string.Format(Data.GlobalStringData.EXCLUSIVE_GOD_WEAPON, explain));
+            if ((int)temp.Job >= 0 && (int)temp.Job < Data.GlobalStringData.ROLE_JOB_NAME.Length)
+            {
+                string explain = Data.GlobalStringData.ROLE_JOB_NAME[(int)temp.Job];
+                _infoPage.SetExclusive(string.Format(Data.GlobalStringData.EXCLUSIVE_GOD_WEAPON, explain));
+            }
+            else
+            {
+                _infoPage.SetExclusive(string.Empty);
+            }
 
             // The currently enabled weapon always shows its level view, whatever its activation
             // state.
