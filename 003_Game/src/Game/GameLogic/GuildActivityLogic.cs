@@ -440,8 +440,8 @@ namespace Game.GameLogic
 				return;
 			}
 			this.SetActivityItem(activityInst, true);
-			// Assumes a selection exists whenever the tab is current.
-			if (activityInst.ActivityID == this._selectActivity.ActivityID)
+			// No selection exists when the tab opened before any activity data was cached.
+			if ((this._selectActivity != null) && (activityInst.ActivityID == this._selectActivity.ActivityID))
 			{
 				this.RefreshActivityInfo();
 			}
