@@ -177,7 +177,7 @@ namespace Game.GameLogic
                     SystemInfoManager.Instance().ShowSystemInfo(8222, null, null, null);
                     return;
                 }
-                if (otherGuild.memberCount >= otherGuild.memberCountMax)
+                if (!isCancel && otherGuild.memberCount >= otherGuild.memberCountMax)
                 {
                     SystemInfoManager.Instance().ShowSystemInfo(8212, null, null, null);
                     return;
