@@ -526,8 +526,8 @@ namespace Game.GameLogic
             }
 
             m_sendBuyType = type;
-            // Checks on the client only run when client pre-check is on; with it off the request
-            // goes straight to the server, where m_selectGuard may be null.
+            // Checks on the client only run when client pre-check is on; with it off only a
+            // selected post is required before the request goes straight to the server.
             if (DebugLogic.Instance().GetClientPreCheck())
             {
                 if (!GuildDataManager.Instance().CanEmployGuard())
@@ -566,6 +566,12 @@ namespace Game.GameLogic
                     ConsumeNoticeLogic.Instance().ShowConsumeNotice(ConsumeNoticeLogic.CONSUME_GUILD_EMPLOY_GUARD, _enough, 8261, _args, OnContinueSend);
                     return;
                 } 
+            }
+
+            if (m_selectGuard == null)
+            {
+                SystemInfoManager.Instance().ShowSystemInfo(8257);
+                return;
             }
 
             RequestBuyGuard(m_selectGuard.pos_id, type);
