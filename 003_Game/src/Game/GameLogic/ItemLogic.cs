@@ -103,11 +103,18 @@ namespace Game.GameLogic
 						}
 					}
 					break;
-				// Warehouse extension always reaches the repository success handler, whatever the
+				// Warehouse extension reaches the repository success handler only on the success
 				// reason code.
 				case Data.ItemDefine.ITEM_OP_TYPE_EXTEND_WAREHOUSE:
 					{
-						RepositoryLogic.Instance().OnExtendRepositorySuccess(msg.global_index);
+						if (msg.reason_type == 32)
+						{
+							RepositoryLogic.Instance().OnExtendRepositorySuccess(msg.global_index);
+						}
+						else
+						{
+							ShowItemOpResultError(msg.reason_type);
+						}
 					}
 					break;
 				default:
