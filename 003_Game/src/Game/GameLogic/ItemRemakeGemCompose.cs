@@ -517,11 +517,12 @@ namespace Game.GameLogic
                     isFull = false;
                     continue;
                 }
-                gemInst = ItemLogic.Instance().GetItemInstByGlobalIndex(gemGlobalIndex);
-                if (null == gemInst)
+                ItemInst foundInst = ItemLogic.Instance().GetItemInstByGlobalIndex(gemGlobalIndex);
+                if (null == foundInst)
                 {
                     continue;
                 }
+                gemInst = foundInst;
 
                 if (prefixType == 0)
                 {
@@ -533,7 +534,7 @@ namespace Game.GameLogic
                 }
             }
 
-            if (isFull)
+            if (isFull && null != gemInst)
             {
                 // With identical gems, CommonField1 of the gem template is read as the product
                 // template ID and CommonField2 as the success percentage shown. For example, 60 is
