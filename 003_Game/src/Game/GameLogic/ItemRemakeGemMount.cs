@@ -133,7 +133,7 @@ namespace Game.GameLogic
                     string strAllProp = string.Format(GlobalStringData.COMBAT_VALUE_FORMAT, inst.GetCombatValue());
                     m_page.SetCombatValue(strAllProp);
                     // Hole indices start at 1 here, and the page's icon rows at 0, hence i - 1.
-                    // The empty-hole text uses index i here but index i in 0..MAX-1 in the branch
+                    // The empty-hole text is read by hole number (1..MAX), here and in the branch
                     // below.
                     for (int i = 1; i <= ItemAdvanceProHelper.MAX_EQUIP_HOLE_COUNT; ++i)
                     {
@@ -164,7 +164,7 @@ namespace Game.GameLogic
                 for (int i = 0; i < ItemAdvanceProHelper.MAX_EQUIP_HOLE_COUNT; ++i)
                 {
                     m_page.SetGemIcon(i, string.Empty, string.Empty, 0);
-                    m_page.SetGemProperty(i, GlobalStringData.GEM_EMPTY_HOLE_DESC[i]);
+                    m_page.SetGemProperty(i, GlobalStringData.GEM_EMPTY_HOLE_DESC[i + 1]);
                 }
             }
         }
