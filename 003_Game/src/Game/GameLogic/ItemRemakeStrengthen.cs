@@ -372,7 +372,7 @@ namespace Game.GameLogic
         protected override void SendRemakeRequest(bool isAuto)
         {
             CraftProductTemplate cpTemp = GetProductTemplate();
-            if (cpTemp == null && !isAuto)
+            if (cpTemp == null)
             {
                 return;
             }
