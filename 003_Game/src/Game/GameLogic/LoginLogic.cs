@@ -104,7 +104,6 @@ namespace Game.GameLogic
             {
                 IntroCG.Instance().OnComplete = PlayIntroCGComplete;
                 IntroCG.Instance().Play();
-                IntroCG.Instance().GoToEnd();
             }
         }
 
@@ -116,7 +115,10 @@ namespace Game.GameLogic
                 // The object is hidden when it is first found, and callers decide whether to show
                 // it. GameObject.Find returns null for an object that is not active, so it has to
                 // be found while it is still active.
-                mEscapeObj.SetActive(false);
+                if (mEscapeObj != null)
+                {
+                    mEscapeObj.SetActive(false);
+                }
             }
         }
 
