@@ -124,7 +124,7 @@ namespace Game.GameLogic
                 }
                 ulong loot_aoiid = loot.GetLootAoIID();
                 // 太远
-                if (AoIObjectManager.Instance().CalDistance(MainPlayer.Instance().GetAoIID(), loot_aoiid) >= GlobalValueData.MAX_PICK_DIST)
+                if (AoIObjectManager.Instance().CalDistance(MainPlayer.Instance().GetAoIID(), loot_aoiid) < GlobalValueData.MAX_PICK_DIST)
                 {
                     var loot_inst = LootManager.Instance().GetLootInst(loot.GetLootAoIID(), loot.GetLootSerialID());
                     if (loot_inst == null)
