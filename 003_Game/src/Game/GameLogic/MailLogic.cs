@@ -265,9 +265,9 @@ namespace Game.GameLogic
 
         /// <summary>
         /// Must use the same order as updateDetail: money first if money &gt; 0, then smoney if
-        /// smoney &gt; 0, then non-empty attachments. For example, with money and no smoney,
-        /// rawIndex 1 gives the first non-empty attachment. If the index runs past the end,
-        /// innerType stays 0, which means empty.
+        /// smoney &gt; 0, then every non-null attachment, empty ones included. For example, with
+        /// money and no smoney, rawIndex 1 gives the first attachment. If the index runs past the
+        /// end or lands on an empty attachment, innerType stays 0, which means empty.
         /// </summary>
         void calcAttachmentIndex(World.MailInst mResult, int rawIndex, out int innerType, out int innerIndex)
         {
@@ -301,10 +301,10 @@ namespace Game.GameLogic
             {
                 World.MailAttachment attachment = attachments[i];
                 if (attachment == null) continue;
-                if (attachment.IsEmpty()) continue;
                 rawIndex--;
                 if (rawIndex < 0)
                 {
+                    if (attachment.IsEmpty()) return;
                     innerType = 3;
                     innerIndex = i;
                     return;
@@ -514,8 +514,7 @@ namespace Game.GameLogic
 
         /// <summary>
         /// Slot order must match calcAttachmentIndex. Slot numbers advance for empty attachments
-        /// here, but calcAttachmentIndex skips them, so the indices line up only when no empty
-        /// entries come before the clicked one.
+        /// here, and calcAttachmentIndex counts them the same way.
         /// </summary>
         void updateDetail()
         {
