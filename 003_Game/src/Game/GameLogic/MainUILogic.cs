@@ -504,7 +504,10 @@ namespace Game.GameLogic
 
         void OnLoadSceneProfileDialog(float value)
         {
-            OpenSceneProfileDialogImpl();
+            if (value >= 1.0f)
+            {
+                OpenSceneProfileDialogImpl();
+            }
         }
 
         void OpenSceneProfileDialogImpl()
