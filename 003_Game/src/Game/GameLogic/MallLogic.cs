@@ -695,9 +695,9 @@ namespace Game.GameLogic
                 return;
             }
             mDialogOpenCountClass = 0;
-            // Only a positive index replaces the default tab 0; the selection is consumed here so
-            // a catalog refresh does not reapply it.
-            if (mOpenSelectItemIdx > 0)
+            // Any pending index, 0 included, replaces the default tab 0; the selection is consumed
+            // here so a catalog refresh does not reapply it.
+            if (mOpenSelectItemIdx >= 0)
             {
                 mDialogOpenCountClass = mOpenSelectItemIdx;
                 mOpenSelectItemIdx = -1;
