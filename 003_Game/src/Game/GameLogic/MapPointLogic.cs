@@ -323,8 +323,9 @@ namespace Game.GameLogic
                         mapPoint.IsInUIMap = true;
                         listener.AddMapPoint(mapPoint.id, containerType, mapPoint.ImageResource, _locationHelper, mapPoint.sizeX, mapPoint.sizeY, mapPoint.rotateZ);
                     }
-                    else if (isInsideMap && mapPoint.IsInUIMap || mapPoint.IsRefreshImage)
+                    else if (isInsideMap && mapPoint.IsInUIMap)
                     {
+                        mapPoint.IsRefreshImage = false;
                         //! 半径特殊处理，使用add
                         if (mapPoint.type == MapPoint.TYPE_FACTION_NPC && _isAddReplaceUpdate)
                         {
@@ -334,8 +335,8 @@ namespace Game.GameLogic
                         }
                         else
                         {
-                            // This branch is also taken when an image refresh is pending, even if
-                            // the point is now outside the map.
+                            // This branch also applies a pending image refresh while the point is
+                            // inside the map.
                             listener.UpdateMapPoint(mapPoint.id, containerType, mapPoint.ImageResource, _locationHelper, mapPoint.sizeX, mapPoint.sizeY, mapPoint.rotateZ);
                         }
                     }
