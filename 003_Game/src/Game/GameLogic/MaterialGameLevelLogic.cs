@@ -203,6 +203,7 @@ namespace Game.GameLogic
         public void RequestOneEnter()
         {            
             m_isClearCD = false;
+            m_curMultiEnter = (int)RESET_COUNT;
             if (DebugLogic.Instance().GetClientPreCheck())
             {
                 if (m_curLevelData == null) { return; }
@@ -237,8 +238,8 @@ namespace Game.GameLogic
                 }
             }
 
-            // When the pre-check is off, the request is sent with whatever m_curMultiEnter and
-            // m_isClearCD already hold.
+            // When the pre-check is off, the request is sent as a single entry without clearing
+            // the CD.
             OnSendRequestEnterC2SS();
         }
 
@@ -267,13 +268,18 @@ namespace Game.GameLogic
                 if (m_curMultiEnter > remainCount)
                 {
                     // The multiplier is capped at the remaining count, so with 2 entries left a
-                    // triple request becomes a double one. If none remain, it becomes 0, and any
-                    // cost lookup then reads index -1.
+                    // triple request becomes a double one. If none remain, the request is refused.
                     m_curMultiEnter = remainCount;
                 }
 
-                // Any multiplier other than 2, including a capped 1 or 0, is labelled as the
-                // treble rate.
+                if (m_curMultiEnter < 1)
+                {
+                    SystemInfoManager.Instance().ShowSystemInfo(2002, null, null, null);
+                    return;
+                }
+
+                // Any multiplier other than 2, including a capped 1, is labelled as the treble
+                // rate.
                 string rateInfo = (m_curMultiEnter == 2) ? GlobalStringData.DOUBLE_RATE : GlobalStringData.TREBLE_RATE;
 
                 int cost        = GetOneEnterCost();
@@ -309,6 +315,7 @@ namespace Game.GameLogic
                 return;             
             }
             // 不进行检查处理
+            m_curMultiEnter = (int)MULTI_ENTER_NUM;
             m_isClearCD = false;
             OnSendRequestEnterC2SS();                    
         }
