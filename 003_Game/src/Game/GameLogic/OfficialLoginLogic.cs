@@ -45,6 +45,8 @@ namespace Game.GameLogic
 
         private bool _showTreaty = false;
 
+        private int _pendingPage = LOGIN;
+
         private SignInBasePage _currSiginPage;
 
         private AccountSaveHelper m_accountSaveHelper;
@@ -161,7 +163,9 @@ namespace Game.GameLogic
                 _ResetPasswordPage = _officaierLoginDialog.resetPasswordPage;
                 _TreatyPage = _officaierLoginDialog.treatyPage;
             }
-            SetCurPage(LOGIN);
+            int page = _pendingPage;
+            _pendingPage = LOGIN;
+            SetCurPage(page);
         }
         
         private void CloseDialogCb()
@@ -173,6 +177,7 @@ namespace Game.GameLogic
             _ResetPasswordPage = null;
             _TreatyPage = null;
             _officaierLoginDialog = null;
+            _pendingPage = LOGIN;
         }
 
         public void OfficialLogin(GetLoginResult cb)
@@ -819,6 +824,7 @@ namespace Game.GameLogic
                 OnLogin(sign);
                 if (bind == 0)
                 {
+                    _pendingPage = QUICK_LOGIN;
                     OpenDialogLoadPanel();
                     SetCurPage(QUICK_LOGIN);
                 }
