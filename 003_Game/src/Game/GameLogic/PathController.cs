@@ -547,6 +547,7 @@ namespace Game.GameLogic
 			// kind of path is dropped.
 			if (mPathFinding)
 			{
+				CancelPath();
 				if (!StartPathImpl(mTargetPosX, mTargetPosZ))
 				{
 					AoI.MainPlayer.Instance().SetMoveByStop();
@@ -709,7 +710,7 @@ namespace Game.GameLogic
 				{
 					// If the next node after this one is on another map, this node is consumed now
 					// so the list head will match after the map change.
-					if (mCurMap2DestMapList.Count > 2)
+					if (mCurMap2DestMapList.Count > 1)
 					{
 						CrossMapPathFinder.Node afterLink = CrossMapPathFinder.Instance().GetNode(mCurMap2DestMapList[1]);
 						if (afterLink.mapID != link.mapID)
