@@ -345,7 +345,7 @@ namespace Game.GameLogic
 			// while the dialog was null had its OnEnter skipped.
 			if (m_iCurPage == -1)
 			{
-				_SetCurLogic(PAGE_INFO);
+				m_iCurPage = PAGE_INFO;
 			}
 
 			m_kPetRemakeDialog.SetCurSelPage(m_iCurPage);
