@@ -436,8 +436,8 @@ namespace Game.GameLogic
                 string curGrowth = string.Format(GlobalStringData.PET_GROWTH_RATE, petInst.GetPetTemplate().GetShowGrowthRate());
                 _starPage.SetCurGrowthRate(curGrowth);
 
-                // curDisplay may be null here, but the next-icon calls below read curDisplay.Icon
-                // with no check.
+                // curDisplay may be null here, so the icon calls below check it before reading
+                // curDisplay.Icon.
                 PetDisplay curDisplay = PetDisplayData.Instance().GetPetDisplay(petTemplate.PetTemplateID, 0);
                 if (curDisplay != null)
                 {
@@ -463,8 +463,11 @@ namespace Game.GameLogic
                         string nextGrowth = string.Format(GlobalStringData.PET_GROWTH_RATE, nextPetTemplate.GetShowGrowthRate());
                         _starPage.SetNextGrowthRate(nextGrowth);
 
-                        _starPage.SetNextPetIcon(curDisplay.Icon, GlobalStringData.PET_QUALITY_SPRITE[(int)nextPetTemplate.PetQualityType]
-                           , GlobalStringData.ITEM_QUALITY_FX[(int)nextPetTemplate.PetQualityType]);
+                        if (curDisplay != null)
+                        {
+                            _starPage.SetNextPetIcon(curDisplay.Icon, GlobalStringData.PET_QUALITY_SPRITE[(int)nextPetTemplate.PetQualityType]
+                               , GlobalStringData.ITEM_QUALITY_FX[(int)nextPetTemplate.PetQualityType]);
+                        }
                     }
 
                     _starPage.SetNextStar(nextStarLevel);
@@ -472,11 +475,16 @@ namespace Game.GameLogic
                 else
                 {
                     _starPage.SetNextGrowthRate(GlobalStringData.PET_MAX_STAR);
-                    _starPage.SetNextPetIcon(curDisplay.Icon, GlobalStringData.PET_QUALITY_SPRITE[(int)petTemplate.PetQualityType]
-                           , GlobalStringData.ITEM_QUALITY_FX[(int)petTemplate.PetQualityType]);
+                    if (curDisplay != null)
+                    {
+                        _starPage.SetNextPetIcon(curDisplay.Icon, GlobalStringData.PET_QUALITY_SPRITE[(int)petTemplate.PetQualityType]
+                               , GlobalStringData.ITEM_QUALITY_FX[(int)petTemplate.PetQualityType]);
+                    }
 
                     _starPage.SetNextStar(curStarLevel);
                 }
+
+                UpdateDeltaProperty(petInst);
             }
         }
 
