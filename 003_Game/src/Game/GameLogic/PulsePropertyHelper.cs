@@ -45,10 +45,12 @@ namespace Game.GameLogic
                 // The level passed is one below the current acupoint level. A level of 0 wraps to
                 // 65535 in the ushort cast.
                 int[] oneArr = GetCombatProperty(pulseInst.GetPulseID(), pulseInst.GetCurAcupointID(), (ushort)(pulseInst.GetCurAcupointLevel() - 1));
+                if (oneArr == null)
+                    continue;
                 for (int i = 0; i < (int)EProperty.PPTY_ATT_MAX; ++i)
                 {
                     // Only positive values are added. A null result from GetCombatProperty (no
-                    // acupoint group) would throw here.
+                    // acupoint group) is skipped above.
                     if (oneArr[i] <= 0)
                         continue;
 
