@@ -1733,8 +1733,11 @@ namespace Game.GameLogic
             // success any pending retry is cleared.
             if (!HandleGoConditionOrSumbit(questID))
             {
+                if (pendingGotoQuestID != questID || gotoQuestTimer <= 0)
+                {
+                    gotoQuestTimer = GOTO_QUEST_INTERVAL;
+                }
                 pendingGotoQuestID = questID;
-                gotoQuestTimer = GOTO_QUEST_INTERVAL;
             }
             else
             {
