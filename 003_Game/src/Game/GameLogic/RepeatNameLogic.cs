@@ -47,9 +47,9 @@ namespace Game.GameLogic
         private static StringBuilder buildString = new StringBuilder();
         public RepeatNameLogic()
         {
-            // Only the role-list reply is registered here; OnNetReplyCheckMG has no registration
-            // in this class.
+            // Both the role-list reply and the guild-check reply are registered here.
             MessageCenter.Instance().Register<TELNERIO.Proto.OS2C_Common.ReplyRoleList>(OnNetReplyRoleList);
+            MessageCenter.Instance().Register<TELNERIO.Proto.OS2C_MG.ReplyCheckMG>(OnNetReplyCheckMG);
         }
 
         public static RepeatNameLogic Instance()
