@@ -394,9 +394,10 @@ namespace Game.GameLogic
             itemData.propertyName = GlobalStringData.RIDE_PROPERTY[index];
             itemData.propertyValue = pet.GetPetProperty(index).ToString();
 
-            // Reset because pooled items can still hold an arrow from an earlier use. trainValue
-            // is not reset, so with no change it keeps any old text.
+            // Reset because pooled items can still hold an arrow or change text from an earlier
+            // use.
             itemData.arrowSprite = string.Empty;
+            itemData.trainValue = string.Empty;
             int changeValue = pet.GetTrainProperty(index);
             // A change of 0 means no training result for this stat, so no arrow is shown.
             if (0 != changeValue)
