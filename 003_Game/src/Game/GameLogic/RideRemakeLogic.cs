@@ -295,11 +295,11 @@ namespace Game.GameLogic
             _dialog.ShowRedPoint(PAGE_TRAIN, RideRemakeCheckLogic.Instance().GetCanRideTrain());
             _dialog.ShowRedPoint(PAGE_IMPROVE, RideRemakeCheckLogic.Instance().GetCanRideImprove());
 
-            // With no page chosen, this switches to the unlock tab and enters it, which also sets
-            // _curPage to 0.
+            // With no page chosen, this selects the unlock tab by setting _curPage to 0. It is
+            // entered below.
             if (_curPage == -1)
             {
-                _SetLogic(PAGE_ACTIVATE);
+                _curPage = PAGE_ACTIVATE;
             }
 
             _dialog.SetCurSelPage(_curPage);
