@@ -286,14 +286,18 @@ namespace Game.GameLogic
                 // 选中的类型始终保持界面打开时的选择
                 if (nTriggerType == improveGroup.type)
                 {
-                    // nIndex counts every non-null group, including those UpdateOneTypeItem skips
-                    // because their core is hidden.
+                    // nIndex counts only the groups whose core is shown, matching the rows added
+                    // by UpdateOneTypeItem.
                     nShowTypeIndex = nIndex;
                 }
 
                 UpdateOneTypeItem(improveGroup, false);
 
-                nIndex++;
+                RoleImproveCoreBase shownCore = GetCoreLogic(improveGroup.type);
+                if (null != shownCore && shownCore.IsShow())
+                {
+                    nIndex++;
+                }
             }
             #endregion
 
