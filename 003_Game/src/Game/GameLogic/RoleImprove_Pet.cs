@@ -56,12 +56,12 @@ namespace Game.GameLogic
             }
             protected override void UpdateCombatValue()
             {
-                // With no fighting pet this returns early without resetting _combatValue, so the
-                // last value stays cached.
+                // With no fighting pet this resets _combatValue to zero and returns early.
                 PetInst currPetInst = PetManager.Instance().GetFightPetInst();
 
                 if (currPetInst == null)
                 {
+                    _combatValue = 0;
                     return;
                 }
                 base.UpdateCombatValue();
@@ -95,6 +95,7 @@ namespace Game.GameLogic
 
                 if (currPetInst == null)
                 {
+                    _combatValue = 0;
                     return;
                 }
 
