@@ -231,11 +231,12 @@ namespace Game.GameLogic
 			int nextID = curScenarioTemplate.NextID;
 			while (nextID != 0)
 			{
-				curScenarioTemplate = ScenarioTemplateData.Instance().GetScenarioTemplate(nextID);
-				if (curScenarioTemplate == null)
+				ScenarioTemplate nextTemplate = ScenarioTemplateData.Instance().GetScenarioTemplate(nextID);
+				if (nextTemplate == null)
 				{
 					break;
 				}
+				curScenarioTemplate = nextTemplate;
 				nextID = curScenarioTemplate.NextID;
 			}
 			HideScenarioDialog();
