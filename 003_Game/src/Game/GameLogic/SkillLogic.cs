@@ -1030,17 +1030,13 @@ namespace Game.GameLogic
 		// 技能开始吟唱
 		private void onSSNoitfySkillCast (NotifySkillCast data)
 		{
-			if (data.caster_aoi_id == MainPlayer.Instance().GetAoIID())
-			{
-				// CastSkillBroadcast runs before the packet position is copied into
-				// tempNotifySkillCastPos. A chant started here receives the vector left over from
-				// an earlier message or target search, not this cast's pos.
-				CastSkillBroadcast(data.caster_aoi_id, data.op_aoi_id, data.skill_id, ref tempNotifySkillCastPos);
-				ShowSkillName(data.skill_id, true);
-			}
-
 			// 服务器广播角色的实时技能位置
 			tempNotifySkillCastPos.Set(data.pos.x, 0, data.pos.y);
+			CastSkillBroadcast(data.caster_aoi_id, data.op_aoi_id, data.skill_id, ref tempNotifySkillCastPos);
+			if (data.caster_aoi_id == MainPlayer.Instance().GetAoIID())
+			{
+				ShowSkillName(data.skill_id, true);
+			}
 
 			if (data.caster_aoi_id == MainPlayer.Instance().GetAoIID()) 
 			{
@@ -1368,7 +1364,11 @@ namespace Game.GameLogic
 					return;
 				}
 			}
-			// Auto basic attack fills in whenever no cached skill was cast.
+			// Auto basic attack, when enabled, fills in whenever no cached skill was cast.
+			if (!GetAutoNormalAttack ())
+			{
+				return;
+			}
 			UseNormalAttack(AoILogic.Instance().GetTarget(), false, false, false, true);
 		}
 
@@ -2055,6 +2055,10 @@ namespace Game.GameLogic
 			if (CheckConnectiveAfterRun() && !AoIObjectManager.Instance().CheckConnectiveDistance(AoI.MainPlayer.Instance(), targetAoI, out aoidist))
 			{
 				return false;
+			}
+			else
+			{
+				aoidist = AoIObjectManager.Instance().CalDistance(targetAoI, AoI.MainPlayer.Instance());
 			}
 			// skillDist is in thousandths and converted back to world units.
 			float skillDistInMeter = (float)skillDist * 0.001f;
