@@ -204,7 +204,7 @@ namespace Game.GameLogic
                         , st.Name, displayDatas[i].PosX, displayDatas[i].PosY
                         , canActivate);
 
-                    EnableSkillItem(st.SkillTemplateID, false);
+                    EnableSkillItem(displayDatas[i].SkillTemplateBase, false);
                 }
             }
         }
