@@ -183,18 +183,19 @@ namespace Game.GameLogic
 
 		/// <summary>
 		/// Each scheduled ID first fires its tip's CompleteTrigger, then destroys its views. The
-		/// list is cleared only after the loop, so IDs added during this pass are dropped.
+		/// list is cleared before the loop, so IDs added during this pass wait for the next one.
 		/// </summary>
 		private void InternalRemoveTutorial()
 		{
 			if (pendingRemoveTutorialIDs.Count > 0)
 			{
-				foreach (int index in pendingRemoveTutorialIDs)
+				List<int> ids = new List<int>(pendingRemoveTutorialIDs);
+				pendingRemoveTutorialIDs.Clear();
+				foreach (int index in ids)
 				{
 					DoSpecificAction(index, true);
 					InternalRemoveTutorial(index);
 				}
-				pendingRemoveTutorialIDs.Clear();
 			}
 		}
 
