@@ -96,9 +96,13 @@ namespace Game.GameLogic
             // when they are selected.
             if (_curWebActivityID == condition.sequenceID)
             {
-                // The instance is not checked for null here, while UpdateOneConditionContent reads
+                // The instance is checked for null here, since UpdateOneConditionContent reads
                 // it once the gift is known.
                 WebActivityInst inst = WorldSingleton<WebActivityManager>.Instance().GetWebActivityInst(condition.sequenceID);
+                if (inst == null)
+                {
+                    return;
+                }
                 UpdateOneConditionContent(inst, condition, true);
             }
         }
