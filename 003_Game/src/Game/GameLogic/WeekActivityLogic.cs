@@ -110,7 +110,7 @@ namespace Game.GameLogic
             // The reference is dropped on dispose, so the next open loads the panel again.
             RemoveDialog(m_weekActivityDlg);
             m_weekActivityDlg = null;
-            m_bLoadActivity = true;
+            m_bLoadActivity = false;
         }
     }
 }
