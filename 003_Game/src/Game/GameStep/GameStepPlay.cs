@@ -297,9 +297,10 @@ namespace Game.GameStep
 				// Stamps the notice with the client's view of server time.
 				cmd.client_tick = WorldSingleton<ServerTime>.Instance().GetTickCount();
 				CommManager.Instance().Send(cmd);
-				// Speed index goes back to 0 after each load. This call does not check isValid,
-				// unlike the calls just before and after.
-				AoI.MainPlayer.Instance().SetSpeedIndex(0);
+				// Speed index goes back to 0 after each load. This call checks isValid, like the
+				// calls just before and after.
+				if (AoI.MainPlayer.isValid)
+					AoI.MainPlayer.Instance().SetSpeedIndex(0);
 				Module.Log.Info("通知服务器加载完毕");
 
 				AoILogic.Instance().CheckAutoLevelUp();
