@@ -52,9 +52,8 @@ namespace Game.UI
                 var itemPrefab = GetChildObject("SubPanel/Grid/ListItem", true);
                 if (null != PushList)
                 {
-                    // The listener is given PushType's game object rather than PushList's, so it
-                    // also needs PushType to be non-null.
-                    PushList.SetListener(new ListCtrlListener<AccuratePushDataItem, AccuratePushData>(itemPrefab, PushType.gameObject));
+                    // The listener is given PushList's own game object.
+                    PushList.SetListener(new ListCtrlListener<AccuratePushDataItem, AccuratePushData>(itemPrefab, PushList.gameObject));
                 }
             }      
         }
