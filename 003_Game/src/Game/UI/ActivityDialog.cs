@@ -19,8 +19,8 @@ namespace Game.UI
 		
 		protected override void Awake()
 		{
-            // The page count of 2 must be set before base.Awake, yet three pages are added below.
-            SetPageCount(2);
+            // The page count of 3 must be set before base.Awake, matching the three pages added below.
+            SetPageCount(3);
 			base.Awake();
 			_livenessPage = AddComponentToChild<LivenessPage>("LivenessPage");
 			_activityPage = AddComponentToChild<ActivityPage>("ActivityPage");
