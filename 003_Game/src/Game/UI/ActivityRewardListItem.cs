@@ -67,9 +67,9 @@ namespace Game.UI
 
             for (int iIndex = 0; iIndex < ActivityRewardListItemData.MAX_REWARD_COUNT; ++iIndex)
             {
-                // Indexes the slot list up to MAX_REWARD_COUNT, so every RewardItem child must
-                // have been found in Awake.
-                UIItemSlot slot = m_rewardItem[iIndex];
+                // Indexes the slot list up to MAX_REWARD_COUNT; indexes past a shorter list
+                // yield no slot.
+                UIItemSlot slot = iIndex < m_rewardItem.Count ? m_rewardItem[iIndex] : null;
                 ActivityRewardListItemData.RewardItemInfo info = kData.allReward[iIndex];
                 if (null == slot || null == info)
                 {
