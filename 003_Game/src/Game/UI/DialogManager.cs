@@ -321,9 +321,7 @@ namespace Game.UI
             // turned back on, though the exclusive layer itself is not hidden.
             if (layer == LAYER_EXCLUDE && !CheckExcludeLayerVisible())    // when ExcludeLayer hide
             {
-                _commonLayer.SetActive(true);
-                if (commonLayerChange != null)
-                    commonLayerChange(true);
+                ChangeLayerVisible(_commonLayer, true, commonLayerChange, dlg);
             }
 
             if (dialogShowChange != null)
@@ -428,11 +426,12 @@ namespace Game.UI
                 return;
             }
 
-            // Closes only the first dialog found under the exclusive layer, not all of them.
-            Dialog dlg = _excludeLayer.GetComponentInChildren<Dialog>();
-            if (dlg != null)
+            // Closes every active dialog found under the exclusive layer.
+            Dialog[] dlgs = _excludeLayer.GetComponentsInChildren<Dialog>();
+            foreach (Dialog dlg in dlgs)
             {
-                CloseDialog(dlg);
+                if (dlg != null)
+                    CloseDialog(dlg);
             }
         }
     }
