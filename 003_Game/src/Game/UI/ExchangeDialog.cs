@@ -39,7 +39,7 @@ namespace Game.UI
             {
                 // If the entry is already listed it is updated in place, otherwise it is appended,
                 // so callers can use this for both cases.
-                int index = this.exchangeList.GetItemIndexByUserData(exchangeData, true);
+                int index = this.exchangeList.GetItemIndexByUserData(exchangeData.exchangeType, true);
                 if (index != -1)
                 {
                     this.exchangeList.UpdateItemAt(index, exchangeData);
