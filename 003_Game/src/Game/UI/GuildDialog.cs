@@ -729,6 +729,7 @@ namespace Game.UI
             domainID = listItemData.domainID;
 
             SetIcon(listItemData.icon);
+            SetName(listItemData.domainName);
             SetFactionFlag(listItemData.factionFlag);
             SetOccupyGuildName(listItemData.occupyGuildName);
             SetWarFlag(listItemData.warStatus);
