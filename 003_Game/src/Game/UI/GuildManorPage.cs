@@ -278,14 +278,17 @@ namespace Game.UI
         }
 
         public void Assign(SentryItemData data) {
+            var prevUserData = GetUserData();
+            if (!(prevUserData is ushort) || (ushort)prevUserData != data.posID)
+                isFirstRefresh = true;
             SetUserData(data.posID);
             SetSentryInfo(data.info);
             SetCD(data.cd);
             SetGuardButtonVisible(data.hasGuard);
             SetCheckGuardIcon(data.checkGuard);
             SetUncheckGuardIcon(data.uncheckGuard);
-            // Only the first Assign moves the item. Because items are pooled, a reused item keeps
-            // its old location unless this flag is reset.
+            // Only the first Assign for a post moves the item. Because items are pooled, the flag
+            // is reset above whenever the item is given a different post.
             if (isFirstRefresh) {
                 isFirstRefresh = false;
                 transform.localPosition = data.location;
