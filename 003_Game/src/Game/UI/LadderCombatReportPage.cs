@@ -45,9 +45,9 @@ namespace Game.UI
         {
             if(mCombatReportListCtrl != null)
             {
-                // The row index is looked up from the data object before redrawing; the index
+                // The row index is looked up from the data's combatInfoID before redrawing; the index
                 // returned for data not in the list is decided by the list control.
-                int index = mCombatReportListCtrl.GetItemIndexByUserData(itemData, true);
+                int index = mCombatReportListCtrl.GetItemIndexByUserData(itemData.combatInfoID, true);
 
                 mCombatReportListCtrl.UpdateItemAt(index);
             }
