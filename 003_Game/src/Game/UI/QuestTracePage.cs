@@ -178,12 +178,18 @@ namespace Game.UI
         void SelectItem()
         {
             // The effect object is shown only while the row is selected.
-            m_QuestFX.SetActive(true);
+            if (m_QuestFX != null)
+            {
+                m_QuestFX.SetActive(true);
+            }
         }
 
         void UnSelectItem()
         {
-            m_QuestFX.SetActive(false);
+            if (m_QuestFX != null)
+            {
+                m_QuestFX.SetActive(false);
+            }
         }
 
         protected override void OnTriggerButton()
