@@ -100,7 +100,7 @@ namespace Game.UI
         {
             // A start or end fires only on the frame the timer crosses it (previous < t <=
             // current), so each fires once per run. Start is tested first, so on a frame that
-            // crosses both, the end waits for a later crossing that never comes.
+            // crosses both, the effect is shown and then hidden in the same frame.
             float timer = m_fTimer;
             m_fTimer += Time.deltaTime;
 
@@ -112,7 +112,7 @@ namespace Game.UI
                 {
                     ShowEffect(i, true);
                 }
-                else if (timer < m_fEndTimes[i] && m_fTimer >= m_fEndTimes[i])
+                if (timer < m_fEndTimes[i] && m_fTimer >= m_fEndTimes[i])
                 {
                     ShowEffect(i, false);
                     if (i == m_iEffectLevel)
