@@ -42,8 +42,8 @@ namespace Game.UI
         /// </summary>
         public bool IsUserDataEqual(object userData)
         {
-            // Matches on skillID, while SkillTreePage adds entries keyed by basetSkillTemplateID.
-            return (this.skillID == ((ushort) userData));
+            // Matches on basetSkillTemplateID, the key SkillTreePage uses when adding entries.
+            return (this.basetSkillTemplateID == ((ushort) userData));
         }
     }
 
