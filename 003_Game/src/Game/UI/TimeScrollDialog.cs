@@ -445,10 +445,9 @@ namespace Game.UI
 
         {
 
-            // Looks the row up by its data object as user data while IsUserDataEqual casts the
-            // argument to uint, so this relies on the list resolving the data to its key. With no
+            // Looks the row up by its gift id, the key IsUserDataEqual compares against. With no
             // match the row is appended. _itemList is not null-checked here.
-            int index = _itemList.GetItemIndexByUserData(_itemData);
+            int index = _itemList.GetItemIndexByUserData(_itemData.giftID);
 
             if (index != -1)
 
