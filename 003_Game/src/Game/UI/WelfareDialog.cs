@@ -520,9 +520,9 @@ namespace Game.UI
 
             SetTypeText(_data.welfareType);
 
-            // The row's user data is set to the display text, not welfareTypeID, while rows are
-            // added and matched by welfareTypeID.
-            SetUserData(_data.welfareType);
+            // The row's user data is welfareTypeID, the same key that rows are added and matched
+            // by.
+            SetUserData(_data.welfareTypeID);
 
             SetRedPoint(_data.redPoint);
 
