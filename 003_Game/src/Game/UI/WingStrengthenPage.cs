@@ -34,7 +34,7 @@ namespace Game.UI
             if (m_WngContainer != null)
             {
                 // Only y is replaced later, so x and z come from this starting position.
-                s_CacheV = m_WngContainer.transform.position;
+                s_CacheV = m_WngContainer.transform.localPosition;
 
                 UIParam param = m_WngContainer.GetComponent<UIParam>();
                 if (param != null)
