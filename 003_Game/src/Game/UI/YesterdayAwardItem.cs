@@ -69,11 +69,16 @@ namespace Game.UI
 			SetIcon(data.icon);
 			SetName(data.name);
 			SetRemain(data.remain.ToString());
-			// Only the first rewaord.Count slots are set. SetReward drops any index past
-			// MAX_REWARD, and slots beyond the count keep their previous icons.
-			for (int i = 0; i < data.rewaord.Count; i++)
+			// Only the first rewaord.Count slots are set. Rewards past MAX_REWARD are dropped,
+			// and slots beyond the count are hidden.
+			for (int i = 0; i < _rewards.Count; i++)
 			{
-				SetReward(i, data.rewaord[i]);
+				bool used = i < data.rewaord.Count;
+				_rewards[i].gameObject.SetActive(used);
+				if (used)
+				{
+					SetReward(i, data.rewaord[i]);
+				}
 			}
 
 			// Showing or hiding a button depends only on whether its price is nonzero. The price
