@@ -204,8 +204,7 @@ namespace World
         /// <summary>
         /// The group key includes the sort value, so the instance must be removed under its old
         /// sort value before it changes and then added back. The false argument keeps it from being
-        /// recycled while still in use. This assumes the group exists, because group is used
-        /// without a null check.
+        /// recycled while still in use. If no group exists, only the sort value changes.
         /// </summary>
         public void UpdateRuleSortValue(  ushort ruleID, ushort sortValue )
         {
@@ -213,10 +212,16 @@ namespace World
             _pushInstDict.TryGetValue(( uint )ruleID, out inst );
             if( inst != null )
             {
-                var group = GetAccuratePushGroup( inst.displayType );
-                group.RemoveAccuratePushInst( inst, false );
+                var group = GetAccuratePushGroup( inst.displayType, false );
+                if( group != null )
+                {
+                    group.RemoveAccuratePushInst( inst, false );
+                }
                 inst.sorValue = sortValue;
-                group.AddAccuratePushInst( inst );
+                if( group != null )
+                {
+                    group.AddAccuratePushInst( inst );
+                }
                 if( _listener != null )
                 {
                     _listener.OnSortValueChange( );
