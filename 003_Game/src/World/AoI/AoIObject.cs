@@ -1184,6 +1184,7 @@ namespace World.AoI
 				fxEntity.SetTriggerListener(this);
 			}
 			
+			fxEntity.SetTranslate(location.pos);
 			fxEntity.SetFixedRotate(true);
 			fxEntity.Load(fxName,userData);
 			
