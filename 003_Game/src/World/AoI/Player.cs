@@ -574,10 +574,6 @@ namespace World.AoI {
         }
 
         public void ChangeAvatar(int index, uint avatar_id) {
-            if (_entity == null) {
-                return;
-            }
-
             // An index past the 12 slots is dropped without a log message.
             if (index >= _avatarList.Count) {
                 return;
@@ -599,14 +595,14 @@ namespace World.AoI {
 
                 // A visible dress covers the dress parts, so only non-dress parts, or any part
                 // while no dress shows, go to the entity now.
-                if (!IsDressVisible() || !AvatarHelper.IsDressPart(index)) {
+                if (_entity != null && !(index == 0 && use_god_wepon) && (!IsDressVisible() || !AvatarHelper.IsDressPart(index))) {
                     AvatarHelper.ChangeAvatar(_entity, index, avatar_id, GetSex(), GetJob());
                     SetWeaponVisible(IsWeaponVisible());
                     ShowUnitModel(IsShowUnitModel());
                 }
             }
 
-            if (_transLook) {
+            if (_entity != null && _transLook) {
                 SetTransLook(true);
             }
         }
