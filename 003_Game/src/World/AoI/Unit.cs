@@ -180,16 +180,15 @@ namespace World.AoI
 
 		public virtual void EnterCombat()
 		{
-			// EnterCombat replaces the whole status word with only the combat bit, which clears
-			// every other status bit.
-			SetLogicStatus((uint)UNIT_LOGIC_STATUS.ULS_COMBAT);
+			// EnterCombat sets only the combat bit and keeps every other status bit.
+			UpdateLogicStatusBit((uint)UNIT_LOGIC_STATUS.ULS_COMBAT, true);
 		}
 
 		public virtual void LeaveCombat()
 		{
-			// LeaveCombat clears the bit in place without recomputing the effect mask or running
-			// the change handlers.
-			ResetLogicStatusBit((uint)UNIT_LOGIC_STATUS.ULS_COMBAT);
+			// LeaveCombat clears the bit, recomputing the effect mask and running the change
+			// handlers.
+			UpdateLogicStatusBit((uint)UNIT_LOGIC_STATUS.ULS_COMBAT, false);
 		}
 
 		public override void LeaveAoI()
@@ -600,6 +599,8 @@ namespace World.AoI
 			_specialWaitTimer = MIN_WAIT_IDLE_TIME + IDLE_TIME_RANG * UnityEngine.Random.Range(0.0f, 1.0f);
 			// If a wait overlay is already playing, the timer is still reset but no new one is
 			// started.
+			if (_entity == null)
+				return;
 			int curSeq = _entity.GetCurSequence(1);
 			if (curSeq == 20 || curSeq == 21)
 				return;
@@ -874,7 +875,8 @@ namespace World.AoI
 				return;
 
 			// 设置参数
-			_chantInst.showChantBar = skillDisplay.ShowChant;
+			if (skillDisplay != null)
+				_chantInst.showChantBar = skillDisplay.ShowChant;
 			_chantInst.chantName = skillTemplate.Name;
 			_chantInst.chantType = chantTemplate.ChantType;
 			_chantInst.chantMaxTime = chantTemplate.ChantTime;
