@@ -235,9 +235,9 @@ namespace World.BattleField
             BattleFieldMember member = teamInst.GetMember(roleID);
             if (member == null)
                 return;
-            // Only a real position change counts. The first update for a member who is not in AoI
-            // raises enter-AoI before the position-change event.
-            if (member.pos.x == x && member.pos.y == y)
+            // Only a real position change counts for a member already in AoI. The first update for
+            // a member who is not in AoI raises enter-AoI before the position-change event.
+            if (member.isAoIObject && member.pos.x == x && member.pos.y == y)
                 return;
             member.pos.Set(x, y);
             if (!member.isAoIObject)
