@@ -145,10 +145,13 @@ namespace World.BattleField
                 // and also registered on the road map.
                 if (!isAdd)
                     return;
-                // sizeX, sizeY and rotate are not assigned from the parameters, so the NPC keeps
-                // the values from Reset.
+                // sizeX, sizeY and rotate are assigned from the parameters only when the NPC is
+                // created here.
                 npc = SimplePool<BattleFiledMapNPC>.FromPool();
                 npc.id = id;
+                npc.sizeX = sizeX;
+                npc.sizeY = sizeY;
+                npc.rotate = rotate;
                 _npcInfos[npc.id] = npc;
                 MapLogic.Instance().AddRoadMap(funcType, x, y, id);
             }
