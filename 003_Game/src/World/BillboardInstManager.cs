@@ -89,9 +89,9 @@ namespace World
             {
                 if (kv.Value == null)
                     continue;
-                // This compares billboardType with the periodType argument, so an instance is
-                // removed when its type matches that value.
-                if (kv.Value.billboardType != periodType)
+                // This compares the instance's periodType with the periodType argument, so an
+                // instance is removed when its period matches that value.
+                if (kv.Value.periodType != periodType)
                     continue;
                 _removeBillboardTemp.Add(kv.Key);
             }
