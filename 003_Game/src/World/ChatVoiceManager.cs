@@ -57,9 +57,10 @@ namespace World
                 // chatInstID 0 means "not linked yet" and leaves the id index as it is.
                 if(chatInstID != 0)
                 {
+                    UnlinkOldChatID(inst, chatInstID);
                     inst.chatInstID = chatInstID;
-                    // The old chat id mapping is not removed when the id changes, so the old key
-                    // keeps pointing at this instance.
+                    // The old chat id mapping is removed when the id changes, so only the new key
+                    // points at this instance.
                     m_chatInstIDVoiceContainer[chatInstID] = inst;
                 }
             }
@@ -147,8 +148,18 @@ namespace World
             }
             else
             {
+                UnlinkOldChatID(inst, chatInstID);
                 inst.chatInstID = chatInstID;
                 m_chatInstIDVoiceContainer[chatInstID] = inst;
+            }
+        }
+
+        private void UnlinkOldChatID(ChatVoiceInst inst, uint chatInstID)
+        {
+            ChatVoiceInst old;
+            if (inst.chatInstID != chatInstID && m_chatInstIDVoiceContainer.TryGetValue(inst.chatInstID, out old) && old == inst)
+            {
+                m_chatInstIDVoiceContainer.Remove(inst.chatInstID);
             }
         }
 
