@@ -265,7 +265,7 @@ namespace World
         /// <returns></returns>
         public bool IsProtect()
         {
-            return protectEndTime < WorldSingleton<ServerTime>.Instance().GetRealTime();
+            return protectEndTime > WorldSingleton<ServerTime>.Instance().GetRealTime();
         }
 
         /// <summary>
