@@ -311,6 +311,7 @@ namespace World.Guild
         public void Refresh( ushort npcTemplateID )
         {
             npc_status = (ushort)GuildManorManager.EManorNpcStatusEnum.ACTIVE;
+            cd_expire_time = 0;
             npc_template = npcTemplateID;
             // The template must be resolved before npc_type is read. An unknown or zero template
             // id gives npc_type 0.
