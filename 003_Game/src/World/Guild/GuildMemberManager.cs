@@ -455,6 +455,7 @@ namespace World.Guild
 	    {
 	        roleID = 0;
 		    roleName = String.Empty;
+            job = 0;
             combatValue = 0;
             roleLevel = 0;
             offlineTime = 0;
