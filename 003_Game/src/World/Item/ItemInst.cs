@@ -106,7 +106,7 @@ namespace World.Item
             }
 
             // 优化操作，只当需要刷的时候刷
-            if (IsEquipItem() && !itemTemplate.IsDress())
+            if (IsEquipItem() && itemTemplate != null && !itemTemplate.IsDress())
             {
                 if (isStrengthenChange)
                 {
@@ -449,7 +449,7 @@ namespace World.Item
             {
                 return;
             }
-            if (IsInvalidTime())
+            if (IsInvalidTime() || IsNevetExpired())
             {
                 return;
             }
@@ -1007,6 +1007,9 @@ namespace World.Item
             destroy_time = 0;
             status_flag = 0;
             advance_pro = 0;
+            strengthen_level = 0;
+            improve_level = 0;
+            improve_exp = 0;
             
             _isLock = false;
             itemTemplate = null;
@@ -1014,6 +1017,10 @@ namespace World.Item
             _totalCD = 0;
             _isUseTemplateCD = false;
             _listener = null;
+            _remakeListener = null;
+            _combatValueListener = null;
+            _combatValue = 0;
+            _leftTime = 0;
 
             _canStrengthen = false;
             _canLevelUp = false;
