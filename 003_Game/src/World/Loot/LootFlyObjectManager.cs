@@ -134,6 +134,8 @@ namespace World.Loot
                 lfo = mDeadList[i];
                 if (lfo == null)
                 {
+                    mUsingList.Remove(lfo);
+                    mDeadList.RemoveAt(i);
                     continue;
                 }
                 mUsingList.Remove(lfo);
@@ -148,8 +150,8 @@ namespace World.Loot
                 } 
             }
 
-            // Everything left in mDeadList has had Leave called on it. Null entries are also
-            // carried over, because they were skipped above.
+            // Everything left in mDeadList has had Leave called on it. Null entries were removed
+            // above.
             mRecycleList.AddRange(mDeadList);
             mDeadList.Clear();
         }
