@@ -224,11 +224,10 @@ namespace World.Loot
         /// </summary>
         private void CreateEntity()
         {
-            if (mEntity != null)
+            if (mEntity == null)
             {
-                return;
+                mEntity = EntityManager.Instance().CreateEntity(gameObject);
             }
-            mEntity = EntityManager.Instance().CreateEntity(gameObject);
             mEntity.Load(mEntityFile);
         }
 
