@@ -28,6 +28,10 @@ namespace World
         public void SetListener(IMallBuyLimitListener listener)
         {
             _listener = listener;
+            foreach (var pair in _items)
+            {
+                pair.Value.SetListener(listener);
+            }
         }
 
         public bool GetHasRequest()
@@ -58,8 +62,8 @@ namespace World
         }
 
         /// <summary>
-        /// The listener is handed to a new instance only when it is created; an instance that
-        /// already exists keeps the listener it got then.
+        /// The listener is handed to a new instance when it is created; SetListener later passes
+        /// a changed listener on to instances that already exist.
         /// </summary>
         public void AddMallBuyLimit(MallBuyLimitItem limitItem)
         {
