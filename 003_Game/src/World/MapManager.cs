@@ -115,7 +115,7 @@ namespace World
 
         /// <summary>
         /// Shared scratch vectors, reused to avoid allocation. The overloaded CheckConnective
-        /// passes them by ref, so these calls must not be interleaved.
+        /// passes m_ConnectCache by ref, so these calls must not be interleaved.
         /// </summary>
         static private Vector3 m_pCache = Vector3.zero;
         static private Vector3 m_ConnectCache = Vector3.zero;
@@ -544,9 +544,9 @@ namespace World
             float targetheight = 0;
             GetHeight(fSourceX, fSourceZ, out sourceheight);
             GetHeight(fTargetX, fTargetZ, out targetheight);
-            m_pCache.Set(fSourceX, sourceheight, fSourceZ);
+            Vector3 source = new Vector3(fSourceX, sourceheight, fSourceZ);
             m_ConnectCache.Set(fTargetX, targetheight, fTargetZ);
-            return CheckConnective(ref m_pCache, ref m_ConnectCache, out fFixedX, out fFixedZ);
+            return CheckConnective(ref source, ref m_ConnectCache, out fFixedX, out fFixedZ);
         }
 
         public bool CheckConnectiveByWalkable(float startX, float startZ, float dstX, float dstZ, out float outX, out float outZ)
