@@ -986,8 +986,7 @@ namespace World
             {
                 return;
             }
-            // The soul instances are not reset, so their levels and listeners carry over to the
-            // pet's next use from the pool.
+            // The soul instances keep their listeners for the pet's next use from the pool.
             inst.Reset();
             if (s_pool.IndexOf(inst) != -1)
             {
@@ -1036,6 +1035,13 @@ namespace World
             {
                 m_pet_properties[i] = 0;
                 m_train_properties[i] = 0;
+            }
+            foreach (PetSoulInst tSoulInst in m_soul_inst_array)
+            {
+                if (tSoulInst != null)
+                {
+                    tSoulInst.level = 0;
+                }
             }
 
             return this;
