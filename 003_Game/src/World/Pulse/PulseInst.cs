@@ -138,6 +138,8 @@ namespace World.Pulse
             cur_level = 1;
             mRoleLimitLv = 0;
             mPulseTemplate = null;
+            mAcupointTemplate = null;
+            mCurPulseCombatTemplate = null;
             return this;
         }
 
