@@ -358,7 +358,7 @@ namespace World
         private void ChangeGodWeaponInternal()
         {
             // useGodWeapon is refreshed even without an entity. Without the special weapon, slot 0
-            // falls back to the stored item; the cast to ushort turns the unset marker into 65535.
+            // falls back to the stored item; the unset marker is passed on as 0 (empty).
             useGodWeapon = UseGodWeaponInternal();
             if (null == _entity)
                 return;
@@ -369,7 +369,7 @@ namespace World
             }
             else
             {
-                ushort weaponID = (ushort)avatarItems[0];    
+                uint weaponID = avatarItems[0] == uint.MaxValue ? 0 : avatarItems[0];
                 AvatarHelper.ChangeAvatar(_entity, 0, weaponID, sex, job);
             }
         }
