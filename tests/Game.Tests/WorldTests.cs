@@ -118,9 +118,9 @@ namespace Game.Tests
             finder.IsolateNode(4);
             Assert.True(finder.FindPath(3, 5, ref path));
             Assert.Equal(new[] { 3, 6, 7, 8, 5 }, path.ToArray());
-            // Nothing leads to the blocked node any more: the path to it is only itself.
-            finder.FindPath(3, 4, ref path);
-            Assert.Equal(new[] { 4 }, path.ToArray());
+            // Nothing leads to the blocked node any more: there is no path to it.
+            Assert.False(finder.FindPath(3, 4, ref path));
+            Assert.Empty(path);
             // Too far for the limit.
             Assert.False(finder.FindPath(3, 5, ref path, 3f));
         }

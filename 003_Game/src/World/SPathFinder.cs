@@ -366,7 +366,11 @@ namespace World
             }
             SPathFinder.Node from = this.FetchFromMap(nFromNode);
             SPathFinder.Node to = this.FetchFromMap(nToNode);
-            // When both ids are missing, from and to are both null, and reading to.id throws.
+            // Either id missing from the map means there is no route.
+            if (from == null || to == null)
+            {
+                return false;
+            }
             if (from == to)
             {
                 path.Add(to.id);
@@ -392,9 +396,11 @@ namespace World
                 }
                 this.TryNodeExpand(pNode);
             }
-            // The path is rebuilt even when the queue ran empty without reaching the target. In
-            // that case it holds only the target id, or a partial chain, and the method still
-            // returns true.
+            // A target that was never reached has no predecessor, so there is no route.
+            if (to.preNode == null)
+            {
+                return false;
+            }
             for (SPathFinder.Node pCur = to; pCur != null; pCur = pCur.preNode)
             {
                 path.Insert(0, pCur.id);
