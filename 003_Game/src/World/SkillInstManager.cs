@@ -217,6 +217,10 @@ namespace World
 				RemoveLearnSkillInst(skillInst);
 			}
 
+			SkillInstEx createSkillInst;
+			if (skillInst.skillTemplate != null && _allCreateSkills.TryGetValue(skillInst.skillTemplate.SkillTemplateBase, out createSkillInst) && createSkillInst == skillInst)
+				_allCreateSkills.Remove(skillInst.skillTemplate.SkillTemplateBase);
+
 			SkillInstEx.ToPool(skillInst);
 			_allSkills.Remove(searchID);
 			if (_listener != null)
@@ -253,10 +257,11 @@ namespace World
 		}
 
 		/// <summary>
-		/// The result list is never cleared here, so each call appends all learned skills again.
+		/// The result list is cleared and refilled with all learned skills on each call.
 		/// </summary>
 		public List<SkillInstEx> GetSkillSortByFighting()
 		{
+			_skillSortByFighting.Clear();
 			foreach (KeyValuePair<ushort, SkillInstEx> pair in _allLearnSkills)
 			{
 				SkillInstEx skill = pair.Value;
