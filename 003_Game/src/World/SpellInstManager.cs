@@ -133,8 +133,8 @@ public class SpellInstManager : WorldSingleton<SpellInstManager>
 		if (_martialArtCD < 0)
 		{
 			// OnPublicSpellCDEnd fires only when the negative timer runs out, and only when the
-			// remainder is less than one frame.
-			if (-_martialArtCD < deltaMilliSecond)
+			// remainder is no more than one frame.
+			if (-_martialArtCD <= deltaMilliSecond)
 			{
 				_martialArtCD = 0;
                 if (_listener != null) _listener.OnPublicSpellCDEnd();
