@@ -638,7 +638,7 @@ namespace World
 
         static private bool _DataSet(ref float dest, UInt64 floatData)
         {
-            float floatData2 = (float)floatData;
+            float floatData2 = (float)(Int64)floatData;
             if (floatData2 == dest)
             {
                 return false;
@@ -811,6 +811,7 @@ namespace World
             guildID = 0;
             guildName = String.Empty;
             factionLevel = 0;
+            pvpMode = 0;
             pos.Set(0, 0);
             mapID = 0;
             isAoIObject = false;
