@@ -93,8 +93,11 @@ namespace World
                     triggerList.RemoveAt(i);
 
                     //设置下次触发时间
-                    CheckNextTriggerTime(timeTemplate);
-                    ++i;
+                    if (timeTemplate.trigger_time_type != 5)
+                    {
+                        CheckNextTriggerTime(timeTemplate);
+                        ++i;
+                    }
 
                     //处理触发器
                     if(triggerListener != null)
