@@ -107,8 +107,13 @@ namespace World
 
         public int GetTotalRewardCount(bool use2 = true)
         {
-            // Integer division drops remainders. A target of 0 throws DivideByZeroException.
-            return GetCompleteCount() / GetTargetCount(use2);
+            // Integer division drops remainders. A target of 0 yields no rewards.
+            int targetCount = GetTargetCount(use2);
+            if (targetCount == 0)
+            {
+                return 0;
+            }
+            return GetCompleteCount() / targetCount;
         }
 
 
