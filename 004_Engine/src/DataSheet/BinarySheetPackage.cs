@@ -18,8 +18,7 @@ namespace DataSheet
         public BinarySheet Fetch(string name)
         {
             BinarySheet o;
-            // Lookups upper-case the name, but Load stores names exactly as read, so only
-            // upper-case names stored in the file can be found.
+            // Lookups upper-case the name, matching the upper-cased names that Load stores.
             if (_data.TryGetValue(name.ToUpperInvariant(), out o))
             {
                 return o;
@@ -59,7 +58,7 @@ namespace DataSheet
                 // after it are read from wherever that sheet stopped.
                 if (sheet.Load(input))
                 {
-                    _data[filename] = sheet;
+                    _data[filename.ToUpperInvariant()] = sheet;
                 }
             }
         }
