@@ -189,6 +189,7 @@ namespace Engine
 
 			// Uses the legacy Animation component.
 			this._animation = go.animation;
+			this._mixTransform = null;
 			if (this._animation == null)
 			{
 				Module.Log.Error("AnimationControl.InitState no animation:" + go.name);
