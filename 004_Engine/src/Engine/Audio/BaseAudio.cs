@@ -326,11 +326,15 @@ namespace Engine.Audio
         // 重新播放
         public void Resume(bool fade = false)
         {
-            // Without fade the play state is left unchanged, so a paused sound stays in
-            // PLAYSTATE_STOP.
+            // Without fade the sound returns straight to PLAYSTATE_PLAY at full self volume.
             if (fade)
             {
                 _playState = PLAYSTATE_FADE_IN;
+            }
+            else
+            {
+                _playState = PLAYSTATE_PLAY;
+                _selfVolume = 1.0f;
             }
 
             _playing = true;
@@ -384,10 +388,10 @@ namespace Engine.Audio
                     {
                         outVolume = 0;
                         SetSelfVolume(outVolume);
-                        // Set to PLAY first so the following Stop(false) does not return early on
+                        // Set to PLAY first so the following Stop(false, true) does not return early on
                         // the fade-out check and actually stops the source.
                         _playState = PLAYSTATE_PLAY;
-                        this.Stop(false);
+                        this.Stop(false, true);
                     }
                     break;
                 case PLAYSTATE_PLAY:            // 自然状态下的播放完成
@@ -432,6 +436,10 @@ namespace Engine.Audio
             if (fadeOut && _playState != PLAYSTATE_STOP && _playState != PLAYSTATE_NONE)
             {
                 _playState = PLAYSTATE_FADE_OUT;
+                if (!pause)
+                {
+                    _pausePosition = 0f;
+                }
                 return false;
             }
 
