@@ -281,7 +281,7 @@ namespace Engine
             GameObject o = GetObject() as GameObject;
             if (o != null)
             {
-                o.SetActive(true);
+                o.SetActive(_visible);
             }
         }
         /// <summary>
