@@ -93,6 +93,10 @@ public sealed class MathLib{
             }
         }
 
+        if (Mathf.Abs(Mathf.PI - yaw) < YAW_PER_ROUND/2) {
+            return Mathf.PI;
+        }
+
         return yaw;
     }
 
