@@ -101,12 +101,24 @@ namespace VFS
 				bool fetching = true;
 				ThreadPool.QueueUserWorkItem( state =>
 				{
-					bytes = GetDownloadedDataImpl( assetInfo, input );
-					fetching = false;
+					try
+					{
+						bytes = GetDownloadedDataImpl( assetInfo, input );
+					}
+					catch( Exception )
+					{
+						bytes = null;
+					}
+					finally
+					{
+						Thread.MemoryBarrier();
+						fetching = false;
+					}
 				} );
 
 				while( fetching )
 					yield return new WaitForEndOfFrame();
+				Thread.MemoryBarrier();
 
 				if (bytes == null)
 				{
