@@ -201,6 +201,7 @@ namespace VFS
             {
                 _curLoadRatio = Mathf.Min(0.99f, _curLoadRatio);
             }
+            float ratio = _curLoadRatio;
             // The Count check also keeps the division from running with a zero _queueLength. An
             // empty helper finishes at once with ratio 1.
             if (_assetLoadQueue.Count > 0)
@@ -239,7 +240,7 @@ namespace VFS
             {
                 _isWorking = false;
             }
-            if (_curLoadRatio >= 1.0f)
+            if (ratio >= 1.0f)
             {
                 InvokeCompleteHandle();
             }
