@@ -457,6 +457,8 @@ namespace VFS
 							// On refusal the helper goes back where it was, at index i + 1 after
 							// the decrement, and the loop skips it on this pass.
 							_allAssetHelper.Insert(i + 1, assetLoadHelper);
+							i++;
+							num++;
 						}
 					}
 				}
