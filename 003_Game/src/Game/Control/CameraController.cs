@@ -677,9 +677,9 @@ namespace Game.Control
             }
             else
             {
-                // A horizontal FOV is turned into the vertical one the camera expects by scaling
-                // with height/width, e.g. 60 on 1920x1080 gives 33.75.
-                Camera.main.fieldOfView = mCameraFOV * Screen.height / Screen.width;
+                // A horizontal FOV is turned into the vertical one the camera expects through the
+                // tangents, e.g. 60 on 1920x1080 gives about 36.
+                Camera.main.fieldOfView = 2.0f * Mathf.Atan(Mathf.Tan(mCameraFOV * 0.5f * Mathf.Deg2Rad) * Screen.height / Screen.width) * Mathf.Rad2Deg;
             }
         }
 
