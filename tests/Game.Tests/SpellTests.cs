@@ -182,6 +182,18 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void CopyShortOfGoldOffersTheExchangeAndAsksNothingYet()
+        {
+            // 10 gold against the row's 20: the exchange is offered, and the copy waits for it.
+            string output = StartTests.Start("--fast", new[] {
+                "click MainUIPanel/SystemButtonDialog/ButtonContainer/ListItem2/Button", "click SpellPanel/SpellDialog/ButtonBar/Tab4",
+                "click SpellPanel/SpellDialog/CopySpellPage/SkillPanel/Grid/ListItem0/Button", "click SpellPanel/SpellDialog/CopySpellPage/SkillInfo/CopyButton",
+                "wait ConfirmPanel/OKCancelConfirmDialog", "show ConfirmPanel" }, world: new[] { "money 10 200 50" });
+            Assert.Contains("Content: \"Not enough gold: exchange 1 times for 10 diamonds (bound ones first)?\"", output);
+            Assert.DoesNotContain("<- RequestCopy", output);
+        }
+
+        [Fact]
         public void SpellPageListsTheSpellWhoseDetailRaisesASkillOnceTheSpellExpIsThere()
         {
             using (var play = RemakeTests.WithViews("SpellPanel"))
