@@ -26,11 +26,17 @@ namespace Game.GameLogic
             itemData.roleID = data.role_id;
 
             itemData.roleName = data.role_name;
-            // As in the base class, job and level are only set for online entries.
+            // As in the base class, job and level are shown only for online entries; an offline
+            // entry has them cleared.
             if (data.online)
             {
                 itemData.roleLevel = string.Format("{0}", RoleDataLogic.GetLevelText(data.level));
                 itemData.roleJob = GlobalStringData.JOB[data.job];
+            }
+            else
+            {
+                itemData.roleJob = string.Empty;
+                itemData.roleLevel = string.Empty;
             }
             itemData.combatValue = string.Empty;
             itemData.roleStatus = string.Empty;
