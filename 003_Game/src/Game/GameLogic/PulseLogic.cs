@@ -899,6 +899,10 @@ namespace Game.GameLogic
             // The stats shown are the ones already earned, which is why the level is reduced by 1.
             // A level of 0 would wrap to 65535 in this ushort cast.
             int[] currentCombats = PulsePropertyHelper.GetCombatProperty(m_curPulseInst.GetPulseID(), acupointId, (ushort)(acupointLevel - 1));// 减1不会溢出
+            if (currentCombats == null)
+            {
+                return;
+            }
             int[] upgradeCombats = null;
             if (m_curPulseInst.HasPass())
             {
