@@ -174,9 +174,9 @@ namespace Game.UI
 
         public void UpdateItem(LivenessItemData data)
         {
-            // Lookup is by the data object with the flag set, unlike GiftBasePage, which looks up
-            // by templateID; the match then goes through LivenessItemData.IsUserDataEqual.
-            int index = mActivityList.GetItemIndexByUserData(data, true);
+            // Lookup is by activityID, the row key; the match goes through
+            // LivenessItemData.IsUserDataEqual.
+            int index = mActivityList.GetItemIndexByUserData(data.activityID, true);
             if (index == -1)
             {
                 mActivityList.AddItem(data, data.activityID);
