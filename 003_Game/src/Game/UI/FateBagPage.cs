@@ -42,9 +42,8 @@ namespace Game.UI
         {
             if (itemListCtrl != null)
             {
-                // This passes the data object itself rather than globalIndex as the key. Its
-                // meaning depends on the false flag handled by UIListCtrl.
-                int index = itemListCtrl.GetItemIndexByUserData(itemData, false);
+                // Looks the row up by globalIndex, the key it was added with.
+                int index = itemListCtrl.GetItemIndexByUserData(itemData.globalIndex, false);
                 if (index == -1)
                 {
                     itemListCtrl.AddItem(itemData, itemData.globalIndex);
