@@ -161,7 +161,7 @@ namespace Game.GameLogic
                 {
                     value = oneCount;
                 }
-                else
+                else if (oneCount != 0)
                 {
                     value %= oneCount;
                 }
