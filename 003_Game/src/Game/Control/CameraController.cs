@@ -77,8 +77,8 @@ namespace Game.Control
             // would keep the old offset.
             mLastPinchScale = -1.0f;
             // The camera yaw used for movement input is taken from the direction camera-to-player
-            // in the XZ plane, i.e. the negated (XOffsetMax, ZOffsetMin) offset.
-            Vector3 tDirection = new Vector3(mXOffsetMax, 0, mZOffsetMin);
+            // in the XZ plane, i.e. the negated (XOffsetMax, ZOffsetMax) offset.
+            Vector3 tDirection = new Vector3(mXOffsetMax, 0, mZOffsetMax);
             tDirection *= -1;
             mCameraYaw = MathLib.GetYawFromDirection3D(tDirection);
         }
@@ -677,9 +677,9 @@ namespace Game.Control
             }
             else
             {
-                // A horizontal FOV is turned into the vertical one the camera expects by scaling
-                // with height/width, e.g. 60 on 1920x1080 gives 33.75.
-                Camera.main.fieldOfView = mCameraFOV * Screen.height / Screen.width;
+                // A horizontal FOV is turned into the vertical one the camera expects through the
+                // tangents, e.g. 60 on 1920x1080 gives about 36.
+                Camera.main.fieldOfView = 2.0f * Mathf.Atan(Mathf.Tan(mCameraFOV * 0.5f * Mathf.Deg2Rad) * Screen.height / Screen.width) * Mathf.Rad2Deg;
             }
         }
 
