@@ -6,20 +6,6 @@ using UnityEngine;
 
 namespace Game.UI
 {
-    public class DailyGameLevelDialog : GameLevelBaseDialog
-    {
-        public DailyGameLevelDialog()
-        {
-
-        }
-
-        protected override void OnEnterButtonClicked()
-        {
-            GameLogic.DailyGameLevelLogic.Instance().OnTriggerEnter();
-        }
-    }
-
-
     /// <summary>
     /// Adds three mode toggles, sweep controls and record labels to the shared level dialog.
     /// </summary>
