@@ -57,9 +57,7 @@ namespace Game.UI
             m_timeCtrl = AddComponentToChild<UIDigitCountDown>("BG/Time");
             if(null != m_timeCtrl)
             {
-                // Display format code for the countdown; the meaning of 2 is defined by
-                // UIDigitCountDown.
-                m_timeCtrl.SetShowType(2);
+                m_timeCtrl.SetShowType((int)DigitCountDownShowType.Units);
             }
 
             m_acceptButton = GetChild<UIButton>("Accept");
