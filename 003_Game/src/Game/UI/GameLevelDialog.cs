@@ -1,153 +1,117 @@
-using Engine.UI;
-using LitJson;
-using System;
-using System.Collections.Generic;
 using UnityEngine;
+using Engine;
+using Engine.Utility;
+using Engine.UI;
 
 namespace Game.UI
 {
-    public class DailyGameLevelDialog : GameLevelBaseDialog
-    {
-        public DailyGameLevelDialog()
-        {
+	public class GameLevelDialog : PageDialog
+	{
+		private GameLevelBasePage _dramaGameLevelPage;
+		private GameLevelBasePage _teamGameLevelPage;
+		private GameLevelBasePage _ancientGameLevelPage;
+		private GameLevelBasePage _vipGameLevelPage;
+		private GameLevelBasePage _materialGameLevelPage;
+		private GameLevelBasePage _coupleGameLevelPage;
+		private GameLevelBasePage _dailyGameLevelPage;
+		private YesterdayAwardPage _yesterdayAwardPage;
+		private GameObject _arrows;
 
-        }
+		public GameLevelDialog()
+		{
+		}
 
-        protected override void OnEnterButtonClicked()
-        {
-            GameLogic.DailyGameLevelLogic.Instance().OnTriggerEnter();
-        }
-    }
+		/// <summary>
+		/// The page count must be set before base.Awake, which sizes the tab bar from it.
+		/// </summary>
+		protected override void Awake()
+		{
+			_arrows = GetChildObject("Arrows");
 
+			SetPageCount(GameLogic.GameLevelLogic.PAGE_COUNT);
 
-    /// <summary>
-    /// Adds three mode toggles, sweep controls and record labels to the shared level dialog.
-    /// </summary>
-    public class DarmaGameLevelDialog : GameLevelBaseDialog
-    {
-        UILabel _sweepReqLabel = null;
-        UILabel _recordLabel = null;
-        UILabel _remainCountLabel = null;
-        UIButton _autoSweepButton = null;
+			base.Awake();
 
-        List<UIToggle> _levelToggleList = null;
-        public DarmaGameLevelDialog()
-        {
+			_dramaGameLevelPage = AddComponentToChild<GameLevelBasePage>("DarmaGameLevelPage");
+			_teamGameLevelPage = AddComponentToChild<GameLevelBasePage>("TeamGameLevelPage");
+			_ancientGameLevelPage = AddComponentToChild<GameLevelBasePage>("AncientGameLevelPage");
+			_vipGameLevelPage = AddComponentToChild<GameLevelBasePage>("VIPGameLevelPage");
+			_materialGameLevelPage = AddComponentToChild<GameLevelBasePage>("MaterialGameLevelPage");
+			_coupleGameLevelPage = AddComponentToChild<GameLevelBasePage>("CoupleGameLevelPage");
+			_dailyGameLevelPage = AddComponentToChild<GameLevelBasePage>("DailyGameLevelPage");
 
-        }
+			// The order of AddPage must match the GameLevelLogic.PAGE_* values, because ShowPage and
+			// ShowTabButton address pages by that index.
+			AddPage(_dramaGameLevelPage);
+			AddPage(_teamGameLevelPage);
+			AddPage(_ancientGameLevelPage);
+			AddPage(_vipGameLevelPage);
+			AddPage(_materialGameLevelPage);
+			AddPage(_coupleGameLevelPage);
+			AddPage(_dailyGameLevelPage);
 
-        protected override void Awake()
-        {
-            base.Awake();
-            _sweepReqLabel = GetChild<UILabel>("SweepRequire");
-            _recordLabel = GetChild<UILabel>("MyRecord");
-            _remainCountLabel = GetChild<UILabel>("RemainCount");
-            _autoSweepButton = GetChild<UIButton>("SweepButton");
-            _levelToggleList = new List<UIToggle>();
-            // Toggles Level1..3; a missing one is skipped, so list position is the mode index sent
-            // to the logic.
-            for(int i = 0; i < 3; i++)
-            {
-                UIToggle toggle = GetChild<UIToggle>("Level" + (i + 1));
-                if(toggle == null)
-                {
-                    continue;
-                }
-                EventDelegate.Add(toggle.onChange, OnModeChangeClicked);
-                _levelToggleList.Add(toggle);
-            }
+			ShowPage(GameLogic.GameLevelLogic.PAGE_DRAMA);
 
-            if(_autoSweepButton != null)
-            {
-                EventDelegate.Add(_autoSweepButton.onClick, OnClickedSweep);
-            }
-        }
+			// The tabs are hidden only after every page has been added, so the indices already
+			// exist. The drama, team, couple and daily tabs are never hidden here.
+			ShowTabButton(GameLogic.GameLevelLogic.PAGE_ANCIENT, GameLogic.SystemParamLogic.Instance().IsAncientGameLevelOpen());
 
-        void OnModeChangeClicked()
-        {
-            UIToggle toggle = UIToggle.current;
-            if(toggle == null)
-            {
-                return;
-            }
-            // Handles only the toggle being turned on, ignoring the matching turn-off event from
-            // its group.
-            if(!toggle.value)
-            {
-                return;
-            }
-            int idx = _levelToggleList.IndexOf(toggle);
-            if(idx == -1)
-            {
-                return;
-            }
-            GameLogic.DramaGameLevelLogic.Instance().OnModeChange(idx);
-        }
+			// The VIP tab stays hidden whenever GameConfig.REVIEW is set, whatever the system
+			// parameter says.
+			bool showVIPLevel = !GameConfig.REVIEW && GameLogic.SystemParamLogic.Instance().IsVIPGameLevelOpen();
+			ShowTabButton(GameLogic.GameLevelLogic.PAGE_VIP, showVIPLevel);
+			ShowTabButton(GameLogic.GameLevelLogic.PAGE_MATERIAL, GameLogic.SystemParamLogic.Instance().IsGameLevelMaterialOpen());
+		}
 
-        void OnClickedSweep()
-        {
-            GameLogic.DramaGameLevelLogic.Instance().SweepDramaGameLevel();
-        }
+		/// <summary>
+		/// Each tab switch is handed to the game-level logic, which decides what the page shows.
+		/// </summary>
+		protected override void OnTabBarChange(int page)
+		{
+			GameLogic.GameLevelLogic.Instance().OnClickGameLevelDialogTab(page);
+		}
 
-        protected override void OnEnterButtonClicked()
-        {
-            GameLogic.DramaGameLevelLogic.Instance().EnterDramaGameLevel();
-        }
+		public GameLevelBasePage GetDramaGameLevelPage()
+		{
+			return _dramaGameLevelPage;
+		}
 
-        public void SetSweepButtonDisable(bool disable)
-        {
-            if(_autoSweepButton != null)
-            {
-                _autoSweepButton.isEnabled = !disable;
-            }
-        }
+		public GameLevelBasePage GetTeamGameLevelPage()
+		{
+			return _teamGameLevelPage;
+		}
 
-        public void SetLevel(int level)
-        {
-            // Any out-of-range level falls back to the first mode; e.g. -1 or 3 with three toggles
-            // selects index 0.
-            if(level < 0 || level >= _levelToggleList.Count)
-            {
-                level = 0;
-            }
-            for(int i = 0; i < _levelToggleList.Count; i++)
-            {
-                UIToggle toggle = _levelToggleList[i];
-                if(toggle == null)
-                {
-                    continue;
-                }
-                // Setting values fires OnModeChangeClicked, so the logic is told of the mode
-                // chosen here.
-                toggle.value = i == level;
-            }
-        }
+		public GameLevelBasePage GetAncientGameLevelPage()
+		{
+			return _ancientGameLevelPage;
+		}
 
-        public void SetSweepRequire(string val)
-        {
-            if(_sweepReqLabel != null)
-            {
-                _sweepReqLabel.text = val;
-            }
-        }
+		public GameLevelBasePage GetVIPGameLevelPage()
+		{
+			return _vipGameLevelPage;
+		}
 
-        public void SetMyRecord(string val)
-        {
-            if(_recordLabel != null)
-            {
-                _recordLabel.text = val;
-            }
-        }
+		public GameLevelBasePage GetMaterialGameLevelPage()
+		{
+			return _materialGameLevelPage;
+		}
 
-        /// <summary>
-        /// Labels are blanked after the base clear; SetRemainCount is defined on the base dialog.
-        /// </summary>
-        public override void Clear()
-        {
-            base.Clear();
-            SetSweepRequire(string.Empty);
-            SetMyRecord(string.Empty);
-            SetRemainCount(string.Empty);
-        }
-    }
+		public GameLevelBasePage GetCoupleGameLevelPage()
+		{
+			return _coupleGameLevelPage;
+		}
+
+		public GameLevelBasePage GetDailyGameLevelPage()
+		{
+			return _dailyGameLevelPage;
+		}
+
+		public void SetArrowsVisible(bool visible)
+		{
+			if (null != _arrows)
+			{
+				_arrows.SetActive(visible);
+			}
+		}
+	}
 }
