@@ -1970,9 +1970,9 @@ namespace Data
             GUILD_HAS_APPLY = GetText(418);
             GUILD_APPLY_JOIN = GetText(419);
             // Indices 0..5 read 410..415.
-            for (int i2 = 0; i2 < 6; i2++)
+            for (int i = 0; i < 6; i++)
             {
-                TREASURE_REWARD_ICON[i2] = GetText(410 + i2);
+                TREASURE_REWARD_ICON[i] = GetText(410 + i);
             }
             GUILD_NAME_FORMAT = GetText(420);
             GUILD_FACTION_FORMAT = GetText(421);
@@ -1984,20 +1984,20 @@ namespace Data
             GUILD_SCALE_FUND = GetText(428);
             GUILD_SCALE_SMONEY = GetText(429);
             EXCHANGE_CAN_USE_COUNT = GetText(474);
-            for (int i3 = 0; i3 < 3; i3++)
+            for (int i = 0; i < 3; i++)
             {
-                // Icon ids count down while title ids count up. i3 = 0 reads icon 470, title 471
-                // and consume icon 477; i3 = 2 reads icon 468, title 473 and consume icon 475.
-                EXCHANGE_TYPE_ICON[i3] = GetText(470 - i3);
-                EXCHANGE_TYPE_TITLE[i3] = GetText(471 + i3);
-                EXCHANGE_CONSUME_ICON[i3] = GetText(477 - i3);
+                // Icon ids count down while title ids count up. i = 0 reads icon 470, title 471
+                // and consume icon 477; i = 2 reads icon 468, title 473 and consume icon 475.
+                EXCHANGE_TYPE_ICON[i] = GetText(470 - i);
+                EXCHANGE_TYPE_TITLE[i] = GetText(471 + i);
+                EXCHANGE_CONSUME_ICON[i] = GetText(477 - i);
             }
             // Indices 0..2 read types 430..432, icons 460..462 and consume icons 463..465.
-            for (int i4 = 0; i4 < 3; i4++)
+            for (int i = 0; i < 3; i++)
             {
-                GUILD_PRAY_TYPE[i4] = GetText(430 + i4);
-                GUILD_PRAY_TYPE_ICON[i4] = GetText(460 + i4);
-                GUILD_PRAY_CONSUME_ICON[i4] = GetText(463 + i4);
+                GUILD_PRAY_TYPE[i] = GetText(430 + i);
+                GUILD_PRAY_TYPE_ICON[i] = GetText(460 + i);
+                GUILD_PRAY_CONSUME_ICON[i] = GetText(463 + i);
             }
             // Slot 0 stays null. Ids 272, 273 and 281 are the same entries used for gift-type
             // texts and shop consume names.
@@ -2031,9 +2031,9 @@ namespace Data
             WORLD_MAP_TITLE = GetText(451);
             CHAT_LOCATION_FORMAT = GetText(467);
             // Indices 0..5 read 481..486.
-            for (int i5 = 0; i5 < 6; i5++)
+            for (int i = 0; i < 6; i++)
             {
-                WING_STONE_ICON[i5] = GetText(481 + i5);
+                WING_STONE_ICON[i] = GetText(481 + i);
             }
             PULSE_PASS_ACUPOINT_TITLE = GetText(487);
             PULSE_PASS_ACUPOINT_REQUIRE = GetText(488);
@@ -2066,26 +2066,26 @@ namespace Data
             }
             // Modes 0..4 read names 540..544 and sprites 550..554. Mode 9 is set below, and modes
             // 5..8 stay null.
-            for (int i6 = 0; i6 < 5; i6++)
+            for (int i = 0; i < 5; i++)
             {
-                PVP_MODE[i6] = GetText(540 + i6);
-                PVP_MODE_SPRITE[i6] = GetText(550 + i6);
+                PVP_MODE[i] = GetText(540 + i);
+                PVP_MODE_SPRITE[i] = GetText(550 + i);
             }
             PVP_MODE[9] = GetText(549);
             PVP_MODE_SPRITE[9] = GetText(559);
             // Indices 0..19 read 871..890.
-            for (int i7 = 0; i7 < 20; i7++)
+            for (int i = 0; i < 20; i++)
             {
-                GUILD_AUTHORITY_TEXT[i7] = GetText(871 + i7);
+                GUILD_AUTHORITY_TEXT[i] = GetText(871 + i);
             }
             TREASURE_HUNT_NORMAL_BG = GetText(568);
             TREASURE_HUNT_SPECIAL_BG = GetText(569);
             TREASURE_HUNT_NORMAL_BOX = GetText(566);
             TREASURE_HUNT_SPECIAL_BOX = GetText(567);
             // Indices 0..2 read 570..572.
-            for (int i8 = 0; i8 < 3; i8++)
+            for (int i = 0; i < 3; i++)
             {
-                PING_COLOR[i8] = GetText(570 + i8);
+                PING_COLOR[i] = GetText(570 + i);
             }
             FACTION_EVIL_COLOR = GetText(573);
             FACTION_JUSTICE_COLOR = GetText(574);
@@ -2093,11 +2093,11 @@ namespace Data
             HUD_FACTION_FORMAT = GetText(576);
             // Pet qualities 2..7 read names 580..585, sprites 586..591 and colours 592..597. Other
             // slots stay null.
-            for (int i9 = 2; i9 <= 7; i9++)
+            for (int i = 2; i <= 7; i++)
             {
-                PET_QUALITY_NAME[i9] = GetText(578 + i9);
-                PET_QUALITY_SPRITE[i9] = GetText(584 + i9);
-                PET_QUALITY_COLOR[i9] = GetText(590 + i9);
+                PET_QUALITY_NAME[i] = GetText(578 + i);
+                PET_QUALITY_SPRITE[i] = GetText(584 + i);
+                PET_QUALITY_COLOR[i] = GetText(590 + i);
             }
             PET_CUR_LEVEL = GetText(832);
             PET_NEXT_LEVEL = GetText(833);
@@ -2105,9 +2105,9 @@ namespace Data
             PET_MAX_LEVEL = GetText(838);
             AUCTION_COUNT = GetText(600);
             // Sort types 0..3 read 601..604. Slots 4 and 5 stay null.
-            for (int i10 = 0; i10 < 4; i10++)
+            for (int i = 0; i < 4; i++)
             {
-                AUCTION_SORT_TYPE[i10] = GetText(601 + i10);
+                AUCTION_SORT_TYPE[i] = GetText(601 + i);
             }
             TREASURE_REMAIN_COUNT = GetText(606);
             TREASURE_REFRESH_CONSUME = GetText(607);
@@ -2193,12 +2193,12 @@ namespace Data
             AUTO_TRACE_QUEST = GetText(772);
             // Indices 0..2 read types 720..722, avatar urls 1020..1022, backgrounds 731..733 and
             // buttons 734..736.
-            for (int i11 = 0; i11 < 3; i11++)
+            for (int i = 0; i < 3; i++)
             {
-                PET_EGG_TYPE[i11] = GetText(720 + i11);
-                PET_EGG_AVATAR_URL[i11] = GetText(1020 + i11);
-                PET_EGG_BG[i11] = GetText(731 + i11);
-                PET_EGG_EXTRACTION_BUTTON[i11] = GetText(734 + i11);
+                PET_EGG_TYPE[i] = GetText(720 + i);
+                PET_EGG_AVATAR_URL[i] = GetText(1020 + i);
+                PET_EGG_BG[i] = GetText(731 + i);
+                PET_EGG_EXTRACTION_BUTTON[i] = GetText(734 + i);
             }
             // All three egg consume icons read id 475.
             PET_EGG_CONSUME_ICON[0] = GetText(475);
@@ -2258,28 +2258,28 @@ namespace Data
             MAP_POINT_FRIENDLY_BOSS = GetText(781);
             MAP_POINT_HOSTILE_BOSS = GetText(782);
             // Only indices 0..29 are filled, from 891..920. Slots 30..34 stay null.
-            for (int i12 = 0; i12 < 30; i12++)
+            for (int i = 0; i < 30; i++)
             {
-                SKILL_LEAVES_LABEL[i12] = GetText(891 + i12);
+                SKILL_LEAVES_LABEL[i] = GetText(891 + i);
             }
             GUILD_TECH_LEVEL = GetText(820);
             GUILD_TECH_LOCK_ICON = GetText(821);
             // Indices 0..2 read resource icons 835..837 and manor guard icons 843..845.
-            for (int i13 = 0; i13 < 3; i13++)
+            for (int i = 0; i < 3; i++)
             {
-                GUILD_TECH_RESOUCE_ICON[i13] = GetText(835 + i13);
-                GUILD_MANOR_GUARD_ICON[i13] = GetText(843 + i13);
-                // Check and uncheck icons interleave in pairs. i13 = 0 reads check 1068 and
-                // uncheck 1067; i13 = 1 reads 1070 and 1069; i13 = 2 reads 1072 and 1071.
-                GUILD_SENTRY_GUARD_CHECK_ICON[i13] = GetText(1068 + i13 * 2);
-                GUILD_SENTRY_GUARD_UNCHECK_ICON[i13] = GetText(1067 + i13 * 2);
+                GUILD_TECH_RESOUCE_ICON[i] = GetText(835 + i);
+                GUILD_MANOR_GUARD_ICON[i] = GetText(843 + i);
+                // Check and uncheck icons interleave in pairs. i = 0 reads check 1068 and
+                // uncheck 1067; i = 1 reads 1070 and 1069; i = 2 reads 1072 and 1071.
+                GUILD_SENTRY_GUARD_CHECK_ICON[i] = GetText(1068 + i * 2);
+                GUILD_SENTRY_GUARD_UNCHECK_ICON[i] = GetText(1067 + i * 2);
             }
             AUXBOT_MAP_NAME = GetText(863);
             QUEST_TRACE_DAILY_GOAL = GetText(867);
             // Indices 0..5 read 921..926.
-            for (int i14 = 0; i14 < 6; i14++)
+            for (int i = 0; i < 6; i++)
             {
-                GAMELEVEL_REWARD_NAME[i14] = GetText(921 + i14);
+                GAMELEVEL_REWARD_NAME[i] = GetText(921 + i);
             }
             SMONEY_COUNT = GetText(936);
             MALL_DAILY_LIMIT = GetText(960);
@@ -2337,9 +2337,9 @@ namespace Data
             FAILED_EXTRA_RATE = GetText(1101);
             TOUCH_GROUND_ENTITY = GetText(1102);
             // Slots 1..4 read 839..842. Slots 0 and 5 stay null.
-            for (int i15 = 1; i15 <= 4; i15++)
+            for (int i = 1; i <= 4; i++)
             {
-                SCENE_COMBAT_INFO[i15] = GetText(838 + i15);
+                SCENE_COMBAT_INFO[i] = GetText(838 + i);
             }
             QUEST_CAN_ACCEPT = GetText(847);
             SKILL_INTERRUPT = GetText(848);
@@ -2388,17 +2388,17 @@ namespace Data
             RANDOM_SHOP_CONSUME_TYPE_ICON[10] = string.Empty;
             RANDOM_SHOP_CONSUME_TYPE_ICON[11] = GetText(476);
             // Indices 0..3 read 3350..3353.
-            for (int i17 = 0; i17 < 4; i17++)
+            for (int i = 0; i < 4; i++)
             {
-                GEM_TYPE[i17] = GetText(3350 + i17);
+                GEM_TYPE[i] = GetText(3350 + i);
             }
             CAN_GAIN_GIFT_COUNT = GetText(3355);
             SOMEONE_TEAM = GetText(3230);
             RANK_FORMAT = GetText(3231);
             // Types 1..22 read 3001..3022. Slot 0 stays null.
-            for (int i18 = 1; i18 <= 22; i18++)
+            for (int i = 1; i <= 22; i++)
             {
-                SYSTEM_ACTIVITY_TYPE[i18] = GetText(3000 + i18);
+                SYSTEM_ACTIVITY_TYPE[i] = GetText(3000 + i);
             }
             // Slots 1..3 read 2129..2131; writing them out of order has no effect. Slots 0 and 4
             // stay null.
@@ -2412,14 +2412,14 @@ namespace Data
             PAY_BUTTON_TEXT = GetText(2136);
             HAS_COMPLETE = GetText(2137);
             // Indices 0..1 read 739 and 740.
-            for (int i19 = 0; i19 < 2; i19++)
+            for (int i = 0; i < 2; i++)
             {
-                GAMELEVEL_VIP_INTRODUCE[i19] = GetText(739 + i19);
+                GAMELEVEL_VIP_INTRODUCE[i] = GetText(739 + i);
             }
             // Slots 1..3 read 747..749. Slot 0 stays null.
-            for (int i20 = 1; i20 < 4; i20++)
+            for (int i = 1; i < 4; i++)
             {
-                ACTIVITY_GAMELEVEL_CDs[i20] = GetText(746 + i20);
+                ACTIVITY_GAMELEVEL_CDs[i] = GetText(746 + i);
             }
             FATE_HUNT_REMAIN_COUNT = GetText(1000);
             FATE_CUR_LEVEL = GetText(1001);
@@ -2465,46 +2465,46 @@ namespace Data
             CHAT_NO_TEAM = GetText(2404);
             ROLE_PAY_ICON = GetText(2190);
             // Indices 0..29 read 2200..2229 without logging, so gaps in that id range stay silent.
-            for (int i21 = 0; i21 < 30; i21++)
+            for (int i = 0; i < 30; i++)
             {
-                PUSH_TYPE_TEXT[i21] = GetText(2200 + i21, bLog: false);
+                PUSH_TYPE_TEXT[i] = GetText(2200 + i, bLog: false);
             }
             // VIP levels 1..10 read image ids 2000..2009 without logging. Levels 11..20 come from
             // a separate block further down.
-            for (int i22 = 1; i22 < 11; i22++)
+            for (int i = 1; i < 11; i++)
             {
-                VIP_LEVEL_IMG[i22] = GetText(1999 + i22, bLog: false);
+                VIP_LEVEL_IMG[i] = GetText(1999 + i, bLog: false);
             }
-            for (int i23 = 1; i23 < 11; i23++)
+            for (int i = 1; i < 11; i++)
             {
                 // Level 1 maps to 2019 and level 10 to 2028, because the offset subtracts one.
-                VIP_LEVEL_ICON[i23] = GetText(2019 + (i23 - 1), bLog: false);
+                VIP_LEVEL_ICON[i] = GetText(2019 + (i - 1), bLog: false);
             }
             // Slot 0 is read with logging on, unlike the rest of the VIP icon table.
             VIP_LEVEL_ICON[0] = GetText(2034);
-            for (int i24 = 0; i24 < 11; i24++)
+            for (int i = 0; i < 11; i++)
             {
                 // Levels 0..10 read 2050..2060.
-                VIP_CURLEVEL_ICON[i24] = GetText(2050 + i24, bLog: false);
+                VIP_CURLEVEL_ICON[i] = GetText(2050 + i, bLog: false);
             }
             // Levels 11..20 read from a second id block. Level 11 reads image 2150, icon 2160,
             // title 2170 and current icon 2180; level 20 reads 2159, 2169, 2179 and 2189.
-            for (int i25 = 11; i25 < 21; i25++)
+            for (int i = 11; i < 21; i++)
             {
-                VIP_LEVEL_IMG[i25] = GetText(2150 + (i25 - 11), bLog: false);
-                VIP_LEVEL_ICON[i25] = GetText(2160 + (i25 - 11), bLog: false);
-                VIP_LEVEL_TITLE[i25] = GetText(2170 + (i25 - 11), bLog: false);
-                VIP_CURLEVEL_ICON[i25] = GetText(2180 + (i25 - 11), bLog: false);
+                VIP_LEVEL_IMG[i] = GetText(2150 + (i - 11), bLog: false);
+                VIP_LEVEL_ICON[i] = GetText(2160 + (i - 11), bLog: false);
+                VIP_LEVEL_TITLE[i] = GetText(2170 + (i - 11), bLog: false);
+                VIP_CURLEVEL_ICON[i] = GetText(2180 + (i - 11), bLog: false);
             }
             // Indices 0..9 read 4030..4039. Slots 10..19 stay null.
-            for (int i26 = 0; i26 < 10; i26++)
+            for (int i = 0; i < 10; i++)
             {
-                WELFARE_TYPE[i26] = GetText(4030 + i26);
+                WELFARE_TYPE[i] = GetText(4030 + i);
             }
             // Titles for levels 1..10 read 2061..2070. Slot 0 stays null.
-            for (int i27 = 1; i27 < 11; i27++)
+            for (int i = 1; i < 11; i++)
             {
-                VIP_LEVEL_TITLE[i27] = GetText(2060 + i27, bLog: false);
+                VIP_LEVEL_TITLE[i] = GetText(2060 + i, bLog: false);
             }
             PING_TIME_FORMAT = GetText(2300);
             NO_GUILD = GetText(2602);
@@ -2529,9 +2529,9 @@ namespace Data
             RIDE_STATUS[2] = GetText(2807);
             RIDE_CANT_STAR = GetText(2808);
             // Indices 0..4 read 2809..2813. The next id, 2814, is PROPERTY_UP_ARROW.
-            for (int i28 = 0; i28 < 5; i28++)
+            for (int i = 0; i < 5; i++)
             {
-                RIDE_PROPERTY[i28] = GetText(2809 + i28);
+                RIDE_PROPERTY[i] = GetText(2809 + i);
             }
             PROPERTY_UP_ARROW = GetText(2814);
             PROPERTY_DOWN_ARROW = GetText(2815);
@@ -2543,9 +2543,9 @@ namespace Data
             RIDE_SPEED_ADD_FORMAT = GetText(2821);
             RIDE_STAR_QUALITY = GetText(2822);
             // Indices 0..2 read 2705..2707. The next id, 2708, is GOD_WEAPON_VIM_TIP.
-            for (int i29 = 0; i29 < 3; i29++)
+            for (int i = 0; i < 3; i++)
             {
-                GOD_WEAPON_EXPLAIN[i29] = GetText(2705 + i29);
+                GOD_WEAPON_EXPLAIN[i] = GetText(2705 + i);
             }
             GOD_WEAPON_VIM_TIP = GetText(2708);
             GDO_WEAPON_SPELL_LEVEL = GetText(2709);
@@ -2557,26 +2557,26 @@ namespace Data
             STUDY_TITLE = GetText(312);
             LEVEL_UP_TITLE = GetText(313);
             RING_IS_MAX_LEVEL = GetText(2612);
-            // Key is i30 + 1, so the job keys run 1..6. Each key holds two names from consecutive
+            // Key is i + 1, so the job keys run 1..6. Each key holds two names from consecutive
             // ids: key 1 takes 3250 and 3251, key 2 takes 3252 and 3253, and key 6 takes 3260 and
             // 3261.
-            for (int i30 = 0; i30 < 6; i30++)
+            for (int i = 0; i < 6; i++)
             {
                 string[] value = new string[2];
                 // The indexer replaces any existing entry, so a second Init does not throw on a
                 // duplicate key the way Add would.
-                JOB_SKILL_NAME[(ushort)(i30 + 1)] = value;
+                JOB_SKILL_NAME[(ushort)(i + 1)] = value;
                 // The array is stored before it is filled. This still works because the dictionary
                 // keeps a reference to the same array, so the two writes below are visible through
                 // JOB_SKILL_NAME.
-                value[0] = GetText(3250 + i30 * 2);
-                value[1] = GetText(3250 + i30 * 2 + 1);
+                value[0] = GetText(3250 + i * 2);
+                value[1] = GetText(3250 + i * 2 + 1);
             }
             // Indices 0..4 read icons 2900..2904 and names 3200..3204.
-            for (int i31 = 0; i31 < 5; i31++)
+            for (int i = 0; i < 5; i++)
             {
-                PET_SOUL_ICON[i31] = GetText(2900 + i31);
-                PET_SOUL_NAME[i31] = GetText(3200 + i31);
+                PET_SOUL_ICON[i] = GetText(2900 + i);
+                PET_SOUL_NAME[i] = GetText(3200 + i);
             }
             REQUIRE_PET_LEVEL = GetText(3206);
             GAMELEVEL_OPEN_LEVEL = GetText(3210);
@@ -2601,9 +2601,9 @@ namespace Data
             // The bound comes from the array length (14), so ids run from 3369 through 3382.
             // Enlarging FACTION_ROADMAP pulls in later ids, and 3383 is already read as
             // YESTERDAY_AWARD_NO_AWARD.
-            for (int i32 = 0; i32 < FACTION_ROADMAP.Length; i32++)
+            for (int i = 0; i < FACTION_ROADMAP.Length; i++)
             {
-                FACTION_ROADMAP[i32] = GetText(3369 + i32);
+                FACTION_ROADMAP[i] = GetText(3369 + i);
             }
             YESTERDAY_AWARD_NO_AWARD = GetText(3383);
             TOP_UP_SMONEY = GetText(3384);
@@ -2632,9 +2632,9 @@ namespace Data
             GIFT_REMAIN_TIME = GetText(4057);
             GIFT_EVER_GET = GetText(4058);
             // Indices 0..19 read 4060..4079 without logging.
-            for (int i33 = 0; i33 < 20; i33++)
+            for (int i = 0; i < 20; i++)
             {
-                BILLBOARD_ACTIVITY[i33] = GetText(4060 + i33, bLog: false);
+                BILLBOARD_ACTIVITY[i] = GetText(4060 + i, bLog: false);
             }
             BILLBOARD_ACTIVITY_RULE = GetText(4081);
             BILLBOARD_ACTIVITY_NO_RANK = GetText(4082);
