@@ -303,12 +303,12 @@ namespace Game.GameLogic
         }
 
         /// <summary>
-        /// Code 0x11 has its own message. Any other code is logged and shown with a generic one.
+        /// Code FAIL_BID_SELF_AUCTION has its own message. Any other code is logged and shown with a
+        /// generic one.
         /// </summary>
         private void HandleAuctionErrorCode(ushort uErrorCode)
         {
-            ushort num = uErrorCode;
-            if (num == 0x11)
+            if (uErrorCode == AuctionResultCode.FAIL_BID_SELF_AUCTION)
             {
                 SystemInfoManager.Instance().ShowSystemInfo(0x1a31, null, null, null);
             }
@@ -369,7 +369,7 @@ namespace Game.GameLogic
         {
             switch (msg.auction_event)
             {
-                case 1:
+                case OS2C_Auction.AuctionEvent.NEW_AUCTION:
                     // Both the profile and the item detail are stored under the same auction,
                     // matching how OnNetReplyQueryMyAuction fills the cache.
                     ConsignmentManager.Instance().AddAuctionInst(msg.auction_item_data.profile);
@@ -377,21 +377,21 @@ namespace Game.GameLogic
                     SystemInfoManager.Instance().ShowSystemInfo(0x1a30, null, null, null);
                     break;
 
-                case 6:
+                case OS2C_Auction.AuctionEvent.DEAL_BUY:
                     AuctionManager.Instance().RemoveAuctionInst(msg.auction_item_data.profile.auction_id);
                     SystemInfoManager.Instance().ShowSystemInfo(0x1a34, null, null, null);
                     break;
 
-                case 7:
+                case OS2C_Auction.AuctionEvent.DEAL_SELL:
                     ConsignmentManager.Instance().RemoveAuctionInst(msg.auction_item_data.profile.auction_id);
                     break;
 
-                case 8:
+                case OS2C_Auction.AuctionEvent.FLOW:
                     AuctionManager.Instance().RemoveAuctionInst(msg.auction_item_data.profile.auction_id);
                     ConsignmentManager.Instance().RemoveAuctionInst(msg.auction_item_data.profile.auction_id);
                     break;
 
-                case 9:
+                case OS2C_Auction.AuctionEvent.CANCEL_SELL:
                     AuctionManager.Instance().RemoveAuctionInst(msg.auction_item_data.profile.auction_id);
                     ConsignmentManager.Instance().RemoveAuctionInst(msg.auction_item_data.profile.auction_id);
                     SystemInfoManager.Instance().ShowSystemInfo(0x1a36, null, null, null);
@@ -405,7 +405,7 @@ namespace Game.GameLogic
 
         private void OnNetReplyGiveItemAuction(OS2C_Auction.ReplyGiveItemAuction msg)
         {
-            if (msg.result_code == 1)
+            if (msg.result_code == AuctionResultCode.SUCCESS)
             {
             }
             else
@@ -416,7 +416,7 @@ namespace Game.GameLogic
 
         private void OnNetReplyGivePetAuction(OS2C_Auction.ReplyGivePetAuction msg)
         {
-            if (msg.result_code == 1)
+            if (msg.result_code == AuctionResultCode.SUCCESS)
             {
             }
             else
@@ -431,16 +431,16 @@ namespace Game.GameLogic
         /// </summary>
         private void OnNetReplyGivePrice(OS2C_Auction.ReplyGivePrice msg)
         {
-            if (msg.result_code == 1)
+            if (msg.result_code == AuctionResultCode.SUCCESS)
             {
             }
             else
             {
                 Module.Log.Error("AuctionLogic.OnNetReplyGivePrice :" + msg.result_code);
                 ushort resultCode = msg.result_code;
-                if (resultCode != 5)
+                if (resultCode != AuctionResultCode.FAIL_NOT_FOUND_AUCTION)
                 {
-                    if (resultCode != 6)
+                    if (resultCode != AuctionResultCode.FAIL_INVALID_ITEM)
                     {
                         this.HandleAuctionErrorCode(msg.result_code);
                     }
