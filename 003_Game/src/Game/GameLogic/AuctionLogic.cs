@@ -576,10 +576,10 @@ namespace Game.GameLogic
             }
             else
             {
-                ushort num;
-                ulong num2;
-                AuctionInstManager.GetAuctionID(this._sCurSaleAuctionInst, out num, out num2);
-                AuctionInst auctionInst = AuctionManager.Instance().GetAuctionInst(num, num2);
+                ushort auctionType;
+                ulong auctionInstID;
+                AuctionInstManager.GetAuctionID(this._sCurSaleAuctionInst, out auctionType, out auctionInstID);
+                AuctionInst auctionInst = AuctionManager.Instance().GetAuctionInst(auctionType, auctionInstID);
                 if (auctionInst == null)
                 {
                     Module.Log.Error("AuctionLogic.OnTriggerBuy invalid key:" + this._sCurSaleAuctionInst);
@@ -599,10 +599,10 @@ namespace Game.GameLogic
         /// </summary>
         private void OnTriggerBuyHandler()
         {
-            ushort num;
-            ulong num2;
-            AuctionInstManager.GetAuctionID(this._sCurSaleAuctionInst, out num, out num2);
-            AuctionInst auctionInst = AuctionManager.Instance().GetAuctionInst(num, num2);
+            ushort auctionType;
+            ulong auctionInstID;
+            AuctionInstManager.GetAuctionID(this._sCurSaleAuctionInst, out auctionType, out auctionInstID);
+            AuctionInst auctionInst = AuctionManager.Instance().GetAuctionInst(auctionType, auctionInstID);
             if (auctionInst == null)
             {
                 Module.Log.Error("AuctionLogic.OnTriggerBuy invalid key:" + this._sCurSaleAuctionInst);
@@ -625,8 +625,8 @@ namespace Game.GameLogic
                     price = auctionInst.profile.fixed_price
                 };
                 AuctionID uid = new AuctionID {
-                    auction_type = num,
-                    inst_id = num2
+                    auction_type = auctionType,
+                    inst_id = auctionInstID
                 };
                 price.auction_id = uid;
                 CommManager.Instance().Send<RequestGivePrice>(price);
@@ -685,9 +685,9 @@ namespace Game.GameLogic
         {
             if (!string.IsNullOrEmpty(this._sCurSaleAuctionInst))
             {
-                ushort num;
-                ulong num2;
-                if (AuctionInstManager.GetAuctionID(this._sCurSaleAuctionInst, out num, out num2))
+                ushort auctionType;
+                ulong auctionInstID;
+                if (AuctionInstManager.GetAuctionID(this._sCurSaleAuctionInst, out auctionType, out auctionInstID))
                 {
                     SystemInfoManager.Instance().ShowSystemInfo(0x1a37, new Callback(this.OnTriggerDownSaleHandler));
                 }
@@ -698,14 +698,14 @@ namespace Game.GameLogic
         {
             if (!string.IsNullOrEmpty(this._sCurSaleAuctionInst))
             {
-                ushort num;
-                ulong num2;
-                if (AuctionInstManager.GetAuctionID(this._sCurSaleAuctionInst, out num, out num2))
+                ushort auctionType;
+                ulong auctionInstID;
+                if (AuctionInstManager.GetAuctionID(this._sCurSaleAuctionInst, out auctionType, out auctionInstID))
                 {
                     RequestCancelAuction auction = new RequestCancelAuction();
                     AuctionID aid = new AuctionID {
-                        auction_type = num,
-                        inst_id = num2
+                        auction_type = auctionType,
+                        inst_id = auctionInstID
                     };
                     auction.auction_id = aid;
                     CommManager.Instance().Send<RequestCancelAuction>(auction);
