@@ -400,7 +400,7 @@ namespace Game.GameLogic
 
         public void OnTriggerWeakFactionReward()
         {
-            ItemDetailLogic.Instance().ShowItemDetail((uint)GlobalValueData.WEAK_FACTION_GIFT, (uint)0);
+            ItemDetailLogic.Instance().ShowItemDetail(GlobalValueData.WEAK_FACTION_GIFT, 0);
         }
 
         private void OnFactionChoiceDialogDisposed()

@@ -288,7 +288,7 @@ namespace Game.UI
 
             public RewardItemInfo Reset()
             {
-                this.itemTemplateID = (uint)0;
+                this.itemTemplateID = 0;
                 this.count = string.Empty;
                 this.icon = string.Empty;
                 this.quality = string.Empty;
