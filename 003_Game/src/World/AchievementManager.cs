@@ -117,15 +117,15 @@ namespace World
         /// Duplicate IDs are ignored, so the listener fires only once per achievement even when
         /// counts are replayed.
         /// </summary>
-        public void AddCompleteAchievement( ushort achievemendID , bool isNotificate )
+        public void AddCompleteAchievement( ushort achievementID , bool isNotificate )
         {
-            if( _completedAchievements.Contains( achievemendID ) == false )
+            if( _completedAchievements.Contains( achievementID ) == false )
             {
-                _completedAchievements.Add( achievemendID );
+                _completedAchievements.Add( achievementID );
 
                 if( _listener != null )
                 {
-                    _listener.OnAchievementComplete( achievemendID , isNotificate );
+                    _listener.OnAchievementComplete( achievementID , isNotificate );
                 }
             }
         }
@@ -133,14 +133,14 @@ namespace World
         /// <summary>
         /// Gaining is tracked apart from completing. Duplicates are ignored and notify nothing.
         /// </summary>
-        public void AddAchievementGain( ushort achievemendID )
+        public void AddAchievementGain( ushort achievementID )
         {
-            if( _gainedAchievements.Contains( achievemendID ) == false )
+            if( _gainedAchievements.Contains( achievementID ) == false )
             {
-                _gainedAchievements.Add( achievemendID );
+                _gainedAchievements.Add( achievementID );
                 if( _listener != null )
                 {
-                    _listener.OnAchievementGain( achievemendID );
+                    _listener.OnAchievementGain( achievementID );
                 }
             }
         }
@@ -150,9 +150,9 @@ namespace World
             return _completedAchievements.Contains( name);
         }
 
-        public bool IsAhievementGain( ushort achievemendID )
+        public bool IsAhievementGain( ushort achievementID )
         {
-            return _gainedAchievements.Contains( achievemendID );
+            return _gainedAchievements.Contains( achievementID );
         }
         
     }
