@@ -294,13 +294,13 @@ namespace Engine.UI
         {
             this.tempEmotionCharIndex.Clear();
             this.tempEmotionPosList.Clear();
-            bool flag = (this.mVIPSprite != null) && (this.mVIPEmotionIndex >= 0);
-            bool flag2 = (this.mVoiceItem != null) && (this.mVoiceEmotionIndex >= 0);
-            if (flag)
+            bool showVIP = (this.mVIPSprite != null) && (this.mVIPEmotionIndex >= 0);
+            bool showVoice = (this.mVoiceItem != null) && (this.mVoiceEmotionIndex >= 0);
+            if (showVIP)
             {
                 this.tempEmotionCharIndex.Add(this.mVIPEmotionIndex);
             }
-            if (flag2)
+            if (showVoice)
             {
                 this.tempEmotionCharIndex.Add(this.mVoiceEmotionIndex);
             }
@@ -316,29 +316,29 @@ namespace Engine.UI
             // Positions come back in the same order as the indices, which is why the reads below
             // use a running offset.
             this.mLabel.GetCharacterPos(this.tempEmotionCharIndex, this.tempEmotionPosList, true);
-            int num4 = 0;
-            if (flag)
+            int posOffset = 0;
+            if (showVIP)
             {
-                Vector2 vector = this.tempEmotionPosList[num4];
+                Vector2 vector = this.tempEmotionPosList[posOffset];
                 if (this.mVIPSprite != null)
                 {
                     this.mVIPSprite.transform.localPosition = vector;
                 }
-                num4++;
+                posOffset++;
             }
-            if (flag2)
+            if (showVoice)
             {
-                Vector2 vector2 = this.tempEmotionPosList[num4];
+                Vector2 vector2 = this.tempEmotionPosList[posOffset];
                 if (this.mVoiceItem != null)
                 {
                     this.mVoiceItem.transform.localPosition = vector2;
                 }
-                num4++;
+                posOffset++;
             }
             count = this.mEmotionItemList.Count;
             for (int j = 0; j < count; j++)
             {
-                int posIndex = num4 + j;
+                int posIndex = posOffset + j;
                 if (posIndex >= this.tempEmotionPosList.Count)
                 {
                     Module.Log.Error("UIChatLabel.ProcessEmotionShowPosition invalid pos:" + j);
@@ -360,7 +360,7 @@ namespace Engine.UI
         }
 
         /// <summary>
-        /// Strips the tags from content and returns the display text. num2 tracks the character
+        /// Strips the tags from content and returns the display text. charIndex tracks the character
         /// index in the output, excluding NGUI markup, so the stored indices line up with
         /// GetCharacterPos.
         /// </summary>
@@ -384,7 +384,7 @@ namespace Engine.UI
             mTempStringBuilder.Remove(0, mTempStringBuilder.Length);
             this.mState = 0;
             int length = content.Length;
-            int num2 = 0;
+            int charIndex = 0;
             for (int i = 0; i < length; i++)
             {
                 char ch = content[i];
@@ -400,7 +400,7 @@ namespace Engine.UI
                         bool ignoreColor = false;
                         int symbolEnd = i;
                         // NGUI markup such as colours and [url] is copied through unchanged and
-                        // not counted in num2, because it prints no characters.
+                        // not counted in charIndex, because it prints no characters.
                         if (NGUIText.ParseSymbol(content, ref symbolEnd, null, false, ref sub, ref bold, ref italic, ref underline, ref strike, ref ignoreColor))
                         {
                             string symbol = content.Substring(i, symbolEnd - i);
@@ -418,7 +418,7 @@ namespace Engine.UI
                         else
                         {
                             // A bracket that is not valid markup prints as a literal character.
-                            num2++;
+                            charIndex++;
                             mTempStringBuilder.Append(ch);
                         }
                         break;
@@ -428,7 +428,7 @@ namespace Engine.UI
                         // '{', but the letter after it is then read as normal text.
                         if ((i + 1) >= length)
                         {
-                            num2++;
+                            charIndex++;
                             mTempStringBuilder.Append(ch);
                         }
                         else
@@ -456,7 +456,7 @@ namespace Engine.UI
                                     break;
 
                                 default:
-                                    num2++;
+                                    charIndex++;
                                     mTempStringBuilder.Append(ch);
                                     break;
                             }
@@ -472,7 +472,7 @@ namespace Engine.UI
                                 if (!string.IsNullOrEmpty(str))
                                 {
                                     EmotionItemData item = SimplePool<EmotionItemData>.FromPool();
-                                    item.charIndex = num2;
+                                    item.charIndex = charIndex;
                                     item.emotionPrefix = str;
                                     this.mEmotionItemList.Add(item);
                                 }
@@ -480,7 +480,7 @@ namespace Engine.UI
                                 // The placeholder is appended even for an empty {e}, so space is
                                 // reserved but no sprite is added.
                                 mTempStringBuilder.Append(this.mReplaceEmotionChars);
-                                num2 += this.mReplaceEmotionNum;
+                                charIndex += this.mReplaceEmotionNum;
                                 break;
                             }
                             case 2:
@@ -492,10 +492,10 @@ namespace Engine.UI
                                 }
                                 // Only one badge index is kept; a second {V} tag moves the badge
                                 // to the later position.
-                                this.mVIPEmotionIndex = num2;
+                                this.mVIPEmotionIndex = charIndex;
                                 tempSb.Remove(0, tempSb.Length);
                                 mTempStringBuilder.Append(mReplaceVIPChars);
-                                num2 += mVIPReplaceNum;
+                                charIndex += mVIPReplaceNum;
                                 break;
                             }
                             case 3:
@@ -519,8 +519,8 @@ namespace Engine.UI
                                             this.UpdateVoiceShow(strArray[0], strArray[1], hasRead);
                                         }
                                     }
-                                    this.mVoiceEmotionIndex = num2;
-                                    num2 += mVoiceReplaceNum;
+                                    this.mVoiceEmotionIndex = charIndex;
+                                    charIndex += mVoiceReplaceNum;
                                     mTempStringBuilder.Append(mReplaceVoiceChars);
                                 }
                                 tempSb.Remove(0, tempSb.Length);
@@ -528,7 +528,7 @@ namespace Engine.UI
 
                             default:
                                 // A '}' outside any tag is printed literally.
-                                num2++;
+                                charIndex++;
                                 mTempStringBuilder.Append(ch);
                                 break;
                         }
@@ -542,7 +542,7 @@ namespace Engine.UI
                         }
                         else
                         {
-                            num2++;
+                            charIndex++;
                             mTempStringBuilder.Append(ch);
                         }
                         break;
