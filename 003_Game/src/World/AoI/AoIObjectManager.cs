@@ -176,23 +176,23 @@ namespace World.AoI
             {
                 return MainPlayer.Instance();
             }
-            GameObject obj2 = ResourceManager.Instance().InstantiateLoad("Model/PlayerRoot", "MainPlayer", null, true);
-            if (obj2 == null)
+            GameObject playerObj = ResourceManager.Instance().InstantiateLoad("Model/PlayerRoot", "MainPlayer", null, true);
+            if (playerObj == null)
             {
                 return null;
             }
-            obj2.transform.parent = this.m_sceneObj.transform;
-            MainPlayer component = obj2.GetComponent<MainPlayer>();
+            playerObj.transform.parent = this.m_sceneObj.transform;
+            MainPlayer component = playerObj.GetComponent<MainPlayer>();
             if (component == null)
             {
-                component = obj2.AddComponent<MainPlayer>();
+                component = playerObj.AddComponent<MainPlayer>();
             }
             if (component == null)
             {
                 return null;
             }
-            obj2.tag = "MainPlayer";
-            obj2.AddComponent<InputController>();
+            playerObj.tag = "MainPlayer";
+            playerObj.AddComponent<InputController>();
             return component;
         }
 
@@ -231,9 +231,9 @@ namespace World.AoI
             }
             Vector3 from = new Vector3(fromObj.GetLocationEx().pos.x, fromObj.GetLocationEx().pos.y, fromObj.GetLocationEx().pos.z);
             Vector3 to = new Vector3(toObj.GetLocationEx().pos.x, toObj.GetLocationEx().pos.y, toObj.GetLocationEx().pos.z);
-            Vector3 vector3 = from - to;
-            vector3.y = 0f;
-            d = vector3.magnitude;
+            Vector3 delta = from - to;
+            delta.y = 0f;
+            d = delta.magnitude;
             if (Mathf.Abs(d) <= 0.2f)
             {
                 return true;
@@ -268,9 +268,9 @@ namespace World.AoI
             {
                 return float.PositiveInfinity;
             }
-            Vector3 vector1 = fromObj.GetLocationEx().pos - toObj.GetLocationEx().pos;
-            vector1.y = 0f;
-            return vector1.magnitude;
+            Vector3 delta = fromObj.GetLocationEx().pos - toObj.GetLocationEx().pos;
+            delta.y = 0f;
+            return delta.magnitude;
         }
 
         /// <summary>
