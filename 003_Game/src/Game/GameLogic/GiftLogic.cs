@@ -554,13 +554,13 @@ namespace Game.GameLogic
             }
 
             UIAtlas atlas;
-            string tIcon, tName, tTypeDesc, tquality_fx;
+            string tQuality, tName, tTypeDesc, tquality_fx;
             uint retItemID;
 
             return GetGiftItemDetail(tFirstGiftDetail.giftType,
                                      tFirstGiftDetail.giftID,
                                      tFirstGiftDetail.giftValue,
-                                     out giftItemID, out atlas, out tIcon, out tName, out icon, out tTypeDesc, out tquality_fx, out retItemID);
+                                     out giftItemID, out atlas, out icon, out tTypeDesc, out tName, out tQuality, out tquality_fx, out retItemID);
         }
         /// <summary>
         /// 当类型为 道具 或 金币等系统物品时 GiftItemID为itemTemplateID
