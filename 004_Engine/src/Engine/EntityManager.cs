@@ -99,7 +99,8 @@ namespace Engine
             
         /// <summary>
         /// Dead entities are collected first and removed afterwards, since the dictionary cannot
-        /// change while it is enumerated.
+        /// change while it is enumerated. The components added for delayed deletion are disposed
+        /// here, and the list emptied.
         /// </summary>
         void Update()
         {
@@ -116,6 +117,11 @@ namespace Engine
                 _data.Remove(entity1.GetHandle());
                 entity1.Dispose();
             }
+            foreach(EntityComponent com in _delayDeleteComponent)
+            {
+                com.Dispose();
+            }
+            _delayDeleteComponent.Clear();
 
         }
 
