@@ -78,7 +78,7 @@ namespace Engine
             return data;
         }
         /// <summary>
-        /// Field order must match the writer exactly: int16 type, four strings, delay and life
+        /// Field order must match the writer exactly: int16 type, four strings, life and delay
         /// singles, position, quaternion x y z w, scale, and an int32 parameter.
         /// </summary>
         private static EntityComponentProperty ReadComponent(BinaryReader r)
