@@ -946,17 +946,17 @@ namespace Game.GameLogic
             if (-1 != _createSelectIndex)
             {
                 _roleEnterDialog.ShowCreateArea(false);
-                if (null != _roleListDialog)
-                {
-                    _roleListDialog.SetRolePropertyVisible(false);
-                    ResetBackFrontRoleIndex();
-                }
                 if (null != _roleCreateAnimCoroutine)
                 {
                     DebugLogic.Instance().StopCoroutine(_roleCreateAnimCoroutine);
 
                     // The model is reset to idle only if an animation had been started.
                     RebuildModelDefaultState();
+                }
+                if (null != _roleListDialog)
+                {
+                    _roleListDialog.SetRolePropertyVisible(false);
+                    ResetBackFrontRoleIndex();
                 }
 
                 _createSelectIndex = -1;
