@@ -27,13 +27,11 @@ namespace World
         }
 
         /// <summary>
-        /// The type is shifted by only 8 bits and ORed with the target, so targets of 256 or more
-        /// overlap the type bits. For example, type 1 with target 0 and type 0 with target 256 both
-        /// give 256.
+        /// The type sits above the target's 32 bits, as AchievementTemplateData keys its groups.
         /// </summary>
-        public static uint CalKey( ushort conditionType, uint targetID)
+        public static ulong CalKey( ushort conditionType, uint targetID)
         {
-            return ((uint)conditionType << 8 ) | targetID;
+            return ((ulong)conditionType << 32 ) | targetID;
         }
         
         /// <summary>

@@ -13,7 +13,7 @@ namespace World
     public class AchievementManager: WorldSingleton<AchievementManager>
     {
         private IAchievementListener _listener;
-        private Dictionary<uint, AchievementConditionInst> _conditionInst = new Dictionary<uint, AchievementConditionInst>();
+        private Dictionary<ulong, AchievementConditionInst> _conditionInst = new Dictionary<ulong, AchievementConditionInst>();
         private HashSet<ushort> _completedAchievements = new HashSet<ushort>();
         private HashSet<ushort> _gainedAchievements = new HashSet<ushort> ();
         public AchievementManager()
@@ -29,7 +29,7 @@ namespace World
             _listener = listener;
         }
 
-        public Dictionary<uint, AchievementConditionInst> conditionInst
+        public Dictionary<ulong, AchievementConditionInst> conditionInst
         {
             get { return _conditionInst; }
         }
