@@ -49,7 +49,7 @@ namespace World
                 // With no limit entry found the max is 0.
                 RoleLimitTemplate roleLimit = RoleLimitData.Instance().GetRoleLimitProperty(template.GameLevelCount);
                 this.maxUseCount = roleLimit != null ? roleLimit.GetUpperLimitValue() : 0;
-                roleLimit = RoleLimitData.Instance().GetRoleLimitProperty(template.GameLevelCount);
+                roleLimit = RoleLimitData.Instance().GetRoleLimitProperty(template.LimitPropertyID);
                 this.maxBuyCount = roleLimit != null ? roleLimit.GetUpperLimitValue() : 0;
             }
             return;
