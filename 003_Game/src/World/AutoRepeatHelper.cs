@@ -6,8 +6,8 @@ namespace World
 	public interface IAutoRepeatListener<T>
 	{
 		/// <summary>
-		/// Called every interval before each repeat; returning false skips that tick and keeps auto
-		/// mode on.
+		/// Called every interval before each repeat; returning false stops the repeats until
+		/// AutoRepeat starts them again.
 		/// </summary>
 		bool CheckContinue(T param);
 
