@@ -593,14 +593,14 @@ namespace GameServer
 
     public sealed partial class Session
     {
-        private const ushort RING_FAIL = 1;
+        private const ushort RING_FAIL = TELNERIO.Common.RingDef.RingResultCode.FAIL_LIMIT_ITEM;
 
         private void EnterRing()
         {
             Send(new NotifyRingData { data = role.ring });
         }
 
-        /// <summary>A raise that is paid is shown by the ring's new data; one that is not gets the reply's failure.</summary>
+        /// <summary>A raise that is paid gets the reply's success and the ring's new data; one that is not gets the reply's failure.</summary>
         private void OnRequestHandleRing(RequestHandleRing msg)
         {
             TELNERIO.Common.RingDef.RingData r = role.ring;
@@ -615,6 +615,7 @@ namespace GameServer
                 case TELNERIO.Common.RingDef.RingOpType.RAISE_LEVEL: r.level++; break;
                 default: r.star++; break;
             }
+            Send(new ReplyHandleRing { op_type = msg.op_type, result_code = TELNERIO.Common.RingDef.RingResultCode.SUCCESS });
             Send(new NotifyRingData { data = r });
         }
     }

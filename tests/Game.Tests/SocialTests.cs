@@ -253,14 +253,17 @@ namespace Game.Tests
         public void CoupleRingsLevelPageListsItsEffectsUpToItsTop()
         {
             // The couple profile opened from the debug box, its ring (RankButton): the level page
-            // raised twice to its top, and pressed once more.
+            // raised twice to its top (the first raise's notices shown), and pressed once more.
             string raise = "click RingPanel/RingRemakeDialog/RingRemakePage/Remake";
             string output = StartTests.Start("", new[] {
                 "key LeftControl+Alpha0", "type DebugPanel/DebugDialog/Command OpenDialog(100)", "key Return", "key LeftControl+Alpha0",
                 "click CouplePanel/SocialProfileDialog/RankButton", "click RingPanel/RingRemakeDialog/ButtonBar/Tab1",
-                "show RingPanel/RingRemakeDialog/RingRemakePage/PropertyListPanel", raise, "wait 1", raise, "wait 1",
+                "show RingPanel/RingRemakeDialog/RingRemakePage/PropertyListPanel", raise, "wait 1",
+                "show MainUITopPanel/SystemNoticeDialog", raise, "wait 1",
                 "show RingPanel/RingRemakeDialog/RingRemakePage/PropertyListPanel", raise, "wait 1", "show MainUITopPanel/SystemNoticeDialog" });
             Assert.Contains("ListItem0 row: \"Attack\" \"0\" \"10\"", output);
+            Assert.Contains("SystemNotice/Label: \"The ring's level is raised.\"", output);
+            Assert.DoesNotContain("The ring's level wasn't raised.", output);
             Assert.Contains("ListItem0 row: \"Attack\" \"20\" \"\"", output);
             Assert.Contains("SystemNotice/Label: \"The ring's level is at its top.\"", output);
         }

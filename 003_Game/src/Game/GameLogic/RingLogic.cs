@@ -223,9 +223,8 @@ namespace Game.GameLogic
         {
             Module.Log.Info(string.Format("Op: {0}, Result: {1}", tyMsg.op_type, tyMsg.result_code));
 
-            // Every reply shows the failure tip, whatever its result code. Success shows up later
-            // through UpdatePage.
-            if (_curPage >= 0 && _curPage < _pageLogic.Length)
+            // Only a failed reply shows the failure tip. Success shows up later through UpdatePage.
+            if (tyMsg.result_code != TELNERIO.Common.RingDef.RingResultCode.SUCCESS && _curPage >= 0 && _curPage < _pageLogic.Length)
             {
                 _pageLogic[_curPage].ShowFailedTip();
             }
