@@ -1296,7 +1296,7 @@ namespace Game.GameLogic
             if (selIndex >= 0) // 已装备过该技能
             {
                 // 解除装备
-                MartialArtLogic.Instance().ChangeSkillConfig(lockSlotIndex, 0);
+                MartialArtLogic.Instance().ChangeSkillConfig((ushort)(slotIDBase + selIndex), 0);
             }
 
             // 设置技能和index的映射
