@@ -153,9 +153,9 @@ namespace Game.GameLogic
                     bool isForceRefresh = RefreshMainPlayerPos(_myMapPoint);
                     RefreshMapPoint(GetAoIUnitContainer(), _smallMapHelper, _smallMapDialog, isForceRefresh, MapPoint.CONTAINER_AOI);
                     RefreshMapPoint(GetRoleUnitContainer(), _smallMapHelper, _smallMapDialog, isForceRefresh, MapPoint.CONTAINER_ROLE);
-                    // The faction NPC container is drawn under the CONTAINER_FACTION listener
-                    // type.
-                    RefreshMapPoint(GetFactionNpcContainer(), _smallMapHelper, _smallMapDialog, isForceRefresh, MapPoint.CONTAINER_FACTION);
+                    // The faction NPC container is drawn under the CONTAINER_FACTION_NPC listener
+                    // type, the one RemoveFactionNpc removes its markers from.
+                    RefreshMapPoint(GetFactionNpcContainer(), _smallMapHelper, _smallMapDialog, isForceRefresh, MapPoint.CONTAINER_FACTION_NPC);
 
                     //! 光明山不显示自己坐标
                     bool isNeedMainPlayer = _smallMapHelper.mSceneID != GlobalValueData.LIGHT_MOUNTAIN_MAP_ID;
