@@ -24,7 +24,7 @@ namespace Game.UI
         /// </summary>
         public void Assign(SkillTreeItemData data)
         {
-            base.userData = this._baseSkillTemplateID;
+            base.userData = data.basetSkillTemplateID;
             this._baseSkillTemplateID = data.basetSkillTemplateID;
             this._skillID = data.skillID;
             transform.localPosition = new Vector3(data.posX, data.posY, 0f);
