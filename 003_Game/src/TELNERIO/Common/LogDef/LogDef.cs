@@ -59,7 +59,7 @@ namespace TELNERIO.Common.LogDef
 
 	/// <summary>
 	/// Event codes written to logs. Codes are grouped in numbered bands per system, such as 21-29
-	/// for trade and shop and 41-53 for skill halls, with gaps left between bands.
+	/// for trade and shop and 41-54 for skill halls, with gaps left between bands.
 	/// </summary>
 	public class LogEventActiveType
 	{
@@ -106,7 +106,7 @@ namespace TELNERIO.Common.LogDef
         public const int SELF_CREATE_SKILL_THINK = 52; //自创技能 参悟
         public const int SELF_CREATE_SKILL_RESEARCH = 53;//自创技能 研究
 
-        public const int BUY_SELF_CREATE_SKILL_RESEARCH_COUNT = 53;//自创技能 购买研究次数
+        public const int BUY_SELF_CREATE_SKILL_RESEARCH_COUNT = 54;//自创技能 购买研究次数
 
 		//物品相关的
 		public const int ITEM_SLOT_EXPAND = 71;
