@@ -253,5 +253,24 @@ namespace Game.Tests
                 Application.logMessageReceived -= record;
             }
         }
+
+        [Fact]
+        public void DialogsHiddenAndShownAgainLeaveTheCommonLayerAnExclusivePanelHid()
+        {
+            using (new Play())
+            {
+                // An exclusive panel has hidden the common layer (the main UI then resets the joystick);
+                // V (DebugLogic) hides every layer, then shows them again.
+                RemakeTests.Layers();
+                new GameObject("TouchController").AddComponent<Game.Control.TouchController>();
+                Game.UI.DialogManager dialogs = Game.UI.DialogManager.Instance();
+                dialogs.ShowLayer(Game.UI.DialogManager.LAYER_COMMON, false);
+                dialogs.SwitchShow();
+                dialogs.SwitchShow();
+                Assert.False(dialogs.IsShowCommonLayer());
+                dialogs.ShowLayer(Game.UI.DialogManager.LAYER_COMMON, true);
+                Assert.True(dialogs.IsShowCommonLayer());
+            }
+        }
     }
 }

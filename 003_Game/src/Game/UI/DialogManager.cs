@@ -49,6 +49,8 @@ namespace Game.UI
         private Dictionary<string, GameObject> _lifeManualPanels;
         //层显示标记
         private bool m_showFlag = true;
+        //隐藏前各层的显示状态
+        private bool[] m_layerShown = new bool[LAYER_COUNT];
 
         private const string GUILAYER = "GUILayer";
         private const string Ui3DLayer = "3DUILayer";
@@ -102,14 +104,17 @@ namespace Game.UI
 
         public void SwitchShow()
         {
-            // Toggles every layer together from one flag, ignoring each layer's current state, so
-            // it can re-show a layer that ShowLayer hid.
+            // Hiding keeps each layer's state and showing restores it, so a layer that was hidden
+            // (the common layer under an exclusive panel) stays hidden.
             m_showFlag = !m_showFlag;
-            foreach (GameObject obj in _allUILayer)
+            for (int i = 0; i < LAYER_COUNT; ++i)
             {
+                GameObject obj = _allUILayer[i];
                 if (obj != null)
                 {
-                    obj.SetActive(m_showFlag);
+                    if (!m_showFlag)
+                        m_layerShown[i] = obj.activeSelf;
+                    obj.SetActive(m_showFlag && m_layerShown[i]);
                 }
             }
         }
