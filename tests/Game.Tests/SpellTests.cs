@@ -104,6 +104,16 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void JobSkillKeyOpensTheMartialArtsOnTheJobSkillPage()
+        {
+            // The class's own skill's dialog key (MainUILogic.DIALOG_JOB_SKILL), sent from the debug box.
+            string output = StartTests.Start("--fast", new[] {
+                "key LeftControl+Alpha0", "type DebugPanel/DebugDialog/Command OpenDialog(47)", "key Return", "key LeftControl+Alpha0",
+                "show SpellPanel/SpellDialog/JobSpellPage" });
+            Assert.Contains("JobSpellPage/SkillName: \"Battle Will\"", output);
+        }
+
+        [Fact]
         public void SelfCreatedSkillThoughtOfThenResearchedUntilLearned()
         {
             Skills();

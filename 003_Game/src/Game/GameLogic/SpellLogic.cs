@@ -200,7 +200,7 @@ namespace Game.GameLogic
             SpellInstManager.Instance().Clear();
 
             // 技能心法数据
-            m_curType = 0;
+            m_curType = -1;
             m_updateSpellPage = false;
 
             m_dirtySpellIDs.Clear();
@@ -333,10 +333,10 @@ namespace Game.GameLogic
                 m_curType = TYPE_SKILL_TREE;
             }
 
-            // The skill tree page is always shown on open. m_curType is only given a default when
-            // nothing has chosen it.
-            m_spellDialog.SetCurSelPage(TYPE_SKILL_TREE);
-            m_spellDialog.ShowPage(TYPE_SKILL_TREE);
+            // The page chosen before opening (OpenJobSkillDialog, OpenCreateSkillDialog) is shown;
+            // with none chosen it is the skill tree.
+            m_spellDialog.SetCurSelPage(m_curType);
+            m_spellDialog.ShowPage(m_curType);
             _updateSpellDialog();
         }
 
